@@ -1,0 +1,66 @@
+using System;
+using com.prideren.omne.om;
+using com.prideren.omne.omnechannel;
+
+
+namespace com.prideren.omne.omnechannel {
+
+    /// <summary>
+    /// Operator page that turns off the heartbeat of one named channel; unlike the enable page it
+    /// takes no frequency.
+    /// </summary>
+    public class disable_channel_heartbeat : OmneChannelPage {
+
+	/// <summary>
+	/// initializes new instance of the disable_channel_heartbeat page used to disable an omnechannel's heartbeat.
+	/// </summary>
+
+	public disable_channel_heartbeat() {
+
+	    OMsetHelp("MNM_OMNECHANNEL_NAME 1 data\n");
+
+	}
+
+	/// <param name="oReadNM">OMNM containing fields for the page</param>
+	/// <param name="oWriteMsg">OMMessage containing fields for the GUI</param>
+	/// <param name="sDeviceName">OMNEDevice causing the page to be run</param>
+	/// <param name="sLang">language that page is to run in</param>
+	/// <param name="oVerse">Verse containing objects</param>
+	
+	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM, OMMessage oWriteMsg, string sLang) {
+	string sChannelName;
+	OmneChannel oChannel;
+	Object oObj;
+
+	    /*
+	     * Retrieve the data from the OMNM passed.
+	     */
+
+	    sChannelName = OMPage.getParam(oReadNM, 23000);
+
+	    // The lookup key is the channel name plus ":OmneChannel", matching how channels are
+	    // stored.
+	    oObj = oVerse.OMfetchObject(sChannelName+":OmneChannel");
+
+	    // An unknown channel fails with error 7 and the heartbeat is left as it was.
+	    if(oObj == null) {
+		throw OMErrors.OMcreate(7,
+					this,
+					"disable_channel_heartbeat");
+	    }
+
+	    // A stored object of another type fails with error 6.
+	    try {
+		oChannel = (OmneChannel)oObj;
+	    } catch(System.InvalidCastException err1) {
+		throw OMErrors.OMcreate(6,
+					this,
+					"disable_channel_heartbeat");
+	    }
+
+	    oChannel.disableHeartbeat();
+
+	}
+    }
+
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Runtime.CompilerServices;
+using com.prideren.omne.om;
+using com.prideren.omne.omnechannel;
+namespace com.prideren.omne.omnechannel
+{
+	/// <summary>
+	/// Console command that stops copying a channel's input to the clone device.
+	/// </summary>
+	public class unset_input_clone : OmneChannelPage {
+
+	// Constructor
+	public unset_input_clone() {
+        OMsetHelp(
+             "MNM_OMNECHANNEL_NAME 1 data\n"
+        );
+        
+	} // end default constructor 
+
+	//--------------------------------------------------------------------------
+	// Implements the method described in Scripting module
+	//--------------------------------------------------------------------------
+	// param oVerse : OMNE Verse
+	// param sDeviceName : device name of the caller
+	// param oReadNM : internal message
+	// param oWriteMsg : return message
+	// param sLang: language
+	//
+	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM,
+		       OMMessage oWriteMsg, string sLang) {
+    string sChannelName = OMPage.getParam(oReadNM, MNM.MNM_OMNECHANNEL_NAME);
+
+    // The lookup key is the channel name plus ":OmneChannel".
+    Object oTemp = oVerse.OMfetchObject(sChannelName + ":OmneChannel");
+
+    // An unknown channel gives OM_FAILURE.
+    if(oTemp == null)
+      throw OMErrors.OMcreate(OMErrors.OM_FAILURE, (OMPage)this, "unset_input_clone");
+
+    OmneChannel oChannel;
+    try {
+      // An object of another type under that key gives OM_WRONG_TYPE.
+      oChannel = (OmneChannel) oTemp;
+    } catch(InvalidCastException) {
+       throw OMErrors.OMcreate(OMErrors.OM_WRONG_TYPE, (OMPage)this, "unset_input_clone");
+    }
+
+    // Behaviour when no input clone is set is left to unsetInputClone.
+    oChannel.unsetInputClone();
+    
+	} // end runPage
+
+} // end class unset_input_clone()
+
+} // end namespace com.prideren.omne.omnechannel

@@ -1,0 +1,24 @@
+namespace com.prideren.omne.pages
+{
+	using OMMessage = com.prideren.omne.om.OMMessage;
+	using OMNEVerse = com.prideren.omne.om.OMNEVerse;
+	using OMNM = com.prideren.omne.om.OMNM;
+	using OMPage = com.prideren.omne.om.OMPage;
+
+	/// <summary>
+	/// Drops the queue named by the required device name parameter.
+	/// </summary>
+	public class drop_queue : OMPage
+	{
+		public drop_queue()
+		{
+			OMsetHelp("MNM_DEVICE_NAME 1 data\n");
+		}
+
+
+		public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM, OMMessage oWriteMsg, string sLang)
+		{
+			oVerse.OMdropQueue(OMPage.getParam(oReadNM, OMNM.MNM_DEVICE_NAME));
+		}
+	}
+}

@@ -1,0 +1,23 @@
+namespace com.prideren.omne.pages
+{
+	using OMMessage = com.prideren.omne.om.OMMessage;
+	using OMNEVerse = com.prideren.omne.om.OMNEVerse;
+	using OMNM = com.prideren.omne.om.OMNM;
+	using OMPage = com.prideren.omne.om.OMPage;
+
+	/// <summary>
+	/// Enables the connector named by the required device name parameter.
+	/// </summary>
+	public class enable_connector : OMPage
+	{
+		public enable_connector()
+		{
+		}
+
+
+		public override void OMrunPage(OMNEVerse oVerse, string sCurDevice, OMNM oReadNM, OMMessage oWriteMsg, string sLang)
+		{
+			oVerse.OMenableConnector(OMPage.getParam(oReadNM, OMNM.MNM_DEVICE_NAME));
+		}
+	}
+}

@@ -1,0 +1,24 @@
+namespace com.prideren.omne.pages
+{
+	using OMMessage = com.prideren.omne.om.OMMessage;
+	using OMNEVerse = com.prideren.omne.om.OMNEVerse;
+	using OMNM = com.prideren.omne.om.OMNM;
+	using OMPage = com.prideren.omne.om.OMPage;
+
+	/// <summary>
+	/// Enables the timer named by the required device name parameter.
+	/// </summary>
+	public class enable_timer : OMPage
+	{
+		public enable_timer()
+		{
+			OMsetHelp("MNM_DEVICE_NAME 1 data\n");
+		}
+
+
+		public override void OMrunPage(OMNEVerse oVerse, string sCurDevice, OMNM oReadNM, OMMessage oWriteMsg, string sLang)
+		{
+			oVerse.OMenableTimer(OMPage.getParam(oReadNM, OMNM.MNM_DEVICE_NAME));
+		}
+	}
+}

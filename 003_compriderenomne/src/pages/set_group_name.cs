@@ -1,0 +1,51 @@
+using System;
+using com.prideren.omne;
+using com.prideren.omne.om;
+
+namespace com.prideren.omne.pages
+{
+    public class set_group_name : OMPage
+    {
+        public set_group_name()
+        {
+            OMsetHelp("[MNM_DEVICE_NAME 1 data] MNM_DEVICE_AKA 1 data\n");
+        }
+
+        public override void OMrunPage(OMNEVerse oVerse,
+                                       String sCurDevice, OMNM oReadNM,
+                                       OMMessage oWriteMsg, String sLang)
+        {
+            String sDevice = "";
+            String sGroupName = "";
+            OMNM oCmdNM = null;
+
+            sDevice = getOptParam(oReadNM, OMField.MNM_DEVICE_NAME);
+            if (sDevice.Length == 0)
+            {
+                sDevice = sCurDevice;
+            }
+            
+            sGroupName = getParam(oReadNM, OMField.MNM_DEVICE_GROUP);
+
+            OMDeviceInfo oDevice =
+                oVerse.OMgetDeviceInState(sDevice,
+                                          OMDeviceInfo.OM_DEV_UNKNOWN,
+                                          OMDeviceInfo.OM_STATE_INITED, false);
+            if (oDevice == null)
+            {
+                throw OMErrors.OMcreate(OMErrors.OME_INVALID_DEV_REF, this,
+                                        "set_group_name");
+            }
+
+            oDevice.OMsetGroupName(sGroupName);
+
+            if (sLang.CompareTo(OMParameters.OM_LANGUAGE) == 0)
+            {
+                oCmdNM = new OMNM();
+                oCmdNM.OMaddData(OMField.MNM_TEXT, "The aka for " + sDevice +
+                                 " has been set to " + sGroupName + ".\n");
+                oWriteMsg.OMappendMsg(oCmdNM.OMwriteMsg());
+            }
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using com.prideren.omne;
+using com.prideren.omne.om;
+
+namespace com.prideren.omne.pages
+{
+    public class unset_device_category : OMPage
+    {
+        public unset_device_category() {
+            OMsetHelp("[MNM_DEVICE_NAME 1 data]\n");
+        }
+
+        public override void OMrunPage(OMNEVerse oVerse,
+                                       String sCurDevice, OMNM oReadNM,
+                                       OMMessage oWriteMsg, String sLang)
+        {
+            String sDevice = "";
+            OMNM oCmdNM = null;
+            
+            sDevice = getOptParam(oReadNM, OMField.MNM_DEVICE_NAME);
+            if (sDevice.Length == 0)
+            {
+                sDevice = sCurDevice;
+            }
+
+            OMDeviceInfo oDevice =
+                oVerse.OMgetDeviceInState(sDevice,
+                                          OMDeviceInfo.OM_DEV_UNKNOWN,
+                                          OMDeviceInfo.OM_STATE_INITED, false);
+            if (oDevice == null)
+            {
+                throw OMErrors.OMcreate(OMErrors.OME_INVALID_DEV_REF, this,
+                                        "unset_device_category");
+            }
+
+            oDevice.OMsetCategory(null);
+
+            if (sLang.CompareTo(OMParameters.OM_LANGUAGE) == 0)
+            {
+                oCmdNM = new OMNM();
+                oCmdNM.OMaddData(OMField.MNM_TEXT, "The category for " +
+                                 sDevice + " has been unset.\n");
+                oWriteMsg.OMappendMsg(oCmdNM.OMwriteMsg());
+            }
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Text;
+
+using OMerrs = com.prideren.omne.om.OMErrors;
+using OMExcept= com.prideren.omne.om.OMException;
+using OMMsg  = com.prideren.omne.om.OMMessage;
+using OMNM   = com.prideren.omne.om.OMNM;
+using OMPage = com.prideren.omne.om.OMPage;
+using OMverse= com.prideren.omne.om.OMNEVerse;
+
+namespace com.prideren.omne.cache
+{
+  public class display_cache_info : OMPage
+  {
+    public display_cache_info() : base()
+    {
+      PRO_sCategory = "OmneCache";
+    }
+
+    public override void OMrunPage		(
+						 OMverse oVerse		,
+						 string	 sDeviceName	,
+						 OMNM	 oReadNM	,
+						 OMMsg	 oWriteMsg	,
+						 string	 sLang
+						 )
+    {
+      OMNM		oRetNM;
+      string		sCache;
+
+      object		oObj;
+      OmneCache		oCache;
+      StringBuilder	oBuf;
+
+      //  the name of the cache to look for
+      sCache = OMPage.getParam(oReadNM,23002);
+      // Looks up the cache by the name it was registered under; any other stored object type is
+      // rejected as an invalid argument.
+      oObj = oVerse.OMfetchObject(sCache + ":" + "OmneCache");
+      oRetNM = new OMNM();
+      oBuf = new StringBuilder();
+      if (oObj == null)   throw OMerrs.OMcreate(OMerrs.OM_OBJ_NOT_CREATED,this,"display_cache_info");
+      try 		{ oCache = (OmneCache) oObj; }
+      catch(InvalidCastException) 
+			{ throw OMerrs.OMcreate(OMerrs.OM_INVALID_ARG,this,"display_cache_info"); }
+      // Writes the full dump, including every entry, so output grows with the number of keys in
+      // the cache.
+      oCache.dump(oBuf);
+      oRetNM.OMaddData(20008,oBuf.ToString());
+      oWriteMsg.OMappendMsg(oRetNM.OMwriteMsg());
+    }
+  }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace com.prideren.zenberix.ose
+{
+    public interface CmdCb
+    {
+        /// <summary>
+        /// Receives the command code and the context object the caller supplied with the command.
+        /// </summary>
+        void notify( int iCmd, Object oContext );
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Text;
+using com.prideren.omne.om;
+
+namespace com.prideren.omne.ose
+{
+
+    public class display_filter_subscriptions : OmneStreamEnginePage
+    {
+        public display_filter_subscriptions() :
+            base()
+        {
+        }
+
+        public override void OMrunPage(OMNEVerse oVerse, System.String sDeviceName, OMNM oReadNm, OMMessage oWriteMsg, System.String sLang)
+        {
+            OmneStreamEngine oEngine = getEngine(oVerse, oReadNm);
+
+            OMNM msg = new OMNM();
+
+            StringBuilder oDump = new StringBuilder();
+
+            // The engine writes every subscription into one buffer, sent as a single block.
+            oEngine.dumpFilterSubscriptions(oDump);
+
+            OMPage.appendText(oWriteMsg, msg, oDump.ToString());
+        }
+    }
+}

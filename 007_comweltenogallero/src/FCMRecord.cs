@@ -1,0 +1,48 @@
+using System;
+using System.Windows.Forms;
+
+using Xceed.Grid;
+
+using com.prideren.omne;
+
+using com.prideren.omne.sch;
+using com.prideren.omne.gui;
+using com.prideren.omne.admin;
+using com.prideren.omne.omnet.depmsg;
+using Microsoft.VisualBasic.FileIO;
+using Xceed.Grid.Editors;
+using Xceed.Grid.DataCards;
+using Microsoft.Office.Interop.Excel;
+using Microsoft.VisualBasic.ApplicationServices;
+using com.prideren.omne.plugin;
+using WeltenoBaseTypes;
+using Interop.STOCKCHARTXLib;
+
+namespace com.welteno.gallero
+{
+    /// <summary>
+    /// Base object that stores FCM data for a specific fcm_id
+    /// </summary>
+    [Serializable]
+    public class FCMRecord : BaseRecord
+    {
+        #region PUBLIC MEMBERS
+
+        /// <summary>
+        /// Constructor for seeding the record
+        /// </summary>
+        /// <returns>None</returns>
+        public FCMRecord()
+        {
+            try
+            {
+                // The array is sized by the fields of FCMDataPos; an error is logged and the
+                // record stays half built.
+                PRO_sData = new String[typeof(FCMDataPos).GetFields().Length];
+                this.Init();
+            }
+            catch (Exception exc) { AppMain.PUB_oCommonFuns.addToLog(exc); }
+        }
+        #endregion
+    }
+}

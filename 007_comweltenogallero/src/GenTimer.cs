@@ -1,0 +1,19 @@
+using System;
+
+using com.prideren.omne.om;
+
+namespace com.welteno.gallero
+{
+	class GenTimer : OMTimerCallback, OMCallback
+	{
+		#region OMTimerCallback Members
+
+		public void OMcall(string sDeviceName, object oContext)
+		{
+			OmneConnDetails oConnDetails = (OmneConnDetails)oContext;
+			User32Local.SendMessage(oConnDetails.Handle, 1034, System.IntPtr.Zero, System.IntPtr.Zero);
+		}
+
+		#endregion
+	}
+}

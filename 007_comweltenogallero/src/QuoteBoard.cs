@@ -1,0 +1,208 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using Xceed.DockingWindows;
+using Xceed.Grid;
+using Xceed.Grid.Editors;
+using Xceed.Grid.Exporters;
+
+namespace com.welteno.gallero
+{
+    public partial class QuoteBoard : TradableForm, com.prideren.omne.ose.RqCb, INotification, ISavable, IUpdateSettings, IGridColumnResizable, IQBNotify
+    {
+        public void StopTimer()
+        {
+            try
+            {
+                if (!PRI_oGoodTimer.Enabled)
+                {
+                    return;
+                }
+                // The flag is cleared together with the timer so that UpdateTimer sees the form as
+                // no longer tied to polling. When the timer is already off, the flag is left as it
+                // is.
+                PRI_bTiedToTimer = false;
+                PRI_oGoodTimer.Enabled = false;
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        public void UpdateTimer()
+        {
+            try
+            {
+                // A change in the Polled setting takes priority; the interval is only compared
+                // when the polling mode already matches the form's state.
+                if (AppMain.PUB_oGlobalOptions.Polled != this.PRI_bTiedToTimer)
+                {
+                    if (AppMain.PUB_oGlobalOptions.Polled)
+                    {
+                        this.StartTimer();
+                        return;
+                    }
+                    // Refresh once before stopping, so that leaving polled mode does not leave the
+                    // board showing the last polled values.
+                    HandleTimer();
+                    this.StopTimer();
+                    return;
+                }
+                else if (AppMain.PUB_oGlobalOptions.PollFrequency != this.PRI_oGoodTimer.Interval)
+                {
+                    // Only the interval changes here; whether the timer is running stays as it
+                    // was.
+                    this.PRI_oGoodTimer.Interval = AppMain.PUB_oGlobalOptions.PollFrequency;
+                    return;
+                }
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        private void WireEventsForCustomCell(Cell oCell)
+        {
+            try
+            {
+                oCell.AllowDrop = true;
+                oCell.MouseMove += new MouseEventHandler(oCell_MouseMove);
+                oCell.MouseDown += new MouseEventHandler(oCell_MouseDown);
+                oCell.KeyDown += new KeyEventHandler(oCell_KeyDown);
+                oCell.MouseUp += new MouseEventHandler(oCell_MouseUp);
+                oCell.DragOver += new DragEventHandler(oCell_DragOver);
+                oCell.DragLeave += new EventHandler(oCell_DragLeave);
+                oCell.DragDrop += new DragEventHandler(oCell_DragDrop);
+                oCell.Paint += new GridPaintEventHandler(oCell_Paint);
+                oCell.EditLeft += new EditLeftEventHandler(oCell_EditLeft);
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        /// <summary>
+        /// Removing a new delegate works because delegate equality compares target and method. This
+        /// detaches only the handlers added in WireEventsForCustomCell.
+        /// </summary>
+        private void UnWireEventsForCustomCell(Cell oCell)
+        {
+            try
+            {
+                oCell.MouseMove -= new MouseEventHandler(oCell_MouseMove);
+                oCell.MouseDown -= new MouseEventHandler(oCell_MouseDown);
+                oCell.KeyDown -= new KeyEventHandler(oCell_KeyDown);
+                oCell.MouseUp -= new MouseEventHandler(oCell_MouseUp);
+                oCell.DragOver -= new DragEventHandler(oCell_DragOver);
+                oCell.DragLeave -= new EventHandler(oCell_DragLeave);
+                oCell.DragDrop -= new DragEventHandler(oCell_DragDrop);
+                oCell.Paint -= new GridPaintEventHandler(oCell_Paint);
+                oCell.EditLeft -= new EditLeftEventHandler(oCell_EditLeft);
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        private void oCell_EditLeft(object oSender, EditLeftEventArgs oArgs)
+        {
+            try
+            {
+                // Reapply the user's text colour once editing ends, because the edited value may
+                // need a different colour.
+                this.PRI_oGrid.ApplyCustomTextColor(this.PRI_oUserData2, oSender as Cell, true);
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        private void ApplyEvents(Row oRow)
+        {
+            try
+            {
+                // Vertical alignment doubles as an "already wired" marker: once a row is centred
+                // it is skipped, so calling this again never attaches a second set of handlers.
+                // Anything else that centres a row beforehand would leave it with no events.
+                if (oRow.VerticalAlignment == VerticalAlignment.Center)
+                {
+                    return;
+                }
+                oRow.CanBeSelected = true;
+                oRow.VerticalAlignment = VerticalAlignment.Center;
+                CellRow oCellRow = oRow as CellRow;
+                if (oCellRow != null)
+                {
+                    foreach (Cell cell in oCellRow.Cells)
+                    {
+                        // Only the contract name and user-defined columns can be edited; every
+                        // other market data cell is read-only. This assumes every parent column is
+                        // a ColumnEx, otherwise the cast yields null and the exception is logged
+                        // part way through the row.
+                        if (cell.FieldName == "Contract Name" || ((cell.ParentColumn) as ColumnEx).UserDefined)
+                        {
+                            cell.ReadOnly = false;
+                        }
+                        else
+                        {
+                            cell.ReadOnly = true;
+                        }
+                        cell.AllowDrop = true;
+                        cell.MouseMove += new MouseEventHandler(oCell_MouseMove);
+                        cell.MouseDown += new MouseEventHandler(oCell_MouseDown);
+                        cell.KeyDown += new KeyEventHandler(oCell_KeyDown);
+                        cell.MouseUp += new MouseEventHandler(oCell_MouseUp);
+                        cell.DragOver += new DragEventHandler(oCell_DragOver);
+                        cell.DragLeave += new EventHandler(oCell_DragLeave);
+                        cell.DragDrop += new DragEventHandler(oCell_DragDrop);
+                        cell.Paint += new GridPaintEventHandler(oCell_Paint);
+                        // Only the contract name cell gets the entering/leaving edit handlers, and
+                        // only user-defined cells get EditLeft below.
+                        if (cell.FieldName == "Contract Name")
+                        {
+                            cell.LeavingEdit += new LeavingEditEventHandler(oCell_LeavingEdit);
+                            cell.EnteringEdit += new EnteringEditEventHandler(oCell_EnteringEdit);
+                        }
+                        else if (cell.FieldName == "Market Mode")
+                        {
+                            cell.Font = new Font(cell.Font, FontStyle.Bold);
+                        }
+                        if (((cell.ParentColumn) as ColumnEx).UserDefined)
+                        {
+                            cell.EditLeft += new EditLeftEventHandler(oCell_EditLeft);
+                            // False here against true in oCell_EditLeft marks the initial
+                            // colouring, as opposed to colouring after an edit.
+                            this.PRI_oGrid.ApplyCustomTextColor(this.PRI_oUserData2, cell, false);
+                        }
+                    }
+                    // Cell rows stop here; the row-level wiring below applies only to rows without
+                    // cells.
+                    return;
+                }
+                oRow.AllowDrop = true;
+                oRow.MouseMove += new MouseEventHandler(oCell_MouseMove);
+                // Rows without cells use their own mouse-down handler; every other event shares
+                // the cell handlers.
+                oRow.MouseDown += new MouseEventHandler(oTextRow_MouseDown);
+                oRow.KeyDown += new KeyEventHandler(oCell_KeyDown);
+                oRow.MouseUp += new MouseEventHandler(oCell_MouseUp);
+                oRow.DragOver += new DragEventHandler(oCell_DragOver);
+                oRow.DragLeave += new EventHandler(oCell_DragLeave);
+                oRow.DragDrop += new DragEventHandler(oCell_DragDrop);
+                oRow.Paint += new GridPaintEventHandler(oCell_Paint);
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+    }
+}

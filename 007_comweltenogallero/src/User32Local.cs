@@ -1,0 +1,62 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace com.welteno.gallero
+{
+    /// <summary>
+    /// Holds Win32 imports only; the private constructor blocks instances.
+    /// </summary>
+    [Serializable]
+    public class User32Local
+    {
+        /// <summary>
+        /// Returns milliseconds since system start. The 64-bit count does not wrap after about 49.7
+        /// days.
+        /// </summary>
+        [DllImport("kernel32.dll")]
+        public static extern ulong GetTickCount64();
+
+        /// <summary>
+        /// Compares runs of digits as numbers, so "item2" sorts before "item10".
+        /// </summary>
+        [DllImport("shlwapi.dll", CharSet = CharSet.Unicode)]
+        public static extern int StrCmpLogicalW(string psz1, string psz2);
+
+        [DllImport("user32.dll")]
+        public static extern bool EndPaint(IntPtr hWnd, [In] ref PAINTSTRUCT lpPaint);
+
+        /// <summary>
+        /// Each BeginPaint must be matched by an EndPaint with the same PAINTSTRUCT.
+        /// </summary>
+        [DllImport("user32.dll")]
+        public static extern IntPtr BeginPaint(IntPtr hwnd, out PAINTSTRUCT lpPaint);
+
+        [DllImport("uxtheme.dll", CharSet = CharSet.Unicode)]
+        public static extern int IsThemeActive();
+
+        [DllImport("winmm.dll")]
+        public static extern IntPtr PlaySound(string sName, int hmod, int flags);
+
+        [DllImport("user32.dll")]
+        public static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll")]
+        public static extern IntPtr PostMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("User32.dll")]
+        public static extern IntPtr ShowWindow(IntPtr hWnd, short cmdShow);
+
+        [DllImport("user32.dll")]
+        public static extern IntPtr SetWindowPos(int hwnd, int hWndInsertAfter, int x, int y, int cx, int cy, int wFlags);
+
+        [DllImport("user32.dll")]
+        public static extern bool InvalidateRect(IntPtr hWnd, ref Rect lpRect, bool bErase);
+
+        [DllImport("user32.dll")]
+        public static extern IntPtr ShowScrollBar(IntPtr hWnd, int wBar, int bShow);
+
+        private User32Local()
+        {
+        }
+    }
+}
