@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Globalization;
 
-namespace com.prideren.zenberix.priceformat
+namespace com.prideren.omne.priceformat
 {
     public class PriceFormat
     {

@@ -1,0 +1,47 @@
+#!/usr/bin/env bash
+# Builds every part that compiles, then runs every test project under Mono.
+# Prints one closing line "N passed, N failed"; exits non-zero on any failure.
+set -u
+cd "$(dirname "$0")/.."
+export MONO_IOMAP=all
+# Parts in CI's build: a part joins this list as soon as it compiles whole.
+GREEN="009_compriderenzenberixpriceformat/OmnePriceFormatLib.csproj"
+# 007 is built from the start; until its first green build only its error count is printed.
+GALLERO_GREEN=no
+fail=0
+for p in $GREEN; do
+  dotnet build "$p" -nologo -v q -clp:ErrorsOnly || { echo "BUILD FAILED: $p"; fail=1; }
+done
+if [ "$GALLERO_GREEN" = yes ]; then
+  dotnet build 007_comweltenogallero/gallero.csproj -nologo -v q -clp:ErrorsOnly || { echo "BUILD FAILED: 007"; fail=1; }
+else
+  n=$(dotnet build 007_comweltenogallero/gallero.csproj -nologo -v q -clp:ErrorsOnly 2>&1 | grep -cE ": error ")
+  echo "007_comweltenogallero: not green yet, $n build errors"
+fi
+if [ -z "${DISPLAY:-}" ] && command -v Xvfb >/dev/null; then
+  Xvfb :97 -screen 0 1280x1024x24 >/dev/null 2>&1 & xvfb=$!
+  export DISPLAY=:97
+  trap 'kill $xvfb 2>/dev/null' EXIT
+fi
+runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe 2>/dev/null | head -1)
+passed=0; failed=0
+for proj in tests/*/*.csproj; do
+  name=$(basename "$proj" .csproj)
+  if ! dotnet build "$proj" -nologo -v q -clp:ErrorsOnly; then
+    echo "BUILD FAILED: $proj"; failed=$((failed+1)); continue
+  fi
+  out=$(timeout 1200 mono "$runner" "tests/bin/$name/$name.dll" -noappdomain -parallel none 2>&1)
+  rc=$?
+  echo "$out" | grep -vE "^\s*$"
+  line=$(echo "$out" | grep -E "Total: [0-9]+" | tail -1)
+  if [ -z "$line" ]; then echo "NO SUMMARY: $name (exit $rc)"; failed=$((failed+1)); continue; fi
+  t=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/')
+  e=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
+  f=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
+  s=$(echo "$line" | sed -E 's/.*Skipped: ([0-9]+).*/\1/')
+  passed=$((passed+t-f-s)); failed=$((failed+f+e))
+  [ $rc -eq 0 ] || [ $((f+e)) -gt 0 ] || failed=$((failed+1))
+done
+[ $fail -eq 0 ] || failed=$((failed+1))
+echo "$passed passed, $failed failed"
+[ $failed -eq 0 ]
