@@ -1,0 +1,37 @@
+// Stand-in for Excel's Application object (Microsoft.Office.Interop.Excel.Application and the
+// creatable ApplicationClass). Excel is a host program that is not here: this keeps the settings
+// Spreadsheet.cs gives it in memory. It is reached through "new ApplicationClass()", the path
+// Spreadsheet.cs takes when Marshal.GetActiveObject("Excel.Application") finds no running Excel
+// (always, under Mono).
+namespace Microsoft.Office.Interop.Excel
+{
+    public class Application
+    {
+        internal Worksheet PRI_oActiveSheet;
+        internal Window PRI_oActiveWindow;
+
+        public object StatusBar { get; set; }
+        public bool DisplayStatusBar { get; set; } = true;
+        public string Caption { get; set; } = "Microsoft Excel";
+        public bool DisplayAlerts { get; set; } = true;
+        public bool Interactive { get; set; } = true;
+        public XlMousePointer Cursor { get; set; }
+        public bool EnableEvents { get; set; } = true;
+        public string Version { get { return "12.0"; } }
+        public XlWindowState WindowState { get; set; }
+        public bool Visible { get; set; }
+        public ErrorCheckingOptions ErrorCheckingOptions { get; } = new ErrorCheckingOptions();
+        public object CommandBars { get; } = new Microsoft.Office.Core.CommandBars();
+        public object ActiveSheet { get { return PRI_oActiveSheet; } }
+        public Window ActiveWindow { get { return PRI_oActiveWindow; } }
+    }
+
+    public class ApplicationClass : Application
+    {
+    }
+
+    public class ErrorCheckingOptions
+    {
+        public bool BackgroundChecking { get; set; } = true;
+    }
+}
