@@ -282,18 +282,18 @@ namespace AxSTOCKCHARTXLib
             return PRI_oState.Series.Find(s => s.Name == sName);
         }
 
+        // A name the chart does not hold gives a detached series: settings made on it are lost
+        // and reads give the defaults.
         private Series Get(string sName)
         {
-            Series oS = Find(sName);
-            if (oS == null)
-                throw new ArgumentException("No series named " + sName);
-            return oS;
+            return Find(sName) ?? new Series { Name = sName };
         }
 
+        // A name already held keeps its series.
         public void AddSeries(string sName, SeriesType oType, int iPanel)
         {
             if (Find(sName) != null)
-                throw new ArgumentException("A series named " + sName + " exists already");
+                return;
             GetPanel(iPanel);
             PRI_oState.Series.Add(new Series { Name = sName, Type = oType, Panel = iPanel });
         }
@@ -498,7 +498,8 @@ namespace AxSTOCKCHARTXLib
             if (oKind == Indicator.MovingAverage)
             {
                 oS.PropInt[2] = 14;
-                oS.PropStr[1] = PRI_oState.Series.Count > 0 ? PRI_oState.Series[0].Name : "";
+                Series oSource = PRI_oState.Series.Find(o => !o.IsIndicator && o.Name.EndsWith(".Close", StringComparison.OrdinalIgnoreCase)) ?? PRI_oState.Series[0];
+                oS.PropStr[1] = oSource.Name;
             }
         }
 
