@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using com.omne.lib;
 using com.omne.lib.xceed;
 using System.Timers;
-using SCXLib;
  
 namespace com.welteno.gallero
 {

@@ -16,7 +16,6 @@ using Microsoft.Office.Interop.Excel;
 using Microsoft.VisualBasic.ApplicationServices;
 using com.prideren.omne.plugin;
 using WeltenoBaseTypes;
-using Interop.STOCKCHARTXLib;
 
 namespace com.welteno.gallero
 {

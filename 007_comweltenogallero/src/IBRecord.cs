@@ -19,7 +19,6 @@ using System.Drawing.Design;
 using com.welteno.gui;
 using WeltenoBaseTypes;
 using Microsoft.Office.Interop.Excel;
-using Interop.STOCKCHARTXLib;
 using System.Xml.Schema;
 
 namespace com.welteno.gallero

@@ -23,7 +23,6 @@ using System.Diagnostics.Eventing.Reader;
 using WeltenoBaseTypes;
 using OmneCache;
 using com.prideren.gui.tws;
-using Interop.STOCKCHARTXLib;
 using com.prideren.omne.plugin;
 
 namespace com.welteno.gallero

@@ -11,7 +11,6 @@ namespace com.welteno.gallero
 	using System.Reflection;
 	using System.Threading;
 	using System.Windows.Forms;
-	using AxInterop.STOCKCHARTXLib;
 	using com.prideren.omne.om;
 	using com.prideren.omne.ose;
 	using com.prideren.welteno.plugin;

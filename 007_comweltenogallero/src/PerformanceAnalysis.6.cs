@@ -12,8 +12,6 @@ using prideren.omne.om.local;
 using com.prideren.omne.ose;
 using com.welteno.miutils;
 using Xceed.DockingWindows;
-using AxStockChartX_20;
-using StockChartX_20;
 using com.welteno.utils;
 using com.welteno.rlpext8;
 using static com.prideren.omne.om.AppMain;

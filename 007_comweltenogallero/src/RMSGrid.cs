@@ -17,7 +17,6 @@ using Xceed.Grid.DataCards;
 using System.Drawing.Design;
 using Microsoft.Office.Interop.Excel;
 using com.prideren.omne.gui.tws;
-using Interop.STOCKCHARTXLib;
 using Microsoft.VisualBasic.ApplicationServices;
 using System.Xml.Schema;
 using System.Collections.Concurrent;
