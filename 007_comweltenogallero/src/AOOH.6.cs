@@ -9,6 +9,7 @@ using System.Management;
 using com.prideren.omne.pronto;
 
 using Xceed.Grid;
+using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 using Xceed.Grid.Printing;
 using Xceed.Grid.Viewing;
 using Xceed.Grid.Editors;
@@ -197,7 +198,7 @@ namespace com.welteno.gallero
             {
                 // The lookup is by field name. If the column is missing, the empty catch below
                 // swallows the failure, so calling this for a column the grid lacks does nothing.
-                Xceed.Grid.ColumnEx oCol = oGrid.Columns[sField] as Xceed.Grid.ColumnEx;
+                ColumnEx oCol = oGrid.Columns[sField] as ColumnEx;
                 oCol.DoNotShow = bHidden;
                 // Only hiding forces Visible off. Passing false clears DoNotShow but leaves
                 // Visible unchanged, so a column the user had hidden stays hidden.

@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 
-using ToolTip = Xceed.UI.ToolTip;
 
 using Xceed.Grid;
 using Xceed.Grid.Collections;

@@ -8,6 +8,7 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 
 using Xceed.Grid;
+using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 using Xceed.Grid.Collections;
 
 namespace com.welteno.gallero

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Xceed.Grid;
+using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
 using AxSTOCKCHARTXLib;
 using System.Collections;
 using System.Collections.Generic;

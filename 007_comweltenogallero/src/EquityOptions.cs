@@ -13,6 +13,7 @@ using com.prideren.omne.om;
 using com.prideren.omne.om.feed;
 using com.prideren.omne.ose;
 using Xceed.Grid;
+using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
 using Application = System.Windows.Forms.Application;
 using Color = System.Drawing.Color;
 using ComboBox = System.Windows.Forms.ComboBox;

@@ -18,7 +18,6 @@ using Xceed.Utils.Data;
 using Xceed.DockingWindows.PaneArea;
 using Xceed.DockingWindows;
 
-using CloseReason = Xceed.DockingWindows.CloseReason;
 using Button = System.Windows.Forms.Button;
 using ComboBox = System.Windows.Forms.ComboBox;
 using ImageList = System.Windows.Forms.ImageList;

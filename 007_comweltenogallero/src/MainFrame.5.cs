@@ -14,6 +14,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using com.prideren.omne.ose;
 using Xceed.Grid;
+using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 
 namespace com.welteno.gallero
 {

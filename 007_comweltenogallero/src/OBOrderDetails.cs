@@ -143,7 +143,7 @@ public class OBOrderDetails : KeyForm, INotification, IUpdateSettings
     {
       ((Xceed.Grid.Row) this.PRI_oGrid.DataRowTemplate).MinHeight = 20;
       ((Xceed.Grid.Row) this.PRI_oGrid.DataRowTemplate).CanBeSelected = false;
-      this.PRI_oGrid.Columns["Qty To Fill"].CellEditor = (ICellEditor) new CustomEditor((Control) new Numeric(decimal.One), "Text", true);
+      this.PRI_oGrid.Columns["Qty To Fill"].CellEditor = new CustomEditor((Control) new Numeric(decimal.One), "Text", true);
       foreach (Xceed.Grid.DataCell cell in (IEnumerable) ((CellRow) this.PRI_oGrid.DataRowTemplate).Cells)
       {
         switch (((Xceed.Grid.Cell) cell).FieldName)

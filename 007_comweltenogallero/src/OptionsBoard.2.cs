@@ -264,7 +264,7 @@ namespace com.welteno.gallero
 			}
 		}
 
-		private void ClearColumns(Xceed.Grid.GridEx oGd)
+		private void ClearColumns(GridEx oGd)
 		{
 			try
 			{
@@ -572,7 +572,7 @@ namespace com.welteno.gallero
 				AppMain.PUB_oCommonFuns.addToLog(ee);
 			}
 		}
-		private void SetDefaultColors(Xceed.Grid.GridEx oGrid)
+		private void SetDefaultColors(GridEx oGrid)
 		{
 			try
 			{
@@ -588,7 +588,7 @@ namespace com.welteno.gallero
 		/// Initilize grid with events and other grid settings 
 		/// </summary>
 		/// <param name="oGrid"></param>
-		private void InitCommonGrid(Xceed.Grid.GridEx oGrid)
+		private void InitCommonGrid(GridEx oGrid)
 		{
 			try
 			{
@@ -681,7 +681,7 @@ namespace com.welteno.gallero
 		/// Initilize grid with events and other grid settings 
 		/// </summary>
 		/// <param name="oGrid"></param>
-		private void InitUGrid(Xceed.Grid.GridEx oGrid)
+		private void InitUGrid(GridEx oGrid)
 		{
 			try
 			{

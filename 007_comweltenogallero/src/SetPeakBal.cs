@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Xceed.Grid;
+using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
 using com.welteno.plugin;
 
 namespace com.welteno.gallero

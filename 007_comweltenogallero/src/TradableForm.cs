@@ -6,6 +6,7 @@ namespace com.welteno.gallero
     using System.Windows.Forms;
     using OmneStreamEngine;
     using Xceed.Grid;
+    using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
     using static Phoenix;
 
     public class TradableForm : SavableForm

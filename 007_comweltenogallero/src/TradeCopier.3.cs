@@ -6,6 +6,7 @@ using Xceed.Grid.Collections;
 using Xceed.Grid.Editors;
 using Xceed.Utils.Collections;
 using Xceed.Grid;
+using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 
 namespace com.welteno.gallero
 {

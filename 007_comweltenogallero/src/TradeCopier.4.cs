@@ -12,7 +12,6 @@ using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.Grid.Scrolling;
 using Xceed.Utils.Collections;
-using Panel = Xceed.Grid.Panel;
 using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 
 namespace com.welteno.gallero
