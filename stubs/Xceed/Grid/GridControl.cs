@@ -458,7 +458,7 @@ namespace Xceed.Grid
                 m_hScroll.Maximum = Math.Max(0, iContentWidth - 1);
                 m_hScroll.Value = Math.Min(m_hOffset, m_hScroll.Maximum);
             }
-            RaiseFirstVisibleChanges();
+            RaiseFirstVisibleChanges(m_firstLine < oLines.Count ? oLines[m_firstLine].Row : null);
         }
 
         private void Place(Line oLine, int y, int iLeft, int iRight)
@@ -493,9 +493,8 @@ namespace Xceed.Grid
             m_placed.Add(oLine);
         }
 
-        private void RaiseFirstVisibleChanges()
+        private void RaiseFirstVisibleChanges(Row oFirst)
         {
-            Row oFirst = FirstVisibleRow;
             if (oFirst != m_lastFirstVisibleRow)
             {
                 m_lastFirstVisibleRow = oFirst;
