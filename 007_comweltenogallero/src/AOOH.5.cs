@@ -14,7 +14,6 @@ using System.Xml.Linq;
 using Xceed.DockingWindows;
 using Xceed.Editors;
 using Xceed.Grid;
-using Xceed.Schema;
 using Xceed.Utils.Collections;
 
 namespace com.welteno.gallero

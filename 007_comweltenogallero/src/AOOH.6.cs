@@ -11,7 +11,6 @@ using com.prideren.omne.pronto;
 using Xceed.Grid;
 using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 using Xceed.Grid.Printing;
-using Xceed.Grid.Viewing;
 using Xceed.Grid.Editors;
 using System.Drawing;
 using com.prideren.omne.book;

@@ -11,14 +11,7 @@ using com.stabilit.sc.io;
 using Xceed.Editors;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using Xceed.Grid.Interop;
-using Xceed.Grid.Persistence;
-using Xceed.Grid.Persistence.Xml;
 using Xceed.Grid.Printing;
-using Xceed.Grid.Sample;
-using Xceed.Grid.Sample.VisualNavigator;
-using Xceed.Grid.Serializer.Xml;
-using Xceed.Ui.Localization;
 
 namespace com.welteno.gallero
 {

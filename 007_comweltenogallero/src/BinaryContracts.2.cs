@@ -9,7 +9,6 @@ using Xceed.Grid;
 using Xceed.Grid.Collections;
 using Xceed.UI;
 using Xceed.Utils.Collections;
-using Xceed.Utils.Graph;
 using com.prideren.omne;
 using com.prideren.omne.com;
 using com.prideren.omne.om;

@@ -9,7 +9,6 @@ using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using Xceed.Grid.Interfaces;
 using OmneStreamEngine.OmneDisplays;
 
 using com.prideren.omne;

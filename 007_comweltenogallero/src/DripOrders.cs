@@ -15,7 +15,6 @@ using com.omne.omneverseengine.common.model;
 using com.omne.omneverseengine.common.view;
 using com.omne.omneverseengine.common.constants;
 using Xceed.Grid;
-using Xceed.Grid.Descriptions;
 using Xceed.Grid.Editors;
 using com.omne.omneverseengine.common.constants.uiconstants;
 using com.omne.omneverseengine.common.broker.autotrader;

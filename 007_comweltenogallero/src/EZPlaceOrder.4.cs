@@ -5,7 +5,6 @@ using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.Editors;
 using Xceed.UI;
-using Xceed.Grid.DataServices;
 using System.Collections.Generic;
 
 namespace com.welteno.gallero

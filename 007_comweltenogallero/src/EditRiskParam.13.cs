@@ -13,9 +13,7 @@ using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using Xceed.Grid;
 using Xceed.Utils.Collections;
-using Xceed.UI.WinForms;
 using Xceed.Grid.Editors;
-using Xceed.UI.Data.Static;
 
 namespace com.welteno.gallero
 {

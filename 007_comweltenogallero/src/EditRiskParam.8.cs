@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing.Printing;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using Xceed.Grid.Viewers;
 using Xceed.Utils.Data;
 using Xceed.Utils.Collections;
 

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
-using Xceed.Grid.DataBinding.Filters;
 using Xceed.Utils.Collections;
 using ESCC = OmneExceptions.ExceptionStrConsts;
 

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Utils.Collections;
-using Xceed.Utils.UI;
 
 
 using com.prideren.omne;

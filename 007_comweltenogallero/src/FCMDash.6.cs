@@ -10,7 +10,6 @@ namespace com.welteno.gallero {
 
 	using Xceed.Grid;
 	using Xceed.Utils.Data;
-	using Xceed.Grid.Data;
 	using Xceed.Grid.Collections;
 
 	public partial class FCMDash:SavableForm, IUpdateSettings, INotification, ISavable {

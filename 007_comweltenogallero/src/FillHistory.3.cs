@@ -23,7 +23,6 @@ using com.prideren.print;
 using com.prideren.omnecomm;
 using System.Reflection;
 using com.prideren.omne.ws;
-using Xceed.UI.Misc;
 using com.prideren.omne.ose.rms;
 using com.prideren.sc;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Drawing;
-using Xceed.GHelper;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Xceed.Grid;
@@ -12,7 +11,6 @@ using System.Reflection;
 using System.Drawing.Drawing2D;
 using Microsoft.Win32;
 using Xceed.Editors;
-using Xceed.Utils.Files;
 using Xceed.Utils.Collections;
 
 

@@ -27,8 +27,6 @@ using System.Xml.Serialization;
 using Xceed.DockingWindows;
 using Xceed.Grid;
 using Xceed.UI;
-using Xceed.UI.Utils;
-using Xceed.UI.Utils.Filtering;
 using Xceed.Utils;
 
 namespace com.welteno.gallero

@@ -7,15 +7,10 @@ using System.Windows.Forms;
 using com.prideren.omne.om;
 
 using Xceed.Grid;
-using Xceed.Grid.DataCard;
 using Xceed.Grid.Editors;
 using Xceed.Grid.Collections;
-using Xceed.Grid.DataFilters;
 using Xceed.Editors;
-using Xceed.Tools;
-using Xceed.Tools.Persistence;
 using Xceed.Utils.Data;
-using Xceed.DockingWindows.PaneArea;
 using Xceed.DockingWindows;
 
 using Button = System.Windows.Forms.Button;

@@ -6,7 +6,6 @@ using System.Globalization;
 using Xceed.Grid;
 using Xceed.Grid.Printing;
 using Xceed.Grid.Editors;
-using Xceed.Grid.DataHelpers;
 using Xceed.Grid.Collections;
 
 namespace com.welteno.gallero

@@ -22,7 +22,6 @@ using System.Drawing.Drawing2D;
 
 using OmneCache;
 using Xceed.DockingWindows;
-using Xceed.DockingWindows.Themes;
 using System.Management;
 
 #endregion Using directives

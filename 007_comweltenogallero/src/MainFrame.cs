@@ -18,11 +18,9 @@ namespace com.welteno.gallero
   using com.prideren.omne.ovrsuperview;
   using Microsoft.VisualBasic;
   using Xceed.Grid;
-  using Xceed.UI.AutoAdjust;
   using com.welteno.gallero.src.com.welteno.gallero.Options;
   using System.Collections.Generic;
   using System.Text;
-  using Xceed.UI.Docking;
   using com.welteno.gallero.Widget;
 
   [Serializable()]

@@ -16,12 +16,7 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using Xceed.Grid.Interop;
-using Xceed.Grid.LinkedGrid;
 using Xceed.Grid.Printing;
-using Xceed.Grid.Suspend;
-using Xceed.Grid.Viewers;
-using Xceed.UI.Tooltip;
 
 namespace com.welteno.gallero
 {

@@ -70,9 +70,6 @@ using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
 using Xceed.Grid.Editors;
-using Xceed.Grid.Events;
-using Xceed.Utils.UI;
-using Xceed.Utils.Win32;
 using static com.prideren.omnestream.util.UtilComUI;
 namespace com.welteno.gallero
 {

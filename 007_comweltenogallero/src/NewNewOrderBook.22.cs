@@ -49,10 +49,6 @@ using Xceed.Grid;
 using Xceed.Grid.DataCards;
 using Xceed.Grid.Editors;
 using Xceed.Grid.Printing;
-using Xceed.Grid.Presenters;
-using Xceed.Grid.Selection;
-using Xceed.Grid.Sorting;
-using Xceed.UI.Docking;
 
 namespace com.welteno.gallero
 {

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xceed.DockingWindows;
 using Xceed.Grid;
-using Xceed.UI.Utils.NativeWin32;
 
 namespace com.welteno.gallero
 {

@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Xceed.Grid;
-using Xceed.Utils.Exceptions;
 using static com.prideren.gui.omne.OrderBookMod;
 
 namespace com.welteno.gallero

@@ -16,7 +16,6 @@ using com.prideren.omne.ose.acct;
 
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using Xceed.File.Excel;
 
 using OmneChannel;
 using ZomboCom;

@@ -42,7 +42,6 @@ using Xceed.UI;
 using Xceed.Utils.Data;
 using com.prideren.omne.comms.quote;
 using System.Reflection;
-using Xceed.Utils.UI;
 
 namespace com.welteno.gallero
 {

@@ -7,11 +7,8 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Configuration.Assemblies;
 
-using Xceed.UI.Windows;
 using Xceed.Grid;
-using Xceed.Grid.FormatRule;
 using Xceed.Grid.Editors;
-using Xceed.Grid.DataSources;
 
 using com.prideren.omne;
 using com.prideren.omne.ose;

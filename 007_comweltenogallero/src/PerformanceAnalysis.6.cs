@@ -6,7 +6,6 @@ using System.Collections.Concurrent;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Xceed.Grid;
-using Xceed.Grid.Interactivity;
 using Xceed.Grid.Editors;
 using prideren.omne.om.local;
 using com.prideren.omne.ose;

@@ -6,7 +6,6 @@ namespace com.welteno.gallero {
     using com.prideren.omne.utl;
     using Xceed.Grid;
     using Xceed.UI;
-    using Xceed.UI.Core;
 
     public partial class Preferences : KeyForm {
 

@@ -9,7 +9,6 @@ using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xceed.Grid;
-using Xceed.Grid.Panels;
 
 
 namespace com.welteno.gallero

@@ -2,7 +2,6 @@ using System;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.Grid.Printing;
-using Xceed.Grid.Persistence;
 using com.prideren.omne.obp;
 using com.prideren.rcp.common;
 using com.prideren.omne.om;

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Xceed.DockingWindows;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using Xceed.Grid.Exporters;
 
 namespace com.welteno.gallero
 {

@@ -9,13 +9,9 @@ using System.Text;
 using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Printing;
-using Xceed.Grid.Behaviors;
 using Xceed.Grid.Editors;
 using Xceed.Grid.DataCards;
 using Xceed.Grid.Collections;
-using Xceed.Grid.Globalization;
-using Xceed.Grid.Reports;
-using Xceed.Grid.Sorting;
 
 
 using OmneVerse;

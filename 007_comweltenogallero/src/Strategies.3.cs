@@ -20,7 +20,6 @@ using Xceed.Grid.Editors;
 using Xceed.Grid.Collections;
 using System.Linq;
 using System.Threading;
-using Xceed.Grid.Interactivity;
 
 namespace com.welteno.gallero
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Xceed.Grid;
-using Xceed.Grid.DataBinding;
 using Xceed.Utils.Collections;
 using Xceed.Grid.Editors;
 using com.prideren.omne.securities;

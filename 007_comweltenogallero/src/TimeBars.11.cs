@@ -12,13 +12,8 @@ namespace com.welteno.gallero
     using OmneStreamEngine;
     using Xceed.Grid;
     using Xceed.Grid.Editors;
-    using Xceed.Grid.Merging;
-    using Xceed.Grid.Interop;
-    using Xceed.Grid.Persistence;
     using Xceed.Grid.Printing;
     using Xceed.Grid.Serialization;
-    using Xceed.Grid.Statistics;
-    using Xceed.Grid.Utils;
     using Regex = System.Text.RegularExpressions.Regex;
     using Point = System.Drawing.Point;
     using Thread = System.Threading.Thread;

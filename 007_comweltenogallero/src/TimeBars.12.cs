@@ -10,8 +10,6 @@ using System.Management;
 using AxSTOCKCHARTXLib;
 using STOCKCHARTXLib;
 using Xceed.DockingWindows;
-using Xceed.DockingWindows.Floating;
-using Xceed.UI.Compatibility;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 

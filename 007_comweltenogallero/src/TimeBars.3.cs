@@ -4,7 +4,6 @@ using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using Xceed.UI.DropDown;
 using Phoenix;
 using ElneVo;
 using STOCKCHARTXLib;

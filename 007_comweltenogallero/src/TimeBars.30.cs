@@ -13,7 +13,6 @@ using com.prideren.omne.channel;
 using com.prideren.omne.controllers;
 using com.prideren.omne.utilities;
 using com.prideren.omne.rtd;
-using Xceed.Products.Ultimate.Docking;
 using com.prideren.omne.stx.swing;
 using System.Runtime.InteropServices;
 using ZomboCom;

@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using AxSTOCKCHARTXLib;
 using AxSelectorTool;
-using Xceed.Grid.LabelHeaders;
-using Xceed.Grid.MouseTracking;
 using Xceed.Grid;
 using Xceed.Editors;
 using MoneyDance;

@@ -6,10 +6,7 @@ using System.Drawing;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
 using Xceed.Grid.Editors;
-using Xceed.Grid.Panels;
-using Xceed.Grid.Serializer;
 using Xceed.Utils.Collections;
-using Xceed.Utils.XmlSerializer;
 
 namespace com.welteno.gallero
 {

@@ -10,7 +10,6 @@ using com.prideren.rapi;
 using com.prideren.welteno.api;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using Xceed.Grid.Scrolling;
 using Xceed.Utils.Collections;
 using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using com.prideren.omne.fcm;
 using com.prideren.omne.ose;
 using com.prideren.omne.pos;
-using Xceed.UI.Scrolling;
 
 namespace com.welteno.gallero {
    #region Body
