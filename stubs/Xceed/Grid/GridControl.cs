@@ -677,7 +677,7 @@ namespace Xceed.Grid
                 g.FillRectangle(oBrush, ClientRectangle);
             if (BackgroundImage != null) VisualGridElement.PaintImage(g, BackgroundImage, InnerClient, m_backgroundImageStyle);
             Rectangle oInner = InnerClient;
-            foreach (Line oLine in m_placed)
+            foreach (Line oLine in m_placed.ToArray())
             {
                 Rectangle oClip = m_scrollArea;
                 if (m_fixedHeaderRows.Contains(oLine.Row) || m_fixedFooterRows.Contains(oLine.Row)) oClip = oInner;
@@ -882,11 +882,23 @@ namespace Xceed.Grid
                 return;
             }
             VisualGridElement oElement = GetVisualGridElementAtPoint(e.Location);
-            Cursor = ResizableColumnAt(e.Location, oElement) != null ? Cursors.VSplit : Cursors.Default;
+            bool bResize = ResizableColumnAt(e.Location, oElement) != null;
+            if (bResize && m_savedCursor == null)
+            {
+                m_savedCursor = Cursor;
+                Cursor = Cursors.VSplit;
+            }
+            else if (!bResize && m_savedCursor != null)
+            {
+                Cursor = m_savedCursor;
+                m_savedCursor = null;
+            }
             SetHover(oElement);
             if (oElement != null) oElement.RaiseMouseMove(e);
             base.OnMouseMove(e);
         }
+
+        private Cursor m_savedCursor;
 
         private void SetHover(VisualGridElement oElement)
         {
