@@ -10,9 +10,7 @@ using com.prideren.rapi;
 using com.prideren.welteno.api;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using Xceed.Grid.Scrolling;
 using Xceed.Utils.Collections;
-using Panel = Xceed.Grid.Panel;
 using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 
 namespace com.welteno.gallero
