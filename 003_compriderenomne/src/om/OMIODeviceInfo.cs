@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using zlib;
 using com.prideren.omne;
 namespace com.prideren.omne.om
 {

@@ -1,6 +1,5 @@
 namespace com.prideren.omne.om
 {
-	using OMErrors = com.prideren.omne.OMErrors;
 	using System;
 
 

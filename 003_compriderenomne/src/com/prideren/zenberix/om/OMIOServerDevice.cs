@@ -1,8 +1,7 @@
 using System;
 using System.Threading;
-using com.prideren.zenberix;
 
-namespace com.prideren.zenberix.om
+namespace com.prideren.omne.om
 {
 	
 	public class OMIOServerDevice:OMIODevice

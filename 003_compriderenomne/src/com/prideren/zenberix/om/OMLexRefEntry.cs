@@ -1,6 +1,6 @@
 using System;
 
-namespace com.prideren.zenberix.om
+namespace com.prideren.omne.om
 {
 	/// <summary>
 	/// Holds one reference entry; all fields are set only in the constructor.

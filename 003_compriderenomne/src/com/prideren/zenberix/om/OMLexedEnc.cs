@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Threading;
 
-namespace com.prideren.zenberix.om
+namespace com.prideren.omne.om
 {
     public class OMLexedEnc : OMPageEnc
     {
@@ -18,7 +18,7 @@ namespace com.prideren.zenberix.om
         protected internal IList PRO_oLexRefList;
         protected internal bool PRO_bCheckPages;
 
-        public OMLexedEnc(DorbeMex oController, string sName)
+        public OMLexedEnc(OMNEVerse oController, string sName)
             : base(oController, sName)
         {
             initOMLexedEnc();

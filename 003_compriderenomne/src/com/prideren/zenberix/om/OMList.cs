@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Threading;
 
-namespace com.prideren.zenberix.om
+namespace com.prideren.omne.om
 {
     /// <summary>
     /// Maps each key to an ordered list of items. A key exists only while its list is non-empty,

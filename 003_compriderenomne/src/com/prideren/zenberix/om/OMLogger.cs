@@ -4,10 +4,9 @@ using System.Security;
 using System.Text;
 using System.Collections;
 using System.Threading;
-using com.prideren.zenberix;
 using System.Collections.Generic;
 
-namespace com.prideren.zenberix.om
+namespace com.prideren.omne.om
 {
     /// <summary>
     /// Sends log lines to the first log server that answers, and for log_file also appends them to

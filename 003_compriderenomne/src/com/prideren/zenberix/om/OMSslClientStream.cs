@@ -6,7 +6,7 @@ using System.Security.Authentication;
 using System.Security.Cryptography.X509Certificates;
 using System.IO;
 
-namespace com.prideren.zenberix.om
+namespace com.prideren.omne.om
 {
     /// <summary>
     /// Class representing an SSL/TLS network client stream.

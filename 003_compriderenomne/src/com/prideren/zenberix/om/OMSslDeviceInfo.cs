@@ -1,6 +1,6 @@
 using System;
 
-namespace com.prideren.zenberix.om
+namespace com.prideren.omne.om
 {
     /// <summary>
     /// SSL device property vessel
@@ -31,7 +31,7 @@ namespace com.prideren.zenberix.om
         /// <param name="sCertFile">the client certificate file</param>
         /// <param name="sCertName">authenticated peer name, as specified in the certificate stored in its certificate file (not SubjectName CN)</param>
         /// <param name="sEnvKey">the name of the environment key</param>
-        protected internal OMSslDeviceInfo(System.String sDeviceName, System.String sPhysicalName, System.String sProxyAddr, System.String sRelatedDevice, bool bBroadcast, OMStreamCallback oCallback, OMOpenCloseCallback oFinishOpen, OMOpenCloseCallback oStartClose, OMOpenCloseCallback oEndNotifier, System.String sSalvager, System.Object oContext, int iType, long lRecoverFrequency, System.String sRecoverDevice, DorbeMex oController, System.Threading.ThreadPriority iPriority, int iProtocol, int iEncoding, System.String sCertFile, System.String sCertName, System.String sEnvKey) : base(sDeviceName, sPhysicalName, sProxyAddr, sRelatedDevice, bBroadcast, oCallback, oFinishOpen, oStartClose, oEndNotifier, sSalvager, sEnvKey, oContext, iType, lRecoverFrequency, sRecoverDevice, oController, iPriority, iProtocol, iEncoding)
+        protected internal OMSslDeviceInfo(System.String sDeviceName, System.String sPhysicalName, System.String sProxyAddr, System.String sRelatedDevice, bool bBroadcast, OMStreamCallback oCallback, OMOpenCloseCallback oFinishOpen, OMOpenCloseCallback oStartClose, OMOpenCloseCallback oEndNotifier, System.String sSalvager, System.Object oContext, int iType, long lRecoverFrequency, System.String sRecoverDevice, OMNEVerse oController, System.Threading.ThreadPriority iPriority, int iProtocol, int iEncoding, System.String sCertFile, System.String sCertName, System.String sEnvKey) : base(sDeviceName, sPhysicalName, sProxyAddr, sRelatedDevice, bBroadcast, oCallback, oFinishOpen, oStartClose, oEndNotifier, sSalvager, sEnvKey, oContext, iType, lRecoverFrequency, sRecoverDevice, oController, iPriority, iProtocol, iEncoding)
         {
             OMsetCertFile(sCertFile);
             OMsetCertName(sCertName);

@@ -1,4 +1,4 @@
-namespace com.prideren.zenberix.om {
+namespace com.prideren.omne.om {
     /// <summary>
     /// Management of message - communication status variables
     /// </summary>

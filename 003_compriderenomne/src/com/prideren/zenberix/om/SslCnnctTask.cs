@@ -4,7 +4,7 @@ using System.IO;
 using System.Threading;
 using Thread = System.Threading.Thread;
 
-namespace com.prideren.zenberix.om
+namespace com.prideren.omne.om
 {
     class SslCnnctTask
     {
