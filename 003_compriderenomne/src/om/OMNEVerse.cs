@@ -7022,7 +7022,7 @@ public class OMNEVerse : OMPrimal, OMNotifier
         oEnc.OMaddPageRef("add_alias");
         oEnc.OMaddPageRef("remove_alias");
         oEnc.OMaddPageRef("list_aliases");
-        oEnc.OMaddPageRef("set_io_device_remote_info", "ok");
+        oEnc.OMaddPageRef("set_io_device_remote_info");
         oEnc.OMaddPageRef("display_hosts_black_list");
         oEnc.OMaddPageRef("delete_from_hosts_black_list");
         oEnc.OMaddPageRef("clear_hosts_black_list");

@@ -1,0 +1,26 @@
+using System;
+using com.prideren.omne.om;
+
+namespace com.prideren.omne.pages
+{
+    public class insert_into_broadcast_list : OMPage
+    {
+        public insert_into_broadcast_list()
+        {
+            OMsetHelp("MNM_DEVICE_NAME 1 data\n");
+        }
+
+        public override void OMrunPage(OMNEVerse oVerse, string sCurDevice, OMNM oReadNM,
+                                       OMMessage oWriteMsg, string sLang)
+        {
+            string sDevice = getParam(oReadNM, OMFieldIds.MNM_DEVICE_NAME);
+
+            oVerse.OMinsertIntoBroadcastList(sDevice);
+
+            if (sLang.CompareTo("english") == 0)
+            {
+                appendText(oWriteMsg, new OMNM(), "Device " + sDevice + " has been inserted into the broadcast list.\n");
+            }
+        }
+    }
+}
