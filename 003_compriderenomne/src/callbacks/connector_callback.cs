@@ -5,6 +5,7 @@ using OMErrors = com.prideren.omne.om.OMErrors;
 using OMException = com.prideren.omne.om.OMException;
 using OMMisc = com.prideren.omne.om.OMMisc;
 using OMServerStream = com.prideren.omne.om.OMServerStream;
+using OMStatus = com.prideren.omne.om.OMStatus;
 using OMTags = com.prideren.omne.om.OMTags;
 
 namespace com.prideren.omne.callbacks
@@ -21,13 +22,13 @@ namespace com.prideren.omne.callbacks
 
     public override void OMcall (String sDeviceName, OMServerStream oServer, object oContext)
     {
-      OMDeviceInfo oDevice = PRO_oVerse.OMgetDeviceInState(sDeviceName, OMTags.OPEN_PENDING, OMTags.OMNE_CONNECTOR, false);
+      OMDeviceInfo oDevice = PRO_oVerse.OMgetDeviceInState(sDeviceName, OMStatus.DEVICE_STATE_ANY, OMDeviceInfo.CONNECTOR_DEVICE, false);
       if (oDevice == null)
       {
         throw OMErrors.OMcreate(OMTags.BAD_PARAMETER, this, "OMcall");
       }
-      // The device must already be accepted; an unaccepted one is refused here.
-      if (oDevice.OMgetState() != OMTags.AUTH_ACCEPT)
+      // The connector must be open.
+      if (oDevice.OMgetState() != OMStatus.DEVICE_OPEN)
       {
         throw OMErrors.OMcreate(OMTags.NULL_POINTER, this, "OMcall");
       }

@@ -21,6 +21,9 @@ namespace com.prideren.omne.om
         // Category for this page
         protected internal string PRO_sCategory;
 
+        // initial capacity of the text buffers pages build their replies in
+        protected internal const int PRO_sPageBuffSize = 4096;
+
         // constructor
         public OMPage()
         {

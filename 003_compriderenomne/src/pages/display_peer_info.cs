@@ -3,7 +3,6 @@ namespace com.prideren.omne.pages
 	using System.Text;
 	using OMError = com.prideren.omne.om.OMError;
 	using OMErrors = com.prideren.omne.om.OMErrors;
-	using OMISConnectorDeviceInfo = com.prideren.omne.om.OMISConnectorDeviceInfo;
 	using OMIODeviceInfo = com.prideren.omne.om.OMIODeviceInfo;
 	using OMMessage = com.prideren.omne.om.OMMessage;
 	using OMNEVerse = com.prideren.omne.om.OMNEVerse;
@@ -137,15 +136,15 @@ namespace com.prideren.omne.pages
 				}
 				if (bFilterEnabled)
 				{
-					if (oDvInfo.OMgetType() == OMDeviceInfo.OM_IODEVICE)
+					if (oDvInfo.OMgetType() == OMDeviceInfo.IO_DEVICE)
 					{
-						if (oDvInfo.OMgetState() == OMStatus.OM_ENABLED)
+						if (oDvInfo.OMgetState() == OMStatus.DEVICE_OPEN)
 						{
 							dumpSpecifiedDeviceInfo(oDvInfo, sbPageText);
 						}
 					}
 					// The scan stops on the first name match even when that device is not an
-					// enabled IO device, which then leaves the page empty.
+					// open IO device, which then leaves the page empty.
 					if (bGetFirst)
 					{
 						bStopSearch = true;
@@ -174,7 +173,7 @@ namespace com.prideren.omne.pages
 			oDvInfoIO = (OMIODeviceInfo) oDvInfo;
 			iIOType = oDvInfoIO.OMgetIOType();
 
-			if (iIOType != OMIODeviceInfo.OM_SOCKET_CLIENT && iIOType != OMIODeviceInfo.OM_SOCKET_SERVER)
+			if (iIOType != OMIODeviceInfo.CLIENT_TYPE && iIOType != OMIODeviceInfo.SERVER_TYPE)
 			{
 				return;
 			}
@@ -192,10 +191,10 @@ namespace com.prideren.omne.pages
 
 			switch (iIOType)
 			{
-				case OMIODeviceInfo.OM_SOCKET_CLIENT:
+				case OMIODeviceInfo.CLIENT_TYPE:
 					oData.Append("                   Io Type : socket client\n");
 					break;
-				case OMIODeviceInfo.OM_SOCKET_SERVER:
+				case OMIODeviceInfo.SERVER_TYPE:
 					oData.Append("                   Io Type : socket server\n");
 					break;
 			}

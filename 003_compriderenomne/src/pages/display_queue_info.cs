@@ -131,7 +131,7 @@ namespace com.prideren.omne.pages
 				if (bFilterEnabled)
 				{
 					// Unlike the peer page, queues are listed whatever their state.
-					if (oDvInfo.OMgetType() == OMDeviceInfo.OM_QUEUEDEVICE)
+					if (oDvInfo.OMgetType() == OMDeviceInfo.QUEUE_DEVICE)
 					{
 						dumpSpecifiedDeviceInfo(oDvInfo, sbPageText);
 					}

@@ -11,6 +11,7 @@ namespace com.prideren.omne.pages
 	using OMRequest = com.prideren.omne.om.OMRequest;
 	using request_handler_callback = com.prideren.omne.callbacks.request_handler_callback;
 	using OMDeviceInfo = com.prideren.omne.om.OMDeviceInfo;
+	using OMStatus = com.prideren.omne.om.OMStatus;
 	using OMList = com.prideren.omne.om.OMList;
 
 	/// <summary>
@@ -46,7 +47,7 @@ namespace com.prideren.omne.pages
 
 			// The device name is required here, unlike the optional filters on the listing pages.
 			sDeviceAttr = OMPage.getParam(oReadNM, OMNM.MNM_DEVICE_NAME);
-			OMDeviceInfo oDvInfo = oVerse.OMgetDeviceInState(sDeviceAttr, OMDeviceInfo.OM_STOPPED, OMDeviceInfo.OM_ENABLED, false);
+			OMDeviceInfo oDvInfo = oVerse.OMgetDeviceInState(sDeviceAttr, OMStatus.DEVICE_STATE_ANY, OMDeviceInfo.ANY_DEVICE, false);
 			if (oDvInfo == null)
 			{
 				// Fails when the device is not found in the requested state range.

@@ -129,7 +129,7 @@ namespace com.prideren.omne.pages
 				if (bFilterEnabled)
 				{
 					// Timers are listed whatever their state.
-					if (oDvInfo.OMgetType() == OMDeviceInfo.OM_TIMERDEVICE)
+					if (oDvInfo.OMgetType() == OMDeviceInfo.TIMER_DEVICE)
 					{
 						dumpSpecifiedDeviceInfo(oDvInfo, sbPageText);
 					}

@@ -5,6 +5,7 @@ namespace com.prideren.omne.pages
 	using OMNM = com.prideren.omne.om.OMNM;
 	using OMPage = com.prideren.omne.om.OMPage;
 	using OMDeviceInfo = com.prideren.omne.om.OMDeviceInfo;
+	using OMStatus = com.prideren.omne.om.OMStatus;
 	using OMErrors = com.prideren.omne.om.OMErrors;
 	using OMError = com.prideren.omne.om.OMError;
 
@@ -23,7 +24,7 @@ namespace com.prideren.omne.pages
 		{
 			string sInpDevice = OMPage.getParam(oReadNM, OMNM.MNM_DEVICE_NAME);
 
-			OMDeviceInfo oDvInfo = oVerse.OMgetDeviceInState(sInpDevice, OMDeviceInfo.OM_STOPPED, OMDeviceInfo.OM_ENABLED, false);
+			OMDeviceInfo oDvInfo = oVerse.OMgetDeviceInState(sInpDevice, OMStatus.DEVICE_STATE_ANY, OMDeviceInfo.ANY_DEVICE, false);
 			if (oDvInfo == null)
 			{
 				// Fails when the named device is not found in the requested state range.
@@ -32,10 +33,10 @@ namespace com.prideren.omne.pages
 
 			switch (oDvInfo.OMgetType())
 			{
-				case OMDeviceInfo.OM_IODEVICE:
+				case OMDeviceInfo.IO_DEVICE:
 					oVerse.OMenableInput(sInpDevice);
 					break;
-				case OMDeviceInfo.OM_ISCONNECTOR:
+				case OMDeviceInfo.CONNECTOR_DEVICE:
 					oVerse.OMenableConnector(sInpDevice);
 					break;
 				default:

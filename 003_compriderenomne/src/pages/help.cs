@@ -79,7 +79,7 @@ namespace com.prideren.omne.pages
 
 			System.Collections.IList oSrtdCatLst = new System.Collections.ArrayList();
 
-			if (oEnc.OMgetType() != OMEnc.OM_EXTERNAL)
+			if (oEnc.OMgetType() != OMEnc.PAGE_TYPE)
 			{
 				return;
 			}

@@ -29,8 +29,8 @@ namespace com.prideren.omne.pages
 
             OMDeviceInfo oDevice =
                 oVerse.OMgetDeviceInState(sDevice,
-                                          OMDeviceInfo.OM_DEV_UNKNOWN,
-                                          OMDeviceInfo.OM_STATE_INITED, false);
+                                          OMStatus.DEVICE_STATE_ANY,
+                                          OMDeviceInfo.ANY_DEVICE, false);
             if (oDevice == null)
             {
                 throw OMErrors.OMcreate(OMErrors.OME_INVALID_DEV_REF, this,

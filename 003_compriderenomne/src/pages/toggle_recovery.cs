@@ -20,8 +20,8 @@ namespace com.prideren.omne.pages
             sDevice = getParam(oReadNM, OMField.MNM_DEVICE_NAME);
             oDevice =
                 (OMDeviceInfo)(oVerse.OMgetDeviceInState(sDevice,
-                                                         OMDeviceInfo.OM_DEV_UNKNOWN,
-                                                         OMDeviceInfo.OM_STATE_INITED,
+                                                         OMStatus.DEVICE_STATE_ANY,
+                                                         OMDeviceInfo.ANY_DEVICE,
                                                          true));
             if(oDevice == null)
             {

@@ -22,8 +22,8 @@ namespace com.prideren.omne.pages
             
             sDevice = getParam(oReadNM, OMField.MNM_DEVICE_NAME);
             oDevice = (OMDeviceInfo)oVerse.OMgetDeviceInState(sDevice,
-                                                              OMDeviceInfo.OM_DEV_UNKNOWN,
-                                                              OMDeviceInfo.OM_STATE_INITED, false);
+                                                              OMStatus.DEVICE_STATE_ANY,
+                                                              OMDeviceInfo.ANY_DEVICE, false);
             if (oDevice == null)
             {
                 throw OMErrors.OMcreate(OMErrors.OME_INVALID_DEV_REF, this,
@@ -32,9 +32,7 @@ namespace com.prideren.omne.pages
             
             switch(oDevice.OMgetType())
             {
-                case OMDeviceInfo.OM_DEV_SERVER:
-                case OMDeviceInfo.OM_DEV_CLIENT:
-                case OMDeviceInfo.OM_DEV_SYNCH_IO:
+                case OMDeviceInfo.IO_DEVICE:
                     oSvrCB = (OMStdCB)oDevice.OMgetCallback();
                     if (oSvrCB.OMgetPageEnc() != null)
                     {
@@ -42,7 +40,7 @@ namespace com.prideren.omne.pages
                     }
                     oSvrCB.OMsetPageEnc(null);
                     break;
-                case OMDeviceInfo.OM_DEV_CONNECTOR:
+                case OMDeviceInfo.CONNECTOR_DEVICE:
                     ((OMStdCnnctrCB)oDevice.OMgetCallback()).OMunsetStreamEnc();
                     break;
                 default:
