@@ -21,7 +21,7 @@ namespace com.prideren.omne.callbacks
       bool bNext = oNm.OMfirst();
       while (bNext)
       {
-        runRequest(PRO_oVerse, (OMPageEnc)OMgetPageEnc(), sDeviceName, oNm, oWriteMsg);
+        runRequest(PRO_oVerse, OMgetPageEnc(), sDeviceName, oNm, oWriteMsg);
         bNext = oNm.OMnext();
       }
       if (oWriteMsg.OMgetMsgLen() > 0)

@@ -7,6 +7,7 @@ namespace com.prideren.omne.pages
 	using OMMessage = com.prideren.omne.om.OMMessage;
 	using OMNEVerse = com.prideren.omne.om.OMNEVerse;
 	using OMNM = com.prideren.omne.om.OMNM;
+	using OMFieldIds = com.prideren.omne.om.OMFieldIds;
 	using OMPage = com.prideren.omne.om.OMPage;
 	using OMDeviceInfo = com.prideren.omne.om.OMDeviceInfo;
 	using OMStatus = com.prideren.omne.om.OMStatus;
@@ -53,10 +54,10 @@ namespace com.prideren.omne.pages
 			// wins and the rest are ignored.
 			if (!bEnableFilter)
 			{
-				sInpParm = OMPage.getOptParam(oReadNM, OMNM.MNM_DEVICE_NAME);
+				sInpParm = OMPage.getOptParam(oReadNM, OMFieldIds.MNM_DEVICE_NAME);
 				if (sInpParm.Length != 0)
 				{
-					iFieldTag = OMNM.MNM_DEVICE_NAME;
+					iFieldTag = OMFieldIds.MNM_DEVICE_NAME;
 					// A device name is taken to identify one device, so the scan stops at the
 					// first match.
 					bGetFirst = true;
@@ -65,30 +66,30 @@ namespace com.prideren.omne.pages
 			}
 			if (!bEnableFilter)
 			{
-				sInpParm = OMPage.getOptParam(oReadNM, OMNM.MNM_DEVICE_AKA);
+				sInpParm = OMPage.getOptParam(oReadNM, OMFieldIds.MNM_DEVICE_AKA);
 				if (sInpParm.Length != 0)
 				{
-					iFieldTag = OMNM.MNM_DEVICE_AKA;
+					iFieldTag = OMFieldIds.MNM_DEVICE_AKA;
 					bGetFirst = false;
 					bEnableFilter = true;
 				}
 			}
 			if (!bEnableFilter)
 			{
-				sInpParm = OMPage.getOptParam(oReadNM, OMNM.MNM_GROUP_NAME);
+				sInpParm = OMPage.getOptParam(oReadNM, OMFieldIds.MNM_GROUP_NAME);
 				if (sInpParm.Length != 0)
 				{
-					iFieldTag = OMNM.MNM_GROUP_NAME;
+					iFieldTag = OMFieldIds.MNM_GROUP_NAME;
 					bGetFirst = false;
 					bEnableFilter = true;
 				}
 			}
 			if (!bEnableFilter)
 			{
-				sInpParm = OMPage.getOptParam(oReadNM, OMNM.MNM_DEVICE_CATEGORY);
+				sInpParm = OMPage.getOptParam(oReadNM, OMFieldIds.MNM_DEVICE_CATEGORY);
 				if (sInpParm.Length != 0)
 				{
-					iFieldTag = OMNM.MNM_DEVICE_CATEGORY;
+					iFieldTag = OMFieldIds.MNM_DEVICE_CATEGORY;
 					bGetFirst = false;
 					bEnableFilter = true;
 				}
@@ -104,16 +105,16 @@ namespace com.prideren.omne.pages
 				{
 					switch (iFieldTag)
 					{
-						case OMNM.MNM_DEVICE_NAME:
+						case OMFieldIds.MNM_DEVICE_NAME:
 							sDeviceAttr = oDvInfo.OMgetDeviceName();
 							break;
-						case OMNM.MNM_DEVICE_AKA:
+						case OMFieldIds.MNM_DEVICE_AKA:
 							sDeviceAttr = oDvInfo.OMgetAka();
 							break;
-						case OMNM.MNM_GROUP_NAME:
+						case OMFieldIds.MNM_GROUP_NAME:
 							sDeviceAttr = oDvInfo.OMgetGroupName();
 							break;
-						case OMNM.MNM_DEVICE_CATEGORY:
+						case OMFieldIds.MNM_DEVICE_CATEGORY:
 							sDeviceAttr = oDvInfo.OMgetCategory();
 							break;
 						default:

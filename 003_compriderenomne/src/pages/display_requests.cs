@@ -7,6 +7,7 @@ namespace com.prideren.omne.pages
 	using OMMessage = com.prideren.omne.om.OMMessage;
 	using OMNEVerse = com.prideren.omne.om.OMNEVerse;
 	using OMNM = com.prideren.omne.om.OMNM;
+	using OMFieldIds = com.prideren.omne.om.OMFieldIds;
 	using OMPage = com.prideren.omne.om.OMPage;
 	using OMRequest = com.prideren.omne.om.OMRequest;
 	using request_handler_callback = com.prideren.omne.callbacks.request_handler_callback;
@@ -46,7 +47,7 @@ namespace com.prideren.omne.pages
 			}
 
 			// The device name is required here, unlike the optional filters on the listing pages.
-			sDeviceAttr = OMPage.getParam(oReadNM, OMNM.MNM_DEVICE_NAME);
+			sDeviceAttr = OMPage.getParam(oReadNM, OMFieldIds.MNM_DEVICE_NAME);
 			OMDeviceInfo oDvInfo = oVerse.OMgetDeviceInState(sDeviceAttr, OMStatus.DEVICE_STATE_ANY, OMDeviceInfo.ANY_DEVICE, false);
 			if (oDvInfo == null)
 			{

@@ -3,6 +3,7 @@ namespace com.prideren.omne.pages
 	using OMMessage = com.prideren.omne.om.OMMessage;
 	using OMNEVerse = com.prideren.omne.om.OMNEVerse;
 	using OMNM = com.prideren.omne.om.OMNM;
+	using OMFieldIds = com.prideren.omne.om.OMFieldIds;
 	using OMPage = com.prideren.omne.om.OMPage;
 
 	/// <summary>
@@ -18,7 +19,7 @@ namespace com.prideren.omne.pages
 
 		public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM, OMMessage oWriteMsg, string sLang)
 		{
-			oVerse.OMdropQueue(OMPage.getParam(oReadNM, OMNM.MNM_DEVICE_NAME));
+			oVerse.OMdropQueue(OMPage.getParam(oReadNM, OMFieldIds.MNM_DEVICE_NAME));
 		}
 	}
 }

@@ -3,6 +3,7 @@ namespace com.prideren.omne.pages
 	using OMMessage = com.prideren.omne.om.OMMessage;
 	using OMNEVerse = com.prideren.omne.om.OMNEVerse;
 	using OMNM = com.prideren.omne.om.OMNM;
+	using OMFieldIds = com.prideren.omne.om.OMFieldIds;
 	using OMPage = com.prideren.omne.om.OMPage;
 	using OMDeviceInfo = com.prideren.omne.om.OMDeviceInfo;
 	using OMStatus = com.prideren.omne.om.OMStatus;
@@ -22,7 +23,7 @@ namespace com.prideren.omne.pages
 
 		public override void OMrunPage(OMNEVerse oVerse, string sCurDevice, OMNM oReadNM, OMMessage oWriteMsg, string sLang)
 		{
-			string sInpDevice = OMPage.getParam(oReadNM, OMNM.MNM_DEVICE_NAME);
+			string sInpDevice = OMPage.getParam(oReadNM, OMFieldIds.MNM_DEVICE_NAME);
 
 			OMDeviceInfo oDvInfo = oVerse.OMgetDeviceInState(sInpDevice, OMStatus.DEVICE_STATE_ANY, OMDeviceInfo.ANY_DEVICE, false);
 			if (oDvInfo == null)

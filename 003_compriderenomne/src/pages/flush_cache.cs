@@ -3,6 +3,7 @@ namespace com.prideren.omne.pages
 	using OMMessage = com.prideren.omne.om.OMMessage;
 	using OMNEVerse = com.prideren.omne.om.OMNEVerse;
 	using OMNM = com.prideren.omne.om.OMNM;
+	using OMFieldIds = com.prideren.omne.om.OMFieldIds;
 	using OMPage = com.prideren.omne.om.OMPage;
 
 	/// <summary>
@@ -17,7 +18,7 @@ namespace com.prideren.omne.pages
 
 		public override void OMrunPage(OMNEVerse oVerse, string sCurDevice, OMNM oReadNM, OMMessage oWriteMsg, string sLang)
 		{
-			string sEncName = OMPage.getParam(oReadNM, OMNM.MNM_ENCYCLOPAEDIA_NAME);
+			string sEncName = OMPage.getParam(oReadNM, OMFieldIds.MNM_ENC_NAME);
 			oVerse.OMgetEnc(sEncName).OMflushCache();
 		}
 	}

@@ -7,6 +7,7 @@ namespace com.prideren.omne.pages
 	using OMMessage = com.prideren.omne.om.OMMessage;
 	using OMNEVerse = com.prideren.omne.om.OMNEVerse;
 	using OMNM = com.prideren.omne.om.OMNM;
+	using OMFieldIds = com.prideren.omne.om.OMFieldIds;
 	using OMPage = com.prideren.omne.om.OMPage;
 
 	/// <summary>
@@ -37,9 +38,9 @@ namespace com.prideren.omne.pages
 
 			// The encyclopaedia name is optional, and an empty field count means all
 			// encyclopaedias are listed.
-			if (oReadNM.OMgetFieldCount(OMNM.MNM_ENCYCLOPAEDIA_NAME) > 0)
+			if (oReadNM.OMgetFieldCount(OMFieldIds.MNM_ENC_NAME) > 0)
 			{
-				sEncName = OMPage.getParam(oReadNM, OMNM.MNM_ENCYCLOPAEDIA_NAME);
+				sEncName = OMPage.getParam(oReadNM, OMFieldIds.MNM_ENC_NAME);
 
 				if ((oEnc = oVerse.OMgetEnc(sEncName)) == null)
 				{
