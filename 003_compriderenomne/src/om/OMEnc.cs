@@ -30,6 +30,7 @@ namespace com.prideren.omne.om
         /// </summary>
         public const int CALLBACK_TYPE = 1;
         public const int PAGE_TYPE = 2;
+        public const int OM_EXTERNAL = PAGE_TYPE;
 
         protected internal string PRO_sName;
         protected internal ArrayList PRO_oPackageList;

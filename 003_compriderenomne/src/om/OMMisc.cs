@@ -27,6 +27,11 @@ public class OMMisc {
     //
     public const char CFG_ENTRY_SEPARATOR = '=';
 
+    // formats of OMgetFmtTime and the trace level of information
+    public const int OM_DATE_ONLY = 1;
+    public const int OM_TIME_ONLY = 3;
+    public const int LOG_INFO = 10;
+
     public const String CFG_ENTRY_LIC_SRVR      = "license_server";
     public const String CFG_ENTRY_CFG_SRVR      = "configuration_server";
     public const String CFG_READ_TIMEOUT        = "read_timeout";

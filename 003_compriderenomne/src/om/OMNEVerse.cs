@@ -29,6 +29,8 @@ public class OMNEVerse : OMPrimal, OMNotifier
 
     public const string PAGES_ENC_NAME = "pages_encyclopaedia";
     public const string CALLBACKS_ENC_NAME = "callbacks_encyclopaedia";
+    public const string STD_PAGE_OBJ = PAGES_ENC_NAME;
+    public const string STD_CBK_OBJ = CALLBACKS_ENC_NAME;
 
     public const string SALVAGER_CALLBACK = "salvager_callback";
     public const string ADMIN_CALLBACK = "standard_admin_callback";
