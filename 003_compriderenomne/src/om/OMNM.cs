@@ -20,11 +20,6 @@ namespace com.prideren.omne.om
     /// skipped by parseField.
     /// </summary>
     public const int MAX_FIELD_ID = 65534;
-    public const int MNM_DEVICE_NAME = OMFieldIds.MNM_DEVICE_NAME;
-    public const int MNM_DEVICE_AKA = OMFieldIds.MNM_DEVICE_AKA;
-    public const int MNM_DEVICE_CATEGORY = OMFieldIds.MNM_DEVICE_CATEGORY;
-    public const int MNM_GROUP_NAME = OMFieldIds.MNM_GROUP_NAME;
-    public const int MNM_ENCYCLOPAEDIA_NAME = OMFieldIds.MNM_ENC_NAME;
 
     // protected vars
     protected internal const int MESSAGE_TYPE_HEADER_LEN = 2;
