@@ -30,8 +30,8 @@ namespace com.prideren.omne.pages
 			sbDataBuff.Append("     Unique Name : " + oVerse.OMgetUniqueName() + "\n");
 			sbDataBuff.Append("        Category : " + OMMisc.OMgetProcCategory() + "\n");
 			sbDataBuff.Append("    Machine Name : " + OMMisc.OMgetHostName() + "\n");
-			sbDataBuff.Append("      Start Date : " + OMMisc.OMgetFmtTime(oVerse.OMgetStartTime(), 1) + "\n");
-			sbDataBuff.Append("      Start Time : " + OMMisc.OMgetFmtTime(oVerse.OMgetStartTime(), 3) + "\n");
+			sbDataBuff.Append("      Start Date : " + OMMisc.OMgetFmtTime(oVerse.OMgetStartTime(), OMMisc.OM_DATE_ONLY) + "\n");
+			sbDataBuff.Append("      Start Time : " + OMMisc.OMgetFmtTime(oVerse.OMgetStartTime(), OMMisc.OM_TIME_ONLY) + "\n");
 			sbDataBuff.Append("      Process ID : " + Process.GetCurrentProcess().Id + "\n");
 			sbDataBuff.Append("  Reaper Enabled : " + oVerse.OMgetRecoverableFlag() + "\n");
 			sbDataBuff.Append(" Logging Enabled : " + oVerse.OMloggingEnabled() + "\n");

@@ -28,8 +28,8 @@ namespace com.prideren.omne.pages
 			// The fraction of a second is truncated before the elapsed time is formatted.
 			long lElapsed = (long) timeDiff.TotalSeconds;
 
-			sbDataBuff.Append("      Start Date : " + OMMisc.OMgetFmtTime(oVerse.OMgetStartTime(), 1) + "\n");
-			sbDataBuff.Append("      Start Time : " + OMMisc.OMgetFmtTime(oVerse.OMgetStartTime(), 3) + "\n");
+			sbDataBuff.Append("      Start Date : " + OMMisc.OMgetFmtTime(oVerse.OMgetStartTime(), OMMisc.OM_DATE_ONLY) + "\n");
+			sbDataBuff.Append("      Start Time : " + OMMisc.OMgetFmtTime(oVerse.OMgetStartTime(), OMMisc.OM_TIME_ONLY) + "\n");
 			sbDataBuff.Append("\n");
 
 			sbDataBuff.Append("         Elapsed : " + OMMisc.OMelapsed(lElapsed));

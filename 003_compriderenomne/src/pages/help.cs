@@ -80,7 +80,7 @@ namespace com.prideren.omne.pages
 
 			System.Collections.IList oSrtdCatLst = new System.Collections.ArrayList();
 
-			if (oEnc.OMgetType() != OMEnc.PAGE_TYPE)
+			if (oEnc.OMgetType() != OMEnc.OM_EXTERNAL)
 			{
 				return;
 			}
