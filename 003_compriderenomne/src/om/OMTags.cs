@@ -27,10 +27,7 @@ namespace com.prideren.omne.om
         // message type of an OMNM written to an OMMessage
         public const int OMNE_MSGTYPE = 1;
 
-        // device type and states as connector callbacks ask for them
-        public const int OMNE_CONNECTOR = OMDeviceInfo.CONNECTOR_DEVICE;
-        public const int OPEN_PENDING = OMStatus.DEVICE_STATE_ANY;
-        public const int AUTH_ACCEPT = OMStatus.DEVICE_OPEN;
+        // type of an SSL client device
         public const int OM_SSL_CLIENT_DEVICE = OMIODeviceInfo.CLIENT_TYPE;
 
         // authentication handshake: 2 tag bytes open each message
