@@ -36,12 +36,14 @@ namespace com.prideren.omne.callbacks
       bool bNext = oNm.OMfirst();
       while (bNext)
       {
+        // requests keep the replies they consume, so each gets a copy of the walked message
+        OMNM oRp = oNm.OMcopy();
         lock (PRI_oRqList)
         {
           OMRequest oRq = (OMRequest)PRI_oRqList.OMgetFirstItem();
           while (oRq != null)
           {
-            if (oRq.OMconsume(oNm))
+            if (oRq.OMconsume(oRp))
             {
               if (oRq.OMisDone())
               {
