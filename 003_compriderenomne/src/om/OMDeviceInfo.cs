@@ -23,6 +23,10 @@ namespace com.prideren.omne.om
         /// <summary>
         ///         Can be any of the above types. </summary>
         public const int ANY_DEVICE = 6;
+        /// <summary>
+        ///         State of a descriptor whose device is being built, and of one whose build failed. </summary>
+        public const int OM_DVINFO_IOINIT = OMStatus.DEVICE_OPEN_IN_PROGRESS;
+        public const int OM_DVINFO_ERROR = OMStatus.DEVICE_CLOSED;
 
         protected internal int PRO_iType;
         protected internal string PRO_sDeviceName;

@@ -18,6 +18,9 @@ namespace com.prideren.omne.om
 		public const int SERVER_TYPE = 2;
 		public const int INPUT_FILE_TYPE = 3;
 		public const int OUTPUT_FILE_TYPE = 4;
+		// state while the device is being built, and after its build failed
+		public const int IO_IDLE = OMStatus.DEVICE_OPEN_IN_PROGRESS;
+		public const int IO_SUISPENDED = OMStatus.DEVICE_CLOSED;
 		
 		protected internal int PRO_iIOType;
 		protected internal long PRO_lRecoverFrequency;
