@@ -10,10 +10,10 @@ namespace com.prideren.omne.om
     {
         // IO devices
         public const int IO_CLIENT = OMIODeviceInfo.CLIENT_TYPE;
-        public const int IO_BLOCK = 1;
-        public const int IO_NONBLOCK = 2;
-        public const int IO_PROT_NORMAL = 1;
-        public const int IO_PROT_TNL = 2;
+        public const int IO_BLOCK = 11;
+        public const int IO_NONBLOCK = 10;
+        public const int IO_PROT_NORMAL = 17;
+        public const int IO_PROT_TNL = 18;
         public const int ALL_STREAM_ACCESS = OMTags.OM_PASS_NORMAL;
         public const int ENCODING_BINARY = OMTags.OM_ENCODED_BIN;
         public const int ENCODING_TEXT = OMTags.OM_ENCODED_UNI;
