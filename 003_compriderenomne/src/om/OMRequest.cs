@@ -28,6 +28,7 @@ namespace com.prideren.omne.om
         protected internal OMNM PRO_oRqNM;
         protected internal string PRO_sRequest;
         protected internal string PRO_sId;
+        protected internal bool PRO_bKeyed;
         protected internal bool PRO_bStoreMsgs;
         protected internal bool PRO_bAutoResume;
         protected internal object PRO_oContext;
@@ -61,6 +62,7 @@ namespace com.prideren.omne.om
             {
                 PRO_sId = Convert.ToString(OMMisc.OMnextSeqNum());
             }
+            PRO_bKeyed = bAddKey;
             PRO_bStoreMsgs = bStoreMsgs;
             PRO_bAutoResume = bAutoResume;
             PRO_oContext = oContext;
@@ -96,7 +98,7 @@ namespace com.prideren.omne.om
             {
                 throw OMErrors.OMcreate(11, this, "OMsetRqNM");
             }
-            if (PRO_sId != null && PRO_oRqNM.OMgetFieldCount(OMFieldIds.MNM_USER_MSG) > 0)
+            if (PRO_bKeyed)
             {
                 oRqNM.OMaddData(OMFieldIds.MNM_USER_MSG, PRO_sId);
             }
@@ -208,12 +210,19 @@ namespace com.prideren.omne.om
 
         /// <summary>
         /// Takes a reply message. False when the message is no reply to this request: it has no
-        /// field 32767, names another request while the maximum reply count is 0, or comes after
-        /// the request is done.
+        /// field 32767, carries another request's key, names another request while the maximum
+        /// reply count is 0, or comes after the request is done.
         /// </summary>
         public virtual bool OMconsume(OMNM oNm)
         {
+            int iKeys;
+
             if (oNm == null || oNm.OMgetFieldCount(OMFieldIds.MNM_RESPONSE) == 0)
+            {
+                return false;
+            }
+            if (PRO_bKeyed && (iKeys = oNm.OMgetFieldCount(OMFieldIds.MNM_USER_MSG)) > 0 &&
+                PRO_sId.CompareTo(oNm.OMgetDataString(OMFieldIds.MNM_USER_MSG, iKeys - 1)) != 0)
             {
                 return false;
             }

@@ -20,6 +20,7 @@ namespace com.prideren.omne.om
     {
         public const char CELL_SEPARATOR = '|';
         public const string LIC_SRVR_ENV = "MML_LIC_SRVR_ADDR";
+        public const string KEYED_HEADER = "#OMTbl\n";
 
         protected internal IList PRO_oRows = new ArrayList();
 
@@ -115,18 +116,23 @@ namespace com.prideren.omne.om
             {
                 throw OMErrors.OMcreate(1001, this, "OMloadTbl");
             }
+            string sText = null;
             try
             {
                 using (ICryptoTransform oDecryptor = cipher(sKey).CreateDecryptor())
                 {
-                    parse(Encoding.UTF8.GetString(oDecryptor.TransformFinalBlock(ayData, 0, ayData.Length)));
+                    sText = Encoding.UTF8.GetString(oDecryptor.TransformFinalBlock(ayData, 0, ayData.Length));
                 }
             }
             catch (CryptographicException)
             {
-                // written with another key
+            }
+            // written with another key
+            if (sText == null || !sText.StartsWith(KEYED_HEADER))
+            {
                 throw OMErrors.OMcreate(6, this, "OMloadTbl");
             }
+            parse(sText);
         }
 
         public virtual void OMwriteTbl(string sFileName)
@@ -151,7 +157,7 @@ namespace com.prideren.omne.om
             {
                 throw OMErrors.OMcreate(11, this, "OMwriteTbl");
             }
-            byte[] ayText = Encoding.UTF8.GetBytes(format());
+            byte[] ayText = Encoding.UTF8.GetBytes(KEYED_HEADER + format());
             try
             {
                 using (ICryptoTransform oEncryptor = cipher(sKey).CreateEncryptor())
