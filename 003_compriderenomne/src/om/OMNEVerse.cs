@@ -6078,11 +6078,16 @@ public class OMNEVerse : OMPrimal, OMNotifier
         IList oDevices = null;
         String sEnc = null;
 
+        // An init that failed before the lists existed (no licence, a null parameter) has built
+        // nothing, and its error is rethrown as it stands.
+        if (PRO_oDeviceList == null && oToThrow != null)
+        {
+            throw oToThrow;
+        }
+
         // work on a copy of the device list, since extinguishing a device
         // removes it from the device list
         oDevices = new ArrayList(OMgetDeviceList());
-        // The snapshot is never null. If init failed before the lists existed, OMgetDeviceList
-        // throws before this point.
         if (oDevices != null)
         {
             for(int i = 0;
