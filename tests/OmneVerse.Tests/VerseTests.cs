@@ -2,11 +2,43 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using com.prideren.omne.callbacks;
 using com.prideren.omne.om;
 using Xunit;
 
 namespace OmneVerse.Tests
 {
+    /// <summary>
+    /// Answers every request but "silent" with the text "answer to" its name.
+    /// </summary>
+    public class AnsweringCB : OMStdRqRpCB
+    {
+        public override void OMhandleRequest(String sDeviceName, String sRequest, OMNM oReadNm, object oContext)
+        {
+            if (sRequest == "silent")
+            {
+                return;
+            }
+            OMRspCtx oRc = new OMRspCtx(oReadNm);
+            OMNM oRp = new OMNM();
+            oRp.OMaddData(OMFieldIds.MNM_TEXT, "answer to " + sRequest);
+            oRc.OMfinishRsp(PRO_oVerse, oRp, sDeviceName, 0);
+            PRO_oVerse.OMsendMessage(sDeviceName, oRp.OMwriteMsg());
+        }
+    }
+
+    class ReplyObserver : Observer
+    {
+        internal readonly ManualResetEvent PRI_oTold = new ManualResetEvent(false);
+        internal object PRI_oArg;
+
+        public void update(Observable oRq, object oArg)
+        {
+            PRI_oArg = oArg;
+            PRI_oTold.Set();
+        }
+    }
+
     [CollectionDefinition("verse", DisableParallelization = true)]
     public class VerseCollection
     {
@@ -60,6 +92,57 @@ namespace OmneVerse.Tests
             }
             Assert.Null(oVerse.OMgetDeviceInState(oVerse.OMgetAdminName(), OMStatus.DEVICE_STATE_ANY,
                                                   OMDeviceInfo.ANY_DEVICE, false));
+        }
+    
+        [Fact]
+        public void A_request_gets_its_reply_through_the_request_handler_and_times_out_without_one()
+        {
+            TestLicence.Grant();
+            OMNEVerse oVerse = NewVerse();
+            try
+            {
+                oVerse.OMgetCallbackEnc("callbacks_encyclopaedia").OMaddPageRef("answer_cb", typeof(AnsweringCB).FullName);
+                oVerse.OMaddConnector("srv", "127.0.0.1:0", null, "callbacks_encyclopaedia", null, "connector_callback",
+                                      "answer_cb", "", "", 1, null);
+                oVerse.OMopenConnector("srv");
+                oVerse.OMenableConnector("srv");
+                int iPort = ((OMConnectorMeters)oVerse.OMgetDeviceInState("srv", OMStatus.DEVICE_STATE_ANY,
+                    OMDeviceInfo.CONNECTOR_DEVICE, false).OMgetDeviceMeters()).OMgetLocalAddress().OMgetPort();
+                oVerse.OMaddClient("cl", "127.0.0.1:" + iPort, null, null, null, "callbacks_encyclopaedia",
+                                   "request_handler_callback", null, null, null, null, "system", 1000, null, 1);
+                oVerse.OMopenClient("cl");
+                oVerse.OMenableInput("cl");
+                oVerse.OMenableOutput("cl");
+
+                OMNM oRqNm = new OMNM();
+                oRqNm.OMaddData(0, "get_time");
+                OMRequest oRq = new OMRequest(oRqNm, true, true, false, null);
+                ReplyObserver oObserver = new ReplyObserver();
+                oRq.addObserver(oObserver);
+                oVerse.OMsendRequest("cl", 5000, oRq);
+
+                Assert.True(oObserver.PRI_oTold.WaitOne(5000));
+                Assert.True(oRq.OMisDone());
+                Assert.Equal(0, oRq.OMgetRp(0).OMgetRpCode());
+                Assert.Equal("answer to get_time", ((OMNM)oObserver.PRI_oArg).OMgetDataString(OMFieldIds.MNM_TEXT, 0));
+
+                oRqNm = new OMNM();
+                oRqNm.OMaddData(0, "silent");
+                OMRequest oSilent = new OMRequest(oRqNm, true, true, false, null);
+                oObserver = new ReplyObserver();
+                oSilent.addObserver(oObserver);
+                oVerse.OMsendRequest("cl", 300, oSilent);
+
+                Assert.False(oObserver.PRI_oTold.WaitOne(100));
+                Assert.True(oObserver.PRI_oTold.WaitOne(5000));
+                Assert.Null(oObserver.PRI_oArg);
+                Assert.False(oSilent.OMisDone());
+                Assert.Equal(0, ((request_handler_callback)oVerse.OMgetCallback("cl")).OMgetRqList().OMgetTotalCount());
+            }
+            finally
+            {
+                oVerse.OMshutdown();
+            }
         }
     }
 }
