@@ -164,6 +164,46 @@ namespace OmneVerse.Tests
         }
 
         [Fact]
+        public void A_client_whose_server_goes_away_is_reopened_by_its_salvager()
+        {
+            OMNEVerse oVerse = NewVerse();
+            try
+            {
+                int iPort = OpenConnector(oVerse, "cn");
+                oVerse.OMaddClient("cl", "127.0.0.1:" + iPort, null, null, null, CB_ENC, "recording_stream_cb",
+                                   null, null, null, "salvager_callback", "system", 100, null, 1);
+                oVerse.OMopenClient("cl");
+                oVerse.OMenableInput("cl");
+                oVerse.OMenableOutput("cl");
+                oVerse.OMsendMessage("cl", Msg("hello"));
+                string sSeen = RecordingStreamCB.Next(5000);
+                string sServer = sSeen.Substring(0, sSeen.LastIndexOf('|'));
+
+                oVerse.OMdisableInput(sServer);
+                oVerse.OMdisableOutput(sServer);
+                oVerse.OMcloseServer(sServer);
+
+                OMIODeviceInfo oClient = (OMIODeviceInfo)oVerse.OMgetDeviceInState("cl", 8, 6, false);
+                DateTime oEnd = DateTime.Now.AddSeconds(5);
+                Thread.Sleep(50);
+                while (!(oClient.OMgetState() == OMStatus.DEVICE_OPEN && oClient.OMisInputEnabled()) && DateTime.Now < oEnd)
+                {
+                    Thread.Sleep(20);
+                }
+                Assert.Equal(2L, oClient.OMgetOpenCount());
+
+                oVerse.OMsendMessage("cl", Msg("again"));
+                sSeen = RecordingStreamCB.NextNot("destroy_device", 5000);
+                Assert.EndsWith("|again", sSeen);
+                Assert.NotEqual(sServer, sSeen.Substring(0, sSeen.LastIndexOf('|')));
+            }
+            finally
+            {
+                oVerse.OMshutdown();
+            }
+        }
+
+        [Fact]
         public void A_plain_client_stream_authenticates_to_a_connector_and_gets_replies_framed_by_length()
         {
             OMNEVerse oVerse = NewVerse();

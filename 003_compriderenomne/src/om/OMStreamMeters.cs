@@ -133,6 +133,16 @@ namespace com.prideren.omne.om
             PRO_oLastWrite = DateTime.Now;
         }
 
+        public virtual DateTime OMgetLastReadTime()
+        {
+            return PRO_oLastRead;
+        }
+
+        public virtual DateTime OMgetLastWriteTime()
+        {
+            return PRO_oLastWrite;
+        }
+
         public virtual string OMgetFmtLastReadTime()
         {
             return OMMisc.OMgetFmtTime(PRO_oLastRead, 3);
