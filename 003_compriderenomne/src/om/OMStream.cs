@@ -150,9 +150,12 @@ namespace com.prideren.omne.om
             }
         }
 
+        /// <summary>
+        /// Frames say whether they are deflated, so this reads like OMgetMessage.
+        /// </summary>
         protected internal virtual OMMessage getMsgNoLoc()
         {
-            return readMessage(false);
+            return readMessage();
         }
 
         /// <summary>
@@ -160,10 +163,10 @@ namespace com.prideren.omne.om
         /// </summary>
         public virtual OMMessage OMgetMessage()
         {
-            return readMessage(true);
+            return readMessage();
         }
 
-        protected internal virtual OMMessage readMessage(bool bInflate)
+        protected internal virtual OMMessage readMessage()
         {
             byte[] ayHeader = new byte[4];
             byte[] ayData;
@@ -196,7 +199,7 @@ namespace com.prideren.omne.om
                 PRO_oLifeTimeMeters.OMsetLargestLogicalRcvd(lLen);
             }
 
-            if (bDeflated && bInflate)
+            if (bDeflated)
             {
                 ayData = inflate(ayData);
             }
