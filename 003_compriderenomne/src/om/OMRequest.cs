@@ -129,6 +129,36 @@ namespace com.prideren.omne.om
             return oNm;
         }
 
+        /// <summary>
+        /// Adds the fields to the request message, as a watch adds keys to its image request.
+        /// </summary>
+        public virtual void OMupdateRqNM(OMField[] aoFlds)
+        {
+            for (int i = 0; i < aoFlds.Length; i++)
+            {
+                PRO_oRqNM.OMaddData(aoFlds[i]);
+            }
+        }
+
+        /// <summary>
+        /// Removes from the request message the fields with the same id and data as the given ones.
+        /// </summary>
+        public virtual void OMdeleteFromRqNM(OMField[] aoFlds)
+        {
+            for (int i = 0; i < aoFlds.Length; i++)
+            {
+                int iId = aoFlds[i].OMgetFieldId();
+
+                for (int j = PRO_oRqNM.OMgetFieldCount(iId) - 1; j >= 0; j--)
+                {
+                    if (aoFlds[i].OMgetDataString().CompareTo(PRO_oRqNM.OMgetDataString(iId, j)) == 0)
+                    {
+                        PRO_oRqNM.OMdeleteData(iId, j);
+                    }
+                }
+            }
+        }
+
         public virtual object OMgetContext()
         {
             return PRO_oContext;
