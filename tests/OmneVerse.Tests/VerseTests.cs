@@ -67,13 +67,55 @@ namespace OmneVerse.Tests
                                  null, null, null, null, false, true, false, false, false);
         }
 
+        /// <summary>
+        /// A licence server of this machine that refuses every request once, with code 13.
+        /// </summary>
+        static int RefusingLicenceServer()
+        {
+            TcpListener oListener = new TcpListener(IPAddress.Loopback, 0);
+            oListener.Start();
+            Thread oThread = new Thread(() =>
+            {
+                try
+                {
+                    OMServerStream oStream = new OMServerStream(oListener.AcceptSocket(), "licence", 1);
+                    OMNM oRq = new OMNM(oStream.OMgetMessage());
+                    OMNM oRp = new OMNM();
+                    new OMRspCtx(oRq).OMfinishRsp(null, oRp, "licence", 13);
+                    oStream.OMputMessage(oRp.OMwriteMsg());
+                    oStream.OMcloseStream();
+                }
+                finally
+                {
+                    oListener.Stop();
+                }
+            });
+            oThread.IsBackground = true;
+            oThread.Start();
+            return ((IPEndPoint)oListener.LocalEndpoint).Port;
+        }
+
         [Fact]
-        public void A_verse_without_the_licence_fails_with_error_13()
+        public void A_verse_fails_with_error_13_when_the_licence_server_refuses()
         {
             TestLicence.Withdraw();
+            // gallero's licence step: the server address in the environment, then a table
+            OMMisc.OMsetEnv("MML_LIC_SRVR_ADDR", "127.0.0.1:" + RefusingLicenceServer());
+            try
+            {
+                new OMTbl();
 
-            OMException oE = Assert.Throws<OMException>(() => NewVerse());
-            Assert.Equal(13, oE.OMgetFirstError());
+                OMException oE = Assert.Throws<OMException>(() => NewVerse());
+                Assert.Equal(13, oE.OMgetFirstError());
+
+                // a server that cannot be reached fails the table with error 1
+                OMMisc.OMsetEnv("MML_LIC_SRVR_ADDR", "127.0.0.1:" + FreePort());
+                Assert.Equal(1, Assert.Throws<OMException>(() => new OMTbl()).OMgetLastError());
+            }
+            finally
+            {
+                OMMisc.OMunsetEnv("MML_LIC_SRVR_ADDR");
+            }
         }
 
         [Fact]
