@@ -29,6 +29,8 @@ public class OMNEVerse : OMPrimal, OMNotifier
 
     public const string PAGES_ENC_NAME = "pages_encyclopaedia";
     public const string CALLBACKS_ENC_NAME = "callbacks_encyclopaedia";
+    public const string STD_PAGE_OBJ = PAGES_ENC_NAME;
+    public const string STD_CBK_OBJ = CALLBACKS_ENC_NAME;
 
     public const string SALVAGER_CALLBACK = "salvager_callback";
     public const string ADMIN_CALLBACK = "standard_admin_callback";
@@ -6076,11 +6078,16 @@ public class OMNEVerse : OMPrimal, OMNotifier
         IList oDevices = null;
         String sEnc = null;
 
+        // An init that failed before the lists existed (no licence, a null parameter) has built
+        // nothing, and its error is rethrown as it stands.
+        if (PRO_oDeviceList == null && oToThrow != null)
+        {
+            throw oToThrow;
+        }
+
         // work on a copy of the device list, since extinguishing a device
         // removes it from the device list
         oDevices = new ArrayList(OMgetDeviceList());
-        // The snapshot is never null. If init failed before the lists existed, OMgetDeviceList
-        // throws before this point.
         if (oDevices != null)
         {
             for(int i = 0;
@@ -7022,7 +7029,7 @@ public class OMNEVerse : OMPrimal, OMNotifier
         oEnc.OMaddPageRef("add_alias");
         oEnc.OMaddPageRef("remove_alias");
         oEnc.OMaddPageRef("list_aliases");
-        oEnc.OMaddPageRef("set_io_device_remote_info", "ok");
+        oEnc.OMaddPageRef("set_io_device_remote_info");
         oEnc.OMaddPageRef("display_hosts_black_list");
         oEnc.OMaddPageRef("delete_from_hosts_black_list");
         oEnc.OMaddPageRef("clear_hosts_black_list");

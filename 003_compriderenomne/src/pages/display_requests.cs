@@ -7,10 +7,12 @@ namespace com.prideren.omne.pages
 	using OMMessage = com.prideren.omne.om.OMMessage;
 	using OMNEVerse = com.prideren.omne.om.OMNEVerse;
 	using OMNM = com.prideren.omne.om.OMNM;
+	using OMFieldIds = com.prideren.omne.om.OMFieldIds;
 	using OMPage = com.prideren.omne.om.OMPage;
 	using OMRequest = com.prideren.omne.om.OMRequest;
 	using request_handler_callback = com.prideren.omne.callbacks.request_handler_callback;
 	using OMDeviceInfo = com.prideren.omne.om.OMDeviceInfo;
+	using OMStatus = com.prideren.omne.om.OMStatus;
 	using OMList = com.prideren.omne.om.OMList;
 
 	/// <summary>
@@ -45,8 +47,8 @@ namespace com.prideren.omne.pages
 			}
 
 			// The device name is required here, unlike the optional filters on the listing pages.
-			sDeviceAttr = OMPage.getParam(oReadNM, OMNM.MNM_DEVICE_NAME);
-			OMDeviceInfo oDvInfo = oVerse.OMgetDeviceInState(sDeviceAttr, OMDeviceInfo.OM_STOPPED, OMDeviceInfo.OM_ENABLED, false);
+			sDeviceAttr = OMPage.getParam(oReadNM, OMFieldIds.MNM_DEVICE_NAME);
+			OMDeviceInfo oDvInfo = oVerse.OMgetDeviceInState(sDeviceAttr, OMStatus.DEVICE_STATE_ANY, OMDeviceInfo.ANY_DEVICE, false);
 			if (oDvInfo == null)
 			{
 				// Fails when the device is not found in the requested state range.
