@@ -13,7 +13,8 @@ namespace com.prideren.omne.om
     /// <para>Brokers and domain servers speak OMNM: a "ping"; "resolve", "update" and "delete" with
     /// the name in MNM_DEVICE_NAME and the address in MNM_PHYSICAL_DEVICE_NAME; "list_brokers"
     /// with MNM_DOMAIN_NAME, answered with the brokers' addresses in MNM_PHYSICAL_DEVICE_NAME.
-    /// Every reply carries MNM_RESPONSE and the code in MNM_RESPONSE_CODE.</para>
+    /// Every reply carries MNM_RESPONSE and the code in MNM_RESPONSE_CODE. A lookup waits
+    /// MML_LBI_TIMEOUT milliseconds, or the synch time-out when that is not set.</para>
     /// </summary>
     public class OMResolver : OMPrimal
     {
@@ -86,7 +87,14 @@ namespace com.prideren.omne.om
                 sProxyHost = oProxy.OMgetMachine();
                 iProxyPort = oProxy.OMgetPort();
             }
-            return new LbiCtxt(this, OMMisc.OMgetSynchTimeOut(), oServers, sProxyHost, iProxyPort);
+            string sTimeOut = OMMisc.OMgetEnv(PRO_sEnvKey, "MML_LBI_TIMEOUT");
+            long lTimeOut = OMMisc.OMgetSynchTimeOut();
+
+            if (sTimeOut != null && sTimeOut.Length > 0)
+            {
+                lTimeOut = Convert.ToInt64(sTimeOut);
+            }
+            return new LbiCtxt(this, lTimeOut, oServers, sProxyHost, iProxyPort);
         }
 
         private static IList addrList(string sAddrs)
