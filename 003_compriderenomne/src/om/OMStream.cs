@@ -65,12 +65,12 @@ namespace com.prideren.omne.om
         }
 
         /// <summary>
-        /// The connect time-out in milliseconds (MML_CONNECT_TIMEOUT); 0 when connects are not
+        /// The connect time-out in milliseconds (MML_DV_OPEN_TIMEOUT, which gallero sets per system); 0 when connects are not
         /// timed.
         /// </summary>
         protected internal virtual long timeOutRequired()
         {
-            string sTimeOut = OMMisc.OMgetEnv("MML_CONNECT_TIMEOUT");
+            string sTimeOut = OMMisc.OMgetEnv("MML_DV_OPEN_TIMEOUT");
 
             if (sTimeOut == null || sTimeOut.Length == 0)
             {
