@@ -27,13 +27,14 @@ namespace com.prideren.omne.pages
         }
 
         /// <summary>
-        /// The request without its page name (and device name): error 7 when nothing is left.
+        /// The request without its page name (the first item of field 0) and, for a device, without
+        /// the device name: error 7 when nothing is left.
         /// </summary>
         internal static OMMessage getData(OMNM oReadNM, bool bDropDevice, object oSrc)
         {
             OMNM oData = oReadNM.OMcopy();
 
-            oData.OMdeleteField(OMFieldIds.MNM_REQUEST);
+            oData.OMdeleteData(OMFieldIds.MNM_REQUEST, 0);
             if (bDropDevice)
             {
                 oData.OMdeleteField(OMFieldIds.MNM_DEVICE_NAME);

@@ -42,7 +42,7 @@ namespace com.prideren.omne.pages
             if (sLang.CompareTo(OMParameters.OM_LANGUAGE) == 0)
             {
                 oCmdNM = new OMNM();
-                oCmdNM.OMaddData(OMField.MNM_TEXT, "The aka for " + sDevice +
+                oCmdNM.OMaddData(OMField.MNM_TEXT, "The group name for " + sDevice +
                                  " has been set to " + sGroupName + ".\n");
                 oWriteMsg.OMappendMsg(oCmdNM.OMwriteMsg());
             }
