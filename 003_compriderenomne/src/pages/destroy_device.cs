@@ -72,6 +72,17 @@ namespace com.prideren.omne.pages
                         }
                         break;
                     default:
+                        if (oDvInfo.OMisDeviceEnabled())
+                        {
+                            if (oDvInfo.OMgetType() == OMDeviceInfo.QUEUE_DEVICE)
+                            {
+                                oVerse.OMdisableQueue(sDevice);
+                            }
+                            else
+                            {
+                                oVerse.OMdisableExt(sDevice);
+                            }
+                        }
                         if (oDvInfo.OMgetState() != OMStatus.DEVICE_CLOSED)
                         {
                             close_device.closeDevice(oVerse, sDevice, "destroy_device");
