@@ -10,7 +10,6 @@ namespace com.welteno.gallero {
     using com.prideren.omne;
     using com.welteno.omne.shared;
 
-    [Serializable]
     public partial class BinaryContracts : TradableForm, RqCb, INotification, ISavable, IUpdateSettings,
       IGridColumnResizable {
         /// <summary>

@@ -11,7 +11,6 @@ using Caching;
 
 namespace com.welteno.gallero
 {   
-    [Serializable()]
     public partial class IBDash : SavableForm, IUpdateSettings, INotification, ISavable
     {
         /// <summary>

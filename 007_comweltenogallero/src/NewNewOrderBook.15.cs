@@ -11,16 +11,6 @@ namespace com.welteno.gallero
 
     public partial class NewNewOrderBook : SavableForm, INotification, RqCb, WatchCb, ISavable, IUpdateSettings, IPopulateContract, IOBNotify
     {
-        OmneBookKeeper PRI_oBookKeeper = null;
-
-// ************* PRI_oTargets *******************
-// Lists all unreleased target orders
-        SortedList<string, SortedList<string, BracketOrder>> PRI_oTargets = new SortedList<string, SortedList<string, BracketOrder>>();
-
-// ************* PRI_oStops *******************
-// Lists all unreleased stop orders
-        SortedList<string, SortedList<string, BracketOrder>> PRI_oStops = new SortedList<string, SortedList<string, BracketOrder>>();
-
 // Message field ids used by the MBO and bracket handlers
         private static class OmneFieldIds
         {

@@ -17,7 +17,6 @@ using System.Collections.Generic;
 
 namespace com.welteno.gallero
 {
-	[Serializable]  
 	public partial class OmneConnDetails:Phoenix, WatchCb, RqCb, IUpdateSettings	
 	{		
 	

@@ -19,24 +19,13 @@ namespace com.welteno.gallero
     /// method returns 1 when the request was handed to the engine and 0 when it was refused or
     /// failed, and it reports refusals to the user through AppMain.pMessage.
     /// </summary>
-    [Serializable]
-    public class OmneConnDetails : Phoenix, WatchCb, RqCb, IUpdateSettings
+    public partial class OmneConnDetails : Phoenix, WatchCb, RqCb, IUpdateSettings
 	{
         #region Data
 
-  		/// <summary>
-  		/// Field index that CopyLimitedFields copies and that is passed to SetupOCOOrder2 as the
-  		/// buy/sell side ("1"/"2"), so it is the side field of an OrderRecord.
-  		/// </summary>
-  		public const int DEFAULT_GATEWAY = 19;
 
         #region Static Data
 
-        /// <summary>
-        /// A single engine is shared by every instance. The connection-status check, the
-        /// pending-output counters and the timing stamps all read from it.
-        /// </summary>
-        private static OmneStreamEngine PRI_oIntOStreamEngine;    
 
         #endregion
 

@@ -6,39 +6,9 @@ using com.prideren.all.cs.conv;
 
 namespace com.welteno.gallero
 {
-	[System.Serializable]
 	public partial class OptionsBoard : TradableForm, com.prideren.omne.ose.RqCb, INotification, ISavable, IUpdateSettings, IGridColumnResizable, IQBNotify
 	{
 		#region ** Decalration Section.  
-		private System.ComponentModel.IContainer components = null;
-		private System.Windows.Forms.Label PRI_oLblScollMax;
-		private com.welteno.gallero.PanelWithBorder PRI_oPnlGrid;
-		private com.welteno.gallero.ComboBoxEx PRI_oCbExchange;
-		private System.Windows.Forms.Label PRI_oLblExchange;
-		private System.Windows.Forms.Label PRI_oLblProduct;
-		private com.welteno.gallero.ComboBoxInc PRI_oCbProduct;
-		private System.Windows.Forms.Panel PRI_oPnlOptionsBoard;
-		private System.Windows.Forms.TabControl PRI_oTbExpiry;
-		private System.Windows.Forms.Label PRI_oTxtExpiry;
-		private com.welteno.gallero.ContextMenuStripEx PRI_oMnuGrid;
-		private System.Windows.Forms.ToolStripMenuItem PRI_oMnuIBDash;
-		private System.Windows.Forms.ToolStripMenuItem PRI_oMnuPositions;
-		private System.Windows.Forms.ToolStripMenuItem PRI_oMnuSep16;
-		private System.Windows.Forms.ToolStripMenuItem PRI_oMnuAO;
-		private System.Windows.Forms.ToolStripMenuItem PRI_oMnuQB;
-		private System.Windows.Forms.ToolStripMenuItem PRI_oMnuOB;
-		private System.Windows.Forms.Panel PRI_oPnlUlying;
-		private System.Windows.Forms.Button PRI_oBnSRight;
-		private System.Windows.Forms.Button PRI_oBnSLeft;
-		private PanelWithBorder PRI_oPnlHzScrollGd;
-		private PanelWithBorder PRI_oGpDiv;
-		private ToolStripSeparator PRI_oMnuSep21;
-		private Panel PRI_oPnlSymbol;
-		private AlphaText PRI_oTxtSymbol;
-		private Label PRI_oLblDesc;
-		private Label PRI_oLblUSymbol;
-		private ToolStripSeparator PRI_oMnuSep51;
-		private ToolStripMenuItem PRI_oMnuShowSepVol;
 
 		#endregion
 

@@ -17,26 +17,8 @@ namespace com.welteno.gallero
     /// splitter and column settings. The two height fractions below set how the space is shared
     /// when the splitter is placed.
     /// </summary>
-    [Serializable]
-    public class PerformanceAnalysis : SavableForm, IGridColumnResizable, ISplitterResizable, ISavable, IUpdateSettings, RqCb, INotification
+    public partial class PerformanceAnalysis : SavableForm, IGridColumnResizable, ISplitterResizable, ISavable, IUpdateSettings, RqCb, INotification
     {
-        private GridEx PRI_oGdPositions;
-        private System.Windows.Forms.Panel PRI_oPnlFillsC;
-        private System.Windows.Forms.Panel PRI_oPnlPositionsC;
-        private PanelWithBorder PRI_oPnlPosControl;
-        private PanelWithBorder PRI_oPnlFillControl;
-        private GridEx PRI_oGdFills;
-        private ArrayList PRI_oFilterKw;
-        /// <summary>
-        /// Fraction of the free height given to the positions grid. RepositionSplitter multiplies
-        /// it by the pixel height left after the header and control panels.
-        /// </summary>
-        public float PRI_fGrid1HeightPc;
-        /// <summary>
-        /// Fraction of the free height wanted for the fills grid. It is only used to check whether
-        /// the fills area would fall below 100 pixels.
-        /// </summary>
-        public float PRI_fGrid2HeightPc;
 
         /// <summary>
         /// Builds the columns of both grids. Column order here is the order shown on screen. Any

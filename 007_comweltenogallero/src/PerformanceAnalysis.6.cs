@@ -21,43 +21,8 @@ using System.Linq;
 
 namespace com.welteno.gallero
 {
-    [Serializable]
     public partial class PerformanceAnalysis : SavableForm, RqCb, INotification, ISavable, IUpdateSettings, ISplitterResizable, IGridColumnResizable
     {
-        Button PRI_oBnFillsFilter;
-        Button PRI_oBnPositionsFilter;
-        ComboBoxEx PRI_oCbAccounts;
-        ImageList PRI_oIm;
-        GridEx PRI_oGdPositions;
-        GridEx PRI_oGdFills;
-        Panel PRI_oPnlFillsC;
-        Panel PRI_oPnlPositionsC;
-        Button PRI_oBnAccountFilter;
-        TabControl PRI_oTbPos;
-        TabPage PRI_oTbnPositions;
-        TabPage PRI_oTbnFills;
-        Button PRI_oBnFilter;
-
-        int GDHOFFERPRICE;
-        int GDHLASTPRICE;
-        int GDHNETCHANGE;
-        int GDHPERCHANGE;
-        int GDHTICKCHANGE;
-        int GDHMARGINRATE;
-        public static int PUB_iInstanceCount;
-        ArrayList PRI_oFilterKw;
-        bool PRI_bHideFlat;
-        Hashtable PRI_oUserData2;
-        int GDHBIDPRICE;
-        ArrayList PRI_oFilterPos;
-        ArrayList PRI_oFilterFill;
-
-        public float PRI_fGrid1HeightPc;
-        public float PRI_fGrid2HeightPc;
-        private Dictionary<string, string> PRI_oTagListPosInv;
-        private Dictionary<string, DataRow> PRI_oTagListFill;
-        private Hashtable PRI_oUserData;
-
         #region Filters
 
         /// <summary>

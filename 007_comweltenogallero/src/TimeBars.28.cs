@@ -403,19 +403,6 @@ namespace com.welteno.gallero
 
     #region Charting
 
-    public class Indicator3
-    {
-      public string Source;
-      public string Symbol;
-      public string IndicatorId;
-      public SortedList<string, List<string>> PRI_oLinesByField;
-      /// <summary>
-      /// Holds the per-symbol indicator state that GetLinesByFieldData and SetLinesByFieldData save
-      /// and restore.
-      /// </summary>
-      public SortedList<string, string> AutoDeleteLine; //SortedList<Name of Line, FieldName>
-    }
-
     #region Object Menu
 
     private void MnuChartColorClick(object oSender, EventArgs oArgs)

@@ -498,24 +498,5 @@ namespace com.welteno.gallero
 				AppMain.PUB_oCommonFuns.addToLog(ex);
 			}
 		}
-
-		public PanelWithBorder PRI_oPnlControls;
-
-		private PanelWithBorder PRI_oPnlGrid;
-
-		private const string BID_CLOSE = "Bid Price";
-
-		private const string C_VOLUME = "Volume";
-
-		private const string CI_VWAP = "VWAP";
-
-		private CustomValueRow PRI_oRow;
-
-		/// <summary>
-		/// This is the Win32 message number used to turn a window's redraw off and on.
-		/// </summary>
-		private const int WM_SETREDRAW = 11;
-
-		private GridEx PRI_oGdU;
 	}
 }

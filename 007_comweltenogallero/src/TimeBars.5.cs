@@ -13,7 +13,7 @@ using MoneyDance;
 
 namespace com.welteno.gallero
 {
-    public class TimeBars : SavableForm, INotification, ISavable, ICHNotify, com.prideren.omne.ose.RqCb, com.prideren.omne.ose.WatchCb
+    public partial class TimeBars : SavableForm, INotification, ISavable, ICHNotify, com.prideren.omne.ose.RqCb, com.prideren.omne.ose.WatchCb
     {
         /// <summary>
         /// Brings an older saved grid layout up to the current column set. It adds any missing

@@ -4,11 +4,6 @@ namespace com.welteno.gallero
 {
     partial class TimeBars
     {
-        /// <summary>
-        /// Required designer variable.
-        /// </summary>
-        private System.ComponentModel.IContainer components = null;
-
         #region Windows Form Designer generated code
 
         /// <summary>

@@ -4,7 +4,6 @@ using System.Drawing.Printing;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using WeltenoAPIWrapper;
 
 #pragma warning disable CS0618, CS1591
 
@@ -14,10 +13,8 @@ namespace welteno
 {
 namespace gallero
 {
-    [Serializable()]
     public partial class IBDash : SavableForm, IUpdateSettings, INotification, ISavable
     {
-        GridEx PRI_oGdIB;
 
         private void InitGridIB()
         {
