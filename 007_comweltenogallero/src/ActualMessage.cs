@@ -8,7 +8,7 @@ using com.prideren.omne.om;
 namespace com.welteno.gallero
 {
 	[Serializable()]
-	public class ActualMessage	: com.prideren.omne.common.KeyForm
+	public class ActualMessage	: KeyForm
 	{
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Button PRI_oBnClose;

@@ -6,7 +6,7 @@ using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 
 namespace com.welteno.gallero
 {
-    public partial class ActualOrders : com.prideren.omne.utils.SavableForm, com.prideren.omne.ose.RqCb, com.prideren.msg.INotification, com.prideren.msg.IMissNotification, com.prideren.utils.ISavable, com.prideren.msg.IUpdateSettings, com.prideren.trinity.ISplitterResizable, com.prideren.omne.utils.IGridColumnResizable, com.prideren.gui.grid_extension.IFilter
+    public partial class ActualOrders : SavableForm, com.prideren.omne.ose.RqCb, INotification, IMissNotification, ISavable, IUpdateSettings, ISplitterResizable, IGridColumnResizable, IFilter
     {
         #region UI EVENT HANDLERS
         /// <summary>

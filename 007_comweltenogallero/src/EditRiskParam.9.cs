@@ -12,7 +12,7 @@ using com.prideren.omne.to;
 
 namespace com.welteno.gallero
 {
-    public partial class EditRiskParam : com.prideren.omne.ose.SavableForm, com.prideren.omne.ose.RqCb, ISavable, IUpdateSettings, IPopulateProduct, INotification
+    public partial class EditRiskParam : SavableForm, com.prideren.omne.ose.RqCb, ISavable, IUpdateSettings, IPopulateProduct, INotification
     {
         #region Private
 

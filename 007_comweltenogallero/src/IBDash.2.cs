@@ -7,7 +7,7 @@ using Xceed.Grid;
 
 namespace com.welteno.gallero
 {
-	public partial class IBDash : SavableForm, IUpdateSettings, RTooltips.INotification, ISavable
+	public partial class IBDash : SavableForm, IUpdateSettings, INotification, ISavable
 	{
 		protected override void OnSelectLanguage()
 		{

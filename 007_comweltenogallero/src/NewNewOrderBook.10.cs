@@ -25,7 +25,7 @@ using Xceed.UI.Tooltip;
 
 namespace com.welteno.gallero
 {
-	public partial class NewNewOrderBook : SavableForm, com.prideren.omne.ose.INotification, com.prideren.omne.ose.RqCb, com.prideren.omne.ose.WatchCb, ISavable, IUpdateSettings, IPopulateContract, IOBNotify
+	public partial class NewNewOrderBook : SavableForm, INotification, com.prideren.omne.ose.RqCb, com.prideren.omne.ose.WatchCb, ISavable, IUpdateSettings, IPopulateContract, IOBNotify
 	{
 		private void UpdatePNL()
 		{

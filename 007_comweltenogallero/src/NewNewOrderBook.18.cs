@@ -18,7 +18,7 @@ using com.prideren.omnechannel;
 using com.prideren.orderentry;
 using com.prideren.orderentryPanel;
 namespace com.welteno.gallero {
-		public partial class NewNewOrderBook : SavableForm, com.prideren.zenderix.INotification, RqCb, WatchCb, com.prideren.omne.ose.ISavable, com.prideren.omne.ose.IUpdateSettings, IPopulateContract, IOBNotify {
+		public partial class NewNewOrderBook : SavableForm, INotification, RqCb, WatchCb, ISavable, IUpdateSettings, IPopulateContract, IOBNotify {
 		private void SetCurVol_Split_PriceAlert_MP() {
 			try
 			{

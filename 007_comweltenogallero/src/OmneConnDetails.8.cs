@@ -12,7 +12,7 @@ using com.prideren.all.ui.phoenix;
  
 namespace com.welteno.gallero
 {
- public partial class OmneConnDetails : com.prideren.all.ui.phoenix.Phoenix, WatchCb, RqCb, IUpdateSettings
+ public partial class OmneConnDetails : Phoenix, WatchCb, RqCb, IUpdateSettings
  {
   /// <summary>
   /// Sends a prebuilt message. An OMException is logged and not rethrown, so the caller cannot tell

@@ -9,7 +9,7 @@ using prideren.gallero.Properties;
 using com.prideren.omne;
 namespace com.welteno.gallero
 {
-    public partial class OptionsBoard : TradableForm, com.prideren.omne.ose.RqCb, prideren.INotification.INotification, prideren.ISavable.ISavable, prideren.IUpdateSettings.IUpdateSettings, IGridColumnResizable, IQBNotify
+    public partial class OptionsBoard : TradableForm, com.prideren.omne.ose.RqCb, INotification, ISavable, IUpdateSettings, IGridColumnResizable, IQBNotify
     {
         #region *** Static Methods
         public static void UpdateLink(ComboBoxEx oControl)

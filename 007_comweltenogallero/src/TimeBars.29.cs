@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace com.welteno.gallero
 {
-    public partial class TimeBars : com.prideren.omne.gui.SavableForm
+    public partial class TimeBars : SavableForm
     {
         /// <summary>
         /// This switches the chart between time, range, tick and volume bars and shows only the

@@ -12,7 +12,7 @@ using System.Drawing.Drawing2D;
 namespace com.welteno.gallero
 {
 	[Serializable()]
-	public class TradingSchedule : com.welteno.gallero.Phoenix, IAppWindow, RqCb
+	public class TradingSchedule : Phoenix, IAppWindow, RqCb
 	{
 		private System.ComponentModel.IContainer components;
 		private GridEx PRI_oGrid;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace com.welteno.gallero {
 	/// <summary>La form de confirmation de la mise à jour de l'application.</summary>
 	[Serializable()]
-	public class UpgradeConf : com.welteno.gallero.Popup {
+	public class UpgradeConf : Popup {
 
 		private PanelWithBorder PRI_oPnlUpdate;
 		private LinkLabelEx PRI_oLblKill;
