@@ -1,4 +1,3 @@
-using ElneVo;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,13 +4,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Xceed.Grid;
 using com.prideren.omne.om;
-using com.welteno.dataCompression;
-using com.prideren.omne.trade;
 using com.prideren.omne.ose;
-using com.prideren.omne.store.order;
 using com.prideren.omne;
-using com.prideren.omne.utils;
-using com.prideren.omne.msg;
 
 namespace com.welteno.gallero
 {

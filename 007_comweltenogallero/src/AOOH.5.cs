@@ -1,8 +1,4 @@
-using com.prideren.omne.com;
 using com.prideren.omne.ose;
-using com.prideren.omne.om.sg;
-using com.prideren.utility;
-using PriderenUI.sg;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,24 +1,14 @@
-using ZomboCom;
 using System;
 using System.Windows.Forms;
 using com.prideren.omne.ose;
-using com.prideren.all;
 using System.Data.OleDb;
-using com.prideren.omne.channel;
 using System.Management;
-using com.prideren.omne.pronto;
 
 using Xceed.Grid;
 using Xceed.Grid.Printing;
 using Xceed.Grid.Viewing;
 using Xceed.Grid.Editors;
 using System.Drawing;
-using com.prideren.omne.book;
-using com.prideren.omne.chartlib.Drawings;
-using com.prideren.omne.utilities;
-using com.prideren.omne.xml;
-using com.rts.front_end;
-using ElneVo;
 
 namespace com.welteno.gallero
 {

@@ -1,13 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using com.prideren.omne.exceptions;
 using com.prideren.omne.ose;
-using com.prideren.omne.omnestream.windows.form;
-using com.prideren.omne.omnestream.windows.form.gridframework;
-using com.prideren.omne.ose.login;
 using com.prideren.omne;
-using com.stabilit.sc.io;
 using Xceed.Editors;
 using Xceed.Grid;
 using Xceed.Grid.Editors;

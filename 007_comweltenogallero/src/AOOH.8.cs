@@ -9,9 +9,6 @@ using Xceed.Grid;
 
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
-using com.prideren.omne.obe;
-using com.prideren.omne.sh;
-using com.welteno.gallero.ose;
 
 namespace com.welteno.gallero
 {

@@ -1,9 +1,6 @@
 using System;
-using com.prideren.omne.msg;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.ui;
-using com.prideren.omne.utils;
 
 namespace com.welteno.gallero {
     /// <summary>

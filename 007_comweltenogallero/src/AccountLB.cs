@@ -1,6 +1,4 @@
 using System;
-using OmneChannel;
-using OmneCache;
 using System.Windows.Forms;
 using System.Collections.Generic;
 

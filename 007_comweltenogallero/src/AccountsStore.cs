@@ -11,7 +11,6 @@ using Xceed.Grid.DataCards; // for CollectionCard
 
 using com.prideren.omne;
 using com.prideren.omne.om;
-using com.prideren.omne.util;
 
 namespace com.welteno.gallero {
   /// <summary> Container class for holding underlying data store </summary>

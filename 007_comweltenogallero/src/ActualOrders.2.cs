@@ -3,13 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.oex;
-using com.prideren.omne.omex;
-using com.prideren.omne.omse;
-using com.prideren.omne.omv;
-using com.prideren.gui.grd;
-using com.prideren.gui.util;
-using com.prideren.rapi;
 
 namespace com.welteno.gallero
 {

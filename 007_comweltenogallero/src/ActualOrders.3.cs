@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using com.prideren.omne.om;
-using com.prideren.omne.vxi;
-using com.prideren.omne.obj;
 
 namespace com.welteno.gallero
 {

@@ -7,7 +7,6 @@ namespace com.welteno.gallero {
   using Xceed.Grid.Editors;
   // using them to reduce code
   using com.prideren.omne.ose;
-  using com.prideren.omne.oms;
   public partial class ActualOrders: SavableForm, RqCb, INotification, IMissNotification, ISavable, IUpdateSettings, ISplitterResizable, IGridColumnResizable, IFilter {
     protected override void OnSelectLanguage() {
       try {

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Management;
 using Xceed.Grid;
-using com.prideren.omne.events;
-using com.prideren.omne.formatter;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using com.prideren.omne;
 using com.prideren.omne.ose;
-using com.welteno.gallero.exceptions;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
 using Xceed.Utils.Collections;

@@ -9,7 +9,6 @@ using System.Collections;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using com.prideren.omne;
-using com.prideren.gui.grid;
 
 namespace com.welteno.gallero
 {

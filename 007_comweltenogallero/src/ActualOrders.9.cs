@@ -1,7 +1,5 @@
 using com.prideren.omne;
-using com.prideren.omne.@fix;
 
-using LogLib;
 
 using System;
 using System.ComponentModel;
@@ -13,8 +11,6 @@ using ToolTip = Xceed.UI.ToolTip;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
 
-using com.prideren.omne.io;
-using com.prideren.omne.ex;
 using com.prideren.welteno;
 
 namespace com.welteno.gallero

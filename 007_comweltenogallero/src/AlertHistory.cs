@@ -5,10 +5,6 @@ using Xceed.Utils.Collections;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using com.prideren.omne.picklist;
-using com.prideren.omne.log;
-using RTraderPlugin.@classical;
-using RTraderPlugin.classical.util;
 
 namespace com.welteno.gallero
 {

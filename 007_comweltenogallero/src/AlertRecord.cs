@@ -4,12 +4,7 @@ using System.Windows.Forms;
 using Xceed.Grid;
 
 using com.prideren.omne;
-using com.prideren.omne.gui;
-using com.prideren.omne.admin;
 
-using com.prideren.omne.omnet.depmsg;
-using com.prideren.omne.plugin;
-using WeltenoBaseTypes;
 
 namespace com.welteno.gallero
 {   

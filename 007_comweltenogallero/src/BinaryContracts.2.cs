@@ -11,18 +11,8 @@ using Xceed.UI;
 using Xceed.Utils.Collections;
 using Xceed.Utils.Graph;
 using com.prideren.omne;
-using com.prideren.omne.com;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.ote;
-using com.prideren.omne.omf.cfg;
-using com.prideren.omne.omf.data;
-using com.prideren.omne.omf.log;
-using com.prideren.omne.omf.win;
-using com.prideren.omne.skin;
-using com.prideren.welteno.app;
-using com.prideren.welteno.rtc;
-using com.prideren.welteno.ssk;
 
 namespace com.welteno.gallero
 {

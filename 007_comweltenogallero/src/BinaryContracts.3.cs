@@ -10,18 +10,13 @@ using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.Grid.Interfaces;
-using OmneStreamEngine.OmneDisplays;
 
 using com.prideren.omne;
 using com.prideren.omne.om;
-using com.prideren.omne.quote;
-using com.prideren.omne.search;
 
 using System.Collections;
 
 using com.prideren.omne.ose;
-using com.prideren.omne.utils;
-using com.welteno.omne.om;
 
 namespace com.welteno.gallero
 {

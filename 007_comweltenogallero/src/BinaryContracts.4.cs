@@ -6,7 +6,6 @@ using Xceed.Grid;
 using Xceed.Utils.Collections;
 
 using com.prideren.omne.om;
-using com.welteno.gallero.AutoTrading;
 
 namespace com.welteno.gallero
 {

@@ -3,12 +3,10 @@ namespace com.welteno.gallero {
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Windows.Forms;
-    using com.prideren.omne.enums;
     using Xceed.Grid;
     using Xceed.Grid.Collections;
     using com.prideren.omne.ose;
     using com.prideren.omne;
-    using com.welteno.omne.shared;
 
     public partial class BinaryContracts : TradableForm, RqCb, INotification, ISavable, IUpdateSettings,
       IGridColumnResizable {

@@ -6,14 +6,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using com.prideren.omne;
-using com.prideren.omne.otrans;
 using com.prideren.omne.om;
-using com.prideren.all.otrans;
-using com.prideren.gui.omne;
-using com.prideren.gui.omne.list;
-using com.prideren.gui.omne.table;
-using com.prideren.gui.omne.combotree;
-using com.prideren.omslib.util;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.Grid.Collections;

@@ -9,9 +9,6 @@ using System.Drawing.Drawing2D;
 
 using com.prideren.omne;
 using com.prideren.omne.om;
-using com.prideren.gui.prideren;
-using com.prideren.gui.omne;
-using com.prideren.all;
 
 using Xceed.Grid;
 

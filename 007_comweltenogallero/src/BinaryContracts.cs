@@ -7,12 +7,8 @@ using System.Collections.Generic;
 using com.prideren.omne.om;
 using System.Linq;
 using Microsoft.VisualBasic;
-using com.prideren.welteno.api;
 using System.Drawing;
 using com.prideren.omne;
-using com.prideren.omne.omdf;
-using com.prideren.omne.time;
-using com.prideren.omne.utility;
 
 namespace com.welteno.gallero
 {

@@ -1,7 +1,6 @@
 using System;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.welteno.welteno_adapter;
 using System.Collections;
 
 namespace com.welteno.gallero

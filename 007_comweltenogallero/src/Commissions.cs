@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using com.prideren.omne.om;
 using Xceed.Grid;
-using WinFormsUI.Docking;
 
 namespace com.welteno.gallero {
     [Serializable]

@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.welteno.gallero.Properties;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
 using zombo;

@@ -4,11 +4,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections;
 
-using OmneChannel;
-using OmnePriceFormatLib;
-using OmneStreamEngine;
 using com.prideren.omne.om;
-using com.prideren.rcm.processor;
 
 namespace com.welteno.gallero
 {

@@ -9,7 +9,6 @@ namespace com.welteno.gallero {
 #if PRODUCT_WELTENO
     using ElneVo;
 #else
-    using PTSW_Plugin;
 #endif
 
     /// <summary>

@@ -2,8 +2,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Omneverse;
-using Omnestreamengine;
 using Xceed.DockingWindows;
 using Xceed.Grid;
 #endregion

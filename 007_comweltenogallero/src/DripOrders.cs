@@ -3,22 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using com.omne.common;
-using com.omne.common.Method.CCG;
-using com.omne.omnebroker.broker;
-using com.omne.omnebroker.vfp;
-using com.omne.omneexception.omnebroker.vfp;
-using com.omne.omneverseengine.common;
-using com.omne.omneverseengine.common.broker;
-using com.omne.omneverseengine.common.exceptions;
-using com.omne.omneverseengine.common.model;
-using com.omne.omneverseengine.common.view;
-using com.omne.omneverseengine.common.constants;
 using Xceed.Grid;
 using Xceed.Grid.Descriptions;
 using Xceed.Grid.Editors;
-using com.omne.omneverseengine.common.constants.uiconstants;
-using com.omne.omneverseengine.common.broker.autotrader;
 
 namespace com.welteno.gallero
 {

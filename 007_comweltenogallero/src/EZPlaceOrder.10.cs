@@ -2,9 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using OmneEngine;
-using OmneUI;
-using OmneUI.DataModel;
 using System.ComponentModel;
 
 namespace com.welteno.gallero

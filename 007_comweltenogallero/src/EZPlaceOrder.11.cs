@@ -1,11 +1,5 @@
-using com.prideren.omne.og;
-using com.prideren.omne.og.sg;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.welteno.api;
-using com.welteno.exceptions;
-using com.welteno.exchange;
-using com.welteno.tools;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;

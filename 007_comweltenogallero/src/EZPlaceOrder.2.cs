@@ -1,9 +1,3 @@
-using Exceptions;
-using OmneCache;
-using OmneChannel;
-using OmneExceptions;
-using OmneStreamEngine;
-using OmneVerse;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -4,13 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using com.omne.cache;
-using com.omne.data_adaptor;
-using com.omne.station;
-using ZCom = ZomboCom.ZomboCom;
-using Omne = OmneStation.OmneStation;
-using com.welteno.data;
-using com.omne.data;
+using ZCom = zombo.ZomboCom;
 
 namespace com.welteno.gallero
 {

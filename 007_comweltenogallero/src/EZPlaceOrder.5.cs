@@ -3,7 +3,6 @@ using Xceed.Grid;
 using System.Windows.Forms;
 using Xceed.UI;
 using Xceed.Editors;
-using OmneChannel;
 using Xceed.DockingWindows;
 
 using com.prideren.omne.om;

@@ -3,10 +3,7 @@ using System.Windows.Forms;
 using System.Management;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using com.omne.lib;
-using com.omne.lib.xceed;
 using System.Timers;
-using SCXLib;
  
 namespace com.welteno.gallero
 {

@@ -2,20 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using PlugInForm;
-using com.xceed.wizard;
-using com.xceed.grid;
-using com.xceed.grid.editors;
-using com.xceed.grid.renderers;
-using com.xceed.chart.core;
 using com.prideren.omne;
-using com.prideren.omne.plugin;
-using com.prideren.common;
-using com.prideren.gui;
-using com.prideren.omnetrader.plugin.order;
-using com.prideren.omnetrader.orderplacement;
 
-using Com.Welteno.Fix.DotNet;
 
 namespace com.welteno.gallero
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Management;
-using RCMAPITrader.util.EventLog;
-using OmneChannel;
 
 namespace com.welteno.gallero
 {

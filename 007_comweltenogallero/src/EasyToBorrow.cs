@@ -12,7 +12,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.IO;
 
-using AppSvc;
 using com.prideren.omne;
 using com.prideren.omne.ose;
 using com.prideren.omne.om;

@@ -2,14 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using omnesys;
 using com.prideren.omne;
-using com.prideren.mds;
-using com.prideren.rcm;
 using com.prideren.omne.ose;
 using Xceed.Grid;
 using Xceed.Utils.Collections;
-using Instrument = com.prideren.omne.ose.Instrument;
 
 namespace com.welteno.gallero {
 	public partial class EditRiskParam : SavableForm, RqCb, IUpdateSettings, IPopulateProduct, INotification, ISavable

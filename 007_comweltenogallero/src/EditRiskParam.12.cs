@@ -4,11 +4,7 @@ using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.UI;
 using com.prideren.omne;
-using com.prideren.omne.gui.grid;
-using com.prideren.omne.gui;
-using com.prideren.omne.lib;
 using com.prideren.omne.om;
-using com.prideren.gui.omne;
 
 namespace com.welteno.gallero
 {

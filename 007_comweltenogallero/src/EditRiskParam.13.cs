@@ -8,7 +8,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 using com.prideren.omne;
-using com.prideren.omne.intr;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using Xceed.Grid;

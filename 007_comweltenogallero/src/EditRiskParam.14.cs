@@ -8,12 +8,7 @@ using System.Xml;
 using System.Xml.Schema;
 using Xceed.Grid;
 using com.prideren.omne;
-using com.prideren.omne.auth.enumm;
 using com.prideren.omne.ose;
-using com.prideren.omne.rs;
-using com.prideren.omne.@override;
-using com.prideren.rspl;
-using com.prideren.rspl.utils;
 
 namespace com.welteno.gallero
 {

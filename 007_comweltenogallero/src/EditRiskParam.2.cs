@@ -7,8 +7,6 @@ using Xceed.Grid;
 
 using com.prideren.omne;
 using com.prideren.omne.ose;
-using com.prideren.omne.xcd;
-using com.prideren.omne.brd;
 
 namespace com.welteno.gallero
 {

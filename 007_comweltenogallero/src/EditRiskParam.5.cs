@@ -3,21 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
-using com.prideren.ose;
 using com.prideren.omne.ose;
-using com.prideren.omne.utils.ba;
 using Xceed.Grid;
 using Xceed.Grid.Printing;
-using com.prideren.rts;
-using com.prideren.rts.clientinfo;
-using com.prideren.rts_plugin.clientinfo.commands;
-using com.prideren.rts_plugin.clientinfo.info;
-using com.prideren.omne.utils;
-using com.prideren.gui.ba;
 using System.Drawing.Printing;
-using com.prideren.rts.utils;
-using com.prideren.omne.ev;
-using com.prideren.rts.products;
 
 namespace com.welteno.gallero
 {

@@ -5,24 +5,10 @@ using System.Drawing;
 using System.Threading;
 using System.Net.Mail;
 using System.Windows.Forms;
-using com.prideren.all;
-using com.prideren.all.table;
-using com.prideren.gen.util;
-using com.prideren.omne.com;
-using com.prideren.omne.data;
 using com.prideren.omne.ose;
-using com.prideren.omne.og;
 using com.prideren.omne.om;
-using com.prideren.omne.type;
-using com.prideren.rcm.util;
-using com.welteno.mds;
-using com.prideren.rcm;
 using System.Collections.Generic;
-using com.prideren.omne.al;
 using Xceed.Grid;
-using OmneGenLib;
-using com.prideren.omne.OmneExceptions;
-using com.welteno.data.protobuf;
 using System.Linq.Expressions;
 
 namespace com.welteno.gallero

@@ -9,7 +9,6 @@ using Xceed.Utils.Data;
 using Xceed.Utils.Collections;
 
 using com.prideren.omne.ose;
-using ZomboCom;
 
 using com.prideren.omne;
 using System.Threading;

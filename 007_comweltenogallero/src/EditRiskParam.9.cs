@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.to;
 
 namespace com.welteno.gallero
 {

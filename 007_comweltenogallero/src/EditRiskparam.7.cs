@@ -1,6 +1,3 @@
-using OmneExceptions;
-using Prideren.Omne.OMod;
-using Prideren.Omne.Common;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -8,7 +5,6 @@ using Xceed.Grid;
 using Xceed.Grid.Collections;
 using Xceed.Grid.DataBinding.Filters;
 using Xceed.Utils.Collections;
-using ESCC = OmneExceptions.ExceptionStrConsts;
 
 namespace com.welteno.gallero
 {

@@ -2,9 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using OmneEngine;
-using OmneHaltia;
-using OmneVerse;
 
 namespace com.welteno.gallero
 {

@@ -1,12 +1,5 @@
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.ovrs;
-using com.prideren.omne.plugin.welteno;
-using com.prideren.omne2.gui.table;
-using com.prideren.omne2.quotestrip;
-using OmneBook;
-using OmneCache;
-using ElneVo;
 using System;
 using System.Collections;
 using System.Configuration.Install;

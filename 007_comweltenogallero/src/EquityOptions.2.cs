@@ -5,7 +5,6 @@ using System.Drawing;
 using Xceed.Grid;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.series;
 using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 
 namespace com.welteno.gallero

@@ -5,7 +5,6 @@ using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using System.Security.AccessControl;
-using OmneStreamEngine;
 using Microsoft.Win32;
 using System.Net.NetworkInformation;
 using System.IO.Compression;

@@ -6,12 +6,6 @@ using System.Collections.Generic;
 using Xceed.Grid;
 using com.prideren.omne.om;
 using com.prideren.omne;
-using com.prideren.omne.omnet;
-using com.prideren.omne.ui;
-using com.prideren.omne.ad;
-using com.prideren.omne.help;
-using com.prideren.gui.util;
-using com.prideren.gui;
 
 #endregion - Using Directives
 

@@ -1,7 +1,6 @@
 namespace com.welteno.gallero
 {
 	using com.prideren.omne.om;
-	using com.prideren.omne.oes;
 	using com.prideren.omne.ose;
 	using System.ComponentModel;
 

@@ -1,5 +1,3 @@
-using com.omne.packet;
-using com.omne.utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -5,8 +5,6 @@ namespace com.welteno.gallero {
 	using System.Drawing;
 	using System.Windows.Forms;
 	using com.prideren.omne;
-	using com.prideren.gui.common;
-	using com.prideren.omne.cbl;
 
 	using Xceed.Grid;
 	using Xceed.Utils.Data;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
-using com.prideren.zenberix.om;
-using com.prideren.zenberix.ose;
+using com.prideren.omne.om;
+using com.prideren.omne.ose;
 
 namespace com.welteno.gallero
 {

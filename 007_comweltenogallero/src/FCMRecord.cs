@@ -5,18 +5,11 @@ using Xceed.Grid;
 
 using com.prideren.omne;
 
-using com.prideren.omne.sch;
-using com.prideren.omne.gui;
-using com.prideren.omne.admin;
-using com.prideren.omne.omnet.depmsg;
 using Microsoft.VisualBasic.FileIO;
 using Xceed.Grid.Editors;
 using Xceed.Grid.DataCards;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.VisualBasic.ApplicationServices;
-using com.prideren.omne.plugin;
-using WeltenoBaseTypes;
-using Interop.STOCKCHARTXLib;
 
 namespace com.welteno.gallero
 {

@@ -1,6 +1,5 @@
 namespace com.welteno.gallero 
 {
-	using ZomboCom;
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;

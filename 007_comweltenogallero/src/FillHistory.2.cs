@@ -6,10 +6,8 @@ using System.Drawing.Imaging;
 using System.Data;
 using com.prideren;
 using com.prideren.omne;
-using com.welteno.omne;
 using System.Windows.Forms;
 using com.prideren.omne.ose;
-using com.prideren.gui;
 using Xceed.Grid;
 using Xceed.Utils.Collections;
 namespace com.welteno.gallero

@@ -8,24 +8,11 @@ using System.Configuration.Install;
 using System.Collections.Generic;
 using System.Threading;
 using com.prideren.omne.ose;
-using com.prideren.stream.engine.generic;
-using com.prideren.streambase.def.omnestream.definition.pack;
-using com.prideren.omne.app;
-using com.prideren.omne.widgets;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using System.Xml.Serialization;
-using com.prideren.gui.io.list.two;
-using com.prideren.omne.app.uitl;
-using com.prideren.omne.trans;
-using com.prideren.omne.app.cfg;
-using com.prideren.print;
-using com.prideren.omnecomm;
 using System.Reflection;
-using com.prideren.omne.ws;
 using Xceed.UI.Misc;
-using com.prideren.omne.ose.rms;
-using com.prideren.sc;
 
 #endregion
 

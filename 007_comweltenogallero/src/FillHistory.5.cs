@@ -12,12 +12,9 @@ using System.Xml.Xsl;
 using System.Management;
 //Omne Stuff
 using com.prideren.omne.ose;
-using com.prideren.omne.xml;
 
-using com.prideren.omne.com;
 using Xceed.Grid;
 using System.Configuration.Install;
-using com.prideren.omne.obj;
 using com.prideren.omne.priceformat;
 
 namespace com.welteno.gallero

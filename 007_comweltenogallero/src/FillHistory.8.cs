@@ -12,13 +12,6 @@ using System.Xml;
 
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
-using com.prideren.utl;
-using com.prideren.omne.fwk.lar;
-using com.prideren.omne.prf;
-using com.prideren.all.lib;
-using com.prideren.csv;
-using Omnesys.Win;
-using Omnesys.Win.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 
 using Xceed.Grid;
@@ -26,7 +19,6 @@ using Xceed.Grid.Collections;
 using Xceed.Grid.Editors;
 using Xceed.Utils.Collections;
 
-using com.prideren.orc;
 
 #endregion Using Directives
 

@@ -5,14 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 
 using com.prideren.omne;
-using com.prideren.omne.sch;
-using com.prideren.omne.gui;
-using com.prideren.omne.admin;
-using OmneChannel;
-using WeltenoBaseTypes;
 
-using com.prideren.omne.omnet.depmsg;
-using com.prideren.omne.plugin;
 using System.Reflection;
 
 namespace com.welteno.gallero

@@ -5,11 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
-using OmneChannel;
-using OmneStreamEngine;
-using OmneVerse;
-using OmneExceptions;
-using OmneCache;
 
 
 namespace com.welteno.gallero

@@ -11,7 +11,6 @@ namespace com.welteno.gallero {
 	using Xceed.Grid.Collections;
 	using Xceed.Utils.Data;
 	using Xceed.Utils;
-	using WeltenoNotifProtoCS;
 
 	public partial class IBDash : SavableForm, IUpdateSettings, INotification, ISavable {
 		public static Dictionary<string, string> PUB_oAccs = new Dictionary<string, string>();

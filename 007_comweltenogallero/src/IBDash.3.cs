@@ -2,11 +2,8 @@ using System;
 using System.Windows.Forms;
 using Xceed.Grid;
 using com.prideren.omne.om;
-using com.prideren.omne.common;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
-using com.prideren.omne.com;
-using Caching;
 
 
 namespace com.welteno.gallero

@@ -1,4 +1,3 @@
-using OmneStreamEngine;
 using System;
 using System.Data;
 using System.Windows.Forms;

@@ -10,16 +10,7 @@ using Xceed.Grid.Collections;
 using Xceed.Utils.Collections;
 
 using com.prideren.omne;        
-using com.prideren.omne.com;
-using com.prideren.omne.collections;
-using com.prideren.omne.conn;
-using com.prideren.omne.io;
 using com.prideren.omne.om;
-using com.prideren.omne.rpp;
-using com.prideren.omne.som;
-using com.prideren.omne.ui;
-using com.prideren.omne.utils.extensions;
-using com.prideren.omne.gui.ugrid.com;
 
 namespace com.welteno.gallero
 {

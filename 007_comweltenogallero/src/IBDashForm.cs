@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using com.welteno.datacontainer;
 
 
 namespace com.welteno.gallero

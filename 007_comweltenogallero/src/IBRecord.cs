@@ -5,21 +5,13 @@ using System.Collections.Concurrent;
 using Xceed.Grid;
 
 using com.prideren.omne;
-using com.prideren.omne.gui;
-using com.prideren.omne.sch;
-using com.prideren.omne.admin;
 
-using com.prideren.omne.omnet.depmsg;
-using com.prideren.omne.plugin;
 using Microsoft.VisualBasic.FileIO;
 using Xceed.Grid.Editors;
 using Xceed.Grid.DataCards;
 
 using System.Drawing.Design;
-using com.welteno.gui;
-using WeltenoBaseTypes;
 using Microsoft.Office.Interop.Excel;
-using Interop.STOCKCHARTXLib;
 using System.Xml.Schema;
 
 namespace com.welteno.gallero

@@ -2,8 +2,6 @@ namespace com.welteno.gallero
 {
     using System;
     using System.Runtime.InteropServices;
-    using com.omne.common_utils;
-    using com.omne.welteno;
 
     [Serializable]
     public class IBStore : CommonStore<string, IBRecord>

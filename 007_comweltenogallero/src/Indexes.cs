@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.otv;
-using Configuration;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;

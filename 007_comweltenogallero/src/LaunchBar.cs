@@ -14,9 +14,6 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Serialization.Formatters;
 using System.Timers;
 using System.Windows.Forms;
-using PP;
-using Welteno_Reporting_Client;
-using s_common;
 
 namespace com.welteno.gallero {
     /// <summary>

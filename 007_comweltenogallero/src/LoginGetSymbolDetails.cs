@@ -1,12 +1,8 @@
 namespace com.welteno.gallero
 {
-    using CommonFunctions;
     using com.prideren.omne.om;
-    using com.prideren.omne.rec;
     using Microsoft.VisualBasic;
-    using OmnePriceFormatLib;
     using System;
-    using com.prideren.rti;
 
     [Serializable]
     public class LoginGetSymbolDetails

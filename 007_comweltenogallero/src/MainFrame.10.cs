@@ -11,17 +11,10 @@ using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using System.Security.Principal;
 
-using Prideren.Channel;
 
 using Xceed.Grid;
-using com.prideren.omne.msg;
 using com.prideren.omne.ose;
 using com.prideren.omne;
-using com.prideren.rcm.controller.erm;
-using com.prideren.omne.alertLog;
-using com.prideren.omne.serega;
-using com.prideren.omne.msg.fillFunctions;
-using com.prideren.omne.msg.rMSFuncs;
 
 namespace com.welteno.gallero
 {

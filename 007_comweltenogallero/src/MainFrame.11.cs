@@ -7,17 +7,9 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using com.prideren.omne.entity;
-using com.prideren.global;
-using com.prideren.ose;
-using com.prideren.ose.req;
-using com.prideren.ose.res;
-using com.prideren.omne.report;
-using com.prideren.global.watchdog;
 
 namespace com.welteno.gallero
 {
-    using GlobalFunctions = global::com.prideren.omne.common.GlobalFunctions;
 
     public partial class MainFrame : KeyForm, com.prideren.omne.ose.RqCb
     {

@@ -13,18 +13,9 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Concurrent;
 using Microsoft.VisualBasic;
 
-using OmneChannel;
-using OmneEnum;
-using OmneBook;
-using OmneCache;
-using OmneStreamEngine;
-using com.prideren.all;
 using com.prideren.omne;
 using com.prideren.omne.om;
-using com.prideren.omne.omev;
 using com.prideren.omne.ose;
-using com.prideren.omne.plugin;
-using com.prideren.omne.omq;
 
 
 namespace com.welteno.gallero

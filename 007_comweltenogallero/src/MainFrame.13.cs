@@ -9,9 +9,6 @@ using System.Security.Principal;
 using System.Runtime.InteropServices;
 
 using com.prideren.omne;
-using com.prideren.omne.file;
-using com.prideren.rcm.listener;
-using com.prideren.omne.dseries;
 
 namespace com.welteno.gallero
 {

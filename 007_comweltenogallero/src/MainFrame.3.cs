@@ -5,12 +5,8 @@ using System.Windows.Forms;
 using System.Management;
 using System.Runtime.InteropServices;
 using com.prideren.omne;
-using com.prideren.gui.omne;
-using com.prideren.widgets;
-using com.prideren.omt;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.rms;
 using Xceed.DockingWindows;
 
 #pragma warning disable 108

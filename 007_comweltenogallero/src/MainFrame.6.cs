@@ -1,26 +1,17 @@
 #region Using directives
 
-using com.prideren.icyTrader;
 using com.prideren.omne;
 using com.prideren.omne.ose;
 using System.Collections.Generic;
-using OmneExceptions;
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using OmneChannel;
-using OmneBook;
 using System.IO.Compression;
-using com.prideren.omne.omnestreamengine;
-using OmnePriceFormatLib;
 using System.Reflection;
-using com.prideren.omne.chartengine;
 using System.Drawing;
-using OmneAlert;
 using System.Drawing.Drawing2D;
 
 
-using OmneCache;
 using Xceed.DockingWindows;
 using Xceed.DockingWindows.Themes;
 using System.Management;

@@ -11,12 +11,8 @@ using Xceed.Grid;
 using Xceed.Grid.Editors;
 
 using om = com.prideren.omne;
-using com.welteno.common;
-using com.omne.beans.constants;
 using System.Configuration.Install;
 using System.Security.Principal;
-using com.omne.report;
-using com.welteno.common.record;
 
 
 

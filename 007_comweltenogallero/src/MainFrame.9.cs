@@ -1,7 +1,5 @@
-using com.prideren.gui.helpers;
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
-using com.prideren.omne.orderserver;
 using System;
 using System.Windows.Forms;
 using Xceed.Grid;
@@ -11,13 +9,9 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Diagnostics;
 using System.IO.Compression;
-using com.prideren.stockcharts;
 using Microsoft.Win32;
 using System.Runtime.CompilerServices;
 using System.Security.Permissions;
-using com.prideren.omne.web;
-using com.prideren.omne.view;
-using com.prideren.omne.mon;
 
 namespace com.welteno.gallero
 {

@@ -7,23 +7,15 @@ namespace com.welteno.gallero
   using System.Reflection;
   using System.Runtime.InteropServices;
   using System.Windows.Forms;
-  using com.prideren.gui;
   using com.prideren.omne;
-  using com.prideren.omne.book;
   using com.prideren.omne.cache;
-  using com.prideren.omne.common;
   using com.prideren.omne.ose;
-  using com.prideren.omne.ovrs;
-  using com.prideren.omne.ovrs.plugin;
-  using com.prideren.omne.ovrsuperview;
   using Microsoft.VisualBasic;
   using Xceed.Grid;
   using Xceed.UI.AutoAdjust;
-  using com.welteno.gallero.src.com.welteno.gallero.Options;
   using System.Collections.Generic;
   using System.Text;
   using Xceed.UI.Docking;
-  using com.welteno.gallero.Widget;
 
   [Serializable()]
   public partial class MainFrame : KeyForm, RqCb

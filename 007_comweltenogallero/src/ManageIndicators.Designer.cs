@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using OmneStreamEngine;
 using System.Windows.Forms;
 using System.Collections;
 using System.ComponentModel;
@@ -9,8 +8,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
 using Xceed.Grid.Editors;
-using Com.Welteno.Omne;
-using com.welteno.ums;
 
 namespace com.welteno.gallero
 {

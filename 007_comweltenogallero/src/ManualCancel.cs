@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Collections;
-using com.prideren.rali;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using System;

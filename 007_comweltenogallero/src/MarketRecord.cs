@@ -8,23 +8,13 @@ using Xceed.Grid.Editors;
 using Xceed.Grid.DataCards;
 
 using com.prideren.omne;
-using com.prideren.omne.gui;
-using com.prideren.omne.sch;
-using com.prideren.omne.omnet.depmsg;
 
 using System.Reflection;
 using Microsoft.VisualBasic.FileIO;
-using ElneVo;
 using System.Runtime.Serialization.Formatters.Binary;
 using static System.Net.WebRequestMethods;
 using Microsoft.Office.Interop.Excel;
-using com.prideren.gui;
 using System.Diagnostics.Eventing.Reader;
-using WeltenoBaseTypes;
-using OmneCache;
-using com.prideren.gui.tws;
-using Interop.STOCKCHARTXLib;
-using com.prideren.omne.plugin;
 
 namespace com.welteno.gallero
 {

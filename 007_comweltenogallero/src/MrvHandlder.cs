@@ -5,7 +5,6 @@ namespace com.welteno.gallero
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
     using com.prideren.omne.om;
-    using com.prideren.omne.omonnm;
     using com.prideren.omne.ose;
 
     public class MrvHandlder : WatchCb

@@ -1,11 +1,7 @@
 using com.prideren;
-using com.prideren.omne.exception;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.systemcommands;
-using com.prideren.omne.utility;
 using com.prideren.zenderix;
-using OmnePriceFormatLib;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

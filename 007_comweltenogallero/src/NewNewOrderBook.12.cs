@@ -5,8 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using com.prideren.zenderix;
 using com.prideren.omne.ose;
-using com.prideren.omnechannel;
-using com.prideren.omnestreamengine;
 using Xceed.Grid;
 
 namespace com.welteno.gallero {

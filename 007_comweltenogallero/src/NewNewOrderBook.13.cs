@@ -9,17 +9,8 @@ using Microsoft.Win32;
 
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.omv;
 using com.prideren.omne;
-using com.prideren.utilities;
-using com.prideren.omnestream;
-using com.prideren.all.Service;
-using com.prideren.omne.omcache;
 using com.prideren.zenderix;
-using com.prideren.omne.plugin;
-using com.prideren.omne.plugin.def;
-using com.prideren.omne.channel;
-using com.prideren.omne.serialization;
 
 namespace com.welteno.gallero
 {

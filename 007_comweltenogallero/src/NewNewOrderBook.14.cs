@@ -1,9 +1,6 @@
-using com.prideren.cache;
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.svr;
-using Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;

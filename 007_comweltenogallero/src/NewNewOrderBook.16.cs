@@ -2,11 +2,6 @@ using System;
 using com.prideren.zenderix;
 using com.prideren.omne.ose;
 using com.prideren.omne.om;                  //use the base classes
-using com.prideren.omne.ose.om.x_stm;        //use the stm classes
-using com.prideren.omne.ose.om.x_clnt;       //use the clnt classes
-using com.prideren.omne.ose.om.x_brd;        //use the brd classes
-using com.prideren.omne.omne;                //use the omne main classes
-using com.prideren.omne.ose.om.x_clnt.data;  //use the clnt data classes
 using System.Collections;
 using System.Collections.Generic;
 using Xceed.Grid;

@@ -12,11 +12,6 @@ using Xceed.Grid.Rows;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using com.prideren.zenderix;
-using com.prideren.omne.exceptions;
-using com.prideren.utilities;
-using com.prideren.omnechannel;
-using com.prideren.orderentry;
-using com.prideren.orderentryPanel;
 namespace com.welteno.gallero {
 		public partial class NewNewOrderBook : SavableForm, INotification, RqCb, WatchCb, ISavable, IUpdateSettings, IPopulateContract, IOBNotify {
 		private void SetCurVol_Split_PriceAlert_MP() {

@@ -1,17 +1,10 @@
 using System;
 using System.Windows.Forms;
 using OS = com.prideren.omne.om.OMNM;
-using OC = com.prideren.omne.om.OMNC;
-using OOS = com.prideren.omne.ose.OSE;
-using com.prideren.crypto;
-using com.prideren.omne.utlp;
 using Xceed.Grid;
 using com.prideren.zenderix;
 using System.Linq;
-using com.prideren.omne.shell;
 using System.Drawing.Printing;
-using com.prideren.omne.ui;
-using OmneTime;
 
 namespace com.welteno.gallero
 {

@@ -9,7 +9,6 @@ using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using com.prideren.zenderix;
 using Microsoft.VisualBasic.CompilerServices;
-using ElneVo;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
 

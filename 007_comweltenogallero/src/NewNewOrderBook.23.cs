@@ -1,9 +1,5 @@
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
-using com.prideren.omne.rr;
-using com.prideren.omne.sos.rdn;
-using com.prideren.omne.sys.misc;
-using com.prideren.omne.sys.str;
 
 using System;
 using System.Drawing;

@@ -1,5 +1,4 @@
 using com.prideren.omne;
-using com.prideren.omne.com;
 using com.prideren.omne.ose;
 using System;
 using System.Drawing;

@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using com.prideren.omne.fnd;
-using com.prideren.omne.mkt;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using com.prideren.zenderix;
-using com.prideren.omnechannel;
-using DynamicOmnePriceFormatLib;
 
 namespace com.welteno.gallero
 {

@@ -8,11 +8,7 @@ using Xceed.Grid;
 using com.prideren.omne;
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
-using com.prideren.all.om;
-using com.prideren.utl;
-using com.prideren.constant;
 using System.Linq;
-using com.prideren.ape.utl;
 
 namespace com.welteno.gallero {
     //handling of the trading book.

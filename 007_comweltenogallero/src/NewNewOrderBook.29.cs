@@ -1,8 +1,5 @@
-using com.prideren.gui.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.width;
-using com.prideren.welteno.api;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -10,7 +7,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Utils.Exceptions;
-using static com.prideren.gui.omne.OrderBookMod;
 
 namespace com.welteno.gallero
 {

@@ -5,14 +5,9 @@ using System.Windows.Forms;
 using com.prideren.omne.om;
 using System.Collections;
 using com.prideren.omne.ose;
-using com.prideren.omnesdk;
 using com.prideren.zenderix;
-using com.prideren.omne.pcf;
 using com.prideren.omne.priceformat;
 using System.Collections.Generic;
-using com.prideren.omne.chart;
-using com.prideren.omneverse.client.presentationlayer.solution;
-using com.prideren.omneverse.client.shared.constants;
 
 
 namespace com.welteno.gallero

@@ -6,19 +6,8 @@ using System.Drawing;
 using Xceed.Grid;
 using com.prideren.omne;
 using com.prideren.omne.ose;
-using com.prideren.omnemdf;
-using com.prideren.omned;
 using com.prideren.zenderix;
-using com.prideren.omnecollections;
-using com.prideren.omnectp;
-using com.prideren.omnepositions;
-using com.prideren.omneorders;
-using com.prideren.omneorderbook;
 using System.Drawing.Drawing2D;
-using POP.PLL.Util;
-using com.prideren.omnemarketdepthmanager;
-using POP.PLL;
-using com.prideren.omnemds;
 
 namespace com.welteno.gallero {
 	public partial class NewNewOrderBook : SavableForm, INotification, RqCb, WatchCb, ISavable, IUpdateSettings, IPopulateContract, IOBNotify {

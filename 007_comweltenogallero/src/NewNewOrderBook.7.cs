@@ -4,14 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using com.prideren.omne.om;
-using com.prideren.omne.omtype;
 using com.prideren.omne.ose;
-using com.prideren.omne.type;
-using com.prideren.omne.gui;
-using com.prideren.omne.utils;
 using com.prideren.zenderix;
 using Xceed.Grid;
-using com.prideren.omne.OmneCon;
 using Xceed.Editors;
 using Xceed.Grid.Editors;
 

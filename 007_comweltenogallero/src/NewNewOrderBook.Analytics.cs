@@ -7,8 +7,6 @@ using Xceed.Grid;
 using com.prideren.omne;
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
-using com.prideren.utilIntf;
-using com.prideren.omne.plugIntf.forms;
 
 namespace com.welteno.gallero
 {

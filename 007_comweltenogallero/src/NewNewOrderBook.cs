@@ -1,10 +1,5 @@
-using com.prideren.gui.table;
-using com.prideren.rof;
 using com.prideren.omne;
-using com.prideren.omne.bc;
-using com.prideren.omne.fi;
 using com.prideren.omne.om;
-using com.prideren.omne.util;
 using com.prideren.omne.ose;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
@@ -16,11 +11,8 @@ using System.Drawing;
 using System.Threading;
 using System.IO.Compression;
 using System.Windows.Forms;
-using com.prideren.omne.sascm;
-using com.prideren.omne.mdr;
 using System.Security.Policy;
 using System.Security.Cryptography;
-using OmneStreamEngine;
 using System.Dynamic;
 
 namespace com.welteno.gallero

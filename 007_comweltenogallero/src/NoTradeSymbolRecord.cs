@@ -6,15 +6,10 @@ using Xceed.Grid;
 using com.prideren.omne;
 using System.Reflection;
 
-using com.prideren.omne.sch;
-using com.prideren.omne.gui;
-using com.prideren.omne.admin;
 using Microsoft.VisualBasic.FileIO;
 using Xceed.Grid.Editors;
 using Xceed.Grid.DataCards;
 
-using com.prideren.omne.plugin;
-using WeltenoBaseTypes;
 
 namespace com.welteno.gallero
 {    

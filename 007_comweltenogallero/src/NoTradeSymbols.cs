@@ -1,6 +1,5 @@
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.welteno.gallero_interop;
 using System;
 using System.Collections;
 using System.Collections.Generic;

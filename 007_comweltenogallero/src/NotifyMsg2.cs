@@ -1,7 +1,4 @@
 using com.prideren.omne;
-using com.prideren.omne.cor;
-using com.prideren.omne.enm;
-using com.prideren.omne.gdb;
 using System;
 
 namespace com.welteno.gallero

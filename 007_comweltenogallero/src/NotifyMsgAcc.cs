@@ -1,4 +1,3 @@
-using com.prideren.omne.cor;
 
 namespace com.welteno.gallero
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ZomboCom_lib;
-using OmneStreamEngine;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 

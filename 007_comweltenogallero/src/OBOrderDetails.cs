@@ -1,4 +1,3 @@
-using OmnePriceFormatLib;
 using System;
 using System.Collections;
 using System.ComponentModel;

@@ -11,13 +11,9 @@ namespace com.welteno.gallero
 	using System.Reflection;
 	using System.Threading;
 	using System.Windows.Forms;
-	using AxInterop.STOCKCHARTXLib;
 	using com.prideren.omne.om;
 	using com.prideren.omne.ose;
 	using com.prideren.welteno.plugin;
-	using com.prideren.omnecache;
-	using com.prideren.omne.gui.omnegrid;
-	using com.prideren.omne.gui.omnegrid.methodcombiner;
 	using System.Security.Cryptography;
 
 	    public partial class OmneConnDetails : Phoenix, WatchCb, RqCb,IUpdateSettings

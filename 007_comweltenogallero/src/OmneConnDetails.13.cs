@@ -6,12 +6,9 @@ using System.Resources;
 using com.prideren;
 using com.prideren.omne;
 using com.prideren.omne.om;
-using com.prideren.omne.orb;
 using com.prideren.omne.ose;
 using com.prideren.welteno.plugin;
-using OmneExceptions;
 
-using com.welteno.gallero.Properties;
 
 using System.Collections.Generic;
 

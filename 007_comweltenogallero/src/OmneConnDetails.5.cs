@@ -5,7 +5,6 @@ using com.prideren.omne.ose;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
-using ZomboCom;
 
 namespace com.welteno.gallero {
     public partial class OmneConnDetails : Phoenix, WatchCb, RqCb, IUpdateSettings {

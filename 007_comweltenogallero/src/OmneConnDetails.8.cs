@@ -8,7 +8,6 @@ using System.Management;
  
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.all.ui.phoenix;
  
 namespace com.welteno.gallero
 {

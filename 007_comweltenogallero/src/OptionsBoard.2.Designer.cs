@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
-using com.prideren.all.cs.conv;
 
 namespace com.welteno.gallero
 {

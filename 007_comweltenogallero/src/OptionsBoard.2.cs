@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
-using com.prideren.omne.gm;
 using Microsoft.VisualBasic;
 using System.Configuration.Install;
 using com.prideren.omne;

@@ -1,10 +1,8 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using com.prideren.omne.binary;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.welteno.gallero.OptionsBoards;
 using Xceed.Grid;
 
 namespace com.welteno.gallero

@@ -6,21 +6,11 @@ using System.Data;
 using System.Windows.Forms;
 
 using com.prideren.omne.ose;
-using com.prideren.omne.ose.om;
-using com.prideren.omne.utility;
-using com.prideren.omne.com;
-using com.prideren.omne.ose.obj;
-using com.prideren.omne.fix;
-using com.prideren.omne.framework;
-using com.prideren.omne.ose.acct;
 
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.File.Excel;
 
-using OmneChannel;
-using ZomboCom;
-using OmnePriceFormatLib;
 
 namespace com.welteno.gallero
 {

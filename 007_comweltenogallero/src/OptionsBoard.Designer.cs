@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Linq;
-using prideren.gallero.Properties;
 using com.prideren.omne;
 namespace com.welteno.gallero
 {

@@ -1,4 +1,3 @@
-using OmneVerse.OmneVerseBase;
 using System;
 using System.Collections;
 using System.ComponentModel;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using System.Drawing;
-using OmneBook;
 using Xceed.Grid;
 using Xceed.Utils.Collections;
 using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;

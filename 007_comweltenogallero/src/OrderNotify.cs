@@ -1,4 +1,3 @@
-using com.prideren.omne.gui.form;
 
 namespace com.welteno.gallero
 {

@@ -6,7 +6,6 @@ using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using Xceed.Grid;
 using Xceed.DockingWindows;
-using com.prideren.hcl;
 using Microsoft.VisualBasic;
 
 namespace com.welteno.gallero

@@ -1,8 +1,3 @@
-using com.prideren.lib.exceptions;
-using com.prideren.lib.load;
-using com.prideren.omne.exceptions;
-using com.prideren.rcm.data;
-using com.welteno.protocol;
 using Xceed.Grid;
 using Xceed.Grid.AutoFilter;
 using com.prideren.omne.ose;

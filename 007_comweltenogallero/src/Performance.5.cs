@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using System.Drawing;
-using com.prideren.mdf.impl.vo;
 
 namespace com.welteno.gallero {
     public partial class Performance : SavableForm, com.prideren.omne.ose.RqCb, IUpdateSettings, INotification, ISavable {

@@ -1,8 +1,6 @@
-using com.prideren.gui.grid;
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.welteno.gallero.Properties;
 using System;
 using System.Collections;
 using System.Collections.Generic;

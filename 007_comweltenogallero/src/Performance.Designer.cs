@@ -1,8 +1,6 @@
-using com.prideren.gui;
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.utilities;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -21,10 +21,7 @@ using System.Collections.Concurrent;
 using Xceed.DockingWindows;
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
-using com.prideren.rtt.om_stk;
-using com.prideren.omne.cw;
 using System.Runtime.InteropServices;
-using com.prideren.omne.tools;
 #endregion
 
 namespace com.welteno.gallero

@@ -1,20 +1,12 @@
-using com.prideren.freight;
 using com.prideren.omne;
 using com.prideren.omne.ose;
-using com.prideren.omne.oss;
-using com.prideren.omne.ossui;
-using com.prideren.omne.util;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using com.welteno.ose;
-using AdvancedDataGridView;
-using com.welteno.footprint;
 
-using Line = com.welteno.footprint.Line;
 
 namespace com.welteno.gallero
 {

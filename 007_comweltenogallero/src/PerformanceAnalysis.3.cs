@@ -15,12 +15,9 @@ using Xceed.Grid.DataSources;
 
 using com.prideren.omne;
 using com.prideren.omne.ose;
-using com.prideren.omne.pluginengine;
 
 using com.prideren.welteno;
 
-using omnegear;
-using omnegear.hashtable;
 
 namespace com.welteno.gallero
 {

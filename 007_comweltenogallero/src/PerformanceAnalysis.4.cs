@@ -2,16 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using omnestrategylibrary;
 using Xceed.Grid;
 using Xceed.Utils.Collections;
 using Xceed.UI;
 using com.prideren.omne;
 using com.prideren.omne.ose;
-using com.prideren.omne.omnet;
-using com.prideren.all.comms.data;
-using com.prideren.gui.widgets;
-using com.prideren.omnegauge;
 
 namespace com.welteno.gallero
 {

@@ -10,7 +10,6 @@ namespace com.welteno.gallero
     using Microsoft.VisualBasic;
     using com.prideren.omne;
     using com.prideren.omne.ose;
-    using com.prideren.omne.util;
 
     /// <summary>
     /// A form showing two grids: open positions above, executed fills below. It saves its layout,

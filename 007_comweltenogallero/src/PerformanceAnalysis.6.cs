@@ -8,15 +8,9 @@ using System.Runtime.InteropServices;
 using Xceed.Grid;
 using Xceed.Grid.Interactivity;
 using Xceed.Grid.Editors;
-using prideren.omne.om.local;
 using com.prideren.omne.ose;
-using com.welteno.miutils;
 using Xceed.DockingWindows;
-using AxStockChartX_20;
-using StockChartX_20;
-using com.welteno.utils;
-using com.welteno.rlpext8;
-using static com.prideren.omne.om.AppMain;
+using static com.welteno.gallero.AppMain;
 using System.Linq;
 
 namespace com.welteno.gallero

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 
 using omnet = com.prideren.omne;
 using msg = com.prideren.omne.om;
-using ss = com.prideren.omne.ss;
 
 using Xceed.Grid;
 using Xceed.Utils.Collections;

@@ -1,10 +1,5 @@
 using com.prideren.omne.om;
 using Microsoft.VisualBasic;
-using OmneStreamEngine.Alert;
-using OmneStreamEngine.OmneUI;
-using OmneUI;
-using ElneVo;
-using ElneVo.Reference;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,13 +1,6 @@
-using com.prideren.dialogs;
-using com.prideren.dom;
-using com.prideren.gui.grid;
 using com.prideren.omne;
-using com.prideren.omne.gui;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.serialize;
-using com.prideren.omne.sys;
-using MarketSimulator;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

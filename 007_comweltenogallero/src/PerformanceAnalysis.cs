@@ -4,17 +4,13 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
-using com.prideren.omne.utils;
 using System.Collections.Generic;
 using com.prideren.omne.om;
 using Xceed.Grid;
 using com.prideren.omne.ose;
 using System.Timers;
 using Timer = System.Timers.Timer;
-using com.welteno.omne;
-using com.prideren.omne.com;
 using Xceed.Grid.Collections;
-using FPClass = com.prideren.omne.utils.FPClass;
 
 namespace com.welteno.gallero {
     [Serializable]

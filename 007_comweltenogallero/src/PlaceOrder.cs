@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 
-using com.prideren.omne.client;
 using com.prideren.omne.om;
 
 

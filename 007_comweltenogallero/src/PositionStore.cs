@@ -1,4 +1,3 @@
-using com.prideren.omne.omnecache;
 using System;
 using System.Collections.Generic;
 using System.Collections;

@@ -2,9 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using com.omne.omnestream;
-using com.omne.common;
-using com.omne.ui;
 
 namespace com.welteno.gallero
 {

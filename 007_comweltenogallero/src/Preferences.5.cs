@@ -3,7 +3,6 @@ namespace com.welteno.gallero {
     using System.Drawing;
     using System.Windows.Forms;
     using com.prideren.omne.om;
-    using com.prideren.omne.utl;
     using Xceed.Grid;
     using Xceed.UI;
     using Xceed.UI.Core;

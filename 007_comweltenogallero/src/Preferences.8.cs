@@ -1,11 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using Media;
-using Constants;
-using Websaw.Util;
-using com.prideren.omne.util;
-using com.prideren.cache;
 
 namespace com.welteno.gallero 
 {

@@ -3,13 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using com.omne.channel;
-using OmneStream.commlib;
-using omne.script;
-using OmneBook;
-using omne.opcl;
 using System.Xml.Serialization;
-using com.omne.exception;
 
 namespace com.welteno.gallero
 {

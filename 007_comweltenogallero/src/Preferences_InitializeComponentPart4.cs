@@ -1,7 +1,4 @@
 using com.prideren.omne.om;
-using com.prideren.omne.rpc;
-using com.prideren.ORAPI;
-using com.valtavio.OmneCache;
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Drawing;
@@ -10,7 +7,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xceed.Grid;
 using _Excel = Microsoft.Office.Interop.Excel;
-using _Welteno = com.prideren.rapi;
 
 namespace com.welteno.gallero
 {

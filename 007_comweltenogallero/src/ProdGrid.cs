@@ -5,15 +5,10 @@ using Xceed.Grid;
 
 using com.prideren.omne;
 
-using com.prideren.omne.sch;
-using com.prideren.omne.gui;
 using Microsoft.VisualBasic.FileIO;
 using Xceed.Grid.Editors;
 using Xceed.Grid.DataCards;
 
-using com.prideren.omne.omnet.depmsg;
-using com.prideren.omne.plugin;
-using WeltenoBaseTypes;
 using Xceed.Editors;
 
 namespace com.welteno.gallero

@@ -4,23 +4,9 @@ using System.Windows.Forms;
 using Xceed.Grid;
 using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 
-using rti;
-using SmartToolTip;
-using ExtendedMethods;
 
 using com.prideren.omne.ose;
-using com.prideren.omne.omdata;
-using com.prideren.omne.ose.bbook;
-using com.prideren.omne.ose.book;
-using com.prideren.rcm.util;
-using com.prideren.omne.settings;
-using com.prideren.omne.rp.welteno.adapter;
-using com.prideren.omne.rp.welteno.quote;
-using com.prideren.omne.rp.welteno.ack;
-using com.prideren.omne.rp.welteno.report;
-using com.prideren.omne.rp.welteno.message;
 using Microsoft.Office.Interop.Excel;
-using com.prideren.omne.ose.sym;
 
 namespace com.welteno.gallero
 {

@@ -3,11 +3,8 @@ using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.Grid.Printing;
 using Xceed.Grid.Persistence;
-using com.prideren.omne.obp;
-using com.prideren.rcp.common;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.fcm;
 
 namespace com.welteno.gallero
 {

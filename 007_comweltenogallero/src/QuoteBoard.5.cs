@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using com.prideren.omne.om;
 
 using Xceed.Grid;
-using com.prideren.all.filter.field;
 
 using com.prideren.omne.ose;
 

@@ -2,18 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Drawing;
-using com.prideren.gui;
 using com.prideren.omne;
-using com.prideren.prideren;
 using com.prideren.omne.priceformat;
 using com.prideren.omne.ose;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 using System.Linq;
 using System.Windows.Forms;
-using com.prideren.omne.utils;
-using com.prideren.omne.utils.container;
-using com.prideren.omne.export.data;
 using Xceed.Grid;
 
 namespace com.welteno.gallero

@@ -1,8 +1,5 @@
 using com.prideren.omne;
 using com.prideren.omne.ose;
-using com.prideren.omne.qb;
-using com.prideren.ose;
-using com.prideren.rcm;
 using com.welteno.gallero;
 using System;
 using System.Collections;

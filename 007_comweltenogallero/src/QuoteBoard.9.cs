@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using com.prideren.omne.ose;
-using com.prideren.omne.collections;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
 

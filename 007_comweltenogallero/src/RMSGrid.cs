@@ -4,20 +4,12 @@ using System.Windows.Forms;
 using Xceed.Grid;
 
 using com.prideren.omne;
-using com.prideren.omne.sch;
-using com.prideren.omne.gui;
-using com.prideren.omne.admin;
 
-using com.prideren.omne.omnet.depmsg;
-using com.prideren.omne.plugin;
-using WeltenoBaseTypes;
 using Microsoft.VisualBasic.FileIO;
 using Xceed.Grid.Editors;
 using Xceed.Grid.DataCards;
 using System.Drawing.Design;
 using Microsoft.Office.Interop.Excel;
-using com.prideren.omne.gui.tws;
-using Interop.STOCKCHARTXLib;
 using Microsoft.VisualBasic.ApplicationServices;
 using System.Xml.Schema;
 using System.Collections.Concurrent;

@@ -1,11 +1,7 @@
 using System;
-using com.prideren.omne.framework;
 using com.prideren.omne;
 using com.prideren.omne.om;
-using com.prideren.omne.otp;
 using com.prideren.omne.ose;
-using com.prideren.omne.otp.pump;
-using com.prideren.omne.utils;
 
 namespace com.welteno.gallero
 {

@@ -4,17 +4,9 @@ using System.Windows.Forms;
 using Xceed.Grid;
 
 using com.prideren.omne;
-using com.prideren.omne.sch;
-using com.prideren.omne.gui;
-using com.prideren.omne.admin;
 
-using com.prideren.omne.omnet.depmsg;
-using com.prideren.omne.plugin;
 using Xceed.Grid.Editors;
-using WeltenoBaseTypes;
-using OmneCache;
 using Microsoft.VisualBasic.FileIO;
-using com.prideren.omne.adm;
 
 namespace com.welteno.gallero
 {

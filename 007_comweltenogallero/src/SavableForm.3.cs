@@ -1,23 +1,11 @@
-using com.omne.csassist.omne_trader;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
-using com.omne.csassist;
 using System.Drawing;
-using com.omne.charting;
-using com.omne.control;
-using com.omne.csassist.omne_book;
-using com.omne.csassist.omne_cache;
-using com.omne.csassist.omne_channel;
-using com.omne.csassist.omne_exception;
-using com.omne.csassist.omne_stream;
-using com.omne.csassist.omne_verse;
-using com.omne.csassist.omne_view;
 using System.Threading;
 using System.ComponentModel;
-using Omne.Excel;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace com.welteno.gallero

@@ -18,22 +18,6 @@ using Xceed.Grid.Reports;
 using Xceed.Grid.Sorting;
 
 
-using OmneVerse;
-using OmneVerse.Definitions;
-using OmneVerse.Solo;
-using OmneOE;
-using OmneInstrumentLib;
-using OmneBook;
-using OmneChannel;
-using OmneCache;
-using OmneCache.readers;
-using OmnePriceFormatLib;
-using OmneCache.readers.definitions;  
-using OmneStreamEngine.Definitions;
-using OmneStreamEngine;
-using OmneStreaming.Snapshot;
-using OmneVerse.Definitions.BarControl;
-using OmneExceptions;
 
 namespace com.welteno.gallero
 {

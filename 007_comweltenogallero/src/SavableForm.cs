@@ -3,7 +3,7 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
-using ZomboCom.ZomboStructs;
+using zombo;
 using System.Text;
 using System.Collections.Generic;
 #endregion

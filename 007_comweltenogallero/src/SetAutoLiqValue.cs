@@ -1,6 +1,3 @@
-using com.prideren.gui.util;
-using com.welteno.logger;
-using com.welteno.gallero.utils;
 using com.prideren.omne.om;
 using com.prideren.omne;
 using System;
@@ -8,7 +5,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Xceed.Grid;
-using com.welteno.plugin;
 
 namespace com.welteno.gallero
 {

@@ -1,8 +1,6 @@
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.securities;
-using com.prideren.gallero_pro;
 using System;
 using System.ComponentModel;
 using System.Drawing;

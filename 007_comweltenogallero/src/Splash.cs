@@ -5,12 +5,7 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
-using AppMessages.AppMsg;
-using OmneConnectDetails;
-using OmneSecPriceStream;
 using com.prideren.omne;
-using RTraderFRDMaster.RTrader;
-using com.prideren.rapi;
 using System.Collections.Generic;
 
 namespace com.welteno.gallero

@@ -1,4 +1,3 @@
-using OmneVerse;
 using System;
 using System.ComponentModel;
 using System.Text;

@@ -11,14 +11,9 @@ using Xceed.Grid.Editors;
 using Xceed.Utils.Collections;
 
 using com.prideren.omne;
-using com.prideren.omne.cha;
-using com.prideren.omne.com;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.val;
-using com.prideren.all;
 
-using prideren.omne.omgateway.welteno.proto;
 
 namespace com.welteno.gallero
 {

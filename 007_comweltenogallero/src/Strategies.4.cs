@@ -5,12 +5,8 @@ using Xceed.Grid;
 using Xceed.Grid.DataBinding;
 using Xceed.Utils.Collections;
 using Xceed.Grid.Editors;
-using com.prideren.omne.securities;
-using com.prideren.omne.drive;
-using com.prideren.omne.collections;
 using com.prideren.omne.priceformat;
 
-using com.prideren.omne.com;
 using com.prideren.omne.ose;
 
 namespace com.welteno.gallero

@@ -2,13 +2,10 @@ using com.prideren.omne.ose;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using prideren;
-using OmneXml;
 
 using Xceed.Grid;
 
 using Xceed.Grid.Editors;
-using OmnePriceFormatLib;
 
 namespace com.welteno.gallero
 {

@@ -4,7 +4,6 @@ namespace com.welteno.gallero {
     using System.Drawing;
     using System.Windows.Forms;
 
-    using com.prideren.rapi;
     using com.prideren.omne.om;
     using com.prideren.omne.ose;
 

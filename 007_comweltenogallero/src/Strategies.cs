@@ -3,13 +3,6 @@
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.otrans;
-using com.prideren.omne.security;
-using com.prideren.omne.serializer;
-using com.prideren.omne.utils;
-using com.prideren.omne.utils.logger;
-using com.prideren.omne.utils.tws;
-using Phoenix;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.Utils.Data.ObjectModel;
 using Xceed.Utils.Collections;
-using App;
 using System.Windows.Forms;
 using Xceed.Utils.Data;
 

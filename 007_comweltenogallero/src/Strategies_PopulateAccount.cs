@@ -1,12 +1,8 @@
 using System;
 using System.Windows.Forms;
 using com.prideren.omne.om;
-using com.prideren.omne.dt;
 using Xceed.Grid.Editors;
 using Xceed.Grid;
-using App;
-using com.prideren.gui.om;
-using com.prideren.omne.dash;
 using Xceed.Utils.Data;
 using com.prideren.omne.ose;
 using Xceed.Utils.Data.ObjectModel;

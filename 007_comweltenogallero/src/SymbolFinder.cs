@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.welteno.proto;
 namespace com.welteno.gallero
 {
     public class SymbolFinder : RqCb,ITickNotify

@@ -1,6 +1,6 @@
 using System;
 using System.Management;
-using AppMain = com.prideren.omne.om.OmneInitializer;
+using AppMain = com.welteno.gallero.AppMain;
 
 namespace com.welteno.gallero
 {

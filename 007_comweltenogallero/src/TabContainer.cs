@@ -6,18 +6,11 @@ using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using Xceed.Grid;
-using OmneChannel;
-using OmneStreamEngine;
-using OmneCache;
-using OmnePriceFormatLib;
-using OmneBook;
-using OmneVerse.SharedControls;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Runtime.InteropServices;
 
 
-using OmneExceptions;
 
 namespace com.welteno.gallero
 {

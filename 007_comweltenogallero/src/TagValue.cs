@@ -1,5 +1,5 @@
 using System;
-using AppMain = com.prideren.omne.om.OmneInitializer;
+using AppMain = com.welteno.gallero.AppMain;
 
 namespace com.welteno.gallero
 {

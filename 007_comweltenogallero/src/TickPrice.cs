@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Welteno.OrderServerApi;
-using RApi;
 
 namespace com.welteno.gallero
 {

@@ -7,22 +7,10 @@ using System.Reflection;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using com.prideren.omne;
-using com.prideren.omne.com;
-using com.prideren.charting;
-using com.prideren.omne.cons;
-using com.prideren.omne.dom;
-using omnesys.charting.drawing;
 using System.Management;
 using com.prideren.omne.ose;
-using com.prideren.omne.com.cr;
 using System.Media;
 using com.prideren.omne.om;
-using com.prideren.omne.wrk;
-using com.prideren.omne.cf;
-using com.prideren.omnet.forms;
-using com.prideren.omne.rm;
-using com.prideren.omne.msgoneway;
-using com.prideren.omne.msgtwoway.connect;
 
 namespace com.welteno.gallero {
     public partial class TimeBars : SavableForm, INotification, ISavable, ICHNotify, com.prideren.omne.ose.RqCb, com.prideren.omne.ose.WatchCb {

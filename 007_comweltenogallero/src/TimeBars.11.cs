@@ -1,6 +1,5 @@
 namespace com.welteno.gallero
 {
-    using ZomboCom;
     using System;
     using System.Collections;
     using System.Collections.Concurrent;
@@ -9,7 +8,6 @@ namespace com.welteno.gallero
     using System.Resources;
     using System.Threading;
     using System.Windows.Forms;
-    using OmneStreamEngine;
     using Xceed.Grid;
     using Xceed.Grid.Editors;
     using Xceed.Grid.Merging;
@@ -24,11 +22,8 @@ namespace com.welteno.gallero
     using Thread = System.Threading.Thread;
     using com.prideren.omne.ose;
     using System.Linq;
-    using OmneLog;
-    using OmneChart;
     using AxSTOCKCHARTXLib;
     using STOCKCHARTXLib;
-    using com.prideren.omne.ose.omnescript;
 
     public partial class TimeBars : SavableForm, INotification, ISavable, ICHNotify, RqCb, WatchCb
     {

@@ -16,13 +16,8 @@ using Xceed.Grid;
 using Xceed.Grid.Editors;
 
 using com.prideren.omne.ose;
-using OmneVerseApp.App;
-using OmneVerseApp.App.Financial.Future;
-using OmneVerseApp.Common;
-using OmneVerseApp.Connection;
 using System.Drawing.Text;
 using System.Drawing.Imaging;
-using OmneVerseApp.StringLoader;
 using System.Runtime.Serialization.Formatters.Binary;
 using com.welteno.gallero;
 

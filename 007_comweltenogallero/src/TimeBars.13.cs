@@ -4,12 +4,8 @@ using System.Windows.Forms;
 
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.utils;
 
-using OmneChart;
-using OmneChart.ChartBuilders;
 using STOCKCHARTXLib;
-using prideren.omne.om.filter;
 
 namespace com.welteno.gallero
 {

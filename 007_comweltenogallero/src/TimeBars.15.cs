@@ -5,8 +5,6 @@ using Excel = Microsoft.Office.Interop.Excel;
 using com.prideren.omne.om;
 using com.prideren.omne;
 using com.prideren.omne.ose;
-using com.prideren.all.om;
-using com.prideren.all;
 using STOCKCHARTXLib;
 
 namespace com.welteno.gallero

@@ -1,13 +1,10 @@
 using com.prideren.omne.om;
-using org.omg.CORBA;
 using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
-using ZomboCom;
-using com.prideren.ose;
 
 namespace com.welteno.gallero
 {

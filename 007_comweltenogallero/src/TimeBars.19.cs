@@ -13,16 +13,7 @@ using System.Runtime.InteropServices;
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.oes;
-using com.prideren.omne.ovr;
-using com.prideren.omne.obk;
-using com.prideren.gui.omne;
-using com.prideren.gui.omne.obook;
-using com.prideren.gui.omne.ogrid;
-using com.prideren.all.lib.oobj;
-using com.welteno.gallero.Resources;
 
-using Gios.Plc;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace com.welteno.gallero

@@ -4,24 +4,12 @@ using System.Security.Policy;
 using System.Windows.Forms;
 using System.Drawing;
 using Excel = Microsoft.Office.Interop.Excel;
-using Office = Microsoft.Office.Core;
 using AxSTOCKCHARTXLib;
 using STOCKCHARTXLib;
 using Microsoft.VisualBasic;
-using com.prideren.ose;
 using com.prideren.omne;
 using com.prideren.omne.ose;
-using static com.prideren.omne.DateTimeFunctions;
-using static com.prideren.stt.STTConst;
-using static com.prideren.stt.STT;
-using com.prideren.graph;
 using Microsoft.Win32;
-using com.prideren.omne.omnet;
-using com.prideren.omne.wml;
-using ZomboCom;
-using com.prideren.ose.comm;
-using static com.prideren.omne.OmneWatcher;
-using static com.prideren.omne.ChangeListener;
 using System.Runtime.CompilerServices;
 namespace com.welteno.gallero
 {

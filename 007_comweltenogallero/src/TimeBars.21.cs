@@ -1,4 +1,3 @@
-using com.prideren.everest;
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;

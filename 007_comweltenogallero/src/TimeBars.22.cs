@@ -2,18 +2,12 @@ using System;
 using System.Windows.Forms;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.omex.util;
 using AxSTOCKCHARTXLib;
 using Xceed.Grid;
 using STOCKCHARTXLib;
-using com.prideren.omne.trading;
 using System.Collections.Concurrent;
-using com.prideren.omne.trading.Order;
-using com.prideren.omne.myspace;
 using System.Linq;
 using Xceed.Utils.Collections;
-using com.prideren.omne.omse.orefdata;
-using com.prideren.omne.omse.netdes;
 namespace com.welteno.gallero
 {
     public partial class TimeBars : SavableForm, INotification, ISavable, ICHNotify, RqCb, WatchCb

@@ -7,22 +7,8 @@ using System.Windows.Forms;
 using System.Configuration.Install;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.fcm.cg;
-using com.prideren.omne.com;
-using com.prideren.omne.sec;
-using com.prideren.omne.ose.mp;
-using com.prideren.omne.ose.rcc;
-using com.prideren.omne.ose.fcm;
 using Microsoft.VisualBasic;
-using JR= com.welteno.trading.wise.rcc.JniResult;
-using MTLib= com.welteno.trading.wise.mdt.MTLib;
-using com.prideren.omne.om.accounting;
-using com.welteno.trading.wise.rec.proto;
-using RQ = Google.Protobuf.ByteString;
-using static com.prideren.omne.om.accounting.AccIPC;
-using static com.prideren.omne.om.accounting.ITransactionLog;
 using LIST = System.Collections.ArrayList;
-using com.prideren.omne.ose.cg;
 
 namespace com.welteno.gallero
 {

@@ -2,10 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using com.prideren.omne;
-using com.prideren.omne.com;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.welteno.omne;
 
 namespace com.welteno.gallero
 {

@@ -11,19 +11,12 @@ namespace com.welteno.gallero
     using com.prideren.omne;
     using com.prideren.omne.ose;
 
-    using com.prideren.gds.lib.v5;
-    using com.prideren.gds.lib.v5.map;
-    using com.prideren.gds.lib.v5.list;
-    using com.prideren.gds.lib.v5.enums;
 
     using Xceed.Grid;
 
-    using com.prideren.rcm.views;
-    using OmnePriceFormat;
     using AxSTOCKCHARTXLib;
     using System.Collections.Generic;
 
-    using com.prideren.omne.utils;
 
     public partial class TimeBars : SavableForm, INotification, ISavable, ICHNotify, RqCb, WatchCb
     {

@@ -2,18 +2,11 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using com.prideren.omne;
-using com.prideren.omne.com;
-using com.prideren.omne.exceptions;
 using com.prideren.omne.ose;
-using com.prideren.omne.store;
-using com.prideren.omne.rep;
-using com.prideren.omne.utils;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.Grid.Serialization;
 using Timer = System.Windows.Forms.Timer;
-using com.prideren.omne.ubs;
-using static com.welteno.gallero.ConfigNames.AccountSummary;
 using System.Linq;
 
 namespace com.welteno.gallero {

@@ -1,24 +1,7 @@
 #region
 
-using Common;
-using Fts.Models.Enums;
-using Fts.Models.RObjects;
-using Fts.Models.RObjects.RorPosition;
-using Fts.Models.RObjects.RorAccount;
-using Fts.Models.RObjects.RorOrder;
-using Fts.Models.RObjects.RorPgBracket;
-using Fts.Models.RObjects.RorMarket;
 using com.prideren.omne;
-using com.prideren.omne.chart;
-using com.prideren.omne.gui;
 using com.prideren.omne.om;
-using com.prideren.omne.og;
-using com.prideren.omne.om.util;
-using com.prideren.welteno.api;
-using Phoenix_Welteno;
-using ROPlugin;
-using GalleRo.Interfaces;
-using GalleRo.Windows.Base;
 using STOCKCHARTXLib;
 using System;
 using System.Collections.Generic;

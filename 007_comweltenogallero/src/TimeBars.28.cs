@@ -7,11 +7,6 @@ using System.Drawing.Imaging;
 
 using System.Windows.Forms;
 using Xceed.Grid;
-using ZO.Net;
-using ZO.Messages;
-using OmneChannel;
-using OmneExceptions;
-using OmneStreamEngine;
 using STOCKCHARTXLib;
 using com.prideren.omne.ose;
 

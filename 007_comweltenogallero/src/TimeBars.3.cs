@@ -1,12 +1,9 @@
 using com.prideren.omne;
-using com.prideren.rcm.structs;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.UI.DropDown;
-using Phoenix;
-using ElneVo;
 using STOCKCHARTXLib;
 using AxSTOCKCHARTXLib;
 using System;
@@ -17,7 +14,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using com.welteno.gallero.ProExtBars;
 
 
 namespace com.welteno.gallero

@@ -6,18 +6,8 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.fe;
-using com.prideren.omne.util;
-using com.prideren.omne.exceptions;
-using com.prideren.omne.channel;
-using com.prideren.omne.controllers;
-using com.prideren.omne.utilities;
-using com.prideren.omne.rtd;
 using Xceed.Products.Ultimate.Docking;
-using com.prideren.omne.stx.swing;
 using System.Runtime.InteropServices;
-using ZomboCom;
-using OmnePriceFormatLib;
 
 namespace com.welteno.gallero
 {

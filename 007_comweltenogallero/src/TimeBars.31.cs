@@ -13,8 +13,6 @@ using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using System.Security.Cryptography;
 
-using com.prideren.omne.adm;
-using ZomboCom;
 using AxSTOCKCHARTXLib;
 using STOCKCHARTXLib;
 using System.Security.Permissions;

@@ -4,12 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using AxSTOCKCHARTXLib;
-using AxSelectorTool;
 using Xceed.Grid.LabelHeaders;
 using Xceed.Grid.MouseTracking;
 using Xceed.Grid;
 using Xceed.Editors;
-using MoneyDance;
 
 namespace com.welteno.gallero
 {

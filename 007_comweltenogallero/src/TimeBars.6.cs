@@ -8,11 +8,7 @@ using System.Security.Cryptography;
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.extasy;
-using com.prideren.omne.ose.book;
-using com.prideren.omne.sce;
 using STOCKCHARTXLib;
-using COM.PriderenChannel.OmneComAdapter;
 using System.Collections.Concurrent;
 
 namespace com.welteno.gallero 

@@ -3,18 +3,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Collections;
-using com.prideren.omne.gui;
-using com.prideren.omne.pfref;
-using com.prideren.omne.og;
-using com.prideren.omne.com;
 using com.prideren.omne.om;
-using com.prideren.omne.vpc;
-using com.prideren.all.fd;
-using com.prideren.all.sh;
-using com.prideren.omne.plugin;
 using com.welteno.gallero;
-using com.prideren.rcm.om;
-using com.prideren.rcm.ui;
 
 namespace com.welteno.gallero
 {

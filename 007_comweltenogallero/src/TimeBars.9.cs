@@ -3,15 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using com.prideren.omne.extension;
-using com.prideren.omne.omnestream;
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
-using com.prideren.all.ui.datepicker;
-using com.prideren.all.ui.store;
-using com.prideren.all.lib.extension;
-using com.prideren.omne.exceptions;
-using rg.prideren.welteno;
 using Xceed.UI;
 
 namespace com.welteno.gallero

@@ -1,11 +1,6 @@
 using AxSTOCKCHARTXLib;
 using com.prideren.omne;
-using com.prideren.omne.o2o;
-using com.prideren.omne.plugin;
-using com.prideren.omne.plugin.e2e;
-using com.prideren.omne.plugin.e2e.pricefeed;
 using com.prideren.omne.ose;
-using omnePriceFormatLib;
 using STOCKCHARTXLib;
 using System;
 using System.Windows.Forms;

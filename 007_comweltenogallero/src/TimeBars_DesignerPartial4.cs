@@ -8,29 +8,10 @@ using System.Resources;
 using System.Windows.Forms;
 
 using com.prideren.omne;
-using com.prideren.omne.exception;
-using com.prideren.obe;
-using com.prideren.omne.chart;
-using com.prideren.omne.plugin;
-using com.prideren.omne.history;
-using com.prideren.omne.study;
-using com.prideren.gfx;
-using com.prideren.full.dlg;
-using xGraphics = com.prideren.gfx.Graphics;
 
-using com.prideren.omnechart;
-using com.prideren.omnechart.ta;
 
-using RProtocolBuffers;
-using RProtocol;
-using RTable;
-using RTrading;
 
-using com.prideren.rapi;
 
-using com.prideren.util;
-using com.prideren.full.dlg;
-using com.prideren.omne.gfx;
 
 
 namespace com.welteno.gallero

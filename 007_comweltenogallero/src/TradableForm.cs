@@ -4,7 +4,6 @@ namespace com.welteno.gallero
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
-    using OmneStreamEngine;
     using Xceed.Grid;
     using static Phoenix;
 

@@ -6,8 +6,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.rapi;
-using com.prideren.welteno.api;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.Grid.Scrolling;

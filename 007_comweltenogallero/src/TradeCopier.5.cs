@@ -11,11 +11,8 @@ using Xceed.Grid.Collections;
 using Xceed.Grid.Editors;
 using Xceed.UI;
 using com.prideren.omne;
-using RCChannelMessages;
 using System.Collections.Concurrent;
 using Xceed.Utils.Collections;
-using com.prideren.settings;
-using Omne_Utility;
 
 namespace com.welteno.gallero
 {

@@ -7,15 +7,9 @@ using System.Linq;
 using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using com.prideren.omnechannel;
 using com.prideren.omne;
 using com.prideren.omne.ose;
-using com.prideren.omne.omnetrader;
-using com.prideren.omne.ui;
-using com.prideren.omne.debug;
-using com.prideren.omne.client;
 using com.prideren.omne.om;
-using com.prideren.all.setting;
 
 namespace com.welteno.gallero
 {

@@ -4,9 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using com.prideren.omne.fcm;
 using com.prideren.omne.ose;
-using com.prideren.omne.pos;
 using Xceed.UI.Scrolling;
 
 namespace com.welteno.gallero {

@@ -1,4 +1,3 @@
-using OmneEngine;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -8,11 +8,7 @@ using System.Runtime.InteropServices;
 
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.ov;
-using com.prideren.omne.oi;
-using com.prideren.all;
 using Xceed.Grid;
-using server_framework;
 using com.prideren.omne;
 
 using DataRow = Xceed.Grid.DataRow;

@@ -1,9 +1,6 @@
 using System;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.welteno.welteno_adapter;
-using com.prideren.omne.tp.server;
-using com.prideren.omne.tp.ui;
 
 namespace com.welteno.gallero
 {
