@@ -187,7 +187,7 @@ namespace com.welteno.gallero
             {
                 // The lookup is by field name. If the column is missing, the empty catch below
                 // swallows the failure, so calling this for a column the grid lacks does nothing.
-                Xceed.Grid.ColumnEx oCol = oGrid.Columns[sField] as Xceed.Grid.ColumnEx;
+                ColumnEx oCol = oGrid.Columns[sField] as ColumnEx;
                 oCol.DoNotShow = bHidden;
                 // Only hiding forces Visible off. Passing false clears DoNotShow but leaves
                 // Visible unchanged, so a column the user had hidden stays hidden.

@@ -28,7 +28,7 @@ namespace com.welteno.gallero
                 // the running ask size in bold instead.
                 if (!this.PRI_bShowTotal)
                 {
-                    oArgs.Graphics.DrawString((this.PRI_oGrid.Columns["Ask Volume"] as Xceed.Grid.ColumnEx).DisplayTitle, this.PRI_oGrid.Font, System.Drawing.Brushes.Black, _Rect, (oSender as Xceed.Grid.ManagerCell).GetStringFormatToPaint());
+                    oArgs.Graphics.DrawString((this.PRI_oGrid.Columns["Ask Volume"] as ColumnEx).DisplayTitle, this.PRI_oGrid.Font, System.Drawing.Brushes.Black, _Rect, (oSender as ManagerCell).GetStringFormatToPaint());
                 }
                 else
                 {
@@ -54,7 +54,7 @@ namespace com.welteno.gallero
                 System.Drawing.Rectangle _Rect = new System.Drawing.Rectangle(oArgs.ClientRectangle.Location.X, oArgs.ClientRectangle.Location.Y, this.PRI_oGrid.Columns["Ask Count"].Width, this.PRI_oGrid.FixedHeaderRows[0].Height - 1);
                 if (!this.PRI_bShowTotal)
                 {
-                    oArgs.Graphics.DrawString((this.PRI_oGrid.Columns["Ask Count"] as Xceed.Grid.ColumnEx).DisplayTitle, this.PRI_oGrid.Font, System.Drawing.Brushes.Black, _Rect, (oSender as Xceed.Grid.ManagerCell).GetStringFormatToPaint());
+                    oArgs.Graphics.DrawString((this.PRI_oGrid.Columns["Ask Count"] as ColumnEx).DisplayTitle, this.PRI_oGrid.Font, System.Drawing.Brushes.Black, _Rect, (oSender as ManagerCell).GetStringFormatToPaint());
                 }
                 else
                 {

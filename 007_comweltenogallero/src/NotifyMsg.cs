@@ -10,7 +10,7 @@ namespace com.welteno.gallero
     {
         public string sKey;
         public int iMessage;
-        public com.prideren.omne.cor.BaseRecord oRec;
+        public BaseRecord oRec;
         /// <summary>
         /// Codes run from 100 to 146, with 103 and 105 unused; a new code must not reuse a value. A
         /// new instance has iMessage 0, which matches no code, not even NONE.

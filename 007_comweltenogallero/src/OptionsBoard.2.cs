@@ -263,7 +263,7 @@ namespace com.welteno.gallero
 			}
 		}
 
-		private void ClearColumns(Xceed.Grid.GridEx oGd)
+		private void ClearColumns(GridEx oGd)
 		{
 			try
 			{
@@ -571,7 +571,7 @@ namespace com.welteno.gallero
 				AppMain.PUB_oCommonFuns.addToLog(ee);
 			}
 		}
-		private void SetDefaultColors(Xceed.Grid.GridEx oGrid)
+		private void SetDefaultColors(GridEx oGrid)
 		{
 			try
 			{
@@ -587,7 +587,7 @@ namespace com.welteno.gallero
 		/// Initilize grid with events and other grid settings 
 		/// </summary>
 		/// <param name="oGrid"></param>
-		private void InitCommonGrid(Xceed.Grid.GridEx oGrid)
+		private void InitCommonGrid(GridEx oGrid)
 		{
 			try
 			{
@@ -680,7 +680,7 @@ namespace com.welteno.gallero
 		/// Initilize grid with events and other grid settings 
 		/// </summary>
 		/// <param name="oGrid"></param>
-		private void InitUGrid(Xceed.Grid.GridEx oGrid)
+		private void InitUGrid(GridEx oGrid)
 		{
 			try
 			{

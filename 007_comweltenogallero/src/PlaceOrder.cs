@@ -22,7 +22,7 @@ namespace com.welteno.gallero
 	public class PlaceOrder : KeyForm, INotification,IUpdateSettings, IAppWindow
 	{		
 		
-		private Xceed.UI.ComboBoxEx PRI_oCbOrderType;
+		private ComboBoxEx PRI_oCbOrderType;
 		private System.Windows.Forms.Button PRI_oBnCancel;
 		private System.Windows.Forms.RadioButton PRI_oRdSell;
 		private System.Windows.Forms.RadioButton PRI_oRdBuy;
@@ -36,25 +36,25 @@ namespace com.welteno.gallero
 		private System.Windows.Forms.Label PRI_oLblCont;
 		private System.Windows.Forms.Label PRI_oLblExch;
 		private System.Windows.Forms.GroupBox PRI_oMainGrpBox;
-		private Xceed.UI.ComboBoxEx PRI_oCbContract;
+		private ComboBoxEx PRI_oCbContract;
 		private com.welteno.gallero.Domain PRI_oDuOrderPrice;
 		private com.welteno.gallero.Domain PRI_oDuStopPrice;
-		private Xceed.UI.ComboBoxEx PRI_oCbProduct;
+		private ComboBoxEx PRI_oCbProduct;
 
-		private Xceed.UI.ComboBoxEx PRI_oCbExchange;
+		private ComboBoxEx PRI_oCbExchange;
 		private System.Windows.Forms.Button PRI_oBnPlaceOrder;
 		private com.welteno.gallero.Numeric PRI_oNuOrderSize;
-		private Xceed.UI.ComboBoxEx PRI_oCbOrderDuration;
-		private Xceed.UI.ComboBoxEx PRI_oCbAccounts;
+		private ComboBoxEx PRI_oCbOrderDuration;
+		private ComboBoxEx PRI_oCbAccounts;
 		
 		
 		private System.Windows.Forms.Panel PRI_oPnlCorrection;
 		private System.Windows.Forms.GroupBox PRI_oGpTouch;
 		private System.ComponentModel.IContainer components;		
-		private Xceed.UI.ComboBoxEx PRI_oCbTriggerSymbol;
-		private Xceed.UI.ComboBoxEx PRI_oCbCompareField;
-		private Xceed.UI.ComboBoxEx PRI_oCbTriggerCondition;
-		private Xceed.UI.ComboBoxEx PRI_oCbTriggerExchange;
+		private ComboBoxEx PRI_oCbTriggerSymbol;
+		private ComboBoxEx PRI_oCbCompareField;
+		private ComboBoxEx PRI_oCbTriggerCondition;
+		private ComboBoxEx PRI_oCbTriggerExchange;
 		private System.Windows.Forms.Label PRI_oLblCompareField;
 		private System.Windows.Forms.Label PRI_oLblTriggerExchange;
 		private System.Windows.Forms.Label PRI_oLblTriggerCondition;
@@ -64,7 +64,7 @@ namespace com.welteno.gallero
 		
 		private System.Windows.Forms.Label PRI_oLblTouchPrice;
 		private com.welteno.gallero.Domain PRI_oDuTouchPrice;
-		private Xceed.UI.ComboBoxEx PRI_oCbTrigProduct;
+		private ComboBoxEx PRI_oCbTrigProduct;
 		private System.Windows.Forms.Label PRI_oLblProduct;
 	
 		private System.Windows.Forms.CheckBox PRI_oChkRelease;
@@ -398,20 +398,20 @@ namespace com.welteno.gallero
 			this.PRI_oLblAsk = new System.Windows.Forms.Label();
 			this.PRI_oLblBidSize = new System.Windows.Forms.Label();
 			this.PRI_oLblBid = new System.Windows.Forms.Label();
-			this.PRI_oCbOrderDuration = new Xceed.UI.ComboBoxEx();
+			this.PRI_oCbOrderDuration = new ComboBoxEx();
 			this.PRI_oLblOrdDur = new System.Windows.Forms.Label();
-			this.PRI_oCbAccounts = new Xceed.UI.ComboBoxEx();
+			this.PRI_oCbAccounts = new ComboBoxEx();
 			this.PRI_oLblAccId = new System.Windows.Forms.Label();
 			this.PRI_oLblStopPrice = new System.Windows.Forms.Label();
 			this.PRI_oLblOrdPrice = new System.Windows.Forms.Label();
 			this.PRI_oLblOrdSize = new System.Windows.Forms.Label();
-			this.PRI_oCbOrderType = new Xceed.UI.ComboBoxEx();
+			this.PRI_oCbOrderType = new ComboBoxEx();
 			this.PRI_oLblOrdType = new System.Windows.Forms.Label();
-			this.PRI_oCbContract = new Xceed.UI.ComboBoxEx();
+			this.PRI_oCbContract = new ComboBoxEx();
 			this.PRI_oLblExpDate = new System.Windows.Forms.Label();
-			this.PRI_oCbProduct = new Xceed.UI.ComboBoxEx();
+			this.PRI_oCbProduct = new ComboBoxEx();
 			this.PRI_oLblCont = new System.Windows.Forms.Label();
-			this.PRI_oCbExchange = new Xceed.UI.ComboBoxEx();
+			this.PRI_oCbExchange = new ComboBoxEx();
 			this.PRI_oLblExch = new System.Windows.Forms.Label();
 			this.PRI_oDuStopPrice = new com.welteno.gallero.Domain();
 			this.PRI_oRdSell = new System.Windows.Forms.RadioButton();
@@ -420,17 +420,17 @@ namespace com.welteno.gallero
 			this.PRI_oBnCancel = new System.Windows.Forms.Button();
 			this.PRI_oPnlCorrection = new System.Windows.Forms.Panel();
 			this.PRI_oGpTouch = new GroupBoxEx();
-			this.PRI_oCbTrigProduct = new Xceed.UI.ComboBoxEx();
+			this.PRI_oCbTrigProduct = new ComboBoxEx();
 			this.PRI_oLblProduct = new System.Windows.Forms.Label();
 			this.PRI_oLblTouchPrice = new System.Windows.Forms.Label();
 			this.PRI_oDuTouchPrice = new com.welteno.gallero.Domain();
-			this.PRI_oCbTriggerSymbol = new Xceed.UI.ComboBoxEx();
-			this.PRI_oCbCompareField = new Xceed.UI.ComboBoxEx();
+			this.PRI_oCbTriggerSymbol = new ComboBoxEx();
+			this.PRI_oCbCompareField = new ComboBoxEx();
 			this.PRI_oLblCompareField = new System.Windows.Forms.Label();
-			this.PRI_oCbTriggerCondition = new Xceed.UI.ComboBoxEx();
+			this.PRI_oCbTriggerCondition = new ComboBoxEx();
 			this.PRI_oLblTriggerCondition = new System.Windows.Forms.Label();
 			this.PRI_oLblTriggerSymbol = new System.Windows.Forms.Label();
-			this.PRI_oCbTriggerExchange = new Xceed.UI.ComboBoxEx();
+			this.PRI_oCbTriggerExchange = new ComboBoxEx();
 			this.PRI_oLblTriggerExchange = new System.Windows.Forms.Label();		
 			this.PRI_oLblMessage = new System.Windows.Forms.Label();
 			this.PRI_oBnUpdateOrder = new System.Windows.Forms.Button();

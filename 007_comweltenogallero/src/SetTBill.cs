@@ -152,14 +152,14 @@ namespace com.welteno.gallero
             this.PRI_oBnSet = new System.Windows.Forms.Button();
             this.PRI_oBnAdd = new System.Windows.Forms.Button();
             this.PRI_oLblCashOnHand = new System.Windows.Forms.Label();
-            this.PRI_oTxtCash = new com.prideren.gallero_pro.TextBoxEx();
+            this.PRI_oTxtCash = new TextBoxEx();
             this.PRI_oLblAccount = new System.Windows.Forms.Label();
-            this.PRI_oGpFCM = new com.prideren.gallero_pro.GroupBoxEx();
+            this.PRI_oGpFCM = new GroupBoxEx();
             this.PRI_oLblIB = new System.Windows.Forms.Label();
             this.PRI_oLblIBC = new System.Windows.Forms.Label();
             this.PRI_oLblCash = new System.Windows.Forms.Label();
             this.PRI_oCbAccounts = new com.prideren.gallero_pro.ComboBoxSearchable();
-            this.PRI_oTxtCashOnHand = new com.prideren.gallero_pro.TextBoxEx();
+            this.PRI_oTxtCashOnHand = new TextBoxEx();
             this.PRI_oBnSubtract = new System.Windows.Forms.Button();
             this.PRI_oLblWarnMsg1 = new System.Windows.Forms.Label();
             this.PRI_oLblWarnMsg2 = new System.Windows.Forms.Label();

@@ -146,14 +146,14 @@ namespace com.welteno.gallero
                 // their own IB, labelled as "name (id)".
                 if (AppMain.PUB_oLoginDetails.sUserType == 1.ToString())
                 {
-                    com.prideren.ose.OmneRequestInfo oReqInfo = new com.prideren.ose.OmneRequestInfo();
+                    OmneRequestInfo oReqInfo = new OmneRequestInfo();
                     oReqInfo.PUB_sRequestName = ClientRequests.CLNT_GET_IB;
 
-                    com.prideren.ose.OmneRequestParams oReqParams = new com.prideren.ose.OmneRequestParams();
+                    OmneRequestParams oReqParams = new OmneRequestParams();
                     oReqParams.PUB_iMnmIdKey = 54013; oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sFCMID;
                     oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
-                    oReqParams = new com.prideren.ose.OmneRequestParams();
+                    oReqParams = new OmneRequestParams();
                     oReqParams.PUB_iMnmIdKey = 54036; oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sUserType;
                     oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
@@ -915,14 +915,14 @@ namespace com.welteno.gallero
         {
             try
             {
-                com.prideren.ose.OmneRequestInfo oReqInfo = new com.prideren.ose.OmneRequestInfo();
+                OmneRequestInfo oReqInfo = new OmneRequestInfo();
                 oReqInfo.PUB_sRequestName = "mrv_account_allocation_templates_delete_recursively";
 
-                com.prideren.ose.OmneRequestParams oReqParams = new com.prideren.ose.OmneRequestParams();
+                OmneRequestParams oReqParams = new OmneRequestParams();
                 oReqParams.PUB_iMnmIdKey = 54036; oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sUserType;
                 oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
-                oReqParams = new com.prideren.ose.OmneRequestParams();
+                oReqParams = new OmneRequestParams();
                 oReqParams.PUB_iMnmIdKey = 54467; oReqParams.PUB_sValue = sTemplate;
                 oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
@@ -996,8 +996,8 @@ namespace com.welteno.gallero
                 }
 
                 string sContext;
-                com.prideren.ose.OmneRequestInfo oReqInfo;
-                com.prideren.ose.OmneRequestParams oReqParams;
+                OmneRequestInfo oReqInfo;
+                OmneRequestParams oReqParams;
                 if (sTemplateToRemove != null)
                 {
                     AppMain.PUB_oAccountTemplates.Remove(sTemplateToRemove);
@@ -1021,34 +1021,34 @@ namespace com.welteno.gallero
                     // 0 and 2.
                     if (AppMain.PUB_oAccountStore.Contains(sAccount, out oAccounts))
                     {
-                        oReqInfo = new com.prideren.ose.OmneRequestInfo();
+                        oReqInfo = new OmneRequestInfo();
                         oReqInfo.PUB_sRequestName = "mrv_account_allocation_templates_set_info";
 
-                        oReqParams = new com.prideren.ose.OmneRequestParams();
+                        oReqParams = new OmneRequestParams();
                         oReqParams.PUB_iMnmIdKey = 54036; oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sUserType;
                         oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
-                        oReqParams = new com.prideren.ose.OmneRequestParams();
+                        oReqParams = new OmneRequestParams();
                         oReqParams.PUB_iMnmIdKey = 54467; oReqParams.PUB_sValue = PRI_oCbTemplate.Text;
                         oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
-                        oReqParams = new com.prideren.ose.OmneRequestParams();
+                        oReqParams = new OmneRequestParams();
                         oReqParams.PUB_iMnmIdKey = 54244; oReqParams.PUB_sValue = i.ToString();
                         oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
-                        oReqParams = new com.prideren.ose.OmneRequestParams();
+                        oReqParams = new OmneRequestParams();
                         oReqParams.PUB_iMnmIdKey = 54008; oReqParams.PUB_sValue = oAccounts.Get(24);
                         oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
-                        oReqParams = new com.prideren.ose.OmneRequestParams();
+                        oReqParams = new OmneRequestParams();
                         oReqParams.PUB_iMnmIdKey = 54013; oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sFCMID;
                         oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
-                        oReqParams = new com.prideren.ose.OmneRequestParams();
+                        oReqParams = new OmneRequestParams();
                         oReqParams.PUB_iMnmIdKey = 54014; oReqParams.PUB_sValue = oAccounts.Get(6);
                         oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
-                        oReqParams = new com.prideren.ose.OmneRequestParams();
+                        oReqParams = new OmneRequestParams();
                         oReqParams.PUB_iMnmIdKey = 12004; oReqParams.PUB_sValue = PRI_oCurrTemplate[sAccount] as string;
                         oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
@@ -1385,10 +1385,10 @@ namespace com.welteno.gallero
                 // The store is emptied before the request goes out, so until the KOI replies
                 // arrive the template list is empty rather than stale.
                 AppMain.PUB_oAccountTemplates.Clear();
-                com.prideren.ose.OmneRequestInfo oReqInfo = new com.prideren.ose.OmneRequestInfo();
+                OmneRequestInfo oReqInfo = new OmneRequestInfo();
                 oReqInfo.PUB_sRequestName = "mrv_account_allocation_templates_show_tree_koi";
 
-                com.prideren.ose.OmneRequestParams oReqParams = new com.prideren.ose.OmneRequestParams();
+                OmneRequestParams oReqParams = new OmneRequestParams();
                 oReqParams.PUB_iMnmIdKey = 54036; oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sUserType;
                 oReqInfo.PUB_oRequestParams.Add((object)oReqParams);
 
