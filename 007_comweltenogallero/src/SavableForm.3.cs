@@ -142,6 +142,7 @@ namespace com.welteno.gallero
             this.PRI_oSbpINT = new System.Windows.Forms.StatusBarPanel();
             this.PRI_oSbpRMS = new System.Windows.Forms.StatusBarPanel();
             this.PRI_oSbpBRD = new System.Windows.Forms.StatusBarPanel();
+            this.PRI_oSbpHIS = new System.Windows.Forms.StatusBarPanel();
             this.PRI_oSbpDiv = new System.Windows.Forms.StatusBarPanel();
             this.PRI_oSbpText = new System.Windows.Forms.StatusBarPanel();
             this.PRI_oLblPBO = new System.Windows.Forms.Label();
@@ -154,11 +155,13 @@ namespace com.welteno.gallero
             this.PRI_oTsPrice = new System.Windows.Forms.ToolStripStatusLabel();
             this.PRI_oTsHistory = new System.Windows.Forms.ToolStripStatusLabel();
             this.PRI_oTsInd = new System.Windows.Forms.ToolStripStatusLabel();
+            this.PRI_oTsMode = new System.Windows.Forms.ToolStripStatusLabel();
             this.PRI_oTsInfo = new ToolStripStatusLabelEx();
             this.PRI_oTsTime = new System.Windows.Forms.ToolStripStatusLabel();
             this.PRI_oImgStatus = new System.Windows.Forms.ImageList(this.components);
             this.PRI_oTmResize = new System.Windows.Forms.Timer(this.components);
             this.PRI_oTmTime = new System.Windows.Forms.Timer(this.components);
+            this.PRI_oCSVTmTickTimer = new System.Windows.Forms.Timer(this.components);
             this.PRI_oTip = new System.Windows.Forms.ToolTip(this.components);
             this.PRI_oMnuSync = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.PRI_oMnuSyncTime = new System.Windows.Forms.ToolStripMenuItem();
@@ -169,6 +172,7 @@ namespace com.welteno.gallero
             ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpINT)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpRMS)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpBRD)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpHIS)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpDiv)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpText)).BeginInit();
             this.PRI_oTs.SuspendLayout();
@@ -1014,6 +1018,7 @@ namespace com.welteno.gallero
             this.PRI_oSbpINT,
             this.PRI_oSbpRMS,
             this.PRI_oSbpBRD,
+            this.PRI_oSbpHIS,
             this.PRI_oSbpDiv,
             this.PRI_oSbpText});
             this.PRI_oSbMain.ShowPanels = true;
@@ -1036,6 +1041,12 @@ namespace com.welteno.gallero
             this.PRI_oSbpBRD.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Contents;
             this.PRI_oSbpBRD.BorderStyle = System.Windows.Forms.StatusBarPanelBorderStyle.None;
             resources.ApplyResources(this.PRI_oSbpBRD, "PRI_oSbpBRD");
+            // 
+            // PRI_oSbpHIS
+            // 
+            this.PRI_oSbpHIS.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Contents;
+            this.PRI_oSbpHIS.BorderStyle = System.Windows.Forms.StatusBarPanelBorderStyle.None;
+            resources.ApplyResources(this.PRI_oSbpHIS, "PRI_oSbpHIS");
             // 
             // PRI_oSbpDiv
             // 
@@ -1087,6 +1098,7 @@ namespace com.welteno.gallero
             this.PRI_oTsPrice,
             this.PRI_oTsHistory,
             this.PRI_oTsInd,
+            this.PRI_oTsMode,
             this.PRI_oTsInfo,
             this.PRI_oTsTime});
             this.PRI_oTs.ManualRepaint = false;
@@ -1127,6 +1139,11 @@ namespace com.welteno.gallero
             resources.ApplyResources(this.PRI_oTsInd, "PRI_oTsInd");
             this.PRI_oTsInd.Name = "PRI_oTsInd";
             this.PRI_oTsInd.Paint += new System.Windows.Forms.PaintEventHandler(this.LblStatusPaint);
+            // 
+            // PRI_oTsMode
+            // 
+            this.PRI_oTsMode.BackColor = System.Drawing.Color.Transparent;
+            this.PRI_oTsMode.Name = "PRI_oTsMode";
             // 
             // PRI_oTsInfo
             // 
@@ -1204,6 +1221,7 @@ namespace com.welteno.gallero
             ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpINT)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpRMS)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpBRD)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpHIS)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpDiv)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.PRI_oSbpText)).EndInit();
             this.PRI_oTs.ResumeLayout(false);
@@ -1212,5 +1230,201 @@ namespace com.welteno.gallero
             this.ResumeLayout(false);
             this.PerformLayout();
         }
+
+        private System.ComponentModel.IContainer components;
+        protected System.Windows.Forms.Panel PRI_oPnlTop;
+        private System.Windows.Forms.Panel PRI_oPnlEnd;
+        protected System.Windows.Forms.Panel PRI_oPnlToolbar;
+        protected System.Windows.Forms.ToolBar PRI_oTbSettings;
+        private System.Windows.Forms.ToolBarButton PRI_oTbnRelease;
+        private System.Windows.Forms.ToolBarButton PRI_oTbnSaveSettings;
+        private System.Windows.Forms.ContextMenu PRI_oMnuSave;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveThis;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveNamedWindow;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveTemplate;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveWindowAs;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep11;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveWindow;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep41;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSetAsDefaultTemplate;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep47;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuCopyImage;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveImage;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep40;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuPrint;
+        private System.Windows.Forms.ToolBarButton PRI_oTbnDefaultSettings;
+        private System.Windows.Forms.ToolBarButton PRI_oTbnClone;
+        private System.Windows.Forms.ToolBarButton PRI_oTbnGridFont;
+        private System.Windows.Forms.ContextMenu PRI_oMnuGridProps;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuGridFont;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep9;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuFScreen2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep61;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuHideBanner;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep81;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuOnTop;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep79;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuTitle;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep13;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuGridColor;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuGdBackColor;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep10;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuGridLines;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSeparators1;
+        private System.Windows.Forms.ToolBarButton PRI_oTbnExport;
+        private System.Windows.Forms.ContextMenu PRI_oMnuExport;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuCSV;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep23;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuCSVTm;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep111;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSpreadSheet;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSpreadSheetCrossRef;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep115;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuOpenSpreadsheet;
+        private System.Windows.Forms.MenuItem PRI_oMnuStreamName;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep116;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuPauseStreaming;
+        protected System.Windows.Forms.Panel PRI_oPnlHeader;
+        private System.Windows.Forms.Panel PRI_oPnlSearch;
+        protected com.welteno.gallero.LinkLabelEx PRI_oLblSearchClose;
+        private System.Windows.Forms.Button PRI_oBnSearchAfter;
+        private System.Windows.Forms.Button PRI_oBnSearchBefore;
+        private com.welteno.gallero.TextBoxEx PRI_oTxtSearch;
+        protected System.Windows.Forms.ImageList PRI_oImTbButtons;
+        protected System.Windows.Forms.ContextMenu PRI_oMnuTool;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuReleaseWindow;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep1;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveSettings;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveThis1;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveNamedWindow1;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveTemplate1;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveWindowAs1;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep12;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveWindow1;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep42;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuDefaultSettings1;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep45;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuCopyWindow2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSaveWindow2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep43;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuPrint2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuResetToDefault;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep46;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuCloneWindow;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep5;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuGridFontTool;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuFontTool;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep14;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuFScreen;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep3;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuHideBanner2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep82;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuOnTop2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep80;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuTitleTool;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep16;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuForeColorTool;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuBackColorTool;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep15;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuGridLines2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSeparators2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep4;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuExportAsCSV;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuCSVTool;
+        private com.welteno.gallero.MenuItemEx PRI_oMnu26;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuCSVTmTool;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep112;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSpreadSheet2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSpreadSheetCrossRef2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep114;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuOpenSpreadsheet2;
+        private System.Windows.Forms.MenuItem PRI_oMnuStreamName2;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuSep117;
+        private com.welteno.gallero.MenuItemEx PRI_oMnuPauseStreaming2;
+        protected com.welteno.gallero.ProgressStatus PRI_oSbMain;
+        protected System.Windows.Forms.StatusBarPanel PRI_oSbpINT;
+        protected System.Windows.Forms.StatusBarPanel PRI_oSbpRMS;
+        protected System.Windows.Forms.StatusBarPanel PRI_oSbpBRD;
+        protected System.Windows.Forms.StatusBarPanel PRI_oSbpDiv;
+        protected System.Windows.Forms.StatusBarPanel PRI_oSbpText;
+        protected System.Windows.Forms.Label PRI_oLblPBO;
+        protected System.Windows.Forms.Label PRI_oLblTPBR;
+        private System.Windows.Forms.Panel PRI_oPnlF;
+        private System.Windows.Forms.Timer PRI_oTm;
+        protected com.welteno.gallero.StatusStripEx PRI_oTs;
+        private System.Windows.Forms.ToolStripStatusLabel PRI_oTsOrder;
+        private System.Windows.Forms.ToolStripStatusLabel PRI_oTsRMS;
+        private System.Windows.Forms.ToolStripStatusLabel PRI_oTsPrice;
+        private System.Windows.Forms.ToolStripStatusLabel PRI_oTsHistory;
+        private System.Windows.Forms.ToolStripStatusLabel PRI_oTsInd;
+        private ToolStripStatusLabelEx PRI_oTsInfo;
+        private System.Windows.Forms.ToolStripStatusLabel PRI_oTsTime;
+        private System.Windows.Forms.ImageList PRI_oImgStatus;
+        private System.Windows.Forms.Timer PRI_oTmResize;
+        private System.Windows.Forms.Timer PRI_oTmTime;
+        private System.Windows.Forms.ToolTip PRI_oTip;
+        private System.Windows.Forms.ContextMenuStrip PRI_oMnuSync;
+        private System.Windows.Forms.ToolStripMenuItem PRI_oMnuSyncTime;
+        private Bitmap PRI_oBmOmne;
+        private Bitmap PRI_oBmWelteno;
+        protected SaveSettingsSolo PRI_oSaveSettingsSolo;
+        private StatusBarPanel PRI_oSbpInfo;
+        private Point PRI_oSvLocation;
+        protected com.prideren.omne.om.OMRequest PRI_oRequest;
+        protected System.Windows.Forms.ToolStripStatusLabel PRI_oTsMode;
+        protected bool PRI_bSeparators;
+        protected bool PRI_bCloseButton;
+        private bool? PRI_bAttachDetach_Override;
+        private bool PRI_bAttached;
+        private bool PRI_bCanResize;
+        private bool PRI_bCanColResize;
+        protected System.Windows.Forms.FormWindowState PRI_oWindowState;
+        private System.Collections.Hashtable PRI_oMenuItems = new System.Collections.Hashtable();
+        private System.Drawing.Rectangle PRI_oRestoreBounds;
+        private System.Windows.Forms.StatusBarPanel PRI_oSbpDivAbs;
+        protected string PRI_sSaveKey;
+        protected string PRI_sTitle;
+        protected bool PRI_bTitleUserDefined;
+        private string PRI_sCSVTmFileName;
+        private bool PRI_bCSVTmAppend;
+        private bool PRI_bCSVTmByTick;
+        protected int PRI_iCSVTmTickPeriod;
+        private bool PRI_bCSVTmDaily;
+        private int PRI_iCSVTmDailySpan;
+        private Days PRI_oCSVTmDays;
+        private SvGridDataPos PRI_oGdData;
+        private bool PRI_bContained;
+        private bool PRI_bSvFullScreen;
+        private int PRI_iSvFScreenIndex;
+        private bool PRI_bRemovable;
+        private List<GridEx> PRI_oGrids = new List<GridEx>();
+        private GridEx PRI_oFxGrid;
+        protected bool PRI_bWatchRemoved;
+        protected int PRI_iTotalCol;
+        private bool PRI_bSubscribedToSave;
+        private System.Windows.Forms.Timer PRI_oCSVTmTickTimer;
+        protected bool PRI_bFullScreen;
+        private int PRI_iFScreenIndex;
+        private System.Windows.Forms.Control PRI_oGridParent;
+        private ImageOp PRI_ImageOp;
+        private bool PRI_bCSVTmTickAvailable;
+        private bool PRI_bHideBanner;
+        private int PRI_iCSVTmTickPeriodCurr;
+        protected int PRI_iLEDWidth;
+        protected bool PRI_bIsSvSDataExists;
+        private bool PRI_bSupressWinParams;
+        private WindowPlacement PRI_oWndPlacement;
+        private System.Drawing.Size PRI_oSvSize;
+        private bool PRI_bSnapped;
+        private int PRI_iPauseStreamId;
+        private string PRI_sTime;
+        protected System.Windows.Forms.StatusBarPanel PRI_oSbpHIS;
+        protected int PRI_iLEDWidthOrg;
+        private bool PRI_bInfo;
+        private int PRI_iInfo;
+        private string PRI_sInfo;
+        protected string PRI_sWindowCount;
+        private TabContainer PRI_oContainerForm;
     }
 }
