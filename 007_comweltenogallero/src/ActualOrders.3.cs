@@ -32,7 +32,7 @@ namespace com.welteno.gallero
 			this.PRI_oPnlWOC = new System.Windows.Forms.Panel();
 			this.PRI_oPnlLink = new PanelWithBorder();
 			this.PRI_oLblMsg = new System.Windows.Forms.Label();
-			this.PRI_oBnLink = new com.prideren.omne.controls.CustomButton();
+			this.PRI_oBnLink = new CustomButton();
 			this.PRI_oPnlCOC = new System.Windows.Forms.Panel();
 			this.PRI_oLblDownArrow = new LabelEx();
 			this.PRI_oGdWO = new GridEx();
@@ -61,7 +61,7 @@ namespace com.welteno.gallero
 			this.PRI_oMnuSep23 = new System.Windows.Forms.ToolStripMenuItem();
 			this.PRI_oMnuSep12 = new System.Windows.Forms.ToolStripMenuItem();
 			this.PRI_oPnlCOControl = new PanelWithBorder();
-			this.PRI_oLblMax = new com.welteno.trader.LinkLabelEx();
+			this.PRI_oLblMax = new LinkLabelEx();
 			this.PRI_oBnSLeft = new System.Windows.Forms.Button();
 			this.PRI_oPnlWOControl = new PanelWithBorder();
 			this.PRI_oTbnFetchAll = new System.Windows.Forms.ToolBarButton();
@@ -383,7 +383,7 @@ namespace com.welteno.gallero
 			this.PRI_oBnLink.Location = new System.Drawing.Point(231, 6);
 			this.PRI_oBnLink.Name = "PRI_oBnLink";
 			this.PRI_oBnLink.Operation = null;
-			this.PRI_oBnLink.RoundCorners = com.prideren.omne.controls.Corners.All;
+			this.PRI_oBnLink.RoundCorners = Corners.All;
 			this.PRI_oBnLink.Size = new System.Drawing.Size(84, 25);
 			this.PRI_oBnLink.TabIndex = 36;
 			this.PRI_oBnLink.Text = "Link as OCO";

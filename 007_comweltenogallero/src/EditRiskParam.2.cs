@@ -30,7 +30,7 @@ namespace com.welteno.gallero
 			this.PRI_oNmAccBal = new Numeric();
 			this.PRI_oNmFillRate = new Numeric();
 			this.PRI_oNmLimit = new Numeric();
-			this.PRI_oBnHelp = new com.welteno.common.controls.CustomButton();
+			this.PRI_oBnHelp = new CustomButton();
 			this.PRI_oCbAccount = new ComboBoxEx();
 			this.PRI_oPnlAccount = new System.Windows.Forms.Panel();
 			this.PRI_oPnlControls = new PanelWithBorder();

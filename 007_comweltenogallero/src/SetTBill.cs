@@ -158,7 +158,7 @@ namespace com.welteno.gallero
             this.PRI_oLblIB = new System.Windows.Forms.Label();
             this.PRI_oLblIBC = new System.Windows.Forms.Label();
             this.PRI_oLblCash = new System.Windows.Forms.Label();
-            this.PRI_oCbAccounts = new com.prideren.gallero_pro.ComboBoxSearchable();
+            this.PRI_oCbAccounts = new ComboBoxSearchable();
             this.PRI_oTxtCashOnHand = new TextBoxEx();
             this.PRI_oBnSubtract = new System.Windows.Forms.Button();
             this.PRI_oLblWarnMsg1 = new System.Windows.Forms.Label();
