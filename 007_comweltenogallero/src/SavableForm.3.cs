@@ -1401,6 +1401,7 @@ namespace com.welteno.gallero
         private List<GridEx> PRI_oGrids = new List<GridEx>();
         private GridEx PRI_oFxGrid;
         protected bool PRI_bWatchRemoved;
+        protected bool PRI_bLoaded;
         protected int PRI_iTotalCol;
         private bool PRI_bSubscribedToSave;
         private System.Windows.Forms.Timer PRI_oCSVTmTickTimer;
