@@ -7,8 +7,6 @@ using Xceed.Grid;
 
 using com.prideren.omne;
 using com.prideren.omne.ose;
-using com.prideren.omne.xcd;
-using com.prideren.omne.brd;
 
 namespace com.welteno.gallero
 {
@@ -25,15 +23,15 @@ namespace com.welteno.gallero
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EditRiskParam));
 			this.PRI_oGdAccount = new GridEx();
 			this.PRI_oPnlProduct = new System.Windows.Forms.Panel();
-			this.PRI_oNmPc = new com.welteno.config.common.Numeric();
-			this.PRI_oNmThreshold = new com.welteno.config.common.Numeric();
-			this.PRI_oNmMul = new com.welteno.config.common.Numeric();
-			this.PRI_oNmQty = new com.welteno.config.common.Numeric();
-			this.PRI_oNmAccBal = new com.welteno.config.common.Numeric();
-			this.PRI_oNmFillRate = new com.welteno.config.common.Numeric();
-			this.PRI_oNmLimit = new com.welteno.config.common.Numeric();
-			this.PRI_oBnHelp = new com.welteno.common.controls.CustomButton();
-			this.PRI_oCbAccount = new com.welteno.common.controls.ComboBoxEx();
+			this.PRI_oNmPc = new Numeric();
+			this.PRI_oNmThreshold = new Numeric();
+			this.PRI_oNmMul = new Numeric();
+			this.PRI_oNmQty = new Numeric();
+			this.PRI_oNmAccBal = new Numeric();
+			this.PRI_oNmFillRate = new Numeric();
+			this.PRI_oNmLimit = new Numeric();
+			this.PRI_oBnHelp = new CustomButton();
+			this.PRI_oCbAccount = new ComboBoxEx();
 			this.PRI_oPnlAccount = new System.Windows.Forms.Panel();
 			this.PRI_oPnlControls = new PanelWithBorder();
 			this.PRI_oLblNote = new LinkLabelEx();
@@ -51,7 +49,7 @@ namespace com.welteno.gallero
 			this.PRI_oGdProduct = new GridEx();
 			this.PRI_oSprAccount = new System.Windows.Forms.Splitter();
 			this.PRI_oMnuSep5 = new MenuItemEx();
-			this.PRI_oCbCommStr = new com.welteno.common.controls.ComboBoxEx();
+			this.PRI_oCbCommStr = new ComboBoxEx();
 			this.panel1 = new PanelWithBorder();
 			this.PRI_oTbParams = new System.Windows.Forms.TabControl();
 			this.PRI_oTbpFCMAdmin = new System.Windows.Forms.TabPage();

@@ -8,11 +8,10 @@ using System.Windows.Forms;
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.to;
 
 namespace com.welteno.gallero
 {
-    public partial class EditRiskParam : com.prideren.omne.ose.SavableForm, com.prideren.omne.ose.RqCb, ISavable, IUpdateSettings, IPopulateProduct, INotification
+    public partial class EditRiskParam : SavableForm, com.prideren.omne.ose.RqCb, ISavable, IUpdateSettings, IPopulateProduct, INotification
     {
         #region Private
 

@@ -2,11 +2,6 @@ using AxSTOCKCHARTXLib;
 using com.prideren.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.script;
-using OmnePriceFormatLib;
-using OmneVerse.Remap;
-using OmneVerse.Remap.Packet;
-using OmneVerse.UnRemap.Packet;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -20,7 +15,7 @@ using Xceed.Grid.Printing;
 
 namespace com.welteno.gallero
 {
-	public partial class NewNewOrderBook : SavableForm, com.prideren.omne.ose.INotification, com.prideren.omne.ose.RqCb, com.prideren.omne.ose.WatchCb, ISavable, IUpdateSettings, IPopulateContract, IOBNotify
+	public partial class NewNewOrderBook : SavableForm, INotification, com.prideren.omne.ose.RqCb, com.prideren.omne.ose.WatchCb, ISavable, IUpdateSettings, IPopulateContract, IOBNotify
 	{
 		private void UpdatePNL()
 		{

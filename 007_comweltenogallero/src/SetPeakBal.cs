@@ -1,6 +1,3 @@
-using com.prideren.gui.util;
-using com.welteno.logger;
-using com.welteno.gallero.utils;
 using com.prideren.omne.om;
 using com.prideren.omne;
 using System;
@@ -9,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Xceed.Grid;
 using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
-using com.welteno.plugin;
 
 namespace com.welteno.gallero
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using OmneChannel;
 
 namespace com.welteno.gallero
 {
@@ -38,18 +37,18 @@ namespace com.welteno.gallero
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TabContainer));
             this.PRI_oTbContainer = new OmneChannel.XPTabControl();
-            this.PRI_oTbPage = new OmneChannel.TabPageEx();
+            this.PRI_oTbPage = new TabPageEx();
             this.PRI_oPnlTabContainer = new System.Windows.Forms.Panel();
             this.PRI_oBnRemove = new System.Windows.Forms.Button();
             this.PRI_oBnAdd = new System.Windows.Forms.Button();
-            this.PRI_oPnlWindow = new OmneChannel.PanelWithBorder();
+            this.PRI_oPnlWindow = new PanelWithBorder();
             this.PRI_oMnuTab = new System.Windows.Forms.ContextMenu();
-            this.PRI_oMnuNew = new OmneChannel.MenuItemEx();
-            this.PRI_oMnuSep18 = new OmneChannel.MenuItemEx();
-            this.PRI_oMnuDuplicate = new OmneChannel.MenuItemEx();
-            this.PRI_oMnuSep19 = new OmneChannel.MenuItemEx();
-            this.PRI_oMnuClose = new OmneChannel.MenuItemEx();
-            this.PRI_oMnuCloseOther = new OmneChannel.MenuItemEx();
+            this.PRI_oMnuNew = new MenuItemEx();
+            this.PRI_oMnuSep18 = new MenuItemEx();
+            this.PRI_oMnuDuplicate = new MenuItemEx();
+            this.PRI_oMnuSep19 = new MenuItemEx();
+            this.PRI_oMnuClose = new MenuItemEx();
+            this.PRI_oMnuCloseOther = new MenuItemEx();
             this.PRI_oTpTool = new System.Windows.Forms.ToolTip(this.components);
             this.PRI_oTbTab = new System.Windows.Forms.ToolTip(this.components);
             this.PRI_oPnlTop.SuspendLayout();

@@ -4,14 +4,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using AxSTOCKCHARTXLib;
-using AxSelectorTool;
 using Xceed.Grid;
 using Xceed.Editors;
-using MoneyDance;
 
 namespace com.welteno.gallero
 {
-    public class TimeBars : SavableForm, INotification, ISavable, ICHNotify, com.prideren.omne.ose.RqCb, com.prideren.omne.ose.WatchCb
+    public partial class TimeBars : SavableForm, INotification, ISavable, ICHNotify, com.prideren.omne.ose.RqCb, com.prideren.omne.ose.WatchCb
     {
         /// <summary>
         /// Brings an older saved grid layout up to the current column set. It adds any missing
