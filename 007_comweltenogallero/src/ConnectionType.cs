@@ -3,6 +3,16 @@ namespace com.welteno.gallero
 	using System;
 
 	/// <summary>
+	/// The link a request, watch or connection belongs to.
+	/// </summary>
+	public enum ConnectionType
+	{
+		Order,
+		Price,
+		RMS
+	}
+
+	/// <summary>
 	/// Type is fixed at construction; State and LoggedIn start at their defaults and are set from
 	/// outside.
 	/// </summary>

@@ -249,7 +249,7 @@ namespace com.welteno.gallero
             {
                 int num;
                 bool flag = false;
-                string str = base.GenerateAppText();
+                string str = GenerateAppText();
                 // The title is only assigned when it differs, which avoids redundant repaints. The
                 // login steps below also compare base.Text against the plain title.
                 if (base.Text != str)
@@ -651,7 +651,7 @@ namespace com.welteno.gallero
                     this.MakeVisibleMenuItems();
                     // Changing the title ends the staged chain. Every guarded step returns once
                     // base.Text differs from the plain title.
-                    this.Text = base.GenerateAppText();
+                    this.Text = GenerateAppText();
                 }
                 else
                 {

@@ -969,6 +969,13 @@ namespace com.welteno.gallero
                         Log(WriteEnvLog(ENV_ORD));
                     }
 
+                    // The licence server of omneconfig.lsa is set before the verse is created.
+                    if (SetLicense() == 0)
+                    {
+                        MainFrame.ApplicationExitNoOSE(true);
+                        return;
+                    }
+
                     //logincheck.cs
                     UpdateSplashStatus("Starting Stream Engines...", "", true);
 

@@ -533,7 +533,7 @@ namespace com.welteno.gallero
             PRI_oBnBracket.Location = new System.Drawing.Point(4, 347);
             PRI_oBnBracket.Name = "PRI_oBnBracket";
             PRI_oBnBracket.Operation = null;
-            PRI_oBnBracket.RoundCorners = com.prideren.omne.om.Corners.All;
+            PRI_oBnBracket.RoundCorners = Corners.All;
             PRI_oBnBracket.Size = new System.Drawing.Size(53, 24);
             PRI_oBnBracket.TabIndex = 3;
             PRI_oBnBracket.Text = "Disabled";
@@ -543,7 +543,7 @@ namespace com.welteno.gallero
             PRI_oBnBracketConfig.Location = new System.Drawing.Point(112, 347);
             PRI_oBnBracketConfig.Name = "PRI_oBnBracketConfig";
             PRI_oBnBracketConfig.Operation = null;
-            PRI_oBnBracketConfig.RoundCorners = com.prideren.omne.om.Corners.All;
+            PRI_oBnBracketConfig.RoundCorners = Corners.All;
             PRI_oBnBracketConfig.Size = new System.Drawing.Size(51, 24);
             PRI_oBnBracketConfig.TabIndex = 4;
             PRI_oBnBracketConfig.Text = "Bracket";

@@ -1,0 +1,12 @@
+namespace com.welteno.gallero
+{
+    /// <summary>
+    /// Where a connection is in its start.
+    /// </summary>
+    public enum ConnectionState
+    {
+        Stopped,
+        Starting,
+        Started
+    }
+}

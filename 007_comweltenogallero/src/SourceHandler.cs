@@ -1,0 +1,9 @@
+using System;
+using System.Windows.Forms;
+
+namespace com.welteno.gallero
+{
+    public static class SourceHandler
+    {
+    }
+}
