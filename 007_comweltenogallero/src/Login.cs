@@ -391,7 +391,7 @@ public class Login : Phoenix
                                              new Font(PRI_oCbSystem.Font.Name,
                                                       PRI_oCbSystem.Font.Size + 1,
                                                       FontStyle.Bold),
-                                             GetMidPoint(PRI_oLblUserId));
+                                             GetMidPoint(PRI_oLblUserId), null);
                 PRI_oPwd = new LinkedControl(PRI_oTxtPassword,
                                              PRI_oTxtPassword.Font,
                                              GetMidPoint(PRI_oLblPassword),

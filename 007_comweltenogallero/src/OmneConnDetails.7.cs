@@ -498,22 +498,22 @@ namespace com.welteno.gallero
                     // Check that iKeys isn't null
                     if (iKeysLogin == null)
                     {
-                        this.LogIfEnabled(sContext + ": iKeys is null");
+                        LogIfEnabled(sContext + ": iKeys is null");
                     }
                     else if (iKeysLogin.Length == 0)
                     {
-                        this.LogIfEnabled(sContext + ": iKeys is empty");
+                        LogIfEnabled(sContext + ": iKeys is empty");
                     }
                     else
                     {
-                        this.LogIfEnabled(sContext + ": iKeys items " + iKeysLogin.Length);
+                        LogIfEnabled(sContext + ": iKeys items " + iKeysLogin.Length);
                     }
 
                     // Ensure that oReqInfo.PUB_sRequestName is not null
                     if (oReqInfo.PUB_sRequestName == null)
                     {
                         // Log the error
-                        this.LogIfEnabled(sContext + ": RequestName is null, attempting to fix...");
+                        LogIfEnabled(sContext + ": RequestName is null, attempting to fix...");
 
                         // Attempt to fix RequestName being null
                         oReqInfo.PUB_sRequestName = ClientRequests.CLIENT_LOGIN;
@@ -521,7 +521,7 @@ namespace com.welteno.gallero
                         // If still null, log the error
                         if (oReqInfo.PUB_sRequestName == null)
                         {
-                            this.LogIfEnabled(sContext + ": RequestName is still null");
+                            LogIfEnabled(sContext + ": RequestName is still null");
                         }
                     }
                 }

@@ -796,7 +796,7 @@ namespace com.welteno.gallero
                         sStatus = "Waiting for " + sStatus + "...";
                     }
                     SplashScreen.SetStatus(sStatus);
-                    this.LogIfEnabled(sStatus);
+                    LogIfEnabled(sStatus);
                 }
             }
             catch (Exception oEx)
@@ -933,7 +933,7 @@ namespace com.welteno.gallero
                 TimeSpan oSpan = oEnd.Subtract(PRI_oStartTime);
 
                 // The logged engine count is one less than the expected link total.
-                this.Log((GetConnectionCount() - 1) + " Engines Up. Elapsed " + (int)oSpan.TotalSeconds + "." + oSpan.Milliseconds.ToString("000") + " Seconds." + Environment.NewLine);
+                Log((GetConnectionCount() - 1) + " Engines Up. Elapsed " + (int)oSpan.TotalSeconds + "." + oSpan.Milliseconds.ToString("000") + " Seconds." + Environment.NewLine);
             }
             catch
             {
@@ -1064,7 +1064,7 @@ namespace com.welteno.gallero
                 }
                 if (!PRI_bChannelInfo)
                 {
-                    this.LogIfEnabled(GetChannelInfo(true).ToString());
+                    LogIfEnabled(GetChannelInfo(true).ToString());
                     PRI_bChannelInfo = true;
                 }
             }
@@ -1183,11 +1183,11 @@ namespace com.welteno.gallero
 
                 if (oMessagesToShow.Count == 0)
                 {
-                    this.LogIfEnabled("Started price plugin [" + PRI_oMktPlugin + "\n]");
+                    LogIfEnabled("Started price plugin [" + PRI_oMktPlugin + "\n]");
                 }
                 else
                 {
-                    this.LogIfEnabled("Started price plugin with errors [" + PRI_oMktPlugin + "\n]" + PRI_sUsedInfo);
+                    LogIfEnabled("Started price plugin with errors [" + PRI_oMktPlugin + "\n]" + PRI_sUsedInfo);
                     AppMain.pMessage("Unable to start plugin host for market data. \nA plugin host (R | Trader Pro) is already running.");
                 }
             }
