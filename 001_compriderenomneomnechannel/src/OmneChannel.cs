@@ -29,6 +29,11 @@ namespace com.prideren.omne.omnechannel
 		public const int THROTTLED_FLOW_CONTROL												= 1;
 		public const int NO_FLOW_CONTROL													= 2;
 		
+		/// <summary>
+		/// Default channel encoding: 1 is none, 2 is compressed (deflate).
+		/// </summary>
+		public const int OMN_ENCODING														= 1;
+		
 		/*
 		 * water mark constants
 		 */

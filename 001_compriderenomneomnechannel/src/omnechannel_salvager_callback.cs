@@ -100,8 +100,8 @@ namespace com.prideren.omne.omnechannel
 				 OMMisc.OMtrace("connection broken on " + oChannel.PRO_sChannel);
 			      }
 			      oChannel.notifyCaller(oChannelInfo.OMgetDeviceName(),
-                                         (int)OMChannelEvent.CONNECT_BROKEN,
-                                         (int)OMChannelEventOrigin.TIMER_SALVAGER);
+                                         (int)OMChannelEventOrigin.TIMER_SALVAGER,
+                                         (int)OMChannelEvent.CONNECT_BROKEN);
 			   }
 
 			   /*

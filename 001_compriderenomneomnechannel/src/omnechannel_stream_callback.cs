@@ -18,7 +18,7 @@ namespace com.prideren.omne.omnechannel
 	    {
 	         // One parser is reused for every read, so a single callback instance should not
 	         // receive two reads at once.
-	         PRI_oNM = new OMNM2();
+	         PRI_oNM = new OMNM();
 	    }
 	    
 	    //lint -esym(528, omnechannel_stream_callback::OMcall)

@@ -30,7 +30,7 @@ namespace com.prideren.omne.omnechannel
 	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM,
 		       OMMessage oWriteMsg, string sLang) {
 
-    string sChannelName = OMPage.getParam(oReadNM, MNM.MNM_OMNECHANNEL_NAME);
+    string sChannelName = OMPage.getParam(oReadNM, OMFieldIds.MNM_OMNECHANNEL_NAME);
 
     // Channels are stored in the verse under "<name>:OmneChannel", so a channel called "feed" is
     // fetched with the key "feed:OmneChannel".

@@ -29,10 +29,10 @@ namespace com.prideren.omne.omnechannel
 	//
 	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM,
 		       OMMessage oWriteMsg, string sLang) {
-    string sChannelName = OMPage.getParam(oReadNM, MNM.MNM_OMNECHANNEL_NAME);
+    string sChannelName = OMPage.getParam(oReadNM, OMFieldIds.MNM_OMNECHANNEL_NAME);
     // The device name is read before the lookup, so a request missing either field fails before
     // the channel is touched.
-    string sDevName = OMPage.getParam(oReadNM, MNM.MNM_DEVICE_NAME);
+    string sDevName = OMPage.getParam(oReadNM, OMFieldIds.MNM_DEVICE_NAME);
 
     // The lookup key is the channel name with ":OmneChannel" appended, the same convention every
     // command here uses.

@@ -29,7 +29,7 @@ namespace com.prideren.omne.omnechannel
 	//
 	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM,
 		       OMMessage oWriteMsg, string sLang) {
-    string sChannelName = OMPage.getParam(oReadNM, MNM.MNM_OMNECHANNEL_NAME);
+    string sChannelName = OMPage.getParam(oReadNM, OMFieldIds.MNM_OMNECHANNEL_NAME);
 
     // The lookup key is the channel name plus ":OmneChannel".
     Object oTemp = oVerse.OMfetchObject(sChannelName + ":OmneChannel");
@@ -57,7 +57,7 @@ namespace com.prideren.omne.omnechannel
       sMessage.Append("Meters for channel " + sChannelName + " have been reset.\n");
       // The text travels in the MNM_TEXT field of a separate OMNM that is appended to the reply
       // message.
-      oResult.OMaddData(MNM.MNM_TEXT, sMessage.ToString());
+      oResult.OMaddData(OMFieldIds.MNM_TEXT, sMessage.ToString());
       oWriteMsg.OMappendMsg(oResult.OMwriteMsg());
     }
     

@@ -28,7 +28,7 @@ namespace com.prideren.omne.omnechannel
 	//
 	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM,
 		       OMMessage oWriteMsg, string sLang) {
-    string sChannelName = OMPage.getParam(oReadNM, MNM.MNM_OMNECHANNEL_NAME);
+    string sChannelName = OMPage.getParam(oReadNM, OMFieldIds.MNM_OMNECHANNEL_NAME);
 
     // The lookup key is the channel name plus ":OmneChannel".
     Object oTemp = oVerse.OMfetchObject(sChannelName + ":OmneChannel");
@@ -47,7 +47,7 @@ namespace com.prideren.omne.omnechannel
 
     // The MNM_TEXT string is converted to bytes and parsed as an internal message, so the text
     // must hold a valid OMNM encoding rather than free prose.
-    OMNM oLocalMsg = new OMNM(new OMByteBuffer(OMMisc.OMtoBytes(OMPage.getParam(oReadNM, MNM.MNM_TEXT))));
+    OMNM oLocalMsg = new OMNM(new OMByteBuffer(OMMisc.OMtoBytes(OMPage.getParam(oReadNM, OMFieldIds.MNM_TEXT))));
 
     // The parsed message is handed to the channel as is; nothing is added to the reply.
     oChannel.sendMsg(oLocalMsg);

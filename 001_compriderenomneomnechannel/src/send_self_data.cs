@@ -29,11 +29,11 @@ namespace com.prideren.omne.omnechannel
 	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM,
 		       OMMessage oWriteMsg, string sLang) {
     // The channel name is optional here; the device name is used as the fallback key.
-    string sChannelName = OMPage.getOptParam(oReadNM, MNM.MNM_OMNECHANNEL_NAME);
+    string sChannelName = OMPage.getOptParam(oReadNM, OMFieldIds.MNM_OMNECHANNEL_NAME);
     if (OMPage.empty(sChannelName)){
        // When MNM_OMNECHANNEL_NAME is absent or empty, MNM_DEVICE_NAME is required and names the
        // channel.
-       sChannelName = OMPage.getParam(oReadNM, MNM.MNM_DEVICE_NAME);
+       sChannelName = OMPage.getParam(oReadNM, OMFieldIds.MNM_DEVICE_NAME);
     }
 
     // The lookup key is the chosen name plus ":OmneChannel".
@@ -51,7 +51,7 @@ namespace com.prideren.omne.omnechannel
 
     // The raw bytes of the first MNM_TEXT value are wrapped unchanged, with no OMNM parsing as in
     // send_channel_data.
-    OMMessage oLocalMsg = new OMMessage(oReadNM.OMgetData(MNM.MNM_TEXT,0).OMgetData(),false);
+    OMMessage oLocalMsg = new OMMessage(oReadNM.OMgetData(OMFieldIds.MNM_TEXT,0).OMgetData(),false);
 
     oChannel.sendSelf(oLocalMsg);
     

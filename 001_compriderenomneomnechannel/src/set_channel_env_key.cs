@@ -29,9 +29,9 @@ namespace com.prideren.omne.omnechannel
 	//
 	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM,
 		       OMMessage oWriteMsg, string sLang) {
-    string sChannelName = OMPage.getParam(oReadNM, MNM.MNM_OMNECHANNEL_NAME);
+    string sChannelName = OMPage.getParam(oReadNM, OMFieldIds.MNM_OMNECHANNEL_NAME);
     // The key travels in MNM_GENERIC_PARAMETER, not in a dedicated field, as the help text shows.
-    string sEnvKey = OMPage.getParam(oReadNM, MNM.MNM_GENERIC_PARAMETER);
+    string sEnvKey = OMPage.getParam(oReadNM, OMFieldIds.MNM_GENERIC_PARAMETER);
 
     // The lookup key is the channel name plus ":OmneChannel".
     Object oTemp = oVerse.OMfetchObject(sChannelName + ":OmneChannel");

@@ -29,10 +29,10 @@ namespace com.prideren.omne.omnechannel
 	//
 	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNm,
 		       OMMessage oWriteMsg, string sLang) {
-    string sChannelName = OMPage.getParam(oReadNm, MNM.MNM_OMNECHANNEL_NAME);
+    string sChannelName = OMPage.getParam(oReadNm, OMFieldIds.MNM_OMNECHANNEL_NAME);
     // The value is first read as text so that the keyword can be recognised before any numeric
     // parse.
-    string sWatermark = OMPage.getParam(oReadNm, MNM.MNM_GENERIC_PARAMETER);
+    string sWatermark = OMPage.getParam(oReadNm, OMFieldIds.MNM_GENERIC_PARAMETER);
 
     // The lookup key is the channel name plus ":OmneChannel".
     Object oTemp = oVerse.OMfetchObject(sChannelName + ":OmneChannel");
@@ -57,7 +57,7 @@ namespace com.prideren.omne.omnechannel
 
     // The same field is read again as a long, so a non-numeric value other than "unlimited" fails
     // inside getParamLong.
-    long lWatermark = OMPage.getParamLong(oReadNm, MNM.MNM_GENERIC_PARAMETER); 
+    long lWatermark = OMPage.getParamLong(oReadNm, OMFieldIds.MNM_GENERIC_PARAMETER); 
     // Zero and negatives are rejected so that -1 stays reserved for "unlimited"; for example "0"
     // and "-5" both fail with OM_WRONG_TYPE.
     if(lWatermark <= 0)

@@ -29,9 +29,9 @@ namespace com.prideren.omne.omnechannel
 	//
 	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNm,
 		       OMMessage oWriteMsg, string sLang) {
-    string sChannelName = OMPage.getParam(oReadNm, MNM.MNM_OMNECHANNEL_NAME);
+    string sChannelName = OMPage.getParam(oReadNm, OMFieldIds.MNM_OMNECHANNEL_NAME);
     // The value is read as text first so the keyword is checked before any numeric parse.
-    string sWatermark = OMPage.getParam(oReadNm, MNM.MNM_GENERIC_PARAMETER);
+    string sWatermark = OMPage.getParam(oReadNm, OMFieldIds.MNM_GENERIC_PARAMETER);
 
     // The lookup key is the channel name plus ":OmneChannel".
     Object oTemp = oVerse.OMfetchObject(sChannelName + ":OmneChannel");
@@ -55,7 +55,7 @@ namespace com.prideren.omne.omnechannel
 
 
     // Any other text is reparsed as a long, so non-numeric input fails inside getParamLong.
-    long lWatermark = OMPage.getParamLong(oReadNm, MNM.MNM_GENERIC_PARAMETER); 
+    long lWatermark = OMPage.getParamLong(oReadNm, OMFieldIds.MNM_GENERIC_PARAMETER); 
     // Zero and negatives are rejected so -1 keeps its no-limit meaning; "0" fails with
     // OM_WRONG_TYPE.
     if(lWatermark <= 0)

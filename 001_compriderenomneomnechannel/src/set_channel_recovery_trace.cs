@@ -29,13 +29,13 @@ namespace com.prideren.omne.omnechannel
 	//
 	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM,
 		       OMMessage oWriteMsg, string sLang) {
-    string sChannelName = OMPage.getParam(oReadNM, MNM.MNM_OMNECHANNEL_NAME);
+    string sChannelName = OMPage.getParam(oReadNM, OMFieldIds.MNM_OMNECHANNEL_NAME);
     // Index 0 of MNM_GENERIC_PARAMETER is the trace count and index 1 the batch count, so both
     // values must be present and in that order.
-    int iTraceCount = OMPage.getParamInt(oReadNM, MNM.MNM_GENERIC_PARAMETER, 0);
+    int iTraceCount = OMPage.getParamInt(oReadNM, OMFieldIds.MNM_GENERIC_PARAMETER, 0);
     // Both integers are parsed before the lookup, so malformed numbers fail even when the channel
     // does not exist.
-    int iBatchCount = OMPage.getParamInt(oReadNM, MNM.MNM_GENERIC_PARAMETER, 1);
+    int iBatchCount = OMPage.getParamInt(oReadNM, OMFieldIds.MNM_GENERIC_PARAMETER, 1);
 
     // The lookup key is the channel name plus ":OmneChannel".
     Object oTemp = oVerse.OMfetchObject(sChannelName + ":OmneChannel");

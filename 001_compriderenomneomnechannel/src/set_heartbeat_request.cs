@@ -28,7 +28,7 @@ namespace com.prideren.omne.omnechannel
 	//
 	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM,
 		       OMMessage oWriteMsg, string sLang) {
-    string sChannelName = OMPage.getParam(oReadNM, MNM.MNM_OMNECHANNEL_NAME);
+    string sChannelName = OMPage.getParam(oReadNM, OMFieldIds.MNM_OMNECHANNEL_NAME);
     // The request is read by position (field 0, value 1) rather than by the MNM_REQUEST field
     // named in the help text.
     string sRequest = OMPage.getParam(oReadNM, 0, 1);

@@ -28,9 +28,9 @@ namespace com.prideren.omne.omnechannel
 	//
 	public override void OMrunPage(OMNEVerse oVerse, string sDeviceName, OMNM oReadNM,
 		       OMMessage oWriteMsg, string sLang) {
-    string sChannelName = OMPage.getParam(oReadNM, MNM.MNM_OMNECHANNEL_NAME);
+    string sChannelName = OMPage.getParam(oReadNM, OMFieldIds.MNM_OMNECHANNEL_NAME);
     // The clone target travels in MNM_DEVICE_NAME and is required.
-    string sInputClone = OMPage.getParam(oReadNM, MNM.MNM_DEVICE_NAME);
+    string sInputClone = OMPage.getParam(oReadNM, OMFieldIds.MNM_DEVICE_NAME);
 
     // The lookup key is the channel name plus ":OmneChannel".
     Object oTemp = oVerse.OMfetchObject(sChannelName + ":OmneChannel");

@@ -27,6 +27,9 @@ public class OmneStreamEngine : OMPrimal
  public const int ENABLE_QUIET_MODE = 1;
  public const int DISABLE_QUIET_MODE = 2;
 
+ //CONNECTION STATUS (getConnectionStatus)
+ public const int CONNECTED = OmneChannel.OPEN;
+
  public const int INITIAL_SEQ_NUM = -1;
  public const long COMPACTION_FREQ = 100;
 
@@ -118,7 +121,7 @@ public class OmneStreamEngine : OMPrimal
    try
    {
      initOmneStreamEngine(sAdmin, "ose_channel", null, false, false, null, DEFAULT, DEFAULT,
-                       null, sDevice, "system", true, OmneChannel.NONE_FLOW_CONTROL, OmneChannel.OMN_ENCODING,
+                       null, sDevice, "system", true, OmneChannel.NO_FLOW_CONTROL, OmneChannel.OMN_ENCODING,
                        0, true);
    }
    catch (System.Exception e)
@@ -134,7 +137,7 @@ public class OmneStreamEngine : OMPrimal
    try
    {
      initOmneStreamEngine(null, "ose_channel", oVerse, false, false, null, DEFAULT, DEFAULT, null,
-                       sDevice, "system", true, OmneChannel.NONE_FLOW_CONTROL, OmneChannel.OMN_ENCODING, 0, true);
+                       sDevice, "system", true, OmneChannel.NO_FLOW_CONTROL, OmneChannel.OMN_ENCODING, 0, true);
    }
    catch (System.Exception e)
    {
@@ -147,7 +150,7 @@ public class OmneStreamEngine : OMPrimal
    try
    {
      initOmneStreamEngine(sAdmin, sName, null, false, false, null, DEFAULT, DEFAULT, null, sDevice,
-                       "system", true, OmneChannel.NONE_FLOW_CONTROL, OmneChannel.OMN_ENCODING, 0, true);
+                       "system", true, OmneChannel.NO_FLOW_CONTROL, OmneChannel.OMN_ENCODING, 0, true);
    }
    catch (System.Exception e)
    {
@@ -160,7 +163,7 @@ public class OmneStreamEngine : OMPrimal
    try
    {
      initOmneStreamEngine(null, sName, oVerse, false, false, null, DEFAULT, DEFAULT, null, sDevice,
-                       "system", true, OmneChannel.NONE_FLOW_CONTROL, OmneChannel.OMN_ENCODING, 0, bEnableAdminCnnctr);
+                       "system", true, OmneChannel.NO_FLOW_CONTROL, OmneChannel.OMN_ENCODING, 0, bEnableAdminCnnctr);
    }
    catch (System.Exception e)
    {
@@ -174,7 +177,7 @@ public class OmneStreamEngine : OMPrimal
    try
    {
      initOmneStreamEngine(sAdmin, sName, null, bSecure, bSecureAdmin, sAdminSrvr, DEFAULT,
-                       DEFAULT, null, sDevice, "system", bQueued, OmneChannel.NONE_FLOW_CONTROL, iEncoding, 0,
+                       DEFAULT, null, sDevice, "system", bQueued, OmneChannel.NO_FLOW_CONTROL, iEncoding, 0,
                        true);
    }
    catch (System.Exception e)
@@ -189,7 +192,7 @@ public class OmneStreamEngine : OMPrimal
    try
    {
      initOmneStreamEngine(null, sName, oVerse, bSecure, false, null, DEFAULT, DEFAULT, null,
-                       sDevice, sEnvKey, bQueued, OmneChannel.NONE_FLOW_CONTROL, iEncoding, 0, true);
+                       sDevice, sEnvKey, bQueued, OmneChannel.NO_FLOW_CONTROL, iEncoding, 0, true);
    }
    catch (System.Exception e)
    {
@@ -204,7 +207,7 @@ public class OmneStreamEngine : OMPrimal
    try
    {
      initOmneStreamEngine(sAdmin, sName, null, bSecure, bSecureAdmin, sAdminSrvr, sCertFile,
-                       sCertName, sProxyAddr, sDevice, "system", bQueued, OmneChannel.NONE_FLOW_CONTROL,
+                       sCertName, sProxyAddr, sDevice, "system", bQueued, OmneChannel.NO_FLOW_CONTROL,
                        iEncoding, 0, true);
    }
    catch (System.Exception e)
@@ -220,7 +223,7 @@ public class OmneStreamEngine : OMPrimal
    try
    {
      initOmneStreamEngine(null, sName, oVerse, bSecure, bSecureAdmin, sAdminSrvr, sCertFile,
-                       sCertName, sProxyAddr, sDevice, "system", bQueued, OmneChannel.NONE_FLOW_CONTROL,
+                       sCertName, sProxyAddr, sDevice, "system", bQueued, OmneChannel.NO_FLOW_CONTROL,
                        iEncoding, 0, true);
    }
    catch (System.Exception e)
@@ -236,7 +239,7 @@ public class OmneStreamEngine : OMPrimal
    try
    {
      initOmneStreamEngine(null, sName, oVerse, bSecure, false, null, sCertFile, sCertName,
-                       sProxyAddr, sDevice, sEnvKey, bQueued, OmneChannel.NONE_FLOW_CONTROL, iEncoding, 0, true );
+                       sProxyAddr, sDevice, sEnvKey, bQueued, OmneChannel.NO_FLOW_CONTROL, iEncoding, 0, true );
    }
    catch (System.Exception e)
    {
@@ -664,7 +667,7 @@ public class OmneStreamEngine : OMPrimal
      PRO_oRegistrations[sSrvc] = oRegInfo;
      // When the channel is not open nothing is sent now. The stored registration is transmitted
      // later by sendRegistrations.
-     if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+     if (getConnectionStatus() == OmneChannel.OPEN)
      {
        try
        {
@@ -716,7 +719,7 @@ public class OmneStreamEngine : OMPrimal
        throw OMErrors.OMappend(e, OMErrors.OMERR_REMOVE_FAILED, this, "unregisterSrvc");
      }
 
-     if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+     if (getConnectionStatus() == OmneChannel.OPEN)
      {
        try
        {
@@ -746,7 +749,7 @@ public class OmneStreamEngine : OMPrimal
      if (PRO_sHotSpareGrp != null)
        throw OMErrors.OMcreate(OMErrors.OMERR_OBJ_BUSY, this, "registerHotSpare");
 
-     if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+     if (getConnectionStatus() == OmneChannel.OPEN)
      {
        try
        {
@@ -776,7 +779,7 @@ public class OmneStreamEngine : OMPrimal
      if (PRO_sHotSpareGrp == null)
        throw OMErrors.OMcreate(OMErrors.OMERR_NOT_ENABLED, this, "unregisterHotSpare");
 
-     if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+     if (getConnectionStatus() == OmneChannel.OPEN)
      {
        try
        {
@@ -851,7 +854,7 @@ public class OmneStreamEngine : OMPrimal
    // request goes out through activateWatch. The check above requires that no watch exists yet,
    // which makes the login watch index 0 of PRO_oWatches; sendWatches relies on that position to
    // skip it.
-   PRO_oLoginWatch = configureWatch(oRqInfo, asKeysIn, WatchInfo.IMAGE_WATCH, new LoginTrap(this, oNotify), oContext, false, 0, false, 0, true, false, false);
+   PRO_oLoginWatch = configureWatch(oRqInfo, asKeysIn, WatchInfo.WATCH_IMAGE, new LoginTrap(this, oNotify), oContext, false, 0, false, 0, true, false, false);
    activateWatch(PRO_oLoginWatch);
    return PRO_oLoginWatch;
  }
@@ -969,7 +972,7 @@ public class OmneStreamEngine : OMPrimal
      //SEND UPDATE NEGOTIATION MSG
      if (oWatchList.Count == 1 && oWatch.PRO_bTacit == false && oWatch.PRO_bActivated)
      {
-       if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+       if (getConnectionStatus() == OmneChannel.OPEN)
        {
          try
          {
@@ -1028,7 +1031,7 @@ public class OmneStreamEngine : OMPrimal
      // subscribe_all message; later ones share that router subscription.
      if (PRO_iSubAlls == 0 && oWatch.PRO_bTacit == false && oWatch.PRO_bActivated)
      {
-       if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+       if (getConnectionStatus() == OmneChannel.OPEN)
        {
          try
          {
@@ -1085,7 +1088,7 @@ public class OmneStreamEngine : OMPrimal
 
      // Key expansion applies only to watches with an image part. Field expansion below requires an
      // updates part.
-     if (oWatch.getType() != WatchInfo.IMAGE_WATCH && oWatch.getType() != WatchInfo.BOTH_WATCH)
+     if (oWatch.getType() != WatchInfo.WATCH_IMAGE && oWatch.getType() != WatchInfo.WATCH_IMAGE_AND_UPDATES)
        throw OMErrors.OMcreate(OMErrors.OMERR_BAD_MODE, this, "expandWatch");
 
      RqInfo oRqInfo = oWatch.getRqInfo();
@@ -1176,7 +1179,7 @@ public class OmneStreamEngine : OMPrimal
 
        if (oWatch.PRO_bActivated)
        {
-         if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+         if (getConnectionStatus() == OmneChannel.OPEN)
          {
            try
            {
@@ -1186,7 +1189,7 @@ public class OmneStreamEngine : OMPrimal
              // subscription tree.
              if (oWatchList.Count == 1) //EXPANSION STATE IS ALWAYS PARENT, SINCE ORPHANS DON'T GET EXPANDED
              {
-               if (oWatch.getType() == WatchInfo.UPDATES_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+               if (oWatch.getType() == WatchInfo.WATCH_UPDATES || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
                  PRO_oChannel.sendRawMsg(oWatch.buildExpandedUpdateRq(oKeys));
              }
            }
@@ -1224,7 +1227,7 @@ public class OmneStreamEngine : OMPrimal
      if (!containsWatch(oWatch))
        throw OMErrors.OMcreate(OMErrors.OMERR_OBJ_NOT_FOUND, this, "expandWatch");
 
-     if (oWatch.getType() != WatchInfo.UPDATES_WATCH && oWatch.getType() != WatchInfo.BOTH_WATCH)
+     if (oWatch.getType() != WatchInfo.WATCH_UPDATES && oWatch.getType() != WatchInfo.WATCH_IMAGE_AND_UPDATES)
        throw OMErrors.OMcreate(OMErrors.OMERR_BAD_MODE, this, "expandWatch");
 
      //CREATE NEW UPDATE PORTION FOR ADDITION TO FILTERS
@@ -1255,7 +1258,7 @@ public class OmneStreamEngine : OMPrimal
      {
        if (oWatch.isActivated() && oWatch.PRO_bTacit == false)
        {
-         if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+         if (getConnectionStatus() == OmneChannel.OPEN)
          {
            try
            {
@@ -1290,7 +1293,7 @@ public class OmneStreamEngine : OMPrimal
      if (!containsWatch(oWatch))
        throw OMErrors.OMcreate(OMErrors.OMERR_OBJ_NOT_FOUND, this, "contractWatch");
 
-     if (oWatch.getType() != WatchInfo.IMAGE_WATCH && oWatch.getType() != WatchInfo.BOTH_WATCH)
+     if (oWatch.getType() != WatchInfo.WATCH_IMAGE && oWatch.getType() != WatchInfo.WATCH_IMAGE_AND_UPDATES)
        throw OMErrors.OMcreate(OMErrors.OMERR_BAD_MODE, this, "contractWatch");
 
      RqInfo oRqInfo = oWatch.getRqInfo();
@@ -1331,7 +1334,7 @@ public class OmneStreamEngine : OMPrimal
 
        if (oWatch.isActivated() && oWatch.PRO_bTacit == false)
        {
-         if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+         if (getConnectionStatus() == OmneChannel.OPEN)
          {
            try
            {
@@ -1390,7 +1393,7 @@ public class OmneStreamEngine : OMPrimal
 
        if (oWatch.isActivated() && oWatch.PRO_bTacit == false)
        {
-         if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+         if (getConnectionStatus() == OmneChannel.OPEN)
          {
            try
            {
@@ -1414,9 +1417,9 @@ public class OmneStreamEngine : OMPrimal
  */
  public WatchFinder getWatchFinder(RqInfo oRqInfo, int iType)
  {
-   if (iType != WatchInfo.IMAGE_WATCH &&
-       iType != WatchInfo.UPDATES_WATCH &&
-       iType != WatchInfo.BOTH_WATCH)
+   if (iType != WatchInfo.WATCH_IMAGE &&
+       iType != WatchInfo.WATCH_UPDATES &&
+       iType != WatchInfo.WATCH_IMAGE_AND_UPDATES)
    {
      throw OMErrors.OMcreate(OMErrors.OMERR_BAD_ARG, this, "getWatchFinder");
    }
@@ -1439,9 +1442,9 @@ public class OmneStreamEngine : OMPrimal
  {
    RqInfo oInfo = null;
 
-   if (iType != WatchInfo.IMAGE_WATCH &&
-       iType != WatchInfo.UPDATES_WATCH &&
-       iType != WatchInfo.BOTH_WATCH)
+   if (iType != WatchInfo.WATCH_IMAGE &&
+       iType != WatchInfo.WATCH_UPDATES &&
+       iType != WatchInfo.WATCH_IMAGE_AND_UPDATES)
    {
      throw OMErrors.OMcreate(OMErrors.OMERR_BAD_ARG, this, "getWatchFinder");
    }
@@ -1610,7 +1613,7 @@ public class OmneStreamEngine : OMPrimal
        // removals leave the shared router subscription in place.
        if (PRO_iSubAlls == 0 && oWatch.isActivated() && oWatch.PRO_bTacit == false)
        {
-         if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+         if (getConnectionStatus() == OmneChannel.OPEN)
            bSendCancel = true;
        }
      }
@@ -1618,9 +1621,9 @@ public class OmneStreamEngine : OMPrimal
      {
        if (oWatch.isActivated() && oWatch.PRO_bTacit == false)
        {
-         if (oWatch.getType() == WatchInfo.UPDATES_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+         if (oWatch.getType() == WatchInfo.WATCH_UPDATES || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
          {
-           if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+           if (getConnectionStatus() == OmneChannel.OPEN)
              bSendCancel = true;
          }
        }
@@ -1700,7 +1703,7 @@ public class OmneStreamEngine : OMPrimal
      // Tacit watches, non-first subscribe-alls and a closed channel send nothing now, yet the
      // watch is still marked activated below. sendWatches transmits it after the channel opens.
      if (oWatch.PRO_bTacit == false && bActivateImage == true &&
-         getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+         getConnectionStatus() == OmneChannel.OPEN)
      {
        // The clock and call-out entry are set before sending so a reply cannot arrive before its
        // time-out is registered. On a send failure the entry is removed.
@@ -1714,10 +1717,10 @@ public class OmneStreamEngine : OMPrimal
 
        try
        {
-         if (oWatch.getType() == WatchInfo.UPDATES_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+         if (oWatch.getType() == WatchInfo.WATCH_UPDATES || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
            PRO_oChannel.sendRawMsg(oWatch.buildUpdatesRq());
 
-         if (oWatch.getType() == WatchInfo.IMAGE_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+         if (oWatch.getType() == WatchInfo.WATCH_IMAGE || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
            PRO_oChannel.sendMsg(oWatch.PRO_oRequest.OMgetRqNM());
        }
        catch (OMException e)
@@ -1937,10 +1940,10 @@ public class OmneStreamEngine : OMPrimal
      if (!oWatch.isActivated())
        throw OMErrors.OMcreate(OMErrors.OMERR_NOT_ACTIVE, this, "refreshImage");
 
-     if (getConnectionStatus() != OmneChannel.OMN_STATUS_OPENED)
+     if (getConnectionStatus() != OmneChannel.OPEN)
        throw OMErrors.OMcreate(OMErrors.OMERR_ENGINE_NOT_STARTED, this, "refreshImage");
 
-     if (oWatch.getType() != WatchInfo.IMAGE_WATCH && oWatch.getType() != WatchInfo.BOTH_WATCH)
+     if (oWatch.getType() != WatchInfo.WATCH_IMAGE && oWatch.getType() != WatchInfo.WATCH_IMAGE_AND_UPDATES)
        throw OMErrors.OMcreate(OMErrors.OMERR_BAD_MODE, this, "refreshImage");
 
      //SET THE BIT-BUCKET FUNCTION
@@ -2006,7 +2009,7 @@ public class OmneStreamEngine : OMPrimal
 
    lock(PRO_oChannel)
    {
-     if (getConnectionStatus() != OmneChannel.OMN_STATUS_OPENED)
+     if (getConnectionStatus() != OmneChannel.OPEN)
        throw OMErrors.OMcreate(OMErrors.OMERR_ENGINE_NOT_STARTED, this, "resendRq");
 
      //RESEND REQUEST BASED ON WATCH FILTER
@@ -2048,7 +2051,7 @@ public class OmneStreamEngine : OMPrimal
  */
  public void sendMsg(OMNM oMsg)
  {
-   if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+   if (getConnectionStatus() == OmneChannel.OPEN)
    {
      PRO_oChannel.sendMsg(oMsg);
      return;
@@ -2064,7 +2067,7 @@ public class OmneStreamEngine : OMPrimal
  */
  public void sendRawMsg(OMMessage oMsg)
  {
-   if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+   if (getConnectionStatus() == OmneChannel.OPEN)
    {
      PRO_oChannel.sendRawMsg(oMsg);
      return;
@@ -2080,7 +2083,7 @@ public class OmneStreamEngine : OMPrimal
  */
  public void sendSelf(OMMessage oMsg)
  {
-   if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+   if (getConnectionStatus() == OmneChannel.OPEN)
    {
      PRO_oChannel.sendSelf(oMsg);
      return;
@@ -2959,7 +2962,7 @@ public class OmneStreamEngine : OMPrimal
 
    if ((oWatch = new WatchInfo(this, oNm, oRqInfo, oNotify, oContext)) != null)
    {
-     if (oWatch.getType() == WatchInfo.IMAGE_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+     if (oWatch.getType() == WatchInfo.WATCH_IMAGE || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
      {
        trace(OMMisc.LOG_INFO, "creating image watch");
 
@@ -3011,7 +3014,7 @@ public class OmneStreamEngine : OMPrimal
          trace(OMMisc.LOG_INFO, "expanded updates watch");
        }
      }
-     else if (oWatch.getType() == WatchInfo.UPDATES_WATCH)
+     else if (oWatch.getType() == WatchInfo.WATCH_UPDATES)
      {
        trace(OMMisc.LOG_INFO, "creating updates watch");
 
@@ -3130,10 +3133,10 @@ public class OmneStreamEngine : OMPrimal
          // loadable watch descriptions. Its output is not read back by loadWatches.
          if (oWatch.isActivated() && oWatch.PRO_bTacit == false)
          {
-           if (oWatch.getType() == WatchInfo.UPDATES_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+           if (oWatch.getType() == WatchInfo.WATCH_UPDATES || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
              oStream.OMputMessage(oWatch.buildUpdatesRq());
 
-           if (oWatch.getType() == WatchInfo.IMAGE_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+           if (oWatch.getType() == WatchInfo.WATCH_IMAGE || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
              oStream.OMputMessage(oWatch.PRO_oRequest.OMgetRqNM().OMwriteMsg());
          }
        }
@@ -3374,11 +3377,11 @@ public class OmneStreamEngine : OMPrimal
    {
      // A memory threshold is needed only with memory flow control. Any flow control type other
      // than the two known ones is rejected.
-     case OmneChannel.MEMORY_FLOW_CONTROL:
+     case OmneChannel.THROTTLED_FLOW_CONTROL:
        if (lMemThreshold <= 0)
 	 throw OMErrors.OMcreate(OMErrors.OMERR_BAD_ARG, this, "initOmneStreamEngine");
        break;
-     case OmneChannel.NONE_FLOW_CONTROL:
+     case OmneChannel.NO_FLOW_CONTROL:
        break;
      default:
        throw OMErrors.OMcreate(OMErrors.OMERR_BAD_ARG, this, "initOmneStreamEngine");
@@ -3502,7 +3505,7 @@ public class OmneStreamEngine : OMPrimal
 
      OmneChannelGenerator.setProxyAddr(sProxyAddr);
 
-     if (iFlowControlType == OmneChannel.MEMORY_FLOW_CONTROL)
+     if (iFlowControlType == OmneChannel.THROTTLED_FLOW_CONTROL)
      {
        OmneChannelGenerator.setFlowControl(iFlowControlType);
        OmneChannelGenerator.setQueueThreshold(lMemThreshold);
@@ -3607,9 +3610,9 @@ public class OmneStreamEngine : OMPrimal
      WatchInfo oWatch = (WatchInfo)PRO_oWatches[i];
      if (oWatch.isActivated() && !oWatch.isTacit())
      {
-       if (oWatch.getType() == WatchInfo.UPDATES_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+       if (oWatch.getType() == WatchInfo.WATCH_UPDATES || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
  	      PRO_oChannel.sendRawMsg(oWatch.buildUpdatesRq());
-       if (oWatch.getType() == WatchInfo.IMAGE_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+       if (oWatch.getType() == WatchInfo.WATCH_IMAGE || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
        {
  	       oWatch.PRO_oRequest.OMreset();
  	       PRO_oChannel.sendMsg(oWatch.PRO_oRequest.OMgetRqNM());
@@ -3714,7 +3717,7 @@ public class OmneStreamEngine : OMPrimal
 
    lock(PRO_oChannel)
    {
-     if (oWatch.getType() == WatchInfo.UPDATES_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+     if (oWatch.getType() == WatchInfo.WATCH_UPDATES || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
      {
        //SUBSCRIPTION FILTER SETTING
        oKeys = (OMField[])oWatch.PRO_oKeysList[0];
@@ -3726,7 +3729,7 @@ public class OmneStreamEngine : OMPrimal
        oTreeList.Add(oWatch);
      }
 
-     if (oWatch.getType() == WatchInfo.IMAGE_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+     if (oWatch.getType() == WatchInfo.WATCH_IMAGE || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
      {
        //BUILD IMAGE REQUEST
        //ONLY STORE IMAGE REQUEST BASED UPON ORIGINAL SELECTORS
@@ -3772,11 +3775,11 @@ public class OmneStreamEngine : OMPrimal
      if (oWatch.PRO_bActivated)
      {
        //SEND UPDATE REQUEST
-       if (getConnectionStatus() == OmneChannel.OMN_STATUS_OPENED)
+       if (getConnectionStatus() == OmneChannel.OPEN)
        {
          try
          {
-           if (oWatch.getType() == WatchInfo.UPDATES_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+           if (oWatch.getType() == WatchInfo.WATCH_UPDATES || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
            {
              // An update request is sent only for the first watch on these key fields. Others ride
              // on the existing subscription.
@@ -3784,7 +3787,7 @@ public class OmneStreamEngine : OMPrimal
                PRO_oChannel.sendRawMsg(oWatch.buildUpdatesRq());
            }
 
-           if (oWatch.getType() == WatchInfo.IMAGE_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+           if (oWatch.getType() == WatchInfo.WATCH_IMAGE || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
              PRO_oChannel.sendMsg(oRq.OMgetRqNM());
          }
          catch (OMException e)
@@ -3794,7 +3797,7 @@ public class OmneStreamEngine : OMPrimal
              //UNDO PREVIOUS STUFF
              PRO_oWatches.Remove(oWatch);
 
-             if (oWatch.getType() == WatchInfo.UPDATES_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+             if (oWatch.getType() == WatchInfo.WATCH_UPDATES || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
              {
                // The watch was appended to oTreeList a few lines above under the same lock, so it
                // is the last element. Removing by position undoes exactly that add.
@@ -3805,7 +3808,7 @@ public class OmneStreamEngine : OMPrimal
                  PRO_oSubs.OMremove(oKeys);
              }
 
-             if (oWatch.getType() == WatchInfo.IMAGE_WATCH || oWatch.getType() == WatchInfo.BOTH_WATCH)
+             if (oWatch.getType() == WatchInfo.WATCH_IMAGE || oWatch.getType() == WatchInfo.WATCH_IMAGE_AND_UPDATES)
              {
                PRO_oWatchRqs.Remove(oRq.OMgetId());
                if (oWatch.PRO_bActivated && oWatch.PRO_bTimeOut)
@@ -3840,7 +3843,7 @@ public class OmneStreamEngine : OMPrimal
    if (lTimeOut < 0)
      throw OMErrors.OMcreate(OMErrors.OMERR_BAD_ARG, this, "configureRq");
 
-   if (getConnectionStatus() != OmneChannel.OMN_STATUS_OPENED)
+   if (getConnectionStatus() != OmneChannel.OPEN)
      throw OMErrors.OMcreate(OMErrors.OMERR_ENGINE_NOT_STARTED, this, "configureRq");
 
    // A time-out of 0 means no time-out: no handler, no call-out entry. Negative values were

@@ -5,6 +5,7 @@ namespace com.prideren.omne.ose;
 
 using OMErrors            = com.prideren.omne.om.OMErrors;
 using OMException         = com.prideren.omne.om.OMException;
+using OMFieldIds          = com.prideren.omne.om.OMFieldIds;
 using OMLexedEnc          = com.prideren.omne.om.OMLexedEnc;
 using OMNEVerse           = com.prideren.omne.om.OMNEVerse;
 using OMStdConstants      = com.prideren.omne.om.OMStdConstants;
@@ -17,6 +18,21 @@ using OmneChannel         = com.prideren.omne.omnechannel.OmneChannel;
 /// </summary>
 public class OseEnc : OMLexedEnc
 {
+    /// <summary>
+    /// Field ids of the service registration requests and of the watch records saveWatches writes
+    /// (RqInfo and WatchInfo write the same ids).
+    /// </summary>
+    public const int PG_SERVICE_REQ   = OMFieldIds.MNM_REQUEST;
+    public const int PG_SERVICE_ID    = OMFieldIds.MNM_LEX_REF;
+    public const int PG_RULE_TYPE     = OMFieldIds.MNM_RULE;
+    public const int PG_GROUP_ID      = OMFieldIds.MNM_HOT_SPARE_GROUP;
+    public const int PG_TYPE_ID       = OMFieldIds.MNM_DATA_TYPE;
+    public const int PG_TYPE_INFO     = OMFieldIds.MNM_GENERIC_PARAMETER;
+    public const int PG_WATCH_KEY_ID  = OMFieldIds.MNM_OBJECT_KEY;
+
+    /// <summary> Permission level of the page refs the engine adds with a plain text help. </summary>
+    public const int OMPAGE_INFO_IS_TEXT = OMLexedEnc.MIN_PERMISSION_LEVEL;
+
     //////////////////////////////////////// 
     public OseEnc(OMNEVerse oController, System.String sName):base(oController, sName)
     {
@@ -41,7 +57,7 @@ public class OseEnc : OMLexedEnc
     /// A cached page gets the current channel and engine injected on every fetch, so changes made
     /// through setChannel or setEngine reach pages already cached.
     /// </summary>
-    protected override object getCachedObject(System.String sPage)
+    protected internal override object getCachedObject(System.String sPage)
     {
         object oPage = base.getCachedObject(sPage);
 
@@ -70,7 +86,7 @@ public class OseEnc : OMLexedEnc
     /// <summary>
     /// New instances get the same injection as cached ones, and must also be OseStdPage.
     /// </summary>
-    protected override System.Object createInstance(System.String sPackage, System.String sPage)
+    protected internal override System.Object createInstance(System.String sPackage, System.String sPage)
     {
         object oPage = base.createInstance(sPackage, sPage);
 
@@ -90,7 +106,7 @@ public class OseEnc : OMLexedEnc
     }
 
     //////////////////////////////////////// 
-    protected override void  initOMLexedEnc()
+    protected internal override void  initOMLexedEnc()
     {
         // Base state is reset first, then the fields this class adds.
         base.initOMLexedEnc();

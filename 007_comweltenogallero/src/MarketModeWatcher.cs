@@ -25,7 +25,7 @@ namespace com.welteno.gallero
 		{
 			try
 			{
-                if (iType == com.prideren.omne.ose.WatchInfo.WATCH_UPDATE)
+                if (iType == com.prideren.omne.ose.WatchInfo.WATCH_UPDATES)
                 {
                     if (oWatch.isPolled() != true)
                     {

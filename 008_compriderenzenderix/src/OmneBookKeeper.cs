@@ -25,7 +25,7 @@ namespace com.prideren.zenderix {
 		private const Int32 TRADE = 3;
 		private const Int32 CLEAR_TRADE = 4;
 
-		private OmneBookRack PRI_oRack;
+		private ZendeRixRack PRI_oRack;
 		private OmneTickTable PRI_oTickTable;
 		private RackEntry[] PRI_aLastBids, PRI_aLastAsks, PRI_aCurBids, PRI_aCurAsks;
 		private RackEntry PRI_oLastTrade, PRI_oCurTrade, PRI_oCurTradeEqv, PRI_oLastTradeEqv;
@@ -95,7 +95,7 @@ namespace com.prideren.zenderix {
 			PRI_oCurTradeEqv = new RackEntry();
 			PRI_oLastTradeEqv = new RackEntry();
 
-			PRI_oRack = new OmneBookRack(DEPTH);
+			PRI_oRack = new ZendeRixRack(DEPTH);
 			PRI_oPending = new ArrayList();
 			PRI_oTickDefs = new ArrayList();
 			PRI_oBookImage = new ArrayList();

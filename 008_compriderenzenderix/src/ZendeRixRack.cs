@@ -15,7 +15,7 @@ namespace com.prideren.zenderix
       PRI_oBidBook,
       PRI_oAskBook;
 
-    private ZenberixTickTable
+    private OmneTickTable
       PRI_oTickTable;
 
     private IDictionary
@@ -678,7 +678,7 @@ namespace com.prideren.zenderix
       }
     }
     
-    public void setTickTable( ZenberixTickTable oTable )
+    public void setTickTable( OmneTickTable oTable )
     {
       PRI_oTickTable = oTable;
       PRI_oBidBook.setTickTable( oTable );

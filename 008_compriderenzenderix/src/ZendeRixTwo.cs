@@ -571,7 +571,7 @@ namespace com.prideren.zenderix
          PRI_dDelta       = dDelta;
       }
 
-      public void setTickTable(ZenberixTickTable oTable)
+      public void setTickTable(OmneTickTable oTable)
       {
          PRI_oTickTable = oTable;
       }
@@ -719,7 +719,7 @@ namespace com.prideren.zenderix
       }
 
       private System.Collections.Generic.SortedDictionary<double, BookEntry> PRI_oBook;
-      private ZenberixTickTable PRI_oTickTable;
+      private OmneTickTable PRI_oTickTable;
       private double        PRI_dAnchorPrice;
       private double        PRI_dDelta;
       private long          PRI_lUpdates;

@@ -1,6 +1,6 @@
 using System;
 
-namespace com.prideren.zenberix.ose
+namespace com.prideren.omne.ose
 {
     public interface CmdCb
     {

@@ -1,6 +1,6 @@
-using com.prideren.zenberix.om;
+using com.prideren.omne.om;
 
-namespace com.prideren.zenberix.ose
+namespace com.prideren.omne.ose
 {
     public class Flasher : Observable
     {

@@ -1,7 +1,7 @@
-using com.prideren.zenberix.om;
+using com.prideren.omne.om;
 using System;
 
-namespace com.prideren.zenberix.ose
+namespace com.prideren.omne.ose
 {
     public interface WatchCb
     {
