@@ -33,7 +33,7 @@ namespace com.prideren.welteno.plugin
         {
 
             PluginConn  oConn = (PluginConn)oCtx;
-            string sSvr = ((OMRawStream)oServer).OMgetName();
+            string sSvr = oServer.OMgetName();
 
             int enState = (int)AdminState.ADMIN_ENABLED;
             int rqState = (int)RqState.RQCTL_RUNNING;
@@ -346,8 +346,8 @@ namespace com.prideren.welteno.plugin
 
         internal bool isReserved(int iFld)
         {
-            if ((iFld == 0) || (iFld >= OMTags.MNM_RESERVED_MIN &&
-                                iFld <= OMTags.MNM_RESERVED_MAX))
+            if ((iFld == 0) || (iFld >= OMFieldIds.MNM_RSVD_MNM_MIN &&
+                                iFld <= OMFieldIds.MNM_RSVD_MNM_MAX))
                 return (true);
             return (false);
         }

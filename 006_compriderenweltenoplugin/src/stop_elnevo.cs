@@ -25,7 +25,7 @@ namespace com.prideren.welteno.plugin
                                        string sLang)
         {
 
-            string sKey = OMPage.getParam(oReadNm, OMTags.MNM_OBJECT_KEY);
+            string sKey = OMPage.getParam(oReadNm, OMFieldIds.MNM_OBJECT_KEY);
 
             ElneVo oPlugin = (ElneVo)oVerse.OMfetchObject(sKey);
             if (oPlugin == null)

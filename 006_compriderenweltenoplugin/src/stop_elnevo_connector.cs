@@ -25,8 +25,8 @@ namespace com.prideren.welteno.plugin
                                        string sLang)
         {
 
-            string sKey = OMPage.getParam(oReadNm, OMTags.MNM_OBJECT_KEY);
-            string sName = OMPage.getParam(oReadNm, OMTags.MNM_GENERIC_PARAMETER);
+            string sKey = OMPage.getParam(oReadNm, OMFieldIds.MNM_OBJECT_KEY);
+            string sName = OMPage.getParam(oReadNm, OMFieldIds.MNM_GENERIC_PARAMETER);
 
             ElneVo oPlugin = (ElneVo)oVerse.OMfetchObject(sKey);
             if (oPlugin == null)
