@@ -6,8 +6,6 @@ using OMException = com.prideren.omne.om.OMException;
 using OMNEVerse = com.prideren.omne.om.OMNEVerse;
 using OMNM = com.prideren.omne.om.OMNM;
 using OMPage = com.prideren.omne.om.OMPage;
-using OMStdErrorPage = com.prideren.omne.om.OMStdErrorPage;
-using OMStdConstants = com.prideren.omne.om.OMStdConstants;
 using OMMessage = com.prideren.omne.om.OMMessage;
 
 using OmneChannel = com.prideren.omne.omnechannel.OmneChannel;

@@ -8,7 +8,6 @@ using OMException         = com.prideren.omne.om.OMException;
 using OMFieldIds          = com.prideren.omne.om.OMFieldIds;
 using OMLexedEnc          = com.prideren.omne.om.OMLexedEnc;
 using OMNEVerse           = com.prideren.omne.om.OMNEVerse;
-using OMStdConstants      = com.prideren.omne.om.OMStdConstants;
 
 using OmneChannel         = com.prideren.omne.omnechannel.OmneChannel;
 
@@ -57,7 +56,7 @@ public class OseEnc : OMLexedEnc
     /// A cached page gets the current channel and engine injected on every fetch, so changes made
     /// through setChannel or setEngine reach pages already cached.
     /// </summary>
-    protected internal override object getCachedObject(System.String sPage)
+    protected override object getCachedObject(System.String sPage)
     {
         object oPage = base.getCachedObject(sPage);
 
@@ -86,7 +85,7 @@ public class OseEnc : OMLexedEnc
     /// <summary>
     /// New instances get the same injection as cached ones, and must also be OseStdPage.
     /// </summary>
-    protected internal override System.Object createInstance(System.String sPackage, System.String sPage)
+    protected override System.Object createInstance(System.String sPackage, System.String sPage)
     {
         object oPage = base.createInstance(sPackage, sPage);
 
@@ -106,7 +105,7 @@ public class OseEnc : OMLexedEnc
     }
 
     //////////////////////////////////////// 
-    protected internal override void  initOMLexedEnc()
+    protected override void  initOMLexedEnc()
     {
         // Base state is reset first, then the fields this class adds.
         base.initOMLexedEnc();

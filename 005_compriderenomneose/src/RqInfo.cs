@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 
-using OMLinkedList = com.prideren.omne.om.OMLinkedList;
 using OMByteBuffer = com.prideren.omne.om.OMByteBuffer;
 using OMErrors = com.prideren.omne.om.OMErrors;
 using OMField = com.prideren.omne.om.OMField;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using OMBinaryTree = com.prideren.omne.om.OMBinaryTree;
 using OMErrors = com.prideren.omne.om.OMErrors;
 using OMField = com.prideren.omne.om.OMField;
 using OMNM = com.prideren.omne.om.OMNM;

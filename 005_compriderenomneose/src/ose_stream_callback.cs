@@ -1,11 +1,9 @@
 namespace com.prideren.omne.ose;
 ////////////////////////////////////////
-using OMConnection = com.prideren.omne.om.OMConnection;
 using OMException = com.prideren.omne.om.OMException;
 using OMField = com.prideren.omne.om.OMField;
 using OMNM = com.prideren.omne.om.OMNM;
 using OMRequest = com.prideren.omne.om.OMRequest;
-using OMStdConstants = com.prideren.omne.om.OMStdConstants;
 using OmneChannelRqRpCB = com.prideren.omne.omnechannel.OmneChannelRqRpCB;
 
 using System;

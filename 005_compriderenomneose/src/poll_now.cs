@@ -5,7 +5,6 @@ namespace com.prideren.omne.ose;
 using OMException = com.prideren.omne.om.OMException;
 using OMNEVerse = com.prideren.omne.om.OMNEVerse;
 using OMNM = com.prideren.omne.om.OMNM;
-using OMStdPage = com.prideren.omne.om.OMStdPage;
 using OMMessage = com.prideren.omne.om.OMMessage;
 
 

@@ -5,8 +5,6 @@ using OMException = com.prideren.omne.om.OMException;
 using OMNEVerse = com.prideren.omne.om.OMNEVerse;
 using OMNM = com.prideren.omne.om.OMNM;
 using OMPage = com.prideren.omne.om.OMPage;
-using OMStdPage = com.prideren.omne.om.OMStdPage;
-using OMStdConstants = com.prideren.omne.om.OMStdConstants;
 using OMMessage = com.prideren.omne.om.OMMessage;
 
 

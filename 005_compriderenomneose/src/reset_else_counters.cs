@@ -5,12 +5,10 @@ namespace com.prideren.omne.ose;
 using OMException = com.prideren.omne.om.OMException;
 using OMNEVerse = com.prideren.omne.om.OMNEVerse;
 using OMNM = com.prideren.omne.om.OMNM;
-using OMStdPage = com.prideren.omne.om.OMStdPage;
 
 using System.Collections;
 
 
-using OMStdConstants = com.prideren.omne.om.OMStdConstants;
 using OMMessage = com.prideren.omne.om.OMMessage;
 
 

@@ -129,6 +129,28 @@ namespace com.prideren.omne.om
             return oNm;
         }
 
+        /// <summary>
+        /// Adds the given fields to the request message, so a resent request asks for them too.
+        /// </summary>
+        public virtual void OMupdateRqNM(OMField[] aoFlds)
+        {
+            for (int i = 0; i < aoFlds.Length; i++)
+            {
+                PRO_oRqNM.OMaddData(aoFlds[i]);
+            }
+        }
+
+        /// <summary>
+        /// Takes the given fields out of the request message again.
+        /// </summary>
+        public virtual void OMdeleteFromRqNM(OMField[] aoFlds)
+        {
+            for (int i = 0; i < aoFlds.Length; i++)
+            {
+                PRO_oRqNM.OMdeleteData(aoFlds[i]);
+            }
+        }
+
         public virtual object OMgetContext()
         {
             return PRO_oContext;
