@@ -123,6 +123,32 @@ namespace com.prideren.omne.om
             }
         }
 
+        /// <summary>
+        /// Two fields are equal when they have the same id and the same data bytes; OMNM's
+        /// OMdeleteData(OMField) and the caches compare fields this way.
+        /// </summary>
+        public override bool Equals(object oObj)
+        {
+            OMField oFld = oObj as OMField;
+            if (oFld == null || oFld.PRO_iFieldId != PRO_iFieldId || oFld.PRO_iLen != PRO_iLen)
+            {
+                return false;
+            }
+            for (int i = 0; i < PRO_iLen; i++)
+            {
+                if (oFld.PRO_ayData[oFld.PRO_iOffSet + i] != PRO_ayData[PRO_iOffSet + i])
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        public override int GetHashCode()
+        {
+            return PRO_iFieldId ^ PRO_iLen;
+        }
+
         public override string ToString()
         {
             return PRO_iFieldId + " " + OMgetDataString();
