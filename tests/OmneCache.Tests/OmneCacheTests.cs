@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Text;
 using com.prideren.omne.cache;
 using com.prideren.omne.om;
 using Xunit;
@@ -74,6 +75,38 @@ namespace OmneCache.Tests
         {
             Assert.Throws<OMException>(() => new com.prideren.omne.cache.OmneCache(new int[] { 70000 }));
             Assert.Throws<OMException>(() => new com.prideren.omne.cache.OmneCache(0, new int[] { 1 }));
+        }
+
+        // The console's cache pages find the registered cache by name, show it and clear it.
+        [Fact]
+        public void RegisteredCacheAnswersItsThreePages()
+        {
+            TestLicence.Grant();
+            OMNEVerse oVerse = new OMNEVerse("cache_tests", "", "", "127.0.0.1:9", "test", "log_net", null, null,
+                                             null, null, null, null, true, false, false, false, false);
+            try
+            {
+                var oCache = new com.prideren.omne.cache.OmneCache(new int[] { 10100 });
+                oCache.register(oVerse, "quotes");
+                oCache.update(Nm("10100", "IBM", "6", "100"));
+
+                StringBuilder oInfo = new StringBuilder();
+                oVerse.OMrunPage("0 1 display_cache_info 23002 1 quotes", oInfo);
+                Assert.Contains("Modified keys : 1", oInfo.ToString());
+
+                StringBuilder oChanged = new StringBuilder();
+                oVerse.OMrunPage("0 1 display_cache_changed 23002 1 quotes", oChanged);
+                Assert.Contains("IBM", oChanged.ToString());
+
+                oVerse.OMrunPage("0 1 clear_cache_changed 23002 1 quotes", new StringBuilder());
+                Assert.Equal(0, oCache.changedCount());
+
+                Assert.Throws<OMException>(() => oVerse.OMrunPage("0 1 clear_cache_changed 23002 1 nothing", new StringBuilder()));
+            }
+            finally
+            {
+                oVerse.OMshutdown();
+            }
         }
     }
 }
