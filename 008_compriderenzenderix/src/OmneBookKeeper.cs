@@ -346,7 +346,7 @@ namespace com.prideren.zenderix {
 				return null;
 			}
 
-			RackEntry[] aBids = new RackEntry[iBidLevels];
+			RackEntry[] aBids = growRack(iBidLevels, null);
 			PRI_oRack.getOccBidRows(aBids);
 			return aBids;
 		}
@@ -416,7 +416,7 @@ namespace com.prideren.zenderix {
 				return null;
 			}
 
-			RackEntry[] aAsks = new RackEntry[iAskLevels];
+			RackEntry[] aAsks = growRack(iAskLevels, null);
 			PRI_oRack.getOccAskRows(aAsks);
 			return aAsks;
 		}
