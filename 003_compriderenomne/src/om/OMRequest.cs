@@ -130,7 +130,7 @@ namespace com.prideren.omne.om
         }
 
         /// <summary>
-        /// Adds the given fields to the request message, so a resent request asks for them too.
+        /// Adds the fields to the request message, as a watch adds keys to its image request.
         /// </summary>
         public virtual void OMupdateRqNM(OMField[] aoFlds)
         {
@@ -141,13 +141,21 @@ namespace com.prideren.omne.om
         }
 
         /// <summary>
-        /// Takes the given fields out of the request message again.
+        /// Removes from the request message the fields with the same id and data as the given ones.
         /// </summary>
         public virtual void OMdeleteFromRqNM(OMField[] aoFlds)
         {
             for (int i = 0; i < aoFlds.Length; i++)
             {
-                PRO_oRqNM.OMdeleteData(aoFlds[i]);
+                int iId = aoFlds[i].OMgetFieldId();
+
+                for (int j = PRO_oRqNM.OMgetFieldCount(iId) - 1; j >= 0; j--)
+                {
+                    if (aoFlds[i].OMgetDataString().CompareTo(PRO_oRqNM.OMgetDataString(iId, j)) == 0)
+                    {
+                        PRO_oRqNM.OMdeleteData(iId, j);
+                    }
+                }
             }
         }
 
