@@ -1,0 +1,95 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using com.prideren.omne.om;
+
+namespace OmneStreamEngine.Tests
+{
+    /// <summary>
+    /// A back end on this machine built from the core's server stream: answers "get_quote" and the
+    /// "snapshot" image request, and after a "subscribe" sends one update for the subscribed symbol.
+    /// </summary>
+    class QuoteServer
+    {
+        internal readonly TcpListener PRI_oListener = new TcpListener(IPAddress.Loopback, 0);
+        internal OMServerStream PRI_oStream;
+        string PRI_sSubscribed;
+
+        internal QuoteServer()
+        {
+            PRI_oListener.Start();
+            Thread oThread = new Thread(Run);
+            oThread.IsBackground = true;
+            oThread.Start();
+        }
+
+        internal string Address
+        {
+            get { return "127.0.0.1:" + ((IPEndPoint)PRI_oListener.LocalEndpoint).Port; }
+        }
+
+        void Run()
+        {
+            try
+            {
+                PRI_oStream = new OMServerStream(PRI_oListener.AcceptSocket(), new string[] { "quotes" }, "quotes",
+                                                 OMTags.OM_AUTH_MERGE, OMTags.OM_ENCODED_BIN);
+                OMMessage oMsg;
+                while ((oMsg = PRI_oStream.OMgetMessage()) != null)
+                {
+                    OMNM oNm = new OMNM(oMsg);
+                    for (bool b = oNm.OMfirst(); b; b = oNm.OMnext())
+                    {
+                        answer(oNm);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        void answer(OMNM oNm)
+        {
+            string sRq = oNm.OMgetDataString(OMFieldIds.MNM_REQUEST, 0);
+            OMNM oRp = new OMNM();
+
+            if (sRq == "subscribe")
+            {
+                PRI_sSubscribed = oNm.OMgetDataString(OMFieldIds.MNM_SYMBOL, 0);
+                return;
+            }
+            if (sRq != "get_quote" && sRq != "snapshot")
+            {
+                return;
+            }
+            oRp.OMaddData(OMFieldIds.MNM_RESPONSE, sRq);
+            oRp.OMaddData(OMFieldIds.MNM_SYMBOL, oNm.OMgetDataString(OMFieldIds.MNM_SYMBOL, 0));
+            oRp.OMaddData(6, "100");
+            oRp.OMaddData(OMFieldIds.MNM_USER_MSG, oNm.OMgetDataString(OMFieldIds.MNM_USER_MSG,
+                                                                       oNm.OMgetFieldCount(OMFieldIds.MNM_USER_MSG) - 1));
+            PRI_oStream.OMputBuf(oRp.OMwriteBuf());
+
+            if (sRq == "snapshot" && PRI_sSubscribed != null)
+            {
+                OMNM oUpdate = new OMNM();
+                oUpdate.OMaddData(OMFieldIds.MNM_SYMBOL, PRI_sSubscribed);
+                oUpdate.OMaddData(6, "101");
+                PRI_oStream.OMputBuf(oUpdate.OMwriteBuf());
+            }
+        }
+
+        internal void Stop()
+        {
+            try
+            {
+                PRI_oStream.OMcloseStream();
+            }
+            catch (Exception)
+            {
+            }
+            PRI_oListener.Stop();
+        }
+    }
+}
