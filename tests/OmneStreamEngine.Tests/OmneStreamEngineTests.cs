@@ -71,6 +71,27 @@ namespace OmneStreamEngine.Tests
                 Assert.Equal("watch:" + OMConstants.OM_NOTIFY_IMAGE + ":100", oReplies.Next());
                 Assert.Equal("watch:" + OMConstants.OM_NOTIFY_UPDATE + ":101", oReplies.Next());
 
+                // saved watches load back with their request format and keys
+                string sFile = System.IO.Path.GetTempFileName();
+                try
+                {
+                    oEngine.saveWatches(sFile);
+                    IList oLoaded = oEngine.loadWatches(sFile, oReplies, "loaded");
+                    Assert.Equal(1, oLoaded.Count);
+                    WatchInfo oLoadedWatch = (WatchInfo)oLoaded[0];
+                    Assert.Equal(WatchInfo.WATCH_IMAGE_AND_UPDATES, oLoadedWatch.getType());
+                    Assert.Equal("IBM", oLoadedWatch.getKeys()[0].OMgetDataString());
+                }
+                finally
+                {
+                    System.IO.File.Delete(sFile);
+                }
+
+                // the console's engine pages find the engine by name
+                System.Text.StringBuilder oShown = new System.Text.StringBuilder();
+                oVerse.OMrunPage("0 1 display_streamengine_info 23001 1 prices", oShown);
+                Assert.Contains("Device : " + oServer.Address, oShown.ToString());
+
                 oEngine.stop();
             }
             finally
