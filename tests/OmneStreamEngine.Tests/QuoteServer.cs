@@ -8,13 +8,15 @@ namespace OmneStreamEngine.Tests
 {
     /// <summary>
     /// A back end on this machine built from the core's server stream: answers "get_quote" and the
-    /// "snapshot" image request, and after a "subscribe" sends one update for the subscribed symbol.
+    /// "snapshot" image request, and sends one update for the subscribed symbol after the image (or,
+    /// with PRI_bUpdateOnSubscribe, right after the "subscribe").
     /// </summary>
     class QuoteServer
     {
         internal readonly TcpListener PRI_oListener = new TcpListener(IPAddress.Loopback, 0);
         internal OMServerStream PRI_oStream;
         string PRI_sSubscribed;
+        internal bool PRI_bUpdateOnSubscribe;
 
         internal QuoteServer()
         {
@@ -58,6 +60,10 @@ namespace OmneStreamEngine.Tests
             if (sRq == "subscribe")
             {
                 PRI_sSubscribed = oNm.OMgetDataString(OMFieldIds.MNM_SYMBOL, 0);
+                if (PRI_bUpdateOnSubscribe)
+                {
+                    sendUpdate();
+                }
                 return;
             }
             if (sRq != "get_quote" && sRq != "snapshot")
@@ -67,17 +73,22 @@ namespace OmneStreamEngine.Tests
             oRp.OMaddData(OMFieldIds.MNM_RESPONSE, sRq);
             oRp.OMaddData(OMFieldIds.MNM_SYMBOL, oNm.OMgetDataString(OMFieldIds.MNM_SYMBOL, 0));
             oRp.OMaddData(6, "100");
-            oRp.OMaddData(OMFieldIds.MNM_USER_MSG, oNm.OMgetDataString(OMFieldIds.MNM_USER_MSG,
-                                                                       oNm.OMgetFieldCount(OMFieldIds.MNM_USER_MSG) - 1));
+            // the reply echoes the request's keys (the engine's is the last)
+            oNm.OMcopyField(oRp, OMFieldIds.MNM_USER_MSG);
             PRI_oStream.OMputBuf(oRp.OMwriteBuf());
 
             if (sRq == "snapshot" && PRI_sSubscribed != null)
             {
-                OMNM oUpdate = new OMNM();
-                oUpdate.OMaddData(OMFieldIds.MNM_SYMBOL, PRI_sSubscribed);
-                oUpdate.OMaddData(6, "101");
-                PRI_oStream.OMputBuf(oUpdate.OMwriteBuf());
+                sendUpdate();
             }
+        }
+
+        void sendUpdate()
+        {
+            OMNM oUpdate = new OMNM();
+            oUpdate.OMaddData(OMFieldIds.MNM_SYMBOL, PRI_sSubscribed);
+            oUpdate.OMaddData(6, "101");
+            PRI_oStream.OMputBuf(oUpdate.OMwriteBuf());
         }
 
         internal void Stop()
