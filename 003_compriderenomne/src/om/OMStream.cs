@@ -88,7 +88,8 @@ namespace com.prideren.omne.om
             {
                 throw OMErrors.OMcreate(11, this, "wrapMessage");
             }
-            if (PRO_iEncoding == OMTags.OM_ENCODE_COMPRSD)
+            // 1 is binary; 2 (deflate) and 3 (loc/deflate) are compressed, as OmneChannel shows them.
+            if (PRO_iEncoding != OMTags.OM_ENCODE_FASTBIN)
             {
                 return frame(deflate(oBuf.OMgetData(), oBuf.OMgetCurLen()), true);
             }
