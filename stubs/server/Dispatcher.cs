@@ -1,0 +1,550 @@
+// Stands in for the trading back end: answers each request by its name (field 0; the names of
+// 007's gallero_enc_page_tbl.tbl and ClientRequests) from the request's fields, the data file,
+// the order book and the market.
+//
+// A reply names its request in 32767 and echoes the request's 32760 values (the last is the key
+// the stream engine matches it by). A list answer is one message a record, each with the continue
+// flag 46003 "1", then a closing message whose response code 32766 is empty: 003's OMRequest reads
+// an empty code as 0 (no error) and 007's doInitialCheck takes a 32766 other than "0" or "7" as the
+// end of the answer (-1); the records, without 32766, are data (1). A refusal carries a non-zero
+// code and its text in 32766. Updates (orders, fills, positions, prices) carry neither 0 nor 32767,
+// so the client's watches match them by their fields.
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using com.prideren.omne.om;
+
+namespace stubs.server
+{
+    public class Dispatcher
+    {
+        public const string END = "";
+        public const string REFUSED = "1";
+        public const string NODATA = "7";
+
+        private readonly Server PRI_oServer;
+        private readonly Dictionary<string, Action<Session, OMNM>> PRI_oHandlers = new Dictionary<string, Action<Session, OMNM>>();
+        private readonly Dictionary<string, OMField> PRI_oSettings = new Dictionary<string, OMField>();
+        private readonly Dictionary<string, HashSet<string>> PRI_oAccepted = new Dictionary<string, HashSet<string>>();
+
+        public Dispatcher(Server oServer)
+        {
+            PRI_oServer = oServer;
+
+            Add(Login, "client_login");
+            Add(LoginInfo, "get_login_info");
+            Add(Aggregator, "is_there_an_aggregator");
+            Add(GetSettings, "mrv_settings_show_tree_koi");
+            Add(SetSettings, "mrv_settings_set_info");
+            Add(FcmInfo, "get_fcm_info", "get_fcm");
+            Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
+            Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
+            Add(Routes, "get_exchange_routes");
+            Add(Accounts, "list_accounts_fcm", "list_accounts_ib", "list_accounts_for_user", "list_accounts_user");
+            Add((s, rq) => OrderList(s, rq, true), "show_orders");
+            Add((s, rq) => OrderList(s, rq, false), "show_order_history");
+            Add(Fills, "show_fills");
+            Add(Positions, "show_positions");
+            Add(PlaceOrder, "place_order", "submit_bracket_order");
+            Add(ModifyOrder, "modify_order");
+            Add(PullOrder, "pull_order");
+            Add(PullAllOrders, "pull_all_orders");
+            Add(Products, "mrv_products_show_tree_all");
+            Add(Image, "image_request");
+            Add((s, rq) => Subscribe(s, rq, true), "subscribe");
+            Add((s, rq) => Subscribe(s, rq, false), "unsubscribe");
+            Add(Bars, "get_time_bars", "get_sec_bars", "get_daily_bars", "get_weekly_bars", "get_aggregated_time_bars", "get_aggregated_sec_bars");
+            Add((s, rq) => AgreementList(s, rq, false), "list_unaccepted_agreements");
+            Add((s, rq) => AgreementList(s, rq, true), "list_accepted_agreements");
+            Add(AgreementText, "mrv_agreement");
+            Add(Accept, "accept_agreement");
+            Add(Heartbeat, "are_you_there");
+        }
+
+        private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
+        {
+            foreach (string sName in asNames)
+            {
+                PRI_oHandlers[sName] = oHandler;
+            }
+        }
+
+        public void Handle(Session oSession, OMNM oRq)
+        {
+            string sName = oRq.OMgetDataString(0, 0);
+            Action<Session, OMNM> oHandler;
+
+            if (sName == null)
+            {
+                return;
+            }
+            if (PRI_oHandlers.TryGetValue(sName, out oHandler))
+            {
+                if (oSession.User == null && sName != "client_login" && sName != "are_you_there")
+                {
+                    Refuse(oSession, oRq, "Not logged in");
+                    return;
+                }
+                PRI_oServer.Log(oSession.Link + ": " + sName);
+                oHandler(oSession, oRq);
+            }
+            else
+            {
+                // a request it keeps nothing for: an empty answer
+                PRI_oServer.Log(oSession.Link + ": " + sName + " (empty answer)");
+                End(oSession, oRq);
+            }
+        }
+
+        /// <summary>
+        /// A reply to the request: its name in 32767, its 32760 values echoed.
+        /// </summary>
+        private static OMNM Reply(OMNM oRq)
+        {
+            OMNM oNm = new OMNM();
+            oNm.OMaddData(OMFieldIds.MNM_RESPONSE, oRq.OMgetDataString(0, 0));
+            oRq.OMcopyField(oNm, OMFieldIds.MNM_USER_MSG);
+            return oNm;
+        }
+
+        private static void Records(Session oSession, OMNM oRq, IEnumerable<OMNM> oRecords)
+        {
+            foreach (OMNM oRec in oRecords)
+            {
+                OMNM oNm = Reply(oRq);
+                OMField oFld;
+                for (oFld = oRec.OMgetFirstField(); oFld != null; oFld = oRec.OMgetNextField())
+                {
+                    oNm.OMaddData(oFld);
+                }
+                oNm.OMaddData(OMFieldIds.MNM_CONTINUE_FLAG, "1");
+                oSession.Send(oNm);
+            }
+            End(oSession, oRq);
+        }
+
+        private static void End(Session oSession, OMNM oRq)
+        {
+            OMNM oNm = Reply(oRq);
+            oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, END);
+            oSession.Send(oNm);
+        }
+
+        private static void Refuse(Session oSession, OMNM oRq, string sText)
+        {
+            OMNM oNm = Reply(oRq);
+            oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, REFUSED);
+            oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, sText);
+            oSession.Send(oNm);
+        }
+
+        private static OMNM Record(params string[] asIdsAndValues)
+        {
+            OMNM oNm = new OMNM();
+            for (int i = 0; i + 1 < asIdsAndValues.Length; i += 2)
+            {
+                if (asIdsAndValues[i + 1] != null)
+                {
+                    oNm.OMaddData(Int32.Parse(asIdsAndValues[i]), asIdsAndValues[i + 1]);
+                }
+            }
+            return oNm;
+        }
+
+        /// <summary>
+        /// The login image watch: user 31003, password 30004 as given or as the client's MD5 form.
+        /// </summary>
+        private void Login(Session oSession, OMNM oRq)
+        {
+            User oUser = PRI_oServer.Data.FindUser(oRq.OMgetDataString(31003, 0));
+            string sPwd = oRq.OMgetDataString(30004, 0);
+
+            if (oUser == null || (oUser.Password != "*" && sPwd != oUser.Password && sPwd != Md5(oUser.Password)))
+            {
+                Refuse(oSession, oRq, "Invalid user or password");
+                return;
+            }
+            oSession.User = oUser;
+            OMNM oNm = Reply(oRq);
+            oNm.OMaddData(31003, oUser.Name);
+            oNm.OMaddData(54036, oUser.Type);
+            oNm.OMaddData(54013, oUser.FcmId);
+            oNm.OMaddData(54014, oUser.IbId);
+            oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, END);
+            oSession.Send(oNm);
+        }
+
+        private static string Md5(string sData)
+        {
+            using (MD5 oMd5 = MD5.Create())
+            {
+                return BitConverter.ToString(oMd5.ComputeHash(Encoding.UTF8.GetBytes(sData)));
+            }
+        }
+
+        /// <summary>
+        /// User type 54036, FCM id 54013, IB id 54014, names 54216/54217.
+        /// </summary>
+        private void LoginInfo(Session s, OMNM rq)
+        {
+            User u = s.User;
+            OMNM oNm = Reply(rq);
+            oNm.OMaddData(31003, u.Name);
+            oNm.OMaddData(54036, u.Type);
+            oNm.OMaddData(54013, u.FcmId);
+            oNm.OMaddData(54014, u.IbId);
+            oNm.OMaddData(54216, u.FirstName);
+            oNm.OMaddData(54217, u.LastName);
+            s.Send(oNm);
+        }
+
+        private void Aggregator(Session s, OMNM rq)
+        {
+            if (PRI_oServer.Data.Aggregator)
+            {
+                End(s, rq);
+            }
+            else
+            {
+                Refuse(s, rq, "No aggregator");
+            }
+        }
+
+        /// <summary>
+        /// The settings (54346) a user last saved, with the version (31804) that saved them.
+        /// </summary>
+        private void GetSettings(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oSettings)
+            {
+                OMField oFld;
+                if (PRI_oSettings.TryGetValue(s.User.Name, out oFld))
+                {
+                    OMNM oRec = new OMNM();
+                    oRec.OMaddData(oFld);
+                    oRecs.Add(oRec);
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private void SetSettings(Session s, OMNM rq)
+        {
+            if (rq.OMgetFieldCount(54346) > 0)
+            {
+                lock (PRI_oSettings)
+                {
+                    PRI_oSettings[s.User.Name] = rq.OMgetData(54346, 0);
+                }
+            }
+            End(s, rq);
+        }
+
+        private void FcmInfo(Session s, OMNM rq)
+        {
+            string sName;
+            PRI_oServer.Data.Fcms.TryGetValue(s.User.FcmId, out sName);
+            Records(s, rq, new[] { Record("54013", s.User.FcmId, "28562", sName) });
+        }
+
+        /// <summary>
+        /// IB id 54014, FCM id 54013, IB name 54275, for the IB asked (54014) or all of the FCM's.
+        /// </summary>
+        private void IbInfo(Session s, OMNM rq)
+        {
+            string sIb = rq.OMgetDataString(54014, 0);
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (string[] a in PRI_oServer.Data.Ibs)
+            {
+                if (a[1] == s.User.FcmId && (String.IsNullOrEmpty(sIb) || a[0] == sIb))
+                {
+                    oRecs.Add(Record("54014", a[0], "54013", a[1], "54275", a[2]));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// One record an exchange the data routes: 10101, entitled 53400 and depth 53217 "enabled".
+        /// </summary>
+        private void Entitlements(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            HashSet<string> oSeen = new HashSet<string>();
+            foreach (Route r in PRI_oServer.Data.Routes)
+            {
+                if (oSeen.Add(r.Exchange))
+                {
+                    oRecs.Add(Record("10101", r.Exchange, "53400", "enabled", "53217", "enabled"));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// FCM 54013, IB 54014, exchange 10101, route 12016, state 31407, primary 54689.
+        /// </summary>
+        private void Routes(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Route r in PRI_oServer.Data.Routes)
+            {
+                if (r.FcmId == s.User.FcmId && (s.User.Type == "1" || r.IbId == s.User.IbId))
+                {
+                    oRecs.Add(Record("54013", r.FcmId, "54014", r.IbId, "10101", r.Exchange, "12016", r.Code, "31407", "up", "54689", r.Primary));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// Account id 54008, name 54002, status 54003, FCM 54013, IB 54014, user 31003.
+        /// </summary>
+        private void Accounts(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Account a in PRI_oServer.Data.AccountsOf(s.User))
+            {
+                oRecs.Add(Record("54008", a.Id, "54002", a.Name, "54003", "active", "54013", a.FcmId, "54014", a.IbId, "31003", a.User));
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private void OrderList(Session s, OMNM rq, bool bWorking)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Order o in PRI_oServer.Book.Select(s.User, rq, bWorking))
+            {
+                oRecs.Add(PRI_oServer.Book.OrderFields(o, null));
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private void Fills(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Fill f in PRI_oServer.Book.Fills(s.User, rq))
+            {
+                oRecs.Add(PRI_oServer.Book.FillFields(f));
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private void Positions(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Position p in PRI_oServer.Book.Positions(s.User, rq))
+            {
+                oRecs.Add(PRI_oServer.Book.PositionFields(p));
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The answer to an order request: the order id 10300 and the client's id 54120, then the
+        /// order's updates follow on the order link.
+        /// </summary>
+        private void PlaceOrder(Session s, OMNM rq)
+        {
+            string sError;
+            Order o = PRI_oServer.Book.Place(s.User, rq, out sError);
+            OrderAnswer(s, rq, o, sError);
+        }
+
+        private void ModifyOrder(Session s, OMNM rq)
+        {
+            string sError;
+            Order o = PRI_oServer.Book.Modify(s.User, rq, out sError);
+            OrderAnswer(s, rq, o, sError);
+        }
+
+        private void PullOrder(Session s, OMNM rq)
+        {
+            string sError;
+            Order o = PRI_oServer.Book.Cancel(s.User, rq.OMgetDataString(10300, 0), out sError);
+            OrderAnswer(s, rq, o, sError);
+        }
+
+        private void PullAllOrders(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            string sError;
+            foreach (Order o in PRI_oServer.Book.Select(s.User, rq, true))
+            {
+                if (PRI_oServer.Book.Cancel(s.User, o.Id, out sError) != null)
+                {
+                    oRecs.Add(Record("10300", o.Id));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private static void OrderAnswer(Session s, OMNM rq, Order o, string sError)
+        {
+            if (o == null)
+            {
+                Refuse(s, rq, sError);
+                return;
+            }
+            Records(s, rq, new[] { Record("10300", o.Id, "54120", o.OrigId, "54008", o.Account.Id) });
+        }
+
+        /// <summary>
+        /// Product 749, exchange 10101, description 3, instrument type 10116 of each symbol.
+        /// </summary>
+        private void Products(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Symbol oSym in PRI_oServer.Data.Symbols)
+            {
+                oRecs.Add(Record("749", oSym.Product, "10101", oSym.Exchange, "10100", oSym.Name, "3", oSym.Description, "10116", oSym.Type));
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The image of a symbol (10100, 10101): one message, as a watch's image request takes it.
+        /// </summary>
+        private void Image(Session s, OMNM rq)
+        {
+            Symbol oSym = PRI_oServer.Data.FindSymbol(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0));
+            OMNM oNm = Reply(rq);
+            if (oSym == null)
+            {
+                oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, NODATA);
+                oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, "No data");
+            }
+            else
+            {
+                OMNM oFields;
+                lock (PRI_oServer.Market)
+                {
+                    oFields = PRI_oServer.Market.Fields(PRI_oServer.Market.Get(oSym));
+                }
+                for (OMField f = oFields.OMgetFirstField(); f != null; f = oFields.OMgetNextField())
+                {
+                    oNm.OMaddData(f);
+                }
+            }
+            s.Send(oNm);
+        }
+
+        /// <summary>
+        /// A watch's subscription (no answer): the price link keeps the symbols (10100 and 10101)
+        /// whose ticks it sends; the other links send their updates to every logged-in connection.
+        /// </summary>
+        private void Subscribe(Session s, OMNM rq, bool bOn)
+        {
+            string sSym = rq.OMgetDataString(10100, 0), sExch = rq.OMgetDataString(10101, 0);
+            if (String.IsNullOrEmpty(sSym) || String.IsNullOrEmpty(sExch) || PRI_oServer.Data.FindSymbol(sExch, sSym) == null)
+            {
+                return;
+            }
+            lock (s.Subscriptions)
+            {
+                if (bOn)
+                {
+                    s.Subscriptions.Add(sExch + "|" + sSym);
+                }
+                else
+                {
+                    s.Subscriptions.Remove(sExch + "|" + sSym);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Bars of period 19112 (seconds; a day for daily, a week for weekly bars) of a symbol, from
+        /// 53002 (seconds since 1970) when it is given.
+        /// </summary>
+        private void Bars(Session s, OMNM rq)
+        {
+            Symbol oSym = PRI_oServer.Data.FindSymbol(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0));
+            if (oSym == null)
+            {
+                Refuse(s, rq, "Unknown symbol");
+                return;
+            }
+            string sName = rq.OMgetDataString(0, 0);
+            int iPeriod = sName == "get_daily_bars" ? 86400 : sName == "get_weekly_bars" ? 604800 : Math.Max(1, (int)Market.Parse(rq.OMgetDataString(19112, 0)));
+            if (iPeriod == 1 && !sName.Contains("sec"))
+            {
+                iPeriod = 60;
+            }
+            long lStart = (long)Market.Parse(rq.OMgetDataString(53002, 0));
+            Records(s, rq, PRI_oServer.Market.Bars(oSym, iPeriod, lStart, 500));
+        }
+
+        /// <summary>
+        /// Agreement id 53407, title 53406, format 53408, mandatory 53410, status 53415 and the
+        /// user's acceptance 53426.
+        /// </summary>
+        private void AgreementList(Session s, OMNM rq, bool bAccepted)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Agreement a in PRI_oServer.Data.Agreements)
+            {
+                if (IsAccepted(s.User, a.Id) == bAccepted)
+                {
+                    oRecs.Add(Record("53407", a.Id, "53406", a.Title, "53408", "text", "53410", a.Mandatory,
+                                     "53415", "active", "53426", bAccepted ? "accepted" : "unaccepted"));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private void AgreementText(Session s, OMNM rq)
+        {
+            Agreement a = PRI_oServer.Data.Agreements.Find(x => x.Id == rq.OMgetDataString(53407, 0));
+            if (a == null)
+            {
+                Refuse(s, rq, "Unknown agreement");
+                return;
+            }
+            Records(s, rq, new[] { Record("53407", a.Id, "53406", a.Title, "53408", "text", "53410", a.Mandatory, "53405", a.Text) });
+        }
+
+        private void Accept(Session s, OMNM rq)
+        {
+            string sId = rq.OMgetDataString(53407, 0);
+            if (PRI_oServer.Data.Agreements.Find(x => x.Id == sId) == null)
+            {
+                Refuse(s, rq, "Unknown agreement");
+                return;
+            }
+            lock (PRI_oAccepted)
+            {
+                HashSet<string> oIds;
+                if (!PRI_oAccepted.TryGetValue(s.User.Name, out oIds))
+                {
+                    PRI_oAccepted[s.User.Name] = oIds = new HashSet<string>();
+                }
+                oIds.Add(sId);
+            }
+            End(s, rq);
+        }
+
+        private bool IsAccepted(User oUser, string sId)
+        {
+            lock (PRI_oAccepted)
+            {
+                HashSet<string> oIds;
+                return PRI_oAccepted.TryGetValue(oUser.Name, out oIds) && oIds.Contains(sId);
+            }
+        }
+
+        /// <summary>
+        /// The channel heartbeat: the client's two time values (32752) back, with this side's
+        /// seconds (50100) and microseconds (50101), as OmneChannel.updateTimeOffSet reads them.
+        /// </summary>
+        private void Heartbeat(Session s, OMNM rq)
+        {
+            OMNM oNm = Reply(rq);
+            rq.OMcopyField(oNm, 32752);
+            Market.AddTime(oNm, DateTime.UtcNow);
+            s.Send(oNm);
+        }
+    }
+}

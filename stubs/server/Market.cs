@@ -1,0 +1,215 @@
+// Stands in for the trading back end's price feed: a quote per symbol of the data file, moved by a
+// tick or two on a timer for the symbols some connection subscribed to. Each move goes out as an
+// update on the price link and lets the order book fill the orders it makes marketable. Images,
+// updates and history bars carry the fields 007's BrdcastWatcher, MarketDataStore and TimeBars read.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
+using com.prideren.omne.om;
+
+namespace stubs.server
+{
+    public class Quote
+    {
+        public Symbol Symbol;
+        public double Last, Bid, Ask, Open, High, Low, Close;
+        public int BidSize, AskSize, TradeSize;
+        public long Volume;
+    }
+
+    public class Market
+    {
+        private readonly Server PRI_oServer;
+        private readonly Dictionary<string, Quote> PRI_oQuotes = new Dictionary<string, Quote>();
+        private readonly Random PRI_oRandom = new Random();
+        private Timer PRI_oTimer;
+
+        public Market(Server oServer)
+        {
+            PRI_oServer = oServer;
+            foreach (Symbol oSym in oServer.Data.Symbols)
+            {
+                double dPrice = oServer.Data.Prices[oSym.Key];
+                PRI_oQuotes[oSym.Key] = new Quote
+                {
+                    Symbol = oSym, Last = dPrice, Bid = dPrice - oSym.TickSize, Ask = dPrice + oSym.TickSize,
+                    Open = dPrice, High = dPrice, Low = dPrice, Close = dPrice, BidSize = 10, AskSize = 10, TradeSize = 1
+                };
+            }
+        }
+
+        public void Start()
+        {
+            PRI_oTimer = new Timer(o => Tick(), null, PRI_oServer.Data.TickMs, PRI_oServer.Data.TickMs);
+        }
+
+        public void Stop()
+        {
+            if (PRI_oTimer != null)
+            {
+                PRI_oTimer.Dispose();
+            }
+        }
+
+        public Quote Get(Symbol oSym)
+        {
+            lock (this)
+            {
+                return PRI_oQuotes[oSym.Key];
+            }
+        }
+
+        /// <summary>
+        /// Moves the subscribed symbols, sends their updates and fills what became marketable.
+        /// </summary>
+        public void Tick()
+        {
+            HashSet<string> oSubscribed = new HashSet<string>();
+            foreach (Session oSession in PRI_oServer.Sessions())
+            {
+                lock (oSession.Subscriptions)
+                {
+                    oSubscribed.UnionWith(oSession.Subscriptions);
+                }
+            }
+
+            foreach (string sKey in oSubscribed)
+            {
+                Quote q;
+                if (!PRI_oQuotes.TryGetValue(sKey, out q))
+                {
+                    continue;
+                }
+                OMNM oNm;
+                lock (this)
+                {
+                    double dTick = q.Symbol.TickSize;
+                    q.Last = Math.Max(dTick, Math.Round((q.Last + dTick * PRI_oRandom.Next(-2, 3)) / dTick) * dTick);
+                    q.Bid = q.Last - dTick;
+                    q.Ask = q.Last + dTick;
+                    q.BidSize = PRI_oRandom.Next(1, 50);
+                    q.AskSize = PRI_oRandom.Next(1, 50);
+                    q.TradeSize = PRI_oRandom.Next(1, 10);
+                    q.Volume += q.TradeSize;
+                    q.High = Math.Max(q.High, q.Last);
+                    q.Low = Math.Min(q.Low, q.Last);
+                    oNm = Fields(q);
+                }
+                foreach (Session oSession in PRI_oServer.Sessions())
+                {
+                    bool bSub;
+                    lock (oSession.Subscriptions)
+                    {
+                        bSub = oSession.Subscriptions.Contains(sKey);
+                    }
+                    if (bSub)
+                    {
+                        oSession.Send(oNm);
+                    }
+                }
+                PRI_oServer.Book.Match(q);
+            }
+        }
+
+        /// <summary>
+        /// The fields of a quote, as an image or an update carries them.
+        /// </summary>
+        public OMNM Fields(Quote q)
+        {
+            OMNM oNm = new OMNM();
+            oNm.OMaddData(10100, q.Symbol.Name);
+            oNm.OMaddData(10101, q.Symbol.Exchange);
+            oNm.OMaddData(3, q.Symbol.Description);
+            oNm.OMaddData(749, q.Symbol.Product);
+            oNm.OMaddData(10116, q.Symbol.Type);
+            oNm.OMaddData(22, Price(q.Symbol, q.Bid));
+            oNm.OMaddData(30, q.BidSize.ToString());
+            oNm.OMaddData(25, Price(q.Symbol, q.Ask));
+            oNm.OMaddData(31, q.AskSize.ToString());
+            oNm.OMaddData(6, Price(q.Symbol, q.Last));
+            oNm.OMaddData(178, q.TradeSize.ToString());
+            oNm.OMaddData(32, q.Volume.ToString());
+            oNm.OMaddData(19, Price(q.Symbol, q.Open));
+            oNm.OMaddData(12, Price(q.Symbol, q.High));
+            oNm.OMaddData(13, Price(q.Symbol, q.Low));
+            oNm.OMaddData(21, Price(q.Symbol, q.Close));
+            oNm.OMaddData(11, Price(q.Symbol, q.Last - q.Close));
+            AddTime(oNm, DateTime.UtcNow);
+            return oNm;
+        }
+
+        /// <summary>
+        /// Bars of the given period (seconds) back from now, ending at the current price; at most
+        /// iMax, none before lStart (seconds since 1970) when it is given.
+        /// </summary>
+        public List<OMNM> Bars(Symbol oSym, int iPeriod, long lStart, int iMax)
+        {
+            List<OMNM> oBars = new List<OMNM>();
+            Quote q = Get(oSym);
+            double dTick = oSym.TickSize;
+            double dClose;
+            Random oRandom = new Random(oSym.Key.GetHashCode() ^ iPeriod);
+            long lNow = Seconds(DateTime.UtcNow);
+            long lBar = lNow - lNow % iPeriod;
+
+            lock (this)
+            {
+                dClose = q.Last;
+            }
+            for (int i = 0; i < iMax && (lStart <= 0 || lBar >= lStart); i++, lBar -= iPeriod)
+            {
+                double dOpen = Math.Max(dTick, dClose + dTick * oRandom.Next(-4, 5));
+                double dHigh = Math.Max(dOpen, dClose) + dTick * oRandom.Next(0, 3);
+                double dLow = Math.Max(dTick, Math.Min(dOpen, dClose) - dTick * oRandom.Next(0, 3));
+                int iTrades = oRandom.Next(1, 40);
+
+                OMNM oNm = new OMNM();
+                oNm.OMaddData(10100, oSym.Name);
+                oNm.OMaddData(10101, oSym.Exchange);
+                oNm.OMaddData(19100, lBar.ToString());
+                oNm.OMaddData(19101, Price(oSym, dOpen));
+                oNm.OMaddData(19101, Price(oSym, dClose));
+                oNm.OMaddData(19101, Price(oSym, dHigh));
+                oNm.OMaddData(19101, Price(oSym, dLow));
+                oNm.OMaddData(19109, iTrades.ToString());
+                oNm.OMaddData(19110, (iTrades * oRandom.Next(1, 10)).ToString());
+                oNm.OMaddData(19112, iPeriod.ToString());
+                oBars.Insert(0, oNm);
+                dClose = dOpen;
+            }
+            return oBars;
+        }
+
+        public static string Price(Symbol oSym, double dPrice)
+        {
+            int iDecimals = 0;
+            for (double d = oSym.TickSize; Math.Abs(d - Math.Round(d)) > 1e-9 && iDecimals < 8; d *= 10)
+            {
+                iDecimals++;
+            }
+            return dPrice.ToString("F" + iDecimals, CultureInfo.InvariantCulture);
+        }
+
+        public static double Parse(string sValue)
+        {
+            double d;
+            return Double.TryParse(sValue, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
+        }
+
+        public static long Seconds(DateTime oUtc)
+        {
+            return (oUtc.Ticks - 621355968000000000L) / TimeSpan.TicksPerSecond;
+        }
+
+        /// <summary>
+        /// Seconds since 1970 (50100) and the microseconds past them (50101).
+        /// </summary>
+        public static void AddTime(OMNM oNm, DateTime oUtc)
+        {
+            long lMicros = (oUtc.Ticks - 621355968000000000L) / 10;
+            oNm.OMaddData(50100, (lMicros / 1000000).ToString());
+            oNm.OMaddData(50101, (lMicros % 1000000).ToString());
+        }
+    }
+}

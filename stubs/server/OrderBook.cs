@@ -1,0 +1,473 @@
+// Stands in for the trading back end's order handling: it keeps the orders it is sent, works,
+// modifies and cancels them, fills them against the market's prices (a market order, or a limit
+// or stop order made marketable, fills at the current bid or ask) and keeps the fills and the
+// positions they make. Each change goes out as the updates 007's IntBrdcastWatcher (orders and
+// fills, on the order link) and RmsWatcher (positions and account P&L, on the RMS link) read.
+using System;
+using System.Collections.Generic;
+using com.prideren.omne.om;
+
+namespace stubs.server
+{
+    public class Order
+    {
+        public string Id, OrigId, Window, User, Side, Type, Duration, Route;
+        public Account Account;
+        public Symbol Symbol;
+        public double Price, Trigger, AvgPrice;
+        public int Qty, Filled;
+        public string Status = "open", Completion;
+        public DateTime Created;
+
+        public bool Working
+        {
+            get { return Status != "complete"; }
+        }
+
+        public bool Buy
+        {
+            get { return Side.StartsWith("B"); }
+        }
+    }
+
+    public class Fill
+    {
+        public string Id;
+        public Order Order;
+        public double Price;
+        public int Qty;
+        public DateTime Time;
+    }
+
+    public class Position
+    {
+        public Account Account;
+        public Symbol Symbol;
+        public int BuyQty, SellQty;
+        public double BuyAmount, SellAmount;
+    }
+
+    public class OrderBook
+    {
+        private readonly Server PRI_oServer;
+        private readonly List<Order> PRI_oOrders = new List<Order>();
+        private readonly List<Fill> PRI_oFills = new List<Fill>();
+        private readonly Dictionary<string, Position> PRI_oPositions = new Dictionary<string, Position>();
+        private int PRI_iNextId = 1;
+
+        public OrderBook(Server oServer)
+        {
+            PRI_oServer = oServer;
+        }
+
+        /// <summary>
+        /// Takes a new order from a place_order request; null with the reason when it is refused.
+        /// </summary>
+        public Order Place(User oUser, OMNM oRq, out string sError)
+        {
+            Account oAcc = PRI_oServer.Data.FindAccount(oRq.OMgetDataString(54008, 0));
+            Symbol oSym = PRI_oServer.Data.FindSymbol(oRq.OMgetDataString(10101, 0), oRq.OMgetDataString(10100, 0));
+
+            sError = null;
+            if (oAcc == null || !PRI_oServer.Data.AccountsOf(oUser).Contains(oAcc))
+            {
+                sError = "Unknown account";
+                return null;
+            }
+            if (oSym == null)
+            {
+                sError = "Unknown symbol";
+                return null;
+            }
+            int iQty = (int)Market.Parse(oRq.OMgetDataString(12004, 0));
+            string sSide = oRq.OMgetDataString(12003, 0) ?? "";
+            if (iQty <= 0 || (!sSide.StartsWith("B") && !sSide.StartsWith("S")))
+            {
+                sError = "Invalid quantity or side";
+                return null;
+            }
+
+            Order o = new Order
+            {
+                Account = oAcc, Symbol = oSym, User = oUser.Name, Side = sSide, Qty = iQty,
+                Type = oRq.OMgetDataString(12008, 0) ?? "L", Duration = oRq.OMgetDataString(12005, 0) ?? "DAY",
+                Route = oRq.OMgetDataString(12016, 0) ?? "electronic", Price = Market.Parse(oRq.OMgetDataString(10306, 0)),
+                Trigger = Market.Parse(oRq.OMgetDataString(49247, 0)), OrigId = oRq.OMgetDataString(54120, 0),
+                Window = oRq.OMgetDataString(54629, 0), Created = DateTime.UtcNow
+            };
+            if (o.Type != "M" && o.Type != "STP" && o.Type != "MIT" && o.Price <= 0)
+            {
+                sError = "Invalid price";
+                return null;
+            }
+            lock (this)
+            {
+                o.Id = "SO" + (PRI_iNextId++);
+                PRI_oOrders.Add(o);
+            }
+            Report(o, "Order received from client");
+            Report(o, "open");
+            Match(PRI_oServer.Market.Get(oSym));
+            return o;
+        }
+
+        /// <summary>
+        /// Changes price, trigger, quantity, type or duration of a working order.
+        /// </summary>
+        public Order Modify(User oUser, OMNM oRq, out string sError)
+        {
+            Order o = Find(oUser, oRq.OMgetDataString(10300, 0), out sError);
+            if (o == null)
+            {
+                return null;
+            }
+            lock (this)
+            {
+                if (oRq.OMgetFieldCount(12004) > 0)
+                {
+                    int iQty = (int)Market.Parse(oRq.OMgetDataString(12004, 0));
+                    if (iQty <= o.Filled)
+                    {
+                        sError = "Quantity below the filled quantity";
+                        return null;
+                    }
+                    o.Qty = iQty;
+                }
+                string s;
+                if (!String.IsNullOrEmpty(s = oRq.OMgetDataString(10306, 0)))
+                {
+                    o.Price = Market.Parse(s);
+                }
+                if (!String.IsNullOrEmpty(s = oRq.OMgetDataString(49247, 0)))
+                {
+                    o.Trigger = Market.Parse(s);
+                }
+                if (!String.IsNullOrEmpty(s = oRq.OMgetDataString(12008, 0)))
+                {
+                    o.Type = s;
+                }
+                if (!String.IsNullOrEmpty(s = oRq.OMgetDataString(12005, 0)))
+                {
+                    o.Duration = s;
+                }
+            }
+            Report(o, "Modify received from client");
+            Report(o, "open");
+            Match(PRI_oServer.Market.Get(o.Symbol));
+            return o;
+        }
+
+        public Order Cancel(User oUser, string sId, out string sError)
+        {
+            Order o = Find(oUser, sId, out sError);
+            if (o == null)
+            {
+                return null;
+            }
+            lock (this)
+            {
+                o.Status = "complete";
+                o.Completion = o.Filled > 0 ? "PFBC" : "C";
+            }
+            Report(o, "Cancel received from client");
+            Report(o, "complete");
+            return o;
+        }
+
+        /// <summary>
+        /// The working orders a user sees that the request's account, FCM, IB, symbol and side
+        /// fields (those present) select.
+        /// </summary>
+        public List<Order> Select(User oUser, OMNM oRq, bool bWorkingOnly)
+        {
+            List<Account> oAccs = PRI_oServer.Data.AccountsOf(oUser);
+            lock (this)
+            {
+                return PRI_oOrders.FindAll(o => oAccs.Contains(o.Account) && (!bWorkingOnly || o.Working)
+                    && Is(oRq, 54008, o.Account.Id) && Is(oRq, 54013, o.Account.FcmId) && Is(oRq, 54014, o.Account.IbId)
+                    && Is(oRq, 10101, o.Symbol.Exchange) && Is(oRq, 10100, o.Symbol.Name) && Is(oRq, 12003, o.Side));
+            }
+        }
+
+        public List<Fill> Fills(User oUser, OMNM oRq)
+        {
+            List<Account> oAccs = PRI_oServer.Data.AccountsOf(oUser);
+            lock (this)
+            {
+                return PRI_oFills.FindAll(f => oAccs.Contains(f.Order.Account) && Is(oRq, 54008, f.Order.Account.Id));
+            }
+        }
+
+        public List<Position> Positions(User oUser, OMNM oRq)
+        {
+            List<Account> oAccs = PRI_oServer.Data.AccountsOf(oUser);
+            lock (this)
+            {
+                return new List<Position>(PRI_oPositions.Values).FindAll(p => oAccs.Contains(p.Account) && Is(oRq, 54008, p.Account.Id));
+            }
+        }
+
+        private static bool Is(OMNM oRq, int iField, string sValue)
+        {
+            string s = oRq.OMgetDataString(iField, 0);
+            return String.IsNullOrEmpty(s) || s == sValue;
+        }
+
+        private Order Find(User oUser, string sId, out string sError)
+        {
+            List<Account> oAccs = PRI_oServer.Data.AccountsOf(oUser);
+            Order o;
+            lock (this)
+            {
+                o = PRI_oOrders.Find(x => x.Id == sId && oAccs.Contains(x.Account));
+            }
+            sError = o == null ? "Unknown order" : !o.Working ? "Order is complete" : null;
+            return sError == null ? o : null;
+        }
+
+        /// <summary>
+        /// Fills the working orders of the quote's symbol that its prices make marketable.
+        /// </summary>
+        public void Match(Quote q)
+        {
+            List<Order> oWorking;
+            double dBid, dAsk, dLast;
+            lock (PRI_oServer.Market)
+            {
+                dBid = q.Bid;
+                dAsk = q.Ask;
+                dLast = q.Last;
+            }
+            lock (this)
+            {
+                oWorking = PRI_oOrders.FindAll(o => o.Working && o.Symbol == q.Symbol);
+            }
+            foreach (Order o in oWorking)
+            {
+                double dAt = o.Buy ? dAsk : dBid;
+                bool bFill;
+                switch (o.Type)
+                {
+                    case "M":
+                        bFill = true;
+                        break;
+                    case "STP":
+                    case "MIT":
+                        bFill = o.Buy == (o.Type == "STP") ? dLast >= o.Trigger : dLast <= o.Trigger;
+                        break;
+                    case "SLMT":
+                    case "LIT":
+                        bFill = (o.Buy == (o.Type == "SLMT") ? dLast >= o.Trigger : dLast <= o.Trigger)
+                            && (o.Buy ? dAt <= o.Price : dAt >= o.Price);
+                        break;
+                    default:
+                        bFill = o.Buy ? dAt <= o.Price : dAt >= o.Price;
+                        break;
+                }
+                if (bFill)
+                {
+                    Execute(o, dAt);
+                }
+            }
+        }
+
+        private void Execute(Order o, double dPrice)
+        {
+            Fill f;
+            Position p;
+            lock (this)
+            {
+                if (!o.Working)
+                {
+                    return;
+                }
+                int iQty = o.Qty - o.Filled;
+                f = new Fill { Id = "SF" + (PRI_iNextId++), Order = o, Price = dPrice, Qty = iQty, Time = DateTime.UtcNow };
+                PRI_oFills.Add(f);
+                o.AvgPrice = (o.AvgPrice * o.Filled + dPrice * iQty) / (o.Filled + iQty);
+                o.Filled += iQty;
+                o.Status = "complete";
+                o.Completion = "F";
+
+                string sKey = o.Account.Id + "|" + o.Symbol.Key;
+                if (!PRI_oPositions.TryGetValue(sKey, out p))
+                {
+                    PRI_oPositions[sKey] = p = new Position { Account = o.Account, Symbol = o.Symbol };
+                }
+                if (o.Buy)
+                {
+                    p.BuyQty += iQty;
+                    p.BuyAmount += dPrice * iQty;
+                }
+                else
+                {
+                    p.SellQty += iQty;
+                    p.SellAmount += dPrice * iQty;
+                }
+            }
+            PRI_oServer.SendToAccount(Server.ORDER, o.Account, FillFields(f));
+            Report(o, "complete");
+            PRI_oServer.SendToAccount(Server.RMS, o.Account, PositionFields(p));
+            PRI_oServer.SendToAccount(Server.RMS, o.Account, AccountPnl(o.Account));
+        }
+
+        private void Report(Order o, string sStatus)
+        {
+            PRI_oServer.SendToAccount(Server.ORDER, o.Account, OrderFields(o, sStatus));
+        }
+
+        private static void AddAccount(OMNM oNm, Account oAcc)
+        {
+            oNm.OMaddData(54008, oAcc.Id);
+            oNm.OMaddData(54013, oAcc.FcmId);
+            oNm.OMaddData(54014, oAcc.IbId);
+        }
+
+        /// <summary>
+        /// An order as its update carries it (OrderStore.PUB_iFieldMap): status text 10303, and
+        /// once complete the completion reason 49273.
+        /// </summary>
+        public OMNM OrderFields(Order o, string sStatus)
+        {
+            OMNM oNm = new OMNM();
+            lock (this)
+            {
+                oNm.OMaddData(10300, o.Id);
+                oNm.OMaddData(10303, sStatus ?? o.Status);
+                AddAccount(oNm, o.Account);
+                oNm.OMaddData(31003, o.User);
+                oNm.OMaddData(10101, o.Symbol.Exchange);
+                oNm.OMaddData(10100, o.Symbol.Name);
+                oNm.OMaddData(12003, o.Side);
+                oNm.OMaddData(12008, o.Type);
+                oNm.OMaddData(12005, o.Duration);
+                oNm.OMaddData(12016, o.Route);
+                oNm.OMaddData(12004, o.Qty.ToString());
+                oNm.OMaddData(10308, o.Filled.ToString());
+                oNm.OMaddData(10304, (o.Working ? o.Qty - o.Filled : 0).ToString());
+                if (o.Price > 0)
+                {
+                    oNm.OMaddData(10306, Market.Price(o.Symbol, o.Price));
+                }
+                if (o.Trigger > 0)
+                {
+                    oNm.OMaddData(49247, Market.Price(o.Symbol, o.Trigger));
+                }
+                if (o.Filled > 0)
+                {
+                    oNm.OMaddData(10322, Market.Price(o.Symbol, o.AvgPrice));
+                }
+                if (o.Completion != null)
+                {
+                    oNm.OMaddData(49273, o.Completion);
+                }
+                if (o.OrigId != null)
+                {
+                    oNm.OMaddData(54120, o.OrigId);
+                }
+                if (o.Window != null)
+                {
+                    oNm.OMaddData(54629, o.Window);
+                }
+            }
+            Market.AddTime(oNm, DateTime.UtcNow);
+            return oNm;
+        }
+
+        /// <summary>
+        /// A fill as its update carries it (FillStore.PUB_iFieldMapBRD): fill id 10311.
+        /// </summary>
+        public OMNM FillFields(Fill f)
+        {
+            Order o = f.Order;
+            OMNM oNm = new OMNM();
+            oNm.OMaddData(10300, o.Id);
+            oNm.OMaddData(10311, f.Id);
+            oNm.OMaddData(20001, "fill");
+            AddAccount(oNm, o.Account);
+            oNm.OMaddData(31003, o.User);
+            oNm.OMaddData(10101, o.Symbol.Exchange);
+            oNm.OMaddData(10100, o.Symbol.Name);
+            oNm.OMaddData(749, o.Symbol.Product);
+            oNm.OMaddData(12003, o.Side);
+            oNm.OMaddData(12008, o.Type);
+            oNm.OMaddData(12005, o.Duration);
+            oNm.OMaddData(12016, o.Route);
+            oNm.OMaddData(10307, Market.Price(o.Symbol, f.Price));
+            oNm.OMaddData(10308, f.Qty.ToString());
+            oNm.OMaddData(10304, "0");
+            if (o.Price > 0)
+            {
+                oNm.OMaddData(10306, Market.Price(o.Symbol, o.Price));
+            }
+            Market.AddTime(oNm, f.Time);
+            return oNm;
+        }
+
+        /// <summary>
+        /// A position as RmsWatcher.UpdateSymbolPNL reads it (PositionStore.PUB_iFieldMap), its
+        /// open P&L marked at the last price.
+        /// </summary>
+        public OMNM PositionFields(Position p)
+        {
+            OMNM oNm = new OMNM();
+            double dLast;
+            lock (PRI_oServer.Market)
+            {
+                dLast = PRI_oServer.Market.Get(p.Symbol).Last;
+            }
+            lock (this)
+            {
+                int iNet = p.BuyQty - p.SellQty;
+                double dPnl = p.SellAmount - p.BuyAmount + iNet * dLast;
+                AddAccount(oNm, p.Account);
+                oNm.OMaddData(31003, p.Account.User);
+                oNm.OMaddData(10101, p.Symbol.Exchange);
+                oNm.OMaddData(10100, p.Symbol.Name);
+                oNm.OMaddData(749, p.Symbol.Product);
+                oNm.OMaddData(54260, p.BuyQty.ToString());
+                oNm.OMaddData(54261, p.SellQty.ToString());
+                oNm.OMaddData(54041, p.BuyQty.ToString());
+                oNm.OMaddData(54042, p.SellQty.ToString());
+                oNm.OMaddData(54043, Market.Price(p.Symbol, p.BuyAmount));
+                oNm.OMaddData(54044, Market.Price(p.Symbol, p.SellAmount));
+                if (p.BuyQty > 0)
+                {
+                    oNm.OMaddData(54374, Market.Price(p.Symbol, p.BuyAmount / p.BuyQty));
+                }
+                if (p.SellQty > 0)
+                {
+                    oNm.OMaddData(54375, Market.Price(p.Symbol, p.SellAmount / p.SellQty));
+                }
+                oNm.OMaddData(56967, iNet.ToString());
+                oNm.OMaddData(56962, Math.Abs(iNet).ToString());
+                oNm.OMaddData(56961, Market.Price(p.Symbol, dPnl));
+                oNm.OMaddData(54263, Market.Price(p.Symbol, dPnl));
+            }
+            Market.AddTime(oNm, DateTime.UtcNow);
+            return oNm;
+        }
+
+        /// <summary>
+        /// An account's P&L (54262), the sum of its positions'.
+        /// </summary>
+        public OMNM AccountPnl(Account oAcc)
+        {
+            double dPnl = 0;
+            List<Position> oPositions;
+            lock (this)
+            {
+                oPositions = new List<Position>(PRI_oPositions.Values).FindAll(p => p.Account == oAcc);
+            }
+            foreach (Position p in oPositions)
+            {
+                dPnl += Market.Parse(PositionFields(p).OMgetDataString(54263, 0));
+            }
+            OMNM oNm = new OMNM();
+            AddAccount(oNm, oAcc);
+            oNm.OMaddData(54262, dPnl.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+            Market.AddTime(oNm, DateTime.UtcNow);
+            return oNm;
+        }
+    }
+}

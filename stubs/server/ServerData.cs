@@ -1,0 +1,178 @@
+// Stands in for the trading back end and the licence server that 007 logs in to: the data the
+// stand-in answers from (users, firms, accounts, routes, symbols, agreements and its ports), read
+// from a plain '|' table (data/server.tbl).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace stubs.server
+{
+    public class User
+    {
+        public string Name, Password, Type, FcmId, IbId, FirstName, LastName;
+    }
+
+    public class Account
+    {
+        public string Id, Name, FcmId, IbId, User;
+    }
+
+    public class Route
+    {
+        public string Exchange, Code, FcmId, IbId, Primary;
+    }
+
+    public class Symbol
+    {
+        public string Exchange, Name, Product, Description, Type;
+        public double TickSize;
+
+        public string Key
+        {
+            get { return Exchange + "|" + Name; }
+        }
+    }
+
+    public class Agreement
+    {
+        public string Id, Title, Mandatory, Text;
+    }
+
+    public class ServerData
+    {
+        public const string LICENCE = "licence";
+        public const string SINK = "sink";
+
+        public string Address = "127.0.0.1";
+        public List<KeyValuePair<string, int>> Ports = new List<KeyValuePair<string, int>>();
+        public int TickMs = 1000;
+        public bool Aggregator;
+        public List<User> Users = new List<User>();
+        public Dictionary<string, string> Fcms = new Dictionary<string, string>();
+        public List<string[]> Ibs = new List<string[]>();
+        public List<Account> Accounts = new List<Account>();
+        public List<Route> Routes = new List<Route>();
+        public List<Symbol> Symbols = new List<Symbol>();
+        public Dictionary<string, double> Prices = new Dictionary<string, double>();
+        public List<Agreement> Agreements = new List<Agreement>();
+
+        public static ServerData Load(string sFile)
+        {
+            ServerData oData = new ServerData();
+
+            foreach (string sLine in File.ReadAllLines(sFile))
+            {
+                if (sLine.Trim().Length == 0 || sLine.TrimStart().StartsWith("#"))
+                {
+                    continue;
+                }
+                string[] a = sLine.Split('|');
+                for (int i = 0; i < a.Length; i++)
+                {
+                    a[i] = a[i].Trim();
+                }
+                oData.Add(a);
+            }
+            return oData;
+        }
+
+        private void Add(string[] a)
+        {
+            switch (a[0])
+            {
+                case "listen":
+                    Address = a[1];
+                    break;
+                case "port":
+                    SetPort(a[1], Int32.Parse(a[2]));
+                    break;
+                case "tick":
+                    TickMs = Int32.Parse(a[1]);
+                    break;
+                case "aggregator":
+                    Aggregator = a[1] == "yes";
+                    break;
+                case "user":
+                    Users.Add(new User { Name = a[1], Password = a[2], Type = a[3], FcmId = a[4], IbId = a[5], FirstName = a[6], LastName = a[7] });
+                    break;
+                case "fcm":
+                    Fcms[a[1]] = a[2];
+                    break;
+                case "ib":
+                    Ibs.Add(new string[] { a[1], a[2], a[3] });
+                    break;
+                case "account":
+                    Accounts.Add(new Account { Id = a[1], Name = a[2], FcmId = a[3], IbId = a[4], User = a[5] });
+                    break;
+                case "route":
+                    Routes.Add(new Route { Exchange = a[1], Code = a[2], FcmId = a[3], IbId = a[4], Primary = a[5] });
+                    break;
+                case "symbol":
+                    Symbol oSym = new Symbol { Exchange = a[1], Name = a[2], Product = a[3], Description = a[4], TickSize = Double.Parse(a[6], System.Globalization.CultureInfo.InvariantCulture), Type = a[7] };
+                    Symbols.Add(oSym);
+                    Prices[oSym.Key] = Double.Parse(a[5], System.Globalization.CultureInfo.InvariantCulture);
+                    break;
+                case "agreement":
+                    Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });
+                    break;
+                default:
+                    throw new InvalidDataException("unknown record " + a[0]);
+            }
+        }
+
+        /// <summary>
+        /// Sets the port of a link, replacing the one the table gave (a sink keeps all of its ports).
+        /// </summary>
+        public void SetPort(string sLink, int iPort)
+        {
+            if (sLink != SINK)
+            {
+                Ports.RemoveAll(p => p.Key == sLink);
+            }
+            Ports.Add(new KeyValuePair<string, int>(sLink, iPort));
+        }
+
+        public int GetPort(string sLink)
+        {
+            foreach (KeyValuePair<string, int> p in Ports)
+            {
+                if (p.Key == sLink)
+                {
+                    return p.Value;
+                }
+            }
+            return 0;
+        }
+
+        public User FindUser(string sName)
+        {
+            return Users.Find(u => u.Name == sName);
+        }
+
+        public Symbol FindSymbol(string sExchange, string sName)
+        {
+            return Symbols.Find(s => s.Exchange == sExchange && s.Name == sName);
+        }
+
+        public Account FindAccount(string sId)
+        {
+            return Accounts.Find(a => a.Id == sId);
+        }
+
+        /// <summary>
+        /// The accounts a user sees: a trader its own, an IB those of its IB, an FCM those of its FCM.
+        /// </summary>
+        public List<Account> AccountsOf(User oUser)
+        {
+            switch (oUser.Type)
+            {
+                case "1":
+                    return Accounts.FindAll(a => a.FcmId == oUser.FcmId);
+                case "2":
+                    return Accounts.FindAll(a => a.FcmId == oUser.FcmId && a.IbId == oUser.IbId);
+                default:
+                    return Accounts.FindAll(a => a.User == oUser.Name);
+            }
+        }
+    }
+}

@@ -1,0 +1,305 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using com.prideren.omne.om;
+using stubs.server;
+using Xunit;
+
+namespace Server.Tests
+{
+    /// <summary>
+    /// Test-only: asks a licence server as the verse does and reads the process licence flag.
+    /// </summary>
+    class TestLicence : OMPrimal
+    {
+        internal static bool Ask(string sSrvr)
+        {
+            return askLicense(sSrvr, null, 5);
+        }
+
+        internal static bool Licensed
+        {
+            get { return PRO_bLicensed; }
+        }
+    }
+
+    /// <summary>
+    /// A link connection made with 003's client stream (it authenticates with its connect point);
+    /// replies go to the request they answer, everything else is kept as an update.
+    /// </summary>
+    class Client : IDisposable
+    {
+        private readonly OMClientStream PRI_oStream;
+        private readonly BlockingCollection<OMNM> PRI_oIn = new BlockingCollection<OMNM>();
+        private readonly List<OMNM> PRI_oUpdates = new List<OMNM>();
+
+        public Client(int iPort)
+        {
+            PRI_oStream = new OMClientStream("127.0.0.1", iPort, null, 0, "test", "127.0.0.1:" + iPort,
+                                             OMTags.OM_PASS_NORMAL, OMTags.OM_ENCODED_BIN);
+            Thread oReader = new Thread(() =>
+            {
+                try
+                {
+                    OMMessage oMsg;
+                    while ((oMsg = PRI_oStream.OMgetMessage()) != null)
+                    {
+                        PRI_oIn.Add(new OMNM(oMsg));
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            });
+            oReader.IsBackground = true;
+            oReader.Start();
+        }
+
+        public void Send(OMNM oNm)
+        {
+            PRI_oStream.OMputMessage(oNm.OMwriteMsg());
+        }
+
+        public OMRequest Ask(string sName, params string[] asIdsAndValues)
+        {
+            OMNM oNm = new OMNM();
+            oNm.OMaddData(0, sName);
+            for (int i = 0; i < asIdsAndValues.Length; i += 2)
+            {
+                oNm.OMaddData(Int32.Parse(asIdsAndValues[i]), asIdsAndValues[i + 1]);
+            }
+            OMRequest oRq = new OMRequest(oNm, true, true, false, null);
+            Send(oNm);
+            while (!oRq.OMisDone())
+            {
+                OMNM oIn = Next();
+                if (!oRq.OMconsume(oIn))
+                {
+                    PRI_oUpdates.Add(oIn);
+                }
+            }
+            return oRq;
+        }
+
+        public OMRequest Login(string sUser, string sPassword)
+        {
+            using (MD5 oMd5 = MD5.Create())
+            {
+                return Ask("client_login", "31003", sUser, "30004",
+                           BitConverter.ToString(oMd5.ComputeHash(Encoding.UTF8.GetBytes(sPassword))));
+            }
+        }
+
+        /// <summary>
+        /// The first update, kept or still to come, that the test takes.
+        /// </summary>
+        public OMNM WaitFor(Func<OMNM, bool> oTest)
+        {
+            OMNM oNm = PRI_oUpdates.Find(x => oTest(x));
+            while (oNm == null)
+            {
+                OMNM oIn = Next();
+                if (oTest(oIn))
+                {
+                    oNm = oIn;
+                }
+            }
+            PRI_oUpdates.Remove(oNm);
+            return oNm;
+        }
+
+        private OMNM Next()
+        {
+            OMNM oNm;
+            if (!PRI_oIn.TryTake(out oNm, 10000))
+            {
+                throw new TimeoutException("nothing read for 10 s");
+            }
+            return oNm;
+        }
+
+        public void Dispose()
+        {
+            PRI_oStream.OMcloseStream();
+        }
+    }
+
+    public class ServerTests : IDisposable
+    {
+        private readonly stubs.server.Server PRI_oServer;
+        private readonly ServerData PRI_oData;
+
+        public ServerTests()
+        {
+            PRI_oData = ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(ServerTests).Assembly.Location), "server.tbl"));
+            PRI_oData.Ports.Clear();
+            foreach (string sLink in new[] { ServerData.LICENCE, "order", "rms", "price" })
+            {
+                PRI_oData.SetPort(sLink, FreePort());
+            }
+            PRI_oData.TickMs = 50;
+            PRI_oServer = new stubs.server.Server(PRI_oData);
+            PRI_oServer.Quiet = true;
+            PRI_oServer.Start();
+        }
+
+        public void Dispose()
+        {
+            PRI_oServer.Stop();
+        }
+
+        private static int FreePort()
+        {
+            TcpListener oListener = new TcpListener(IPAddress.Loopback, 0);
+            oListener.Start();
+            int iPort = ((IPEndPoint)oListener.LocalEndpoint).Port;
+            oListener.Stop();
+            return iPort;
+        }
+
+        private Client Connect(string sLink, string sUser = "demo")
+        {
+            Client oClient = new Client(PRI_oData.GetPort(sLink));
+            OMRequest oRq = oClient.Login(sUser, sUser);
+            Assert.Equal(0, oRq.OMgetRp(0).OMgetRpCode());
+            return oClient;
+        }
+
+        private static OMNM Msg(OMRequest oRq, int i)
+        {
+            return (OMNM)oRq.OMgetRp(0).OMgetRpMsgs()[i];
+        }
+
+        [Fact]
+        public void A_login_is_acknowledged_as_the_client_checks_it_and_a_wrong_password_is_refused()
+        {
+            using (Client oClient = new Client(PRI_oData.GetPort("order")))
+            {
+                OMRequest oRq = oClient.Login("demo", "wrong");
+                Assert.NotEqual(0, oRq.OMgetRp(0).OMgetRpCode());
+
+                oRq = oClient.Login("demo", "demo");
+                OMNM oAck = Msg(oRq, 0);
+                // doInitialCheck takes a 32766 other than "0" and "7" with a reply code of 0 as success
+                Assert.Equal(0, oRq.OMgetRp(0).OMgetRpCode());
+                Assert.True(oAck.OMgetFieldCount(32766) > 0);
+                Assert.NotEqual("0", oAck.OMgetDataString(32766, 0));
+                Assert.NotEqual("7", oAck.OMgetDataString(32766, 0));
+                Assert.Equal(oRq.OMgetId(), oAck.OMgetDataString(32760, oAck.OMgetFieldCount(32760) - 1));
+
+                oRq = oClient.Ask("get_login_info");
+                Assert.Equal("3", Msg(oRq, 0).OMgetDataString(54036, 0));
+                Assert.Equal("FCM1", Msg(oRq, 0).OMgetDataString(54013, 0));
+                Assert.Equal("IB1", Msg(oRq, 0).OMgetDataString(54014, 0));
+
+                // a list: one record a message with the continue flag, then the closing message
+                oRq = oClient.Ask("list_accounts_user");
+                IList<object> oMsgs = new List<object>();
+                foreach (object o in oRq.OMgetRp(0).OMgetRpMsgs()) oMsgs.Add(o);
+                Assert.Equal(3, oMsgs.Count);
+                Assert.Equal("A1001", ((OMNM)oMsgs[0]).OMgetDataString(54008, 0));
+                Assert.Equal("1", ((OMNM)oMsgs[0]).OMgetDataString(46003, 0));
+                Assert.Equal(0, oRq.OMgetRp(0).OMgetRpCode());
+            }
+        }
+
+        [Fact]
+        public void A_market_order_fills_at_the_ask_and_its_order_fill_and_position_updates_follow()
+        {
+            using (Client oOrders = Connect("order"))
+            using (Client oRms = Connect("rms"))
+            {
+                OMRequest oRq = oOrders.Ask("place_order", "54008", "A1001", "10101", "CME", "10100", "ESZ6",
+                                            "12003", "B", "12004", "2", "12008", "M", "12005", "DAY", "54120", "gui1");
+                Assert.Equal(0, oRq.OMgetRp(0).OMgetRpCode());
+                string sId = Msg(oRq, 0).OMgetDataString(10300, 0);
+                Assert.Equal("gui1", Msg(oRq, 0).OMgetDataString(54120, 0));
+
+                oOrders.WaitFor(x => x.OMgetDataString(10300, 0) == sId && x.OMgetDataString(10303, 0) == "Order received from client");
+                OMNM oFill = oOrders.WaitFor(x => x.OMgetFieldCount(10311) > 0);
+                Assert.Equal(sId, oFill.OMgetDataString(10300, 0));
+                Assert.Equal("2", oFill.OMgetDataString(10308, 0));
+                Assert.True(Double.Parse(oFill.OMgetDataString(10307, 0), System.Globalization.CultureInfo.InvariantCulture) > 0);
+                OMNM oDone = oOrders.WaitFor(x => x.OMgetDataString(10300, 0) == sId && x.OMgetDataString(10303, 0) == "complete");
+                Assert.Equal("F", oDone.OMgetDataString(49273, 0));
+                Assert.Equal(0, oDone.OMgetFieldCount(32767));
+
+                OMNM oPos = oRms.WaitFor(x => x.OMgetFieldCount(54263) > 0);
+                Assert.Equal("ESZ6", oPos.OMgetDataString(10100, 0));
+                Assert.Equal("2", oPos.OMgetDataString(56967, 0));
+                oRms.WaitFor(x => x.OMgetFieldCount(54262) > 0);
+
+                oRq = oOrders.Ask("show_fills", "54008", "A1001");
+                Assert.Equal(sId, Msg(oRq, 0).OMgetDataString(10300, 0));
+            }
+        }
+
+        [Fact]
+        public void A_resting_limit_order_is_modified_and_cancelled_and_a_bad_order_is_refused()
+        {
+            using (Client oOrders = Connect("order"))
+            {
+                OMRequest oRq = oOrders.Ask("place_order", "54008", "A1001", "10101", "CME", "10100", "ESZ6",
+                                            "12003", "B", "12004", "1", "12008", "L", "10306", "5000.00", "12005", "DAY");
+                string sId = Msg(oRq, 0).OMgetDataString(10300, 0);
+                oOrders.WaitFor(x => x.OMgetDataString(10300, 0) == sId && x.OMgetDataString(10303, 0) == "open");
+
+                oRq = oOrders.Ask("modify_order", "10300", sId, "54008", "A1001", "12004", "3", "10306", "5001.00");
+                Assert.Equal(0, oRq.OMgetRp(0).OMgetRpCode());
+                OMNM oOpen = oOrders.WaitFor(x => x.OMgetDataString(10300, 0) == sId && x.OMgetDataString(10303, 0) == "open");
+                Assert.Equal("3", oOpen.OMgetDataString(12004, 0));
+                Assert.Equal("5001.00", oOpen.OMgetDataString(10306, 0));
+
+                oRq = oOrders.Ask("show_orders", "54008", "A1001");
+                Assert.Equal(sId, Msg(oRq, 0).OMgetDataString(10300, 0));
+
+                oRq = oOrders.Ask("pull_order", "10300", sId, "54008", "A1001");
+                Assert.Equal(0, oRq.OMgetRp(0).OMgetRpCode());
+                OMNM oDone = oOrders.WaitFor(x => x.OMgetDataString(10300, 0) == sId && x.OMgetDataString(10303, 0) == "complete");
+                Assert.Equal("C", oDone.OMgetDataString(49273, 0));
+                Assert.NotEqual(0, oOrders.Ask("pull_order", "10300", sId).OMgetRp(0).OMgetRpCode());
+
+                oRq = oOrders.Ask("place_order", "54008", "NOACC", "10101", "CME", "10100", "ESZ6",
+                                  "12003", "B", "12004", "1", "12008", "M");
+                Assert.NotEqual(0, oRq.OMgetRp(0).OMgetRpCode());
+            }
+        }
+
+        [Fact]
+        public void A_subscribed_symbol_has_an_image_and_ticks_on_the_price_link()
+        {
+            using (Client oPrices = Connect("price"))
+            {
+                OMRequest oRq = oPrices.Ask("image_request", "10100", "ESZ6", "10101", "CME");
+                Assert.Equal("6012.00", Msg(oRq, 0).OMgetDataString(22, 0));
+                Assert.Equal("6012.50", Msg(oRq, 0).OMgetDataString(25, 0));
+
+                OMNM oSub = new OMNM();
+                oSub.OMaddData(10100, "ESZ6");
+                oSub.OMaddData(10101, "CME");
+                oSub.OMaddData(0, "subscribe");
+                oPrices.Send(oSub);
+                OMNM oTick = oPrices.WaitFor(x => x.OMgetDataString(10100, 0) == "ESZ6");
+                Assert.Equal(0, oTick.OMgetFieldCount(32767));
+                Assert.True(oTick.OMgetFieldCount(6) > 0 && oTick.OMgetFieldCount(22) > 0);
+            }
+        }
+
+        [Fact]
+        public void The_licence_server_answers_with_a_refusal()
+        {
+            string sSrvr = "127.0.0.1:" + PRI_oData.GetPort(ServerData.LICENCE);
+
+            // a refusal (false), not an unreachable server (an exception)
+            Assert.False(TestLicence.Ask(sSrvr));
+            OMPrimal.checkLicense(new List<string> { sSrvr }, null, 1, 0, 5);
+            Assert.False(TestLicence.Licensed);
+        }
+    }
+}
