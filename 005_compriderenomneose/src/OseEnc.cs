@@ -5,9 +5,9 @@ namespace com.prideren.omne.ose;
 
 using OMErrors            = com.prideren.omne.om.OMErrors;
 using OMException         = com.prideren.omne.om.OMException;
+using OMFieldIds          = com.prideren.omne.om.OMFieldIds;
 using OMLexedEnc          = com.prideren.omne.om.OMLexedEnc;
 using OMNEVerse           = com.prideren.omne.om.OMNEVerse;
-using OMStdConstants      = com.prideren.omne.om.OMStdConstants;
 
 using OmneChannel         = com.prideren.omne.omnechannel.OmneChannel;
 
@@ -17,6 +17,21 @@ using OmneChannel         = com.prideren.omne.omnechannel.OmneChannel;
 /// </summary>
 public class OseEnc : OMLexedEnc
 {
+    /// <summary>
+    /// Field ids of the service registration requests and of the watch records saveWatches writes
+    /// (RqInfo and WatchInfo write the same ids).
+    /// </summary>
+    public const int PG_SERVICE_REQ   = OMFieldIds.MNM_REQUEST;
+    public const int PG_SERVICE_ID    = OMFieldIds.MNM_LEX_REF;
+    public const int PG_RULE_TYPE     = OMFieldIds.MNM_RULE;
+    public const int PG_GROUP_ID      = OMFieldIds.MNM_HOT_SPARE_GROUP;
+    public const int PG_TYPE_ID       = OMFieldIds.MNM_DATA_TYPE;
+    public const int PG_TYPE_INFO     = OMFieldIds.MNM_GENERIC_PARAMETER;
+    public const int PG_WATCH_KEY_ID  = OMFieldIds.MNM_OBJECT_KEY;
+
+    /// <summary> Permission level of the page refs the engine adds with a plain text help. </summary>
+    public const int OMPAGE_INFO_IS_TEXT = OMLexedEnc.MIN_PERMISSION_LEVEL;
+
     //////////////////////////////////////// 
     public OseEnc(OMNEVerse oController, System.String sName):base(oController, sName)
     {
