@@ -89,9 +89,10 @@ namespace stubs.server
                 PRI_oServer.Log(oSession.Link + ": " + sName);
                 oHandler(oSession, oRq);
             }
-            else
+            else if (oRq.OMgetFieldCount(OMFieldIds.MNM_USER_MSG) > 0)
             {
-                // a request it keeps nothing for: an empty answer
+                // a request it keeps nothing for: an empty answer (an unkeyed one, such as the
+                // device information a client device sends on open, gets none)
                 PRI_oServer.Log(oSession.Link + ": " + sName + " (empty answer)");
                 End(oSession, oRq);
             }

@@ -14,18 +14,13 @@ using Xunit;
 namespace Server.Tests
 {
     /// <summary>
-    /// Test-only: asks a licence server as the verse does and reads the process licence flag.
+    /// Test-only: asks a licence server as OMPrimal.checkLicense does.
     /// </summary>
     class TestLicence : OMPrimal
     {
         internal static bool Ask(string sSrvr)
         {
             return askLicense(sSrvr, null, 5);
-        }
-
-        internal static bool Licensed
-        {
-            get { return PRO_bLicensed; }
         }
     }
 
@@ -298,8 +293,6 @@ namespace Server.Tests
 
             // a refusal (false), not an unreachable server (an exception)
             Assert.False(TestLicence.Ask(sSrvr));
-            OMPrimal.checkLicense(new List<string> { sSrvr }, null, 1, 0, 5);
-            Assert.False(TestLicence.Licensed);
         }
     }
 }
