@@ -83,7 +83,10 @@ namespace stubs.server
             {
                 if (oSession.User == null && sName != "client_login" && sName != "are_you_there")
                 {
-                    Refuse(oSession, oRq, "Not logged in");
+                    if (oRq.OMgetFieldCount(OMFieldIds.MNM_USER_MSG) > 0)
+                    {
+                        Refuse(oSession, oRq, "Not logged in");
+                    }
                     return;
                 }
                 PRI_oServer.Log(oSession.Link + ": " + sName);
