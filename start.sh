@@ -1,0 +1,17 @@
+#!/usr/bin/env bash
+# Builds and starts the program under Mono together with the stand-in back end (stubs/server).
+# Windows go to the user's display, or to a private Xvfb display when none is set.
+# Arguments are handed to the program (e.g. /usr=demo /pwd=demo /sys=Local /gwy=local-no-ssl).
+set -u
+cd "$(dirname "$0")"
+dotnet build stubs/server/Server.csproj -nologo -v q -clp:ErrorsOnly || exit 1
+dotnet build 007_comweltenogallero/gallero.csproj -nologo -v q -clp:ErrorsOnly || exit 1
+export MONO_IOMAP=all
+pids=""
+trap 'kill $pids 2>/dev/null' EXIT
+mono stubs/server/bin/Debug/StandInServer.exe --quiet & pids="$pids $!"
+if [ -z "${DISPLAY:-}" ]; then
+  Xvfb :98 -screen 0 1280x1024x24 >/dev/null 2>&1 & pids="$pids $!"
+  export DISPLAY=:98
+fi
+cd "007_comweltenogallero/bin/Debug" && mono "Welteno Trader Pro.exe" "$@"
