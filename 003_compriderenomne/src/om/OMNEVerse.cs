@@ -29,6 +29,8 @@ public class OMNEVerse : OMPrimal, OMNotifier
 
     public const string PAGES_ENC_NAME = "pages_encyclopaedia";
     public const string CALLBACKS_ENC_NAME = "callbacks_encyclopaedia";
+    public const string STD_PAGE_OBJ = PAGES_ENC_NAME;
+    public const string STD_CBK_OBJ = CALLBACKS_ENC_NAME;
 
     public const string SALVAGER_CALLBACK = "salvager_callback";
     public const string ADMIN_CALLBACK = "standard_admin_callback";
@@ -7022,7 +7024,7 @@ public class OMNEVerse : OMPrimal, OMNotifier
         oEnc.OMaddPageRef("add_alias");
         oEnc.OMaddPageRef("remove_alias");
         oEnc.OMaddPageRef("list_aliases");
-        oEnc.OMaddPageRef("set_io_device_remote_info", "ok");
+        oEnc.OMaddPageRef("set_io_device_remote_info");
         oEnc.OMaddPageRef("display_hosts_black_list");
         oEnc.OMaddPageRef("delete_from_hosts_black_list");
         oEnc.OMaddPageRef("clear_hosts_black_list");
