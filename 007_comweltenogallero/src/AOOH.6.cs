@@ -1,24 +1,14 @@
-using ZomboCom;
 using System;
 using System.Windows.Forms;
 using com.prideren.omne.ose;
-using com.prideren.all;
 using System.Data.OleDb;
-using com.prideren.omne.channel;
 using System.Management;
-using com.prideren.omne.pronto;
 
 using Xceed.Grid;
 using Xceed.Grid.Printing;
 using Xceed.Grid.Viewing;
 using Xceed.Grid.Editors;
 using System.Drawing;
-using com.prideren.omne.book;
-using com.prideren.omne.chartlib.Drawings;
-using com.prideren.omne.utilities;
-using com.prideren.omne.xml;
-using com.rts.front_end;
-using ElneVo;
 
 namespace com.welteno.gallero
 {
@@ -197,7 +187,7 @@ namespace com.welteno.gallero
             {
                 // The lookup is by field name. If the column is missing, the empty catch below
                 // swallows the failure, so calling this for a column the grid lacks does nothing.
-                Xceed.Grid.ColumnEx oCol = oGrid.Columns[sField] as Xceed.Grid.ColumnEx;
+                ColumnEx oCol = oGrid.Columns[sField] as ColumnEx;
                 oCol.DoNotShow = bHidden;
                 // Only hiding forces Visible off. Passing false clears DoNotShow but leaves
                 // Visible unchanged, so a column the user had hidden stays hidden.

@@ -2,16 +2,12 @@ using System;
 using System.Windows.Forms;
 using Xceed.Grid;
 using com.prideren.omne.om;
-using com.prideren.omne.common;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
-using com.prideren.omne.com;
-using Caching;
 
 
 namespace com.welteno.gallero
 {   
-    [Serializable()]
     public partial class IBDash : SavableForm, IUpdateSettings, INotification, ISavable
     {
         /// <summary>

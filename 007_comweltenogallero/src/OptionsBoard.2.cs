@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
-using com.prideren.omne.gm;
 using Microsoft.VisualBasic;
 using System.Configuration.Install;
 using com.prideren.omne;
@@ -264,7 +263,7 @@ namespace com.welteno.gallero
 			}
 		}
 
-		private void ClearColumns(Xceed.Grid.GridEx oGd)
+		private void ClearColumns(GridEx oGd)
 		{
 			try
 			{
@@ -572,7 +571,7 @@ namespace com.welteno.gallero
 				AppMain.PUB_oCommonFuns.addToLog(ee);
 			}
 		}
-		private void SetDefaultColors(Xceed.Grid.GridEx oGrid)
+		private void SetDefaultColors(GridEx oGrid)
 		{
 			try
 			{
@@ -588,7 +587,7 @@ namespace com.welteno.gallero
 		/// Initilize grid with events and other grid settings 
 		/// </summary>
 		/// <param name="oGrid"></param>
-		private void InitCommonGrid(Xceed.Grid.GridEx oGrid)
+		private void InitCommonGrid(GridEx oGrid)
 		{
 			try
 			{
@@ -681,7 +680,7 @@ namespace com.welteno.gallero
 		/// Initilize grid with events and other grid settings 
 		/// </summary>
 		/// <param name="oGrid"></param>
-		private void InitUGrid(Xceed.Grid.GridEx oGrid)
+		private void InitUGrid(GridEx oGrid)
 		{
 			try
 			{

@@ -7,11 +7,6 @@ using System.Drawing.Imaging;
 
 using System.Windows.Forms;
 using Xceed.Grid;
-using ZO.Net;
-using ZO.Messages;
-using OmneChannel;
-using OmneExceptions;
-using OmneStreamEngine;
 using STOCKCHARTXLib;
 using com.prideren.omne.ose;
 
@@ -402,19 +397,6 @@ namespace com.welteno.gallero
     }
 
     #region Charting
-
-    public class Indicator3
-    {
-      public string Source;
-      public string Symbol;
-      public string IndicatorId;
-      public SortedList<string, List<string>> PRI_oLinesByField;
-      /// <summary>
-      /// Holds the per-symbol indicator state that GetLinesByFieldData and SetLinesByFieldData save
-      /// and restore.
-      /// </summary>
-      public SortedList<string, string> AutoDeleteLine; //SortedList<Name of Line, FieldName>
-    }
 
     #region Object Menu
 
