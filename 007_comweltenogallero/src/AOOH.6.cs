@@ -5,6 +5,7 @@ using System.Data.OleDb;
 using System.Management;
 
 using Xceed.Grid;
+using HorizontalAlignment = Xceed.Grid.HorizontalAlignment;
 using Xceed.Grid.Printing;
 using Xceed.Grid.Viewing;
 using Xceed.Grid.Editors;

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
 using Xceed.Grid;
+using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
 using Application = System.Windows.Forms.Application;
 using Color = System.Drawing.Color;
 using ComboBox = System.Windows.Forms.ComboBox;

@@ -5,6 +5,7 @@ namespace com.welteno.gallero
     using System.Drawing;
     using System.Windows.Forms;
     using Xceed.Grid;
+    using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
     using static Phoenix;
 
     public class TradableForm : SavableForm
