@@ -1,0 +1,4 @@
+namespace com.welteno.gallero
+{
+	public delegate void FunctionWrapBoolArg(bool bArg);
+}
