@@ -613,7 +613,7 @@ namespace com.welteno.gallero
 					PRI_oMnuFetchAll.Visible = true;
 					PRI_oTbnFetchAll.Visible = true;
 					PRI_oMnuSep4.Visible = true;
-					WorkingOrdersResponse.OnFetchAll += new MethodInvoker(OnFetchAll);
+					WOResponse.OnFetchAll += new MethodInvoker(OnFetchAll);
 				}
                 PRI_oMnuTimeBar.Visible = true;
                 PRI_oMnuOrderFlow.Visible = false;

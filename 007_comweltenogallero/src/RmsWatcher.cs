@@ -529,7 +529,7 @@ namespace com.welteno.gallero
                     // PUB_oAtleastOne records positions the account currently holds. The first
                     // valid sighting sets the last product. An invalid position is removed from
                     // the list.
-                    if (PositionResponse.IsValidPosition(oMnm))
+                    if (RMSProductResponse.IsValidPosition(oMnm))
                     {
                         if (!oAcc.PUB_oAtleastOne.ContainsKey(sPosKey))
                         {
