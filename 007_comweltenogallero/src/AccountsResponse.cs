@@ -38,16 +38,20 @@ namespace com.welteno.gallero
             try
             {
                 OmneRequestInfo oRqInfo = new OmneRequestInfo();
+                bool bHide = AppMain.PUB_oGlobalOptions.HideInactiveAccounts;
+                // FCM and IB users list their active accounts only when inactive ones are hidden;
+                // a trader's list always holds all of them.
                 switch (AppMain.PUB_oLoginDetails.sUserType)
                 {
                     case "1":
-                        oRqInfo.PUB_sRequestName = ClientRequests.CLNT_LS_ACCOUNTS_FCM;
+                        oRqInfo.PUB_sRequestName = bHide ? ClientRequests.CLNT_LS_ACC_FCM_BY_STATUS : ClientRequests.CLNT_LS_ACCOUNTS_FCM;
                         break;
                     case "2":
-                        oRqInfo.PUB_sRequestName = ClientRequests.CLNT_LS_ACCOUNTS_IB;
+                        oRqInfo.PUB_sRequestName = bHide ? ClientRequests.CLNT_LS_ACC_IB_BY_STATUS : ClientRequests.CLNT_LS_ACCOUNTS_IB;
                         break;
                     default:
                         oRqInfo.PUB_sRequestName = ClientRequests.CLNT_LS_ACC_FOR_USR;
+                        bHide = false;
                         break;
                 }
                 AddParam(oRqInfo, 54013, AppMain.PUB_oLoginDetails.sFCMID);
@@ -55,11 +59,9 @@ namespace com.welteno.gallero
                     AddParam(oRqInfo, 54014, AppMain.PUB_oLoginDetails.sIBID);
                 AddParam(oRqInfo, 31003, AppMain.PUB_oLoginDetails.sUser);
                 AddParam(oRqInfo, 54036, AppMain.PUB_oLoginDetails.sUserType);
-
-                // Inactive accounts are asked for only when they are to be shown.
-                RqInactiveSent = !AppMain.PUB_oGlobalOptions.HideInactiveAccounts;
-                if (!RqInactiveSent)
+                if (bHide)
                     AddParam(oRqInfo, 54003, "active");
+                RqInactiveSent = !bHide;
 
                 AppMain.PUB_oOmneConn.putINTRequest(oRqInfo, this, sContext);
                 return 1;

@@ -99,8 +99,7 @@ namespace com.welteno.gallero
                 if (oMnm.OMgetFieldCount(MNM_POPULAR_PRODUCT) > 0)
                     oRec.Popular = String.Compare(oMnm.OMgetDataString(MNM_POPULAR_PRODUCT, 0), "yes", true) == 0;
 
-                lock (AppMain.PUB_oProductStore.PUB_oAllProducts.SyncRoot)
-                    AppMain.PUB_oProductStore.PUB_oAllProducts[sProduct] = sExchange;
+                AppMain.PUB_oProductStore.PUB_oAllProducts[sProduct] = sExchange;
                 AppMain.PUB_oProductStore.Add(sKey, oRec);
             }
             catch (Exception ex)
