@@ -192,4 +192,19 @@ namespace com.welteno.gallero
             }
         }
     }
+    /// <summary>
+    /// Base of the object rows indexed by a ...Pos enum (StratData, SynData ...): the subclass
+    /// sizes PRI_oData to its enum and indexes it by enum.
+    /// </summary>
+    [Serializable]
+    public class Data
+    {
+        protected object[] PRI_oData;
+
+        public object this[int iLocation]
+        {
+            get { return PRI_oData[iLocation]; }
+            set { PRI_oData[iLocation] = value; }
+        }
+    }
 }

@@ -1,0 +1,9 @@
+namespace com.welteno.gallero
+{
+	/// <summary>
+	/// State of an order in the order book.
+	/// </summary>
+	public enum OrderState
+	{
+	}
+}
