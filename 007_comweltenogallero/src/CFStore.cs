@@ -1,0 +1,76 @@
+namespace com.welteno.gallero
+{
+    using System;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Risk limits and buying power of the clearing firms, keyed by clearing firm id.
+    /// </summary>
+    [Serializable]
+    public class CFStore : CommonStore<string, CFRecord>
+    {
+        /// <summary>
+        /// Record position (CFDataPos), message field.
+        /// </summary>
+        public static readonly int[,] PUB_iFieldMapRR = new int[,] { { 0, 53184 }, { 1, 28562 }, { 2, 54009 }, { 3, 54035 }, { 4, 53185 }, { 5, 57007 }, { 6, 57008 }, { 7, 54037 }, { 8, 54038 }, { 9, 56971 }, { 10, 57016 }, { 11, 57017 }, { 12, 57018 }, { 13, 57019 }, { 14, 57013 }, { 15, 57014 }, { 16, 57015 }, { 17, 10105 } };
+        /// <summary>
+        /// False when the server does not keep these limits.
+        /// </summary>
+        public bool PUB_bSupported = true;
+
+        public override void Add(string sKey, CFRecord oValue)
+        {
+            Add(sKey, oValue, 118);
+        }
+
+        /// <summary>
+        /// Stores the record and tells the listeners with message iType, through the main frame's
+        /// thread when called off it.
+        /// </summary>
+        public void Add(string sKey, CFRecord oValue, int iType)
+        {
+            try
+            {
+                base.Add(sKey, oValue);
+
+                if (PRO_oGenNotList.Count > 0)
+                {
+                    NotifyMsg oMsg = new NotifyMsg();
+                    oMsg.sKey = sKey;
+                    oMsg.iMessage = iType;
+
+                    if (AppMain.PUB_oMainFrame.InvokeRequired)
+                    {
+                        User32Local.SendMessage(
+                            AppMain.PUB_oMainFrame.Handle,
+                            1039,
+                            IntPtr.Zero, (IntPtr)GCHandle.Alloc(oMsg));
+                    }
+                    else
+                    {
+                        NotifyAll(oMsg);
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(e);
+            }
+        }
+
+        public void NotifyAll(NotifyMsg oMsg)
+        {
+            try
+            {
+                for (int iIdx = 0; iIdx < PRO_oGenNotList.Count; iIdx++)
+                {
+                    PRO_oGenNotList[iIdx].OnGenNotify(oMsg);
+                }
+            }
+            catch (Exception e)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(e);
+            }
+        }
+    }
+}

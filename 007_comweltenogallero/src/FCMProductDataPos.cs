@@ -1,0 +1,21 @@
+namespace com.welteno.gallero
+{
+	/// <summary>
+	/// Positions of an FCMProductRecord's fields (FCMProductStore's maps fill them).
+	/// </summary>
+	public class FCMProductDataPos
+	{
+		public const int FCMID = 0;
+		public const int FCMNAME = 1;
+		public const int BUY_LIMIT = 2;
+		public const int SELL_LIMIT = 3;
+		public const int LIMITS_FLAG = 4;
+		public const int TOTAL_BUY_EXPOSURE = 5;
+		public const int TOTAL_SELL_EXPOSURE = 6;
+		public const int PRODUCT_CODE = 7;
+		public const int EXCHANGE = 8;
+		public const int ORDER_BUY_QTY = 9;
+		public const int ORDER_SELL_QTY = 10;
+		public const int MAX_ORD_QTY = 11;
+	}
+}
