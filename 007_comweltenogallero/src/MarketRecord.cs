@@ -24,6 +24,41 @@ namespace com.welteno.gallero
     [Serializable]
     public class MarketRecord : BaseRecord
     {
+        #region FIELD NAMES
+        /// <summary>
+        /// Slots the market data watcher fills beyond the field map (see MarketDataPositions).
+        /// </summary>
+        public enum fld
+        {
+            EXP_MONTH = MarketDataPositions.EXPIRY_DATE,
+            TOKEN = MarketDataPositions.TOKEN,
+            EXP_DATE = MarketDataPositions.EXPIRY_DATE_ORG,
+            TRD_TIME = MarketDataPositions.EXPIRY_TIME,
+            PRD_NAME = MarketDataPositions.MIN_LOT_SIZE,
+            SETTLEMENT = MarketDataPositions.SETTLEMENT_DATE,
+            MATL_CYCLE = MarketDataPositions.TICK_CHANGE,
+            LEAN_PRICE = MarketDataPositions.LEAN_PRICE,
+            EXP_DATE_VER = MarketDataPositions.EXPIRY_DATE2
+        }
+
+        public static class FID
+        {
+            public const int EXCHANGE = MarketDataPositions.EXCHANGE;
+            public const int PRODUCT_SYMBOL = MarketDataPositions.SYMBOL;
+        }
+
+        public static class IConstants
+        {
+            public const int EXCHANGE = MarketDataPositions.EXCHANGE;
+            public const int SYMBOL = MarketDataPositions.SYMBOL;
+            public const int TOKEN = MarketDataPositions.TOKEN;
+        }
+
+        public const int CI_EXPIRY = MarketDataPositions.EXPIRY_DATE;
+        public const int CI_DESCRIPTION = MarketDataPositions.PRODUCT_CODE;
+        public const int CI_LONGDESCRIPTION = MarketDataPositions.SYMBOL_NAME;
+        #endregion
+
         #region PRIVATE MEMBERS
         /// <summary>
         /// Neutral defaults: multiplier and increment stay one and precision zero until
@@ -69,7 +104,7 @@ namespace com.welteno.gallero
             {
                 // Fake records carry the real symbol in a separate slot, so callers get the real
                 // one here.
-                return this.IsFake() ? this.Get(MarketDataPositions.iTRUE_SYMBOL) : this.Get(MarketDataPositions.iSYMBOL);
+                return this.IsFake() ? this.Get(MarketDataPositions.REAL_SYMBOL) : this.Get(MarketDataPositions.SYMBOL);
             }
         }
         
@@ -80,7 +115,7 @@ namespace com.welteno.gallero
         {
             get
             {
-                return this.IsFake() ? this.Get(MarketDataPositions.iTRUE_EXCHANGE) : this.Get(MarketDataPositions.iEXCHANGE);
+                return this.IsFake() ? this.Get(MarketDataPositions.REAL_EXCHANGE) : this.Get(MarketDataPositions.EXCHANGE);
             }
         }
         
@@ -93,7 +128,7 @@ namespace com.welteno.gallero
             {
                 // REAL_TOKEN is filled by IsFake, so this getter relies on IsFake running first,
                 // which the condition does.
-                return this.IsFake() ? this.Get(MarketDataPositions.iREAL_TOKEN) : this.Get(MarketDataPositions.iTOKEN);
+                return this.IsFake() ? this.Get(MarketDataPositions.REAL_TOKEN) : this.Get(MarketDataPositions.TOKEN);
             }
         }
         
@@ -177,7 +212,7 @@ namespace com.welteno.gallero
             {
                 // An empty code leaves the volume parameters and the stored code as they were.
                 if (MainFrame.IsEmpty(sVolDisplayCode)) return;
-                this.Set(MarketDataPositions.iMG8_SYM_VDC, sVolDisplayCode);
+                this.Set(MarketDataPositions.VOL_DISP_CODE, sVolDisplayCode);
                 // The text before the first dot is a power of ten for the multiplier; the text
                 // after the last dot is the decimal places. Example: "2.3" gives multiplier 100,
                 // precision 3 and increment 0.001.
@@ -217,16 +252,16 @@ namespace com.welteno.gallero
                 // exchange are not seen.
                 if (this.PRI_bFake != null) return Convert.ToBoolean(this.PRI_bFake);
 
-                String sTrueExchange = this.Get(MarketDataPositions.iTRUE_EXCHANGE);
-                String sTrueSymbol = this.Get(MarketDataPositions.iTRUE_SYMBOL);
+                String sTrueExchange = this.Get(MarketDataPositions.REAL_EXCHANGE);
+                String sTrueSymbol = this.Get(MarketDataPositions.REAL_SYMBOL);
                 // A record counts as fake only when both true fields are set and at least one
                 // differs from the displayed exchange or symbol.
                 if (!sTrueExchange.Equals(String.Empty) && !sTrueSymbol.Equals(String.Empty))
                 {
-                    if (!sTrueExchange.Equals(this.Get(MarketDataPositions.iEXCHANGE)) || !sTrueSymbol.Equals(this.Get(MarketDataPositions.iSYMBOL)))
+                    if (!sTrueExchange.Equals(this.Get(MarketDataPositions.EXCHANGE)) || !sTrueSymbol.Equals(this.Get(MarketDataPositions.SYMBOL)))
                     {
                         // The real token is stored before caching, so RealToken can read it.
-                        this.Set(MarketDataPositions.iREAL_TOKEN, AppMain.generateToken(sTrueExchange, sTrueSymbol));
+                        this.Set(MarketDataPositions.REAL_TOKEN, AppMain.generateToken(sTrueExchange, sTrueSymbol));
                         this.PRI_bFake = true;
                         return true;
                     }
