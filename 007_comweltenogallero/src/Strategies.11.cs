@@ -350,7 +350,7 @@ namespace com.welteno.gallero
                         AddToOrderStore(oMnm, oToAddList[i].sToken, oToAddList[i].sTrigToken, oToAddList[i].sGUIOrderId, i);
                     }
 
-                    AppMain.PUB_oOmneConn.putINTRequest(oMnm, com.prideren.omne.ose.OrderRRStub.RqCB, (object)null);
+                    AppMain.PUB_oOmneConn.putINTRequest(oMnm, OrderRRStub.RqCB, (object)null);
                 });
 
                 // The send action is only handed to the confirmation dialog; with the confirmation
