@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using com.prideren.omne.om;
-using com.prideren.omne.vxi;
-using com.prideren.omne.obj;
 
 namespace com.welteno.gallero
 {
@@ -20,7 +18,7 @@ namespace com.welteno.gallero
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ActualOrders));
 			this.PRI_oBnAccountFilter = new System.Windows.Forms.Button();
 			this.PRI_oLblAccounts = new System.Windows.Forms.Label();
-			this.PRI_oCbAccounts = new OmneStreamEngine.ComboBoxEx();
+			this.PRI_oCbAccounts = new ComboBoxEx();
 			this.PRI_oIm = new System.Windows.Forms.ImageList(this.components);
 			this.PRI_oLblCOCount = new System.Windows.Forms.Label();
 			this.PRI_oBnCOFilter = new System.Windows.Forms.Button();
@@ -32,14 +30,14 @@ namespace com.welteno.gallero
 			this.PRI_oLblScrollMax1 = new System.Windows.Forms.Label();
 			this.PRI_oSpr2 = new System.Windows.Forms.Splitter();
 			this.PRI_oPnlWOC = new System.Windows.Forms.Panel();
-			this.PRI_oPnlLink = new com.welteno.trader.PanelWithBorder();
+			this.PRI_oPnlLink = new PanelWithBorder();
 			this.PRI_oLblMsg = new System.Windows.Forms.Label();
 			this.PRI_oBnLink = new com.prideren.omne.controls.CustomButton();
 			this.PRI_oPnlCOC = new System.Windows.Forms.Panel();
-			this.PRI_oLblDownArrow = new com.welteno.trader.LabelEx();
-			this.PRI_oGdWO = new com.welteno.trader.GridEx();
-			this.PRI_oGdCO = new com.welteno.trader.GridEx();
-			this.PRI_oMnuOrder = new com.welteno.trader.ContextMenuStripEx(this.components);
+			this.PRI_oLblDownArrow = new LabelEx();
+			this.PRI_oGdWO = new GridEx();
+			this.PRI_oGdCO = new GridEx();
+			this.PRI_oMnuOrder = new ContextMenuStripEx(this.components);
 			this.PRI_oMnuModifyOrder = new System.Windows.Forms.ToolStripMenuItem();
 			this.PRI_oMnuCancelOrder = new System.Windows.Forms.ToolStripMenuItem();
 			this.PRI_oMnuManualCancel = new System.Windows.Forms.ToolStripMenuItem();
@@ -62,17 +60,17 @@ namespace com.welteno.gallero
 			this.PRI_oMnuSep5 = new System.Windows.Forms.ToolStripSeparator();
 			this.PRI_oMnuSep23 = new System.Windows.Forms.ToolStripMenuItem();
 			this.PRI_oMnuSep12 = new System.Windows.Forms.ToolStripMenuItem();
-			this.PRI_oPnlCOControl = new com.welteno.trader.PanelWithBorder();
+			this.PRI_oPnlCOControl = new PanelWithBorder();
 			this.PRI_oLblMax = new com.welteno.trader.LinkLabelEx();
 			this.PRI_oBnSLeft = new System.Windows.Forms.Button();
-			this.PRI_oPnlWOControl = new com.welteno.trader.PanelWithBorder();
+			this.PRI_oPnlWOControl = new PanelWithBorder();
 			this.PRI_oTbnFetchAll = new System.Windows.Forms.ToolBarButton();
-			this.PRI_oMnuSep4 = new com.prideren.omne.ctl.MenuItemEx();
-			this.PRI_oMnuFetchAll = new com.prideren.omne.ctl.MenuItemEx();
+			this.PRI_oMnuSep4 = new MenuItemEx();
+			this.PRI_oMnuFetchAll = new MenuItemEx();
 			this.PRI_oBnUserFilter = new System.Windows.Forms.Button();
-			this.PRI_oCbUsers = new OmneStreamEngine.ComboBoxEx();
+			this.PRI_oCbUsers = new ComboBoxEx();
 			this.PRI_oLblUsers = new System.Windows.Forms.Label();
-			this.PRI_oMnuOrder2 = new com.welteno.trader.ContextMenuStripEx(this.components);
+			this.PRI_oMnuOrder2 = new ContextMenuStripEx(this.components);
 			this.PRI_oMnuCancelOrder2 = new System.Windows.Forms.ToolStripMenuItem();
 			this.PRI_oMnuManCancel2 = new System.Windows.Forms.ToolStripMenuItem();
 			this.PRI_oMnuSep25 = new System.Windows.Forms.ToolStripSeparator();
@@ -91,7 +89,7 @@ namespace com.welteno.gallero
 			this.PRI_oTbnCompleted = new System.Windows.Forms.TabPage();
 			this.PRI_oBnFilter = new System.Windows.Forms.Button();
 			this.PRI_oTmScroll = new System.Windows.Forms.Timer(this.components);
-			this.panel1 = new com.welteno.trader.PanelWithBorder();
+			this.panel1 = new PanelWithBorder();
 			this.PRI_oMnuOrderFlow = new System.Windows.Forms.ToolStripMenuItem();
 			this.PRI_oPnlTop.SuspendLayout();
 			this.PRI_oPnlToolbar.SuspendLayout();

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Management;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using com.omne.lib;
-using com.omne.lib.xceed;
 using System.Timers;
  
 namespace com.welteno.gallero

@@ -1,13 +1,9 @@
-using OmneExceptions;
-using Prideren.Omne.OMod;
-using Prideren.Omne.Common;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
 using Xceed.Utils.Collections;
-using ESCC = OmneExceptions.ExceptionStrConsts;
 
 namespace com.welteno.gallero
 {

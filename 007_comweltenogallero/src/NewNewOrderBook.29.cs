@@ -1,8 +1,5 @@
-using com.prideren.gui.omne;
 using com.prideren.omne.om;
 using com.prideren.omne.ose;
-using com.prideren.omne.width;
-using com.prideren.welteno.api;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -14,9 +14,6 @@ namespace com.welteno.gallero
 	using com.prideren.omne.om;
 	using com.prideren.omne.ose;
 	using com.prideren.welteno.plugin;
-	using com.prideren.omnecache;
-	using com.prideren.omne.gui.omnegrid;
-	using com.prideren.omne.gui.omnegrid.methodcombiner;
 	using System.Security.Cryptography;
 
 	    public partial class OmneConnDetails : Phoenix, WatchCb, RqCb,IUpdateSettings
