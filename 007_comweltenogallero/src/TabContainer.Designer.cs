@@ -36,7 +36,7 @@ namespace com.welteno.gallero
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TabContainer));
-            this.PRI_oTbContainer = new OmneChannel.XPTabControl();
+            this.PRI_oTbContainer = new XPTabControl();
             this.PRI_oTbPage = new TabPageEx();
             this.PRI_oPnlTabContainer = new System.Windows.Forms.Panel();
             this.PRI_oBnRemove = new System.Windows.Forms.Button();

@@ -1,0 +1,22 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+
+namespace com.welteno.gallero
+{
+    /// <summary>
+    /// Win32 WINDOWPLACEMENT, filled and applied by WndPlacement and kept in the saved window
+    /// data, so the restored (normal) bounds survive a minimized or maximized close.
+    /// </summary>
+    [Serializable]
+    [StructLayout(LayoutKind.Sequential)]
+    public struct WindowPlacement
+    {
+        public int length;
+        public int flags;
+        public int showCmd;
+        public Point ptMinPosition;
+        public Point ptMaxPosition;
+        public Rect rcNormalPosition;
+    }
+}
