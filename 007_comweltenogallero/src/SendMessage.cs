@@ -80,11 +80,9 @@ namespace com.welteno.gallero
                 string sMsg;
                 int iStatus = AppMain.PUB_oCommonFuns.doInitialCheck(oMnm, oOMReq, out sMsg);
 
-                if (iStatus == 0 || iStatus == -1)
-                {
-                    AppMain.PUB_oOmneConn.removeINTRequest(oOMReq);
-                    BeginInvoke(new Action<bool, string>(OnSent), iStatus == -1, sMsg);
-                }
+                // Any reply other than an error means the message went out.
+                AppMain.PUB_oOmneConn.removeINTRequest(oOMReq);
+                BeginInvoke(new Action<bool, string>(OnSent), iStatus != 0, sMsg);
             }
             catch (Exception e)
             {
