@@ -14,6 +14,7 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Serialization.Formatters;
 using System.Timers;
 using System.Windows.Forms;
+using PP = com.welteno;
 
 namespace com.welteno.gallero {
     /// <summary>
@@ -2065,7 +2066,7 @@ namespace com.welteno.gallero {
                 case "Synthetic Board": { new SyntheticBoard(bAttached).Show(); break; }
                 case "Market Data Trade History": { new TradeHistory(bAttached).Show(); break; }
                 case "Indexes": { new Indexes(bAttached).Show(); break; }
-                case "Charts": { AppMain.PUB_oMainFrame.ShowTimeBar(bAttached: bAttached); break; }
+                case "Charts": { AppMain.PUB_oMainFrame.ShowTimeBar(bIsMdiChild: bAttached); break; }
                 case "Drip Orders": { new DripOrders(bAttached).Show(); break; }
                 case "3rd Party Widgets": { Widgets.Instance().Show(); break; }
                 case "Trade Copier": { new TradeCopier(bAttached).Show(); break; }

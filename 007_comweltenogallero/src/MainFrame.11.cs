@@ -741,7 +741,7 @@ namespace com.welteno.gallero
                         #region temporarily disallow logout after this is clicked
                         PRI_oMnuLogout.Enabled = false;
                         #endregion temporarily disallow logout after this is clicked
-                        SaveWindows(bPrevileged ? SaveOptions.SaveForPrivileged : SaveOptions.SaveForRestart, sVersion);
+                        SaveWindows(bPrevileged ? SaveOptions.SaveAndRestartAdmin : SaveOptions.SaveAndRestart, sVersion);
                     }
                     else if (oReply == DialogResult.Ignore)
                     {

@@ -1121,7 +1121,7 @@ namespace com.welteno.gallero
                 {
                     AppMain.PUB_oLoginDetails.sPwduEnc = null;
                 }
-                this.Restart2(true, false, null, false, false);
+                Restart2(true, false, null, false, false);
             }
             catch (Exception exception)
             {

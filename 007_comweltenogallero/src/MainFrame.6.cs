@@ -195,7 +195,7 @@ namespace com.welteno.gallero
 
                      if (oType == typeof(NewNewOrderBook))
                      {
-                        try { (((NewNewOrderBook)oForm).ShowContained()); }
+                        try { ((NewNewOrderBook)oForm).ShowContained(); }
                         catch (Exception oEx) { AppMain.PUB_oCommonFuns.addToLog(oEx); }
                      }
                      else

@@ -207,7 +207,7 @@ namespace com.welteno.gallero
                                 // case-insensitive "yes" in field 53005 turns sharing on.
                                 if (oMnm.OMgetFieldCount(53005) > 0)
                                 {
-                                    if (string.Compare(oMnm.OMgetDataString(53005), "yes", true) == 0)
+                                    if (string.Compare(oMnm.OMgetDataString(53005, 0), "yes", true) == 0)
                                         ConfiguationSettings.IS_RMS_SHARED = true;
 
                                 }
@@ -232,7 +232,7 @@ namespace com.welteno.gallero
                                 {
                                     // The saved version is replaced only when field 31804 is
                                     // present. Otherwise the earlier value is kept.
-                                    PRI_sSavedVersion = oMnm.OMgetDataString(31804);
+                                    PRI_sSavedVersion = oMnm.OMgetDataString(31804, 0);
                                 }
 
                                 break;
@@ -273,7 +273,7 @@ namespace com.welteno.gallero
             try
             {
                 if (oMnm != null && oMnm.OMgetFieldCount(32760) > 0)
-                    RestartAsync(oMnm.OMgetDataString(32760), bAdmin, bSyncOnce);
+                    RestartAsync(oMnm.OMgetDataString(32760, 0), bAdmin, bSyncOnce);
                 else
                     RestartAsync(null, bAdmin, bSyncOnce);
 
@@ -389,7 +389,7 @@ namespace com.welteno.gallero
             try
             {
                 if (oMnm != null && oMnm.OMgetFieldCount(32760) > 0)
-                    ApplicationExitAndRestartAsync(oMnm.OMgetDataString(32760), bAdmin, bSyncOnce);
+                    ApplicationExitAndRestartAsync(oMnm.OMgetDataString(32760, 0), bAdmin, bSyncOnce);
                 else
                     ApplicationExitAndRestartAsync(null, bAdmin, bSyncOnce);
 
@@ -618,15 +618,15 @@ namespace com.welteno.gallero
             try
             {
                 if (bReceiptTime && oMnm.OMgetFieldCount(12031) > 0 && oMnm.OMgetFieldCount(12010) > 0)
-                    return AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(50100));
+                    return AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(50100, 0));
                 if (oMnm.OMgetFieldCount(10327) > 0 && oMnm.OMgetFieldCount(10326) > 0)
-                    return AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(50100));
+                    return AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(50100, 0));
                 if (oMnm.OMgetFieldCount(49269) > 0 && oMnm.OMgetFieldCount(49268) > 0)
-                    return AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(50100));
+                    return AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(50100, 0));
                 if (oMnm.OMgetFieldCount(10320) > 0 && oMnm.OMgetFieldCount(10319) > 0)
-                    return AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(50100));
+                    return AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(50100, 0));
                 if (oMnm.OMgetFieldCount(10310) > 0 && oMnm.OMgetFieldCount(10309) > 0)
-                    return AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(50100));
+                    return AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(50100, 0));
 
                 return string.Empty;
             }

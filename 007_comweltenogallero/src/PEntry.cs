@@ -21,7 +21,7 @@ namespace com.welteno.gallero
         private string PRI_sToken;
         private AuthoredObject PRI_oAuthored;
 
-        public PEntry(AuthoredObject oAuthored, string sToken)
+        public PEntry(AuthoredObject oAuthored, string sToken = null)
         {
             try
             {

@@ -144,7 +144,7 @@ namespace com.welteno.gallero
                 PRI_oGrid.ReadOnly = true;
                 PRI_oGrid.Dock = DockStyle.Fill;
                 PRI_oGrid.SortedColumns.Clear();
-                PRI_oGrid.SortedColumns.Add(PRI_oGrid.Columns["Symbol"], true);
+                PRI_oGrid.SortedColumns.Add(PRI_oGrid.Columns["Symbol"]);
                 PRI_oGrid.Init();
                 PRI_oPnlGrid.Controls.Add(PRI_oGrid);
                 AddToGrids(PRI_oGrid);

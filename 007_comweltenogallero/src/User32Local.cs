@@ -34,8 +34,11 @@ namespace com.welteno.gallero
         [DllImport("uxtheme.dll", CharSet = CharSet.Unicode)]
         public static extern int IsThemeActive();
 
+        public const int SND_ASYNC = 0x0001;
+        public const int SND_FILENAME = 0x00020000;
+
         [DllImport("winmm.dll")]
-        public static extern IntPtr PlaySound(string sName, int hmod, int flags);
+        public static extern IntPtr PlaySound(string sName, int hmod, uint flags);
 
         [DllImport("user32.dll")]
         public static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
