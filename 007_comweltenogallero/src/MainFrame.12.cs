@@ -299,7 +299,7 @@ namespace com.welteno.gallero
 				MarketRecord oRec;
 				if (AppMain.PUB_oMarketStore.Contains(sToken, out oRec))
 				{
-					return oRec.Get(MarketRecord.FID.PRODUCT_SYMBOL) + AppMain.PUB_oGlobalOptions.SymbolSeparator + oRec.Get(MarketRecord.FID.EXCHANGE);
+					return oRec.Get(MarketDataPositions.SYMBOL) + AppMain.PUB_oGlobalOptions.SymbolSeparator + oRec.Get(MarketDataPositions.EXCHANGE);
 				}
 
 				return null;
