@@ -17,6 +17,19 @@ namespace com.welteno.gallero
         public int showCmd;
         public Point ptMinPosition;
         public Point ptMaxPosition;
-        public Rect rcNormalPosition;
+        public RECT rcNormalPosition;
+
+        /// <summary>
+        /// Win32 RECT: edges in pixels.
+        /// </summary>
+        [Serializable]
+        [StructLayout(LayoutKind.Sequential)]
+        public struct RECT
+        {
+            public int left;
+            public int top;
+            public int right;
+            public int bottom;
+        }
     }
 }
