@@ -562,6 +562,11 @@ namespace com.prideren.omne.om
       return sData;
     } //OMgetDataString
 
+    public virtual String OMgetDataString (int iField)
+    {
+      return OMgetDataString(iField, 0);
+    }
+
     public virtual OMByteBuffer OMgetDataItem (int iField, int iIndex)
     {
       OMField oField = null;
