@@ -834,7 +834,7 @@ namespace com.prideren.omne.omnechannel
 					OMMessage oMsg = oNm.OMwriteMsg();
 					long lLen = oMsg.OMgetMsgLen();
 					
-					PRO_oVerse.OMsendMessage(PRO_sCurTransport, oMsg);
+					PRO_oVerse.OMqueueMessage(PRO_sCurTransport, oMsg);
 					
 					if (PRO_bBroadcast) {
 						PRO_oVerse.OMsendBroadcastMessage(oMsg);
@@ -912,7 +912,7 @@ namespace com.prideren.omne.omnechannel
 					throw OMErrors.OMcreate(11, this, "sendRawMsg");
 				}
 				
-				PRO_oVerse.OMsendMessage(PRO_sCurTransport, oMsg);
+				PRO_oVerse.OMqueueMessage(PRO_sCurTransport, oMsg);
 				
 				if (PRO_bBroadcast) {
 					PRO_oVerse.OMsendBroadcastMessage(oMsg);

@@ -43,7 +43,7 @@ internal class LoginTrap : WatchCb
             watchRq = (OMRequest)_oOse.PRO_oWatchRqs[sKey];
             if (watchRq != null)
             {
-                if (watchRq.OMconsume(oNm))
+                if (watchRq == oWatch.getRqObj())
                 {
                     if (watchRq.OMisDone())
                     {
