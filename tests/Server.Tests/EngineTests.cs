@@ -117,7 +117,8 @@ namespace Server.Tests
                 {
                     System.Threading.Thread.Sleep(20);
                 }
-                // the login as an image watch: addLoginWatch's LoginTrap does not hand the image on yet
+                // the login as a plain image watch once the channel is open (007's way, addLoginWatch
+                // before start, is tested in OmneStreamEngine.Tests)
                 oEngine.addWatch(oLogin, new string[] { "demo", sPwd }, WatchInfo.WATCH_IMAGE, oSeen, "Login_Order", false, true);
 
                 var t = oSeen.Next("Login_Order");
