@@ -1178,6 +1178,11 @@ namespace com.welteno.gallero
             // 
             this.PRI_oTmTime.Tick += new System.EventHandler(this.TmTimeTick);
             // 
+            // PRI_oCSVTmTickTimer
+            // 
+            this.PRI_oCSVTmTickTimer.Interval = 1000;
+            this.PRI_oCSVTmTickTimer.Tick += new System.EventHandler(this.CSVTmTickTimerTick);
+            // 
             // PRI_oTip
             // 
             this.PRI_oTip.ShowAlways = true;
@@ -1397,7 +1402,7 @@ namespace com.welteno.gallero
         private bool PRI_bContained;
         private bool PRI_bSvFullScreen;
         private int PRI_iSvFScreenIndex;
-        private bool PRI_bRemovable;
+        private bool PRI_bRemovable = true;
         private List<GridEx> PRI_oGrids = new List<GridEx>();
         private GridEx PRI_oFxGrid;
         protected bool PRI_bWatchRemoved;
@@ -1418,14 +1423,15 @@ namespace com.welteno.gallero
         private WindowPlacement PRI_oWndPlacement;
         private System.Drawing.Size PRI_oSvSize;
         private bool PRI_bSnapped;
-        private int PRI_iPauseStreamId;
+        private int PRI_iPauseStreamId = -1;
         private string PRI_sTime;
         protected System.Windows.Forms.StatusBarPanel PRI_oSbpHIS;
         protected int PRI_iLEDWidthOrg;
         private bool PRI_bInfo;
         private int PRI_iInfo;
-        private string PRI_sInfo;
+        private string PRI_sInfo = string.Empty;
         protected string PRI_sWindowCount;
         private TabContainer PRI_oContainerForm;
+        private string PRI_sThisKey;
     }
 }

@@ -1502,5 +1502,399 @@ namespace com.welteno.gallero
             }
         }
 
+        /// <summary>
+        /// Windows whose timed CSV export may run by tick set this in their constructor items.
+        /// </summary>
+        protected bool AutoSaveAvailable
+        {
+            get { return PRI_bCSVTmTickAvailable; }
+            set { PRI_bCSVTmTickAvailable = value; }
+        }
+
+        /// <summary>
+        /// Runs once a second while the timed export by tick is on; the file is written every
+        /// PRI_iCSVTmTickPeriod seconds.
+        /// </summary>
+        void CSVTmTickTimerTick(Object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                if (++PRI_iCSVTmTickPeriodCurr >= PRI_iCSVTmTickPeriod)
+                {
+                    PRI_iCSVTmTickPeriodCurr = 0;
+                    ExportAsCSVTm();
+                }
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        /// <summary>
+        /// Shown for a window that is not saved yet: opens the save dialog with the window's name.
+        /// </summary>
+        protected virtual void MnuSaveThisClick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                SaveWindowAs();
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        void MnuHideBannerClick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                ToggleBanner();
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        /// <summary>
+        /// Hides or shows the header panel; GetHideBanner reports the state for the saved window.
+        /// </summary>
+        public void ToggleBanner()
+        {
+            try
+            {
+                PRI_bHideBanner = !PRI_bHideBanner;
+                Header = !PRI_bHideBanner;
+                PRI_oMnuHideBanner.Checked = PRI_bHideBanner;
+                PRI_oMnuHideBanner2.Checked = PRI_bHideBanner;
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        void MnuOnTopClick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                ToggleOnTop();
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        public void ToggleOnTop()
+        {
+            try
+            {
+                TopMost = !TopMost;
+                PRI_oMnuOnTop.Checked = TopMost;
+                PRI_oMnuOnTop2.Checked = TopMost;
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        void MnuSeparatorsClick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                SetSeparators();
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        /// <summary>
+        /// Switches the thousands separators in volumes; windows that show volumes redraw them
+        /// in their override.
+        /// </summary>
+        protected virtual void SetSeparators()
+        {
+            try
+            {
+                PRI_bSeparators = !PRI_bSeparators;
+                PRI_oMnuSeparators1.Checked = PRI_bSeparators;
+                PRI_oMnuSeparators2.Checked = PRI_bSeparators;
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        /// <summary>
+        /// Shows the market mode label in the status strip; the windows that trade a market fill it.
+        /// </summary>
+        protected virtual void AddMarketModeStatus()
+        {
+            try
+            {
+                PRI_oTsMode.Visible = true;
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        protected virtual void ShowDisabledInDebugMode()
+        {
+        }
+
+        void MnuLiveSpreadsheetClick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                Spreadsheet.ShowSpreadsheet(GetActiveGrid(), PRI_oFxGrid, GetWindowName(), true, false, null, this as TimeBars);
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        void MnuLiveSpreadsheetCrossRefClick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                Spreadsheet.ShowSpreadsheet(GetActiveGrid(), PRI_oFxGrid, GetWindowName(), true, true, null, this as TimeBars);
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        void MnuOpenSavedSpreadsheetClick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                Spreadsheet.ShowSpreadsheet(GetActiveGrid(), PRI_oFxGrid, GetWindowName(), false, false, null, this as TimeBars);
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        /// <summary>
+        /// Pausing is shared by every grid; OnPauseStreaming updates the menu checks.
+        /// </summary>
+        void MnuPauseStreamingClick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                GridEx.PauseStreaming = !GridEx.PauseStreaming;
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        void MnuSyncTimeClick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                MainFrame.SyncTime(true);
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        /// <summary>
+        /// A double click on the header maximizes the window or restores it, as on a caption.
+        /// </summary>
+        void PnlHeaderDblClick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                WindowState = WindowState == FormWindowState.Maximized ? FormWindowState.Normal : FormWindowState.Maximized;
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        /// <summary>
+        /// Tag holds an index into AppMain.PUB_oLEDs, set by OnStatusChange.
+        /// </summary>
+        void LblStatusPaint(object oSender, PaintEventArgs oArgs)
+        {
+            try
+            {
+                ToolStripStatusLabel oLabel = oSender as ToolStripStatusLabel;
+                if (oLabel == PRI_oTsInd)
+                    DividerPaint(oLabel, oArgs.Graphics);
+                if (oLabel.Tag != null)
+                    oArgs.Graphics.DrawImage(AppMain.PUB_oLEDs[(int)oLabel.Tag], 0, 0, 16, 16);
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        /// <summary>
+        /// A pending info text replaces the logos, which are drawn centred when they fit.
+        /// </summary>
+        void StatusBar_InfoPaint(object oSender, PaintEventArgs oArgs)
+        {
+            try
+            {
+                ToolStripStatusLabel oLabel = oSender as ToolStripStatusLabel;
+                if (PRI_sInfo.Length > 0)
+                {
+                    oArgs.Graphics.DrawString(PRI_sInfo, PRI_oTs.Font, new SolidBrush(PRI_oTs.ForeColor), new Point(4, 0));
+                    return;
+                }
+                if (PRI_oBmOmne == null || PRI_oBmWelteno == null || oLabel.Width < PRI_oBmOmne.Width + PRI_oBmWelteno.Width + 20)
+                    return;
+                int iLeft = (int)((oLabel.Width / 2.0) - ((PRI_oBmWelteno.Width + PRI_oBmOmne.Width + 8) / 2.0));
+                oArgs.Graphics.DrawImage(PRI_oBmWelteno, iLeft, 1, PRI_oBmWelteno.Width, PRI_oBmWelteno.Height);
+                oArgs.Graphics.DrawImage(PRI_oBmOmne, iLeft + PRI_oBmWelteno.Width + 8, 1, PRI_oBmOmne.Width, PRI_oBmOmne.Height);
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        void StatusBar_TimePaint(object oSender, PaintEventArgs oArgs)
+        {
+            try
+            {
+                ToolStripStatusLabel oLabel = oSender as ToolStripStatusLabel;
+                StringFormat oFormat = new StringFormat();
+                oFormat.FormatFlags = StringFormatFlags.NoWrap;
+                oFormat.LineAlignment = StringAlignment.Center;
+                oFormat.Alignment = StringAlignment.Far;
+                oArgs.Graphics.DrawString(PRI_sTime, oLabel.Font, new SolidBrush(oLabel.ForeColor), new Rectangle(0, 0, oLabel.Width, oLabel.Height), oFormat);
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        /// <summary>
+        /// A right click on the time offers to sync the clock with the server.
+        /// </summary>
+        void TsTimeMouseDown(object oSender, MouseEventArgs oArgs)
+        {
+            try
+            {
+                if (oArgs.Button == MouseButtons.Right)
+                    PRI_oMnuSync.Show(PRI_oTs, PRI_oTs.PointToClient(Control.MousePosition));
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        void TsTimeMouseEnter(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                AppMain.ShowToolTip(PRI_oTip, PRI_oTs, PRI_oTsTime.ToolTipText);
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        /// <summary>
+        /// Started once in FrmLoad: shows the time at once instead of at the next OnTime.
+        /// </summary>
+        void TmTimeTick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                PRI_oTmTime.Enabled = false;
+                OnTime(AppMain.PUB_oOmneConn.GetTime(), DateTime.Now.Second);
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        private const int MF_STRING = 0x0;
+        private const int MF_CHECKED = 0x8;
+        private const int MF_SEPARATOR = 0x800;
+        private const int SYS_MENU_FIRST_ID = 0x100;
+
+        /// <summary>
+        /// Rebuilds the system menu from the tool menu's visible items; WndProc performs the click
+        /// of the item whose id comes with WM_SYSCOMMAND.
+        /// </summary>
+        protected void RedoSysMenu()
+        {
+            try
+            {
+                PRI_oMenuItems.Clear();
+                PRI_iPauseStreamId = -1;
+                SysMenu.GetSystemMenu(Handle, true);
+                IntPtr hMenu = SysMenu.GetSystemMenu(Handle, false);
+                if (hMenu == IntPtr.Zero)
+                    return;
+                SysMenu.AppendMenu(hMenu, MF_SEPARATOR, IntPtr.Zero, null);
+                int iId = SYS_MENU_FIRST_ID;
+                AddToSysMenu(hMenu, PRI_oMnuTool.MenuItems, ref iId);
+                OnPauseStreaming();
+            }
+            catch (Exception oExc)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oExc);
+            }
+        }
+
+        private void AddToSysMenu(IntPtr hMenu, Menu.MenuItemCollection oItems, ref int iId)
+        {
+            foreach (MenuItem oItem in oItems)
+            {
+                if (!oItem.Visible)
+                    continue;
+                if (oItem.Text == "-")
+                {
+                    SysMenu.AppendMenu(hMenu, MF_SEPARATOR, IntPtr.Zero, null);
+                    continue;
+                }
+                if (oItem.MenuItems.Count > 0)
+                {
+                    AddToSysMenu(hMenu, oItem.MenuItems, ref iId);
+                    continue;
+                }
+                SysMenu.AppendMenu(hMenu, oItem.Checked ? MF_CHECKED : MF_STRING, (IntPtr)iId, oItem.Text);
+                PRI_oMenuItems[iId] = oItem;
+                if (oItem == PRI_oMnuPauseStreaming2)
+                    PRI_iPauseStreamId = iId;
+                // The low four bits of a system command are the system's own.
+                iId += 16;
+            }
+        }
+
+        /// <summary>
+        /// The tool menu merged under "Header" in the caption menu of an attached window.
+        /// </summary>
+        protected virtual ContextMenu GetMenuItemsOld()
+        {
+            return PRI_oMnuTool;
+        }
     }
 }

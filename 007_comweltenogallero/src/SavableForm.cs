@@ -11,6 +11,153 @@ namespace com.welteno.gallero
 {
 	public partial class SavableForm : KeyForm, IAppWindow, IUpdateSettings
 	{
+		#region Constructor
+		public SavableForm()
+		{
+			try
+			{
+				InitializeComponent();
+				ShowHideSbpDiv();
+				AdjustStatusBar();
+				InitTs();
+				CalcStatusBarLEDWidth();
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
+		}
+
+		/// <summary>
+		/// Setup every window's constructors run right after their own InitializeComponent.
+		/// </summary>
+		protected virtual void CommonConstructorItems(bool? bAttached = null)
+		{
+			try
+			{
+				SetAttachedDetachedOverride(bAttached);
+				LoadIcons();
+				RefitAllBGs();
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
+		}
+
+		/// <summary>
+		/// A null bAttached leaves the choice to the saved data and the global options.
+		/// </summary>
+		protected void SetAttachedDetachedOverride(bool? bAttached)
+		{
+			PRI_bAttachDetach_Override = bAttached;
+		}
+
+		private void FrmLoad(object oSender, EventArgs oArgs)
+		{
+			FrmLoad();
+			RedoSysMenu();
+		}
+		#endregion
+		#region Properties
+		public event EventHandler OnFullScreenChanged;
+
+		public bool Attached
+		{
+			get { return PRI_bAttached; }
+			set { PRI_bAttached = value; }
+		}
+
+		/// <summary>
+		/// True while the window is hosted in a tab of a TabContainer.
+		/// </summary>
+		public bool Contained
+		{
+			get { return PRI_bContained; }
+			set { PRI_bContained = value; }
+		}
+
+		public TabContainer ContainerForm
+		{
+			get { return PRI_oContainerForm; }
+			set { PRI_oContainerForm = value; }
+		}
+
+		public bool Removable
+		{
+			get { return PRI_bRemovable; }
+			set { PRI_bRemovable = value; }
+		}
+
+		public virtual string Title
+		{
+			get { return PRI_sTitle; }
+		}
+
+		public bool TitleUserDefined
+		{
+			get { return PRI_bTitleUserDefined; }
+		}
+
+		public bool FullScreen
+		{
+			get { return PRI_bFullScreen; }
+		}
+
+		public int FullScreenIndex
+		{
+			get { return PRI_iFScreenIndex; }
+		}
+
+		public string ThisKey
+		{
+			get { return PRI_sThisKey; }
+			set { PRI_sThisKey = value; }
+		}
+
+		/// <summary>
+		/// Windows that must not be written to the saved workspace return true.
+		/// </summary>
+		public virtual bool DoNotSave()
+		{
+			return false;
+		}
+
+		public virtual List<GridEx> GetGrids()
+		{
+			return PRI_oGrids;
+		}
+
+		/// <summary>
+		/// The grid that has the focus, else the first grid, else null.
+		/// </summary>
+		public virtual GridEx GetActiveGrid()
+		{
+			return GetFocusedGrid();
+		}
+
+		protected void SetFxGrid(GridEx oGrid)
+		{
+			PRI_oFxGrid = oGrid;
+		}
+
+		public virtual void StatusBar(bool bVisible)
+		{
+			try
+			{
+				PRI_oTs.Visible = bVisible;
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
+		}
+
+		private StatusBarPanel DivAbs
+		{
+			get { return PRI_oSbpDivAbs != null ? PRI_oSbpDivAbs : PRI_oSbpDiv; }
+		}
+		#endregion
 		#region virtual calls overriden
 		public virtual void FrmLoad()
 		{
