@@ -32,6 +32,54 @@ namespace com.welteno.gallero
             }
         }
 
+        /// <summary>
+        /// Polled mode: the board is refreshed on PRI_oGoodTimer's ticks at the poll frequency.
+        /// </summary>
+        public void StartTimer()
+        {
+            try
+            {
+                PRI_bTiedToTimer = true;
+                PRI_oGoodTimer.Interval = AppMain.PUB_oGlobalOptions.PollFrequency;
+                PRI_oGoodTimer.Enabled = true;
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        private void TmTick(object oSender, EventArgs oArgs)
+        {
+            HandleTimer();
+        }
+
+        /// <summary>
+        /// Shows the latest market data of every contract on the board.
+        /// </summary>
+        public void HandleTimer()
+        {
+            try
+            {
+                MarketRecord oMktData;
+                foreach (System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<CellRow>> oKVP in PUB_oTagList)
+                {
+                    if (!AppMain.PUB_oMarketStore.Contains(oKVP.Key, out oMktData))
+                    {
+                        continue;
+                    }
+                    foreach (CellRow oRow in oKVP.Value)
+                    {
+                        UpdateRow(oKVP.Key, oMktData, oRow);
+                    }
+                }
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
         public void UpdateTimer()
         {
             try

@@ -1037,6 +1037,33 @@ namespace com.welteno.gallero
 		}
 
 		/// <summary>
+		/// The name offered when the window is saved for streaming.
+		/// </summary>
+		protected virtual string GetStreamName()
+		{
+			return GetWindowNameCover() + " Stream";
+		}
+
+		/// <summary>
+		/// Stores the window's data (its current data when oSvData is null) in the user settings;
+		/// OnGetSettings writes them back once they arrive.
+		/// </summary>
+		protected void SaveWindowToSettings(SvWindowData oSvData)
+		{
+			try
+			{
+				SoloContext oContext = new SoloContext();
+				oContext.WhatToDo = WhatToDo.Save;
+				oContext.WindowData = oSvData != null ? oSvData : MainFrame.GetSvWindowData(this);
+				PRI_oSaveSettingsSolo.GetUserSettings(oContext);
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
+		}
+
+		/// <summary>
 		/// Save the current window with the previous key.
 		/// </summary>
 		public void SaveSvWindow()

@@ -153,9 +153,52 @@ namespace com.welteno.gallero
 			}
 		}
 
-		private StatusBarPanel DivAbs
+		protected StatusBarPanel DivAbs
 		{
 			get { return PRI_oSbpDivAbs != null ? PRI_oSbpDivAbs : PRI_oSbpDiv; }
+		}
+
+		/// <summary>
+		/// Text shown in the status strip's info label in place of the logos. A window that set
+		/// up its info panel keeps the text until it sets null; on the others it clears after
+		/// about three seconds (OnTime).
+		/// </summary>
+		public string InfoText
+		{
+			get { return PRI_sInfo; }
+			set
+			{
+				PRI_sInfo = value == null ? string.Empty : value;
+				PRI_iInfo = 0;
+				PRI_oTsInfo.Invalidate();
+			}
+		}
+
+		protected void SetInfoPanel()
+		{
+			PRI_bInfo = true;
+		}
+
+		protected Color GetMarketModeColorColor(string sMode)
+		{
+			return EquityOptions.GetMarketModeColor(sMode);
+		}
+
+		/// <summary>
+		/// Draws a 1-pixel line along the label's right edge in the strip's divider colour.
+		/// </summary>
+		protected void DividerPaint(ToolStripStatusLabel oLabel, Graphics oG)
+		{
+			try
+			{
+				if (PRI_oTs.DividerColor == Color.Empty) return;
+				if (oLabel.Width == 0 || oLabel.Height == 0) return;
+				oG.FillRectangle(new SolidBrush(PRI_oTs.DividerColor), new Rectangle(oLabel.Width - 1, 0, 1, oLabel.Height));
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
 		}
 		#endregion
 		#region virtual calls overriden

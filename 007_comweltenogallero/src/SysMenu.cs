@@ -149,6 +149,15 @@ namespace com.welteno.gallero
 			}
 			catch {}
 		}
+
+		/// <summary>
+		/// The uCheck values of CheckMenuItem for an item given by its command id.
+		/// </summary>
+		public enum eMenuItemState
+		{
+			Unchecked = 0x0,
+			Checked = 0x8
+		}
 	
 	} // class
 } // namespace

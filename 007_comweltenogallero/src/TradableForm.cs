@@ -1252,7 +1252,7 @@ namespace com.welteno.gallero
             }
         }
 
-        private void CbDurationCommitted(object oSender, EventArgs oArgs)
+        protected void CbDurationCommitted(object oSender, EventArgs oArgs)
         {
             try
             {
