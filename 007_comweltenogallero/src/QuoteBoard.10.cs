@@ -1028,6 +1028,413 @@ namespace com.welteno.gallero
 				AppMain.PUB_oCommonFuns.addToLog(oException);
 			}
 		}
+		private void MnuSellLimitClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				ShowEZOrder("L", (PRI_oGrid.CurrentRow as GridElement).Tag as string, false);
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuBuyMarketClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				ShowOneClickOrder("M", (PRI_oGrid.CurrentRow as GridElement).Tag as string, true, "Buy Market, Menu");
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuSellMarketClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				ShowOneClickOrder("M", (PRI_oGrid.CurrentRow as GridElement).Tag as string, false, "Sell Market, Menu");
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuCancelAllClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				PullAllWO("Menu");
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuCancelAllCloseClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				PullAllWOAndExitPos("Menu");
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuAOClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				TryAO();
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuPAClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				TryPA();
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuIBDashClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				TryIBDash();
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuOptionsClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				TryOptions();
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuTimeBarClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				TryChart();
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuMRVClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				TryRefData2();
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuClearClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				ClearRow();
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuTradeHistoryClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				MarketRecord oRecord;
+				string sToken = GetCurrentToken();
+				if (sToken != null && AppMain.PUB_oMarketStore.Contains(sToken, out oRecord))
+				{
+					new TradeHistory(oRecord.Get(1), oRecord.Get(0), null, Attached).Show();
+				}
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuOrderFlowClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				MarketRecord oRecord;
+				string sToken = GetCurrentToken();
+				if (sToken != null && AppMain.PUB_oMarketStore.Contains(sToken, out oRecord))
+				{
+					new OrderFlow(oRecord.Get(1), oRecord.Get(0), PRI_sAccKey, Attached).Show();
+				}
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuTradingSchClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				string sToken = GetCurrentToken();
+				if (sToken != null)
+				{
+					new TradingSchedule(sToken).Show();
+				}
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuCustomStrategiesClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				new Strategies(PRI_sAccKey, Attached).Show();
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuForeColorTextClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				PRI_oGrid.MnuForeColorTextClick(ref PRI_oUserData2);
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuBackColorTextClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				PRI_oGrid.MnuBackColorTextClick(ref PRI_oUserData2);
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuResetColForeColorClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				PRI_oGrid.MnuResetColForeColorClick(ref PRI_oUserData2);
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private void MnuResetColBackColorClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				PRI_oGrid.MnuResetColBackColorClick(ref PRI_oUserData2);
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		/// <summary>
+		/// The check follows the separators flag, and every row is redrawn with it.
+		/// </summary>
+		private void MnuSepVolClick(object oSender, EventArgs oArgs)
+		{
+			try
+			{
+				SetSeparators();
+				PRI_oMnuShowSepVol.Checked = PRI_bSeparators;
+				HandleTimer();
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+			}
+		}
+		private bool TryAO()
+		{
+			try
+			{
+				new ActualOrders(PRI_sAccKey, Attached).Show();
+				return true;
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// With an account set, the position of the current contract is preselected.
+		/// </summary>
+		private bool TryPA()
+		{
+			try
+			{
+				PerformanceAnalysis oPA = new PerformanceAnalysis(Attached);
+				string sToken = GetCurrentToken();
+				if (PRI_sAccKey != null && sToken != null)
+				{
+					oPA.SetSelectablePosition(PRI_sAccKey + sToken);
+				}
+				oPA.Show();
+				return true;
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// The dashboard of the board's account, else of the logged-in user's IB.
+		/// </summary>
+		private bool TryIBDash()
+		{
+			try
+			{
+				string sIBID;
+				if (PRI_sAccKey != null)
+				{
+					sIBID = MainFrame.getAccountField(PRI_sAccKey, 6);
+				}
+				else
+				{
+					sIBID = AppMain.PUB_oLoginDetails.sIBID;
+				}
+				IBDash oIBDash = new IBDash(sIBID, Attached);
+				if (PRI_sAccKey != null)
+				{
+					oIBDash.SetAccountSelection(PRI_sAccKey);
+				}
+				oIBDash.Show();
+				return true;
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// The options board of the current contract's underlying (field 81 when present, with the
+		/// expiry in field 65).
+		/// </summary>
+		private bool TryOptions()
+		{
+			try
+			{
+				string sUndSymbol = string.Empty;
+				string sSymbol = string.Empty;
+				string sExpiry = null;
+				MarketRecord oRecord;
+				string sToken = GetCurrentToken();
+				if (sToken != null && AppMain.PUB_oMarketStore.Contains(sToken, out oRecord))
+				{
+					sUndSymbol = oRecord.Get(81);
+					if (sUndSymbol.Length == 0)
+					{
+						sUndSymbol = oRecord.Get(1);
+					}
+					else
+					{
+						sExpiry = oRecord.Get(65);
+					}
+					sSymbol = oRecord.Get(0);
+				}
+				EquityOptions oMain = new EquityOptions(sUndSymbol + AppMain.PUB_oGlobalOptions.SymbolSeparator.ToString() + sSymbol, PRI_sAccKey, Attached);
+				oMain.SetExpiry(sExpiry);
+				oMain.Show();
+				return true;
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// False when no contract is current, so Ctrl+H goes on to the base handling.
+		/// </summary>
+		private bool TryChart()
+		{
+			try
+			{
+				string sToken = GetCurrentToken();
+				if (sToken == null)
+				{
+					return false;
+				}
+				return AppMain.PUB_oMainFrame.ShowTimeBar(sToken, PRI_sAccKey, Attached);
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// A market order at once for the row's contract, through the same send-or-ticket split as
+		/// the other order paths; sMethod names the source in the log.
+		/// </summary>
+		private bool ShowOneClickOrder(string sOrderType, string sToken, bool bIsBuy, string sMethod)
+		{
+			try
+			{
+				if (sToken == null || sToken == "Invalid Symbol..")
+				{
+					return false;
+				}
+				if (PRI_oCbAccounts.SelectedItem == null || PRI_sAccKey == null)
+				{
+					AppMain.pMessage("Select an Account");
+					PRI_oCbAccounts.Select();
+					PRI_oCbAccounts.Focus();
+					return false;
+				}
+				OmneConnDetails.LogIfEnabled(GetWindowName() + ", " + sMethod);
+				ShowConfirmOrder(sOrderType, string.Empty, GetRealToken(sToken, null), bIsBuy);
+				return true;
+			}
+			catch (Exception oException)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oException);
+				return true;
+			}
+		}
+
 		/// <summary>
 		/// Get the current market price
 		/// </summary>

@@ -42,7 +42,7 @@ namespace com.welteno.gallero
                         {
                             this.RemoveFromTagList(row.Tag as string, row);
                         }
-                        this.ClearRow(row as CustomValueRow, false);
+                        ClearRow(row as CustomValueRow, false);
                     }
                 }
                 if (row == null)
@@ -328,7 +328,7 @@ namespace com.welteno.gallero
                     valueRow = row as CustomValueRow;
                     if (valueRow != null)
                     {
-                        this.ClearRow(valueRow, true);
+                        ClearRow(valueRow, true);
                     }
                     else
                     {
@@ -603,7 +603,7 @@ namespace com.welteno.gallero
                     }
                     // -1 as the max-show quantity means none. A value is passed only when that
                     // option is both visible and checked.
-                    AppMain.PUB_oConfirmOrder.initialize(orderType, this.GetRealToken(sToken, null), this.PRI_oNmQty.Value, (this.PRI_oChkMaxShowQty.Visible && this.PRI_oChkMaxShowQty.Checked) ? this.PRI_oNmMaxShowQty.Value : decimal.MinusOne, decimal.MinusOne, false, price, this.PRI_sAccKey, this.PRI_oCbDuration.Text, bIsBuy, false, this.GetVenueFromToken(sToken), this.GetRoute(), false, null, decimal.Zero, this.GetWindowName());
+                    AppMain.PUB_oConfirmOrder.initialize(orderType, GetRealToken(sToken, null), this.PRI_oNmQty.Value, (this.PRI_oChkMaxShowQty.Visible && this.PRI_oChkMaxShowQty.Checked) ? this.PRI_oNmMaxShowQty.Value : decimal.MinusOne, decimal.MinusOne, false, price, this.PRI_sAccKey, this.PRI_oCbDuration.Text, bIsBuy, false, this.GetVenueFromToken(sToken), this.GetRoute(), false, null, decimal.Zero, this.GetWindowName());
                     if (this.PRI_oChkUserTag.Checked)
                     {
                         AppMain.PUB_oConfirmOrder.SetUserTag(this.PRI_oCbUserTag.Text);
@@ -679,7 +679,7 @@ namespace com.welteno.gallero
                 {
                     placeOrder.ManualPrice = true;
                 }
-                placeOrder.Initialize(this.PRI_sAccKey, sOrderType, this.GetRealToken(sToken, null), this.PRI_oNmQty.Value, (this.PRI_oChkMaxShowQty.Visible && this.PRI_oChkMaxShowQty.Checked) ? this.PRI_oNmMaxShowQty.Value : decimal.MinusOne, decimal.MinusOne, false, sPrice, null, this.PRI_oCbDuration.Text, this.GetRoute(), IsBuy, false, false, null, null, null, null, null, null, this.GetVenueFromToken(sToken), this.GetWindowName(), this.TopMost);
+                placeOrder.Initialize(this.PRI_sAccKey, sOrderType, GetRealToken(sToken, null), this.PRI_oNmQty.Value, (this.PRI_oChkMaxShowQty.Visible && this.PRI_oChkMaxShowQty.Checked) ? this.PRI_oNmMaxShowQty.Value : decimal.MinusOne, decimal.MinusOne, false, sPrice, null, this.PRI_oCbDuration.Text, this.GetRoute(), IsBuy, false, false, null, null, null, null, null, null, this.GetVenueFromToken(sToken), this.GetWindowName(), this.TopMost);
                 placeOrder.SetOneAccountOnly(this.PRI_sAccKey, this.PRI_oCbAccounts.SelectedItem as string, true);
                 placeOrder.SetupForUnpatendedOB();
                 if (this.PRI_oChkUserTag.Checked)

@@ -12,6 +12,247 @@ namespace com.welteno.gallero
 {
     public partial class QuoteBoard : TradableForm, com.prideren.omne.ose.RqCb, INotification, ISavable, IUpdateSettings, IGridColumnResizable, IQBNotify
     {
+        /// <summary>
+        /// Market field of the "Open Price" column, and the offset several layout values share.
+        /// </summary>
+        private const int BIDDELTA = 10;
+        private int GDHLASTPRICE;
+        private int GDHLASTSIZE;
+        private int GDHNETCHANGE;
+        private int GDHPCCHANGE;
+        private int GDHTICKCHANGE;
+        private int GDHTOTALVOL;
+        private int GDHMSGPERSEC;
+        private int GDHUIDELTA;
+
+        public QuoteBoard()
+        {
+            try
+            {
+                InitializeComponent();
+                CommonConstructorItems();
+                PopulateAccount();
+                InitGrid();
+                SvWindowData oData = AppMain.GetWindowModel(GetType());
+                if (oData != null)
+                {
+                    ApplyWindowData(oData, false);
+                }
+                else
+                {
+                    SetDefaultParent();
+                }
+                PUB_iInstanceCount++;
+                SetWindowCount(PUB_iInstanceCount.ToString());
+                SetWindowText();
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        public QuoteBoard(bool bAttached) : this()
+        {
+            HandleInheritedParent(bAttached);
+        }
+
+        /// <summary>
+        /// An empty key leaves the account PopulateAccount selected.
+        /// </summary>
+        public QuoteBoard(string sAccKey, bool bIsMdiChild) : this()
+        {
+            try
+            {
+                HandleInheritedParent(bIsMdiChild);
+                if (!MainFrame.IsEmpty(sAccKey))
+                {
+                    SelectAccount(sAccKey);
+                }
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        public QuoteBoard(SvWindowData oSvData)
+        {
+            try
+            {
+                InitializeComponent();
+                CommonConstructorItems();
+                PopulateAccount();
+                InitGrid();
+                ApplyWindowData(oSvData, true);
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        public QuoteBoard(SvWindowData oSvData, bool? bAttached, string sSaveKey = null)
+        {
+            try
+            {
+                InitializeComponent();
+                CommonConstructorItems(bAttached);
+                PopulateAccount();
+                InitGrid();
+                ApplyWindowData(oSvData, true);
+                SetAsASavedWindow(sSaveKey, true);
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        public override string GetWindowName()
+        {
+            return "Quote Board";
+        }
+
+        protected override void CommonInit()
+        {
+            try
+            {
+                InitEvents();
+                PRI_iTotalCol = PRI_oGrid.Columns.Count;
+                base.CommonInit();
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        /// <summary>
+        /// CommonInit wires the grid first; the column indexes are resolved before the board
+        /// registers with the stores, so they are set before any update arrives.
+        /// </summary>
+        private void FrmLoad(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                CommonInit();
+                PRI_oSymbolFinder = new SymbolFinder(true);
+                PRI_oSymbolFinder.OnSymbolSearch += new SymbolFinder.SymbolSearchHandler(OnSymbolSearch);
+                MarkAccess();
+                SetMenuItemShortcuts();
+                PRI_oGrid.CurrentRowChanged += new EventHandler(GdCurrentRowChanged);
+                EntitlementInfo.OnEntitlementAdded += new EntitlementInfo.EntitlementHandler(OnEntitlementAdded);
+                AppMain.PUB_oAccountStore.AddToNotifyList(this);
+                AppMain.PUB_oMarketStore.AddToNotifyList(this);
+                AppMain.PUB_oExchangeStore.AddToNotifyList(this);
+                if (AppMain.PUB_oGlobalOptions.Polled)
+                {
+                    StartTimer();
+                }
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        /// <summary>
+        /// Looks the columns up by header text; a missing column gives -1.
+        /// </summary>
+        private void MarkAccess()
+        {
+            try
+            {
+                GDHLASTPRICE = PRI_oGrid.Columns.IndexOf("Last Price");
+                GDHLASTSIZE = PRI_oGrid.Columns.IndexOf("Last Volume");
+                GDHNETCHANGE = PRI_oGrid.Columns.IndexOf("Net Change");
+                GDHPCCHANGE = PRI_oGrid.Columns.IndexOf("Percent Change");
+                GDHTICKCHANGE = PRI_oGrid.Columns.IndexOf("Net Tick Change");
+                GDHTOTALVOL = PRI_oGrid.Columns.IndexOf("Volume");
+                GDHMSGPERSEC = PRI_oGrid.Columns.IndexOf(StringTable.GDHMSGPERSEC);
+                GDHUIDELTA = PRI_oGrid.Columns.IndexOf(StringTable.GDHUIDELTA);
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        private void SetMenuItemShortcuts()
+        {
+            try
+            {
+                NewNewOrderBook.SetShortcut(PRI_oMnuBuyLimit, AppMain.PUB_oGlobalOptions.HotBuyLimEnabled, AppMain.PUB_oGlobalOptions.HotBuyLimKey);
+                NewNewOrderBook.SetShortcut(PRI_oMnuSellLimit, AppMain.PUB_oGlobalOptions.HotSellLimEnabled, AppMain.PUB_oGlobalOptions.HotSellLimKey);
+                NewNewOrderBook.SetShortcut(PRI_oMnuBuyMarket, AppMain.PUB_oGlobalOptions.HotBuyMktEnabled, AppMain.PUB_oGlobalOptions.HotBuyMktKey);
+                NewNewOrderBook.SetShortcut(PRI_oMnuSellMarket, AppMain.PUB_oGlobalOptions.HotSellMktEnabled, AppMain.PUB_oGlobalOptions.HotSellMktKey);
+                NewNewOrderBook.SetShortcut(PRI_oMnuCancelAll, AppMain.PUB_oGlobalOptions.HotCancelWOEnabled, AppMain.PUB_oGlobalOptions.HotCancelWOKey);
+                NewNewOrderBook.SetShortcut(PRI_oMnuCancelAndClose, AppMain.PUB_oGlobalOptions.HotCancelWOAndExitEnabled, AppMain.PUB_oGlobalOptions.HotCancelWOAndExitKey);
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        /// <summary>
+        /// The market mode cells are the grid font in bold, so they follow a change of font.
+        /// </summary>
+        private void Gd_FontChanged(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                foreach (Row oRow in PRI_oGrid.HeaderRows)
+                {
+                    ApplyFontToMarketMode(oRow);
+                }
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        /// <summary>
+        /// A newly entitled exchange may resolve rows whose symbol was not found before.
+        /// </summary>
+        private void OnEntitlementAdded(string sExchange)
+        {
+            try
+            {
+                foreach (Row oRow in PRI_oGrid.HeaderRows)
+                {
+                    CellRow oCellRow = oRow as CellRow;
+                    if (oCellRow != null && oCellRow.Tag as string == "Invalid Symbol..")
+                    {
+                        ReprocessSymbol(oCellRow);
+                    }
+                }
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        /// <summary>
+        /// Splits "symbol{separator}exchange". Returns true when the text is not such a pair.
+        /// </summary>
+        private static bool ProcessSymbolExchangePair(string sText, out string sSymbol, out string sExchange)
+        {
+            string[] asParts = MainFrame.Split(sText);
+            if (asParts.Length < 2 || asParts[0].Length == 0 || asParts[1].Length == 0)
+            {
+                sSymbol = null;
+                sExchange = null;
+                return true;
+            }
+            sSymbol = asParts[0];
+            sExchange = asParts[1];
+            return false;
+        }
+
         public void StopTimer()
         {
             try
