@@ -169,39 +169,39 @@ namespace com.welteno.gallero
                         // The cast to decimal is needed for NumericUpDown.Value, and the same
                         // range limit applies.
                         PRI_oNmHighLossTo.Value = (decimal)oDefGlobalOptions.HighLossTo;
-                        PRI_oNmModerateFrom.Value = oDefGlobalOptions.ModerateFrom;
-                        PRI_oNmModerateTo.Value = oDefGlobalOptions.ModerateTo;
-                        PRI_oNmProfitFrom.Value = oDefGlobalOptions.ProfitFrom;
+                        PRI_oNmModerateFrom.Value = (decimal)oDefGlobalOptions.ModerateFrom;
+                        PRI_oNmModerateTo.Value = (decimal)oDefGlobalOptions.ModerateTo;
+                        PRI_oNmProfitFrom.Value = (decimal)oDefGlobalOptions.ProfitFrom;
                         PRI_oTxtProfitTo.Text = oDefGlobalOptions.ProfitTo.ToString();
 
                         // The AB, NOV, AM and SM groups repeat the same six-value pattern as the
                         // plain group above, each with its own default set.
                         PRI_oTxtHighLossFromAB.Text = oDefGlobalOptions.HighLossFromAB.ToString();
                         PRI_oNmHighLossToAB.Value = (decimal)oDefGlobalOptions.HighLossToAB;
-                        PRI_oNmModerateFromAB.Value = oDefGlobalOptions.ModerateFromAB;
-                        PRI_oNmModerateToAB.Value = oDefGlobalOptions.ModerateToAB;
-                        PRI_oNmProfitFromAB.Value = oDefGlobalOptions.ProfitFromAB;
+                        PRI_oNmModerateFromAB.Value = (decimal)oDefGlobalOptions.ModerateFromAB;
+                        PRI_oNmModerateToAB.Value = (decimal)oDefGlobalOptions.ModerateToAB;
+                        PRI_oNmProfitFromAB.Value = (decimal)oDefGlobalOptions.ProfitFromAB;
                         PRI_oTxtProfitToAB.Text = oDefGlobalOptions.ProfitToAB.ToString();
 
                         PRI_oTxtHighLossFromNOV.Text = oDefGlobalOptions.HighLossFromNOV.ToString();
                         PRI_oNmHighLossToNOV.Value = (decimal)oDefGlobalOptions.HighLossToNOV;
-                        PRI_oNmModerateFromNOV.Value = oDefGlobalOptions.ModerateFromNOV;
-                        PRI_oNmModerateToNOV.Value = oDefGlobalOptions.ModerateToNOV;
-                        PRI_oNmProfitFromNOV.Value = oDefGlobalOptions.ProfitFromNOV;
+                        PRI_oNmModerateFromNOV.Value = (decimal)oDefGlobalOptions.ModerateFromNOV;
+                        PRI_oNmModerateToNOV.Value = (decimal)oDefGlobalOptions.ModerateToNOV;
+                        PRI_oNmProfitFromNOV.Value = (decimal)oDefGlobalOptions.ProfitFromNOV;
                         PRI_oTxtProfitToNOV.Text = oDefGlobalOptions.ProfitToNOV.ToString();
 
                         PRI_oTxtHighLossFromAM.Text = oDefGlobalOptions.HighLossFromAM.ToString();
                         PRI_oNmHighLossToAM.Value = (decimal)oDefGlobalOptions.HighLossToAM;
-                        PRI_oNmModerateFromAM.Value = oDefGlobalOptions.ModerateFromAM;
-                        PRI_oNmModerateToAM.Value = oDefGlobalOptions.ModerateToAM;
-                        PRI_oNmProfitFromAM.Value = oDefGlobalOptions.ProfitFromAM;
+                        PRI_oNmModerateFromAM.Value = (decimal)oDefGlobalOptions.ModerateFromAM;
+                        PRI_oNmModerateToAM.Value = (decimal)oDefGlobalOptions.ModerateToAM;
+                        PRI_oNmProfitFromAM.Value = (decimal)oDefGlobalOptions.ProfitFromAM;
                         PRI_oTxtProfitToAM.Text = oDefGlobalOptions.ProfitToAM.ToString();
 
                         PRI_oTxtHighLossFromSM.Text = oDefGlobalOptions.HighLossFromSM.ToString();
                         PRI_oNmHighLossToSM.Value = (decimal)oDefGlobalOptions.HighLossToSM;
-                        PRI_oNmModerateFromSM.Value = oDefGlobalOptions.ModerateFromSM;
-                        PRI_oNmModerateToSM.Value = oDefGlobalOptions.ModerateToSM;
-                        PRI_oNmProfitFromSM.Value = oDefGlobalOptions.ProfitFromSM;
+                        PRI_oNmModerateFromSM.Value = (decimal)oDefGlobalOptions.ModerateFromSM;
+                        PRI_oNmModerateToSM.Value = (decimal)oDefGlobalOptions.ModerateToSM;
+                        PRI_oNmProfitFromSM.Value = (decimal)oDefGlobalOptions.ProfitFromSM;
                         PRI_oTxtProfitToSM.Text = oDefGlobalOptions.ProfitToSM.ToString();
 
                         // Alert and warning levels are cast to decimal for the numeric controls. A
@@ -214,7 +214,7 @@ namespace com.welteno.gallero
                         PRI_oNmAlertPL.Value = (decimal)oDefGlobalOptions.AlertPL;
                         PRI_oNmWarningPL.Value = (decimal)oDefGlobalOptions.WarningPL;
 
-                        PRI_oNmFreq.Value = oDefGlobalOptions.Frequency;
+                        PRI_oNmFreq.Value = (decimal)oDefGlobalOptions.Frequency;
                         break;
                     case "Shortcuts":
                         switch (GetTabText(PRI_oTbHot))

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using Xceed.Grid;
@@ -339,47 +340,47 @@ namespace com.welteno.gallero
                 // into text boxes, while the inner bounds go into numeric spinners. The same split
                 // repeats for the AB, NOV, AM and SM bands below.
                 PRI_oTxtHighLossFrom.Text = oOptions.HighLossFrom.ToString();
-                PRI_oNmHighLossTo.Value = oOptions.HighLossTo;
-                PRI_oNmModerateFrom.Value = oOptions.ModerateFrom;
-                PRI_oNmModerateTo.Value = oOptions.ModerateTo;
-                PRI_oNmProfitFrom.Value = oOptions.ProfitFrom;
+                PRI_oNmHighLossTo.Value = (decimal)oOptions.HighLossTo;
+                PRI_oNmModerateFrom.Value = (decimal)oOptions.ModerateFrom;
+                PRI_oNmModerateTo.Value = (decimal)oOptions.ModerateTo;
+                PRI_oNmProfitFrom.Value = (decimal)oOptions.ProfitFrom;
                 PRI_oTxtProfitTo.Text = oOptions.ProfitTo.ToString();
 
                 PRI_oTxtHighLossFromAB.Text = oOptions.HighLossFromAB.ToString();
-                PRI_oNmHighLossToAB.Value = oOptions.HighLossToAB;
-                PRI_oNmModerateFromAB.Value = oOptions.ModerateFromAB;
-                PRI_oNmModerateToAB.Value = oOptions.ModerateToAB;
-                PRI_oNmProfitFromAB.Value = oOptions.ProfitFromAB;
+                PRI_oNmHighLossToAB.Value = (decimal)oOptions.HighLossToAB;
+                PRI_oNmModerateFromAB.Value = (decimal)oOptions.ModerateFromAB;
+                PRI_oNmModerateToAB.Value = (decimal)oOptions.ModerateToAB;
+                PRI_oNmProfitFromAB.Value = (decimal)oOptions.ProfitFromAB;
                 PRI_oTxtProfitToAB.Text = oOptions.ProfitToAB.ToString();
 
                 PRI_oTxtHighLossFromNOV.Text = oOptions.HighLossFromNOV.ToString();
-                PRI_oNmHighLossToNOV.Value = oOptions.HighLossToNOV;
-                PRI_oNmModerateFromNOV.Value = oOptions.ModerateFromNOV;
-                PRI_oNmModerateToNOV.Value = oOptions.ModerateToNOV;
-                PRI_oNmProfitFromNOV.Value = oOptions.ProfitFromNOV;
+                PRI_oNmHighLossToNOV.Value = (decimal)oOptions.HighLossToNOV;
+                PRI_oNmModerateFromNOV.Value = (decimal)oOptions.ModerateFromNOV;
+                PRI_oNmModerateToNOV.Value = (decimal)oOptions.ModerateToNOV;
+                PRI_oNmProfitFromNOV.Value = (decimal)oOptions.ProfitFromNOV;
                 PRI_oTxtProfitToNOV.Text = oOptions.ProfitToNOV.ToString();
 
                 PRI_oTxtHighLossFromAM.Text = oOptions.HighLossFromAM.ToString();
-                PRI_oNmHighLossToAM.Value = oOptions.HighLossToAM;
-                PRI_oNmModerateFromAM.Value = oOptions.ModerateFromAM;
-                PRI_oNmModerateToAM.Value = oOptions.ModerateToAM;
-                PRI_oNmProfitFromAM.Value = oOptions.ProfitFromAM;
+                PRI_oNmHighLossToAM.Value = (decimal)oOptions.HighLossToAM;
+                PRI_oNmModerateFromAM.Value = (decimal)oOptions.ModerateFromAM;
+                PRI_oNmModerateToAM.Value = (decimal)oOptions.ModerateToAM;
+                PRI_oNmProfitFromAM.Value = (decimal)oOptions.ProfitFromAM;
                 PRI_oTxtProfitToAM.Text = oOptions.ProfitToAM.ToString();
 
                 PRI_oTxtHighLossFromSM.Text = oOptions.HighLossFromSM.ToString();
-                PRI_oNmHighLossToSM.Value = oOptions.HighLossToSM;
-                PRI_oNmModerateFromSM.Value = oOptions.ModerateFromSM;
-                PRI_oNmModerateToSM.Value = oOptions.ModerateToSM;
-                PRI_oNmProfitFromSM.Value = oOptions.ProfitFromSM;
+                PRI_oNmHighLossToSM.Value = (decimal)oOptions.HighLossToSM;
+                PRI_oNmModerateFromSM.Value = (decimal)oOptions.ModerateFromSM;
+                PRI_oNmModerateToSM.Value = (decimal)oOptions.ModerateToSM;
+                PRI_oNmProfitFromSM.Value = (decimal)oOptions.ProfitFromSM;
                 PRI_oTxtProfitToSM.Text = oOptions.ProfitToSM.ToString();
 
-                PRI_oNmAlertQL.Value = oOptions.AlertQL;
-                PRI_oNmWarningQL.Value = oOptions.WarningQL;
-                PRI_oNmAlertOPL.Value = oOptions.AlertOPL;
-                PRI_oNmWarningOPL.Value = oOptions.WarningOPL;
-                PRI_oNmAlertPL.Value = oOptions.AlertPL;
-                PRI_oNmWarningPL.Value = oOptions.WarningPL;
-                PRI_oNmFreq.Value = oOptions.Frequency;
+                PRI_oNmAlertQL.Value = (decimal)oOptions.AlertQL;
+                PRI_oNmWarningQL.Value = (decimal)oOptions.WarningQL;
+                PRI_oNmAlertOPL.Value = (decimal)oOptions.AlertOPL;
+                PRI_oNmWarningOPL.Value = (decimal)oOptions.WarningOPL;
+                PRI_oNmAlertPL.Value = (decimal)oOptions.AlertPL;
+                PRI_oNmWarningPL.Value = (decimal)oOptions.WarningPL;
+                PRI_oNmFreq.Value = (decimal)oOptions.Frequency;
             }
             catch (Exception oException)
             {
@@ -417,6 +418,224 @@ namespace com.welteno.gallero
                 AppMain.PUB_oCommonFuns.addToLog(oException);
             }
 
+        }
+
+        public Preferences(GlobalOptions oGOptions)
+        {
+            try
+            {
+                InitializeComponent();
+                SetOptions(oGOptions);
+            }
+            catch (Exception oException)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oException);
+            }
+        }
+
+        private static bool PRI_bAccountChanged;
+
+        /// <summary>
+        /// True while the windows take applied settings in which the inactive-accounts choice
+        /// changed, so they rebuild their account lists.
+        /// </summary>
+        public static bool AccountChanged
+        {
+            get { return PRI_bAccountChanged; }
+        }
+
+        private void FrmLoad(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                PRI_oSaveSettingsSolo = new SaveSettingsSolo();
+                PRI_oSaveSettingsSolo.OnGetSettings += OnGetSettings;
+                Pinger.OnPing += new Pinger.PingHandler(OnPing);
+                PopulateLanguages();
+                PopulateAvailableVersions();
+            }
+            catch (Exception oException)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oException);
+            }
+        }
+
+        private void PdPropertyValueChanged(object oSender, PropertyValueChangedEventArgs oArgs)
+        {
+            EnableDisableButtons();
+        }
+
+        /// <summary>
+        /// Restores the defaults of the page (and tab) on show.
+        /// </summary>
+        private void BnDefaultClick(object oSender, EventArgs oArgs)
+        {
+            try
+            {
+                SetDefaultOptions(GetTabText(PRI_oTbPreferences));
+                EnableDisableButtons();
+            }
+            catch (Exception oException)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oException);
+            }
+        }
+
+        /// <summary>
+        /// Takes the limits only when they are valid; the controls are written into the options
+        /// being edited, which become the application's options. Every window then takes them,
+        /// and they are stored with the user settings.
+        /// </summary>
+        private void ApplySettings()
+        {
+            if (!ValidateMaxAllLossLimits() || !ValidateAccBalanceLimits() || !ValidateQuantityLimits())
+            {
+                return;
+            }
+            ApplyPreferences(PRI_oOptions);
+            PRI_bApplied = true;
+            PRI_bAccountChanged = PRI_bAccChanged;
+            TakeOptions(PRI_oOptions);
+            PRI_bAccountChanged = false;
+            PRI_bAccChanged = false;
+            ShowRestartOptionIfRequired();
+        }
+
+        /// <summary>
+        /// Puts back the options the dialog was opened with, after an Apply.
+        /// </summary>
+        private void CancelSettings()
+        {
+            TakeOptions(PRI_oCancelOptions);
+        }
+
+        private void TakeOptions(GlobalOptions oOptions)
+        {
+            try
+            {
+                AppMain.PUB_oGlobalOptions.InstillProps(oOptions.ExtractProps());
+                foreach (object oWindow in AppMain.Windows.ToArray())
+                {
+                    IUpdateSettings oUpdate = oWindow as IUpdateSettings;
+                    if (oUpdate != null)
+                    {
+                        oUpdate.UpdateSettings();
+                    }
+                }
+                AppMain.PUB_oMainFrame.UpdateSettings();
+                AppMain.PUB_oOmneConn.UpdateTmQuotes();
+
+                SoloContext oContext = new SoloContext();
+                oContext.WhatToDo = WhatToDo.SavePreferences;
+                oContext.PreferencesData = AppMain.PUB_oGlobalOptions.ExtractProps();
+                PRI_oSaveSettingsSolo.GetUserSettings(oContext);
+            }
+            catch (Exception oException)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oException);
+            }
+        }
+
+        /// <summary>
+        /// Each label sits beside the option whose change needs a restart.
+        /// </summary>
+        private void ShowRestartOptionIfRequired()
+        {
+            try
+            {
+                PRI_oLblRestart.Visible = MainFrame.IsRestartRequired1();
+                PRI_oLblRestart2.Visible = MainFrame.IsRestartRequired2();
+            }
+            catch (Exception oException)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oException);
+            }
+        }
+
+        /// <summary>
+        /// Each group's enable-all box is kept in the group's Tag for ChkKeysClicked, and is
+        /// checked when any box of its group is.
+        /// </summary>
+        private void HandleKeyChecks()
+        {
+            try
+            {
+                foreach (CheckBox oChkEnDis in new CheckBox[] { PRI_oChkGeneral, PRI_oChkGlobal, PRI_oChkQty, PRI_oChkGridColumn, PRI_oChkOB, PRI_oChkAO, PRI_oChkPA, PRI_oChkQB })
+                {
+                    oChkEnDis.Parent.Tag = oChkEnDis;
+                    DecideIfChecked(oChkEnDis);
+                }
+            }
+            catch (Exception oException)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oException);
+            }
+        }
+
+        /// <summary>
+        /// "(Default)" and every language with a display name; the edited options' language is
+        /// selected.
+        /// </summary>
+        private void PopulateLanguages()
+        {
+            try
+            {
+                PRI_oCbLanguages.Items.Clear();
+                PRI_oCbLanguages.Items.Add("(Default)");
+                if (Localized.PUB_oDisplayToCode != null)
+                {
+                    foreach (string sDisplay in Localized.PUB_oDisplayToCode.Keys)
+                    {
+                        PRI_oCbLanguages.Items.Add(sDisplay);
+                    }
+                }
+                PRI_oCbLanguages.SelectedItem = Localized.GetDisplayOrDefault(PRI_oOptions != null ? PRI_oOptions.LanguageCode : AppMain.PUB_oGlobalOptions.LanguageCode);
+            }
+            catch (Exception oException)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oException);
+            }
+        }
+
+        /// <summary>
+        /// The installed versions; the Tag holds their paths in the same order.
+        /// </summary>
+        private void PopulateAvailableVersions()
+        {
+            try
+            {
+                List<string> oNames;
+                List<string> oPaths;
+                string sUpdateVersion;
+                int iRunUpdate;
+                PRI_oCbUpdAvailable.Items.Clear();
+                PRI_oCbUpdAvailable.Tag = null;
+                PRI_oBnUpdDelete.Enabled = false;
+                if (!Updater.GetAvailableVersions(out oNames, out oPaths, out sUpdateVersion, out iRunUpdate))
+                {
+                    return;
+                }
+                PRI_oCbUpdAvailable.Items.AddRange(oNames.ToArray());
+                PRI_oCbUpdAvailable.Tag = oPaths;
+            }
+            catch (Exception oException)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oException);
+            }
+        }
+
+        /// <summary>
+        /// The sound file chosen for an event of the sounds tree, or null.
+        /// </summary>
+        private string ExtractSoundFile(string sEvent)
+        {
+            TreeNode[] oNodes = PRI_oTvEvents.Nodes.Find(sEvent, true);
+            if (oNodes.Length == 0)
+            {
+                return null;
+            }
+            System.IO.FileInfo oFileInfo = oNodes[0].Tag as System.IO.FileInfo;
+            return oFileInfo != null ? oFileInfo.FullName : null;
         }
 
         /// <summary>
