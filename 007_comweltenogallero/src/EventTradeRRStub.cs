@@ -1,5 +1,6 @@
 using System;
 using com.prideren.omne.ose;
+using com.prideren.omne.om;
 
 namespace com.welteno.gallero
 {

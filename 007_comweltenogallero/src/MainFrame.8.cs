@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using commonConst = com.prideren.omne.omnetrader.commonConst;
 
 namespace com.welteno.gallero
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
 using Xceed.Grid.Editors;
-using static com.prideren.omnestream.util.UtilComUI;
 namespace com.welteno.gallero
 {
    public partial class NewNewOrderBook:SavableForm,INotification,RqCb,WatchCb,ISavable,IUpdateSettings,IPopulateContract,IOBNotify

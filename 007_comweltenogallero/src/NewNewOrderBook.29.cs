@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Xceed.Grid;
-using static com.prideren.gui.omne.OrderBookMod;
 
 namespace com.welteno.gallero
 {

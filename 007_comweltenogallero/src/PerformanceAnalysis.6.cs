@@ -9,7 +9,7 @@ using Xceed.Grid;
 using Xceed.Grid.Editors;
 using com.prideren.omne.ose;
 using Xceed.DockingWindows;
-using static com.prideren.omne.om.AppMain;
+using static com.welteno.gallero.AppMain;
 using static com.welteno.gallero.AppMain;
 using System.Linq;
 

@@ -17,7 +17,6 @@ using Label = System.Windows.Forms.Label;
 using Point = System.Drawing.Point;
 using PriceStyle = STOCKCHARTXLib.PriceStyle;
 using Rectangle = System.Drawing.Rectangle;
-using RGBHSL = com.prideren.omne.util.color.RGBHSL;
 using ScrollBar = System.Windows.Forms.ScrollBar;
 using ScrollOrientation = System.Windows.Forms.ScrollOrientation;
 using Timer = System.Windows.Forms.Timer;

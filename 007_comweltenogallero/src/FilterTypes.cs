@@ -1,0 +1,11 @@
+namespace com.welteno.gallero
+{
+    /// <summary>Grid a filter applies to.</summary>
+    public enum FilterTypes
+    {
+        WorkingOrder,
+        CompletedOrder,
+        Fills,
+        Positions
+    }
+}

@@ -1,0 +1,9 @@
+namespace com.welteno.gallero
+{
+    /// <summary>Slots of a restricted symbol entry.</summary>
+    public enum RestrictedDataPos
+    {
+        Symbol,
+        Restriction
+    }
+}

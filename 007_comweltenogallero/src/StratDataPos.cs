@@ -1,0 +1,8 @@
+namespace com.welteno.gallero
+{
+    /// <summary>Slots of a strategy entry of the synthetic board.</summary>
+    public enum StratDataPos
+    {
+        Legs
+    }
+}
