@@ -1,10 +1,17 @@
 namespace com.welteno.gallero
 {
-    /// <summary>Which column settings the column editor offers for a column.</summary>
-    public enum ColumnEdit
+    /// <summary>
+    /// Which settings the column editor offers for a column. A column without one (null) offers
+    /// them all.
+    /// </summary>
+    public sealed class ColumnEdit
     {
-        FontOnly,
-        ColorOnly,
-        BackColorOnly
+        public static readonly ColumnEdit FontOnly = new ColumnEdit();
+        public static readonly ColumnEdit ColorOnly = new ColumnEdit();
+        public static readonly ColumnEdit BackColorOnly = new ColumnEdit();
+
+        private ColumnEdit()
+        {
+        }
     }
 }
