@@ -264,9 +264,9 @@ namespace com.welteno.gallero
 			this.PRI_oBnSave = new System.Windows.Forms.Button();
 			this.PRI_oLblBuySell = new System.Windows.Forms.Label();
 			this.PRI_oLblMessage = new System.Windows.Forms.Label();
-			this.PRI_oCbBuySell = new OmneEngine.ComboBoxEx();
-			this.PRI_oNmFillSize = new OmneEngine.Numeric();
-			this.PRI_oDuFillPrice = new OmneEngine.Domain();
+			this.PRI_oCbBuySell = new ComboBoxEx();
+			this.PRI_oNmFillSize = new Numeric();
+			this.PRI_oDuFillPrice = new Domain();
 			this.PRI_oLblFillSize = new System.Windows.Forms.Label();
 			this.PRI_oLblFillPrice = new System.Windows.Forms.Label();
 			this.PRI_oRdTicks = new System.Windows.Forms.RadioButton();
