@@ -2,19 +2,27 @@ using System;
 
 namespace com.welteno.gallero
 {
-	/// <summary>
-	/// Base of the string rows indexed by a ...Pos enum (EtoBData, RestrictedData ...): the
-	/// subclass sizes PRI_sData to its enum and indexes it by enum.
-	/// </summary>
-	[Serializable]
-	public class DataString
-	{
-		protected string[] PRI_sData;
+    /// <summary>
+    /// String twin of Data: each derived class sizes PRI_sData from its position enum.
+    /// </summary>
+    [Serializable]
+    public class DataString
+    {
+        protected string[] PRI_sData;
 
-		public string this[int iLocation]
-		{
-			get { return PRI_sData[iLocation]; }
-			set { PRI_sData[iLocation] = value; }
-		}
-	}
+        protected string this[int iLocation]
+        {
+            get
+            {
+                if (iLocation < PRI_sData.Length)
+                    return PRI_sData[iLocation];
+                return null;
+            }
+            set
+            {
+                if (iLocation < PRI_sData.Length)
+                    PRI_sData[iLocation] = value;
+            }
+        }
+    }
 }
