@@ -640,7 +640,7 @@ namespace com.welteno.gallero
                 for (int i = 0; i < PRI_oLegs.Count; i++)
                 {
                     ChangeOSubCount(PRI_oLegs.Keys[i], WatchNature.UnSubscribe);
-                    UpdateStrikeHighlight(PRI_oLegs.Keys[i]);
+                    UpdateStrikeHighlight(PRI_oLegs.Keys[i], null);
                 }
                 PRI_oLegs.Clear();
                 PRI_oGdO.HeaderRows.Clear();
