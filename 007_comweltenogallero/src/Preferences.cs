@@ -444,6 +444,17 @@ namespace com.welteno.gallero
             get { return PRI_bAccountChanged; }
         }
 
+        private static bool PRI_bAlertByChangedApplied;
+
+        /// <summary>
+        /// True while the windows take applied settings changed on the RMS page, so the
+        /// dashboards reload their account data.
+        /// </summary>
+        public static bool AlertByChanged
+        {
+            get { return PRI_bAlertByChangedApplied; }
+        }
+
         private void FrmLoad(object oSender, EventArgs oArgs)
         {
             try
@@ -495,9 +506,12 @@ namespace com.welteno.gallero
             ApplyPreferences(PRI_oOptions);
             PRI_bApplied = true;
             PRI_bAccountChanged = PRI_bAccChanged;
+            PRI_bAlertByChangedApplied = PRI_bAlertByChanged;
             TakeOptions(PRI_oOptions);
             PRI_bAccountChanged = false;
+            PRI_bAlertByChangedApplied = false;
             PRI_bAccChanged = false;
+            PRI_bAlertByChanged = false;
             ShowRestartOptionIfRequired();
         }
 

@@ -58,6 +58,11 @@ namespace com.welteno.gallero
 			FrmLoad();
 			RedoSysMenu();
 		}
+
+		public bool? GetAttachedDetachedOverride()
+		{
+			return PRI_bAttachDetach_Override;
+		}
 		#endregion
 		#region Properties
 		public event EventHandler OnFullScreenChanged;
@@ -81,6 +86,15 @@ namespace com.welteno.gallero
 		{
 			get { return PRI_oContainerForm; }
 			set { PRI_oContainerForm = value; }
+		}
+
+		/// <summary>
+		/// The bounds the window returns to from maximized; Rectangle.Empty when none.
+		/// </summary>
+		public Rectangle RestoreRect
+		{
+			get { return PRI_oRestoreBounds; }
+			set { PRI_oRestoreBounds = value; }
 		}
 
 		public bool Removable
@@ -159,9 +173,8 @@ namespace com.welteno.gallero
 		}
 
 		/// <summary>
-		/// Text shown in the status strip's info label in place of the logos. A window that set
-		/// up its info panel keeps the text until it sets null; on the others it clears after
-		/// about three seconds (OnTime).
+		/// Text shown in the status strip's info label in place of the logos. It clears after
+		/// about three seconds (OnTime) unless DoNotResetInfo is set after it.
 		/// </summary>
 		public string InfoText
 		{
@@ -169,14 +182,27 @@ namespace com.welteno.gallero
 			set
 			{
 				PRI_sInfo = value == null ? string.Empty : value;
+				PRI_bInfo = false;
 				PRI_iInfo = 0;
 				PRI_oTsInfo.Invalidate();
 			}
 		}
 
+		/// <summary>
+		/// Keeps the current InfoText until the next one is set.
+		/// </summary>
+		public bool DoNotResetInfo
+		{
+			get { return PRI_bInfo; }
+			set { PRI_bInfo = value; }
+		}
+
+		/// <summary>
+		/// The windows that report progress in the status strip show its info label.
+		/// </summary>
 		protected void SetInfoPanel()
 		{
-			PRI_bInfo = true;
+			PRI_oTsInfo.Visible = true;
 		}
 
 		protected Color GetMarketModeColorColor(string sMode)
