@@ -24,6 +24,16 @@ namespace Microsoft.Office.Interop.Excel
         public object CommandBars { get; } = new Microsoft.Office.Core.CommandBars();
         public object ActiveSheet { get { return PRI_oActiveSheet; } }
         public Window ActiveWindow { get { return PRI_oActiveWindow; } }
+
+        private Workbooks PRI_oWorkbooks;
+        public Workbooks Workbooks { get { return PRI_oWorkbooks ?? (PRI_oWorkbooks = new Workbooks(this)); } }
+        /// <summary>The stand-in has no window of its own.</summary>
+        public int Hwnd { get { return 0; } }
+
+        public void Quit()
+        {
+            Visible = false;
+        }
     }
 
     public class ApplicationClass : Application

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public class Workbook
+    public class Workbook : WorkbookEvents_Event
     {
         internal readonly Application PRI_oApp;
 
@@ -20,6 +20,16 @@ namespace Microsoft.Office.Interop.Excel
 
         public Sheets Sheets { get; }
         public Windows Windows { get; }
+        public string Name { get; set; } = "Book1";
+        public bool Date1904 { get; set; }
+
+        public event WorkbookEvents_BeforeCloseEventHandler BeforeClose;
+
+        public void Close(object oSaveChanges, object oFileName, object oRouteWorkbook)
+        {
+            if (PRI_oApp != null)
+                PRI_oApp.Workbooks.Remove(this);
+        }
     }
 
     public class Sheets

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public class Worksheet
+    public class Worksheet : DocEvents_Event
     {
         internal const int MaxRows = 1048576, MaxColumns = 16384;
 
@@ -24,6 +24,9 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public string Name { get; set; }
+
+        public event DocEvents_ChangeEventHandler Change;
+        public event DocEvents_CalculateEventHandler Calculate;
 
         public int Index
         {
