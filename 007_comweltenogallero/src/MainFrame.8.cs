@@ -747,19 +747,19 @@ namespace com.welteno.gallero
                 if (AppMain.PUB_oOmneConn.DenyOrder == false)
                 {
                     OnStatusChange(AppMain.PUB_oOmneConn.INTStatus,
-                        (int)commonConst.StatusType.ORDER_ROUTING,
+                        (int)eStatusType.Order,
                         null);
                     OnStatusChange(AppMain.PUB_oOmneConn.RMSStatus,
-                        (int)commonConst.StatusType.RMS,
+                        (int)eStatusType.RMS,
                         null);
                 }
                 else
                 {
                     OnStatusChange(106,
-                        (int)commonConst.StatusType.ORDER_ROUTING,
+                        (int)eStatusType.Order,
                         null);
                     OnStatusChange(106,
-                        (int)commonConst.StatusType.RMS,
+                        (int)eStatusType.RMS,
                         null);
 
                 }
@@ -767,19 +767,19 @@ namespace com.welteno.gallero
                 if (AppMain.PUB_oOmneConn.DenyData == false)
                 {
                     OnStatusChange(AppMain.PUB_oOmneConn.MarketStatus,
-                        (int)commonConst.StatusType.PRICE,
+                        (int)eStatusType.Market,
                         null);
                     OnStatusChange(AppMain.PUB_oOmneConn.HISStatus,
-                        (int)commonConst.StatusType.HISTORY,
+                        (int)eStatusType.History,
                         null);
                 }
                 else
                 {
                     OnStatusChange(106,
-                        (int)commonConst.StatusType.PRICE,
+                        (int)eStatusType.Market,
                         null);
                     OnStatusChange(106,
-                        (int)commonConst.StatusType.HISTORY,
+                        (int)eStatusType.History,
                         null);
                 }
             }
@@ -797,16 +797,16 @@ namespace com.welteno.gallero
             try
             {
                 OnStatusChange(iStatus,
-                    (int)commonConst.StatusType.ORDER_ROUTING,
+                    (int)eStatusType.Order,
                     null);
                 OnStatusChange(iStatus,
-                    (int)commonConst.StatusType.RMS,
+                    (int)eStatusType.RMS,
                     null);
                 OnStatusChange(iStatus,
-                    (int)commonConst.StatusType.PRICE,
+                    (int)eStatusType.Market,
                     null);
                 OnStatusChange(iStatus,
-                    (int)commonConst.StatusType.HISTORY,
+                    (int)eStatusType.History,
                     null);
             }
             catch (Exception oException)
@@ -829,10 +829,10 @@ namespace com.welteno.gallero
                     (int)GetStatusImageIndex(iStatus);
                 switch (iType)
                 {
-                    case (int)commonConst.StatusType.ORDER_ROUTING:
+                    case (int)eStatusType.Order:
                         oLabel = PRI_oTsOrder;
                         break;
-                    case (int)commonConst.StatusType.PRICE:
+                    case (int)eStatusType.Market:
                         oLabel = PRI_oTsPrice;
                         // The buffer indicator shows only for a Yellow price light with a message;
                         // any other price status hides it. Showing it again resets PRI_iLogCt to
@@ -856,10 +856,10 @@ namespace com.welteno.gallero
                             }
                         }
                         break;
-                    case (int)commonConst.StatusType.RMS:
+                    case (int)eStatusType.RMS:
                         oLabel = PRI_oTsRMS;
                         break;
-                    case (int)commonConst.StatusType.HISTORY:
+                    case (int)eStatusType.History:
                         oLabel = PRI_oTsHistory;
                         break;
                     default:
@@ -875,7 +875,7 @@ namespace com.welteno.gallero
                     // Runs only on a change to Green, so the log message and the yellow-LED reset
                     // happen once per transition, not on every repeated Green report. The
                     // oLabel.Tag check is always true after the assignment.
-                    if (iType == (int)commonConst.StatusType.PRICE && oLabel.Tag != null &&
+                    if (iType == (int)eStatusType.Market && oLabel.Tag != null &&
                         iImageIndex == (int)StatusImageIndex.Green)
                     {
                         CommonImpls.SendLogMessage("Green LED: Price", true, false);
