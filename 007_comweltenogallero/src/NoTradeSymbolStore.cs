@@ -4,38 +4,23 @@ namespace com.welteno.gallero
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// No-trade symbol settings at FCM, IB or account level, keyed by level key and symbol token.
+    /// No-trade symbols at FCM, IB or account level, keyed by level key plus symbol token. AppMain holds one store per level; the message code (NotifyMsg.NTS_FCM/IB/ACC) picks the main frame message that reaches it.
     /// </summary>
     [Serializable]
     public class NoTradeSymbolStore : CommonStore<string, NoTradeSymbolRecord>
     {
-        #region Public static
-        public static readonly int[,] PUB_iFieldMapRR;
-        public static readonly int[,] PUB_iFieldMapBRD;
-        static NoTradeSymbolStore()
-        {
-            // Each row pairs a record position with a feed field id: FCM, IB, symbol, exchange and the status ("enabled"/"disabled"). Broadcasts carry the status; the caller sets the rest.
-            PUB_iFieldMapRR = new int[5, 2] { { 0, 54013 }, { 1, 54014 }, { 2, 10100 }, { 3, 10101 }, { 4, 40019 } };
-            PUB_iFieldMapBRD = new int[1, 2] { { 4, 40019 } };
-        }
-        #endregion
-
         /// <summary>
-        /// The FCM, IB and account stores are instances of this one class; the main window
-        /// tells them apart by the window message.
+        /// Record position (NoTradeSymbolDataPos), message field.
         /// </summary>
-        private int WindowMessage
-        {
-            get
-            {
-                if (this == AppMain.PUB_oNTSStoreFCM) return 1060;
-                if (this == AppMain.PUB_oNTSStoreIB) return 1061;
-                return 1062;
-            }
-        }
+        public static readonly int[,] PUB_iFieldMapRR = new int[,] { { 0, 54013 }, { 1, 54014 }, { 2, 10100 }, { 3, 10101 }, { 4, 40019 } };
+        /// <summary>
+        /// The status part of PUB_iFieldMapRR; the update sets the key fields itself.
+        /// </summary>
+        public static readonly int[,] PUB_iFieldMapBRD = new int[,] { { 4, 40019 } };
 
         /// <summary>
-        /// Same as Add, but the caller chooses the message id subscribers receive.
+        /// Stores the record and tells the listeners with message iType, through the main frame's
+        /// thread when called off it.
         /// </summary>
         public void Add(string sKey, NoTradeSymbolRecord oValue, int iType)
         {
@@ -49,13 +34,11 @@ namespace com.welteno.gallero
                     oMsg.sKey = sKey;
                     oMsg.iMessage = iType;
 
-                    // Off the main window's thread the message goes through the store's window message,
-                    // whose handler calls NotifyAll; the call blocks until it is handled.
                     if (AppMain.PUB_oMainFrame.InvokeRequired)
                     {
                         User32Local.SendMessage(
                             AppMain.PUB_oMainFrame.Handle,
-                            WindowMessage,
+                            (iType == NotifyMsg.NTS_FCM ? 1060 : (iType == NotifyMsg.NTS_IB ? 1061 : 1062)),
                             IntPtr.Zero, (IntPtr)GCHandle.Alloc(oMsg));
                     }
                     else
@@ -70,9 +53,6 @@ namespace com.welteno.gallero
             }
         }
 
-        /// <summary>
-        /// Calls every subscriber in list order; an exception is logged and ends the loop.
-        /// </summary>
         public void NotifyAll(NotifyMsg oMsg)
         {
             try
