@@ -1,106 +1,49 @@
 namespace com.welteno.gallero
 {
     using System;
-    using System.Collections.Generic;
-    using System.Windows.Forms;
 
     /// <summary>
-    /// Order alerts in the order they arrived; the alert history shows them by index. OnItemAdded
-    /// is raised on the main window's thread with the new alert's index.
+    /// Order alerts (failed requests) in the order they came, keyed by that index.
     /// </summary>
-    public class AlertStore
+    [Serializable]
+    public class AlertStore : CommonStore<int, AlertRecord>
     {
         /// <summary>
-        /// Each row pairs an AlertRecord position with a feed field id: order number, user,
-        /// account, status text and alert text. Position 0 holds the time, set by the caller.
+        /// Record position (AlertDataPos), message field.
         /// </summary>
-        public static readonly int[,] PUB_iFieldMap = new int[,] {
-            {2, 10300},
-            {3, 31003},
-            {4, 54008},
-            {5, 10303},
-            {6, 20008}
-        };
+        public static readonly int[,] PUB_iFieldMap = new int[,] { { 1, 50100 }, { 2, 10300 }, { 3, 31003 }, { 4, 54008 }, { 5, 10303 } };
 
-        public event Action<int> OnItemAdded;
-
-        private List<AlertRecord> PRI_oAlerts = new List<AlertRecord>();
+        public delegate void ItemAddedHandler(int iIndex);
+        /// <summary>
+        /// Raised with the index of each alert added.
+        /// </summary>
+        public event ItemAddedHandler OnItemAdded;
 
         public int Count
         {
-            get
-            {
-                lock (PRI_oAlerts)
-                {
-                    return PRI_oAlerts.Count;
-                }
-            }
+            get { return GetCount(); }
         }
 
-        public void Add(AlertRecord oAlert)
+        public void Add(AlertRecord oValue)
         {
             try
             {
-                int iIndex;
-                lock (PRI_oAlerts)
-                {
-                    PRI_oAlerts.Add(oAlert);
-                    iIndex = PRI_oAlerts.Count - 1;
-                }
-                RaiseItemAdded(iIndex);
+                int iIndex = GetCount();
+                base.Add(iIndex, oValue);
+                if (OnItemAdded != null)
+                    OnItemAdded(iIndex);
             }
-            catch (Exception oEx)
+            catch (Exception e)
             {
-                AppMain.PUB_oCommonFuns.addToLog(oEx);
+                AppMain.PUB_oCommonFuns.addToLog(e);
             }
         }
 
-        /// <summary>
-        /// Null for an index not in the store.
-        /// </summary>
         public AlertRecord Get(int iIndex)
         {
-            lock (PRI_oAlerts)
-            {
-                if (iIndex < 0 || iIndex >= PRI_oAlerts.Count)
-                {
-                    return null;
-                }
-                return PRI_oAlerts[iIndex];
-            }
-        }
-
-        public void Clear()
-        {
-            lock (PRI_oAlerts)
-            {
-                PRI_oAlerts.Clear();
-            }
-        }
-
-        private void RaiseItemAdded(int iIndex)
-        {
-            try
-            {
-                if (OnItemAdded == null)
-                {
-                    return;
-                }
-                if (AppMain.PUB_oMainFrame != null && AppMain.PUB_oMainFrame.InvokeRequired)
-                {
-                    AppMain.PUB_oMainFrame.BeginInvoke(new Action<int>(RaiseItemAdded), iIndex);
-                    return;
-                }
-                Action<int> oHandler = OnItemAdded;
-                if (oHandler != null)
-                {
-                    oHandler(iIndex);
-                }
-            }
-            catch (Exception oEx)
-            {
-                AppMain.PUB_oCommonFuns.addToLog(oEx);
-            }
+            AlertRecord oValue;
+            Contains(iIndex, out oValue);
+            return oValue;
         }
     }
 }

@@ -4,60 +4,28 @@ namespace com.welteno.gallero
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Per-product FCM limits keyed by FCM id, exchange and product, laid out like the IB product limits.
+    /// Per-product risk limits of the FCMs, keyed by the token of FCM id, exchange and product.
     /// </summary>
     [Serializable]
     public class FCMProductStore : CommonStore<string, FCMProductRecord>
     {
-        #region Public static
-        public static readonly int[,] PUB_iFieldMapRR;
-        public static readonly int[,] PUB_iFieldMapBRD;
-        static FCMProductStore()
-        {
-            // Each row pairs a record position with a feed field id; the broadcast map is the subset updates carry.
-            PUB_iFieldMapRR = new int[11, 2] { { 0, 54013 }, { 2, 54009 }, { 3, 54035 }, { 12, 10105 }, { 4, 57006 }, { 5, 57007 }, { 6, 57008 }, { 8, 749 }, { 9, 10101 }, { 10, 54037 }, { 11, 54038 } };
-            PUB_iFieldMapBRD = new int[6, 2] { { 5, 57007 }, { 6, 57008 }, { 8, 749 }, { 9, 10101 }, { 10, 54037 }, { 11, 54038 } };
-        }
-        #endregion
-
         /// <summary>
-        /// Adds the entry and tells subscribers with message 119.
+        /// Record position (FCMProductDataPos), message field.
         /// </summary>
+        public static readonly int[,] PUB_iFieldMapRR = new int[,] { { 0, 54013 }, { 1, 28562 }, { 2, 54009 }, { 3, 54035 }, { 4, 53185 }, { 5, 57007 }, { 6, 57008 }, { 7, 749 }, { 8, 10101 }, { 9, 54037 }, { 10, 54038 }, { 11, 10105 } };
+        /// <summary>
+        /// The exposure part of PUB_iFieldMapRR, which the risk updates carry.
+        /// </summary>
+        public static readonly int[,] PUB_iFieldMapBRD = new int[,] { { 5, 57007 }, { 6, 57008 }, { 7, 749 }, { 8, 10101 }, { 9, 54037 }, { 10, 54038 } };
+
         public override void Add(string sKey, FCMProductRecord oValue)
         {
-            try
-            {
-                base.Add(sKey, oValue);
-
-                if (PRO_oGenNotList.Count > 0)
-                {
-                    NotifyMsg oMsg = new NotifyMsg();
-                    oMsg.sKey = sKey;
-                    oMsg.iMessage = 119;
-
-                    // Off the main window's thread the message goes through window message 1041,
-                    // whose handler calls NotifyAll; the call blocks until it is handled.
-                    if (AppMain.PUB_oMainFrame.InvokeRequired)
-                    {
-                        User32Local.SendMessage(
-                            AppMain.PUB_oMainFrame.Handle,
-                            1041,
-                            IntPtr.Zero, (IntPtr)GCHandle.Alloc(oMsg));
-                    }
-                    else
-                    {
-                        NotifyAll(oMsg);
-                    }
-                }
-            }
-            catch (Exception e)
-            {
-                AppMain.PUB_oCommonFuns.addToLog(e);
-            }
+            Add(sKey, oValue, 119);
         }
 
         /// <summary>
-        /// Same as Add, but the caller chooses the message id subscribers receive.
+        /// Stores the record and tells the listeners with message iType, through the main frame's
+        /// thread when called off it.
         /// </summary>
         public void Add(string sKey, FCMProductRecord oValue, int iType)
         {
@@ -71,8 +39,6 @@ namespace com.welteno.gallero
                     oMsg.sKey = sKey;
                     oMsg.iMessage = iType;
 
-                    // Off the main window's thread the message goes through window message 1041,
-                    // whose handler calls NotifyAll; the call blocks until it is handled.
                     if (AppMain.PUB_oMainFrame.InvokeRequired)
                     {
                         User32Local.SendMessage(
@@ -92,9 +58,6 @@ namespace com.welteno.gallero
             }
         }
 
-        /// <summary>
-        /// Calls every subscriber in list order; an exception is logged and ends the loop.
-        /// </summary>
         public void NotifyAll(NotifyMsg oMsg)
         {
             try

@@ -4,36 +4,19 @@ namespace com.welteno.gallero
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// SMAC product settings at FCM, IB or account level, keyed by level key and product token. Positions 0-3 and 5 (FCM, IB, product, exchange, account) are set by the caller.
+    /// Product settings (SMAC) at FCM, IB or account level, keyed by level key plus product token. AppMain holds one store per level; the message code (NotifyMsg.SMAC_FCM/IB/ACC) picks the main frame message that reaches it.
     /// </summary>
     [Serializable]
     public class SMACProductStore : CommonStore<string, SMACProductRecord>
     {
-        #region Public static
-        public static readonly int[,] PUB_iFieldMapBRD;
-        static SMACProductStore()
-        {
-            // Each row pairs a record position with a feed field id, in the order set requests send them.
-            PUB_iFieldMapBRD = new int[11, 2] { { 4, 53389 }, { 6, 40026 }, { 7, 40020 }, { 8, 40022 }, { 9, 40021 }, { 10, 40023 }, { 11, 40025 }, { 12, 40024 }, { 13, 57460 }, { 14, 57461 }, { 15, 57462 } };
-        }
-        #endregion
-
         /// <summary>
-        /// The FCM, IB and account stores are instances of this one class; the main window
-        /// tells them apart by the window message.
+        /// Record position (SMACProductDataPos), message field; positions 0-3 and 5 are set from the key.
         /// </summary>
-        private int WindowMessage
-        {
-            get
-            {
-                if (this == AppMain.PUB_oSMACProductStoreFCM) return 1054;
-                if (this == AppMain.PUB_oSMACProductStoreIB) return 1055;
-                return 1056;
-            }
-        }
+        public static readonly int[,] PUB_iFieldMapBRD = new int[,] { { 4, 53389 }, { 6, 40026 }, { 7, 40020 }, { 8, 40022 }, { 9, 40021 }, { 10, 40023 }, { 11, 40025 }, { 12, 40024 }, { 13, 57460 }, { 14, 57461 }, { 15, 57462 } };
 
         /// <summary>
-        /// Same as Add, but the caller chooses the message id subscribers receive.
+        /// Stores the record and tells the listeners with message iType, through the main frame's
+        /// thread when called off it.
         /// </summary>
         public void Add(string sKey, SMACProductRecord oValue, int iType)
         {
@@ -47,13 +30,11 @@ namespace com.welteno.gallero
                     oMsg.sKey = sKey;
                     oMsg.iMessage = iType;
 
-                    // Off the main window's thread the message goes through the store's window message,
-                    // whose handler calls NotifyAll; the call blocks until it is handled.
                     if (AppMain.PUB_oMainFrame.InvokeRequired)
                     {
                         User32Local.SendMessage(
                             AppMain.PUB_oMainFrame.Handle,
-                            WindowMessage,
+                            (iType == NotifyMsg.SMAC_FCM ? 1054 : (iType == NotifyMsg.SMAC_IB ? 1055 : 1056)),
                             IntPtr.Zero, (IntPtr)GCHandle.Alloc(oMsg));
                     }
                     else
@@ -68,9 +49,6 @@ namespace com.welteno.gallero
             }
         }
 
-        /// <summary>
-        /// Calls every subscriber in list order; an exception is logged and ends the loop.
-        /// </summary>
         public void NotifyAll(NotifyMsg oMsg)
         {
             try
