@@ -1860,7 +1860,8 @@ namespace com.welteno.gallero
             }
             catch (Exception oExc)
             {
-                AppMain.PUB_oCommonFuns.addToLog(oExc);
+                // A platform without system menus (no user32) keeps only the window's own menus.
+                AppMain.PUB_oCommonFuns.addToLogSilent(oExc);
             }
         }
 

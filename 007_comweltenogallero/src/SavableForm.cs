@@ -17,7 +17,6 @@ namespace com.welteno.gallero
 			try
 			{
 				InitializeComponent();
-				ShowHideSbpDiv();
 				AdjustStatusBar();
 				InitTs();
 				CalcStatusBarLEDWidth();
