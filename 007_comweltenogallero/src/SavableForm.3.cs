@@ -183,6 +183,9 @@ namespace com.welteno.gallero
             // 
             this.PRI_oPnlTop.BackColor = System.Drawing.SystemColors.ControlDarkDark;
             resources.ApplyResources(this.PRI_oPnlTop, "PRI_oPnlTop");
+            this.PRI_oPnlTop.Dock = System.Windows.Forms.DockStyle.Top;
+            this.PRI_oPnlTop.Location = new System.Drawing.Point(0, 0);
+            this.PRI_oPnlTop.Size = new System.Drawing.Size(600, 40);
             this.PRI_oPnlTop.Controls.Add(this.PRI_oPnlEnd);
             this.PRI_oPnlTop.Controls.Add(this.PRI_oPnlToolbar);
             this.PRI_oPnlTop.Controls.Add(this.PRI_oPnlHeader);
@@ -191,12 +194,17 @@ namespace com.welteno.gallero
             // PRI_oPnlEnd
             // 
             resources.ApplyResources(this.PRI_oPnlEnd, "PRI_oPnlEnd");
+            this.PRI_oPnlEnd.Dock = System.Windows.Forms.DockStyle.Right;
+            this.PRI_oPnlEnd.Size = new System.Drawing.Size(10, 40);
             this.PRI_oPnlEnd.Name = "PRI_oPnlEnd";
             this.PRI_oPnlEnd.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PnlHeaderMouseDown);
             // 
             // PRI_oPnlToolbar
             // 
             resources.ApplyResources(this.PRI_oPnlToolbar, "PRI_oPnlToolbar");
+            this.PRI_oPnlToolbar.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.PRI_oPnlToolbar.Location = new System.Drawing.Point(332, 0);
+            this.PRI_oPnlToolbar.BringToFront();
             this.PRI_oPnlToolbar.Controls.Add(this.PRI_oTbSettings);
             this.PRI_oPnlToolbar.Name = "PRI_oPnlToolbar";
             this.PRI_oPnlToolbar.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PnlHeaderMouseDown);
@@ -204,6 +212,11 @@ namespace com.welteno.gallero
             // PRI_oTbSettings
             // 
             resources.ApplyResources(this.PRI_oTbSettings, "PRI_oTbSettings");
+            this.PRI_oTbSettings.Dock = System.Windows.Forms.DockStyle.Right;
+            this.PRI_oTbSettings.Size = new System.Drawing.Size(336, 42);
+            this.PRI_oTbSettings.Appearance = System.Windows.Forms.ToolBarAppearance.Flat;
+            this.PRI_oTbSettings.ShowToolTips = true;
+            this.PRI_oTbSettings.Wrappable = false;
             this.PRI_oTbSettings.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] {
             this.PRI_oTbnRelease,
             this.PRI_oTbnSaveSettings,
@@ -219,12 +232,16 @@ namespace com.welteno.gallero
             // PRI_oTbnRelease
             // 
             resources.ApplyResources(this.PRI_oTbnRelease, "PRI_oTbnRelease");
+            this.PRI_oTbnRelease.ImageIndex = 0;
+            this.PRI_oTbnRelease.ToolTipText = "Release Window";
             this.PRI_oTbnRelease.Name = "PRI_oTbnRelease";
             // 
             // PRI_oTbnSaveSettings
             // 
             this.PRI_oTbnSaveSettings.DropDownMenu = this.PRI_oMnuSave;
             resources.ApplyResources(this.PRI_oTbnSaveSettings, "PRI_oTbnSaveSettings");
+            this.PRI_oTbnSaveSettings.ImageIndex = 2;
+            this.PRI_oTbnSaveSettings.ToolTipText = "Save Window...";
             this.PRI_oTbnSaveSettings.Name = "PRI_oTbnSaveSettings";
             this.PRI_oTbnSaveSettings.Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
             // 
@@ -250,6 +267,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuSaveThis.AccessibleDescription = null;
             this.PRI_oMnuSaveThis.Index = 0;
             resources.ApplyResources(this.PRI_oMnuSaveThis, "PRI_oMnuSaveThis");
+            this.PRI_oMnuSaveThis.Text = "Save This Window...";
             this.PRI_oMnuSaveThis.Click += new System.EventHandler(this.MnuSaveThisClick);
             // 
             // PRI_oMnuSaveNamedWindow
@@ -257,6 +275,8 @@ namespace com.welteno.gallero
             this.PRI_oMnuSaveNamedWindow.AccessibleDescription = null;
             this.PRI_oMnuSaveNamedWindow.Index = 1;
             resources.ApplyResources(this.PRI_oMnuSaveNamedWindow, "PRI_oMnuSaveNamedWindow");
+            this.PRI_oMnuSaveNamedWindow.Text = "Save";
+            this.PRI_oMnuSaveNamedWindow.Visible = false;
             this.PRI_oMnuSaveNamedWindow.Click += new System.EventHandler(this.MnuSaveWindowClick);
             // 
             // PRI_oMnuSaveTemplate
@@ -264,6 +284,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuSaveTemplate.AccessibleDescription = null;
             this.PRI_oMnuSaveTemplate.Index = 2;
             resources.ApplyResources(this.PRI_oMnuSaveTemplate, "PRI_oMnuSaveTemplate");
+            this.PRI_oMnuSaveTemplate.Text = "Save Window...";
             this.PRI_oMnuSaveTemplate.Click += new System.EventHandler(this.MnuSaveWindowClick);
             // 
             // PRI_oMnuSaveWindowAs
@@ -271,6 +292,8 @@ namespace com.welteno.gallero
             this.PRI_oMnuSaveWindowAs.AccessibleDescription = null;
             this.PRI_oMnuSaveWindowAs.Index = 3;
             resources.ApplyResources(this.PRI_oMnuSaveWindowAs, "PRI_oMnuSaveWindowAs");
+            this.PRI_oMnuSaveWindowAs.Text = "Save Window As...";
+            this.PRI_oMnuSaveWindowAs.Visible = false;
             this.PRI_oMnuSaveWindowAs.Click += new System.EventHandler(this.MnuSaveWindowAsClick);
             // 
             // PRI_oMnuSep11
@@ -278,12 +301,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep11.AccessibleDescription = null;
             this.PRI_oMnuSep11.Index = 4;
             resources.ApplyResources(this.PRI_oMnuSep11, "PRI_oMnuSep11");
+            this.PRI_oMnuSep11.Text = "-";
             // 
             // PRI_oMnuSaveWindow
             // 
             this.PRI_oMnuSaveWindow.AccessibleDescription = null;
             this.PRI_oMnuSaveWindow.Index = 5;
             resources.ApplyResources(this.PRI_oMnuSaveWindow, "PRI_oMnuSaveWindow");
+            this.PRI_oMnuSaveWindow.Text = "Save Window to File...";
             this.PRI_oMnuSaveWindow.Click += new System.EventHandler(this.MnuSaveWindowToFileClick);
             // 
             // PRI_oMnuSep41
@@ -291,12 +316,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep41.AccessibleDescription = null;
             this.PRI_oMnuSep41.Index = 6;
             resources.ApplyResources(this.PRI_oMnuSep41, "PRI_oMnuSep41");
+            this.PRI_oMnuSep41.Text = "-";
             // 
             // PRI_oMnuSetAsDefaultTemplate
             // 
             this.PRI_oMnuSetAsDefaultTemplate.AccessibleDescription = null;
             this.PRI_oMnuSetAsDefaultTemplate.Index = 7;
             resources.ApplyResources(this.PRI_oMnuSetAsDefaultTemplate, "PRI_oMnuSetAsDefaultTemplate");
+            this.PRI_oMnuSetAsDefaultTemplate.Text = "Set as Default Template";
             this.PRI_oMnuSetAsDefaultTemplate.Click += new System.EventHandler(this.MnuSetAsDefaultTemplateClick);
             // 
             // PRI_oMnuSep47
@@ -304,12 +331,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep47.AccessibleDescription = null;
             this.PRI_oMnuSep47.Index = 8;
             resources.ApplyResources(this.PRI_oMnuSep47, "PRI_oMnuSep47");
+            this.PRI_oMnuSep47.Text = "-";
             // 
             // PRI_oMnuCopyImage
             // 
             this.PRI_oMnuCopyImage.AccessibleDescription = null;
             this.PRI_oMnuCopyImage.Index = 9;
             resources.ApplyResources(this.PRI_oMnuCopyImage, "PRI_oMnuCopyImage");
+            this.PRI_oMnuCopyImage.Text = "Copy Image";
             this.PRI_oMnuCopyImage.Click += new System.EventHandler(this.MnuCopyImageClick);
             // 
             // PRI_oMnuSaveImage
@@ -317,6 +346,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuSaveImage.AccessibleDescription = null;
             this.PRI_oMnuSaveImage.Index = 10;
             resources.ApplyResources(this.PRI_oMnuSaveImage, "PRI_oMnuSaveImage");
+            this.PRI_oMnuSaveImage.Text = "Save Image...";
             this.PRI_oMnuSaveImage.Click += new System.EventHandler(this.MnuSaveImageClick);
             // 
             // PRI_oMnuSep40
@@ -324,28 +354,36 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep40.AccessibleDescription = null;
             this.PRI_oMnuSep40.Index = 11;
             resources.ApplyResources(this.PRI_oMnuSep40, "PRI_oMnuSep40");
+            this.PRI_oMnuSep40.Text = "-";
             // 
             // PRI_oMnuPrint
             // 
             this.PRI_oMnuPrint.AccessibleDescription = null;
             this.PRI_oMnuPrint.Index = 12;
             resources.ApplyResources(this.PRI_oMnuPrint, "PRI_oMnuPrint");
+            this.PRI_oMnuPrint.Text = "Print...";
             this.PRI_oMnuPrint.Click += new System.EventHandler(this.MnuPrintClick);
             // 
             // PRI_oTbnDefaultSettings
             // 
             resources.ApplyResources(this.PRI_oTbnDefaultSettings, "PRI_oTbnDefaultSettings");
+            this.PRI_oTbnDefaultSettings.ImageIndex = 3;
+            this.PRI_oTbnDefaultSettings.ToolTipText = "Restore Original Template as Default";
             this.PRI_oTbnDefaultSettings.Name = "PRI_oTbnDefaultSettings";
             // 
             // PRI_oTbnClone
             // 
             resources.ApplyResources(this.PRI_oTbnClone, "PRI_oTbnClone");
+            this.PRI_oTbnClone.ImageIndex = 4;
+            this.PRI_oTbnClone.ToolTipText = "Clone Window";
             this.PRI_oTbnClone.Name = "PRI_oTbnClone";
             // 
             // PRI_oTbnGridFont
             // 
             this.PRI_oTbnGridFont.DropDownMenu = this.PRI_oMnuGridProps;
             resources.ApplyResources(this.PRI_oTbnGridFont, "PRI_oTbnGridFont");
+            this.PRI_oTbnGridFont.ImageIndex = 5;
+            this.PRI_oTbnGridFont.ToolTipText = "Change Display...";
             this.PRI_oTbnGridFont.Name = "PRI_oTbnGridFont";
             this.PRI_oTbnGridFont.Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
             // 
@@ -373,6 +411,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuGridFont.AccessibleDescription = null;
             this.PRI_oMnuGridFont.Index = 0;
             resources.ApplyResources(this.PRI_oMnuGridFont, "PRI_oMnuGridFont");
+            this.PRI_oMnuGridFont.Text = "Font...";
             this.PRI_oMnuGridFont.Click += new System.EventHandler(this.MnuGridFontClick);
             // 
             // PRI_oMnuSep9
@@ -380,12 +419,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep9.AccessibleDescription = null;
             this.PRI_oMnuSep9.Index = 1;
             resources.ApplyResources(this.PRI_oMnuSep9, "PRI_oMnuSep9");
+            this.PRI_oMnuSep9.Text = "-";
             // 
             // PRI_oMnuFScreen2
             // 
             this.PRI_oMnuFScreen2.AccessibleDescription = null;
             this.PRI_oMnuFScreen2.Index = 2;
             resources.ApplyResources(this.PRI_oMnuFScreen2, "PRI_oMnuFScreen2");
+            this.PRI_oMnuFScreen2.Text = "Full Screen";
             this.PRI_oMnuFScreen2.Click += new System.EventHandler(this.MnuFcreenClick);
             // 
             // PRI_oMnuSep61
@@ -393,12 +434,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep61.AccessibleDescription = null;
             this.PRI_oMnuSep61.Index = 3;
             resources.ApplyResources(this.PRI_oMnuSep61, "PRI_oMnuSep61");
+            this.PRI_oMnuSep61.Text = "-";
             // 
             // PRI_oMnuHideBanner
             // 
             this.PRI_oMnuHideBanner.AccessibleDescription = null;
             this.PRI_oMnuHideBanner.Index = 4;
             resources.ApplyResources(this.PRI_oMnuHideBanner, "PRI_oMnuHideBanner");
+            this.PRI_oMnuHideBanner.Text = "Hide Banner";
             this.PRI_oMnuHideBanner.Click += new System.EventHandler(this.MnuHideBannerClick);
             // 
             // PRI_oMnuSep81
@@ -406,12 +449,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep81.AccessibleDescription = null;
             this.PRI_oMnuSep81.Index = 5;
             resources.ApplyResources(this.PRI_oMnuSep81, "PRI_oMnuSep81");
+            this.PRI_oMnuSep81.Text = "-";
             // 
             // PRI_oMnuOnTop
             // 
             this.PRI_oMnuOnTop.AccessibleDescription = null;
             this.PRI_oMnuOnTop.Index = 6;
             resources.ApplyResources(this.PRI_oMnuOnTop, "PRI_oMnuOnTop");
+            this.PRI_oMnuOnTop.Text = "Always on Top";
             this.PRI_oMnuOnTop.Click += new System.EventHandler(this.MnuOnTopClick);
             // 
             // PRI_oMnuSep79
@@ -419,12 +464,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep79.AccessibleDescription = null;
             this.PRI_oMnuSep79.Index = 7;
             resources.ApplyResources(this.PRI_oMnuSep79, "PRI_oMnuSep79");
+            this.PRI_oMnuSep79.Text = "-";
             // 
             // PRI_oMnuTitle
             // 
             this.PRI_oMnuTitle.AccessibleDescription = null;
             this.PRI_oMnuTitle.Index = 8;
             resources.ApplyResources(this.PRI_oMnuTitle, "PRI_oMnuTitle");
+            this.PRI_oMnuTitle.Text = "Title...";
             this.PRI_oMnuTitle.Click += new System.EventHandler(this.MnuTitleClick);
             // 
             // PRI_oMnuSep13
@@ -432,12 +479,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep13.AccessibleDescription = null;
             this.PRI_oMnuSep13.Index = 9;
             resources.ApplyResources(this.PRI_oMnuSep13, "PRI_oMnuSep13");
+            this.PRI_oMnuSep13.Text = "-";
             // 
             // PRI_oMnuGridColor
             // 
             this.PRI_oMnuGridColor.AccessibleDescription = null;
             this.PRI_oMnuGridColor.Index = 10;
             resources.ApplyResources(this.PRI_oMnuGridColor, "PRI_oMnuGridColor");
+            this.PRI_oMnuGridColor.Text = "Foreground Color...";
             this.PRI_oMnuGridColor.Click += new System.EventHandler(this.MnuGridColorClick);
             // 
             // PRI_oMnuGdBackColor
@@ -445,6 +494,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuGdBackColor.AccessibleDescription = null;
             this.PRI_oMnuGdBackColor.Index = 11;
             resources.ApplyResources(this.PRI_oMnuGdBackColor, "PRI_oMnuGdBackColor");
+            this.PRI_oMnuGdBackColor.Text = "Background Color...";
             this.PRI_oMnuGdBackColor.Click += new System.EventHandler(this.MnmGdBackColorClick);
             // 
             // PRI_oMnuSep10
@@ -452,12 +502,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep10.AccessibleDescription = null;
             this.PRI_oMnuSep10.Index = 12;
             resources.ApplyResources(this.PRI_oMnuSep10, "PRI_oMnuSep10");
+            this.PRI_oMnuSep10.Text = "-";
             // 
             // PRI_oMnuGridLines
             // 
             this.PRI_oMnuGridLines.AccessibleDescription = null;
             this.PRI_oMnuGridLines.Index = 13;
             resources.ApplyResources(this.PRI_oMnuGridLines, "PRI_oMnuGridLines");
+            this.PRI_oMnuGridLines.Text = "Grid Lines...";
             this.PRI_oMnuGridLines.Click += new System.EventHandler(this.MnuGridLinesClick);
             // 
             // PRI_oMnuSeparators1
@@ -465,12 +517,15 @@ namespace com.welteno.gallero
             this.PRI_oMnuSeparators1.AccessibleDescription = null;
             this.PRI_oMnuSeparators1.Index = 14;
             resources.ApplyResources(this.PRI_oMnuSeparators1, "PRI_oMnuSeparators1");
+            this.PRI_oMnuSeparators1.Text = "Show Separators in Volume";
             this.PRI_oMnuSeparators1.Click += new System.EventHandler(this.MnuSeparatorsClick);
             // 
             // PRI_oTbnExport
             // 
             this.PRI_oTbnExport.DropDownMenu = this.PRI_oMnuExport;
             resources.ApplyResources(this.PRI_oTbnExport, "PRI_oTbnExport");
+            this.PRI_oTbnExport.ImageIndex = 6;
+            this.PRI_oTbnExport.ToolTipText = "Export as CSV";
             this.PRI_oTbnExport.Name = "PRI_oTbnExport";
             this.PRI_oTbnExport.Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
             // 
@@ -494,6 +549,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuCSV.AccessibleDescription = null;
             this.PRI_oMnuCSV.Index = 0;
             resources.ApplyResources(this.PRI_oMnuCSV, "PRI_oMnuCSV");
+            this.PRI_oMnuCSV.Text = "Export as CSV...";
             this.PRI_oMnuCSV.Click += new System.EventHandler(this.MnuExportCSVClick);
             // 
             // PRI_oMnuSep23
@@ -501,12 +557,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep23.AccessibleDescription = null;
             this.PRI_oMnuSep23.Index = 1;
             resources.ApplyResources(this.PRI_oMnuSep23, "PRI_oMnuSep23");
+            this.PRI_oMnuSep23.Text = "-";
             // 
             // PRI_oMnuCSVTm
             // 
             this.PRI_oMnuCSVTm.AccessibleDescription = null;
             this.PRI_oMnuCSVTm.Index = 2;
             resources.ApplyResources(this.PRI_oMnuCSVTm, "PRI_oMnuCSVTm");
+            this.PRI_oMnuCSVTm.Text = "Timed Export as CSV...";
             this.PRI_oMnuCSVTm.Click += new System.EventHandler(this.MnuExportCSVTmClick);
             // 
             // PRI_oMnuSep111
@@ -514,12 +572,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep111.AccessibleDescription = null;
             this.PRI_oMnuSep111.Index = 3;
             resources.ApplyResources(this.PRI_oMnuSep111, "PRI_oMnuSep111");
+            this.PRI_oMnuSep111.Text = "-";
             // 
             // PRI_oMnuSpreadSheet
             // 
             this.PRI_oMnuSpreadSheet.AccessibleDescription = null;
             this.PRI_oMnuSpreadSheet.Index = 4;
             resources.ApplyResources(this.PRI_oMnuSpreadSheet, "PRI_oMnuSpreadSheet");
+            this.PRI_oMnuSpreadSheet.Text = "Live Spreadsheet";
             this.PRI_oMnuSpreadSheet.Click += new System.EventHandler(this.MnuLiveSpreadsheetClick);
             // 
             // PRI_oMnuSpreadSheetCrossRef
@@ -527,6 +587,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuSpreadSheetCrossRef.AccessibleDescription = null;
             this.PRI_oMnuSpreadSheetCrossRef.Index = 5;
             resources.ApplyResources(this.PRI_oMnuSpreadSheetCrossRef, "PRI_oMnuSpreadSheetCrossRef");
+            this.PRI_oMnuSpreadSheetCrossRef.Text = "Live Spreadsheet (Cross Reference)";
             this.PRI_oMnuSpreadSheetCrossRef.Click += new System.EventHandler(this.MnuLiveSpreadsheetCrossRefClick);
             // 
             // PRI_oMnuSep115
@@ -534,18 +595,21 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep115.AccessibleDescription = null;
             this.PRI_oMnuSep115.Index = 6;
             resources.ApplyResources(this.PRI_oMnuSep115, "PRI_oMnuSep115");
+            this.PRI_oMnuSep115.Text = "-";
             // 
             // PRI_oMnuOpenSpreadsheet
             // 
             this.PRI_oMnuOpenSpreadsheet.AccessibleDescription = null;
             this.PRI_oMnuOpenSpreadsheet.Index = 7;
             resources.ApplyResources(this.PRI_oMnuOpenSpreadsheet, "PRI_oMnuOpenSpreadsheet");
+            this.PRI_oMnuOpenSpreadsheet.Text = "Open Saved Spreadsheet...";
             this.PRI_oMnuOpenSpreadsheet.Click += new System.EventHandler(this.MnuOpenSavedSpreadsheetClick);
             // 
             // PRI_oMnuStreamName
             // 
             this.PRI_oMnuStreamName.Index = 8;
             resources.ApplyResources(this.PRI_oMnuStreamName, "PRI_oMnuStreamName");
+            this.PRI_oMnuStreamName.Text = "Save for Streaming...";
             this.PRI_oMnuStreamName.Click += new System.EventHandler(this.MnuSaveWindowForStreamingClick);
             // 
             // PRI_oMnuSep116
@@ -553,17 +617,21 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep116.AccessibleDescription = null;
             this.PRI_oMnuSep116.Index = 9;
             resources.ApplyResources(this.PRI_oMnuSep116, "PRI_oMnuSep116");
+            this.PRI_oMnuSep116.Text = "-";
             // 
             // PRI_oMnuPauseStreaming
             // 
             this.PRI_oMnuPauseStreaming.AccessibleDescription = null;
             this.PRI_oMnuPauseStreaming.Index = 10;
             resources.ApplyResources(this.PRI_oMnuPauseStreaming, "PRI_oMnuPauseStreaming");
+            this.PRI_oMnuPauseStreaming.Text = "Pause Streaming";
             this.PRI_oMnuPauseStreaming.Click += new System.EventHandler(this.MnuPauseStreamingClick);
             // 
             // PRI_oPnlHeader
             // 
             resources.ApplyResources(this.PRI_oPnlHeader, "PRI_oPnlHeader");
+            this.PRI_oPnlHeader.Dock = System.Windows.Forms.DockStyle.Left;
+            this.PRI_oPnlHeader.Size = new System.Drawing.Size(332, 40);
             this.PRI_oPnlHeader.Controls.Add(this.PRI_oPnlSearch);
             this.PRI_oPnlHeader.Name = "PRI_oPnlHeader";
             this.PRI_oPnlHeader.DoubleClick += new System.EventHandler(this.PnlHeaderDblClick);
@@ -573,6 +641,9 @@ namespace com.welteno.gallero
             // 
             this.PRI_oPnlSearch.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.PRI_oPnlSearch, "PRI_oPnlSearch");
+            this.PRI_oPnlSearch.Location = new System.Drawing.Point(0, 0);
+            this.PRI_oPnlSearch.Size = new System.Drawing.Size(308, 40);
+            this.PRI_oPnlSearch.Visible = false;
             this.PRI_oPnlSearch.Controls.Add(this.PRI_oLblSearchClose);
             this.PRI_oPnlSearch.Controls.Add(this.PRI_oBnSearchAfter);
             this.PRI_oPnlSearch.Controls.Add(this.PRI_oBnSearchBefore);
@@ -582,6 +653,9 @@ namespace com.welteno.gallero
             // PRI_oLblSearchClose
             // 
             resources.ApplyResources(this.PRI_oLblSearchClose, "PRI_oLblSearchClose");
+            this.PRI_oLblSearchClose.Location = new System.Drawing.Point(286, 10);
+            this.PRI_oLblSearchClose.Size = new System.Drawing.Size(11, 19);
+            this.PRI_oLblSearchClose.Text = "x";
             this.PRI_oLblSearchClose.BackColor = System.Drawing.Color.Transparent;
             this.PRI_oLblSearchClose.Cursor = System.Windows.Forms.Cursors.Hand;
             this.PRI_oLblSearchClose.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
@@ -597,18 +671,26 @@ namespace com.welteno.gallero
             // PRI_oBnSearchAfter
             // 
             resources.ApplyResources(this.PRI_oBnSearchAfter, "PRI_oBnSearchAfter");
+            this.PRI_oBnSearchAfter.Location = new System.Drawing.Point(252, 10);
+            this.PRI_oBnSearchAfter.Size = new System.Drawing.Size(24, 22);
+            this.PRI_oBnSearchAfter.Text = ">";
             this.PRI_oBnSearchAfter.Name = "PRI_oBnSearchAfter";
             this.PRI_oBnSearchAfter.UseVisualStyleBackColor = true;
             // 
             // PRI_oBnSearchBefore
             // 
             resources.ApplyResources(this.PRI_oBnSearchBefore, "PRI_oBnSearchBefore");
+            this.PRI_oBnSearchBefore.Location = new System.Drawing.Point(226, 10);
+            this.PRI_oBnSearchBefore.Size = new System.Drawing.Size(24, 22);
+            this.PRI_oBnSearchBefore.Text = "<";
             this.PRI_oBnSearchBefore.Name = "PRI_oBnSearchBefore";
             this.PRI_oBnSearchBefore.UseVisualStyleBackColor = true;
             // 
             // PRI_oTxtSearch
             // 
             resources.ApplyResources(this.PRI_oTxtSearch, "PRI_oTxtSearch");
+            this.PRI_oTxtSearch.Location = new System.Drawing.Point(22, 10);
+            this.PRI_oTxtSearch.Size = new System.Drawing.Size(200, 25);
             this.PRI_oTxtSearch.AntiAlias = false;
             this.PRI_oTxtSearch.BackColor = System.Drawing.SystemColors.ControlLightLight;
             this.PRI_oTxtSearch.DoubleFormat = null;
@@ -624,6 +706,7 @@ namespace com.welteno.gallero
             // 
             this.PRI_oImTbButtons.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
             resources.ApplyResources(this.PRI_oImTbButtons, "PRI_oImTbButtons");
+            this.PRI_oImTbButtons.ImageSize = new System.Drawing.Size(16, 16);
             this.PRI_oImTbButtons.TransparentColor = System.Drawing.Color.Transparent;
             // 
             // PRI_oMnuTool
@@ -646,6 +729,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuReleaseWindow.AccessibleDescription = null;
             this.PRI_oMnuReleaseWindow.Index = 0;
             resources.ApplyResources(this.PRI_oMnuReleaseWindow, "PRI_oMnuReleaseWindow");
+            this.PRI_oMnuReleaseWindow.Text = "Release Window";
             this.PRI_oMnuReleaseWindow.Click += new System.EventHandler(this.MnuReleaseWindowClick);
             // 
             // PRI_oMnuSep1
@@ -653,6 +737,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep1.AccessibleDescription = null;
             this.PRI_oMnuSep1.Index = 1;
             resources.ApplyResources(this.PRI_oMnuSep1, "PRI_oMnuSep1");
+            this.PRI_oMnuSep1.Text = "-";
             // 
             // PRI_oMnuSaveSettings
             // 
@@ -673,12 +758,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep43,
             this.PRI_oMnuPrint2});
             resources.ApplyResources(this.PRI_oMnuSaveSettings, "PRI_oMnuSaveSettings");
+            this.PRI_oMnuSaveSettings.Text = "Save Window";
             // 
             // PRI_oMnuSaveThis1
             // 
             this.PRI_oMnuSaveThis1.AccessibleDescription = null;
             this.PRI_oMnuSaveThis1.Index = 0;
             resources.ApplyResources(this.PRI_oMnuSaveThis1, "PRI_oMnuSaveThis1");
+            this.PRI_oMnuSaveThis1.Text = "Save This Window...";
             this.PRI_oMnuSaveThis1.Click += new System.EventHandler(this.MnuSaveThisClick);
             // 
             // PRI_oMnuSaveNamedWindow1
@@ -686,6 +773,8 @@ namespace com.welteno.gallero
             this.PRI_oMnuSaveNamedWindow1.AccessibleDescription = null;
             this.PRI_oMnuSaveNamedWindow1.Index = 1;
             resources.ApplyResources(this.PRI_oMnuSaveNamedWindow1, "PRI_oMnuSaveNamedWindow1");
+            this.PRI_oMnuSaveNamedWindow1.Text = "Save";
+            this.PRI_oMnuSaveNamedWindow1.Visible = false;
             this.PRI_oMnuSaveNamedWindow1.Click += new System.EventHandler(this.MnuSaveWindowClick);
             // 
             // PRI_oMnuSaveTemplate1
@@ -693,6 +782,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuSaveTemplate1.AccessibleDescription = null;
             this.PRI_oMnuSaveTemplate1.Index = 2;
             resources.ApplyResources(this.PRI_oMnuSaveTemplate1, "PRI_oMnuSaveTemplate1");
+            this.PRI_oMnuSaveTemplate1.Text = "Save Window...";
             this.PRI_oMnuSaveTemplate1.Click += new System.EventHandler(this.MnuSaveWindowClick);
             // 
             // PRI_oMnuSaveWindowAs1
@@ -700,6 +790,8 @@ namespace com.welteno.gallero
             this.PRI_oMnuSaveWindowAs1.AccessibleDescription = null;
             this.PRI_oMnuSaveWindowAs1.Index = 3;
             resources.ApplyResources(this.PRI_oMnuSaveWindowAs1, "PRI_oMnuSaveWindowAs1");
+            this.PRI_oMnuSaveWindowAs1.Text = "Save Window As...";
+            this.PRI_oMnuSaveWindowAs1.Visible = false;
             this.PRI_oMnuSaveWindowAs1.Click += new System.EventHandler(this.MnuSaveWindowAsClick);
             // 
             // PRI_oMnuSep12
@@ -707,12 +799,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep12.AccessibleDescription = null;
             this.PRI_oMnuSep12.Index = 4;
             resources.ApplyResources(this.PRI_oMnuSep12, "PRI_oMnuSep12");
+            this.PRI_oMnuSep12.Text = "-";
             // 
             // PRI_oMnuSaveWindow1
             // 
             this.PRI_oMnuSaveWindow1.AccessibleDescription = null;
             this.PRI_oMnuSaveWindow1.Index = 5;
             resources.ApplyResources(this.PRI_oMnuSaveWindow1, "PRI_oMnuSaveWindow1");
+            this.PRI_oMnuSaveWindow1.Text = "Save Window to File...";
             this.PRI_oMnuSaveWindow1.Click += new System.EventHandler(this.MnuSaveWindowToFileClick);
             // 
             // PRI_oMnuSep42
@@ -720,12 +814,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep42.AccessibleDescription = null;
             this.PRI_oMnuSep42.Index = 6;
             resources.ApplyResources(this.PRI_oMnuSep42, "PRI_oMnuSep42");
+            this.PRI_oMnuSep42.Text = "-";
             // 
             // PRI_oMnuDefaultSettings1
             // 
             this.PRI_oMnuDefaultSettings1.AccessibleDescription = null;
             this.PRI_oMnuDefaultSettings1.Index = 7;
             resources.ApplyResources(this.PRI_oMnuDefaultSettings1, "PRI_oMnuDefaultSettings1");
+            this.PRI_oMnuDefaultSettings1.Text = "Set as Default Template";
             this.PRI_oMnuDefaultSettings1.Click += new System.EventHandler(this.MnuSetAsDefaultTemplateClick);
             // 
             // PRI_oMnuSep45
@@ -733,12 +829,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep45.AccessibleDescription = null;
             this.PRI_oMnuSep45.Index = 8;
             resources.ApplyResources(this.PRI_oMnuSep45, "PRI_oMnuSep45");
+            this.PRI_oMnuSep45.Text = "-";
             // 
             // PRI_oMnuCopyWindow2
             // 
             this.PRI_oMnuCopyWindow2.AccessibleDescription = null;
             this.PRI_oMnuCopyWindow2.Index = 9;
             resources.ApplyResources(this.PRI_oMnuCopyWindow2, "PRI_oMnuCopyWindow2");
+            this.PRI_oMnuCopyWindow2.Text = "Copy Image";
             this.PRI_oMnuCopyWindow2.Click += new System.EventHandler(this.MnuCopyImageClick);
             // 
             // PRI_oMnuSaveWindow2
@@ -746,6 +844,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuSaveWindow2.AccessibleDescription = null;
             this.PRI_oMnuSaveWindow2.Index = 10;
             resources.ApplyResources(this.PRI_oMnuSaveWindow2, "PRI_oMnuSaveWindow2");
+            this.PRI_oMnuSaveWindow2.Text = "Save Window to File...";
             this.PRI_oMnuSaveWindow2.Click += new System.EventHandler(this.MnuSaveImageClick);
             // 
             // PRI_oMnuSep43
@@ -753,12 +852,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep43.AccessibleDescription = null;
             this.PRI_oMnuSep43.Index = 11;
             resources.ApplyResources(this.PRI_oMnuSep43, "PRI_oMnuSep43");
+            this.PRI_oMnuSep43.Text = "-";
             // 
             // PRI_oMnuPrint2
             // 
             this.PRI_oMnuPrint2.AccessibleDescription = null;
             this.PRI_oMnuPrint2.Index = 12;
             resources.ApplyResources(this.PRI_oMnuPrint2, "PRI_oMnuPrint2");
+            this.PRI_oMnuPrint2.Text = "Print...";
             this.PRI_oMnuPrint2.Click += new System.EventHandler(this.MnuPrintClick);
             // 
             // PRI_oMnuSep2
@@ -766,12 +867,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep2.AccessibleDescription = null;
             this.PRI_oMnuSep2.Index = 3;
             resources.ApplyResources(this.PRI_oMnuSep2, "PRI_oMnuSep2");
+            this.PRI_oMnuSep2.Text = "-";
             // 
             // PRI_oMnuResetToDefault
             // 
             this.PRI_oMnuResetToDefault.AccessibleDescription = null;
             this.PRI_oMnuResetToDefault.Index = 4;
             resources.ApplyResources(this.PRI_oMnuResetToDefault, "PRI_oMnuResetToDefault");
+            this.PRI_oMnuResetToDefault.Text = "Restore Original Template as Default";
             this.PRI_oMnuResetToDefault.Click += new System.EventHandler(this.MnuResetToDefaultTemplateClick);
             // 
             // PRI_oMnuSep46
@@ -779,12 +882,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep46.AccessibleDescription = null;
             this.PRI_oMnuSep46.Index = 5;
             resources.ApplyResources(this.PRI_oMnuSep46, "PRI_oMnuSep46");
+            this.PRI_oMnuSep46.Text = "-";
             // 
             // PRI_oMnuCloneWindow
             // 
             this.PRI_oMnuCloneWindow.AccessibleDescription = null;
             this.PRI_oMnuCloneWindow.Index = 6;
             resources.ApplyResources(this.PRI_oMnuCloneWindow, "PRI_oMnuCloneWindow");
+            this.PRI_oMnuCloneWindow.Text = "Clone Window";
             this.PRI_oMnuCloneWindow.Click += new System.EventHandler(this.MnuCloneWindowClick);
             // 
             // PRI_oMnuSep5
@@ -792,6 +897,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep5.AccessibleDescription = null;
             this.PRI_oMnuSep5.Index = 7;
             resources.ApplyResources(this.PRI_oMnuSep5, "PRI_oMnuSep5");
+            this.PRI_oMnuSep5.Text = "-";
             // 
             // PRI_oMnuGridFontTool
             // 
@@ -814,12 +920,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuGridLines2,
             this.PRI_oMnuSeparators2});
             resources.ApplyResources(this.PRI_oMnuGridFontTool, "PRI_oMnuGridFontTool");
+            this.PRI_oMnuGridFontTool.Text = "Change Display";
             // 
             // PRI_oMnuFontTool
             // 
             this.PRI_oMnuFontTool.AccessibleDescription = null;
             this.PRI_oMnuFontTool.Index = 0;
             resources.ApplyResources(this.PRI_oMnuFontTool, "PRI_oMnuFontTool");
+            this.PRI_oMnuFontTool.Text = "Font...";
             this.PRI_oMnuFontTool.Click += new System.EventHandler(this.MnuGridFontClick);
             // 
             // PRI_oMnuSep14
@@ -827,12 +935,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep14.AccessibleDescription = null;
             this.PRI_oMnuSep14.Index = 1;
             resources.ApplyResources(this.PRI_oMnuSep14, "PRI_oMnuSep14");
+            this.PRI_oMnuSep14.Text = "-";
             // 
             // PRI_oMnuFScreen
             // 
             this.PRI_oMnuFScreen.AccessibleDescription = null;
             this.PRI_oMnuFScreen.Index = 2;
             resources.ApplyResources(this.PRI_oMnuFScreen, "PRI_oMnuFScreen");
+            this.PRI_oMnuFScreen.Text = "Full Screen";
             this.PRI_oMnuFScreen.Click += new System.EventHandler(this.MnuFcreenClick);
             // 
             // PRI_oMnuSep3
@@ -840,12 +950,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep3.AccessibleDescription = null;
             this.PRI_oMnuSep3.Index = 3;
             resources.ApplyResources(this.PRI_oMnuSep3, "PRI_oMnuSep3");
+            this.PRI_oMnuSep3.Text = "-";
             // 
             // PRI_oMnuHideBanner2
             // 
             this.PRI_oMnuHideBanner2.AccessibleDescription = null;
             this.PRI_oMnuHideBanner2.Index = 4;
             resources.ApplyResources(this.PRI_oMnuHideBanner2, "PRI_oMnuHideBanner2");
+            this.PRI_oMnuHideBanner2.Text = "Hide Banner";
             this.PRI_oMnuHideBanner2.Click += new System.EventHandler(this.MnuHideBannerClick);
             // 
             // PRI_oMnuSep82
@@ -853,12 +965,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep82.AccessibleDescription = null;
             this.PRI_oMnuSep82.Index = 5;
             resources.ApplyResources(this.PRI_oMnuSep82, "PRI_oMnuSep82");
+            this.PRI_oMnuSep82.Text = "-";
             // 
             // PRI_oMnuOnTop2
             // 
             this.PRI_oMnuOnTop2.AccessibleDescription = null;
             this.PRI_oMnuOnTop2.Index = 6;
             resources.ApplyResources(this.PRI_oMnuOnTop2, "PRI_oMnuOnTop2");
+            this.PRI_oMnuOnTop2.Text = "Always on Top";
             this.PRI_oMnuOnTop2.Click += new System.EventHandler(this.MnuOnTopClick);
             // 
             // PRI_oMnuSep80
@@ -866,12 +980,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep80.AccessibleDescription = null;
             this.PRI_oMnuSep80.Index = 7;
             resources.ApplyResources(this.PRI_oMnuSep80, "PRI_oMnuSep80");
+            this.PRI_oMnuSep80.Text = "-";
             // 
             // PRI_oMnuTitleTool
             // 
             this.PRI_oMnuTitleTool.AccessibleDescription = null;
             this.PRI_oMnuTitleTool.Index = 8;
             resources.ApplyResources(this.PRI_oMnuTitleTool, "PRI_oMnuTitleTool");
+            this.PRI_oMnuTitleTool.Text = "Title...";
             this.PRI_oMnuTitleTool.Click += new System.EventHandler(this.MnuTitleClick);
             // 
             // PRI_oMnuSep16
@@ -879,12 +995,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep16.AccessibleDescription = null;
             this.PRI_oMnuSep16.Index = 9;
             resources.ApplyResources(this.PRI_oMnuSep16, "PRI_oMnuSep16");
+            this.PRI_oMnuSep16.Text = "-";
             // 
             // PRI_oMnuForeColorTool
             // 
             this.PRI_oMnuForeColorTool.AccessibleDescription = null;
             this.PRI_oMnuForeColorTool.Index = 10;
             resources.ApplyResources(this.PRI_oMnuForeColorTool, "PRI_oMnuForeColorTool");
+            this.PRI_oMnuForeColorTool.Text = "Foreground Color...";
             this.PRI_oMnuForeColorTool.Click += new System.EventHandler(this.MnuGridColorClick);
             // 
             // PRI_oMnuBackColorTool
@@ -892,6 +1010,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuBackColorTool.AccessibleDescription = null;
             this.PRI_oMnuBackColorTool.Index = 11;
             resources.ApplyResources(this.PRI_oMnuBackColorTool, "PRI_oMnuBackColorTool");
+            this.PRI_oMnuBackColorTool.Text = "Background Color...";
             this.PRI_oMnuBackColorTool.Click += new System.EventHandler(this.MnmGdBackColorClick);
             // 
             // PRI_oMnuSep15
@@ -899,12 +1018,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep15.AccessibleDescription = null;
             this.PRI_oMnuSep15.Index = 12;
             resources.ApplyResources(this.PRI_oMnuSep15, "PRI_oMnuSep15");
+            this.PRI_oMnuSep15.Text = "-";
             // 
             // PRI_oMnuGridLines2
             // 
             this.PRI_oMnuGridLines2.AccessibleDescription = null;
             this.PRI_oMnuGridLines2.Index = 13;
             resources.ApplyResources(this.PRI_oMnuGridLines2, "PRI_oMnuGridLines2");
+            this.PRI_oMnuGridLines2.Text = "Grid Lines...";
             this.PRI_oMnuGridLines2.Click += new System.EventHandler(this.MnuGridLinesClick);
             // 
             // PRI_oMnuSeparators2
@@ -912,6 +1033,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuSeparators2.AccessibleDescription = null;
             this.PRI_oMnuSeparators2.Index = 14;
             resources.ApplyResources(this.PRI_oMnuSeparators2, "PRI_oMnuSeparators2");
+            this.PRI_oMnuSeparators2.Text = "Show Separators in Volume";
             this.PRI_oMnuSeparators2.Click += new System.EventHandler(this.MnuSeparatorsClick);
             // 
             // PRI_oMnuSep4
@@ -919,6 +1041,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep4.AccessibleDescription = null;
             this.PRI_oMnuSep4.Index = 9;
             resources.ApplyResources(this.PRI_oMnuSep4, "PRI_oMnuSep4");
+            this.PRI_oMnuSep4.Text = "-";
             // 
             // PRI_oMnuExportAsCSV
             // 
@@ -937,12 +1060,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep117,
             this.PRI_oMnuPauseStreaming2});
             resources.ApplyResources(this.PRI_oMnuExportAsCSV, "PRI_oMnuExportAsCSV");
+            this.PRI_oMnuExportAsCSV.Text = "Export";
             // 
             // PRI_oMnuCSVTool
             // 
             this.PRI_oMnuCSVTool.AccessibleDescription = null;
             this.PRI_oMnuCSVTool.Index = 0;
             resources.ApplyResources(this.PRI_oMnuCSVTool, "PRI_oMnuCSVTool");
+            this.PRI_oMnuCSVTool.Text = "Export as CSV...";
             this.PRI_oMnuCSVTool.Click += new System.EventHandler(this.MnuExportCSVClick);
             // 
             // PRI_oMnu26
@@ -950,12 +1075,14 @@ namespace com.welteno.gallero
             this.PRI_oMnu26.AccessibleDescription = null;
             this.PRI_oMnu26.Index = 1;
             resources.ApplyResources(this.PRI_oMnu26, "PRI_oMnu26");
+            this.PRI_oMnu26.Text = "-";
             // 
             // PRI_oMnuCSVTmTool
             // 
             this.PRI_oMnuCSVTmTool.AccessibleDescription = null;
             this.PRI_oMnuCSVTmTool.Index = 2;
             resources.ApplyResources(this.PRI_oMnuCSVTmTool, "PRI_oMnuCSVTmTool");
+            this.PRI_oMnuCSVTmTool.Text = "Timed Export as CSV...";
             this.PRI_oMnuCSVTmTool.Click += new System.EventHandler(this.MnuExportCSVTmClick);
             // 
             // PRI_oMnuSep112
@@ -963,12 +1090,14 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep112.AccessibleDescription = null;
             this.PRI_oMnuSep112.Index = 3;
             resources.ApplyResources(this.PRI_oMnuSep112, "PRI_oMnuSep112");
+            this.PRI_oMnuSep112.Text = "-";
             // 
             // PRI_oMnuSpreadSheet2
             // 
             this.PRI_oMnuSpreadSheet2.AccessibleDescription = null;
             this.PRI_oMnuSpreadSheet2.Index = 4;
             resources.ApplyResources(this.PRI_oMnuSpreadSheet2, "PRI_oMnuSpreadSheet2");
+            this.PRI_oMnuSpreadSheet2.Text = "Live Spreadsheet";
             this.PRI_oMnuSpreadSheet2.Click += new System.EventHandler(this.MnuLiveSpreadsheetClick);
             // 
             // PRI_oMnuSpreadSheetCrossRef2
@@ -976,6 +1105,7 @@ namespace com.welteno.gallero
             this.PRI_oMnuSpreadSheetCrossRef2.AccessibleDescription = null;
             this.PRI_oMnuSpreadSheetCrossRef2.Index = 5;
             resources.ApplyResources(this.PRI_oMnuSpreadSheetCrossRef2, "PRI_oMnuSpreadSheetCrossRef2");
+            this.PRI_oMnuSpreadSheetCrossRef2.Text = "Live Spreadsheet (Cross Reference)";
             this.PRI_oMnuSpreadSheetCrossRef2.Click += new System.EventHandler(this.MnuLiveSpreadsheetCrossRefClick);
             // 
             // PRI_oMnuSep114
@@ -983,18 +1113,21 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep114.AccessibleDescription = null;
             this.PRI_oMnuSep114.Index = 6;
             resources.ApplyResources(this.PRI_oMnuSep114, "PRI_oMnuSep114");
+            this.PRI_oMnuSep114.Text = "-";
             // 
             // PRI_oMnuOpenSpreadsheet2
             // 
             this.PRI_oMnuOpenSpreadsheet2.AccessibleDescription = null;
             this.PRI_oMnuOpenSpreadsheet2.Index = 7;
             resources.ApplyResources(this.PRI_oMnuOpenSpreadsheet2, "PRI_oMnuOpenSpreadsheet2");
+            this.PRI_oMnuOpenSpreadsheet2.Text = "Open Saved Spreadsheet...";
             this.PRI_oMnuOpenSpreadsheet2.Click += new System.EventHandler(this.MnuOpenSavedSpreadsheetClick);
             // 
             // PRI_oMnuStreamName2
             // 
             this.PRI_oMnuStreamName2.Index = 8;
             resources.ApplyResources(this.PRI_oMnuStreamName2, "PRI_oMnuStreamName2");
+            this.PRI_oMnuStreamName2.Text = "Save for Streaming...";
             this.PRI_oMnuStreamName2.Click += new System.EventHandler(this.MnuSaveWindowForStreamingClick);
             // 
             // PRI_oMnuSep117
@@ -1002,17 +1135,21 @@ namespace com.welteno.gallero
             this.PRI_oMnuSep117.AccessibleDescription = null;
             this.PRI_oMnuSep117.Index = 9;
             resources.ApplyResources(this.PRI_oMnuSep117, "PRI_oMnuSep117");
+            this.PRI_oMnuSep117.Text = "-";
             // 
             // PRI_oMnuPauseStreaming2
             // 
             this.PRI_oMnuPauseStreaming2.AccessibleDescription = null;
             this.PRI_oMnuPauseStreaming2.Index = 10;
             resources.ApplyResources(this.PRI_oMnuPauseStreaming2, "PRI_oMnuPauseStreaming2");
+            this.PRI_oMnuPauseStreaming2.Text = "Pause Streaming";
             this.PRI_oMnuPauseStreaming2.Click += new System.EventHandler(this.MnuPauseStreamingClick);
             // 
             // PRI_oSbMain
             // 
             resources.ApplyResources(this.PRI_oSbMain, "PRI_oSbMain");
+            this.PRI_oSbMain.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.PRI_oSbMain.Size = new System.Drawing.Size(600, 22);
             this.PRI_oSbMain.Name = "PRI_oSbMain";
             this.PRI_oSbMain.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
             this.PRI_oSbpINT,
@@ -1062,6 +1199,8 @@ namespace com.welteno.gallero
             // PRI_oLblPBO
             // 
             resources.ApplyResources(this.PRI_oLblPBO, "PRI_oLblPBO");
+            this.PRI_oLblPBO.AutoSize = true;
+            this.PRI_oLblPBO.Visible = false;
             this.PRI_oLblPBO.BackColor = System.Drawing.Color.Transparent;
             this.PRI_oLblPBO.ForeColor = System.Drawing.Color.White;
             this.PRI_oLblPBO.Name = "PRI_oLblPBO";
@@ -1069,6 +1208,8 @@ namespace com.welteno.gallero
             // PRI_oLblTPBR
             // 
             resources.ApplyResources(this.PRI_oLblTPBR, "PRI_oLblTPBR");
+            this.PRI_oLblTPBR.AutoSize = true;
+            this.PRI_oLblTPBR.Visible = false;
             this.PRI_oLblTPBR.BackColor = System.Drawing.Color.Transparent;
             this.PRI_oLblTPBR.ForeColor = System.Drawing.Color.White;
             this.PRI_oLblTPBR.Name = "PRI_oLblTPBR";
@@ -1076,6 +1217,8 @@ namespace com.welteno.gallero
             // PRI_oPnlF
             // 
             resources.ApplyResources(this.PRI_oPnlF, "PRI_oPnlF");
+            this.PRI_oPnlF.Location = new System.Drawing.Point(0, 0);
+            this.PRI_oPnlF.Visible = false;
             this.PRI_oPnlF.Name = "PRI_oPnlF";
             // 
             // PRI_oTm
@@ -1087,6 +1230,8 @@ namespace com.welteno.gallero
             // 
             this.PRI_oTs.Angle = 90;
             resources.ApplyResources(this.PRI_oTs, "PRI_oTs");
+            this.PRI_oTs.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.PRI_oTs.Size = new System.Drawing.Size(600, 22);
             this.PRI_oTs.BellShape = false;
             this.PRI_oTs.BorderColor = System.Drawing.Color.LightGray;
             this.PRI_oTs.DividerColor = System.Drawing.Color.Gainsboro;
@@ -1109,6 +1254,8 @@ namespace com.welteno.gallero
             // 
             this.PRI_oTsOrder.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.PRI_oTsOrder, "PRI_oTsOrder");
+            this.PRI_oTsOrder.AutoSize = false;
+            this.PRI_oTsOrder.Size = new System.Drawing.Size(18, 17);
             this.PRI_oTsOrder.Name = "PRI_oTsOrder";
             this.PRI_oTsOrder.Paint += new System.Windows.Forms.PaintEventHandler(this.LblStatusPaint);
             // 
@@ -1116,6 +1263,8 @@ namespace com.welteno.gallero
             // 
             this.PRI_oTsRMS.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.PRI_oTsRMS, "PRI_oTsRMS");
+            this.PRI_oTsRMS.AutoSize = false;
+            this.PRI_oTsRMS.Size = new System.Drawing.Size(18, 17);
             this.PRI_oTsRMS.Name = "PRI_oTsRMS";
             this.PRI_oTsRMS.Paint += new System.Windows.Forms.PaintEventHandler(this.LblStatusPaint);
             // 
@@ -1123,6 +1272,8 @@ namespace com.welteno.gallero
             // 
             this.PRI_oTsPrice.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.PRI_oTsPrice, "PRI_oTsPrice");
+            this.PRI_oTsPrice.AutoSize = false;
+            this.PRI_oTsPrice.Size = new System.Drawing.Size(18, 17);
             this.PRI_oTsPrice.Name = "PRI_oTsPrice";
             this.PRI_oTsPrice.Paint += new System.Windows.Forms.PaintEventHandler(this.LblStatusPaint);
             // 
@@ -1130,6 +1281,8 @@ namespace com.welteno.gallero
             // 
             this.PRI_oTsHistory.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.PRI_oTsHistory, "PRI_oTsHistory");
+            this.PRI_oTsHistory.AutoSize = false;
+            this.PRI_oTsHistory.Size = new System.Drawing.Size(18, 17);
             this.PRI_oTsHistory.Name = "PRI_oTsHistory";
             this.PRI_oTsHistory.Paint += new System.Windows.Forms.PaintEventHandler(this.LblStatusPaint);
             // 
@@ -1137,6 +1290,8 @@ namespace com.welteno.gallero
             // 
             this.PRI_oTsInd.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.PRI_oTsInd, "PRI_oTsInd");
+            this.PRI_oTsInd.AutoSize = false;
+            this.PRI_oTsInd.Size = new System.Drawing.Size(18, 17);
             this.PRI_oTsInd.Name = "PRI_oTsInd";
             this.PRI_oTsInd.Paint += new System.Windows.Forms.PaintEventHandler(this.LblStatusPaint);
             // 
@@ -1149,6 +1304,7 @@ namespace com.welteno.gallero
             // 
             this.PRI_oTsInfo.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.PRI_oTsInfo, "PRI_oTsInfo");
+            this.PRI_oTsInfo.Size = new System.Drawing.Size(100, 17);
             this.PRI_oTsInfo.MinWidth = 0;
             this.PRI_oTsInfo.Name = "PRI_oTsInfo";
             this.PRI_oTsInfo.Spring = true;
@@ -1157,6 +1313,8 @@ namespace com.welteno.gallero
             // PRI_oTsTime
             // 
             resources.ApplyResources(this.PRI_oTsTime, "PRI_oTsTime");
+            this.PRI_oTsTime.AutoSize = false;
+            this.PRI_oTsTime.Size = new System.Drawing.Size(80, 17);
             this.PRI_oTsTime.BackColor = System.Drawing.Color.Transparent;
             this.PRI_oTsTime.Name = "PRI_oTsTime";
             this.PRI_oTsTime.MouseDown += new System.Windows.Forms.MouseEventHandler(this.TsTimeMouseDown);
@@ -1167,6 +1325,7 @@ namespace com.welteno.gallero
             // 
             this.PRI_oImgStatus.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
             resources.ApplyResources(this.PRI_oImgStatus, "PRI_oImgStatus");
+            this.PRI_oImgStatus.ImageSize = new System.Drawing.Size(16, 16);
             this.PRI_oImgStatus.TransparentColor = System.Drawing.Color.Transparent;
             // 
             // PRI_oTmResize
@@ -1198,6 +1357,7 @@ namespace com.welteno.gallero
             // 
             this.PRI_oMnuSyncTime.Name = "PRI_oMnuSyncTime";
             resources.ApplyResources(this.PRI_oMnuSyncTime, "PRI_oMnuSyncTime");
+            this.PRI_oMnuSyncTime.Text = "Sync Clock with Server";
             this.PRI_oMnuSyncTime.Click += new System.EventHandler(this.MnuSyncTimeClick);
             // 
             // $this

@@ -979,6 +979,29 @@ namespace com.welteno.gallero
 		}
 
 		/// <summary>
+		/// For a window that must not be saved (ActualOrders' link mode): the header toolbar and
+		/// the save, template and clone entries of the tool menu go away.
+		/// </summary>
+		protected void DisableSavableFormFeatures()
+		{
+			try
+			{
+				PRI_oPnlToolbar.Visible = false;
+				PRI_oMnuSaveSettings.Visible = false;
+				PRI_oMnuSep2.Visible = false;
+				PRI_oMnuResetToDefault.Visible = false;
+				PRI_oMnuSep46.Visible = false;
+				PRI_oMnuCloneWindow.Visible = false;
+				PRI_oMnuSep5.Visible = false;
+				RedoSysMenu();
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
+		}
+
+		/// <summary>
 		/// Clones the window.
 		/// </summary>
 		protected virtual void CloneWindow()
