@@ -1292,6 +1292,7 @@ namespace com.welteno.gallero
             resources.ApplyResources(this.PRI_oTsInd, "PRI_oTsInd");
             this.PRI_oTsInd.AutoSize = false;
             this.PRI_oTsInd.Size = new System.Drawing.Size(18, 17);
+            this.PRI_oTsInd.Visible = false;
             this.PRI_oTsInd.Name = "PRI_oTsInd";
             this.PRI_oTsInd.Paint += new System.Windows.Forms.PaintEventHandler(this.LblStatusPaint);
             // 

@@ -187,6 +187,28 @@ namespace com.welteno.gallero
 			}
 		}
 
+		protected void ClearInfoText()
+		{
+			InfoText = null;
+		}
+
+		/// <summary>
+		/// The indicator connection's LED, shown by the windows that use indicator sources.
+		/// </summary>
+		public bool IndicatorLED
+		{
+			get { return PRI_oTsInd.Available; }
+			set { PRI_oTsInd.Available = value; }
+		}
+
+		/// <summary>
+		/// Attaches the window to the main window, or releases it.
+		/// </summary>
+		protected void AttachOrDetach(bool bAttach)
+		{
+			HandleAttachRelease(!bAttach);
+		}
+
 		/// <summary>
 		/// Keeps the current InfoText until the next one is set.
 		/// </summary>
