@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
@@ -32,7 +33,6 @@ namespace com.welteno.gallero
                 InitializeComponent();
                 CommonConstructorItems();
                 PopulateAccount();
-                InitGrid();
                 SvWindowData oData = AppMain.GetWindowModel(GetType());
                 if (oData != null)
                 {
@@ -40,6 +40,7 @@ namespace com.welteno.gallero
                 }
                 else
                 {
+                    InitGrid();
                     SetDefaultParent();
                 }
                 PUB_iInstanceCount++;
@@ -83,7 +84,6 @@ namespace com.welteno.gallero
                 InitializeComponent();
                 CommonConstructorItems();
                 PopulateAccount();
-                InitGrid();
                 ApplyWindowData(oSvData, true);
             }
             catch (Exception exp)
@@ -99,9 +99,179 @@ namespace com.welteno.gallero
                 InitializeComponent();
                 CommonConstructorItems(bAttached);
                 PopulateAccount();
-                InitGrid();
                 ApplyWindowData(oSvData, true);
                 SetAsASavedWindow(sSaveKey, true);
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        /// <summary>
+        /// Restores what GetExtendedData saved. The contract rows come back only for a reopened
+        /// window, in their saved order: captions as text rows, typed but unresolved names as they
+        /// were, and contracts as value rows that the next OnTime fills (PRI_oSavedSymbols).
+        /// </summary>
+        protected override void ApplyWindowData(SvWindowData oSvData, bool bIsUnclosedWindow)
+        {
+            try
+            {
+                SvQBData oData = (SvQBData)oSvData[SvWindowDataPos.ExtendedData];
+                base.ApplyWindowData(oSvData, bIsUnclosedWindow);
+                PRI_oGrid.InitGrid((SvGridData)oData[SvQBDataPos.QBGrid], oSvData);
+                if (bIsUnclosedWindow)
+                {
+                    if (oData[SvQBDataPos.InstanceCount] != null && PUB_iInstanceCount < (int)oData[SvQBDataPos.InstanceCount])
+                    {
+                        PUB_iInstanceCount = (int)oData[SvQBDataPos.InstanceCount];
+                    }
+                    if (oSvData[SvWindowDataPos.WindowCount] != null)
+                    {
+                        SetWindowCount(oSvData[SvWindowDataPos.WindowCount].ToString());
+                    }
+                    else
+                    {
+                        SetWindowCount(ExtractWindowCountFromText((string)oSvData[SvWindowDataPos.Text]));
+                    }
+                    RestoreRows(oData[SvQBDataPos.Contracts] as ArrayList, oData[SvQBDataPos.ColumnWiseData] as Hashtable);
+                }
+                string sAccKey = oData[SvQBDataPos.AccKey] as string;
+                if (sAccKey != null && AppMain.PUB_oAccountStore.Contains(sAccKey) && !AppMain.PUB_oAccountStore.IsInactive(sAccKey))
+                {
+                    SelectAccount(sAccKey);
+                }
+                if (oData[SvQBDataPos.Spinner] != null)
+                {
+                    PRI_oNmQty.Value = (decimal)oData[SvQBDataPos.Spinner];
+                }
+                if (oData[SvQBDataPos.ConfirmOrder] != null)
+                {
+                    PRI_oChkOrderConfirm.Checked = (bool)oData[SvQBDataPos.ConfirmOrder];
+                }
+                if (oData[SvQBDataPos.UseShowMaxQty] != null)
+                {
+                    PRI_bSvUseMaxShow = (bool)oData[SvQBDataPos.UseShowMaxQty];
+                }
+                if (oData[SvQBDataPos.ShowMaxQty] != null)
+                {
+                    PRI_mSvUseMaxShow = (decimal)oData[SvQBDataPos.ShowMaxQty];
+                }
+                if (oData[SvQBDataPos.OrderDuration] != null)
+                {
+                    PRI_sSvDuration = (string)oData[SvQBDataPos.OrderDuration];
+                }
+                if (oData[SvQBDataPos.ParamsVisible] != null && (bool)oData[SvQBDataPos.ParamsVisible])
+                {
+                    PRI_bSvOrderParamsVisible = true;
+                }
+                if (oData[SvQBDataPos.LimitRadio] != null)
+                {
+                    PRI_oRdLimit.Checked = (bool)oData[SvQBDataPos.LimitRadio];
+                }
+                if (oData[SvQBDataPos.MarketRadio] != null)
+                {
+                    PRI_oRdMarket.Checked = (bool)oData[SvQBDataPos.MarketRadio];
+                }
+                if (oData[SvQBDataPos.UserTagEnabled] != null)
+                {
+                    PRI_oChkUserTag.Checked = (bool)oData[SvQBDataPos.UserTagEnabled];
+                }
+                if (oData[SvQBDataPos.UserTag] != null)
+                {
+                    PRI_oCbUserTag.Text = (string)oData[SvQBDataPos.UserTag];
+                }
+                if (oData[SvQBDataPos.VolumeSeperators] != null)
+                {
+                    PRI_bSeparators = (bool)oData[SvQBDataPos.VolumeSeperators];
+                    PRI_oMnuShowSepVol.Checked = PRI_bSeparators;
+                }
+                if (oData[SvQBDataPos.UserData2] != null)
+                {
+                    PRI_oUserData2 = oData[SvQBDataPos.UserData2] as System.Collections.Hashtable;
+                }
+                if (oData[SvQBDataPos.Collapsed] != null && (bool)oData[SvQBDataPos.Collapsed])
+                {
+                    PRI_bSvCollapsed = true;
+                }
+                SetWindowParams(oSvData);
+            }
+            catch (Exception exp)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(exp);
+            }
+        }
+
+        /// <summary>
+        /// The saved contracts are one list wrapped in an outer list; the user column values are
+        /// one list per column, an entry for every row.
+        /// </summary>
+        private void RestoreRows(ArrayList oContracts, Hashtable oColumnWiseData)
+        {
+            try
+            {
+                if (oContracts == null || oContracts.Count == 0)
+                {
+                    return;
+                }
+                ArrayList oList = oContracts[0] as ArrayList;
+                PRI_oSavedSymbols = new ArrayList();
+                for (int i = 0; i < oList.Count; i++)
+                {
+                    SvSymbolData oSymData = (SvSymbolData)oList[i];
+                    Row oRow;
+                    if (oSymData[SvSymbolDataPos.TextRow] != null && (bool)oSymData[SvSymbolDataPos.TextRow])
+                    {
+                        CustomTextRow oTextRow = new CustomTextRow(true);
+                        oTextRow.Text = oSymData[SvSymbolDataPos.Contract] as string;
+                        oRow = oTextRow;
+                    }
+                    else
+                    {
+                        oRow = new CustomValueRow();
+                    }
+                    if (oSymData[SvSymbolDataPos.Font] != null)
+                    {
+                        oRow.Font = (Font)oSymData[SvSymbolDataPos.Font];
+                    }
+                    if (oSymData[SvSymbolDataPos.BackColor] != null)
+                    {
+                        oRow.BackColor = (Color)oSymData[SvSymbolDataPos.BackColor];
+                    }
+                    if (oSymData[SvSymbolDataPos.ForeColor] != null)
+                    {
+                        oRow.ForeColor = (Color)oSymData[SvSymbolDataPos.ForeColor];
+                    }
+                    PRI_oGrid.HeaderRows.Add(oRow);
+
+                    CellRow oCellRow = oRow as CellRow;
+                    if (oCellRow == null)
+                    {
+                        continue;
+                    }
+                    string sToken = oSymData[SvSymbolDataPos.Token] as string;
+                    if (sToken == null || sToken == "Invalid Symbol..")
+                    {
+                        oCellRow.Tag = sToken;
+                        oCellRow.Cells["Contract Name"].Value = oSymData[SvSymbolDataPos.Contract];
+                    }
+                    else
+                    {
+                        PRI_oSavedSymbols.Add(new SavedSymData { Token = sToken, Symbol = oSymData[SvSymbolDataPos.Contract] as string, Exchange = oSymData[SvSymbolDataPos.Exchange] as string, Index = i });
+                    }
+                    if (oColumnWiseData != null)
+                    {
+                        foreach (DictionaryEntry oEntry in oColumnWiseData)
+                        {
+                            ArrayList oValues = oEntry.Value as ArrayList;
+                            string sField = oEntry.Key as string;
+                            if (oValues != null && i < oValues.Count && PRI_oGrid.Columns.IndexOf(sField) != -1)
+                            {
+                                oCellRow.Cells[sField].Value = oValues[i];
+                            }
+                        }
+                    }
+                }
             }
             catch (Exception exp)
             {
