@@ -24,7 +24,7 @@ namespace com.welteno.gallero
             try
             {
                 ArrayList list;
-                if (!base.GetTokens(out list))
+                if (!GetTokens(out list))
                 {
                     return false;
                 }
@@ -88,7 +88,7 @@ namespace com.welteno.gallero
             try
             {
                 ArrayList list;
-                if (!base.GetTokens(out list))
+                if (!GetTokens(out list))
                 {
                     return false;
                 }
@@ -126,7 +126,7 @@ namespace com.welteno.gallero
             {
                 MarketRecord record;
                 ArrayList list;
-                if (!base.GetTokens(out list))
+                if (!GetTokens(out list))
                 {
                     return false;
                 }

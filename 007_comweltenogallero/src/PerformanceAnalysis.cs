@@ -711,7 +711,7 @@ namespace com.welteno.gallero {
                     return 0;
                 }
 
-                base.FormatKeys(ref oTagList, true);
+                FormatKeys(ref oTagList, true);
                 return oTagList.Count;
             } catch (Exception ex) {
                 AppMain.PUB_oCommonFuns.addToLog(ex);
