@@ -551,14 +551,19 @@ namespace com.welteno.gallero
         }
 
         /// <summary>
-        /// Each label sits beside the option whose change needs a restart.
+        /// Each label sits beside the option whose change needs a restart. Static like
+        /// OnLanguageAdded: it does nothing while no Preferences window is open.
         /// </summary>
-        private void ShowRestartOptionIfRequired()
+        public static void ShowRestartOptionIfRequired()
         {
             try
             {
-                PRI_oLblRestart.Visible = MainFrame.IsRestartRequired1();
-                PRI_oLblRestart2.Visible = MainFrame.IsRestartRequired2();
+                if (PRI_oInstance == null)
+                {
+                    return;
+                }
+                PRI_oInstance.PRI_oLblRestart.Visible = MainFrame.IsRestartRequired1();
+                PRI_oInstance.PRI_oLblRestart2.Visible = MainFrame.IsRestartRequired2();
             }
             catch (Exception oException)
             {
