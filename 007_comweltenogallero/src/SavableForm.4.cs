@@ -979,6 +979,29 @@ namespace com.welteno.gallero
 		}
 
 		/// <summary>
+		/// For a window that must not be saved (ActualOrders' link mode): the header toolbar and
+		/// the save, template and clone entries of the tool menu go away.
+		/// </summary>
+		protected void DisableSavableFormFeatures()
+		{
+			try
+			{
+				PRI_oPnlToolbar.Visible = false;
+				PRI_oMnuSaveSettings.Visible = false;
+				PRI_oMnuSep2.Visible = false;
+				PRI_oMnuResetToDefault.Visible = false;
+				PRI_oMnuSep46.Visible = false;
+				PRI_oMnuCloneWindow.Visible = false;
+				PRI_oMnuSep5.Visible = false;
+				RedoSysMenu();
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
+		}
+
+		/// <summary>
 		/// Clones the window.
 		/// </summary>
 		protected virtual void CloneWindow()
@@ -1029,6 +1052,33 @@ namespace com.welteno.gallero
 			{
 				SaveWindow oSaveWindow = new SaveWindow(this, GetStreamName(), false);
 				oSaveWindow.ShowDialog(this);
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
+		}
+
+		/// <summary>
+		/// The name offered when the window is saved for streaming.
+		/// </summary>
+		protected virtual string GetStreamName()
+		{
+			return GetWindowNameCover() + " Stream";
+		}
+
+		/// <summary>
+		/// Stores the window's data (its current data when oSvData is null) in the user settings;
+		/// OnGetSettings writes them back once they arrive.
+		/// </summary>
+		protected void SaveWindowToSettings(SvWindowData oSvData)
+		{
+			try
+			{
+				SoloContext oContext = new SoloContext();
+				oContext.WhatToDo = WhatToDo.Save;
+				oContext.WindowData = oSvData != null ? oSvData : MainFrame.GetSvWindowData(this);
+				PRI_oSaveSettingsSolo.GetUserSettings(oContext);
 			}
 			catch (Exception oEx)
 			{

@@ -11,6 +11,243 @@ namespace com.welteno.gallero
 {
 	public partial class SavableForm : KeyForm, IAppWindow, IUpdateSettings
 	{
+		#region Constructor
+		public SavableForm()
+		{
+			try
+			{
+				InitializeComponent();
+				AdjustStatusBar();
+				InitTs();
+				CalcStatusBarLEDWidth();
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
+		}
+
+		/// <summary>
+		/// Setup every window's constructors run right after their own InitializeComponent.
+		/// </summary>
+		protected virtual void CommonConstructorItems(bool? bAttached = null)
+		{
+			try
+			{
+				SetAttachedDetachedOverride(bAttached);
+				LoadIcons();
+				RefitAllBGs();
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
+		}
+
+		/// <summary>
+		/// A null bAttached leaves the choice to the saved data and the global options.
+		/// </summary>
+		protected void SetAttachedDetachedOverride(bool? bAttached)
+		{
+			PRI_bAttachDetach_Override = bAttached;
+		}
+
+		private void FrmLoad(object oSender, EventArgs oArgs)
+		{
+			FrmLoad();
+			RedoSysMenu();
+		}
+
+		public bool? GetAttachedDetachedOverride()
+		{
+			return PRI_bAttachDetach_Override;
+		}
+		#endregion
+		#region Properties
+		public event EventHandler OnFullScreenChanged;
+
+		public bool Attached
+		{
+			get { return PRI_bAttached; }
+			set { PRI_bAttached = value; }
+		}
+
+		/// <summary>
+		/// True while the window is hosted in a tab of a TabContainer.
+		/// </summary>
+		public bool Contained
+		{
+			get { return PRI_bContained; }
+			set { PRI_bContained = value; }
+		}
+
+		public TabContainer ContainerForm
+		{
+			get { return PRI_oContainerForm; }
+			set { PRI_oContainerForm = value; }
+		}
+
+		/// <summary>
+		/// The bounds the window returns to from maximized; Rectangle.Empty when none.
+		/// </summary>
+		public Rectangle RestoreRect
+		{
+			get { return PRI_oRestoreBounds; }
+			set { PRI_oRestoreBounds = value; }
+		}
+
+		public bool Removable
+		{
+			get { return PRI_bRemovable; }
+			set { PRI_bRemovable = value; }
+		}
+
+		public virtual string Title
+		{
+			get { return PRI_sTitle; }
+		}
+
+		public bool TitleUserDefined
+		{
+			get { return PRI_bTitleUserDefined; }
+		}
+
+		public bool FullScreen
+		{
+			get { return PRI_bFullScreen; }
+		}
+
+		public int FullScreenIndex
+		{
+			get { return PRI_iFScreenIndex; }
+		}
+
+		public string ThisKey
+		{
+			get { return PRI_sThisKey; }
+			set { PRI_sThisKey = value; }
+		}
+
+		/// <summary>
+		/// Windows that must not be written to the saved workspace return true.
+		/// </summary>
+		public virtual bool DoNotSave()
+		{
+			return false;
+		}
+
+		public virtual List<GridEx> GetGrids()
+		{
+			return PRI_oGrids;
+		}
+
+		/// <summary>
+		/// The grid that has the focus, else the first grid, else null.
+		/// </summary>
+		public virtual GridEx GetActiveGrid()
+		{
+			return GetFocusedGrid();
+		}
+
+		protected void SetFxGrid(GridEx oGrid)
+		{
+			PRI_oFxGrid = oGrid;
+		}
+
+		public virtual void StatusBar(bool bVisible)
+		{
+			try
+			{
+				PRI_oTs.Visible = bVisible;
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
+		}
+
+		protected StatusBarPanel DivAbs
+		{
+			get { return PRI_oSbpDivAbs != null ? PRI_oSbpDivAbs : PRI_oSbpDiv; }
+		}
+
+		/// <summary>
+		/// Text shown in the status strip's info label in place of the logos. It clears after
+		/// about three seconds (OnTime) unless DoNotResetInfo is set after it.
+		/// </summary>
+		public string InfoText
+		{
+			get { return PRI_sInfo; }
+			set
+			{
+				PRI_sInfo = value == null ? string.Empty : value;
+				PRI_bInfo = false;
+				PRI_iInfo = 0;
+				PRI_oTsInfo.Invalidate();
+			}
+		}
+
+		protected void ClearInfoText()
+		{
+			InfoText = null;
+		}
+
+		/// <summary>
+		/// The indicator connection's LED, shown by the windows that use indicator sources.
+		/// </summary>
+		public bool IndicatorLED
+		{
+			get { return PRI_oTsInd.Available; }
+			set { PRI_oTsInd.Available = value; }
+		}
+
+		/// <summary>
+		/// Attaches the window to the main window, or releases it.
+		/// </summary>
+		protected void AttachOrDetach(bool bAttach)
+		{
+			HandleAttachRelease(!bAttach);
+		}
+
+		/// <summary>
+		/// Keeps the current InfoText until the next one is set.
+		/// </summary>
+		public bool DoNotResetInfo
+		{
+			get { return PRI_bInfo; }
+			set { PRI_bInfo = value; }
+		}
+
+		/// <summary>
+		/// The windows that report progress in the status strip show its info label.
+		/// </summary>
+		protected void SetInfoPanel()
+		{
+			PRI_oTsInfo.Visible = true;
+		}
+
+		protected Color GetMarketModeColorColor(string sMode)
+		{
+			return EquityOptions.GetMarketModeColor(sMode);
+		}
+
+		/// <summary>
+		/// Draws a 1-pixel line along the label's right edge in the strip's divider colour.
+		/// </summary>
+		protected void DividerPaint(ToolStripStatusLabel oLabel, Graphics oG)
+		{
+			try
+			{
+				if (PRI_oTs.DividerColor == Color.Empty) return;
+				if (oLabel.Width == 0 || oLabel.Height == 0) return;
+				oG.FillRectangle(new SolidBrush(PRI_oTs.DividerColor), new Rectangle(oLabel.Width - 1, 0, 1, oLabel.Height));
+			}
+			catch (Exception oEx)
+			{
+				AppMain.PUB_oCommonFuns.addToLog(oEx);
+			}
+		}
+		#endregion
 		#region virtual calls overriden
 		public virtual void FrmLoad()
 		{
