@@ -57,6 +57,21 @@ namespace com.welteno.gallero
         #endregion
 
     }
+
+    /// <summary>
+    /// A SingleRecord whose tag is any object, for the lists that name no tag type.
+    /// </summary>
+    [Serializable]
+    public class SingleRecord : SingleRecord<object>
+    {
+        public SingleRecord()
+        {
+        }
+
+        public SingleRecord(string sKey, string sValue) : base(sKey, sValue)
+        {
+        }
+    }
     [Serializable]
     class CompareDecimal : IComparer
     {
