@@ -21,7 +21,7 @@ namespace com.welteno.gallero
             // error is reported later through notify.
             try
             {
-                ZenberixRequestInfo oInfo = new ZenberixRequestInfo();
+                OmneRequestInfo oInfo = new OmneRequestInfo();
                 oInfo.PUB_sRequestName = "show_clearing_limits";
 
                 AppMain.PUB_oZenberixConn.putINTRequest(oInfo, this, null);

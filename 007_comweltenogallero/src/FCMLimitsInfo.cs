@@ -21,7 +21,7 @@ namespace com.welteno.gallero
 			// notify.
 			try
 			{
-				ZenberixRequestInfo oInfo = new ZenberixRequestInfo();
+				OmneRequestInfo oInfo = new OmneRequestInfo();
 				oInfo.PUB_sRequestName = "get_clearing_limits";
 
                 AppMain.PUB_oZenberixConn.putINTRequest(oInfo, this, null);
