@@ -243,7 +243,7 @@ namespace com.welteno.gallero
             {
             try
                 {
-                PRI_sOrderId = oOrder.Get(OF.ORDER_ID);
+                PRI_sOrderId = oOrder.Get(OrderDataPositions.BASKET_ID);
                 PRI_oOrder = oOrder;
                 PRI_sDate = sDate;
                 Text = @"History for Order " + PRI_sOrderId + @" on " + AOOH.FormatDate(sDate);
@@ -275,32 +275,32 @@ namespace com.welteno.gallero
                 oCol.AdditionalText = StringTable.TIMEZONE;
                 // Each column's Tag is the OF position that GetColumnData reads, so every column
                 // added here needs an int Tag.
-                oCol.Tag = OF.UPDATE_TIME;
+                oCol.Tag = OrderDataPositions.TIME_STAMP;
                 oCol.DataComparer = new CompareDate();
                 oCol.Width = 152;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Status");
                 oCol.Width = 190;
-                oCol.Tag = OF.TEXT;
+                oCol.Tag = OrderDataPositions.ORDER_STATUS;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Fill Price");
                 oCol.Width = 50;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.AVG_FILL_PRICE;
+                oCol.Tag = OrderDataPositions.AVEG_PRICE;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Fill Size");
                 oCol.Width = 50;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.FILL_SIZE;
+                oCol.Tag = OrderDataPositions.FILL_QTY;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Offer Price");
                 oCol.Width = 50;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.OFFER_PRICE;
+                oCol.Tag = OrderDataPositions.ASK_PRICE;
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(oCol);
@@ -308,7 +308,7 @@ namespace com.welteno.gallero
                 oCol = new ColumnEx("Offer Size");
                 oCol.Width = 50;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.OFFER_SIZE;
+                oCol.Tag = OrderDataPositions.ASK_SIZE;
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(oCol);
@@ -316,7 +316,7 @@ namespace com.welteno.gallero
                 oCol = new ColumnEx("Bid Price");
                 oCol.Width = 50;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.BID_PRICE;
+                oCol.Tag = OrderDataPositions.BID_PRICE;
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(oCol);
@@ -324,7 +324,7 @@ namespace com.welteno.gallero
                 oCol = new ColumnEx("Bid Size");
                 oCol.Width = 50;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.BID_SIZE;
+                oCol.Tag = OrderDataPositions.BID_SIZE;
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(oCol);
@@ -332,7 +332,7 @@ namespace com.welteno.gallero
                 oCol = new ColumnEx("Trade Price");
                 oCol.Width = 50;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.TRADE_PRICE;
+                oCol.Tag = OrderDataPositions.TRADE_PRICE;
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(oCol);
@@ -340,107 +340,107 @@ namespace com.welteno.gallero
                 oCol = new ColumnEx("Cancelled Qty");
                 oCol.Width = 62;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.CANCELED_QTY;
+                oCol.Tag = OrderDataPositions.CANCELLED_QTY;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Open Volume");
                 oCol.Width = 50;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.OPEN_VOLUME;
+                oCol.Tag = OrderDataPositions.PENDING_QTY;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Total Fill");
                 oCol.Width = 54;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.TOTAL_FILL;
+                oCol.Tag = OrderDataPositions.ACTUAL_QTY_FILLED;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Total Size");
                 oCol.Width = 58;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.TOTAL_SIZE;
+                oCol.Tag = OrderDataPositions.ORDER_ORIGINAL_QTY;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Max Show Qty");
                 oCol.Width = 54;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.DISPLAY_QTY;
+                oCol.Tag = OrderDataPositions.MAX_SHOW_QTY;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("User Id");
                 oCol.Width = 100;
                 oCol.HorizontalAlignment = HorizontalAlignment.Center;
-                oCol.Tag = OF.USER_ID;
+                oCol.Tag = OrderDataPositions.USER_ID;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Application");
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 oCol.Width = 120;
-                oCol.Tag = OF.APPLICATION;
+                oCol.Tag = OrderDataPositions.APPLICATION;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Version");
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 oCol.Width = 62;
-                oCol.Tag = OF.VERSION;
+                oCol.Tag = OrderDataPositions.VERSION;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Originator User Id");
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 oCol.Width = 100;
-                oCol.Tag = OF.US_ORIG_USER;
+                oCol.Tag = OrderDataPositions.ORG_USER;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Originator Application");
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 oCol.Width = 120;
-                oCol.Tag = OF.US_ORIG_APPLICATION;
+                oCol.Tag = OrderDataPositions.ORG_APP;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Originator Version");
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 oCol.Width = 62;
-                oCol.Tag = OF.US_ORIG_VERSION;
+                oCol.Tag = OrderDataPositions.ORG_APP_VERSION;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Library");
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 oCol.Width = 84;
-                oCol.Tag = OF.LIBRARY;
+                oCol.Tag = OrderDataPositions.LIBRARY;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Library Version");
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 oCol.Width = 62;
-                oCol.Tag = OF.LIB_VERSION;
+                oCol.Tag = OrderDataPositions.LIB_VERSION;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Internal Message Creator");
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 oCol.Width = 150;
-                oCol.Tag = OF.US_INTERNAL_MESSAGE_CREATOR;
+                oCol.Tag = OrderDataPositions.MESSAGE_CREATOR;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Window Name");
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 oCol.Width = 150;
-                oCol.Tag = OF.WINDOW_NAME;
+                oCol.Tag = OrderDataPositions.WINDOW_NAME;
                 PRI_oGdOH.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Originator Window Name");
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 oCol.Width = 150;
-                oCol.Tag = OF.US_ORIG_WINDOW_NAME;
+                oCol.Tag = OrderDataPositions.ORG_WINDOW_NAME;
                 PRI_oGdOH.Columns.Add(oCol);
                   
                 oCol = new ColumnEx("Report?");
@@ -449,7 +449,7 @@ namespace com.welteno.gallero
                 // Never shown. It is set on records built from messages carrying field 20001.
                 oCol.DoNotShow = true;
                 oCol.Width = 62;
-                oCol.Tag = OF.IS_REPORT;
+                oCol.Tag = OrderDataPositions.REVISION_TYPE;
                 PRI_oGdOH.Columns.Add(oCol);
                 }
             catch(Exception oExp)
@@ -575,10 +575,10 @@ namespace com.welteno.gallero
                     {
                     string newData = GetColumnData(oOrder,iCnt);
                     // A cell is written only when its text changes, and a value equal to
-                    // MainFrame.ZERO never overwrites it. So a zero in a later update leaves the
+                    // "0" never overwrites it. So a zero in a later update leaves the
                     // earlier figure in place.
                     if(newData != (string) oRow.Cells[iCnt].Value
-                        && newData != MainFrame.ZERO)
+                        && newData != "0")
                         {
                         oRow.Cells[iCnt].Value = newData;
                         }
@@ -586,17 +586,17 @@ namespace com.welteno.gallero
 
                 // Leg updates get the symbol code appended to the status, e.g. "Filled" becomes
                 // "Filled  (X)" with two spaces before the bracket.
-                if (oOrder.Get(OF.UPDATE_REASON) == LEG)
+                if (oOrder.Get(OrderDataPositions.ROUTE) == LEG)
                 {
                     var sb = new StringBuilder();
                     sb.Append(oRow.Cells["Status"].Value as string);
                     sb.Append(@"  (");
-                    sb.Append(oOrder.Get(OF.SYMBOL_CODE));
+                    sb.Append(oOrder.Get(OrderDataPositions.SYMBOL));
                     sb.Append(")");
                     oRow.Cells["Status"].Value = sb.ToString();
                 }
 
-                string sToken = oOrder.Get(OF.TOKEN);
+                string sToken = oOrder.Get(OrderDataPositions.TOKEN);
                 if(!AppMain.PUB_oMarketStore.Contains(sToken))
                     {
                     // The key is the token text followed by the history key, e.g. token "T" and
@@ -611,7 +611,7 @@ namespace com.welteno.gallero
 
                 // A null buy/sell flag leaves the row colour unchanged. Any value other than BUY,
                 // compared case-insensitively, is coloured as a sell.
-                ApplyRowColor(oRow,oOrder.Get(OF.BUY_SELL_FLAG));
+                ApplyRowColor(oRow,oOrder.Get(OrderDataPositions.ORDER_BUY_SELL));
                 // Tag holds the history key that the current-row, menu and actual-message handlers
                 // use to find the record.
                 oRow.Tag = iKey;
@@ -632,7 +632,7 @@ namespace com.welteno.gallero
                 {
                 if(sBuySell != null)
                     {
-                    if(String.Compare(sBuySell,MainFrame.BUY,true) == 0)
+                    if(String.Compare(sBuySell,"B",true) == 0)
                         {
                         oRow.BackColor = AppMain.PUB_oGlobalOptions.BuyColor;
                         return(OrderType.Buy);
@@ -676,12 +676,12 @@ namespace com.welteno.gallero
                     if(IsPriceField(iPosition))
                         {
                         //Get token from the OM_TOKEN column of the record.
-                        string sTok = oOrder.Get(OF.TOKEN);
+                        string sTok = oOrder.Get(OrderDataPositions.TOKEN);
                         sNewData = CalTick.GetInTickFormat(sTok,sData);
                         }
                     else if(IsVolumeField(iPosition))
                         {
-                        string sTok = oOrder.Get(OF.TOKEN);
+                        string sTok = oOrder.Get(OrderDataPositions.TOKEN);
                         sNewData = MarketDataStore.GetDisplayVolume(sTok,sData,false);
                         }
                     else
@@ -710,15 +710,15 @@ namespace com.welteno.gallero
                     // Disabling warnings because OF.* are integer constants
                     // ReSharper disable SwitchStatementMissingSomeCases
                     // Order Price
-                    case OF.PRICE:
+                    case OrderDataPositions.ORDER_LIMIT_PRICE:
                     // Trigger Price
-                    case OF.TRIGGER_PRICE:
+                    case OrderDataPositions.TRIGGER_PRICE:
                     // Avg Fill Price
-                    case OF.AVG_FILL_PRICE:
+                    case OrderDataPositions.AVEG_PRICE:
                     // Exchange Order Triggerd Price
-                    case OF.EXCH_ORDER_TRIGGER_PRICE:
-                    case OF.OFFER_PRICE:
-                    case OF.BID_PRICE:
+                    case OrderDataPositions.ORDER_TRIGGER_PRICE:
+                    case OrderDataPositions.ASK_PRICE:
+                    case OrderDataPositions.BID_PRICE:
                     // ReSharper restore SwitchStatementMissingSomeCases
                         return(true);
                     default:
@@ -744,15 +744,15 @@ namespace com.welteno.gallero
                     // Disabling warnings because OF.* are integer constants
                     // ReSharper disable SwitchStatementMissingSomeCases
                     // Cancelled Qty
-                    case OF.CANCELED_QTY:
+                    case OrderDataPositions.CANCELLED_QTY:
                     // Total size
-                    case OF.TOTAL_SIZE:
+                    case OrderDataPositions.ORDER_ORIGINAL_QTY:
                     // Total Fill
-                    case OF.TOTAL_FILL:
+                    case OrderDataPositions.ACTUAL_QTY_FILLED:
                     // Fill Size
-                    case OF.FILL_SIZE:
+                    case OrderDataPositions.FILL_QTY:
                     // Open Volume
-                    case OF.OPEN_VOLUME:
+                    case OrderDataPositions.PENDING_QTY:
                     // ReSharper restore SwitchStatementMissingSomeCases
                         return(true);
                     default:
@@ -793,7 +793,7 @@ namespace com.welteno.gallero
                     OrderRecord oOrder = PRI_oOrdHistory[oKey];
                     // Rows whose lower-cased text is empty, "status", or starts with "receipt",
                     // "wave" or "reports" are left out of the grid. They stay in PRI_oOrdHistory.
-                    string sText = oOrder.Get(OF.TEXT).ToLower();
+                    string sText = oOrder.Get(OrderDataPositions.ORDER_STATUS).ToLower();
                     if(string.IsNullOrEmpty(sText)
                         || sText == "status"
                         || sText.StartsWith("receipt")
@@ -911,10 +911,10 @@ namespace com.welteno.gallero
                         }
                     else if(sReq == ClientRequests.CLNT_IMAGE_RQ)
                         {
-                        int iCount1 = oMnm.OMgetFieldCount(OF.QUERY_IN);
+                        int iCount1 = oMnm.OMgetFieldCount(OMFieldIds.MNM_REQUEST_HANDLER_RESPONSE_CODE);
                         if(iCount1 > 0)
                             {
-                            sQueryMsg = oMnm.OMgetDataString(OF.QUERY_IN,0);
+                            sQueryMsg = oMnm.OMgetDataString(OMFieldIds.MNM_REQUEST_HANDLER_RESPONSE_CODE,0);
                             }
 
                         // Only image replies with no query text and an int context (the history
@@ -1009,16 +1009,16 @@ namespace com.welteno.gallero
 
                 iFields = OrderStore.PUB_iFieldMapOH;
                 oRec = new OrderRecord();
-                // Fields PriKeyMRV and PriKeyMRV + 1 carry the exchange code and primary key that
+                // Fields MNM_SYMBOL and MNM_SYMBOL + 1 (10100, 10101) carry the values that
                 // build the token. Without them the record has no token and no contract lookup is
                 // made.
-                int iCount = oMnm.OMgetFieldCount(LoginGetSymbolDetails.PriKeyMRV);
+                int iCount = oMnm.OMgetFieldCount(MnmIds.MNM_SYMBOL);
                 if(iCount > 0)
                     {
-                    sExCode = oMnm.OMgetDataString(LoginGetSymbolDetails.PriKeyMRV,0);
-                    sPriKey = oMnm.OMgetDataString(LoginGetSymbolDetails.PriKeyMRV + 1,0);
+                    sExCode = oMnm.OMgetDataString(MnmIds.MNM_SYMBOL,0);
+                    sPriKey = oMnm.OMgetDataString(MnmIds.MNM_SYMBOL + 1,0);
                     sTok = AppMain.generateToken(sPriKey,sExCode);
-                    oRec.Set(OF.TOKEN,sTok);
+                    oRec.Set(OrderDataPositions.TOKEN,sTok);
                     }
 
                 {
@@ -1038,14 +1038,14 @@ namespace com.welteno.gallero
 
                 HandleFillSize(oMnm,oRec);
 
-                if(oMnm.OMgetFieldCount(MRVFields.S_BASKET_EXCHCODE) > 0)
+                if(oMnm.OMgetFieldCount(MnmIds.MNM_TRIGGER_SYMBOL) > 0)
                     {
                     string sTrigExCode,sTrigPriKey;
                     string sTrigTok;
-                    sTrigExCode = oMnm.OMgetDataString(MRVFields.S_BASKET_EXCHCODE,0);
-                    sTrigPriKey = oMnm.OMgetDataString(MRVFields.S_BASKET_SECCODE_ID,0);
+                    sTrigExCode = oMnm.OMgetDataString(MnmIds.MNM_TRIGGER_SYMBOL,0);
+                    sTrigPriKey = oMnm.OMgetDataString(MnmIds.MNM_TRIGGER_EXCHANGE,0);
                     sTrigTok = AppMain.generateToken(sTrigPriKey,sTrigExCode);
-                    oRec.Set(OF.TRIG_POINT_TOKEN,sTrigTok);
+                    oRec.Set(OrderDataPositions.TRIGGER_TOKEN,sTrigTok);
                     // The trigger contract is requested at most once per reset, however many
                     // responses carry it. Context 0 is passed instead of a history key.
                     if(!AppMain.PUB_oMarketStore.Contains(sTrigTok) && !PRI_bTrigTokenImgSent)
@@ -1055,42 +1055,42 @@ namespace com.welteno.gallero
                         }
                     }
 
-                if(oMnm.OMgetFieldCount(MRVFields.S_TEXT) > 0)
+                if(oMnm.OMgetFieldCount(MnmIds.MNM_STATUS) > 0)
                     {
-                    oRec.Set(OF.TEXT,oMnm.OMgetDataString(MRVFields.S_TEXT,0));
+                    oRec.Set(OrderDataPositions.ORDER_STATUS,oMnm.OMgetDataString(MnmIds.MNM_STATUS,0));
                     }
 
                 // This is checked after S_TEXT, so when field 20001 is present its text replaces
                 // the status text and the record is flagged as a report.
                 if(oMnm.OMgetFieldCount(20001) > 0)
                     {
-                    oRec.Set(OF.IS_REPORT,"Yes");
-                    oRec.Set(OF.TEXT,oMnm.OMgetDataString(20001,0));
+                    oRec.Set(OrderDataPositions.REVISION_TYPE,"Yes");
+                    oRec.Set(OrderDataPositions.ORDER_STATUS,oMnm.OMgetDataString(20001,0));
                     }
 
                 // The create time in the details pane comes from the record whose text is exactly
                 // this string. It is kept for the whole window until ResetWindow.
-                if(oRec.Get(OF.TEXT) == @"Order received from client")
+                if(oRec.Get(OrderDataPositions.ORDER_STATUS) == @"Order received from client")
                     {
-                    PRI_sCreateTime = AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(OF.EXCHANGE_TIME,0));
+                    PRI_sCreateTime = AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(MnmIds.MNM_SECONDS_SINCE_BOE,0));
                     }
 
-                if(oMnm.OMgetFieldCount(OF.EXCHANGE_TIME) > 0)
+                if(oMnm.OMgetFieldCount(MnmIds.MNM_SECONDS_SINCE_BOE) > 0)
                     {
-                    sTime = AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(OF.EXCHANGE_TIME,0));
+                    sTime = AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(MnmIds.MNM_SECONDS_SINCE_BOE,0));
                     }
 
                 // The nanosecond part is appended after a dot, e.g. "09:30:01" and "123456" give
                 // "09:30:01.123456". When the exchange time is absent, the value starts with the
                 // dot.
-                if(oMnm.OMgetFieldCount(OF.NANO_TIME) > 0)
+                if(oMnm.OMgetFieldCount(MnmIds.MNM_USECS) > 0)
                     {
-                    sNanoTime = oMnm.OMgetDataString(OF.NANO_TIME,0);
+                    sNanoTime = oMnm.OMgetDataString(MnmIds.MNM_USECS,0);
                     sTime = sTime + @"." + sNanoTime;
                     }
-                oRec.Set(OF.UPDATE_TIME,sTime);
-                oRec.Set(OF.TOTAL_SIZE,GetOriginalOrderSize(oMnm));
-                oRec.Set(OF.TIMESTAMP,MainFrame.GetExchangeTimestamp(oMnm,false));
+                oRec.Set(OrderDataPositions.TIME_STAMP,sTime);
+                oRec.Set(OrderDataPositions.ORDER_ORIGINAL_QTY,GetOriginalOrderSize(oMnm));
+                oRec.Set(OrderDataPositions.ORDER_TIME_STAMP,MainFrame.GetExchangeTimestamp(oMnm,false));
                 // Responses from notify arrive with bPositive false, so keys run -1, -2, -3 in
                 // arrival order. SortedList sorts them ascending, so doPopulate lists the last
                 // record received first (-3, -2, -1).
@@ -1146,11 +1146,11 @@ namespace com.welteno.gallero
                     {
                     if(oMnm.OMgetFieldCount(10311) > 0)
                         {
-                        oOrder.Set(OF.FILL_SIZE,oMnm.OMgetDataString(10308,0));
+                        oOrder.Set(OrderDataPositions.FILL_QTY,oMnm.OMgetDataString(10308,0));
                         }
                     else
                         {
-                        oOrder.Set(OF.TOTAL_FILL,oMnm.OMgetDataString(10308,0));
+                        oOrder.Set(OrderDataPositions.ACTUAL_QTY_FILLED,oMnm.OMgetDataString(10308,0));
                         }
                     }
                 }
@@ -1179,10 +1179,10 @@ namespace com.welteno.gallero
 
                 // FIRST, check the FCM's cumulative quantity (FCM_FILLED_QTY) which is sent with each order notification
                 // since we do not know if the FCM restricts executions from their front-end
-                if(oMnm.OMgetFieldCount(OF.FCM_FILLED_QTY) > 0
-                    && !MainFrame.IsEmpty(oMnm.OMgetDataString(OF.FCM_FILLED_QTY,0)))
+                if(oMnm.OMgetFieldCount(MnmIds.MNM_CONFIRMED_SIZE) > 0
+                    && !MainFrame.IsEmpty(oMnm.OMgetDataString(MnmIds.MNM_CONFIRMED_SIZE,0)))
                     {
-                    sData = oMnm.OMgetDataString(OF.FCM_FILLED_QTY,0);
+                    sData = oMnm.OMgetDataString(MnmIds.MNM_CONFIRMED_SIZE,0);
                     try
                         {
                         iData = (System.Convert.ToInt32(sData));
@@ -1199,10 +1199,10 @@ namespace com.welteno.gallero
                 // SECOND, check the IB's cumulative quantity (FILLED_QTY) since we do not know if the IB restricts
                 // executions from their front-end.  (Note, this field reports the cumulative at the system level, so
                 // if an order is split into multiple FCMs/IBs, it is not accurate at the FCM/IB level.
-                if(oMnm.OMgetFieldCount(OF.CUM_SIZE) > 0
-                    && !MainFrame.IsEmpty(oMnm.OMgetDataString(OF.CUM_SIZE,0)))
+                if(oMnm.OMgetFieldCount(MnmIds.MNM_MODIFIED_SIZE) > 0
+                    && !MainFrame.IsEmpty(oMnm.OMgetDataString(MnmIds.MNM_MODIFIED_SIZE,0)))
                     {
-                    sData = oMnm.OMgetDataString(OF.CUM_SIZE,0);
+                    sData = oMnm.OMgetDataString(MnmIds.MNM_MODIFIED_SIZE,0);
                     try
                         {
                         iData = (System.Convert.ToInt32(sData));
@@ -1237,10 +1237,10 @@ namespace com.welteno.gallero
 
                 // FORTH, check the size remaining which is sent with each update (basket) notification (a cancel,
                 // modify, or status update or a fill)
-                if(oMnm.OMgetFieldCount(OF.SIZE_REMAINING) > 0
-                    && !MainFrame.IsEmpty(oMnm.OMgetDataString(OF.SIZE_REMAINING,0)))
+                if(oMnm.OMgetFieldCount(MnmIds.MNM_QUAN_RELEASE_PENDING) > 0
+                    && !MainFrame.IsEmpty(oMnm.OMgetDataString(MnmIds.MNM_QUAN_RELEASE_PENDING,0)))
                     {
-                    sData = oMnm.OMgetDataString(OF.SIZE_REMAINING,0);
+                    sData = oMnm.OMgetDataString(MnmIds.MNM_QUAN_RELEASE_PENDING,0);
                     try
                         {
                         iData = (System.Convert.ToInt32(sData));
@@ -1314,7 +1314,7 @@ namespace com.welteno.gallero
             {
             try
                 {
-                var sData = PRI_oOrder.Get(OF.SYMBOL_CODE);
+                var sData = PRI_oOrder.Get(OrderDataPositions.SYMBOL);
                 // Null values leave the previous text in place. PRI_sSymbol and PRI_sExchange, set
                 // here, are what the trade-history actions use.
                 if(sData != null)
@@ -1323,7 +1323,7 @@ namespace com.welteno.gallero
                     PRI_oTxtSymbol.Text = PRI_sSymbol;
                     }
 
-                PRI_oToken = PRI_oOrder.Get(OF.TOKEN);
+                PRI_oToken = PRI_oOrder.Get(OrderDataPositions.TOKEN);
                 //Get token Description 
                 sData = MainFrame.getMarketField(PRI_oToken,2);
                 if(sData != null)
@@ -1331,26 +1331,26 @@ namespace com.welteno.gallero
                     PRI_oTxtExpiryDate.Text = sData;
                     }
 
-                sData = PRI_oOrder.Get(OF.SERVER_NAME);
+                sData = PRI_oOrder.Get(OrderDataPositions.EXCHANGE_CODE);
                 if(sData != null)
                     {
                     PRI_sExchange = sData;
                     PRI_oTxtExchange.Text = PRI_sExchange;
                     }
 
-                sData = PRI_oOrder.Get(OF.US_ACCNT_ID);
+                sData = PRI_oOrder.Get(OrderDataPositions.BT_ACCOUNT_ID);
                 if(sData != null)
                     {
                     PRI_oTxtAccountId.Text = sData;
                     }
 
-                sData = PRI_oOrder.Get(OF.IB_ID);
+                sData = PRI_oOrder.Get(OrderDataPositions.IB_ID);
                 if(sData != null)
                     {
                     PRI_oTxtIBId.Text = sData;
                     }
 
-                sData = PRI_oOrder.Get(OF.FCM_ID);
+                sData = PRI_oOrder.Get(OrderDataPositions.FCM_ID);
                 if(sData != null)
                     {
                     PRI_oTxtFCMId.Text = sData;
@@ -1391,48 +1391,48 @@ namespace com.welteno.gallero
                 // The create time is the same for every row; it is captured in HandleResponse.
                 PRI_oTxtCreationTime.Text = PRI_sCreateTime;
 
-                PRI_oTxtExchangeOrderId.Text = oRec.Get(OF.EXCH_ORDER_ID);
-                PRI_oTxtRejectionReason.Text = oRec.Get(OF.TEXT_ERROR);
-                PRI_oTxtSymbol.Text = oRec.Get(OF.SYMBOL_CODE);
+                PRI_oTxtExchangeOrderId.Text = oRec.Get(OrderDataPositions.EXCH_ORDER_ID);
+                PRI_oTxtRejectionReason.Text = oRec.Get(OrderDataPositions.REJECTION_REASON);
+                PRI_oTxtSymbol.Text = oRec.Get(OrderDataPositions.SYMBOL);
 
                 // Unknown price type ids are shown as received.
-                switch(oRec.Get(OF.PRICE_TYPE_ID))
+                switch(oRec.Get(OrderDataPositions.ORDER_TYPE))
                     {
-                        case MRVFields.S_ORDER_TYPE_MARKET:
+                        case "M":
                         PRI_oTxtOrderType.Text = @"Market";
                         break;
-                        case MRVFields.S_ORDER_TYPE_LIMIT:
+                        case "L":
                         PRI_oTxtOrderType.Text = @"Limit";
                         break;
-                        case MRVFields.S_ORDER_TYPE_STOP_LIMIT:
+                        case "SLMT":
                         PRI_oTxtOrderType.Text = @"Stop Limit";
                         break;
-                        case MRVFields.S_ORDER_TYPE_STOP:
+                        case "STP":
                         PRI_oTxtOrderType.Text = @"Stop Market";
                         break;
-                        case MRVFields.S_ORDER_TYPE_MIT:
+                        case "MIT":
                         PRI_oTxtOrderType.Text = @"Market if Touched";
                         break;
-                        case MRVFields.S_ORDER_TYPE_LIT:
+                        case "LIT":
                         PRI_oTxtOrderType.Text = @"Limit if Touched";
                         break;
-                        case MRVFields.S_ORDER_TYPE_MTL:
+                        case "MTL":
                         PRI_oTxtOrderType.Text = @"Market to Limit";
                         break;
-                        case MRVFields.S_ORDER_TYPE_PEG_NBBO_ALT_MID:
+                        case "PegNBBOAltMid":
                         PRI_oTxtOrderType.Text = @"Peg to NBBO Alternate Midpoint";
                         break;
-                        case MRVFields.S_ORDER_TYPE_PEG_NBBO_MID:
+                        case "PegNBBOMid":
                         PRI_oTxtOrderType.Text = @"Peg to NBBO Midpoint";
                         break;
-                        case MRVFields.S_ORDER_TYPE_PEG_NBBO_INSIDE:
+                        case "PegNBBOInside":
                         PRI_oTxtOrderType.Text = @"Peg to NBBO Inside";
                         break;
-                        case MRVFields.S_ORDER_TYPE_PEG_NBBO_MKT:
+                        case "PegNBBOMkt":
                         PRI_oTxtOrderType.Text = @"Peg to NBBO Market";
                         break;
                     default:
-                        PRI_oTxtOrderType.Text = oRec.Get(OF.PRICE_TYPE_ID);
+                        PRI_oTxtOrderType.Text = oRec.Get(OrderDataPositions.ORDER_TYPE);
                         break;
                     }
 
@@ -1449,7 +1449,7 @@ namespace com.welteno.gallero
                     PRI_oTxtAverageFillPrice.Text = string.Empty;
                     }
 
-                sData = oRec.Get(OF.PRICE);
+                sData = oRec.Get(OrderDataPositions.ORDER_LIMIT_PRICE);
                 if(sData.Length > 0)
                     {
                       PRI_oTxtOrderPrice.Text = CalTick.GetInTickFormat(PRI_oToken,sData);
@@ -1459,21 +1459,21 @@ namespace com.welteno.gallero
                     PRI_oTxtOrderPrice.Text = string.Empty;
                     }
 
-                sData = oRec.Get(OF.TRIGGER_PRICE);
+                sData = oRec.Get(OrderDataPositions.TRIGGER_PRICE);
                 if(sData.Length > 0)
                     {
                     // With a trigger-point token, the stop price is formatted for that contract.
                     // Once its market record is known, " on " plus its UN_KEY and CODE joined by a
                     // dot is appended. Without that token, the order's own token is used.
-                    string sTok = oRec.Get(OF.TRIG_POINT_TOKEN);
+                    string sTok = oRec.Get(OrderDataPositions.TRIGGER_TOKEN);
                     if(sTok != string.Empty)
                         {
                         PRI_oTxtStopPrice.Text = CalTick.GetInTickFormat(sTok,sData);
                         MarketRecord oRecord;
                         if(AppMain.PUB_oMarketStore.Contains(sTok,out oRecord))
                             {
-                            PRI_oTxtStopPrice.Text = PRI_oTxtStopPrice.Text + @" on " + oRecord.Get(MF.UN_KEY) + @"." +
-                                                     oRecord.Get(MF.CODE);
+                            PRI_oTxtStopPrice.Text = PRI_oTxtStopPrice.Text + @" on " + oRecord.Get(MarketDataPositions.SYMBOL) + @"." +
+                                                     oRecord.Get(MarketDataPositions.EXCHANGE);
                             }
                         }
                     else
@@ -1487,7 +1487,7 @@ namespace com.welteno.gallero
                     PRI_oTxtStopPrice.Text = string.Empty;
                     }
 
-                sData = oRec.Get(OF.FILL_SIZE);
+                sData = oRec.Get(OrderDataPositions.FILL_QTY);
                 if(sData.Length > 0)
                 {
                     PRI_oTxtActualFilled.Text = GetActualFill(oRec, sData);
@@ -1499,7 +1499,7 @@ namespace com.welteno.gallero
 
                 // Duration comes from the order, not the event, so it is the same on every row.
                 // "OC" is shown as "IOC".
-                sData = PRI_oOrder.Get(OF.DURATION);
+                sData = PRI_oOrder.Get(OrderDataPositions.ORDER_TIME_IN_FORCE);
                 if(sData == "OC")
                     {
                     PRI_oTxtDuration.Text = "IOC";
@@ -1509,11 +1509,11 @@ namespace com.welteno.gallero
                     PRI_oTxtDuration.Text = sData;
                     }
 
-                PRI_oTxtExchangeTimeStamp.Text = oRec.Get(OF.TIMESTAMP);
-                PRI_oTxtFillId.Text = oRec.Get(OF.FILL_ID);
-                PRI_oTxtAccessFee.Text = oRec.Get(OF.ACCESS_FEE);
-                PRI_oTxtLiqInd.Text = oRec.Get(OF.LIQ_IND);
-                PRI_oTxtExVenue.Text = oRec.Get(OF.TYPE_ID_TEXT);
+                PRI_oTxtExchangeTimeStamp.Text = oRec.Get(OrderDataPositions.ORDER_TIME_STAMP);
+                PRI_oTxtFillId.Text = oRec.Get(OrderDataPositions.TRADER_ID);
+                PRI_oTxtAccessFee.Text = oRec.Get(OrderDataPositions.ACCESS_FEE);
+                PRI_oTxtLiqInd.Text = oRec.Get(OrderDataPositions.LIQUIDITY_INDICATOR);
+                PRI_oTxtExVenue.Text = oRec.Get(OrderDataPositions.EXECUTING_VENUE);
                 }
             catch(Exception oEx)
                 {
@@ -1530,7 +1530,7 @@ namespace com.welteno.gallero
                     {
                     return(string.Empty);
                     }
-                var sToken = oOrder.Get(OF.TOKEN);
+                var sToken = oOrder.Get(OrderDataPositions.TOKEN);
                 if (sToken == string.Empty)
                     {
                     return(string.Empty);
@@ -2379,7 +2379,7 @@ namespace com.welteno.gallero
                 // date under 10615.
                 oParams.PUB_iMnmIdKey = 54008;
                 oParams.PUB_sValue =
-                PRI_oOrder.Get(OF.US_ACCNT_ID); 
+                PRI_oOrder.Get(OrderDataPositions.BT_ACCOUNT_ID); 
                 oReq.PUB_oRequestParams.Add(oParams);
                 oParams = new OmneRequestParams();
                 oParams.PUB_iMnmIdKey = 54013;
@@ -2392,12 +2392,12 @@ namespace com.welteno.gallero
                 AppMain.PUB_oAccountStore.Contains(PRI_oOrder.Get(69),out oAccount);
                 oParams = new OmneRequestParams();
                 oParams.PUB_iMnmIdKey = 54014;
-                oParams.PUB_sValue = oAccount.Get(cAfIds.AF_PRI_IB_ID);
+                oParams.PUB_sValue = oAccount.Get(AccountRecord.IConstants.MASTER_ACCOUNT_ID);
                 oReq.PUB_oRequestParams.Add(oParams);
 
                 oParams = new OmneRequestParams();
-                oParams.PUB_iMnmIdKey = OF.NOTIFY_ID;
-                oParams.PUB_sValue = PRI_oOrder.Get(OF.ORDER_ID);
+                oParams.PUB_iMnmIdKey = MnmIds.MNM_BASKET_ID;
+                oParams.PUB_sValue = PRI_oOrder.Get(OrderDataPositions.BASKET_ID);
                 oReq.PUB_oRequestParams.Add(oParams);
 
                 oParams = new OmneRequestParams();
@@ -2406,7 +2406,7 @@ namespace com.welteno.gallero
                 oReq.PUB_oRequestParams.Add(oParams);
 
                 oParams = new OmneRequestParams();
-                oParams.PUB_iMnmIdKey = OF.USER_TYPE;
+                oParams.PUB_iMnmIdKey = MnmIds.MNM_USER_TYPE;
                 oParams.PUB_sValue = AppMain.PUB_oLoginDetails.sUserType;
                 oReq.PUB_oRequestParams.Add(oParams);
   

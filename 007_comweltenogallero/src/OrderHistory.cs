@@ -189,7 +189,7 @@ namespace com.welteno.gallero
         {
             try
             {
-                PRI_sOrderKey = oOrder.Get(Tags.USER_TAG);
+                PRI_sOrderKey = oOrder.Get(OrderDataPositions.BASKET_ID);
                 PRI_oOrder = oOrder;
                 PRI_sDate = sDate;
                 Text = "History for Order " + PRI_sOrderKey + " on " + AOOH.FormatDate(sDate);
@@ -316,7 +316,7 @@ namespace com.welteno.gallero
                 colWeltenoDateTime.AdditionalText = StringTable.TIMEZONE;
                 colWeltenoDateTime.DataComparer = new CompareDate();
                 colWeltenoDateTime.Width = 152;
-                colWeltenoDateTime.Tag = Tags.SSB_TIME_TAG;
+                colWeltenoDateTime.Tag = OrderDataPositions.TIME_STAMP;
                 PRI_oGdOH.Columns.Add(colWeltenoDateTime);
                 ColumnEx colRcvDate = new ColumnEx("Source Date (ccyymmdd)");
                 colRcvDate.VerticalAlignment = VerticalAlignment.Center;
@@ -372,7 +372,7 @@ namespace com.welteno.gallero
                 colRcvSsb.Width = 70;
                 colRcvSsb.Visible = false;
                 colRcvSsb.DefaultVisibility = false;
-                colRcvSsb.Tag = Tags.SOURCE_SSBOE_TAG;
+                colRcvSsb.Tag = OrderDataPositions.SOURCE_SSBOE;
                 PRI_oGdOH.Columns.Add(colRcvSsb);
                 ColumnEx colMsgSsb = new ColumnEx("JOP ssboe");
                 colMsgSsb.VerticalAlignment = VerticalAlignment.Center;
@@ -380,7 +380,7 @@ namespace com.welteno.gallero
                 colMsgSsb.Width = 70;
                 colMsgSsb.Visible = false;
                 colMsgSsb.DefaultVisibility = false;
-                colMsgSsb.Tag = Tags.JOP_SSBOE_TAG;
+                colMsgSsb.Tag = OrderDataPositions.JOP_SSBOE;
                 PRI_oGdOH.Columns.Add(colMsgSsb);
                 ColumnEx colWeltenoSsb = new ColumnEx("ssboe");
                 colWeltenoSsb.VerticalAlignment = VerticalAlignment.Center;
@@ -388,7 +388,7 @@ namespace com.welteno.gallero
                 colWeltenoSsb.Width = 70;
                 colWeltenoSsb.Visible = false;
                 colWeltenoSsb.DefaultVisibility = false;
-                colWeltenoSsb.Tag = Tags.SSBOE_TAG;
+                colWeltenoSsb.Tag = OrderDataPositions.SECONDS_SINCE_BOE;
                 PRI_oGdOH.Columns.Add(colWeltenoSsb);
                 ColumnEx colRcvNsec = new ColumnEx("Source ns");
                 colRcvNsec.VerticalAlignment = VerticalAlignment.Center;
@@ -396,7 +396,7 @@ namespace com.welteno.gallero
                 colRcvNsec.Width = 70;
                 colRcvNsec.Visible = false;
                 colRcvNsec.DefaultVisibility = false;
-                colRcvNsec.Tag = Tags.SOURCE_NSECS_TAG;
+                colRcvNsec.Tag = OrderDataPositions.SOURCE_NSECS;
                 PRI_oGdOH.Columns.Add(colRcvNsec);
                 ColumnEx colMsgNsec = new ColumnEx("JOP ns");
                 colMsgNsec.VerticalAlignment = VerticalAlignment.Center;
@@ -404,7 +404,7 @@ namespace com.welteno.gallero
                 colMsgNsec.Width = 70;
                 colMsgNsec.Visible = false;
                 colMsgNsec.DefaultVisibility = false;
-                colMsgNsec.Tag = Tags.JOP_NSECS_TAG;
+                colMsgNsec.Tag = OrderDataPositions.JOP_NSECS;
                 PRI_oGdOH.Columns.Add(colMsgNsec);
                 ColumnEx colWeltenoUsec = new ColumnEx("µs");
                 colWeltenoUsec.VerticalAlignment = VerticalAlignment.Center;
@@ -412,7 +412,7 @@ namespace com.welteno.gallero
                 colWeltenoUsec.Width = 50;
                 colWeltenoUsec.Visible = false;
                 colWeltenoUsec.DefaultVisibility = false;
-                colWeltenoUsec.Tag = Tags.NSECS_TAG;
+                colWeltenoUsec.Tag = OrderDataPositions.USECS;
                 PRI_oGdOH.Columns.Add(colWeltenoUsec);
                 ColumnEx colTradeDate = new ColumnEx("Trade Date (ccyymmdd)");
                 colTradeDate.VerticalAlignment = VerticalAlignment.Center;
@@ -420,130 +420,130 @@ namespace com.welteno.gallero
                 colTradeDate.Width = 85;
                 colTradeDate.Visible = false;
                 colTradeDate.DefaultVisibility = false;
-                colTradeDate.Tag = Tags.TRADE_DATE;
+                colTradeDate.Tag = OrderDataPositions.TRADE_DATE;
                 PRI_oGdOH.Columns.Add(colTradeDate);
                 ColumnEx logCOL = new ColumnEx("Status");
                 logCOL.Width = 190;
-                logCOL.Tag = Tags.ORDER_STATUS_TAG;
+                logCOL.Tag = OrderDataPositions.ORDER_STATUS;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Fill Price");
                 logCOL.Width = 50;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.FILL_PRICE_TAG;
+                logCOL.Tag = OrderDataPositions.FILL_VALUE;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Fill Size");
                 logCOL.Width = 50;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.FILL_SIZE_TAG;
+                logCOL.Tag = OrderDataPositions.FILL_QTY;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Offer Price");
                 logCOL.Width = 50;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.OFFER_PRICE_TAG;
+                logCOL.Tag = OrderDataPositions.ASK_PRICE;
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Offer Size");
                 logCOL.Width = 50;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.OFFER_SIZE_TAG;
+                logCOL.Tag = OrderDataPositions.ASK_SIZE;
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Bid Price");
                 logCOL.Width = 50;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.BID_PRICE_TAG;
+                logCOL.Tag = OrderDataPositions.BID_PRICE;
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Bid Size");
                 logCOL.Width = 50;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.BID_SIZE_TAG;
+                logCOL.Tag = OrderDataPositions.BID_SIZE;
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Trade Price");
                 logCOL.Width = 50;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.TRADE_PRICE_TAG;
+                logCOL.Tag = OrderDataPositions.TRADE_PRICE;
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Cancelled Qty");
                 logCOL.Width = 62;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.CANCEL_AMEND_STATUS_TAG;
+                logCOL.Tag = OrderDataPositions.CANCELLED_QTY;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Open Volume");
                 logCOL.Width = 50;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.OPEN_VOLUME_TAG;
+                logCOL.Tag = OrderDataPositions.PENDING_QTY;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Total Fill");
                 logCOL.Width = 54;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.TOTAL_FILL_TAG;
+                logCOL.Tag = OrderDataPositions.ACTUAL_QTY_FILLED;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Total Size");
                 logCOL.Width = 58;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.TOTAL_SIZE_TAG;
+                logCOL.Tag = OrderDataPositions.ORDER_ORIGINAL_QTY;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Max Show Qty");
                 logCOL.Width = 54;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.MAX_SHOW_VOLUME_TAG;
+                logCOL.Tag = OrderDataPositions.MAX_SHOW_QTY;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Commission Fill Rate");
                 logCOL.Width = 75;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.COMMISSION_FILL_RATE_TAG;
+                logCOL.Tag = OrderDataPositions.COMM_FILL_RATE;
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Total Commission");
                 logCOL.Width = 75;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.TOTAL_COMMISSION_TAG;
+                logCOL.Tag = OrderDataPositions.TOTAL_COMMISSION;
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("User Id");
                 logCOL.Width = 84;
                 logCOL.HorizontalAlignment = HorizontalAlignment.Right;
-                logCOL.Tag = Tags.LOGIN_ID_TAG;
+                logCOL.Tag = OrderDataPositions.USER_ID;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Application");
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 logCOL.Width = 120;
-                logCOL.Tag = Tags.APPLICATION_NAME_TAG;
+                logCOL.Tag = OrderDataPositions.APPLICATION;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Version");
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 logCOL.Width = 62;
-                logCOL.Tag = Tags.APPLICATION_VERSION_TAG;
+                logCOL.Tag = OrderDataPositions.VERSION;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Library");
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 logCOL.Width = 84;
-                logCOL.Tag = Tags.LIBRARY_NAME_TAG;
+                logCOL.Tag = OrderDataPositions.LIBRARY;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Library Version");
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 logCOL.Width = 62;
-                logCOL.Tag = Tags.LIBRARY_VERSION_TAG;
+                logCOL.Tag = OrderDataPositions.LIB_VERSION;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Internal Message Creator");
                 logCOL.Visible = false;
                 logCOL.DefaultVisibility = false;
                 logCOL.Width = 150;
-                logCOL.Tag = Tags.INTERNAL_MESSAGE_CREATOR_TAG;
+                logCOL.Tag = OrderDataPositions.MESSAGE_CREATOR;
                 PRI_oGdOH.Columns.Add(logCOL);
                 logCOL = new ColumnEx("Window Name");
                 logCOL.Visible = false;
@@ -556,7 +556,7 @@ namespace com.welteno.gallero
                 logCOL.DefaultVisibility = false;
                 logCOL.DoNotShow = true;
                 logCOL.Width = 62;
-                logCOL.Tag = Tags.RECEIPT_OR_REPORT_TAG;
+                logCOL.Tag = OrderDataPositions.REVISION_TYPE;
                 PRI_oGdOH.Columns.Add(logCOL);
             }
             catch (Exception oOhEx)
@@ -753,12 +753,12 @@ namespace com.welteno.gallero
 
                 // For leg records the instrument is appended to the status. For example, "Filled"
                 // becomes "Filled  (X)".
-                if (oOrder.Get(Tags.REQ_ENTITY_TAG) == LEG)
+                if (oOrder.Get(OrderDataPositions.ROUTE) == LEG)
                 {
                     StringBuilder oSb = new StringBuilder();
                     oSb.Append(oRow.Cells["Status"].Value as string);
                     oSb.Append("  (");
-                    oSb.Append(oOrder.Get(Tags.INST_TAG));
+                    oSb.Append(oOrder.Get(OrderDataPositions.SYMBOL));
                     oSb.Append(")");
                     oRow.Cells["Status"].Value = oSb.ToString();
                 }
@@ -767,21 +767,21 @@ namespace com.welteno.gallero
 
                 // The derived date and time columns are formatted from ssboe values. A missing
                 // ssboe leaves the cells as they were.
-                if ((sTmp = oOrder.Get(Tags.SSBOE_TAG)).Length > 0)
+                if ((sTmp = oOrder.Get(OrderDataPositions.SECONDS_SINCE_BOE)).Length > 0)
                 {
                     DateTime oTmp = AppMain.GetPureDateTimeFromBOE(sTmp);
                     oRow.Cells["Date (ccyymmdd)"].Value = oTmp.ToString("yyyyMMdd");
                     oRow.Cells["Time (hhmmss)"].Value = oTmp.ToString("HHmmss");
                 }
 
-                if ((sTmp = oOrder.Get(Tags.JOP_SSBOE_TAG)).Length > 0)
+                if ((sTmp = oOrder.Get(OrderDataPositions.JOP_SSBOE)).Length > 0)
                 {
                     DateTime oTmp = AppMain.GetPureDateTimeFromBOE(sTmp);
                     oRow.Cells["JOP Date (ccyymmdd)"].Value = oTmp.ToString("yyyyMMdd");
                     oRow.Cells["JOP Time (hhmmss)"].Value = oTmp.ToString("HHmmss");
                 }
 
-                if ((sTmp = oOrder.Get(Tags.SOURCE_SSBOE_TAG)).Length > 0)
+                if ((sTmp = oOrder.Get(OrderDataPositions.SOURCE_SSBOE)).Length > 0)
                 {
                     DateTime oTmp = AppMain.GetPureDateTimeFromBOE(sTmp);
                     oRow.Cells["Source Date (ccyymmdd)"].Value = oTmp.ToString("yyyyMMdd");
@@ -791,7 +791,7 @@ namespace com.welteno.gallero
                 // A row whose token is not yet known is remembered so it can be redrawn once the
                 // symbol arrives. The key is token plus record key, so each row of the same token
                 // gets its own entry.
-                string sToken = oOrder.Get(Tags.TOKEN_TAG);
+                string sToken = oOrder.Get(OrderDataPositions.TOKEN);
                 if (!AppMain.PUB_oMarketStore.Contains(sToken))
                 {
                     string sPriKey = sToken + iKey.ToString();
@@ -801,7 +801,7 @@ namespace com.welteno.gallero
                     }
                 }
 
-                ApplyRowColor(oRow, oOrder.Get(Tags.B_S_TAG));
+                ApplyRowColor(oRow, oOrder.Get(OrderDataPositions.ORDER_BUY_SELL));
                 // The row Tag holds the record key. Selection, trade history and the Actual
                 // Message item read the record back through it.
                 oRow.Tag = iKey;
@@ -825,7 +825,7 @@ namespace com.welteno.gallero
                 {
                     OrderRecord oTmp;
                     AppMain.PUB_oOrderStore.Contains(PRI_sOrderKey, out oTmp);
-                    sBuySell = oTmp.Get(Tags.B_S_TAG);
+                    sBuySell = oTmp.Get(OrderDataPositions.ORDER_BUY_SELL);
                 }
 
                 if (sBuySell != null)
@@ -872,12 +872,12 @@ namespace com.welteno.gallero
                 {
                     if (IsPriceField(iPosition))
                     {
-                        sToken = oOrder.Get(Tags.TOKEN_TAG);
+                        sToken = oOrder.Get(OrderDataPositions.TOKEN);
                         sFldVal = CalTick.GetInTickFormat(sToken, sData);
                     }
                     else if (IsVolumeField(iPosition))
                     {
-                        sToken = oOrder.Get(Tags.TOKEN_TAG);
+                        sToken = oOrder.Get(OrderDataPositions.TOKEN);
                         sFldVal = MarketDataStore.GetDisplayVolume(sToken, sData, false);
                     }
                     else
@@ -905,19 +905,19 @@ namespace com.welteno.gallero
             {
                 switch (iPosition)
                 {
-                    case Tags.EXECUTION_PRICE_TAG:
+                    case OrderDataPositions.ORDER_LIMIT_PRICE:
                         return true;
-                    case Tags.AVERAGE_FILL_PRICE_TAG:
+                    case OrderDataPositions.AVEG_PRICE:
                         return true;
-                    case Tags.FILL_PRICE_TAG:
+                    case OrderDataPositions.FILL_VALUE:
                         return true;
-                    case Tags.TRIGGER_PRICE_TAG:
+                    case OrderDataPositions.TRIGGER_PRICE:
                         return true;
-                    case Tags.OFFER_PRICE_TAG:
+                    case OrderDataPositions.ASK_PRICE:
                         return true;
-                    case Tags.BID_PRICE_TAG:
+                    case OrderDataPositions.BID_PRICE:
                         return true;
-                    case Tags.TRADE_PRICE_TAG:
+                    case OrderDataPositions.TRADE_PRICE:
                         return true;
                     default:
                         return false;
@@ -940,15 +940,15 @@ namespace com.welteno.gallero
             {
                 switch (iPosition)
                 {
-                    case Tags.TOTAL_SIZE_TAG:
+                    case OrderDataPositions.ORDER_ORIGINAL_QTY:
                         return true;
-                    case Tags.CANCEL_AMEND_STATUS_TAG:
+                    case OrderDataPositions.CANCELLED_QTY:
                         return true;
-                    case Tags.TOTAL_FILL_TAG:
+                    case OrderDataPositions.ACTUAL_QTY_FILLED:
                         return true;
-                    case Tags.FILL_SIZE_TAG:
+                    case OrderDataPositions.FILL_QTY:
                         return true;
-                    case Tags.OPEN_VOLUME_TAG:
+                    case OrderDataPositions.PENDING_QTY:
                         return true;
                     default:
                         return false;
@@ -992,7 +992,7 @@ namespace com.welteno.gallero
                 foreach (int iKey in PRI_oOrdHistory.Keys)
                 {
                     oOrder = PRI_oOrdHistory[iKey];
-                    sStatus = oOrder.Get(Tags.ORDER_STATUS_TAG).ToLower();
+                    sStatus = oOrder.Get(OrderDataPositions.ORDER_STATUS).ToLower();
                     // Statuses are compared in lower case. Empty statuses, the "status" marker and
                     // anything starting with receipt, wave or reports are kept in the history but
                     // get no row.
@@ -1033,17 +1033,17 @@ namespace com.welteno.gallero
                 OrderRecord oOrderAc;
                 if (AppMain.PUB_oOrderStore.Contains(PRI_sOrderKey, out oOrderAc))
                 {
-                    if (oOrderAc.Get(Tags.EVT_BRDCAST_TIMESTAMP_TAG).Length != 0)
+                    if (oOrderAc.Get(OrderDataPositions.EVT_RECEIPT_SSBOE).Length != 0)
                     {
                         string sVal;
-                        DateTime oTmpAc1 = AppMain.GetPureDateTimeFromBOE(oOrder.Get(Tags.SSBOE_TAG));
+                        DateTime oTmpAc1 = AppMain.GetPureDateTimeFromBOE(oOrder.Get(OrderDataPositions.SECONDS_SINCE_BOE));
                         DateTime oTmpAc2;
                         string sEvtNsecs;
-                        string sOrderNsecs = oOrder.Get(Tags.NSECS_TAG);
+                        string sOrderNsecs = oOrder.Get(OrderDataPositions.USECS);
                         oTmpAc2 =
                             AppMain.GetPureDateTimeFromBOE(oOrderAc.Get(
-                                Tags.EVT_BRDCAST_TIMESTAMP_TAG));
-                        sEvtNsecs = oOrderAc.Get(Tags.EVT_BRDCAST_NSECS_TAG);
+                                OrderDataPositions.EVT_RECEIPT_SSBOE));
+                        sEvtNsecs = oOrderAc.Get(OrderDataPositions.EVT_RECEIPT_USECS);
                         sVal = EvtBrdcastWatcher.CalDelta(oTmpAc1, oTmpAc2, sOrderNsecs, sEvtNsecs).ToString();
                         if (sVal != "0")
                         {
@@ -1276,11 +1276,11 @@ namespace com.welteno.gallero
                 {
                     if (oMnm.OMgetFieldCount(10311) > 0)
                     {
-                        oOrder.Set(Tags.FILL_SIZE_TAG, oMnm.OMgetDataString(10308, 0));
+                        oOrder.Set(OrderDataPositions.FILL_QTY, oMnm.OMgetDataString(10308, 0));
                     }
                     else
                     {
-                        oOrder.Set(Tags.TOTAL_FILL_TAG, oMnm.OMgetDataString(10308, 0));
+                        oOrder.Set(OrderDataPositions.ACTUAL_QTY_FILLED, oMnm.OMgetDataString(10308, 0));
                     }
                 }
             }
@@ -1318,7 +1318,7 @@ namespace com.welteno.gallero
                     sSym = oMnm.OMgetDataString(10100, 0);
                     sSeq = oMnm.OMgetDataString(10101, 0);
                     sToken = AppMain.generateToken(sSeq, sSym);
-                    oData.Set(Tags.TOKEN_TAG, sToken);
+                    oData.Set(OrderDataPositions.TOKEN, sToken);
                 }
 
                 // Each map row pairs a record field (column 0) with a message field (column 1).
@@ -1345,7 +1345,7 @@ namespace com.welteno.gallero
                     sExch = oMnm.OMgetDataString(54451, 0);
                     sProdCode = oMnm.OMgetDataString(54452, 0);
                     sInstrument = AppMain.generateToken(sProdCode, sExch);
-                    oData.Set(Tags.USER_TAG_UNDERLYING, sInstrument);
+                    oData.Set(OrderDataPositions.TRIGGER_TOKEN, sInstrument);
                     if (!AppMain.PUB_oMarketStore.Contains(sInstrument) && !PRI_bTrigTokenImgSent)
                     {
                         PRI_oSymbolFinder.FindSymbol(sExch, sProdCode, 0, false, false);
@@ -1356,16 +1356,16 @@ namespace com.welteno.gallero
                 // 20001 is applied after 10303, so when both are present the status comes from
                 // 20001 and the record is flagged as a receipt or report.
                 if (oMnm.OMgetFieldCount(10303) > 0)
-                    oData.Set(Tags.ORDER_STATUS_TAG, oMnm.OMgetDataString(10303, 0));
+                    oData.Set(OrderDataPositions.ORDER_STATUS, oMnm.OMgetDataString(10303, 0));
                 if (oMnm.OMgetFieldCount(20001) > 0)
                 {
-                    oData.Set(Tags.RECEIPT_OR_REPORT_TAG, "Yes");
-                    oData.Set(Tags.ORDER_STATUS_TAG, oMnm.OMgetDataString(20001, 0));
+                    oData.Set(OrderDataPositions.REVISION_TYPE, "Yes");
+                    oData.Set(OrderDataPositions.ORDER_STATUS, oMnm.OMgetDataString(20001, 0));
                 }
 
                 // The exact text "Order received from client" (case-sensitive) sets the Create
                 // Time shown for every row of this order.
-                if (oData.Get(Tags.ORDER_STATUS_TAG) == "Order received from client")
+                if (oData.Get(OrderDataPositions.ORDER_STATUS) == "Order received from client")
                 {
                     PRI_sCreateTime = AppMain.GetDateTimeFromBOE(oMnm.OMgetDataString(50100, 0));
                 }
@@ -1387,22 +1387,22 @@ namespace com.welteno.gallero
                     sTimeS = sTimeS + "." + oMnm.OMgetDataString(50101, 0);
                 }
 
-                oData.Set(Tags.SSB_TIME_TAG, sTimeS);
+                oData.Set(OrderDataPositions.TIME_STAMP, sTimeS);
 
                 // Six-digit values are padded to nine digits to fill the ns columns. For example,
                 // "123456" becomes "123456000". Other lengths are kept as they are.
-                if (oData.Get(Tags.SOURCE_NSECS_TAG).Length == 6)
+                if (oData.Get(OrderDataPositions.SOURCE_NSECS).Length == 6)
                 {
-                    oData.Set(Tags.SOURCE_NSECS_TAG, oData.Get(Tags.SOURCE_NSECS_TAG) + "000");
+                    oData.Set(OrderDataPositions.SOURCE_NSECS, oData.Get(OrderDataPositions.SOURCE_NSECS) + "000");
                 }
 
-                if (oData.Get(Tags.JOP_NSECS_TAG).Length == 6)
+                if (oData.Get(OrderDataPositions.JOP_NSECS).Length == 6)
                 {
-                    oData.Set(Tags.JOP_NSECS_TAG, oData.Get(Tags.JOP_NSECS_TAG) + "000");
+                    oData.Set(OrderDataPositions.JOP_NSECS, oData.Get(OrderDataPositions.JOP_NSECS) + "000");
                 }
 
-                oData.Set(Tags.TOTAL_SIZE_TAG, GetOriginalOrderSize(oMnm));
-                oData.Set(Tags.EXCHANGE_TIMESTAMP_TAG, MainFrame.GetExchangeTimestamp(oMnm, false));
+                oData.Set(OrderDataPositions.ORDER_ORIGINAL_QTY, GetOriginalOrderSize(oMnm));
+                oData.Set(OrderDataPositions.ORDER_TIME_STAMP, MainFrame.GetExchangeTimestamp(oMnm, false));
                 // The index moves before the symbol lookup and the Add below, so both use the key
                 // this record is stored under.
                 if (bPositive)
@@ -1602,7 +1602,7 @@ namespace com.welteno.gallero
                     return;
                 }
 
-                sTmp = oData.Get(Tags.INST_TAG);
+                sTmp = oData.Get(OrderDataPositions.SYMBOL);
                 if (sTmp != null)
                 {
                     PRI_sSymbol = sTmp;
@@ -1611,7 +1611,7 @@ namespace com.welteno.gallero
 
                 // This token is used for price formatting in SetLabelValues, and symbol and
                 // exchange are used for trade history, so this must run before rows are selected.
-                PRI_oToken = oData.Get(Tags.TOKEN_TAG);
+                PRI_oToken = oData.Get(OrderDataPositions.TOKEN);
 
                 sTmp = MainFrame.getMarketField(PRI_oToken, 2);
                 if (sTmp != null)
@@ -1619,53 +1619,53 @@ namespace com.welteno.gallero
                     UpdateCell("Expiry", sTmp);
                 }
 
-                sTmp = oData.Get(Tags.EXCH_TAG);
+                sTmp = oData.Get(OrderDataPositions.EXCHANGE_CODE);
                 if (sTmp != null)
                 {
                     PRI_sExchange = sTmp;
                     UpdateCell("Exchange", PRI_sExchange);
                 }
 
-                sTmp = oData.Get(Tags.TRADE_ACCT_TAG);
+                sTmp = oData.Get(OrderDataPositions.BT_ACCOUNT_ID);
                 if (sTmp != null)
                 {
                     // Shows the trade account followed by an account field, looked up from the FCM
                     // key, in parentheses.
                     UpdateCell("Account",
-                               sTmp + " (" + MainFrame.getAccountField(oData.Get(Tags.FCM_ACCT_TAG_KEY), 1) + ")");
+                               sTmp + " (" + MainFrame.getAccountField(oData.Get(OrderDataPositions.ACCOUNT_KEY), 1) + ")");
                 }
 
-                sTmp = oData.Get(Tags.ACCOUNT_TAG);
+                sTmp = oData.Get(OrderDataPositions.IB_ID);
                 if (sTmp != null)
                 {
                     UpdateCell("IB", sTmp);
                 }
 
-                sTmp = oData.Get(Tags.CMTA_TAG);
+                sTmp = oData.Get(OrderDataPositions.FCM_ID);
                 if (sTmp != null)
                 {
                     UpdateCell("FCM", sTmp);
                 }
 
-                sTmp = oData.Get(Tags.ORIG_USER_ID_TAG);
+                sTmp = oData.Get(OrderDataPositions.ORG_USER);
                 if (sTmp != null)
                 {
                     UpdateCell("Originator User Id", sTmp);
                 }
 
-                sTmp = oData.Get(Tags.ORIG_APP_TAG);
+                sTmp = oData.Get(OrderDataPositions.ORG_APP);
                 if (sTmp != null)
                 {
                     UpdateCell("Originator Application", sTmp);
                 }
 
-                sTmp = oData.Get(Tags.ORIG_WIND_NAME);
+                sTmp = oData.Get(OrderDataPositions.ORG_WINDOW_NAME);
                 if (sTmp != null)
                 {
                     UpdateCell("Originator Window Name", sTmp);
                 }
 
-                sTmp = oData.Get(Tags.ORIG_VERS_TAG);
+                sTmp = oData.Get(OrderDataPositions.ORG_APP_VERSION);
                 if (sTmp != null)
                 {
                     UpdateCell("Originator Version", sTmp);
@@ -1733,12 +1733,12 @@ namespace com.welteno.gallero
                 }
 
                 UpdateCell("Create Time", PRI_sCreateTime);
-                UpdateCell("Exchange Order Id", oData.Get(Tags.EXCHANGE_ORDER_NO_TAG));
-                UpdateCell("Remarks", oData.Get(Tags.USER_MSG_TAG));
-                UpdateCell("Symbol", oData.Get(Tags.INST_TAG));
+                UpdateCell("Exchange Order Id", oData.Get(OrderDataPositions.EXCH_ORDER_ID));
+                UpdateCell("Remarks", oData.Get(OrderDataPositions.REJECTION_REASON));
+                UpdateCell("Symbol", oData.Get(OrderDataPositions.SYMBOL));
 
                 // Known price-type codes are shown by name. Any other code is shown as received.
-                switch (oData.Get(Tags.PRICE_TYPE_TAG))
+                switch (oData.Get(OrderDataPositions.ORDER_TYPE))
                 {
                     case "M":
                         UpdateCell("Price Type", "Market");
@@ -1774,11 +1774,11 @@ namespace com.welteno.gallero
                         UpdateCell("Price Type", "Peg to NBBO Market");
                         break;
                     default:
-                        UpdateCell("Price Type", oData.Get(Tags.PRICE_TYPE_TAG));
+                        UpdateCell("Price Type", oData.Get(OrderDataPositions.ORDER_TYPE));
                         break;
                 }
 
-                sTmp = oData.Get(Tags.AVERAGE_FILL_PRICE_TAG);
+                sTmp = oData.Get(OrderDataPositions.AVEG_PRICE);
                 if (sTmp.Length != 0)
                 {
                     // The average fill price uses the rounded format. Other prices use the tick
@@ -1790,7 +1790,7 @@ namespace com.welteno.gallero
                     UpdateCell("Avg Fill Price", string.Empty);
                 }
 
-                sTmp = oData.Get(Tags.EXECUTION_PRICE_TAG);
+                sTmp = oData.Get(OrderDataPositions.ORDER_LIMIT_PRICE);
                 if (sTmp.Length != 0)
                 {
                     UpdateCell("Limit Price", CalTick.GetInTickFormat(PRI_oToken, sTmp));
@@ -1800,13 +1800,13 @@ namespace com.welteno.gallero
                     UpdateCell("Limit Price", string.Empty);
                 }
 
-                sTmp = oData.Get(Tags.TRIGGER_PRICE_TAG);
+                sTmp = oData.Get(OrderDataPositions.TRIGGER_PRICE);
                 if (sTmp.Length != 0)
                 {
                     // A trigger price is formatted with the underlying token when the record has
                     // one. If that instrument is in the market store, two of its market fields are
                     // added after " on ". Without an underlying, the order's own token is used.
-                    string sToken = oData.Get(Tags.USER_TAG_UNDERLYING);
+                    string sToken = oData.Get(OrderDataPositions.TRIGGER_TOKEN);
                     if (sToken != string.Empty)
                     {
                         string sPrice = CalTick.GetInTickFormat(sToken, sTmp);
@@ -1831,7 +1831,7 @@ namespace com.welteno.gallero
                 }
 
 
-                sTmp = oData.Get(Tags.FILL_SIZE_TAG);
+                sTmp = oData.Get(OrderDataPositions.FILL_QTY);
                 if (sTmp.Length != 0)
                 {
                     UpdateCell("Physical Qty Filled", OrderDetails.GetActualFill(oData, sTmp));
@@ -1841,7 +1841,7 @@ namespace com.welteno.gallero
                     UpdateCell("Physical Qty Filled", string.Empty);
                 }
 
-                sTmp = oData.Get(Tags.DURATION_TAG);
+                sTmp = oData.Get(OrderDataPositions.ORDER_TIME_IN_FORCE);
 
                 // "OC" is shown as "IOC". Other durations are shown as received.
                 if (sTmp == "OC")
@@ -1853,12 +1853,12 @@ namespace com.welteno.gallero
                     UpdateCell("Duration", sTmp);
                 }
 
-                UpdateCell("Exchange Timestamp", oData.Get(Tags.EXCHANGE_TIMESTAMP_TAG));
-                UpdateCell("Fill Id", oData.Get(Tags.FILL_ID_TAG));
-                UpdateCell("Exchange Fee", oData.Get(Tags.TRANSACTION_FEE_TAG));
+                UpdateCell("Exchange Timestamp", oData.Get(OrderDataPositions.ORDER_TIME_STAMP));
+                UpdateCell("Fill Id", oData.Get(OrderDataPositions.TRADER_ID));
+                UpdateCell("Exchange Fee", oData.Get(OrderDataPositions.ACCESS_FEE));
 
-                UpdateCell("Liquidity Indicator", oData.Get(Tags.LIQ_IND));
-                UpdateCell("Executing Venue", oData.Get(Tags.EXECUTION_VENUE_TAG));
+                UpdateCell("Liquidity Indicator", oData.Get(OrderDataPositions.LIQUIDITY_INDICATOR));
+                UpdateCell("Executing Venue", oData.Get(OrderDataPositions.EXECUTING_VENUE));
             }
             catch (Exception oOhEx)
             {
@@ -2221,7 +2221,7 @@ namespace com.welteno.gallero
 
                 OmneRequestParams oClientAcc = new OmneRequestParams();
                 oClientAcc.PUB_iMnmIdKey = 54008;
-                oClientAcc.PUB_sValue = PRI_oOrder.Get(Tags.TRADE_ACCT_TAG);
+                oClientAcc.PUB_sValue = PRI_oOrder.Get(OrderDataPositions.BT_ACCOUNT_ID);
                 oRqInf.PUB_oRequestParams.Add(oClientAcc);
 
                 OmneRequestParams oFcmId = new OmneRequestParams();
@@ -2229,17 +2229,17 @@ namespace com.welteno.gallero
                 oFcmId.PUB_sValue = AppMain.PUB_oLoginDetails.sFCMID;
                 oRqInf.PUB_oRequestParams.Add(oFcmId);
 
-                AppMain.PUB_oAccountStore.Contains(PRI_oOrder.Get(Tags.FCM_ACCT_TAG_KEY), out oData);
+                AppMain.PUB_oAccountStore.Contains(PRI_oOrder.Get(OrderDataPositions.ACCOUNT_KEY), out oData);
 
                 OmneRequestParams oClient = new OmneRequestParams();
                 oClient.PUB_iMnmIdKey = 54014;
-                oClient.PUB_sValue = oData.Get(Tags.IB_TAG_KEY);
+                oClient.PUB_sValue = oData.Get(AccountRecord.IConstants.MASTER_ACCOUNT_ID);
                 oRqInf.PUB_oRequestParams.Add(oClient);
 
                 OmneRequestParams oReqOrdKey = new OmneRequestParams();
 
                 oReqOrdKey.PUB_iMnmIdKey = 10300;
-                oReqOrdKey.PUB_sValue = PRI_oOrder.Get(Tags.USER_TAG);
+                oReqOrdKey.PUB_sValue = PRI_oOrder.Get(OrderDataPositions.BASKET_ID);
 
                 oRqInf.PUB_oRequestParams.Add(oReqOrdKey);
 
@@ -2290,7 +2290,7 @@ namespace com.welteno.gallero
 
                 OmneRequestParams oOhAcc = new OmneRequestParams();
                 oOhAcc.PUB_iMnmIdKey = 54008;
-                oOhAcc.PUB_sValue = oOrder.Get(Tags.TRADE_ACCT_TAG);
+                oOhAcc.PUB_sValue = oOrder.Get(OrderDataPositions.BT_ACCOUNT_ID);
                 oRqInf.PUB_oRequestParams.Add(oOhAcc);
 
                 OmneRequestParams oOhFcm = new OmneRequestParams();
@@ -2298,16 +2298,16 @@ namespace com.welteno.gallero
                 oOhFcm.PUB_sValue = AppMain.PUB_oLoginDetails.sFCMID;
                 oRqInf.PUB_oRequestParams.Add(oOhFcm);
 
-                AppMain.PUB_oAccountStore.Contains(oOrder.Get(Tags.FCM_ACCT_TAG_KEY), out oData);
+                AppMain.PUB_oAccountStore.Contains(oOrder.Get(OrderDataPositions.ACCOUNT_KEY), out oData);
 
                 OmneRequestParams oOhIb = new OmneRequestParams();
                 oOhIb.PUB_iMnmIdKey = 54014;
-                oOhIb.PUB_sValue = oData.Get(Tags.IB_TAG_KEY);
+                oOhIb.PUB_sValue = oData.Get(AccountRecord.IConstants.MASTER_ACCOUNT_ID);
                 oRqInf.PUB_oRequestParams.Add(oOhIb);
 
                 OmneRequestParams oOhUserKey = new OmneRequestParams();
                 oOhUserKey.PUB_iMnmIdKey = 10300;
-                oOhUserKey.PUB_sValue = oOrder.Get(Tags.USER_TAG);
+                oOhUserKey.PUB_sValue = oOrder.Get(OrderDataPositions.BASKET_ID);
                 oRqInf.PUB_oRequestParams.Add(oOhUserKey);
 
                 OmneRequestParams oUserType = new OmneRequestParams();
@@ -2722,7 +2722,7 @@ namespace com.welteno.gallero
                 oGd.SelectedRows.Clear();
                 oGd.SelectedRows.Add(oRow);
                 oGd.CurrentRow = oRow;
-                string sDateTime = oOrder.Get(Tags.SSBOE_TAG);
+                string sDateTime = oOrder.Get(OrderDataPositions.SECONDS_SINCE_BOE);
                 SavableForm.ShowTradeHistory(PRI_sSymbol, PRI_sExchange, sDateTime, false);
 
                 return true;
@@ -2762,7 +2762,7 @@ namespace com.welteno.gallero
                     return;
                 }
 
-                string sDateTime = oOrder.Get(Tags.SSBOE_TAG);
+                string sDateTime = oOrder.Get(OrderDataPositions.SECONDS_SINCE_BOE);
                 SavableForm.ShowTradeHistory(PRI_sSymbol, PRI_sExchange, sDateTime, false);
             }
             catch (Exception oOhEx)
