@@ -19,5 +19,23 @@ namespace com.prideren.omne.omnechannel
 		{
 			PRO_oChannel = oChannel;
 		}
+
+		/// <summary>
+		/// Runs the request's page from the channel's encyclopaedia (see OmneChannel.setEnc) and
+		/// sends what the page writes back on the channel.
+		/// </summary>
+		public override void OMhandleRequest(string sDeviceName, string sRequest, OMNM oReadNm, object oContext)
+		{
+			if (PRO_oPageEnc == null)
+			{
+				return;
+			}
+			OMMessage oWriteMsg = new OMMessage();
+			PRO_oPageEnc.OMrunPage(sDeviceName, sRequest, oReadNm, oWriteMsg, "english");
+			if (oWriteMsg.OMgetMsgLen() > 0)
+			{
+				PRO_oChannel.sendRawMsg(oWriteMsg);
+			}
+		}
 	}
 }
