@@ -3969,6 +3969,9 @@ public class OmneStreamEngine : OMPrimal
    addIfAbsent(oPageEnc, "inhibit_polling");
    addIfAbsent(oPageEnc, "disinhibit_polling");
    addIfAbsent(oPageEnc, "poll_now");
+   addIfAbsent(oPageEnc, "register_service");
+   addIfAbsent(oPageEnc, "unregister_service");
+   addIfAbsent(oPageEnc, "set_streamengine_env_key");
  }
 
  /*
