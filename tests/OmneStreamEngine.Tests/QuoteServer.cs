@@ -9,12 +9,15 @@ namespace OmneStreamEngine.Tests
     /// <summary>
     /// A back end on this machine built from the core's server stream: answers "get_quote" and the
     /// "snapshot" image request, and sends one update for the subscribed symbol after the image (or,
-    /// with PRI_bUpdateOnSubscribe, right after the "subscribe").
+    /// with PRI_bUpdateOnSubscribe, right after the "subscribe"). It keeps the request name of every
+    /// message it gets and the texts the engine answers its own requests with.
     /// </summary>
     class QuoteServer
     {
         internal readonly TcpListener PRI_oListener = new TcpListener(IPAddress.Loopback, 0);
         internal OMServerStream PRI_oStream;
+        internal readonly System.Collections.Queue PRI_oRequests = System.Collections.Queue.Synchronized(new System.Collections.Queue());
+        internal readonly System.Text.StringBuilder PRI_oTexts = new System.Text.StringBuilder();
         string PRI_sSubscribed;
         internal bool PRI_bUpdateOnSubscribe;
 
@@ -57,6 +60,18 @@ namespace OmneStreamEngine.Tests
             string sRq = oNm.OMgetDataString(OMFieldIds.MNM_REQUEST, 0);
             OMNM oRp = new OMNM();
 
+            if (sRq != null)
+            {
+                PRI_oRequests.Enqueue(oNm.OMcopy());
+            }
+            for (int i = 0; i < oNm.OMgetFieldCount(OMFieldIds.MNM_TEXT); i++)
+            {
+                lock (PRI_oTexts)
+                {
+                    PRI_oTexts.Append(oNm.OMgetDataString(OMFieldIds.MNM_TEXT, i));
+                }
+            }
+
             if (sRq == "subscribe")
             {
                 PRI_sSubscribed = oNm.OMgetDataString(OMFieldIds.MNM_SYMBOL, 0);
@@ -85,10 +100,25 @@ namespace OmneStreamEngine.Tests
 
         void sendUpdate()
         {
+            Push(PRI_sSubscribed, "101");
+        }
+
+        internal void Push(string sSymbol, string sValue)
+        {
             OMNM oUpdate = new OMNM();
-            oUpdate.OMaddData(OMFieldIds.MNM_SYMBOL, PRI_sSubscribed);
-            oUpdate.OMaddData(6, "101");
+            oUpdate.OMaddData(OMFieldIds.MNM_SYMBOL, sSymbol);
+            oUpdate.OMaddData(6, sValue);
             PRI_oStream.OMputBuf(oUpdate.OMwriteBuf());
+        }
+
+        /// <summary>
+        /// Sends the engine a request, as the router does for a service the engine registered.
+        /// </summary>
+        internal void Ask(string sRq)
+        {
+            OMNM oRq = new OMNM();
+            oRq.OMaddData(OMFieldIds.MNM_REQUEST, sRq);
+            PRI_oStream.OMputBuf(oRq.OMwriteBuf());
         }
 
         internal void Stop()
