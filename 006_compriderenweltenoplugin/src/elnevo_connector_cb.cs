@@ -59,8 +59,9 @@ namespace com.prideren.welteno.plugin
                                     OMTags.ADMIN_PRIORITY);
 
             base.PRO_oVerse.OMopenServer(sSvr, oServer);
-            base.PRO_oVerse.OMenableInput(sSvr);
+            // output first: the plug-in's first request (its login) is answered as soon as it is read
             base.PRO_oVerse.OMenableOutput(sSvr);
+            base.PRO_oVerse.OMenableInput(sSvr);
 
         }//OMcall
 
