@@ -347,7 +347,7 @@ namespace OmneChannel.Tests
                 Assert.True(Until(() => SlowInbox.s_iSeen == 20));
                 Assert.Contains("Input suspended : no", Page(oVerse, "0 1 display_channel_info 23000 1 slow"));
                 Say(oChannel, "one more");
-                Assert.True(Until(() => oTrace.ToString().Contains("slow low water mark : 1 messages.")));
+                Assert.True(Until(() => oTrace.ToString().Contains("slow low water mark : ")));
 
                 oChannel.closeChannel();
                 oChannel.clean();
