@@ -38,8 +38,8 @@ namespace zombo {
       // Input and output are enabled only after the server is open.
       this.PRO_oVerse.OMopenServer(sSrvr, oServer);
 
-      this.PRO_oVerse.OMenableInput(sSrvr);
       this.PRO_oVerse.OMenableOutput(sSrvr);
+      this.PRO_oVerse.OMenableInput(sSrvr);
 
     }
   }

@@ -52,8 +52,8 @@ namespace com.prideren.omne.callbacks
       try
       {
         PRO_oVerse.OMopenServer(oServer.OMgetName(), oServer);
-        PRO_oVerse.OMenableInput(oServer.OMgetName());
         PRO_oVerse.OMenableOutput(oServer.OMgetName());
+        PRO_oVerse.OMenableInput(oServer.OMgetName());
       }
       catch (OMException oException)
       {
