@@ -7,6 +7,11 @@ cd "$(dirname "$0")"
 dotnet build stubs/server/Server.csproj -nologo -v q -clp:ErrorsOnly || exit 1
 dotnet build 007_comweltenogallero/gallero.csproj -nologo -v q -clp:ErrorsOnly || exit 1
 export MONO_IOMAP=all
+# libgdiplus draws text through pango, which is not thread-safe: stubs/textlock runs those calls one at a time.
+mkdir -p stubs/textlock/bin
+if gcc -shared -fPIC -O2 -o stubs/textlock/bin/libtextlock.so stubs/textlock/textlock.c -ldl -lpthread; then
+  export LD_PRELOAD="$PWD/stubs/textlock/bin/libtextlock.so"
+fi
 pids=""
 trap 'kill $pids 2>/dev/null' EXIT
 mono stubs/server/bin/Debug/StandInServer.exe --quiet & pids="$pids $!"

@@ -288,7 +288,8 @@ public class Login : Phoenix
 
             // Asks Windows for lock/unlock notices for this session only (flag 0). WndProc
             // repaints the inputs when one arrives. FrmClosing unregisters.
-            WTSRegisterSessionNotification(Handle, 0);
+            // wtsapi32 is missing under Mono on Linux: there are no session notices there.
+            try { WTSRegisterSessionNotification(Handle, 0); } catch (DllNotFoundException) { }
 
             // This is a one-shot handler that removes itself on first activation.
             // PRI_bActivateAdded tells Dispose whether it still needs to detach it.
@@ -1897,7 +1898,7 @@ public class Login : Phoenix
     {
         try
         {
-            WTSUnRegisterSessionNotification(Handle);
+            try { WTSUnRegisterSessionNotification(Handle); } catch (DllNotFoundException) { }
             if (!PRI_bIndLogin && !PRI_bDontExit)
                 MainFrame.ApplicationExitNoOSE(false);
         }

@@ -176,8 +176,9 @@ namespace com.welteno.gallero
                 PRI_oSplash.Text = AppMain.PUE_sAPP_NAME + " " + AppMain.PUE_sFRD_TITLE_REVISION_NUMBER + "  " + "Login";
                 PRI_oSplash.Show();
 
-                // To make sure the window isn't hung
-                Application.Run();
+                // To make sure the window isn't hung. The splash is the loop's form: under Mono,
+                // Application.ExitThread (Dispose) on a loop with no form quits the first UI thread's loop.
+                Application.Run(PRI_oSplash);
             }
             catch (Exception oException)
             {                
