@@ -45,7 +45,7 @@ namespace com.welteno.gallero
                 {
                     if (AppMain.PUB_oPositionStore.Contains(oAcc.PUB_oPositions.Keys[i], out p))
                     {
-                        sNetQty = p.Get(Posi.iNET_QTY);
+                        sNetQty = p.Get(PositionRecord.IConstants.NETQTY);
                         if (!MainFrame.IsEmpty(sNetQty)
                             && int.TryParse(sNetQty, out iNetQty)
                             && iNetQty != 0)
@@ -65,7 +65,7 @@ namespace com.welteno.gallero
             {
                 int iNetPos;
                 // A net position that is missing or not a number counts as flat.
-                if (int.TryParse(oAcc.Get(Acc.iNET_POS), out iNetPos) && iNetPos != 0)
+                if (int.TryParse(oAcc.Get(AccountRecord.IConstants.NET_POS), out iNetPos) && iNetPos != 0)
                     return true;
 
                 return false;

@@ -18,6 +18,9 @@ namespace com.welteno.gallero
 		{
 			public const int NICKNAME = 1;
 			public const int MASTER_ACCOUNT_ID = 6;
+			public const int NET_POS = 28;
+			public const int AUTO_LIQ_STATUS = 66;
+			public const int TBILL_BALANCE = 144;
 		}
 
 		/// <summary>

@@ -143,7 +143,7 @@ namespace com.welteno.gallero
         {
             try
             {
-                if (AppMain.PUB_oLoginDetails.sUserType == ((int)OmneGlobalUserType.USER_TYPE_OMNE_CLIENT).ToString())
+                if (AppMain.PUB_oLoginDetails.sUserType == ((int)UserTypes.FCMADMIN).ToString())
                 {
                     OmneRequestInfo oReq = new OmneRequestInfo();
                     oReq.PUB_sRequestName = ClientRequests.CLNT_GET_IB;
@@ -161,7 +161,7 @@ namespace com.welteno.gallero
 
                     string sContext = "gui_get_ib";
 
-                    if (AppMain.PUB_oOmneConn.putINTRequest(oReq, this, sContext, out PRI_oRequest) != (int)RequestStatusCodes.RQ_SUCCESS)
+                    if (AppMain.PUB_oOmneConn.putINTRequest(oReq, this, sContext, out PRI_oRequest) != (int)ConnRetCode.SUCCESS)
                     {
                     }
                 }
@@ -443,7 +443,7 @@ namespace com.welteno.gallero
             // 
             // PRI_oPnlTop
             // 
-            this.PRI_oPnlTop.Angle = 90F;
+            this.PRI_oPnlTop.Angle = 90;
             this.PRI_oPnlTop.BackColor = System.Drawing.Color.Transparent;
             this.PRI_oPnlTop.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("PRI_oPnlTop.BackgroundImage")));
             this.PRI_oPnlTop.BackgroundImageLayout = ImageLayout.Stretch;
@@ -524,7 +524,7 @@ namespace com.welteno.gallero
             // 
             // PRI_oPnlGrid
             // 
-            this.PRI_oPnlGrid.Angle = 90F;
+            this.PRI_oPnlGrid.Angle = 90;
             this.PRI_oPnlGrid.BackColor = System.Drawing.Color.Black;
             this.PRI_oPnlGrid.BellShape = false;
             this.PRI_oPnlGrid.BorderColor = System.Drawing.Color.Empty;
@@ -539,7 +539,7 @@ namespace com.welteno.gallero
             // 
             // PRI_oPnlBottom
             // 
-            this.PRI_oPnlBottom.Angle = 90F;
+            this.PRI_oPnlBottom.Angle = 90;
             this.PRI_oPnlBottom.BackColor = System.Drawing.Color.Black;
             this.PRI_oPnlBottom.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("PRI_oPnlBottom.BackgroundImage")));
             this.PRI_oPnlBottom.BackgroundImageLayout = ImageLayout.Stretch;
@@ -1049,7 +1049,7 @@ namespace com.welteno.gallero
 
                         oReqParams = new OmneRequestParams();
                         oReqParams.PUB_iMnmIdKey = (int)MNMFields._AcctAccountIDField;
-                        oReqParams.PUB_sValue = oRec.Get((int)DataStoreFields.Account);
+                        oReqParams.PUB_sValue = oRec.Get(AccountField.AccountId);
                         oReq.PUB_oRequestParams.Add(oReqParams);
 
                         oReqParams = new OmneRequestParams();
@@ -1059,7 +1059,7 @@ namespace com.welteno.gallero
 
                         oReqParams = new OmneRequestParams();
                         oReqParams.PUB_iMnmIdKey = (int)MNMFields._AcctIbIDField;
-                        oReqParams.PUB_sValue = oRec.Get((int)DataStoreFields.IBId);
+                        oReqParams.PUB_sValue = oRec.Get(AccountField.AccountIb);
                         oReq.PUB_oRequestParams.Add(oReqParams);
 
                         oReqParams = new OmneRequestParams();
@@ -1172,8 +1172,8 @@ namespace com.welteno.gallero
                         // Keys come from the store itself, so the lookup is expected to find them.
                         AppMain.PUB_oAccountStore.Contains(sAllKeys[i], out oRec);
                         DataRow drCur = PRI_oGrid.DataRows.AddNew();
-                        drCur.Cells[0].Value = oRec.Get((int)DataStoreFields.Account);
-                        drCur.Cells[1].Value = oRec.Get((int)DataStoreFields.Name);
+                        drCur.Cells[0].Value = oRec.Get(AccountField.AccountId);
+                        drCur.Cells[1].Value = oRec.Get(AccountField.Name);
                         drCur.Cells[2].Value = string.Empty;
 
                         drCur.Tag = sAllKeys[i];
@@ -1199,8 +1199,8 @@ namespace com.welteno.gallero
                 if (AppMain.PUB_oAccountStore.Contains(sKey, out oRec))
                 {
                     DataRow drCur = PRI_oGrid.DataRows.AddNew();
-                    drCur.Cells[0].Value = oRec.Get((int)DataStoreFields.Account);
-                    drCur.Cells[1].Value = oRec.Get((int)DataStoreFields.Name);
+                    drCur.Cells[0].Value = oRec.Get(AccountField.AccountId);
+                    drCur.Cells[1].Value = oRec.Get(AccountField.Name);
                     drCur.Cells[2].Value = string.Empty;
 
                     drCur.Tag = sKey;

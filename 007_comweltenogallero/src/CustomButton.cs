@@ -21,6 +21,15 @@ namespace com.welteno.gallero
             set { PRI_sOperation = value; }
         }
 
+        /// <summary>
+        /// True draws the button flat, false in the standard look.
+        /// </summary>
+        public new bool FlatStyle
+        {
+            get { return base.FlatStyle == System.Windows.Forms.FlatStyle.Flat; }
+            set { base.FlatStyle = value ? System.Windows.Forms.FlatStyle.Flat : System.Windows.Forms.FlatStyle.Standard; }
+        }
+
         public int CornerRadius
         {
             get { return PRI_iCornerRadius; }

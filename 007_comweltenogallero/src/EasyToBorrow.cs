@@ -1521,7 +1521,7 @@ namespace com.welteno.gallero
           if (PRI_oTags.ContainsKey(sToken) && AppMain.PUB_oMarketStore.Contains(sToken, out oRec))
           {
             oRow = PRI_oTags[sToken];
-            oRow.Cells["Description"].Value = oRec.Get((int)mktRecIdType.mktDesc);
+            oRow.Cells["Description"].Value = oRec.Get(MarketDataPositions.SYMBOL_NAME);
           }
           return;
         }
@@ -1556,11 +1556,11 @@ namespace com.welteno.gallero
           // check whether it is already present, this is the case when 100 records need to be
           // added, and they are delayed, and in the meanwhile this page is being sent
           // as query ( invalid) and there is an addition from the RMS window
-          string sExchSymbol = oRec.Get((int)mktRecIdType.mktSym);
+          string sExchSymbol = oRec.Get(MarketDataPositions.SYMBOL);
           string sRecvToken = AppMain.generateToken(string.Empty, sExchSymbol);
           if (PRI_oTags.ContainsKey(sRecvToken) || PRI_oModList.ContainsKey(sRecvToken))
           {
-            oCell.Value = oRec.Get((int)mktRecIdType.mktSym);
+            oCell.Value = oRec.Get(MarketDataPositions.SYMBOL);
             MarkRowForModification(oRow, false);
             oCell.BackColor = Color.DarkRed;
             oCell.Tag = "Symbol already added";
@@ -1569,8 +1569,8 @@ namespace com.welteno.gallero
           }
           oCell.ResetBackColor();
           oCell.Tag = null;
-          oCell.Value = oRec.Get((int)mktRecIdType.mktSym);
-          oRow.Cells["Description"].Value = oRec.Get((int)mktRecIdType.mktDesc);
+          oCell.Value = oRec.Get(MarketDataPositions.SYMBOL);
+          oRow.Cells["Description"].Value = oRec.Get(MarketDataPositions.SYMBOL_NAME);
           // Cell 0 is now filled, so this appends a fresh empty row for the next entry instead of
           // reusing this one.
           AddABlankRow();

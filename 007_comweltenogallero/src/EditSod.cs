@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using FillKeys = com.welteno.gallero.FillDataPositions;
+using MarketKeys = com.welteno.gallero.MarketDataPositions;
 
 namespace com.welteno.gallero
 {
@@ -61,7 +63,7 @@ namespace com.welteno.gallero
 				PRI_oCbBuySell.Items.Add("Buy");
 				PRI_oCbBuySell.Items.Add("Sell");
 
-				if (oFillRecord.Get((int)FillKeys.BUY_SELL) == "B")
+				if (oFillRecord.Get((int)FillKeys.TRANSACTION_TYPE) == "B")
 				{
 					PRI_oCbBuySell.SelectedItem = "Buy";
 				}
@@ -71,7 +73,7 @@ namespace com.welteno.gallero
 				}
 
 				SetNmDecimals(PRI_sToken);
-				string sSize = MarketDataStore.GetDisplayVolume(PRI_sToken, oFillRecord.Get((int)FillKeys.QTY), false);
+				string sSize = MarketDataStore.GetDisplayVolume(PRI_sToken, oFillRecord.Get((int)FillKeys.FILL_SIZE), false);
 				if (!MainFrame.IsEmpty(sSize))
 				{
 					PRI_oNmFillSize.Value = Decimal.Parse(sSize);
@@ -90,7 +92,7 @@ namespace com.welteno.gallero
 				PRI_oDuFillPrice.Dm.SelectedItem = "EMPTY";
 
 				string sPrice;
-				sPrice = oFillRecord.Get((int)FillKeys.TRAN_PRICE);
+				sPrice = oFillRecord.Get((int)FillKeys.FILL_PRICE);
 
 				if (!string.IsNullOrEmpty(sPrice))
 				{
@@ -541,11 +543,11 @@ namespace com.welteno.gallero
 				oRequestInfo.PUB_sRequestName = ClientRequests.EDIT_SOD;
 				oRequestParams = new OmneRequestParams();
 				oRequestParams.PUB_iMnmIdKey = 54013;
-				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillKeys.FILL_KEY);
+				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillKeys.FCM_ID);
 				oRequestInfo.PUB_oRequestParams.Add(oRequestParams);
 				oRequestParams = new OmneRequestParams();
 				oRequestParams.PUB_iMnmIdKey = 54014;
-				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillKeys.UNIQUE_KEY);
+				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillKeys.IB_ID);
 				oRequestInfo.PUB_oRequestParams.Add(oRequestParams);
 				oRequestParams = new OmneRequestParams();
 				oRequestParams.PUB_iMnmIdKey = 54008;

@@ -125,7 +125,7 @@ namespace com.welteno.gallero
                 // The counter is decremented for the same user types that never subscribe to the
                 // IB store: a null login, a trader or bSelLoad. Changing this condition breaks the
                 // balance of PUB_iCalcCri across open and close.
-                if (AppMain.PUB_oLoginDetails == null || (AppMain.PUB_oLoginDetails.sUserType == ((int)USER_TYPE.USER_TYPE_TRADER).ToString()) ||
+                if (AppMain.PUB_oLoginDetails == null || (AppMain.PUB_oLoginDetails.sUserType == ((int)LoginDetails.USER_TYPE.TRADER).ToString()) ||
                     (AppMain.PUB_oLoginDetails.bSelLoad == true))
                 {
                     PUB_iCalcCri--;
@@ -141,7 +141,7 @@ namespace com.welteno.gallero
                 {
                     // Only non-trader users were added to the IB store notify list in FrmLoad, so
                     // only they are removed here.
-                    if (AppMain.PUB_oLoginDetails.sUserType != ((int)USER_TYPE.USER_TYPE_TRADER).ToString())
+                    if (AppMain.PUB_oLoginDetails.sUserType != ((int)LoginDetails.USER_TYPE.TRADER).ToString())
                     {
                         AppMain.PUB_oIBStore.RemoveFromNotifyList(this);
                     }
@@ -189,7 +189,7 @@ namespace com.welteno.gallero
                 AppMain.PUB_oAccountStore.AddToNotifyList(this);
                 // Traders get no IB panel, so More and Legend are placed after the alert settings
                 // button instead of after the IB exposure label.
-                if (AppMain.PUB_oLoginDetails.sUserType == ((int)USER_TYPE.USER_TYPE_TRADER).ToString())
+                if (AppMain.PUB_oLoginDetails.sUserType == ((int)LoginDetails.USER_TYPE.TRADER).ToString())
                 {
                     PRI_oLblIBExposure.Visible = false;
                     PRI_oPnlIB.Visible = false;
@@ -246,7 +246,7 @@ namespace com.welteno.gallero
                 
                 // The IB branch runs after the trader or non-trader setup and overrides the reset
                 // menu availability set there.
-                if (AppMain.PUB_oLoginDetails.sUserType == ((int)USER_TYPE.USER_TYPE_IB).ToString())
+                if (AppMain.PUB_oLoginDetails.sUserType == ((int)LoginDetails.USER_TYPE.IB_ADMIN).ToString())
                 {
                     PRI_oMnuIBRisk.Text = "View Risk Parameters";
                     PRI_oMnuEnforceIB.Visible = false;
@@ -261,7 +261,7 @@ namespace com.welteno.gallero
                     PRI_oMnuResetALTVEOD.Available = false;
                     PRI_oMnuResetSLL_FCM.Available = false;
                 }
-                else if(AppMain.PUB_oLoginDetails.sUserType == ((int)USER_TYPE.USER_TYPE_FCM).ToString())
+                else if(AppMain.PUB_oLoginDetails.sUserType == ((int)LoginDetails.USER_TYPE.FCM_ADMIN).ToString())
                 {
                     PRI_oChkRMSActive.Text = "Show RMS active accounts across all IBs";
                     PRI_oMnuResetALTV0.Available = true;
@@ -313,7 +313,7 @@ namespace com.welteno.gallero
                 // visible when opening.
                 PRI_oPnlLegendTracker.Visible = false;
 
-                if (AppMain.PUB_oLoginDetails.sUserType != ((int)USER_TYPE.USER_TYPE_TRADER).ToString())
+                if (AppMain.PUB_oLoginDetails.sUserType != ((int)LoginDetails.USER_TYPE.TRADER).ToString())
                 {
                     // Non-traders have the summary checkbox hidden, so the panel shrinks by its
                     // height plus the 8 pixel gap.
@@ -487,7 +487,7 @@ namespace com.welteno.gallero
                 AddToGrids(PRI_oGdIB);
 
                 PRI_oGrid.HideSelection = false;
-                if (AppMain.PUB_oLoginDetails.sUserType == ((int)USER_TYPE.USER_TYPE_TRADER).ToString())
+                if (AppMain.PUB_oLoginDetails.sUserType == ((int)LoginDetails.USER_TYPE.TRADER).ToString())
                 {
                     PRI_oMnuAccProps.Items[0].Text = "&View Risk Parameters";
                     PRI_oMnuEditCashOnHand.Visible = false;
@@ -589,7 +589,7 @@ namespace com.welteno.gallero
                 PRI_oIm.Images.Clear();
                 PRI_oIm.Images.Add(
                     new System.Drawing.Icon(AppMain.PUB_oAssembly.GetManifestResourceStream("gallero.src.com.welteno.gallero.Resources.pullbutton_new.ico")));
-                if (AppMain.PUB_oLoginDetails.sUserType == ((int)USER_TYPE.USER_TYPE_TRADER).ToString())
+                if (AppMain.PUB_oLoginDetails.sUserType == ((int)LoginDetails.USER_TYPE.TRADER).ToString())
                 {
                     PRI_oPnlHeader.BackgroundImage = new Bitmap(AppMain.PUB_oAssembly.GetManifestResourceStream("gallero.src.com.welteno.gallero.Images.Header.Header_Trader_Dashboard.png"));
                 }

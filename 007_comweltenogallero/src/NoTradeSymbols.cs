@@ -1223,7 +1223,7 @@ namespace com.welteno.gallero
             //
             // PRI_oPnlControls
             //
-            this.PRI_oPnlControls.Angle = 90F;
+            this.PRI_oPnlControls.Angle = 90;
             this.PRI_oPnlControls.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.PRI_oPnlControls.BellShape = false;
             this.PRI_oPnlControls.BorderColor = System.Drawing.Color.Empty;

@@ -512,7 +512,7 @@ namespace com.welteno.gallero
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash0);
                 OmneRequestParams oParamsCash1 = new OmneRequestParams();
                 oParamsCash1.PUB_iMnmIdKey = (int)RICodes.RICode_UserAccKey;
-                oParamsCash1.PUB_sValue = MainFrame.getAccountField(PRI_sAccKey, (int)AccountRecords.Field_UserAccKey);
+                oParamsCash1.PUB_sValue = MainFrame.getAccountField(PRI_sAccKey, AccountField.AccountIb);
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash1);
                 OmneRequestParams oParamsCash2 = new OmneRequestParams();
                 oParamsCash2.PUB_iMnmIdKey = (int)RICodes.RICode_UserType;
@@ -555,7 +555,7 @@ namespace com.welteno.gallero
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash0);
                 OmneRequestParams oParamsCash1 = new OmneRequestParams();
                 oParamsCash1.PUB_iMnmIdKey = (int)RICodes.RICode_UserAccKey;
-                oParamsCash1.PUB_sValue = MainFrame.getAccountField(PRI_sAccKey, (int)AccountRecords.Field_UserAccKey);
+                oParamsCash1.PUB_sValue = MainFrame.getAccountField(PRI_sAccKey, AccountField.AccountIb);
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash1);
                 OmneRequestParams oParamsCash2 = new OmneRequestParams();
                 oParamsCash2.PUB_iMnmIdKey = (int)RICodes.RICode_UserType;
@@ -662,7 +662,7 @@ namespace com.welteno.gallero
             try
             {
 
-                string szAutoLiqStatus = MainFrame.getAccountField(sAccKey, (int)AccountRecords.Field_AutoLiqStatus);
+                string szAutoLiqStatus = MainFrame.getAccountField(sAccKey, AccountRecord.IConstants.AUTO_LIQ_STATUS);
                 // If the field value is null, ToLower throws and the catch below logs it, leaving
                 // the labels and form size as they were.
                 if (szAutoLiqStatus == "enabled" || szAutoLiqStatus.ToLower() == "enabled")
@@ -695,12 +695,12 @@ namespace com.welteno.gallero
                 int iMessage = oMsg.iMessage;
                 switch (iMessage)
                 {
-                    case (int)Message.ADD_ACCOUNT:
+                    case NotifyMsg.ACCOUNTNEW:
                         PRI_oComboAcc.AddAccount(szKey, PRI_sAccKey, false, null);
                         break;
                     // The combo is updated for any modified account, but the warning is refreshed
                     // only when the modified account is the one shown.
-                    case (int)Message.MODIFY_ACCOUNT:
+                    case NotifyMsg.ACCOUNTMOD:
                         PRI_oComboAcc.ModifyAccount(szKey, PRI_sAccKey, oMsg);
 
                         if (szKey == PRI_sAccKey)
@@ -709,8 +709,8 @@ namespace com.welteno.gallero
                         }
                         break;
                     // Updates pushed for the shown account replace the balance box with the
-                    // record's Field_AccountValue, without a server round trip.
-                    case (int)Message.ACCOUNT_UPDATE:
+                    // record's T-bill balance, without a server round trip.
+                    case NotifyMsg.ACCOUNTPNL:
                         if (szKey == PRI_sAccKey)
                         {
                             ProcessAccountData(szKey);
@@ -731,7 +731,7 @@ namespace com.welteno.gallero
             {
                 AccountRecord oRecord;
                 AppMain.PUB_oAccountStore.Contains(sAccKey, out oRecord);
-                PRI_oTxtCashOnHand.Text = oRecord.Get((int)MktData.Field_AccountValue);
+                PRI_oTxtCashOnHand.Text = oRecord.Get(AccountRecord.IConstants.TBILL_BALANCE);
             }
             catch (Exception eException)
             {

@@ -34,6 +34,14 @@ namespace Xceed.Grid.Collections
             m_group.OnSortChanged();
         }
 
+        /// <summary>Sorts by one more column, ascending or descending.</summary>
+        public void Add(Column column, bool ascending)
+        {
+            column.SetSortDirectionQuietly(ascending ? SortDirection.Ascending : SortDirection.Descending);
+            if (!m_list.Contains(column)) m_list.Add(column);
+            m_group.OnSortChanged();
+        }
+
         public void Clear()
         {
             Column[] oColumns = m_list.ToArray();
