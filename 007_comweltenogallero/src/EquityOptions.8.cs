@@ -897,7 +897,7 @@ namespace com.welteno.gallero
 				PRI_sExpiryDate = PRI_oExpiries.GetKey(iIndex) as string;
 				PRI_oPnlExpiry.Visible = true;//s189 - Move from GetOptionsForExpiry()
 				WatchInfo oWatch;
-				if(AppMain.PUB_oOmneConn.SubscribeToBrd(new int[]{1026,10101,67},new string[]{PRI_sRealSymbol,PRI_sOptExchange,PRI_sExpiryDate,},OmneSubscriberType.SNAPSHOT,
+				if(AppMain.PUB_oOmneConn.SubscribeToBrd(new int[]{1026,10101,67},new string[]{PRI_sRealSymbol,PRI_sOptExchange,PRI_sExpiryDate,},MnmIds.MNM_SNAPSHOT_MSG,
 										new int[]{22,25,32,11,21,70,54106,54384,54385,54389,54167},
 										new string[11],new int[]{10100},
 										PRI_oOptWatcher,ClientRequests.CLNT_OPT_WPC,null,out oWatch) == 1)

@@ -1049,7 +1049,7 @@ namespace com.welteno.gallero
                     {
                         int index = (int) PRI_oGdU.Columns[i].Tag;
                         CustomValueCell cell = (CustomValueCell) PRI_oRow.Cells[i];
-                        if ((index != -1) && this.IsVolumeField(index))
+                        if ((index != -1) && IsVolumeField(index))
                         {
                             string sVal = record.Get(index);
                             cell.Value = this.GetColumnDataU(PRI_sUnderToken, record, sVal, index);

@@ -145,8 +145,8 @@ namespace com.welteno.gallero
 				PRI_oTxtFormat = new StringFormat();
 				PRI_oTxtFormat.Alignment = StringAlignment.Center;
 				PRI_oTxtFormat.LineAlignment = StringAlignment.Center;
-				PRI_oGdCol1 = Color.Firebrick.ModifyBrightness(.2);
-				PRI_oGdCol2 = Color.Firebrick.ModifyBrightness(.75);
+				PRI_oGdCol1 = RGBHSL.ModifyBrightness(Color.Firebrick, .2);
+				PRI_oGdCol2 = RGBHSL.ModifyBrightness(Color.Firebrick, .75);
 			}
 			catch (Exception oEx)
 			{

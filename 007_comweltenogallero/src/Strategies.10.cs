@@ -352,18 +352,18 @@ namespace com.welteno.gallero
                     SetNoPrice(oRow.Cells["Price"], true);
                 }
 
-                var sStrike = oRec.Get((int)TokenFields.dStrikePrice);
+                var sStrike = oRec.Get((int)MarketDataPositions.STRIKE_PRICE);
                 double dStrike;
                 // A strike that fails to parse is stored as 0 in the Tag.
                 double.TryParse(sStrike, out dStrike);
                 oRow.Cells["Strike"].Tag = dStrike;
                 oRow.Cells["Strike"].Value = CalTick.GetInTickFormatOp(sToken, sStrike, null);
 
-                var sOptType = oRec.Get((int)TokenFields.cOptType);
+                var sOptType = oRec.Get((int)MarketDataPositions.PUT_CALL_INDICATOR);
                 // Anything that is not "C" or CALL is treated as a put.
                 oRow.Cells["Put Call Indicator"].Value = sOptType == "C" || sOptType == CALL ? CALL : PUT;
 
-                AddToOGrid2(oRow, sToken, oRec.Get((int)TokenFields.iSymbol), oRec.Get((int)TokenFields.iEcode), oRec, sLimitPrice);
+                AddToOGrid2(oRow, sToken, oRec.Get((int)MarketDataPositions.SYMBOL), oRec.Get((int)MarketDataPositions.EXCHANGE), oRec, sLimitPrice);
             }
             catch (Exception oE)
             {
@@ -888,19 +888,19 @@ namespace com.welteno.gallero
                 string sPrice;
                 Xceed.Grid.CellRow oRow = oData.oRow;
 
-                sPrice = oRec.Get((int)TokenFields.nBid);
+                sPrice = oRec.Get((int)MarketDataPositions.BID_PRICE);
                 oRow.Cells["Bid"].Value = CalTick.GetInTickFormat(sToken, sPrice);
 
-                var sSize = oRec.Get((int)TokenFields.nBidSize);
+                var sSize = oRec.Get((int)MarketDataPositions.BID_SIZE);
                 oRow.Cells["Bid Qty"].Value = sSize;
 
-                sPrice = oRec.Get((int)TokenFields.nAsk);
-                oRow.Cells["Ask"].Value = CalTick.GetInTickFormat(sToken, oRec.Get((int)TokenFields.nAsk));
+                sPrice = oRec.Get((int)MarketDataPositions.ASK_PRICE);
+                oRow.Cells["Ask"].Value = CalTick.GetInTickFormat(sToken, oRec.Get((int)MarketDataPositions.ASK_PRICE));
 
-                sSize = oRec.Get((int)TokenFields.nAskSize);
+                sSize = oRec.Get((int)MarketDataPositions.ASK_SIZE);
                 oRow.Cells["Ask Qty"].Value = sSize;
 
-                oRow.Cells["Mid"].Value = GetTheo(sToken, oRec.Get((int)TokenFields.nBid), oRec.Get((int)TokenFields.nAsk));
+                oRow.Cells["Mid"].Value = GetTheo(sToken, oRec.Get((int)MarketDataPositions.BID_PRICE), oRec.Get((int)MarketDataPositions.ASK_PRICE));
 
                 // The row is committed only when the user is not editing it, so a live quote does
                 // not end an edit in progress.
@@ -928,8 +928,8 @@ namespace com.welteno.gallero
                 MarketRecord oRec;
                 AppMain.PUB_oMarketStore.Contains(sToken, out oRec);
                 MainFrame.ChangeSubCount(sSymbol, sExchange, oRec, oWatch);
-                MainFrame.ChangeSubCount(sSymbol, sExchange, oRec, (int)TOKEN_FID.eFId_SEI_BEST_BID_SIZE, false, oWatch, null);
-                MainFrame.ChangeSubCount(sSymbol, sExchange, oRec, (int)TOKEN_FID.eFId_END_BSTATE, false, oWatch, null);
+                MainFrame.ChangeSubCount(sSymbol, sExchange, oRec, (int)MnmIds.MNM_BID_PRICE, false, oWatch, null);
+                MainFrame.ChangeSubCount(sSymbol, sExchange, oRec, (int)MnmIds.MNM_ASK_PRICE, false, oWatch, null);
             }
             catch (Exception oE)
             {
@@ -945,7 +945,7 @@ namespace com.welteno.gallero
 
                 if (AppMain.PUB_oMarketStore.Contains(sToken, out oRec))
                 {
-                    ChangeOSubCount(oRec.Get((int)TokenFields.iSymbol), oRec.Get((int)TokenFields.iEcode), oWatch);
+                    ChangeOSubCount(oRec.Get((int)MarketDataPositions.SYMBOL), oRec.Get((int)MarketDataPositions.EXCHANGE), oWatch);
                 }
             }
             catch (Exception oE)
@@ -965,8 +965,8 @@ namespace com.welteno.gallero
                 var sToken = AppMain.generateToken(sExchange, sSymbol);
                 MarketRecord oRec;
                 AppMain.PUB_oMarketStore.Contains(sToken, out oRec);
-                MainFrame.ChangeSubCount(sSymbol, sExchange, oRec, (int)TOKEN_FID.eFId_SEI_BEST_BID_SIZE, true, oWatch, null);
-                MainFrame.ChangeSubCount(sSymbol, sExchange, oRec, (int)TOKEN_FID.eFId_END_BSTATE, false, oWatch, null);
+                MainFrame.ChangeSubCount(sSymbol, sExchange, oRec, (int)MnmIds.MNM_BID_PRICE, true, oWatch, null);
+                MainFrame.ChangeSubCount(sSymbol, sExchange, oRec, (int)MnmIds.MNM_ASK_PRICE, false, oWatch, null);
             }
             catch (Exception oE)
             {
@@ -982,7 +982,7 @@ namespace com.welteno.gallero
 
                 if (AppMain.PUB_oMarketStore.Contains(sToken, out oRec))
                 {
-                    ChangeSSubCount(oRec.Get((int)TokenFields.iSymbol), oRec.Get((int)TokenFields.iEcode), oWatch);
+                    ChangeSSubCount(oRec.Get((int)MarketDataPositions.SYMBOL), oRec.Get((int)MarketDataPositions.EXCHANGE), oWatch);
                 }
             }
             catch (Exception oE)
@@ -1094,8 +1094,8 @@ namespace com.welteno.gallero
                 {
                     PRI_oLblStrategySymbol.Tag = PRI_oLblStrategySymbol.Text;
 
-                    PRI_oLblProduct.Text = oRec.Get((int)TokenFields.cSegmentValue);
-                    PRI_oLblStrategyType.Text = oRec.Get((int)TokenFields.cSyntheticType);
+                    PRI_oLblProduct.Text = oRec.Get((int)MarketDataPositions.PRODUCT_CODE);
+                    PRI_oLblStrategyType.Text = oRec.Get((int)MarketDataPositions.STRATEGY_TYPE);
                 }
 
                 UpdateSynthetic(sKey, oRec);
@@ -1113,19 +1113,19 @@ namespace com.welteno.gallero
                 string sPrice;
                 string sSize;
 
-                sPrice = oRec.Get((int)TokenFields.nBid);
+                sPrice = oRec.Get((int)MarketDataPositions.BID_PRICE);
                 PRI_oTRow.Cells["Bid"].Value = CalTick.GetInTickFormat(sToken, sPrice);
 
-                sSize = oRec.Get((int)TokenFields.nBidSize);
+                sSize = oRec.Get((int)MarketDataPositions.BID_SIZE);
                 PRI_oTRow.Cells["Bid Qty"].Value = sSize;
 
-                sPrice = oRec.Get((int)TokenFields.nAsk);
+                sPrice = oRec.Get((int)MarketDataPositions.ASK_PRICE);
                 PRI_oTRow.Cells["Ask"].Value = CalTick.GetInTickFormat(sToken, sPrice);
 
-                sSize = oRec.Get((int)TokenFields.nAskSize);
+                sSize = oRec.Get((int)MarketDataPositions.ASK_SIZE);
                 PRI_oTRow.Cells["Ask Qty"].Value = sSize;
 
-                PRI_oTRow.Cells["Mid"].Value = GetTheo(sToken, oRec.Get((int)TokenFields.nBid), oRec.Get((int)TokenFields.nAsk));
+                PRI_oTRow.Cells["Mid"].Value = GetTheo(sToken, oRec.Get((int)MarketDataPositions.BID_PRICE), oRec.Get((int)MarketDataPositions.ASK_PRICE));
 
                 PRI_oTRow.EndEdit();
             }

@@ -366,7 +366,7 @@ namespace com.welteno.gallero
                         PRI_oCbTxnType.Text,
                         iOrderQty.ToString(),
                         PRI_oCbPriceType.Text,
-                        MainFrame.getAccountField(PRI_sAccKey, (int)accountCol.fillMsgFilter),
+                        MainFrame.getAccountField(PRI_sAccKey, (int)AccountField.AccountId),
                         oStrategyText,
                         this.PRI_oBnPlaceOrder.BackColor,
                         oHandleOK

@@ -42,14 +42,14 @@ namespace com.welteno.gallero
 
                 ColumnEx oColExchange = new ColumnEx("Exchange");
                 oColExchange.Width = 58;
-                oColExchange.Tag = (int)SYM_enmSymInfo.ENM_EXCH;
+                oColExchange.Tag = (int)MarketDataPositions.EXCHANGE;
                 oColExchange.Visible = false;
                 oColExchange.DefaultVisibility = false;
                 PRI_oGdU.Columns.Add(oColExchange);
 
                 ColumnEx oColProduct = new ColumnEx("Product");
                 oColProduct.Width = 58;
-                oColProduct.Tag = (int)SYM_enmSymInfo.ENM_PRODUCT;
+                oColProduct.Tag = (int)MarketDataPositions.PRODUCT_CODE;
                 oColProduct.Visible = false;
                 oColProduct.DefaultVisibility = false;
                 oColProduct.DataComparer = new CompareString();
@@ -59,21 +59,21 @@ namespace com.welteno.gallero
                 oColUnderlyingDescription.Width = 180;
                 oColUnderlyingDescription.Visible = false;
                 oColUnderlyingDescription.DefaultVisibility = false;
-                oColUnderlyingDescription.Tag = (int)SYM_enmSymInfo.ENM_DESCRIPTION;
+                oColUnderlyingDescription.Tag = (int)MarketDataPositions.SYMBOL_NAME;
                 PRI_oGdU.Columns.Add(oColUnderlyingDescription);
 
                 ColumnEx oColExpiry = new ColumnEx("Expiry");
                 oColExpiry.Width = 70;
                 oColExpiry.Visible = false;
                 oColExpiry.DefaultVisibility = false;
-                oColExpiry.Tag = (int)SYM_enmSymInfo.ENM_DISP_EXPIRY;
+                oColExpiry.Tag = (int)MarketDataPositions.EXPIRY_DATE;
                 PRI_oGdU.Columns.Add(oColExpiry);
 
                 ColumnEx oColExpDate = new ColumnEx("Expiration Date");
                 oColExpDate.Width = 70;
                 oColExpDate.Visible = false;
                 oColExpDate.DefaultVisibility = false;
-                oColExpDate.Tag = (int)SYM_enmSymInfo.ENM_EXPIRATION_DATE;
+                oColExpDate.Tag = (int)MarketDataPositions.EXPIRY_DATE2;
                 PRI_oGdU.Columns.Add(oColExpDate);
 
                 ColumnEx oColExpTime = new ColumnEx("Expiration Time");
@@ -82,13 +82,13 @@ namespace com.welteno.gallero
                 oColExpTime.DefaultVisibility = false;
                 // The Tag comes from SMB_EXPIRATION_DATE, not ENM_EXPIRATION_DATE as on the column
                 // above, so this column and "Expiration Date" are bound to different fields.
-                oColExpTime.Tag = (int)SYM_enmSymInfo.SMB_EXPIRATION_DATE;
+                oColExpTime.Tag = (int)MarketDataPositions.EXPIRY_TIME;
                 PRI_oGdU.Columns.Add(oColExpTime);
 
                 ColumnEx oColNC = new ColumnEx("Net Change");
                 oColNC.Width = 63;
                 oColNC.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColNC.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_net_change;
+                oColNC.Tag = (int)MarketDataPositions.NET_CHANGE;
                 oColNC.DataComparer = new CompareDecimal();
                 oColNC.Visible = false;
                 oColNC.DefaultVisibility = false;
@@ -97,7 +97,7 @@ namespace com.welteno.gallero
                 ColumnEx oColPC = new ColumnEx("Percent Change");
                 oColPC.Width = 62;
                 oColPC.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColPC.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_percent_change;
+                oColPC.Tag = (int)MarketDataPositions.PERCENT_CHANGE;
                 oColPC.DataComparer = new CompareDecimal();
                 oColPC.Visible = false;
                 oColPC.DefaultVisibility = false;
@@ -108,7 +108,7 @@ namespace com.welteno.gallero
                 oColNTC.Width = 54;
                 oColNTC.Visible = false;
                 oColNTC.DefaultVisibility = false;
-                oColNTC.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_net_tick_change;
+                oColNTC.Tag = (int)MarketDataPositions.TICK_CHANGE;
                 oColNTC.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColNTC);
 
@@ -118,7 +118,7 @@ namespace com.welteno.gallero
                 ColumnEx oColBQ = new ColumnEx("Bid Volume");
                 oColBQ.Width = 62;
                 oColBQ.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColBQ.Tag = (int)QTE_enmQteInfo.QTE_INT_BUY_VOLUME;
+                oColBQ.Tag = (int)MarketDataPositions.BID_SIZE;
                 // Volume columns sort with CompareDecimal too, so integer volumes are ordered
                 // numerically together with the price columns, not as text.
                 oColBQ.DataComparer = new CompareDecimal();
@@ -127,14 +127,14 @@ namespace com.welteno.gallero
                 ColumnEx oColBP = new ColumnEx("Bid Price");
                 oColBP.Width = 62;
                 oColBP.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColBP.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_BUY_PRICE;
+                oColBP.Tag = (int)MarketDataPositions.BID_PRICE;
                 oColBP.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColBP);
 
                 ColumnEx oColLP = new ColumnEx("Last Price");
                 oColLP.Width = 62;
                 oColLP.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColLP.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_LAST_TRADE;
+                oColLP.Tag = (int)MarketDataPositions.LAST_TRADE_PRICE;
                 oColLP.DataComparer = new CompareDecimal();
                 oColLP.Visible = false;
                 oColLP.DefaultVisibility = false;
@@ -143,7 +143,7 @@ namespace com.welteno.gallero
                 ColumnEx oColLV = new ColumnEx("Last Volume");
                 oColLV.Width = 62;
                 oColLV.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColLV.Tag = (int)QTE_enmQteInfo.QTE_INT_LAST_TRD_VOL;
+                oColLV.Tag = (int)MarketDataPositions.LAST_TRADE_SIZE;
                 oColLV.DataComparer = new CompareDecimal();
                 oColLV.Visible = false;
                 oColLV.DefaultVisibility = false;
@@ -152,21 +152,21 @@ namespace com.welteno.gallero
                 ColumnEx oColSQ = new ColumnEx("Offer Volume");
                 oColSQ.Width = 62;
                 oColSQ.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColSQ.Tag = (int)QTE_enmQteInfo.QTE_INT_SIZE_VOLUME_OFFER;
+                oColSQ.Tag = (int)MarketDataPositions.ASK_SIZE;
                 oColSQ.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColSQ);
 
                 ColumnEx oColSP = new ColumnEx("Offer Price");
                 oColSP.Width = 62;
                 oColSP.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColSP.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_SALE_PRICE;
+                oColSP.Tag = (int)MarketDataPositions.ASK_PRICE;
                 oColSP.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColSP);
 
                 ColumnEx oColLwP = new ColumnEx("Low Price");
                 oColLwP.Width = 62;
                 oColLwP.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColLwP.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_LOW;
+                oColLwP.Tag = (int)MarketDataPositions.LOW_PRICE;
                 oColLwP.DataComparer = new CompareDecimal();
                 oColLwP.Visible = false;
                 oColLwP.DefaultVisibility = false;
@@ -175,7 +175,7 @@ namespace com.welteno.gallero
                 ColumnEx oColHP = new ColumnEx("High Price");
                 oColHP.Width = 62;
                 oColHP.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColHP.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_HIGH;
+                oColHP.Tag = (int)MarketDataPositions.HIGH_PRICE;
                 oColHP.Visible = false;
                 oColHP.DefaultVisibility = false;
                 oColHP.DataComparer = new CompareDecimal();
@@ -184,7 +184,7 @@ namespace com.welteno.gallero
                 ColumnEx oColOP = new ColumnEx("Open Price");
                 oColOP.Width = 62;
                 oColOP.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColOP.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_OPEN;
+                oColOP.Tag = (int)MarketDataPositions.OPEN_PRICE;
                 oColOP.Visible = false;
                 oColOP.DefaultVisibility = false;
                 oColOP.DataComparer = new CompareDecimal();
@@ -195,7 +195,7 @@ namespace com.welteno.gallero
                 oColCP.Visible = false;
                 oColCP.DefaultVisibility = false;
                 oColCP.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColCP.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_CLOSE;
+                oColCP.Tag = (int)MarketDataPositions.CLOSE_PRICE;
                 oColCP.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColCP);
 
@@ -204,7 +204,7 @@ namespace com.welteno.gallero
                 oColVolume.Visible = false;
                 oColVolume.DefaultVisibility = false;
                 oColVolume.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColVolume.Tag = (int)QTE_enmQteInfo.QTE_INT_VOLUME;
+                oColVolume.Tag = (int)MarketDataPositions.TOTAL_TRADED_VOLUME;
                 oColVolume.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColVolume);
 
@@ -212,7 +212,7 @@ namespace com.welteno.gallero
                 oColUT.Width = 110;
                 oColUT.Visible = false;
                 oColUT.DefaultVisibility = false;
-                oColUT.Tag = (int)QTE_enmQteInfo.QTE_INT_UTC_TIME;
+                oColUT.Tag = (int)MarketDataPositions.TIMESTAMP;
                 // The update time sorts with CompareDate, so order follows time and not the text
                 // shown in the cell.
                 oColUT.DataComparer = new CompareDate();
@@ -222,7 +222,7 @@ namespace com.welteno.gallero
                 // the numeric columns around it.
                 ColumnEx oColMM = new ColumnEx("Market Mode");
                 oColMM.Width = 85;
-                oColMM.Tag = (int)QTE_enmQteInfo.QTE_MARKET_MODE;
+                oColMM.Tag = (int)MarketDataPositions.MARKET_MODE;
                 oColMM.DataComparer = new CompareString();
                 PRI_oGdU.Columns.Add(oColMM);
 
@@ -233,7 +233,7 @@ namespace com.welteno.gallero
                 oColPDV.DefaultVisibility = false;
                 // The header reads "Prev Day Volume" but the Tag is QTE_INT_TOTAL_VOLUME; the
                 // value shown is whatever field that Tag selects, whatever the header says.
-                oColPDV.Tag = (int)QTE_enmQteInfo.QTE_INT_TOTAL_VOLUME;
+                oColPDV.Tag = (int)MarketDataPositions.PREV_VOL;
                 oColPDV.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColPDV);
 
@@ -241,7 +241,7 @@ namespace com.welteno.gallero
                 oColVB.Width = 80;
                 oColVB.Visible = false;
                 oColVB.DefaultVisibility = false;
-                oColVB.Tag = (int)QTE_enmQteInfo.QTE_INT_PT_BUY_VOLUME;
+                oColVB.Tag = (int)MarketDataPositions.TOTAL_VOL_BID;
                 oColVB.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColVB);
 
@@ -249,7 +249,7 @@ namespace com.welteno.gallero
                 oColVS.Width = 80;
                 oColVS.Visible = false;
                 oColVS.DefaultVisibility = false;
-                oColVS.Tag = (int)QTE_enmQteInfo.QTE_INT_PT_SELL_VOLUME;
+                oColVS.Tag = (int)MarketDataPositions.TOTAL_VOL_ASK;
                 oColVS.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColVS);
 
@@ -257,7 +257,7 @@ namespace com.welteno.gallero
                 // column uses the grid's default comparison.
                 ColumnEx oColSettPrice = new ColumnEx("Settlement Price");
                 oColSettPrice.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oColSettPrice.Tag = (int)QTE_enmQteInfo.QTE_SETTLE_PRICE;
+                oColSettPrice.Tag = (int)MarketDataPositions.SETTLEMENT_PRICE;
                 oColSettPrice.Visible = false;
                 oColSettPrice.DefaultVisibility = false;
                 oColSettPrice.Width = 100;
@@ -268,7 +268,7 @@ namespace com.welteno.gallero
                 oColLMidP.Width = 80;
                 oColLMidP.Visible = false;
                 oColLMidP.DefaultVisibility = false;
-                oColLMidP.Tag = (int)QTE_enmQteInfo.DOUBLE_LAST_TRADE_MP;
+                oColLMidP.Tag = (int)MarketDataPositions.MID_LAST_PRICE;
                 oColLMidP.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColLMidP);
 
@@ -277,7 +277,7 @@ namespace com.welteno.gallero
                 oColOMidP.Width = 80;
                 oColOMidP.Visible = false;
                 oColOMidP.DefaultVisibility = false;
-                oColOMidP.Tag = (int)QTE_enmQteInfo.DOUBLE_LAST_TRADE_OPEN_MP;
+                oColOMidP.Tag = (int)MarketDataPositions.MID_OPEN_PRICE;
                 oColOMidP.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColOMidP);
 
@@ -286,7 +286,7 @@ namespace com.welteno.gallero
                 oColHMidP.Width = 80;
                 oColHMidP.Visible = false;
                 oColHMidP.DefaultVisibility = false;
-                oColHMidP.Tag = (int)QTE_enmQteInfo.DOUBLE_LAST_TRADE_HIGH_MP;
+                oColHMidP.Tag = (int)MarketDataPositions.MID_HIGH_PRICE;
                 oColHMidP.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColHMidP);
 
@@ -295,7 +295,7 @@ namespace com.welteno.gallero
                 oColLwMidP.Width = 80;
                 oColLwMidP.Visible = false;
                 oColLwMidP.DefaultVisibility = false;
-                oColLwMidP.Tag = (int)QTE_enmQteInfo.DOUBLE_LAST_TRADE_LOW_MP;
+                oColLwMidP.Tag = (int)MarketDataPositions.MID_LOW_PRICE;
                 oColLwMidP.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColLwMidP);
 
@@ -304,7 +304,7 @@ namespace com.welteno.gallero
                 oColCMidP.Width = 80;
                 oColCMidP.Visible = false;
                 oColCMidP.DefaultVisibility = false;
-                oColCMidP.Tag = (int)QTE_enmQteInfo.DOUBLE_LAST_TRADE_CLOSE_MP;
+                oColCMidP.Tag = (int)MarketDataPositions.MID_CLOSE_PRICE;
                 oColCMidP.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColCMidP);
 
@@ -313,7 +313,7 @@ namespace com.welteno.gallero
                 oColNChMidP.Width = 80;
                 oColNChMidP.Visible = false;
                 oColNChMidP.DefaultVisibility = false;
-                oColNChMidP.Tag = (int)QTE_enmQteInfo.DOUBLE_LAST_TRADE_NET_CHANGE_MP;
+                oColNChMidP.Tag = (int)MarketDataPositions.MID_NET_CHANGE;
                 oColNChMidP.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColNChMidP);
 
@@ -322,7 +322,7 @@ namespace com.welteno.gallero
                 oColPerChMidP.Width = 80;
                 oColPerChMidP.Visible = false;
                 oColPerChMidP.DefaultVisibility = false;
-                oColPerChMidP.Tag = (int)QTE_enmQteInfo.DOUBLE_LAST_TRADE_PERC_CHANGE_MP;
+                oColPerChMidP.Tag = (int)MarketDataPositions.MID_PER_CHANGE;
                 oColPerChMidP.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColPerChMidP);
 
@@ -331,7 +331,7 @@ namespace com.welteno.gallero
                 oColVWAP.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oColVWAP.Visible = false;
                 oColVWAP.DefaultVisibility = false;
-                oColVWAP.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_VWAP;
+                oColVWAP.Tag = (int)MarketDataPositions.VWAP;
                 oColVWAP.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColVWAP);
 
@@ -340,7 +340,7 @@ namespace com.welteno.gallero
                 oColVWAPLong.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oColVWAPLong.Visible = false;
                 oColVWAPLong.DefaultVisibility = false;
-                oColVWAPLong.Tag = (int)QTE_enmQteInfo.PT_VWAP;
+                oColVWAPLong.Tag = (int)MarketDataPositions.VWAP_LONG;
                 oColVWAPLong.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColVWAPLong);
             }
@@ -451,14 +451,14 @@ namespace com.welteno.gallero
                 ColumnEx oColBQ = new ColumnEx("Bid Qty");
                 oColBQ.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oColBQ.VerticalAlignment = Xceed.Grid.VerticalAlignment.Center;
-                oColBQ.Tag = (int)QTE_enmQteInfo.QTE_INT_BUY_VOLUME;
+                oColBQ.Tag = (int)MarketDataPositions.BID_SIZE;
                 oColBQ.Width = 70;
                 PRI_oGdO.Columns.Add(oColBQ);
 
                 ColumnEx oColBP = new ColumnEx("Bid");
                 oColBP.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oColBP.VerticalAlignment = Xceed.Grid.VerticalAlignment.Center;
-                oColBP.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_BUY_PRICE;
+                oColBP.Tag = (int)MarketDataPositions.BID_PRICE;
                 oColBP.Width = 70;
                 PRI_oGdO.Columns.Add(oColBP);
 
@@ -477,14 +477,14 @@ namespace com.welteno.gallero
                 ColumnEx oColSP = new ColumnEx("Ask");
                 oColSP.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oColSP.VerticalAlignment = Xceed.Grid.VerticalAlignment.Center;
-                oColSP.Tag = (int)QTE_enmQteInfo.QTE_DOUBLE_SALE_PRICE;
+                oColSP.Tag = (int)MarketDataPositions.ASK_PRICE;
                 oColSP.Width = 72;
                 PRI_oGdO.Columns.Add(oColSP);
 
                 ColumnEx oColSQ = new ColumnEx("Ask Qty");
                 oColSQ.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oColSQ.VerticalAlignment = Xceed.Grid.VerticalAlignment.Center;
-                oColSQ.Tag = (int)QTE_enmQteInfo.QTE_INT_SIZE_VOLUME_OFFER;
+                oColSQ.Tag = (int)MarketDataPositions.ASK_SIZE;
                 oColSQ.Width = 72;
                 PRI_oGdO.Columns.Add(oColSQ);
             }

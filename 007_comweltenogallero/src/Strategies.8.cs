@@ -135,11 +135,11 @@ namespace com.welteno.gallero
                 PRI_oTbExpiry.TabPages.Clear();
                 if (!AppMain.PUB_oMarketStore.Contains(sToken, out hash))
                     return;
-                PRI_oLblDesc.Text = AorB(hash.Get(Lookup.tagINDEX_DESCRIPTION), hash.Get(Lookup.tagINDEX_SYMBOL));
+                PRI_oLblDesc.Text = AorB(hash.Get(MarketDataPositions.SYMBOL_NAME), hash.Get(MarketDataPositions.SYMBOL));
 
 
                 //Update Net Change status
-                String sTempVal = hash.Get(Lookup.tagINDEX_NET_CHANGE);
+                String sTempVal = hash.Get(MarketDataPositions.NET_CHANGE);
                 // Column 8 of the row holds the Deltas object that stores the previous values used
                 // for up/down coloring. It is created lazily on first use, so later updates
                 // compare against it.
@@ -153,7 +153,7 @@ namespace com.welteno.gallero
                 // Only the first character of the net change is kept. A change in that leading
                 // character, such as a sign, is what triggers recoloring of the net-change-driven
                 // columns.
-                sTempVal = hash.Get(Lookup.tagINDEX_NET_CHANGE);
+                sTempVal = hash.Get(MarketDataPositions.NET_CHANGE);
                 if (sTempVal.Length > 0)
                 {
                     deltas.cLastNetChange = sTempVal[0];
@@ -173,35 +173,35 @@ namespace com.welteno.gallero
                         sCellValue = hash.Get(iColumnNo);
                         switch (iColumnNo)
                         {
-                            case Lookup.tagINDEX_VOLUME:
-                            case Lookup.tagINDEX_LAST:
-                            case Lookup.tagINDEX_LAST_TRADE_SIZE:
-                            case Lookup.tagINDEX_NET_CHANGE:
+                            case MarketDataPositions.TOTAL_TRADED_VOLUME:
+                            case MarketDataPositions.LAST_TRADE_PRICE:
+                            case MarketDataPositions.LAST_TRADE_SIZE:
+                            case MarketDataPositions.NET_CHANGE:
                             // Field 61 is grouped with the trade and volume fields for net-change
                             // coloring.
                             case 61:
-                            case Lookup.tagINDEX_SETTLEMENT_PRICE:
+                            case MarketDataPositions.TICK_CHANGE:
                                 if (bIsQuoteSignificant)
                                     EquityOptions.SetCellColorNC(deltas, oRow, j);
                                 break;
 
-                            case Lookup.tagINDEX_TICK_MOVEMENT:
+                            case MarketDataPositions.TRADE_TICK:
                                 EquityOptions.SetCellColor(sCellValue, ref deltas.sTick, oCell, oRow);
                                 break;
-                            case Lookup.tagINDEX_ASK:
+                            case MarketDataPositions.ASK_PRICE:
                                 EquityOptions.SetCellColor(sCellValue, ref deltas.dAskPrice, oCell, oRow);
                                 break;
-                            case Lookup.tagINDEX_ASK_SIZE:
+                            case MarketDataPositions.ASK_SIZE:
                                 EquityOptions.SetCellColor(sCellValue, ref deltas.iAskSize, oCell, oRow);
                                 break;
-                            case Lookup.tagINDEX_BID:
+                            case MarketDataPositions.BID_PRICE:
                                 EquityOptions.SetCellColor(sCellValue, ref deltas.dBidPrice, oCell, oRow);
                                 break;
-                            case Lookup.tagINDEX_BID_SIZE:
+                            case MarketDataPositions.BID_SIZE:
                                 EquityOptions.SetCellColor(sCellValue, ref deltas.iBidSize, oCell, oRow);
                                 break;
-                            case Lookup.tagINDEX_MARKET_MODE:
-                                var oColor = EquityOptions.GetMarketModeColor(hash.Get(Lookup.tagINDEX_MARKET_MODE));
+                            case MarketDataPositions.MARKET_MODE:
+                                var oColor = EquityOptions.GetMarketModeColor(hash.Get(MarketDataPositions.MARKET_MODE));
                                 if (oCell.ForeColor != oColor)
                                     oCell.ForeColor = oColor;
                                 break;
@@ -237,7 +237,7 @@ namespace com.welteno.gallero
                 Deltas deltas;
 
                 //Update Net Change status. If it is modified, recalculate all columns which are not updated.
-                String sTempVal = oMktData.Get(Lookup.tagINDEX_NET_CHANGE);
+                String sTempVal = oMktData.Get(MarketDataPositions.NET_CHANGE);
                 // Same lazily created Deltas holder as in PopulateRow. It is shared across updates
                 // so colors reflect the change since the previous tick.
                 deltas = oRow.Cells[8].Tag as Deltas;
@@ -276,7 +276,7 @@ namespace com.welteno.gallero
                             switch (iColumnNo)
                             {
 
-                                case Lookup.tagINDEX_LAST:
+                                case MarketDataPositions.LAST_TRADE_PRICE:
                                     //Update Underlying Trade price
                                     if (PRI_dStrikes != null)
                                     {
@@ -289,23 +289,23 @@ namespace com.welteno.gallero
                                             SetUTradePrice(sTradePrice);
                                     }
                                     break;
-                                case Lookup.tagINDEX_TICK_MOVEMENT:
+                                case MarketDataPositions.TRADE_TICK:
                                     EquityOptions.SetCellColor(sCellValue, ref deltas.sTick, oCell, oRow);
                                     break;
-                                case Lookup.tagINDEX_ASK:
+                                case MarketDataPositions.ASK_PRICE:
                                     EquityOptions.SetCellColor(sCellValue, ref deltas.dAskPrice, oCell, oRow);
                                     break;
-                                case Lookup.tagINDEX_ASK_SIZE:
+                                case MarketDataPositions.ASK_SIZE:
                                     EquityOptions.SetCellColor(sCellValue, ref deltas.iAskSize, oCell, oRow);
                                     break;
-                                case Lookup.tagINDEX_BID:
+                                case MarketDataPositions.BID_PRICE:
                                     EquityOptions.SetCellColor(sCellValue, ref deltas.dBidPrice, oCell, oRow);
                                     break;
-                                case Lookup.tagINDEX_BID_SIZE:
+                                case MarketDataPositions.BID_SIZE:
                                     EquityOptions.SetCellColor(sCellValue, ref deltas.iBidSize, oCell, oRow);
                                     break;
-                                case Lookup.tagINDEX_MARKET_MODE:
-                                    var oColor = EquityOptions.GetMarketModeColor(oMktData.Get(Lookup.tagINDEX_MARKET_MODE));
+                                case MarketDataPositions.MARKET_MODE:
+                                    var oColor = EquityOptions.GetMarketModeColor(oMktData.Get(MarketDataPositions.MARKET_MODE));
                                     if (oCell.ForeColor != oColor)
                                         oCell.ForeColor = oColor;
                                     break;
@@ -321,10 +321,10 @@ namespace com.welteno.gallero
                             switch (iColumnNo)
                             {
                                 //Reset To Original Forecolor
-                                case Lookup.tagINDEX_BID:
-                                case Lookup.tagINDEX_BID_SIZE:
-                                case Lookup.tagINDEX_ASK:
-                                case Lookup.tagINDEX_ASK_SIZE:
+                                case MarketDataPositions.BID_PRICE:
+                                case MarketDataPositions.BID_SIZE:
+                                case MarketDataPositions.ASK_PRICE:
+                                case MarketDataPositions.ASK_SIZE:
                                     if (oCell.ForeColor != oRow.ForeColor)
                                     {
                                         oCell.ResetForeColor();
@@ -478,19 +478,19 @@ namespace com.welteno.gallero
                         {
                             switch (iPosition)
                             {
-                                case Lookup.tagINDEX_B_CHG_PER:
+                                case MarketDataPositions.STRIKE_PRICE:
                                     sReturn = CalTick.GetInTickFormatOp(sToken, sResult);
                                     break;
 
-                                case Lookup.tagINDEX_ASK:
+                                case MarketDataPositions.ASK_PRICE:
                                     sReturn = CalTick.GetInTickFormat(sToken, true, sResult);
                                     break;
 
-                                case Lookup.tagINDEX_SETTLEMENT_PRICE:
+                                case MarketDataPositions.TICK_CHANGE:
                                     sReturn = CalTick.GetPriceInTicks(sToken, sResult);
                                     break;
 
-                                case Lookup.tagINDEX_NET_CHANGE:
+                                case MarketDataPositions.NET_CHANGE:
                                     sReturn = CalTick.GetInTickFormatForNetChange(sToken, sResult);
                                     break;
 
@@ -501,7 +501,7 @@ namespace com.welteno.gallero
                                     sReturn = CalTick.GetInTickFormat(sToken, sResult);
                                     sReturn += oMktData.Get(51);
                                     break;
-                                case Lookup.tagINDEX_LAST_DELIVERY_DAY:
+                                case MarketDataPositions.VWAP_LONG:
                                     sReturn = CalTick.GetInLFormat(sToken, sResult);
                                     break;
 
@@ -522,12 +522,12 @@ namespace com.welteno.gallero
                         // honors the thousands-separator setting.
                         sReturn = MarketDataStore.GetDisplayVolume(oMktData, sResult, PRI_bSeparators);
                     }
-                    else if (iPosition == Lookup.tagINDEX_LAST_TRADE_TIME)
+                    else if (iPosition == MarketDataPositions.TIMESTAMP)
                     {
                         sReturn = AppMain.GetDateTimeFromBOE(sResult);
 
                     }
-                    else if (iPosition == Lookup.tagINDEX_SYMBOL)
+                    else if (iPosition == MarketDataPositions.SYMBOL)
                     {
                         sReturn = sResult;
                     }
@@ -561,14 +561,14 @@ namespace com.welteno.gallero
                     // The listed fields are formatted as volumes. Note that IsPriceField is
                     // checked first in GetColumnDataU, so a field in both lists would be treated
                     // as a price.
-                    case Lookup.tagINDEX_BID_SIZE: //5
-                    case Lookup.tagINDEX_ASK_SIZE://7
-                    case Lookup.tagINDEX_LAST_TRADE_SIZE://9
-                    case Lookup.tagINDEX_VOLUME://14
-                    case Lookup.tagINDEX_AVG_TRADE_SIZE://49
-                    case Lookup.tagINDEX_SEC_VOLUME:
-                    case Lookup.tagINDEX_SEC_BID_SIZE:
-                    case Lookup.tagINDEX_SEC_ASK_SIZE:
+                    case MarketDataPositions.BID_SIZE: //5
+                    case MarketDataPositions.ASK_SIZE://7
+                    case MarketDataPositions.LAST_TRADE_SIZE://9
+                    case MarketDataPositions.TOTAL_TRADED_VOLUME://14
+                    case MarketDataPositions.OPEN_VOLUME://49
+                    case MarketDataPositions.PREV_VOL:
+                    case MarketDataPositions.TOTAL_VOL_BID:
+                    case MarketDataPositions.TOTAL_VOL_ASK:
                         return true;
                     default:
                         return false;
@@ -592,27 +592,27 @@ namespace com.welteno.gallero
             {
                 switch (iPosition)
                 {
-                    case Lookup.tagINDEX_BID:
-                    case Lookup.tagINDEX_ASK:
-                    case Lookup.tagINDEX_LAST:
-                    case Lookup.tagINDEX_HIGH://10
-                    case Lookup.tagINDEX_LOW://11
-                    case Lookup.tagINDEX_CLOSE_PRICE://12
-                    case Lookup.tagINDEX_OPEN:
-                    case Lookup.tagINDEX_NET_CHANGE://15
-                    case Lookup.tagINDEX_AVG_TRADE_PRICE:
-                    case Lookup.tagINDEX_THREE_MONTH_RETURN://64
+                    case MarketDataPositions.BID_PRICE:
+                    case MarketDataPositions.ASK_PRICE:
+                    case MarketDataPositions.LAST_TRADE_PRICE:
+                    case MarketDataPositions.HIGH_PRICE://10
+                    case MarketDataPositions.LOW_PRICE://11
+                    case MarketDataPositions.CLOSE_PRICE://12
+                    case MarketDataPositions.OPEN_PRICE:
+                    case MarketDataPositions.NET_CHANGE://15
+                    case MarketDataPositions.SETTLEMENT_PRICE:
+                    case MarketDataPositions.VWAP://64
             
-                    case Lookup.tagINDEX_B_CHG_PER:
-                    case Lookup.tagINDEX_BVAL:
-                    case Lookup.tagINDEX_AVAL:
-                    case Lookup.tagINDEX_HI_BID:
-                    case Lookup.tagINDEX_LO_ASK:
-                    case Lookup.tagINDEX_LAST_NET_CHANGE:
+                    case MarketDataPositions.STRIKE_PRICE:
+                    case MarketDataPositions.MID_LAST_PRICE:
+                    case MarketDataPositions.MID_OPEN_PRICE:
+                    case MarketDataPositions.MID_HIGH_PRICE:
+                    case MarketDataPositions.MID_LOW_PRICE:
+                    case MarketDataPositions.MID_CLOSE_PRICE:
 
 
-                    case Lookup.tagINDEX_SETTLEMENT_PRICE:
-                    case Lookup.tagINDEX_LAST_DELIVERY_DAY:
+                    case MarketDataPositions.TICK_CHANGE:
+                    case MarketDataPositions.VWAP_LONG:
                         return true;
                     default:
                         return false;
@@ -948,9 +948,9 @@ namespace com.welteno.gallero
                 if (oMktRec == null)
                     return string.Empty;
                 if (!bIsBuy)
-                    return oMktRec.Get(Lookup.tagINDEX_BID);
+                    return oMktRec.Get(MarketDataPositions.BID_PRICE);
                 else
-                    return oMktRec.Get(Lookup.tagINDEX_ASK);
+                    return oMktRec.Get(MarketDataPositions.ASK_PRICE);
             }
             catch (Exception oEx)
             {

@@ -76,9 +76,9 @@ namespace com.welteno.gallero
                     // A bid click takes the bid price and any other click the ask, whatever the
                     // buy or sell side is.
                     if (bIsBid)
-                        sPrice = oL1Data.Get((int)eMarketData.bidPrice);
+                        sPrice = oL1Data.Get((int)MarketDataPositions.BID_PRICE);
                     else
-                        sPrice = oL1Data.Get((int)eMarketData.askPrice);
+                        sPrice = oL1Data.Get((int)MarketDataPositions.ASK_PRICE);
 
                     // The empty-price flag is only set when confirmation is off, because with
                     // confirmation on the dialog opens anyway.
@@ -247,14 +247,14 @@ namespace com.welteno.gallero
                 // The three numeric ids are paired in order with symbol, exchange and expiry; that
                 // order must stay aligned.
                 if (AppMain.PUB_oOmneConn.SubscribeToBrd(new int[] { 1026, 10101, 67 },
-                    new string[] { PRI_sRealSymbol, PRI_sOptExchange, PRI_sExpiry }, (int)eMarketData.warrantToken,
-                    (new int[] { (int)eMarketData.strikePrice, (int)eMarketData.type, (int)eMarketData.putCallIndicator,
-                        (int)eMarketData.securityDesc, (int)eMarketData.optionTicks, (int)eMarketData.askPrice, 
-                        (int)eMarketData.bidPrice, (int)eMarketData.expirationCategory, (int)eMarketData.productSubTypeId, (int)eMarketData.priceMultiplier,(int)eMarketData.faceValue }),
-                    new string[(new int[] { (int)eMarketData.strikePrice, (int)eMarketData.type, (int)eMarketData.putCallIndicator,
-                        (int)eMarketData.securityDesc, (int)eMarketData.optionTicks, (int)eMarketData.askPrice,
-                        (int)eMarketData.bidPrice, (int)eMarketData.expirationCategory, (int)eMarketData.productSubTypeId, (int)eMarketData.priceMultiplier,(int)eMarketData.faceValue }).Length], new int[] { (int)eMarketData.optionSorting },
-                    PRI_oOptWatcher, ClientRequests.CLNT_OPT_RQ, null, out oW) == (int)eOmneReturns.omne_SUCCESS)
+                    new string[] { PRI_sRealSymbol, PRI_sOptExchange, PRI_sExpiry }, (int)MnmIds.MNM_SNAPSHOT_MSG,
+                    (new int[] { (int)MnmIds.MNM_STRIKE_PRICE, (int)MnmIds.MNM_INSTRUMENT_TYPE, (int)MnmIds.MNM_PUT_CALL_INDICATOR,
+                        (int)MnmIds.MNM_SYMBOL, (int)MnmIds.MNM_TICK_TYPE, (int)MnmIds.MNM_ASK_PRICE, 
+                        (int)MnmIds.MNM_BID_PRICE, (int)MnmIds.MNM_EXPIRATION_DATE, (int)MnmIds.MNM_PRODUCT_TYPE, (int)MnmIds.MNM_SINGLE_POINT_VALUE,(int)MnmIds.MNM_FPRICE_TO_QPRICE }),
+                    new string[(new int[] { (int)MnmIds.MNM_STRIKE_PRICE, (int)MnmIds.MNM_INSTRUMENT_TYPE, (int)MnmIds.MNM_PUT_CALL_INDICATOR,
+                        (int)MnmIds.MNM_SYMBOL, (int)MnmIds.MNM_TICK_TYPE, (int)MnmIds.MNM_ASK_PRICE,
+                        (int)MnmIds.MNM_BID_PRICE, (int)MnmIds.MNM_EXPIRATION_DATE, (int)MnmIds.MNM_PRODUCT_TYPE, (int)MnmIds.MNM_SINGLE_POINT_VALUE,(int)MnmIds.MNM_FPRICE_TO_QPRICE }).Length], new int[] { (int)MnmIds.MNM_SYMBOL },
+                    PRI_oOptWatcher, ClientRequests.CLNT_OPT_RQ, null, out oW) == (int)ConnRetCode.SUCCESS)
                 {
                     // The watch is kept only on success; on failure the previous watch stays.
                     PRI_oWatch = oW;
@@ -345,7 +345,7 @@ namespace com.welteno.gallero
                 IBDash oIBDash;
                 string sIBID = null;
                 if (PRI_sAccKey != null)
-                    sIBID = MainFrame.getAccountField(PRI_sAccKey, (int)AccountDataIndex.eIbId);
+                    sIBID = MainFrame.getAccountField(PRI_sAccKey, (int)AccountField.AccountIb);
                 else
                     sIBID = AppMain.PUB_oLoginDetails.sIBID;
                 oIBDash = new IBDash(sIBID, Attached);
@@ -497,9 +497,9 @@ namespace com.welteno.gallero
                 {
                     if (AppMain.PUB_oMarketStore.Contains(oTokens[i] as string, out oMktData))
                     {
-                        oOrderBook = new NewNewOrderBook(oMktData.Get((int)eMarketData.securityDesc),
-                            oMktData.Get((int)eMarketData.exchange), null,
-                            oMktData.Get((int)eMarketData.token),
+                        oOrderBook = new NewNewOrderBook(oMktData.Get((int)MarketDataPositions.SYMBOL),
+                            oMktData.Get((int)MarketDataPositions.EXCHANGE), null,
+                            oMktData.Get((int)MarketDataPositions.TOKEN),
                             PRI_sAccKey, Attached);
                         oOrderBook.ShowContained();
                     }
@@ -653,8 +653,8 @@ namespace com.welteno.gallero
                     return;
                 if (!AppMain.PUB_oMarketStore.Contains(sToken, out oMktData))
                     return;
-                sSym = oMktData.Get((int)eMarketData.securityDesc);
-                sExchg = oMktData.Get((int)eMarketData.exchange);
+                sSym = oMktData.Get((int)MarketDataPositions.SYMBOL);
+                sExchg = oMktData.Get((int)MarketDataPositions.EXCHANGE);
                 PopulateRow(sToken, PRI_oRow);
                 AddToTagList(sSym, sExchg, sToken);
                 UpdateUSymbol();
@@ -850,7 +850,7 @@ namespace com.welteno.gallero
                     return;
                 // The contract is rebuilt as "symbol<separator>exchange" so that it goes through
                 // the same path as typed text.
-                ProcessSymbolDotExchange(mktData.Get((int)eMarketData.securityDesc) + AppMain.PUB_oGlobalOptions.SymbolSeparator + mktData.Get((int)eMarketData.exchange));
+                ProcessSymbolDotExchange(mktData.Get((int)MarketDataPositions.SYMBOL) + AppMain.PUB_oGlobalOptions.SymbolSeparator + mktData.Get((int)MarketDataPositions.EXCHANGE));
             }
             catch (Exception oEx)
             {
@@ -1048,7 +1048,7 @@ namespace com.welteno.gallero
                 // With no underlying the mode shown is left unchanged.
                 if (string.IsNullOrEmpty(PRI_sUnderToken))
                     return;
-                sMode = MainFrame.getMarketField(PRI_sUnderToken, (int)eMarketData.tradingSessionId);
+                sMode = MainFrame.getMarketField(PRI_sUnderToken, (int)MarketDataPositions.MARKET_MODE);
                 // An unchanged mode returns early so that the blink state is not reset on every
                 // update.
                 if (PRI_sMode == sMode)
@@ -1086,9 +1086,9 @@ namespace com.welteno.gallero
             {
                 // Same as the version without parameters, but reads the session from the record
                 // already received instead of looking it up.
-                if (PRI_sMode == oMktData.Get((int)eMarketData.tradingSessionId))
+                if (PRI_sMode == oMktData.Get((int)MarketDataPositions.MARKET_MODE))
                     return;
-                PRI_sMode = oMktData.Get((int)eMarketData.tradingSessionId);
+                PRI_sMode = oMktData.Get((int)MarketDataPositions.MARKET_MODE);
                 PRI_oSbpMode.Text = PRI_sMode;
                 PRI_oTsMode.Text = PRI_sMode;
                 PRI_oTsMode.ForeColor = GetMarketModeColorColor(PRI_sMode);

@@ -28,7 +28,7 @@ namespace com.welteno.gallero
                 sCol.VerticalAlignment = VerticalAlignment.Center;
                 // The tag maps the column to its quote field. The put-side copy carries the same
                 // tag, so the tag alone does not tell call from put.
-                sCol.Tag = (int)CellSelectID.SYMBOL;
+                sCol.Tag = (int)MarketDataPositions.SYMBOL;
                 sCol.Width = 110;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
@@ -40,42 +40,42 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Bid Qty");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.BBOQTY;
+                sCol.Tag = (int)MarketDataPositions.BID_SIZE;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
                 sCol = new ColumnEx("Bid");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.BBOPX;
+                sCol.Tag = (int)MarketDataPositions.BID_PRICE;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
                 sCol = new ColumnEx("Mid");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.MID;
+                sCol.Tag = -1;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
                 sCol = new ColumnEx("Ask");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.ASK;
+                sCol.Tag = (int)MarketDataPositions.ASK_PRICE;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
                 sCol = new ColumnEx("Ask Qty");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.ASKQTY;
+                sCol.Tag = (int)MarketDataPositions.ASK_SIZE;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
                 sCol = new ColumnEx("Last");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.LAST;
+                sCol.Tag = (int)MarketDataPositions.LAST_TRADE_PRICE;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
@@ -84,7 +84,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Net Change");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.NETCHANGE;
+                sCol.Tag = (int)MarketDataPositions.NET_CHANGE;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 80;
@@ -93,7 +93,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Volume");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.VOLUME;
+                sCol.Tag = (int)MarketDataPositions.TOTAL_TRADED_VOLUME;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 60;
@@ -102,7 +102,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Close Trade Price");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.NET_LAST_TRADE_PRICE;
+                sCol.Tag = (int)MarketDataPositions.CLOSE_PRICE;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 100;
@@ -111,7 +111,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Settlement Price");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.SETTLE_PRICE;
+                sCol.Tag = (int)MarketDataPositions.SETTLEMENT_PRICE;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 100;
@@ -120,7 +120,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Percent Change");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.PERCENT_CHANGE;
+                sCol.Tag = (int)MarketDataPositions.PERCENT_CHANGE;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 95;
@@ -129,7 +129,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Option Delta");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.OPTDELTA;
+                sCol.Tag = (int)MarketDataPositions.OPTIONS_DELTA;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 80;
@@ -148,7 +148,7 @@ namespace com.welteno.gallero
                 // or "Ask ".
                 sCol = new ColumnEx("Symbol ");
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.SYMBOL;
+                sCol.Tag = (int)MarketDataPositions.SYMBOL;
                 sCol.Width = 110;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
@@ -157,7 +157,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Bid Qty ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.BBOQTY;
+                sCol.Tag = (int)MarketDataPositions.BID_SIZE;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
@@ -166,42 +166,42 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Bid ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.BBOPX;
+                sCol.Tag = (int)MarketDataPositions.BID_PRICE;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
                 sCol = new ColumnEx("Mid ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.MID;
+                sCol.Tag = -1;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
                 sCol = new ColumnEx("Ask ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.ASK;
+                sCol.Tag = (int)MarketDataPositions.ASK_PRICE;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
                 sCol = new ColumnEx("Ask Qty ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.ASKQTY;
+                sCol.Tag = (int)MarketDataPositions.ASK_SIZE;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
                 sCol = new ColumnEx("Last ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.LAST;
+                sCol.Tag = (int)MarketDataPositions.LAST_TRADE_PRICE;
                 sCol.Width = 60;
                 PRI_oGrid.Columns.Add(sCol);
 
                 sCol = new ColumnEx("Net Change ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.NETCHANGE;
+                sCol.Tag = (int)MarketDataPositions.NET_CHANGE;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 80;
@@ -210,7 +210,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Volume ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.VOLUME;
+                sCol.Tag = (int)MarketDataPositions.TOTAL_TRADED_VOLUME;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 60;
@@ -219,7 +219,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Close Trade Price ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.NET_LAST_TRADE_PRICE;
+                sCol.Tag = (int)MarketDataPositions.CLOSE_PRICE;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 100;
@@ -228,7 +228,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Settlement Price ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.SETTLE_PRICE;
+                sCol.Tag = (int)MarketDataPositions.SETTLEMENT_PRICE;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 100;
@@ -237,7 +237,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Percent Change ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.PERCENT_CHANGE;
+                sCol.Tag = (int)MarketDataPositions.PERCENT_CHANGE;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 95;
@@ -246,7 +246,7 @@ namespace com.welteno.gallero
                 sCol = new ColumnEx("Option Delta ");
                 sCol.HorizontalAlignment = HorizontalAlignment.Right;
                 sCol.VerticalAlignment = VerticalAlignment.Center;
-                sCol.Tag = (int)CellSelectID.OPTDELTA;
+                sCol.Tag = (int)MarketDataPositions.OPTIONS_DELTA;
                 sCol.Visible = false;
                 sCol.DefaultVisibility = false;
                 sCol.Width = 80;

@@ -6,7 +6,7 @@ using Xceed.Grid;
 
 namespace Xceed.Grid.Collections
 {
-    public class ColumnList : IEnumerable<Column>
+    public class ColumnList : Xceed.Utils.Collections.ListBase, IEnumerable<Column>
     {
         private readonly DetailGrid m_group;
         private readonly List<Column> m_list = new List<Column>();
@@ -17,7 +17,7 @@ namespace Xceed.Grid.Collections
             m_group = oGroup;
         }
 
-        public int Count { get { return m_list.Count; } }
+        public override int Count { get { return m_list.Count; } }
 
         public Column this[int index] { get { return m_list[index]; } }
 

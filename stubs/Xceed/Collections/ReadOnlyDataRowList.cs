@@ -8,7 +8,7 @@ using Xceed.Grid;
 
 namespace Xceed.Grid.Collections
 {
-    public class ReadOnlyDataRowList : IEnumerable<DataRow>, IRowContainer, IList
+    public class ReadOnlyDataRowList : Xceed.Utils.Collections.ListBase, IEnumerable<DataRow>, IRowContainer, IList
     {
         private readonly DetailGrid m_group;
         private readonly List<DataRow> m_list;
@@ -24,7 +24,7 @@ namespace Xceed.Grid.Collections
             m_list = oSnapshot;
         }
 
-        public int Count { get { return m_list.Count; } }
+        public override int Count { get { return m_list.Count; } }
 
         public DataRow this[int index] { get { return m_list[index]; } }
 

@@ -7,7 +7,7 @@ using Xceed.Grid;
 
 namespace Xceed.Grid.Collections
 {
-    public class RowList : IEnumerable<Row>, IRowContainer, IList
+    public class RowList : Xceed.Utils.Collections.ListBase, IEnumerable<Row>, IRowContainer, IList
     {
         private readonly DetailGrid m_group;
         private readonly List<Row> m_list = new List<Row>();
@@ -17,7 +17,7 @@ namespace Xceed.Grid.Collections
             m_group = oGroup;
         }
 
-        public int Count { get { return m_list.Count; } }
+        public override int Count { get { return m_list.Count; } }
 
         public Row this[int index] { get { return m_list[index]; } }
 
