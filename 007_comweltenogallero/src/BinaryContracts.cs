@@ -10,6 +10,7 @@ using System.Linq;
 using Microsoft.VisualBasic;
 using System.Drawing;
 using com.prideren.omne;
+using USER_TYPES = com.welteno.gallero.LoginDetails.USER_TYPE;
 
 namespace com.welteno.gallero
 {

@@ -617,7 +617,7 @@ namespace com.welteno.gallero
             {
                 switch (iType)
                 {
-                    case OmneUI.WTC_REQUEST_REPSONSE:
+                    case OMConstants.OM_NOTIFY_IMAGE:
                     {
                         // For a request response, only the first message of the first response is
                         // forwarded. An empty list forwards nothing and allocates no handle.
@@ -632,7 +632,7 @@ namespace com.welteno.gallero
                         }
                         break;
                     }
-                    case OmneUI.WTC_BRD_EVENT:
+                    case OMConstants.OM_NOTIFY_UPDATE:
                     {
                         // Polled watches skip the sequence check. For streamed events, several
                         // watches can fire for one broadcast message, so a repeated stream
@@ -2562,7 +2562,7 @@ namespace com.welteno.gallero
         }
 
         /// <summary>
-        /// On a connection message or a time-zone change, both handlers refresh from the message
+        /// On a market data update or image, both handlers refresh from the message
         /// key.
         /// </summary>
         public void OnGenNotify(NotifyMsg oMsg)
@@ -2571,8 +2571,8 @@ namespace com.welteno.gallero
             {
                 switch (oMsg.iMessage)
                 {
-                    case WF.CONN_MSG:
-                    case WF.TZ_CHANGED:
+                    case NotifyMsg.MRKT_INFO:
+                    case NotifyMsg.MRKT_IMG:
                     {
                         PRI_oMain.UpdateUnderlying(oMsg.sKey);
                         PRI_oSub.UpdateUnderlying(oMsg.sKey);

@@ -16,7 +16,8 @@ namespace com.welteno.gallero
             ADMIN = 0,
             FCM_ADMIN = 1,
             IB_ADMIN = 2,
-            TRADER = 3
+            TRADER = 3,
+            IB_VIEWER = 4
         }
 
         public enum UserType

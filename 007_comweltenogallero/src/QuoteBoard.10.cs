@@ -528,7 +528,7 @@ namespace com.welteno.gallero
 				}
 				if (!ProcessSymbolExchangePair(sContractName, out symbol, out exchange))
 				{
-					RefData2 oRefData2 = new RefData2(symbol, exchange);
+					RefData oRefData2 = new RefData(AppMain.generateToken(exchange, symbol));
 					oRefData2.Owner = this;
 					oRefData2.Show();
 					return true;

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.UI;
 using Xceed.Utils.Collections;
+using USER_TYPES = com.welteno.gallero.LoginDetails.USER_TYPE;
 
 namespace com.welteno.gallero
 {

@@ -201,7 +201,7 @@ namespace com.welteno.gallero
             {
                 // Admin and IB users, or windows without an IB, keep the plain title. Other users
                 // get " - " followed by the IB appended to the title once.
-                if (AppMain.PUB_oLoginDetails.sUserType == ((int)eUserType.ADMIN).ToString() || AppMain.PUB_oLoginDetails.sUserType == ((int)eUserType.IB).ToString() ||
+                if (AppMain.PUB_oLoginDetails.sUserType == ((int)LoginDetails.USER_TYPE.ADMIN).ToString() || AppMain.PUB_oLoginDetails.sUserType == ((int)LoginDetails.USER_TYPE.IB_ADMIN).ToString() ||
                     MainFrame.IsEmpty(PRI_sIBID))
                 {
                     base.SetWindowText();
@@ -676,12 +676,12 @@ namespace com.welteno.gallero
             try
             {
                 string sMnmMessage;
-                // A status equal to CELL_UNDEFINED shows the returned message as an error; any
+                // A status of 0 (an error) shows the returned message as an error; any
                 // other status is ignored.
                 int iStatus = AppMain.PUB_oCommonFuns.doInitialCheck(oMnm, oOMReq, out sMnmMessage);
 
                 //Incoming MNM CELL
-                if (iStatus == (int)OMCELL.CELL_UNDEFINED)
+                if (iStatus == 0)
                 {
                     AppMain.pMessage(sMnmMessage, MessageBoxIcon.Error);
                     return;
@@ -1158,10 +1158,10 @@ namespace com.welteno.gallero
 
                 switch (oMsg.iMessage)
                 {
-                    case NotifyMsg.iPOSITION:
+                    case NotifyMsg.POSITION:
                         ProcessSymbol(sKey);
                         break;
-                    case NotifyMsg.iACCOUNT:
+                    case NotifyMsg.ACCOUNTNEW:
                         CheckAndAddAccount(sKey);
 
                         break;
