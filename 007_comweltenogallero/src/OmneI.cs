@@ -40,7 +40,7 @@ namespace com.welteno.gallero
             public const int CQG_QUOTE_VOLUME_TODAY = MarketDataPositions.TOTAL_TRADED_VOLUME;
             public const int CQG_TIMESTAMP = MarketDataPositions.TIMESTAMP;
             public const int CQG_BEST_BID_BOOK_CONDITIONS = MarketDataPositions.MARKET_MODE;
-            public const int CQG_QUOTE_TOTAL_PRIOR_CLOSE_TICKS_TODAY = MarketDataPositions.TICK_CHANGE;
+            public const int CQG_QUOTE_TOTAL_PRIOR_CLOSE_TICKS_TODAY = MarketDataPositions.PREV_VOL;
             public const int CQG_QUOTE_VOLUME_BUYING_TODAY = MarketDataPositions.TOTAL_VOL_BID;
             public const int CQG_QUOTE_VOLUME_SELLING_TODAY = MarketDataPositions.TOTAL_VOL_ASK;
             public const int CQG_SETTLEMENT = MarketDataPositions.SETTLEMENT_PRICE;
