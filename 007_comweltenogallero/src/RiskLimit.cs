@@ -77,39 +77,44 @@ namespace com.welteno.gallero
             return new string[0];
         }
 
+        /// <summary>
+        /// The fields fill the space between the window's toolbar and status bar.
+        /// </summary>
         private void InitControls()
         {
-            SuspendLayout();
+            Panel oPnl = new Panel();
+            oPnl.Dock = DockStyle.Fill;
+            Controls.Add(oPnl);
+            oPnl.BringToFront();
             int iTop = 8;
             PRI_oLblKey = new Label();
             PRI_oLblKey.SetBounds(8, iTop, 300, 18);
-            Controls.Add(PRI_oLblKey);
+            oPnl.Controls.Add(PRI_oLblKey);
             for (int i = 0; i < PRI_sLabels.Length; i++)
             {
                 iTop += 26;
                 Label oLbl = new Label();
                 oLbl.Text = PRI_sLabels[i];
                 oLbl.SetBounds(8, iTop + 3, 150, 18);
-                Controls.Add(oLbl);
+                oPnl.Controls.Add(oLbl);
                 PRI_oTxtValues[i] = new TextBox();
                 PRI_oTxtValues[i].SetBounds(160, iTop, 140, 20);
                 PRI_oTxtValues[i].ReadOnly = i >= EDITABLE;
-                Controls.Add(PRI_oTxtValues[i]);
+                oPnl.Controls.Add(PRI_oTxtValues[i]);
             }
             iTop += 32;
             PRI_oBnSet = new Button();
             PRI_oBnSet.Text = "Set";
             PRI_oBnSet.SetBounds(144, iTop, 75, 23);
             PRI_oBnSet.Click += new EventHandler(BnSetClick);
-            Controls.Add(PRI_oBnSet);
+            oPnl.Controls.Add(PRI_oBnSet);
             PRI_oBnClose = new Button();
             PRI_oBnClose.Text = "Close";
             PRI_oBnClose.SetBounds(225, iTop, 75, 23);
             PRI_oBnClose.Click += delegate { Close(); };
-            Controls.Add(PRI_oBnClose);
-            ClientSize = new Size(310, iTop + 31);
+            oPnl.Controls.Add(PRI_oBnClose);
+            ClientSize = new Size(310, ClientSize.Height - oPnl.Height + iTop + 31);
             AcceptButton = PRI_oBnSet;
-            ResumeLayout(false);
         }
 
         private int GetSlot(int iField)

@@ -155,6 +155,7 @@ namespace com.welteno.gallero
             PRI_oGrid.CellValueChanged += new DataGridViewCellEventHandler(GridCellValueChanged);
             PRI_oGrid.CellBeginEdit += new DataGridViewCellCancelEventHandler(GridCellBeginEdit);
             Controls.Add(PRI_oGrid);
+            PRI_oGrid.BringToFront();
             PRI_oBnSet = new Button();
             PRI_oBnSet.Text = "Set";
             PRI_oBnSet.Dock = DockStyle.Bottom;
