@@ -86,6 +86,8 @@ namespace com.welteno.gallero
             oPnl.Dock = DockStyle.Fill;
             Controls.Add(oPnl);
             oPnl.BringToFront();
+            // Only FCM users (type "1") set limits; the IB dashboard offers the others a view.
+            bool bReadOnly = AppMain.PUB_oLoginDetails.sUserType != "1";
             int iTop = 8;
             PRI_oLblKey = new Label();
             PRI_oLblKey.SetBounds(8, iTop, 300, 18);
@@ -99,13 +101,14 @@ namespace com.welteno.gallero
                 oPnl.Controls.Add(oLbl);
                 PRI_oTxtValues[i] = new TextBox();
                 PRI_oTxtValues[i].SetBounds(160, iTop, 140, 20);
-                PRI_oTxtValues[i].ReadOnly = i >= EDITABLE;
+                PRI_oTxtValues[i].ReadOnly = i >= EDITABLE || bReadOnly;
                 oPnl.Controls.Add(PRI_oTxtValues[i]);
             }
             iTop += 32;
             PRI_oBnSet = new Button();
             PRI_oBnSet.Text = "Set";
             PRI_oBnSet.SetBounds(144, iTop, 75, 23);
+            PRI_oBnSet.Visible = !bReadOnly;
             PRI_oBnSet.Click += new EventHandler(BnSetClick);
             oPnl.Controls.Add(PRI_oBnSet);
             PRI_oBnClose = new Button();
@@ -126,7 +129,8 @@ namespace com.welteno.gallero
         }
 
         /// <summary>
-        /// Fills the boxes from the record; a record not yet in the store leaves them empty.
+        /// Fills the boxes from the record; a record not yet in the store leaves them empty. A limit
+        /// typed and not yet sent is kept.
         /// </summary>
         private void ShowRecord()
         {
@@ -141,6 +145,8 @@ namespace com.welteno.gallero
             PRI_oBnSet.Enabled = oRec != null;
             for (int i = 0; i < PRI_iFields.Length; i++)
             {
+                if (PRI_oTxtValues[i].Modified)
+                    continue;
                 int iSlot = GetSlot(PRI_iFields[i]);
                 PRI_oTxtValues[i].Text = (oRec == null || iSlot < 0) ? string.Empty : oRec.Get(iSlot);
             }
@@ -182,6 +188,8 @@ namespace com.welteno.gallero
                     oInfo.PUB_oRequestParams.Add(oParam);
                 }
                 AppMain.PUB_oOmneConn.putINTRequest(oInfo, this, null, out PRI_oRequest);
+                for (int i = 0; i < EDITABLE; i++)
+                    PRI_oTxtValues[i].Modified = false;
             }
             catch (Exception oEx)
             {
