@@ -28,6 +28,7 @@ namespace com.welteno.gallero
         private Button PRI_oBnSet;
         private readonly Dictionary<string, DataGridViewRow> PRI_oRows = new Dictionary<string, DataGridViewRow>();
         private readonly HashSet<DataGridViewRow> PRI_oChanged = new HashSet<DataGridViewRow>();
+        private bool PRI_bFilling;
 
         /// <summary>
         /// The account key takes precedence over the IB id; with neither the window is at FCM
@@ -177,12 +178,13 @@ namespace com.welteno.gallero
 
         private void GridCellValueChanged(object oSender, DataGridViewCellEventArgs oArgs)
         {
-            if (oArgs.RowIndex >= 0)
+            if (oArgs.RowIndex >= 0 && !PRI_bFilling)
                 PRI_oChanged.Add(PRI_oGrid.Rows[oArgs.RowIndex]);
         }
 
         /// <summary>
-        /// Adds or refreshes the row of one store record when it belongs to this level.
+        /// Adds or refreshes the row of one store record when it belongs to this level; a row
+        /// changed and not yet sent is kept as the user left it.
         /// </summary>
         private void ShowRecord(string sKey)
         {
@@ -197,16 +199,35 @@ namespace com.welteno.gallero
             DataGridViewRow oRow;
             if (!PRI_oRows.TryGetValue(sKey, out oRow))
             {
-                oRow = PRI_oGrid.Rows[PRI_oGrid.Rows.Add()];
+                oRow = FindAddedRow(oRec.Get(SMACProductDataPos.PRODUCT_CODE), oRec.Get(SMACProductDataPos.EXCHANGE));
+                if (oRow == null)
+                    oRow = PRI_oGrid.Rows[PRI_oGrid.Rows.Add()];
+                PRI_oChanged.Remove(oRow);
                 oRow.Tag = sKey;
                 PRI_oRows.Add(sKey, oRow);
             }
+            else if (PRI_oChanged.Contains(oRow))
+                return;
+            PRI_bFilling = true;
             oRow.Cells[0].Value = oRec.Get(SMACProductDataPos.PRODUCT_CODE);
             oRow.Cells[1].Value = oRec.Get(SMACProductDataPos.EXCHANGE);
             oRow.Cells[2].Value = oRec.Get(SMACProductDataPos.STATUS);
             for (int i = 0; i < PRI_sSettings.Length; i++)
                 oRow.Cells[FIRST_SETTING + i].Value = oRec.Get(SMACProductDataPos.DEFAULT_COMMISSION + i);
-            PRI_oChanged.Remove(oRow);
+            PRI_bFilling = false;
+        }
+
+        /// <summary>
+        /// The row the user added for a product, which the store now holds.
+        /// </summary>
+        private DataGridViewRow FindAddedRow(string sProduct, string sExchange)
+        {
+            foreach (DataGridViewRow oRow in PRI_oGrid.Rows)
+            {
+                if (oRow.Tag == null && !oRow.IsNewRow && sProduct == oRow.Cells[0].Value as string && sExchange == oRow.Cells[1].Value as string)
+                    return oRow;
+            }
+            return null;
         }
 
         /// <summary>
