@@ -26,6 +26,7 @@ namespace stubs.server
         private readonly Server PRI_oServer;
         private readonly Dictionary<string, Action<Session, OMNM>> PRI_oHandlers = new Dictionary<string, Action<Session, OMNM>>();
         private readonly Dictionary<string, OMField> PRI_oSettings = new Dictionary<string, OMField>();
+        private readonly Dictionary<string, OMNM> PRI_oWindows = new Dictionary<string, OMNM>();
         private readonly Dictionary<string, HashSet<string>> PRI_oAccepted = new Dictionary<string, HashSet<string>>();
 
         public Dispatcher(Server oServer)
@@ -37,6 +38,8 @@ namespace stubs.server
             Add(Aggregator, "is_there_an_aggregator");
             Add(GetSettings, "mrv_settings_show_tree_koi");
             Add(SetSettings, "mrv_settings_set_info");
+            Add(SaveWindow, "mrv_user_window_settings_set_info_and_publish", "save_ib_window_settings", "save_fcm_window_settings",
+                "mrv_user_window_settings_delete", "delete_ib_window_settings", "delete_fcm_window_settings");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
@@ -221,6 +224,22 @@ namespace stubs.server
         private void GetSettings(Session s, OMNM rq)
         {
             List<OMNM> oRecs = new List<OMNM>();
+            if (rq.OMgetFieldCount(57068) > 0)
+            {
+                // the named windows (57068) the user, its IB and its FCM saved
+                lock (PRI_oWindows)
+                {
+                    foreach (KeyValuePair<string, OMNM> o in PRI_oWindows)
+                    {
+                        if (Array.IndexOf(Scopes(s.User), o.Key.Split('\n')[0]) >= 0)
+                        {
+                            oRecs.Add(o.Value);
+                        }
+                    }
+                }
+                Records(s, rq, oRecs);
+                return;
+            }
             lock (PRI_oSettings)
             {
                 OMField oFld;
@@ -244,6 +263,54 @@ namespace stubs.server
                 }
             }
             End(s, rq);
+        }
+
+        private static string[] Scopes(User u)
+        {
+            return new[] { "u:" + u.Name, "i:" + u.IbId, "f:" + u.FcmId };
+        }
+
+        /// <summary>
+        /// Keeps or deletes a named window (kind 57068, name 57069, data 54346) at the user's, IB's
+        /// (54013, 54014) or FCM's (54013) level, then publishes it to the users of that level with
+        /// the fields of their settings watches; a deletion goes out with an empty 54346.
+        /// </summary>
+        private void SaveWindow(Session s, OMNM rq)
+        {
+            string sRq = rq.OMgetDataString(0, 0);
+            string sScope = Scopes(s.User)[sRq.Contains("_ib_") ? 1 : sRq.Contains("_fcm_") ? 2 : 0];
+            string sKey = sScope + "\n" + rq.OMgetDataString(57068, 0) + "\n" + rq.OMgetDataString(57069, 0);
+            OMNM oRec = Record("57068", rq.OMgetDataString(57068, 0), "57069", rq.OMgetDataString(57069, 0),
+                "54013", sScope[0] == 'u' ? null : s.User.FcmId, "54014", sScope[0] == 'i' ? s.User.IbId : null);
+            lock (PRI_oWindows)
+            {
+                OMNM oOld;
+                oRec.OMaddData(50100, PRI_oWindows.TryGetValue(sKey, out oOld) ? oOld.OMgetDataString(50100, 0)
+                    : ((long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds).ToString());
+                if (sRq.Contains("delete"))
+                {
+                    PRI_oWindows.Remove(sKey);
+                    oRec.OMaddData(54346, "");
+                }
+                else
+                {
+                    oRec.OMaddData(rq.OMgetData(54346, 0));
+                    PRI_oWindows[sKey] = oRec;
+                }
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && Array.IndexOf(Scopes(o.User), sScope) >= 0)
+                {
+                    OMNM oNm = Record("44605", sScope[0] == 'u' ? o.User.Name : null, "44604", "Welteno Trader Pro", "44603", "1", "44610", "1");
+                    for (OMField oFld = oRec.OMgetFirstField(); oFld != null; oFld = oRec.OMgetNextField())
+                    {
+                        oNm.OMaddData(oFld);
+                    }
+                    o.Send(oNm);
+                }
+            }
         }
 
         private void FcmInfo(Session s, OMNM rq)
