@@ -277,7 +277,7 @@ namespace com.welteno.gallero
                             }
                             // Raw updates for a different expiry than the one shown are ignored,
                             // even if the token is in the row maps.
-                            if (PRI_sExpiryDate != oMktData.Get(MarketRecord.EXPIRY))
+                            if (PRI_sExpiryDate != oMktData.Get(MarketDataPositions.EXPIRY_DATE))
                             {
                                 return;
                             }
@@ -380,7 +380,7 @@ namespace com.welteno.gallero
                 {
                     // EXPECTED_OPEN from the option record is passed as the underlying price
                     // argument.
-                    string sUnderPrice = oOptData.Get(MarketRecord.EXPECTED_OPEN);
+                    string sUnderPrice = oOptData.Get(MarketDataPositions.STRIKE_FPRICE_TO_QPRICE);
                     // Price codes are passed only when the underlying does not have more quote
                     // digits than the option. If PRI_iUnderQDigits is still null, the comparison
                     // is false and the price codes are passed.
@@ -392,7 +392,7 @@ namespace com.welteno.gallero
                     {
                         {
                             sFormatted = CalTick.GetInTickFormatStrike(PRI_sUnderToken, sStrPrice, sUnderPrice,
-                                oOptData.Get(MarketRecord.PRICE_CODES));
+                                oOptData.Get(MarketDataPositions.QFORMAT));
                         }
                     }
                 }
@@ -515,7 +515,7 @@ namespace com.welteno.gallero
                 {
                     return;
                 }
-                PRI_oLblDesc.Text = AorB(oMktData.Get(MarketRecord.NAME), oMktData.Get(MarketRecord.TOKEN));
+                PRI_oLblDesc.Text = AorB(oMktData.Get(MarketDataPositions.SYMBOL_NAME), oMktData.Get(MarketDataPositions.TOKEN));
                 bool bFirst = false;
                 // The offer-price cell Tag holds the row's Deltas, the previous values used to
                 // colour moves. It is created on first use.
@@ -525,7 +525,7 @@ namespace com.welteno.gallero
                     oDeltas = new Deltas();
                     oRow.Cells[GDHOFFERPRICE].Tag = oDeltas;
                 }
-                string sResult = oMktData.Get(MarketRecord.NET_CHANGE);
+                string sResult = oMktData.Get(MarketDataPositions.NET_CHANGE);
                 // Only the first character of net change is kept, and only '-' counts as negative.
                 // An empty net change skips net-change colouring.
                 if (sResult.Length > 0)
@@ -549,7 +549,7 @@ namespace com.welteno.gallero
                         case 8:
                         case 9:
                         case 14:
-                        case MarketRecord.NET_CHANGE:
+                        case MarketDataPositions.NET_CHANGE:
                         case 61:
                         case 100:
                             if (bFirst)
@@ -557,23 +557,23 @@ namespace com.welteno.gallero
                                 SetCellColorNC(oDeltas, oRow, iIndex);
                             }
                             break;
-                        case MarketRecord.TICK:
+                        case MarketDataPositions.TRADE_TICK:
                             SetCellColor(sResult, ref oDeltas.sTick, oCell, oRow);
                             break;
-                        case MarketRecord.OFFER_PRICE:
+                        case MarketDataPositions.ASK_PRICE:
                             SetCellColor(sResult, ref oDeltas.dAskPrice, oCell, oRow);
                             break;
-                        case MarketRecord.OFFER_QTY:
+                        case MarketDataPositions.ASK_SIZE:
                             SetCellColor(sResult, ref oDeltas.iAskSize, oCell, oRow);
                             break;
-                        case MarketRecord.BID_PRICE:
+                        case MarketDataPositions.BID_PRICE:
                             SetCellColor(sResult, ref oDeltas.dBidPrice, oCell, oRow);
                             break;
-                        case MarketRecord.BID_QTY:
+                        case MarketDataPositions.BID_SIZE:
                             SetCellColor(sResult, ref oDeltas.iBidSize, oCell, oRow);
                             break;
-                        case MarketRecord.MARKET_MODE:
-                            oNewColor = GetMarketModeColor(oMktData.Get(MarketRecord.MARKET_MODE));
+                        case MarketDataPositions.MARKET_MODE:
+                            oNewColor = GetMarketModeColor(oMktData.Get(MarketDataPositions.MARKET_MODE));
                             if (oCell.ForeColor != oNewColor)
                             {
                                 oCell.ForeColor = oNewColor;
@@ -610,7 +610,7 @@ namespace com.welteno.gallero
                     oDeltas = new Deltas();
                     oRow.Cells[GDHOFFERPRICE].Tag = oDeltas;
                 }
-                string cNetChange = oMktData.Get(MarketRecord.NET_CHANGE);
+                string cNetChange = oMktData.Get(MarketDataPositions.NET_CHANGE);
                 // All net-change-coloured columns are recoloured only when the sign character
                 // changes, not on every tick.
                 if (cNetChange.Length > 0 && oDeltas.cLastNetChange != cNetChange[0])
@@ -657,23 +657,23 @@ namespace com.welteno.gallero
                                     }
                                 }
                                 break;
-                            case MarketRecord.TICK:
+                            case MarketDataPositions.TRADE_TICK:
                                 SetCellColor(sResult, ref oDeltas.sTick, oCell, oRow);
                                 break;
-                            case MarketRecord.OFFER_PRICE:
+                            case MarketDataPositions.ASK_PRICE:
                                 SetCellColor(sResult, ref oDeltas.dAskPrice, oCell, oRow);
                                 break;
-                            case MarketRecord.OFFER_QTY:
+                            case MarketDataPositions.ASK_SIZE:
                                 SetCellColor(sResult, ref oDeltas.iAskSize, oCell, oRow);
                                 break;
-                            case MarketRecord.BID_PRICE:
+                            case MarketDataPositions.BID_PRICE:
                                 SetCellColor(sResult, ref oDeltas.dBidPrice, oCell, oRow);
                                 break;
-                            case MarketRecord.BID_QTY:
+                            case MarketDataPositions.BID_SIZE:
                                 SetCellColor(sResult, ref oDeltas.iBidSize, oCell, oRow);
                                 break;
-                            case MarketRecord.MARKET_MODE:
-                                oNewColor = GetMarketModeColor(oMktData.Get(MarketRecord.MARKET_MODE));
+                            case MarketDataPositions.MARKET_MODE:
+                                oNewColor = GetMarketModeColor(oMktData.Get(MarketDataPositions.MARKET_MODE));
                                 if (oCell.ForeColor != oNewColor)
                                 {
                                     oCell.ForeColor = oNewColor;
@@ -691,10 +691,10 @@ namespace com.welteno.gallero
                         // unchanged. Other unchanged fields keep their colour.
                         switch (iFieldPos)
                         {
-                            case MarketRecord.BID_PRICE:
-                            case MarketRecord.BID_QTY:
-                            case MarketRecord.OFFER_QTY:
-                            case MarketRecord.OFFER_PRICE:
+                            case MarketDataPositions.BID_PRICE:
+                            case MarketDataPositions.BID_SIZE:
+                            case MarketDataPositions.ASK_SIZE:
+                            case MarketDataPositions.ASK_PRICE:
                                 break;
                             default:
                                 continue;
@@ -901,26 +901,26 @@ namespace com.welteno.gallero
                             {
                                 switch (iPosition)
                                 {
-                                    case Op_M.LAST_PRICE_FIELD:
+                                    case MarketDataPositions.STRIKE_PRICE:
                                         sFinalResult = CalTick.GetInTickFormatOp(sToken, sResult);
                                         break;
-                                    case MarketRecord.OFFER_PRICE:
+                                    case MarketDataPositions.ASK_PRICE:
                                         sFinalResult = CalTick.GetInTickFormat(sToken, true, sResult);
                                         break;
                                     case 100:
                                         sFinalResult = CalTick.GetPriceInTicks(sToken, sResult);
                                         break;
-                                    case MarketRecord.NET_CHANGE:
+                                    case MarketDataPositions.NET_CHANGE:
                                         sFinalResult = CalTick.GetInTickFormatForNetChange(sToken, sResult);
                                         break;
-                                    case CustomRecord.THEO_PLUS_MINUS:
+                                    case MarketDataPositions.SETTLEMENT_PRICE:
                                         sFinalResult = CalTick.GetInTickFormat(sToken, sResult);
                                         // The theo plus-minus field gets the record's
                                         // EXPECTED_CLOSE text appended after the formatted price.
-                                        sFinalResult += oMktData.Get(MarketRecord.EXPECTED_CLOSE);
+                                        sFinalResult += oMktData.Get(MarketDataPositions.SETTLEMENT_PRC_TYPE);
                                         break;
-                                    case MarketRecord.ALL_TIME_HIGH:
-                                    case MarketRecord.ALL_TIME_LOW:
+                                    case MarketDataPositions.LEAN_PRICE:
+                                    case MarketDataPositions.VWAP_LONG:
                                         sFinalResult = CalTick.GetInLFormat(sToken, sResult);
                                         break;
                                     default:
@@ -937,11 +937,11 @@ namespace com.welteno.gallero
                         {
                             sFinalResult = MarketDataStore.GetDisplayVolume(oMktData, sResult, PRI_bSeparators);
                         }
-                        else if (iPosition == MarketRecord.BOE_TIME)
+                        else if (iPosition == MarketDataPositions.TIMESTAMP)
                         {
                             sFinalResult = AppMain.GetDateTimeFromBOE(sResult);
                         }
-                        else if (iPosition == MarketRecord.SYMBOL)
+                        else if (iPosition == MarketDataPositions.SYMBOL)
                         {
                             sFinalResult = sResult;
                         }

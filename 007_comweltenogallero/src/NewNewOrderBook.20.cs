@@ -585,17 +585,17 @@ namespace com.welteno.gallero
 
 				if(oMnm.OMgetFieldCount(22)>0)
 				{
-					oRec.Set(MarketRecord.CLOSE_PRICE, oMnm.OMgetDataString(22, 0));
+					oRec.Set(MarketDataPositions.CLOSE_PRICE, oMnm.OMgetDataString(22, 0));
 				}
 
 				if(oMnm.OMgetFieldCount(25)>0)
 				{
-					oRec.Set(MarketRecord.OPEN, oMnm.OMgetDataString(25, 0));
+					oRec.Set(MarketDataPositions.OPEN_PRICE, oMnm.OMgetDataString(25, 0));
 				}
 
 				if(oMnm.OMgetFieldCount((int)Constants.LAST_TRADE)>0)
 				{
-					oRec.Set(MarketRecord.LAST_TRADE, oMnm.OMgetDataString((int)Constants.LAST_TRADE, 0));
+					oRec.Set(MarketDataPositions.LAST_TRADE_PRICE, oMnm.OMgetDataString((int)Constants.LAST_TRADE, 0));
 				}
 
 				// The record is written back even when nothing in it changed.
