@@ -1022,7 +1022,7 @@ namespace com.welteno.gallero
 
                 // The record's FCM account field holds the IB id, the same value HandleDataAlt and
                 // HandleDataNew store there.
-                if (this.PRI_sIBId != null && PRI_sIBId != oAcc.Get((int)AccountFields.ENMF_FCM_ACCOUNT_ID))
+                if (this.PRI_sIBId != null && PRI_sIBId != oAcc.Get((int)AccountField.AccountIb))
                     return;
 
                 ListViewItem oLvItem;
@@ -2044,16 +2044,16 @@ namespace com.welteno.gallero
                         return;
 
                     AccountRecord oAccountRecord = new AccountRecord();
-                    oAccountRecord.Set((int)AccountFields.ENMF_FCM_ACCOUNT_ID, sIBId);
-                    oAccountRecord.Set((int)AccountFields.ENMF_ACCOUNT_ID, sAccountId);
+                    oAccountRecord.Set((int)AccountField.AccountIb, sIBId);
+                    oAccountRecord.Set((int)AccountField.AccountId, sAccountId);
                     if (oMnm.OMgetFieldCount(54002) > 0)
                     {
-                        oAccountRecord.Set((int)AccountFields.ENMF_NAME, oMnm.OMgetDataString(54002, 0));
+                        oAccountRecord.Set((int)AccountField.Name, oMnm.OMgetDataString(54002, 0));
                     }
 
                     // The formatted id is built from the IB, account and name fields just set, so
                     // it must follow them.
-                    oAccountRecord.Set((int)AccountFields.EMNF_FORMATTED_ACCOUNT_ID, AppMain.CreateFormattedAccountId(oAccountRecord));
+                    oAccountRecord.Set((int)AccountField.FormattedAccountId, AppMain.CreateFormattedAccountId(oAccountRecord));
 
                     if (oMnm.OMgetFieldCount(54003) > 0)
                     {
@@ -2097,8 +2097,8 @@ namespace com.welteno.gallero
                     if (!string.IsNullOrEmpty(sKey))
                     {
                         AccountRecord oAccountRecord = new AccountRecord();
-                        oAccountRecord.Set((int)AccountFields.ENMF_FCM_ACCOUNT_ID, PRI_sIBId);
-                        oAccountRecord.Set((int)AccountFields.ENMF_ACCOUNT_ID, sAccountId);
+                        oAccountRecord.Set((int)AccountField.AccountIb, PRI_sIBId);
+                        oAccountRecord.Set((int)AccountField.AccountId, sAccountId);
                         PUB_oAccountStoreRef.Add(sKey, oAccountRecord);
                     }
                 }

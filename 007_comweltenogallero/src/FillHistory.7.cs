@@ -550,12 +550,12 @@ namespace com.welteno.gallero
                     {
                         if (PRI_oGrid.SelectedRows.Count > 0)
                         {
-                            return MainFrame.getAccountField(PRI_oGrid.SelectedRows[0].Tag as string, (int)AccField.AccountIb);
+                            return MainFrame.getAccountField(PRI_oGrid.SelectedRows[0].Tag as string, (int)AccountField.AccountIb);
                         }
                     }
                     else
                     {
-                        return MainFrame.getAccountField(sAccKey, (int)AccField.AccountIb);
+                        return MainFrame.getAccountField(sAccKey, (int)AccountField.AccountIb);
                     }
                 }
                 else
@@ -617,12 +617,12 @@ namespace com.welteno.gallero
 						return new KeyedCollectionEx<string, KV>(oData => oData.K);
 					}
 
-					string sAccIB = MainFrame.getAccountField(sAccKey, (int)AccField.AccountIb);
+					string sAccIB = MainFrame.getAccountField(sAccKey, (int)AccountField.AccountIb);
 					string[] sAccounts = AppMain.PUB_oAccountStore.GetAccountsIB(sAccIB);
 					oDstAccs = new KeyedCollectionEx<string, KV>(oKV => oKV.K);
 					for (int k = 0; k < sAccounts.Length; k++)
 					{
-						oDstAccs.Add(new KV(sAccounts[k], MainFrame.getAccountField(sAccounts[k], (int)AccField.AccountId)));
+						oDstAccs.Add(new KV(sAccounts[k], MainFrame.getAccountField(sAccounts[k], (int)AccountField.AccountId)));
 					}
 					return oDstAccs;
 				}
@@ -674,12 +674,12 @@ namespace com.welteno.gallero
                         return new SortedList<string, string>();
                     }
 
-                    String sAccIB = MainFrame.getAccountField(sAccKey, (int)AccField.AccountIb);
+                    String sAccIB = MainFrame.getAccountField(sAccKey, (int)AccountField.AccountIb);
                     String[] sAccounts = AppMain.PUB_oAccountStore.GetAccountsIB(sAccIB);
                     oDstAccs = new SortedList<string, string>();
                     for (int k = 0; k < sAccounts.Length; k++)
                     {
-                        oDstAccs.Add(sAccounts[k], MainFrame.getAccountField(sAccounts[k], (int)AccField.AccountId));
+                        oDstAccs.Add(sAccounts[k], MainFrame.getAccountField(sAccounts[k], (int)AccountField.AccountId));
                     }
                     return oDstAccs;
                 }
@@ -754,7 +754,7 @@ namespace com.welteno.gallero
 
                 // The prompt defaults to Cancel, so pressing Enter does not pull orders.
                 const string strCaption = "PULL all working orders for account: ";
-                if (AppMain.pMessage((strCaption + MainFrame.getAccountField(sAccKey, (int)AccField.AccountId)) +
+                if (AppMain.pMessage((strCaption + MainFrame.getAccountField(sAccKey, (int)AccountField.AccountId)) +
                                      "? ", MessageBoxButtons.OKCancel,
                                      MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.OK)
                 {
@@ -812,7 +812,7 @@ namespace com.welteno.gallero
 
                 // This both pulls orders and exits positions; Cancel is the default button.
                 const string strCaption = "PULL all working orders and EXIT all positions for account: ";
-                if (AppMain.pMessage((strCaption + MainFrame.getAccountField(sAccKey, (int)AccField.AccountId)) +
+                if (AppMain.pMessage((strCaption + MainFrame.getAccountField(sAccKey, (int)AccountField.AccountId)) +
                                      "? ", MessageBoxButtons.OKCancel,
                                      MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.OK)
                 {
@@ -874,7 +874,7 @@ namespace com.welteno.gallero
                     PRI_oBnAccountFilter.Visible = false;
                     for (int iCount = 0; iCount < PRI_oFilter.Count; iCount++)
                     {
-                        if (((BaseFilter)PRI_oFilter[iCount]).getPosition() == (int)AccField.AccountId)
+                        if (((BaseFilter)PRI_oFilter[iCount]).getPosition() == (int)AccountField.AccountId)
                         {
                             PRI_oFilter.RemoveAt(iCount);
                             // Stepping back after RemoveAt keeps the next item from being skipped.
@@ -909,7 +909,7 @@ namespace com.welteno.gallero
                 {
                     oFilter = (BaseFilter)PRI_oFilter[i];
                     iPosition = oFilter.getPosition();
-                    if (iPosition == (int)AccField.AccountId)
+                    if (iPosition == (int)AccountField.AccountId)
                     {
                         if (!PRI_bTrader || oFilter.getCompareParams().Count != 0)
                             return true;
@@ -946,7 +946,7 @@ namespace com.welteno.gallero
                 for (int j = 0; j < PRI_oFilter.Count; j++)
                 {
                     oFilter = (BaseFilter)PRI_oFilter[j];
-                    if (oFilter.getPosition() == (int)AccField.AccountId)
+                    if (oFilter.getPosition() == (int)AccountField.AccountId)
                     {
                         ArrayList oFilterVals = oFilter.getCompareParams();
                         for (int l = 0; l < oFilterVals.Count; l++)
@@ -1046,7 +1046,7 @@ namespace com.welteno.gallero
 
                 for (int i = 0; i < PRI_oFilter.Count; i++)
                 {
-                    if (((BaseFilter)PRI_oFilter[i]).getPosition() == (int)AccField.AccountId)
+                    if (((BaseFilter)PRI_oFilter[i]).getPosition() == (int)AccountField.AccountId)
                     {
                         PRI_oFilter.RemoveAt(i);
                         // Stepping back after RemoveAt keeps the next filter from being skipped.
@@ -1054,7 +1054,7 @@ namespace com.welteno.gallero
                     }
                 }
 
-                oAccFilter.setPosition((int)AccField.AccountId);
+                oAccFilter.setPosition((int)AccountField.AccountId);
 
                 for (int i = 0; i < oAccList.Count; i++)
                 {

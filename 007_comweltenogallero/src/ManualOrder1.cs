@@ -1047,11 +1047,11 @@ namespace com.welteno.gallero
 				oOrdForm.Set((int)OrderPos.EXCHANGE_ORD_ID, PRI_oCbExchange.SelectedItem.ToString());
 				oOrdForm.Set((int)OrderPos.TOKEN, sToken);
 				oOrdForm.Set((int)OrderPos.COMMENT, PRI_oTxtComment.Text);
-				oOrdForm.Set((int)OrderPos.ACCOUNT_ID, oAcc.Get((int)AccountDataPos.ACCOUNTID));
+				oOrdForm.Set((int)OrderPos.ACCOUNT_ID, oAcc.Get((int)AccountField.AccountId));
 				oOrdForm.Set((int)OrderPos.INSTANCE, oAcc.Get(2));
 				oOrdForm.Set((int)OrderPos.TRADER_ID, AppMain.PUB_oLoginDetails.sUser);
 				oOrdForm.Set((int)OrderPos.SALES_REP, AppMain.PUB_oLoginDetails.sFCMID);
-				oOrdForm.Set((int)OrderPos.OPERATOR_ID, oAcc.Get((int)AccountDataPos.FCM_ID));
+				oOrdForm.Set((int)OrderPos.OPERATOR_ID, oAcc.Get((int)AccountField.FcmId));
 
 				// The record is stored before sending, so it is in the store whatever placeOrder
 				// returns.

@@ -322,14 +322,14 @@ namespace com.welteno.gallero {
                 for(int i = 0; i < oKeys.Length; ++i) {
 
                     AppMain.PUB_oIBStore.Contains(oKeys[i], out oIBRec);
-                    sIBID = oIBRec.Get(IB_Field.IbId);
+                    sIBID = oIBRec.Get(IBDataPos.IBID);
                     oSRec = new SingleRecord();
                     // Display is "id (name)". With an empty name it is just the id, a form that
                     // SelectIB's exact match "id (name)" will not find.
-                    if(string.IsNullOrEmpty(oIBRec.Get(IB_Field.IbName)))
+                    if(string.IsNullOrEmpty(oIBRec.Get(IBDataPos.IBNAME)))
                         oSRec.Value = sIBID;
                     else
-                        oSRec.Value = sIBID + " (" + oIBRec.Get(IB_Field.IbName) + ")";
+                        oSRec.Value = sIBID + " (" + oIBRec.Get(IBDataPos.IBNAME) + ")";
                     oSRec.Key = oKeys[i];
                     PRI_oComboIB.Add(oSRec);
                     PRI_oCbIB.Items.Add(oSRec.Value);
@@ -346,11 +346,11 @@ namespace com.welteno.gallero {
                 if(!PRI_oGrid.IsHandleCreated) return;
                 IBRecord oIBRec;
                 AppMain.PUB_oIBStore.Contains(sKey, out oIBRec);
-                string sIBID = oIBRec.Get(IB_Field.IbId);
+                string sIBID = oIBRec.Get(IBDataPos.IBID);
                 SingleRecord oSRec = new SingleRecord();
                 // Unlike doPopulateIBs this always appends "(name)", even when the name is empty.
                 // The duplicate check compares this exact text.
-                oSRec.Value = sIBID + " (" + oIBRec.Get(IB_Field.IbName) + ")";
+                oSRec.Value = sIBID + " (" + oIBRec.Get(IBDataPos.IBNAME) + ")";
                 oSRec.Key = sKey;
                 // Prevents a second entry when the same broker arrives again; PRI_oComboIB is only
                 // extended together with the combo.
@@ -385,7 +385,7 @@ namespace com.welteno.gallero {
             try {
                 IBRecord oIBRec;
                 if(AppMain.PUB_oIBStore.Contains(PRI_sIBKey, out oIBRec)) {
-                    string sIBDisplay = PRI_sIBID + " (" + oIBRec.Get(IB_Field.IbName) + ")";
+                    string sIBDisplay = PRI_sIBID + " (" + oIBRec.Get(IBDataPos.IBNAME) + ")";
                     if(PRI_oCbIB.FindStringExact(sIBDisplay) != -1) {
                         PRI_oCbIB.SelectedItem = sIBDisplay;
                         SetWindowText();
@@ -415,13 +415,13 @@ namespace com.welteno.gallero {
                 if(PRI_sIBKey == null) return;
                 IBRecord oIBRec;
                 if(!AppMain.PUB_oIBStore.Contains(PRI_sIBKey, out oIBRec)) return;
-                PRI_oLblBuyLimit.Text = oIBRec.Get(IB_Field.FCMBuyExposureWarningLevel);
-                PRI_oLblSellLimit.Text = oIBRec.Get(IB_Field.FCMSellExposureWarningLevel);
-                PRI_oLblLimitStatus.Text = GetDisplayLimitsFlag(oIBRec.Get(IB_Field.FlagWarningLevel));
-                PRI_oLblBuyExp.Text = oIBRec.Get(IB_Field.FCMBuyExposure);
-                PRI_oLblSellExp.Text = oIBRec.Get(IB_Field.FCMSellExposure);
-                PRI_oLblWBuyQty.Text = oIBRec.Get(IB_Field.FCMBuyQty);
-                PRI_oLblWSellQty.Text = oIBRec.Get(IB_Field.FCMSellQty);
+                PRI_oLblBuyLimit.Text = oIBRec.Get(IBDataPos.BUY_LIMIT);
+                PRI_oLblSellLimit.Text = oIBRec.Get(IBDataPos.SELL_LIMIT);
+                PRI_oLblLimitStatus.Text = GetDisplayLimitsFlag(oIBRec.Get(IBDataPos.IB_LIMITS_FLAG));
+                PRI_oLblBuyExp.Text = oIBRec.Get(IBDataPos.TOTAL_BUY_EXPOSURE);
+                PRI_oLblSellExp.Text = oIBRec.Get(IBDataPos.TOTAL_SELL_EXPOSURE);
+                PRI_oLblWBuyQty.Text = oIBRec.Get(IBDataPos.ORDER_BUY_QTY);
+                PRI_oLblWSellQty.Text = oIBRec.Get(IBDataPos.ORDER_SELL_QTY);
             } catch(Exception e) {
                 AppMain.PUB_oCommonFuns.addToLog(e);
             }

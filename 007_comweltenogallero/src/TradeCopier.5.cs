@@ -784,7 +784,7 @@ namespace com.welteno.gallero
                 // opens, but the key is still reported as handled.
                 if (AppMain.PUB_oAccountStore.Contains(oRow.Tag as string, out oAcc))
                 {
-                    var oIBDash = new IBDash(oAcc.Get(ACCOUNT_FIELD.BROKER), false);
+                    var oIBDash = new IBDash(oAcc.Get(AccountField.AccountIb), false);
                     oIBDash.SetAccountSelection(oRow.Tag as string);
                     oIBDash.Show();
 
