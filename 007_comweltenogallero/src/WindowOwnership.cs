@@ -1,13 +1,13 @@
 namespace com.welteno.gallero
 {
     /// <summary>
-    /// Whether a saved window was inside the main window. The main window saves MdiChild and the
-    /// windows test for Attached on reopening, so the two are one value.
+    /// How a saved window was held: free standing, as a child of the main window, or attached to
+    /// a container window.
     /// </summary>
     public enum WindowOwnership
     {
         None,
         MdiChild,
-        Attached = MdiChild
+        Attached
     }
 }
