@@ -1,7 +1,7 @@
 namespace com.welteno.gallero
 {
 	/// <summary>
-	/// Positions of a FillRecord's fields: FillStore.PUB_iFieldMapBRD fills the message fields, the fill handlers set fill id, time, account key, token and type. The UNUSED_ positions hold no field yet.
+	/// Positions of a FillRecord's fields: FillStore.PUB_iFieldMapBRD fills the message fields, the fill handlers set fill id, time, account key, token and type. The UNUSED_ positions, and the average fill and original limit and trigger prices FillHistory names, hold no field yet.
 	/// </summary>
 	public class FillDataPositions
 	{
@@ -22,12 +22,12 @@ namespace com.welteno.gallero
 		public const int FPRICE_TO_QPRICE = 14;
 		public const int TRIGGER_PRICE = 15;
 		public const int BASKET_ID = 16;
-		public const int UNUSED_17 = 17;
-		public const int UNUSED_18 = 18;
+		public const int AVG_FILL_PRICE = 17;
+		public const int ORIG_PRICE_TO_FILL = 18;
 		public const int ORDER_DURATION = 19;
 		public const int UNFILLED_SIZE = 20;
 		public const int PRODUCT_CODE = 21;
-		public const int UNUSED_22 = 22;
+		public const int ORIG_TRIGGER_PRICE = 22;
 		public const int UNUSED_23 = 23;
 		public const int TRADE_ROUTE = 24;
 		public const int UNUSED_25 = 25;

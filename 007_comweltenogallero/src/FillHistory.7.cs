@@ -66,12 +66,12 @@ namespace com.welteno.gallero
             {
                 switch (iPosition)
                 {
-                    case (int)FillField.LimitPrice:
-                    case (int)FillField.FillPrice:
-                    case (int)FillField.TriggerPrice:
-                    case (int)FillField.AvgFillPrice:
-                    case (int)FillField.OrigLimitPrice:
-                    case (int)FillField.OrigTriggerPrice:
+                    case (int)FillDataPositions.PRICE_TO_FILL:
+                    case (int)FillDataPositions.FILL_PRICE:
+                    case (int)FillDataPositions.TRIGGER_PRICE:
+                    case (int)FillDataPositions.AVG_FILL_PRICE:
+                    case (int)FillDataPositions.ORIG_PRICE_TO_FILL:
+                    case (int)FillDataPositions.ORIG_TRIGGER_PRICE:
                         return true;
                     default:
                         return false;
@@ -104,7 +104,7 @@ namespace com.welteno.gallero
                     {
                         // Quantity goes through the volume display formatter for the token,
                         // because its display can differ from the raw number.
-                        if (iPosition == (int)FillField.Quantity)
+                        if (iPosition == (int)FillDataPositions.FILL_SIZE)
                         {
                             sData = MarketDataStore.GetDisplayVolume(sToken, sValue, false);
                         }
@@ -168,12 +168,12 @@ namespace com.welteno.gallero
                 if (PRI_oGrid.IsDisposed) return false;
 
                 string sData;
-                string sToken = oTrade.Get(FillField.Token);
+                string sToken = oTrade.Get(FillDataPositions.TOKEN);
 
                 // Request symbol details if not yet known
                 if (!string.IsNullOrEmpty(sToken) && !AppMain.PUB_oMarketStore.Contains(sToken))
                 {
-                    RqCheckAndGetSymbolDetails(sToken, oTrade.Get(FillField.Symbol), oTrade.Get(FillField.Exchange), null);
+                    RqCheckAndGetSymbolDetails(sToken, oTrade.Get(FillDataPositions.SYMBOL), oTrade.Get(FillDataPositions.EXCHANGE), null);
                 }
 
                 string sFieldName;
@@ -183,7 +183,7 @@ namespace com.welteno.gallero
 
                 // The side test ignores case, so "b" also counts as a buy; any other value takes
                 // the sell colour.
-                if (string.Compare(oTrade.Get(FillField.BuySell), "B", true) == 0)
+                if (string.Compare(oTrade.Get(FillDataPositions.TRANSACTION_TYPE), "B", true) == 0)
                 {
                     oColor = AppMain.PUB_oGlobalOptions.BuyColor;
                 }
@@ -212,23 +212,23 @@ namespace com.welteno.gallero
 
                 // The raw prices are kept in the Tags so they can be formatted again later without
                 // the record.
-                oRow.Cells["Fill Price"].Tag = oTrade.Get(FillField.FillPrice);
-                oRow.Cells["Limit Price"].Tag = oTrade.Get(FillField.LimitPrice);
-                oRow.Cells["Stop/Trigger Price"].Tag = oTrade.Get(FillField.TriggerPrice);
+                oRow.Cells["Fill Price"].Tag = oTrade.Get(FillDataPositions.FILL_PRICE);
+                oRow.Cells["Limit Price"].Tag = oTrade.Get(FillDataPositions.PRICE_TO_FILL);
+                oRow.Cells["Stop/Trigger Price"].Tag = oTrade.Get(FillDataPositions.TRIGGER_PRICE);
 
                 // Until the symbol details arrive, the prices are formatted with the price format
                 // carried in the fill record.
                 if (!AppMain.PUB_oMarketStore.Contains(sToken))
                 {
-                    UpdatePrice(oRow.Cells["Fill Price"], oTrade.Get(FillField.PriceFormat), sToken);
-                    UpdatePrice(oRow.Cells["Limit Price"], oTrade.Get(FillField.PriceFormat), sToken);
-                    UpdatePrice(oRow.Cells["Stop/Trigger Price"], oTrade.Get(FillField.PriceFormat), sToken);
+                    UpdatePrice(oRow.Cells["Fill Price"], oTrade.Get(FillDataPositions.FPRICE_TO_QPRICE), sToken);
+                    UpdatePrice(oRow.Cells["Limit Price"], oTrade.Get(FillDataPositions.FPRICE_TO_QPRICE), sToken);
+                    UpdatePrice(oRow.Cells["Stop/Trigger Price"], oTrade.Get(FillDataPositions.FPRICE_TO_QPRICE), sToken);
                 }
 
                 // GetFillRecord relies on these Tags: cell 0 holds the account key, and the row
                 // Tag holds the fill key inside that account.
-                oRow.Cells[0].Tag = oTrade.Get(FillField.FcmIdIbIdAccountId);
-                oRow.Cells[1].Tag = oTrade.Get(FillField.Token);
+                oRow.Cells[0].Tag = oTrade.Get(FillDataPositions.ACCOUNT_KEY);
+                oRow.Cells[1].Tag = oTrade.Get(FillDataPositions.TOKEN);
                 oRow.Tag = sKey;
                 return true;
             }
@@ -1306,7 +1306,7 @@ namespace com.welteno.gallero
             try
             {
                 FillRecord oFill = GetFillRecord();
-                if(oFill!=null)  return oFill.Get(FillField.FcmIdIbIdAccountId);
+                if(oFill!=null)  return oFill.Get(FillDataPositions.ACCOUNT_KEY);
                 return null;
             }
             catch (System.Exception ex)

@@ -297,19 +297,19 @@ namespace com.welteno.gallero
                     {
                         switch (iPos)
                         {
-                            case (int)FillFields.KEY:
-                            case (int)FillFields.AVGPRICE:
+                            case (int)FillDataPositions.FILL_ID:
+                            case (int)FillDataPositions.FILL_PRICE:
 
-                            case (int)FillFields.INTERNALACCT:
-                            case (int)FillFields.DATE:
-                            case (int)FillFields.SYMBOLNAME:
+                            case (int)FillDataPositions.ACCOUNT_KEY:
+                            case (int)FillDataPositions.TRADE_DATE:
+                            case (int)FillDataPositions.SYMBOL:
                                 continue;
                         }
                     }
 
                     oCell = oRow.Cells[i];
                     sColName = oCell.FieldName;
-                    sOrderId = oFill.Get((int)FillFields.ORDERID);
+                    sOrderId = oFill.Get((int)FillDataPositions.BASKET_ID);
                     sData = GetColumnDataFill(oFill, sColName, sToken, sOrderId, iPos);
                     // Assigns only when the text differs, which avoids grid change work for
                     // unchanged cells.
