@@ -569,13 +569,13 @@ namespace com.welteno.gallero
                                 // No row under the order id yet, but a row may exist under the
                                 // order's user tag. That row is rekeyed from the tag to the order
                                 // id so one order never shows twice.
-                                if (PRI_oTagListWO.ContainsKey(oOrder.Get(OrderRecordPos.UserTag)))
+                                if (PRI_oTagListWO.ContainsKey(oOrder.Get(OrderDataPositions.USER_TAG)))
                                 {
-                                    oRow = PRI_oTagListWO[oOrder.Get(OrderRecordPos.UserTag)];
+                                    oRow = PRI_oTagListWO[oOrder.Get(OrderDataPositions.USER_TAG)];
                                     PopulateRowWO(sOrderId, oOrder, oRow, true);
                                     // The tag key is removed before the id key is added, so the
                                     // row is never reachable under both keys in the map.
-                                    PRI_oTagListWO.Remove(oOrder.Get(OrderRecordPos.UserTag));
+                                    PRI_oTagListWO.Remove(oOrder.Get(OrderDataPositions.USER_TAG));
                                     (oRow as CellRow).EndEdit();
                                     PRI_oTagListWO.Add(sOrderId, oRow);
                                 }
@@ -614,10 +614,10 @@ namespace com.welteno.gallero
                                 // oOrder is only assigned in the qualifying branch, so it is
                                 // fetched again here before reading its user tag.
                                 AppMain.PUB_oOrderStore.Contains(sOrderId, out oOrder);                          
-                                if (PRI_oTagListWO.ContainsKey(oOrder.Get(OrderRecordPos.UserTag)))
+                                if (PRI_oTagListWO.ContainsKey(oOrder.Get(OrderDataPositions.USER_TAG)))
                                 {
-                                    PRI_oGdWO.DataRows.RemoveAt(PRI_oTagListWO[oOrder.Get(OrderRecordPos.UserTag)].Index);
-                                    PRI_oTagListWO.Remove(oOrder.Get(OrderRecordPos.UserTag));
+                                    PRI_oGdWO.DataRows.RemoveAt(PRI_oTagListWO[oOrder.Get(OrderDataPositions.USER_TAG)].Index);
+                                    PRI_oTagListWO.Remove(oOrder.Get(OrderDataPositions.USER_TAG));
                                 }                                
                             }                            
                         }
@@ -1087,7 +1087,7 @@ namespace com.welteno.gallero
                 }
 
                 String sData;
-                String sPrec = oOrder.Get(OrderRecordPos.Precision);
+                String sPrec = oOrder.Get(OrderDataPositions.FPRICE_TO_QPRICE);
                 String sColChaName;
                 int iId;
                 OrderType oOrdType;
@@ -1140,7 +1140,7 @@ namespace com.welteno.gallero
                 }
 
                 String sData;
-                String sPrec = oOrder.Get(OrderRecordPos.Precision);
+                String sPrec = oOrder.Get(OrderDataPositions.FPRICE_TO_QPRICE);
                 int iId;
                 OrderType oOrdType;
                 String sColChaName;

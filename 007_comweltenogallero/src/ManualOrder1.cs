@@ -930,9 +930,9 @@ namespace com.welteno.gallero
 				PRI_oCbExchange.SelectedIndex = -1;
 				// Each selection cascades: the exchange fills products, the product fills
 				// contracts, and the contract sets a default price.
-				PRI_oCbExchange.SelectedItem = oMktRec.Get((int)MarketDataPos.EXCHANGE);
-				PRI_oCbProduct.SelectedItem = oMktRec.Get((int)MarketDataPos.PRODUCTCODE);
-				PRI_oCbContract.SelectedItem = oMktRec.Get((int)MarketDataPos.CONTRACT);
+				PRI_oCbExchange.SelectedItem = oMktRec.Get((int)MarketDataPositions.EXCHANGE);
+				PRI_oCbProduct.SelectedItem = oMktRec.Get((int)MarketDataPositions.PRODUCT_CODE);
+				PRI_oCbContract.SelectedItem = oMktRec.Get((int)MarketDataPositions.SYMBOL);
 				// Account and size are set after the cascade because PopulateContractProd clears
 				// the account and zeroes the size.
 				PRI_oCbAccounts.SelectedItem = AppMain.GetFormattedAccountId(sAccKey);
@@ -1001,17 +1001,17 @@ namespace com.welteno.gallero
 					// unset on the record.
 					if (AppMain.PUB_oExchangeStore.Contains(PRI_oCbExchange.Text, out oExch))
 					{
-						oOrdForm.Set((int)OrderPos.DURATION, oExch.PUB_oDurations[0]);
-						oOrdForm.Set((int)OrderPos.FILL_PRICE, "0");
-						oOrdForm.Set((int)OrderPos.ORDERROUTE, oExch.Get(ExchangeDataPos.ORDER_ROUTE_MAN));
+						oOrdForm.Set((int)OrderDataPositions.ORDER_TIME_IN_FORCE, oExch.PUB_oDurations[0]);
+						oOrdForm.Set((int)OrderDataPositions.AVEG_PRICE, "0");
+						oOrdForm.Set((int)OrderDataPositions.ROUTE, oExch.Get(ExchangeDataPos.ORDER_ROUTE_MAN));
 					}
-					oOrdForm.Set((int)OrderPos.FILL_QUANTITY, mOrdSize.ToString());
+					oOrdForm.Set((int)OrderDataPositions.FILL_QTY, mOrdSize.ToString());
 
 					// One ID serves as basket ID, entry ID and the order store key below.
 					oUniqueId = MainFrame.GetUniqueID();
-					oOrdForm.Set((int)OrderPos.BASKET_ID, oUniqueId);
-					oOrdForm.Set((int)OrderPos.ENTRY_ID, oUniqueId);
-					oOrdForm.Set((int)OrderPos.STATUS, "waiting for infrastructure acknowledgement");
+					oOrdForm.Set((int)OrderDataPositions.BASKET_ID, oUniqueId);
+					oOrdForm.Set((int)OrderDataPositions.ORDER_ID, oUniqueId);
+					oOrdForm.Set((int)OrderDataPositions.ORDER_STATUS, "waiting for infrastructure acknowledgement");
 				}
 				else
 				{
@@ -1021,8 +1021,8 @@ namespace com.welteno.gallero
 
 				if (AppMain.PUB_oMarketStore.Contains(sToken, out oMarket))
 				{
-					oMkt = oMarket.Get((int)MarketDataPos.PRODUCTCODE);
-					oOrdForm.Set((int)OrderPos.PROD_CODE, oMkt);
+					oMkt = oMarket.Get((int)MarketDataPositions.PRODUCT_CODE);
+					oOrdForm.Set((int)OrderDataPositions.PRODUCT_CODE, oMkt);
 				}
 				if (PRI_oCbOrderType.SelectedItem.ToString() == "Manual Fill")
 				{
@@ -1036,22 +1036,22 @@ namespace com.welteno.gallero
 					AppMain.pMessage("No details exist for the selected account", MessageBoxIcon.Asterisk);
 					return;
 				}
-				oOrdForm.Set((int)OrderPos.EXCHANGE, PRI_oCbExchange.SelectedItem.ToString());
-				oOrdForm.Set((int)OrderPos.CONTRACT, PRI_oCbContract.SelectedItem.ToString());
-				oOrdForm.Set((int)OrderPos.SYMBOL, PRI_oCbContract.SelectedItem.ToString());
-				oOrdForm.Set((int)OrderPos.BUY_SELL, PRI_oRdBuy.Checked ? "B" : "S");
-				oOrdForm.Set((int)OrderPos.POSITION, oPos);
-				oOrdForm.Set((int)OrderPos.PRICE, oAPIPrice);
-				oOrdForm.Set((int)OrderPos.QUANTITY, mOrdSize.ToString());
-				oOrdForm.Set((int)OrderPos.TRIGGER, oAPIStopPrice);
-				oOrdForm.Set((int)OrderPos.EXCHANGE_ORD_ID, PRI_oCbExchange.SelectedItem.ToString());
-				oOrdForm.Set((int)OrderPos.TOKEN, sToken);
-				oOrdForm.Set((int)OrderPos.COMMENT, PRI_oTxtComment.Text);
-				oOrdForm.Set((int)OrderPos.ACCOUNT_ID, oAcc.Get((int)AccountField.AccountId));
-				oOrdForm.Set((int)OrderPos.INSTANCE, oAcc.Get(2));
-				oOrdForm.Set((int)OrderPos.TRADER_ID, AppMain.PUB_oLoginDetails.sUser);
-				oOrdForm.Set((int)OrderPos.SALES_REP, AppMain.PUB_oLoginDetails.sFCMID);
-				oOrdForm.Set((int)OrderPos.OPERATOR_ID, oAcc.Get((int)AccountField.FcmId));
+				oOrdForm.Set((int)OrderDataPositions.EXCHANGE_CODE, PRI_oCbExchange.SelectedItem.ToString());
+				oOrdForm.Set((int)OrderDataPositions.SYMBOL, PRI_oCbContract.SelectedItem.ToString());
+				oOrdForm.Set((int)OrderDataPositions.SYMBOL, PRI_oCbContract.SelectedItem.ToString());
+				oOrdForm.Set((int)OrderDataPositions.ORDER_BUY_SELL, PRI_oRdBuy.Checked ? "B" : "S");
+				oOrdForm.Set((int)OrderDataPositions.OPEN_CLOSE, oPos);
+				oOrdForm.Set((int)OrderDataPositions.ORDER_LIMIT_PRICE, oAPIPrice);
+				oOrdForm.Set((int)OrderDataPositions.ORDER_ORIGINAL_QTY, mOrdSize.ToString());
+				oOrdForm.Set((int)OrderDataPositions.ORDER_TRIGGER_PRICE, oAPIStopPrice);
+				oOrdForm.Set((int)OrderDataPositions.EXCH_ORDER_ID, PRI_oCbExchange.SelectedItem.ToString());
+				oOrdForm.Set((int)OrderDataPositions.TOKEN, sToken);
+				oOrdForm.Set((int)OrderDataPositions.USER_MSG, PRI_oTxtComment.Text);
+				oOrdForm.Set((int)OrderDataPositions.ACCOUNT_ID, oAcc.Get((int)AccountField.AccountId));
+				oOrdForm.Set((int)OrderDataPositions.SUB_ACCOUNT, oAcc.Get(2));
+				oOrdForm.Set((int)OrderDataPositions.TRADER_ID, AppMain.PUB_oLoginDetails.sUser);
+				oOrdForm.Set((int)OrderDataPositions.CUSTOMER_FIRM, AppMain.PUB_oLoginDetails.sFCMID);
+				oOrdForm.Set((int)OrderDataPositions.FCM_ID, oAcc.Get((int)AccountField.FcmId));
 
 				// The record is stored before sending, so it is in the store whatever placeOrder
 				// returns.
@@ -1087,7 +1087,7 @@ namespace com.welteno.gallero
 		{
 			try
 			{
-				return CalTick.GetInTickFormat(oMarketData.Get((int)MarketDataPos.TICKSIZE), oAPIPrice);
+				return CalTick.GetInTickFormat(oMarketData.Get((int)MarketDataPositions.TICK_SIZE), oAPIPrice);
 			}
 			catch (Exception oEx)
 			{
@@ -1188,12 +1188,12 @@ namespace com.welteno.gallero
 					PRI_sToken = sToken;
 					if (AppMain.PUB_oMarketStore.Contains(sToken, out oCurrRec))
 					{
-						PRI_oTxtLTPVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPos.TRADE));
-						PRI_oTxtAskPriceVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPos.ASK));
-						PRI_oTxtBidPriceVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPos.BID));
+						PRI_oTxtLTPVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPositions.LAST_TRADE_PRICE));
+						PRI_oTxtAskPriceVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPositions.ASK_PRICE));
+						PRI_oTxtBidPriceVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPositions.BID_PRICE));
 						// Get may return null; a missing size is shown blank.
-						PRI_oTxtAskSizeVal.Text = (oCurrRec.Get((int)MarketDataPos.ASK_QTY) == null) ? string.Empty : oCurrRec.Get((int)MarketDataPos.ASK_QTY);
-						PRI_oTxtBidSizeVal.Text = (oCurrRec.Get((int)MarketDataPos.BID_QTY) == null) ? string.Empty : oCurrRec.Get((int)MarketDataPos.BID_QTY);
+						PRI_oTxtAskSizeVal.Text = (oCurrRec.Get((int)MarketDataPositions.ASK_SIZE) == null) ? string.Empty : oCurrRec.Get((int)MarketDataPositions.ASK_SIZE);
+						PRI_oTxtBidSizeVal.Text = (oCurrRec.Get((int)MarketDataPositions.BID_SIZE) == null) ? string.Empty : oCurrRec.Get((int)MarketDataPositions.BID_SIZE);
 					}
 				}
 				else if (PRI_oCbOrderType.Text == "Stop Limit")
@@ -1255,9 +1255,9 @@ namespace com.welteno.gallero
 				{
 					// FindStringExact ignores case, so product codes that differ only in case are
 					// listed once.
-					if (AppMain.PUB_oMarketStore.Contains(keys[i], out record) && (sExchange == record.Get((int)MarketDataPos.EXCHANGE)) && PRI_oCbProduct.FindStringExact(record.Get((int)MarketDataPos.PRODUCTCODE)) < 0)
+					if (AppMain.PUB_oMarketStore.Contains(keys[i], out record) && (sExchange == record.Get((int)MarketDataPositions.EXCHANGE)) && PRI_oCbProduct.FindStringExact(record.Get((int)MarketDataPositions.PRODUCT_CODE)) < 0)
 					{
-						PRI_oCbProduct.Items.Add(record.Get((int)MarketDataPos.PRODUCTCODE));
+						PRI_oCbProduct.Items.Add(record.Get((int)MarketDataPositions.PRODUCT_CODE));
 					}
 				}
 				if (PRI_oCbOrderDuration.Items.Count > 0)
@@ -1303,7 +1303,7 @@ namespace com.welteno.gallero
 				cv.PUB_oValue2 = sExchange;
 				StringFilter oExchFilter = new StringFilter();
 				oExchFilter.Add(cv);
-				oExchFilter.setPosition((int)MarketDataPos.EXCHANGE);
+				oExchFilter.setPosition((int)MarketDataPositions.EXCHANGE);
 				filter.Add(oExchFilter);
 				
 				CompareValues cv1 = new CompareValues();
@@ -1311,7 +1311,7 @@ namespace com.welteno.gallero
 				cv1.PUB_oValue2 = sProd;
 				StringFilter oProdFilter = new StringFilter();
 				oProdFilter.Add(cv1);
-				oProdFilter.setPosition((int)MarketDataPos.PRODUCTCODE);
+				oProdFilter.setPosition((int)MarketDataPositions.PRODUCT_CODE);
 				filter.Add(oProdFilter);
 
 				AppMain.PUB_oMarketStore.FilterData(filter, out keys, (System.Collections.ArrayList)null);
@@ -1319,7 +1319,7 @@ namespace com.welteno.gallero
 				{
 					if (AppMain.PUB_oMarketStore.Contains(keys[i], out record))
 					{
-						PRI_oCbContract.Items.Add(record.Get((int)MarketDataPos.CONTRACT));
+						PRI_oCbContract.Items.Add(record.Get((int)MarketDataPositions.SYMBOL));
 					}
 				}
 				// Selecting the first contract raises CbContSelectedIndexChanged, which fills the
@@ -1504,11 +1504,11 @@ namespace com.welteno.gallero
 					// price is left alone.
 					if (PRI_oRdBuy.Checked)
 					{
-						PopulatePrice(PRI_oDuOrderPrice.Dm, GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPos.ASK)));
+						PopulatePrice(PRI_oDuOrderPrice.Dm, GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPositions.ASK_PRICE)));
 					}
 					else if (PRI_oRdSell.Checked)
 					{
-						PopulatePrice(PRI_oDuOrderPrice.Dm, GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPos.BID)));
+						PopulatePrice(PRI_oDuOrderPrice.Dm, GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPositions.BID_PRICE)));
 					}
 					else
 					{
@@ -1571,11 +1571,11 @@ namespace com.welteno.gallero
 				PRI_sToken = sToken;
 				if (AppMain.PUB_oMarketStore.Contains(sToken, out oCurrRec))
 				{
-					PRI_oTxtLTPVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPos.TRADE));
-					PRI_oTxtAskPriceVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPos.ASK));
-					PRI_oTxtBidPriceVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPos.BID));
-					PRI_oTxtAskSizeVal.Text = (oCurrRec.Get((int)MarketDataPos.ASK_QTY) == null) ? string.Empty : oCurrRec.Get((int)MarketDataPos.ASK_QTY);
-					PRI_oTxtBidSizeVal.Text = (oCurrRec.Get((int)MarketDataPos.BID_QTY) == null) ? string.Empty : oCurrRec.Get((int)MarketDataPos.BID_QTY);
+					PRI_oTxtLTPVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPositions.LAST_TRADE_PRICE));
+					PRI_oTxtAskPriceVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPositions.ASK_PRICE));
+					PRI_oTxtBidPriceVal.Text = GetTickPrice(oCurrRec, oCurrRec.Get((int)MarketDataPositions.BID_PRICE));
+					PRI_oTxtAskSizeVal.Text = (oCurrRec.Get((int)MarketDataPositions.ASK_SIZE) == null) ? string.Empty : oCurrRec.Get((int)MarketDataPositions.ASK_SIZE);
+					PRI_oTxtBidSizeVal.Text = (oCurrRec.Get((int)MarketDataPositions.BID_SIZE) == null) ? string.Empty : oCurrRec.Get((int)MarketDataPositions.BID_SIZE);
 				}
 			}
 			catch (Exception oEx)
@@ -1612,13 +1612,13 @@ namespace com.welteno.gallero
 						}
 						// Quotes refresh only when the record's contract equals the selected
 						// contract text.
-						if (PRI_oCbContract.Text == oMarketData.Get((int)MarketDataPos.CONTRACT))
+						if (PRI_oCbContract.Text == oMarketData.Get((int)MarketDataPositions.SYMBOL))
 						{
-							PRI_oTxtLTPVal.Text = GetTickPrice(oMarketData, oMarketData.Get((int)MarketDataPos.TRADE));
-							PRI_oTxtAskPriceVal.Text = GetTickPrice(oMarketData, oMarketData.Get((int)MarketDataPos.ASK));
-							PRI_oTxtBidPriceVal.Text = GetTickPrice(oMarketData, oMarketData.Get((int)MarketDataPos.BID));
-							PRI_oTxtAskSizeVal.Text = (oMarketData.Get((int)MarketDataPos.ASK_QTY) == null) ? string.Empty : oMarketData.Get((int)MarketDataPos.ASK_QTY);
-							PRI_oTxtBidSizeVal.Text = (oMarketData.Get((int)MarketDataPos.BID_QTY) == null) ? string.Empty : oMarketData.Get((int)MarketDataPos.BID_QTY);
+							PRI_oTxtLTPVal.Text = GetTickPrice(oMarketData, oMarketData.Get((int)MarketDataPositions.LAST_TRADE_PRICE));
+							PRI_oTxtAskPriceVal.Text = GetTickPrice(oMarketData, oMarketData.Get((int)MarketDataPositions.ASK_PRICE));
+							PRI_oTxtBidPriceVal.Text = GetTickPrice(oMarketData, oMarketData.Get((int)MarketDataPositions.BID_PRICE));
+							PRI_oTxtAskSizeVal.Text = (oMarketData.Get((int)MarketDataPositions.ASK_SIZE) == null) ? string.Empty : oMarketData.Get((int)MarketDataPositions.ASK_SIZE);
+							PRI_oTxtBidSizeVal.Text = (oMarketData.Get((int)MarketDataPositions.BID_SIZE) == null) ? string.Empty : oMarketData.Get((int)MarketDataPositions.BID_SIZE);
 						}
 						break;
 				}

@@ -980,7 +980,7 @@ namespace com.welteno.gallero
                 OrderRecord oOrder;
                 if (AppMain.PUB_oOrderStore.Contains(sBasketId, out oOrder))
                 {
-                    GetMBO(sPrice, sBasketId, sExchOrderId, oOrder.Get((int)OrderPos.Side));
+                    GetMBO(sPrice, sBasketId, sExchOrderId, oOrder.Get((int)OrderDataPositions.ORDER_BUY_SELL));
                 }
             }
             catch (Exception e)
@@ -997,11 +997,11 @@ namespace com.welteno.gallero
                 if (AppMain.PUB_oOrderStore.Contains(sKey, out oOrder))
                 {
                     // Orders with the market "simulator" get no queue-position watch.
-                    if (oOrder.Get((int)OrderPos.Market) == "simulator")
+                    if (oOrder.Get((int)OrderDataPositions.ROUTE) == "simulator")
                     {
                         return;
                     }
-                    GetMBO(oOrder.Get(iPricePos), sKey, GetExchOrderId(oOrder), oOrder.Get((int)OrderPos.Side));
+                    GetMBO(oOrder.Get(iPricePos), sKey, GetExchOrderId(oOrder), oOrder.Get((int)OrderDataPositions.ORDER_BUY_SELL));
                 }
             }
             catch (Exception e)
@@ -1014,11 +1014,11 @@ namespace com.welteno.gallero
         {
             try
             {
-                if (oOrder.Get((int)OrderPos.Market) == "simulator")
+                if (oOrder.Get((int)OrderDataPositions.ROUTE) == "simulator")
                 {
                     return;
                 }
-                GetMBO(oOrder.Get(iPricePos), sKey, GetExchOrderId(oOrder), oOrder.Get((int)OrderPos.Side));
+                GetMBO(oOrder.Get(iPricePos), sKey, GetExchOrderId(oOrder), oOrder.Get((int)OrderDataPositions.ORDER_BUY_SELL));
             }
             catch (Exception e)
             {

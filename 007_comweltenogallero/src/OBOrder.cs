@@ -255,7 +255,7 @@ namespace com.welteno.gallero
 					{
 						try
 						{
-							mQty = decimal.Parse(MarketDataStore.GetDisplayVolume(oOrder.Get(OrderRecordPos.Qty), oOrder.Get(OrderRecordPos.Margin), false));
+							mQty = decimal.Parse(MarketDataStore.GetDisplayVolume(oOrder.Get(OrderDataPositions.TOKEN), oOrder.Get(OrderDataPositions.ORDER_ORIGINAL_QTY), false));
 						}
 						catch 
 						{
@@ -263,7 +263,7 @@ namespace com.welteno.gallero
 							// numeric and records no quantity, so the row can't be modified.
 							mQty = null;
 						}
-						CreateRow(i, bOCO, sKey, sKey, oOrder.Get(OrderRecordPos.Bracket), oOrder.Get(OrderRecordPos.BuySell), mQty, ref iWidth);
+						CreateRow(i, bOCO, sKey, sKey, oOrder.Get(OrderDataPositions.BRACKET_TYPE), oOrder.Get(OrderDataPositions.ORDER_BUY_SELL), mQty, ref iWidth);
 					}
 				}
 				SetSize(iWidth);
@@ -310,7 +310,7 @@ namespace com.welteno.gallero
 				Nullable<decimal> mQty;
 				try
 				{
-					mQty = decimal.Parse(MarketDataStore.GetDisplayVolume(oOrder.Get(OrderRecordPos.Qty), oOrder.Get(OrderRecordPos.Margin), false));
+					mQty = decimal.Parse(MarketDataStore.GetDisplayVolume(oOrder.Get(OrderDataPositions.TOKEN), oOrder.Get(OrderDataPositions.ORDER_ORIGINAL_QTY), false));
 				}
 				catch
 				{
@@ -318,7 +318,7 @@ namespace com.welteno.gallero
 				}
 				// The row is tagged with the basket key, so its button and numeric act on the
 				// basket order, not on sKey.
-				CreateRow(iIndex, false, sBasket, sBasket, oOrder.Get(OrderRecordPos.Bracket), oOrder.Get(OrderRecordPos.BuySell), mQty, ref iWidth);
+				CreateRow(iIndex, false, sBasket, sBasket, oOrder.Get(OrderDataPositions.BRACKET_TYPE), oOrder.Get(OrderDataPositions.ORDER_BUY_SELL), mQty, ref iWidth);
 			}
 			catch(Exception e)
 			{
