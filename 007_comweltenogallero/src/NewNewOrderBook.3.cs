@@ -433,6 +433,24 @@ namespace com.welteno.gallero
             ShowContained();
         }
 
+        /// <summary>
+        /// A book not yet in a container gets a tab container of its own, which shows it.
+        /// </summary>
+        public void ShowContained()
+        {
+            try
+            {
+                if (Contained)
+                    ContainerForm.Show();
+                else
+                    new TabContainer(this).Show();
+            }
+            catch (Exception ex)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(ex);
+            }
+        }
+
         private void SetDefaultColors()
         {
             try

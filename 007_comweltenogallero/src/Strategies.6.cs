@@ -27,17 +27,17 @@ namespace com.welteno.gallero {
                 oRi.PUB_sRequestName = ClientRequests.MRV_STRATEGY_KOI;
 
                 OmneRequestParams oRp = new OmneRequestParams();
-                oRp.PUB_iMnmIdKey = (int)FIELD.EXCHANGE;
+                oRp.PUB_iMnmIdKey = (int)OmneFieldDictionary.FIELD.EXCHANGE;
                 oRp.PUB_sValue = PRI_sOptExchange;
                 oRi.PUB_oRequestParams.Add(oRp);
 
                 oRp = new OmneRequestParams();
-                oRp.PUB_iMnmIdKey = (int)FIELD.SYMBOL;
+                oRp.PUB_iMnmIdKey = (int)OmneFieldDictionary.FIELD.SYMBOL;
                 oRp.PUB_sValue = sSymbol;
                 oRi.PUB_oRequestParams.Add(oRp);
 
                 oRp = new OmneRequestParams();
-                oRp.PUB_iMnmIdKey = (int)FIELD.SEARCH_CONDITION;
+                oRp.PUB_iMnmIdKey = (int)OmneFieldDictionary.FIELD.SEARCH_CONDITION;
                 oRp.PUB_sValue = (54326).ToString();
                 oRi.PUB_oRequestParams.Add(oRp);
                 
@@ -68,9 +68,9 @@ namespace com.welteno.gallero {
                     return;
                 }
 
-                if (0 < oMnm.OMgetFieldCount((int)FIELD.ERROR_INFO))
+                if (0 < oMnm.OMgetFieldCount((int)OmneFieldDictionary.FIELD.ERROR_INFO))
                 {
-                    AppMain.pMessage(oMnm.OMgetDataString((int)FIELD.ERROR_INFO, 0));
+                    AppMain.pMessage(oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.ERROR_INFO, 0));
                 }
             }
             catch (Exception oEx)
@@ -102,32 +102,32 @@ namespace com.welteno.gallero {
                 }
                 // Replies for any other expiry are dropped, so only the expiry currently selected
                 // in PRI_sExpiry fills the strike table.
-                if (oMnm.OMgetDataString((int)FIELD.EXPIRATION_DATE, 0) != PRI_sExpiry)
+                if (oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.EXPIRATION_DATE, 0) != PRI_sExpiry)
                 {
                     return;
                 }
-                if (0 < oMnm.OMgetFieldCount((int)FIELD.OPRA_EXT_SETTLEMENT))
+                if (0 < oMnm.OMgetFieldCount((int)OmneFieldDictionary.FIELD.OPRA_EXT_SETTLEMENT))
                 {
                     // A settlement flag equal to EVT_OPTIONS marks a binary option; those rows
                     // never reach the grid.
                     if (EVT_OPTIONS ==
-                        oMnm.OMgetDataString((int)FIELD.OPRA_EXT_SETTLEMENT, 0))
+                        oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.OPRA_EXT_SETTLEMENT, 0))
                     {
                         // we are not allowing binary options
                         return;
                     }
                 }               
-                string sStrike = oMnm.OMgetDataString((int)FIELD.STRIKE_PRICE, 0);
-                string sPutCall = oMnm.OMgetDataString((int)FIELD.PUT_CALL_INDICATOR, 0);
+                string sStrike = oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.STRIKE_PRICE, 0);
+                string sPutCall = oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.PUT_CALL_INDICATOR, 0);
                 double dStrike = Convert.ToDouble(sStrike);
 
-                string sSymbol = oMnm.OMgetDataString((int)FIELD.SYMBOL, 0);
-                string sExch = oMnm.OMgetDataString((int)FIELD.EXCHANGE, 0);
-                string sRootSym = oMnm.OMgetDataString((int)FIELD.SHC_SR_ROOT_SYMBOL, 0);
+                string sSymbol = oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.SYMBOL, 0);
+                string sExch = oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.EXCHANGE, 0);
+                string sRootSym = oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.SHC_SR_ROOT_SYMBOL, 0);
 
                 // Rows for another underlying or another option exchange are ignored, so a late
                 // reply after the user switches exchange cannot mix chains.
-                if (PRI_sRealSymbol != oMnm.OMgetDataString((int)FIELD.UNDERLYING, 0) ||
+                if (PRI_sRealSymbol != oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.UNDERLYING, 0) ||
                     PRI_sOptExchange != sExch) return;
 
                 EquityOptData oEqOpt;
@@ -155,8 +155,8 @@ namespace com.welteno.gallero {
                 }
                 // Any style other than an explicit "European", including a message with no style
                 // field, is stored as American.
-                if (0 < oMnm.OMgetFieldCount((int)FIELD.EXERCISE_STYLE) &&
-                    oMnm.OMgetDataString((int)FIELD.EXERCISE_STYLE, 0) == "European")
+                if (0 < oMnm.OMgetFieldCount((int)OmneFieldDictionary.FIELD.EXERCISE_STYLE) &&
+                    oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.EXERCISE_STYLE, 0) == "European")
                 {
                     PRI_bEuropeanExists = true;                    
                     switch (sPutCall)
@@ -246,16 +246,16 @@ namespace com.welteno.gallero {
                 oTN = oTN.AddHours(-9);
                 DateTime oNY = oTN.Date;
 
-                if(0 < (iKeys = oMnm.OMgetFieldCount((int)FIELD.EXPIRATION_DATE)))
+                if(0 < (iKeys = oMnm.OMgetFieldCount((int)OmneFieldDictionary.FIELD.EXPIRATION_DATE)))
                 {
-                    if (oMnm.OMgetDataString((int)FIELD.UNDERLYING, 0) != PRI_sRealSymbol)
+                    if (oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.UNDERLYING, 0) != PRI_sRealSymbol)
                     {
                         return;
                     }
 
                     for (int i = 0; i < iKeys; i++)
                     {
-                        sValue = oMnm.OMgetDataString((int)FIELD.EXPIRATION_DATE, i);
+                        sValue = oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.EXPIRATION_DATE, i);
 
                         // Expiries already known are not reformatted, and ones the formatter
                         // returns empty for never get a tab.
@@ -296,13 +296,13 @@ namespace com.welteno.gallero {
                         PRI_sSvExpiry = null;
                     }
                 }
-                else if(0 < (iKeys = oMnm.OMgetFieldCount((int)FIELD.EXCHANGE)))
+                else if(0 < (iKeys = oMnm.OMgetFieldCount((int)OmneFieldDictionary.FIELD.EXCHANGE)))
                 {
                     // Only exchanges that pass the entitlement check are offered.
                     PRI_oCbExchange.Items.Clear();
                     for (int i = 0; i < iKeys; i++)
                     {
-                        sValue = oMnm.OMgetDataString((int)FIELD.EXCHANGE, i);
+                        sValue = oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.EXCHANGE, i);
                         if (EntitlementInfo.ValidateExchange(sValue))
                         {
                             PRI_oCbExchange.Items.Add(sValue);
@@ -424,16 +424,16 @@ namespace com.welteno.gallero {
                     return;
                 }
                 // A reply without a symbol carries nothing to show and is ignored.
-                if (0 == oMnm.OMgetFieldCount((int)FIELD.SYMBOL))
+                if (0 == oMnm.OMgetFieldCount((int)OmneFieldDictionary.FIELD.SYMBOL))
                 {
                     return;
                 }
-                string sSymbol = oMnm.OMgetDataString((int)FIELD.SYMBOL, 0);
-                if (0 < oMnm.OMgetFieldCount((int)FIELD.ERROR_INFO))
+                string sSymbol = oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.SYMBOL, 0);
+                if (0 < oMnm.OMgetFieldCount((int)OmneFieldDictionary.FIELD.ERROR_INFO))
                 {
                     ValidateSymbolCreationError(
                         sSymbol,
-                        oMnm.OMgetDataString((int)FIELD.ERROR_INFO, 0) +
+                        oMnm.OMgetDataString((int)OmneFieldDictionary.FIELD.ERROR_INFO, 0) +
                         "\n\nPress OK to see " + sSymbol + " in the Strategies"
                         );
                     return;
@@ -556,7 +556,7 @@ namespace com.welteno.gallero {
                 ProductRecord oPR;
                 if (AppMain.PUB_oProductStore.Contains(sToken, out oPR))
                 {
-                    string sDesc = oPR.Get((int)FIELD.SECURITY_DESC);
+                    string sDesc = oPR.Get(2);
                     if (!string.IsNullOrEmpty(sDesc))
                     {
                         return sProduct + " - " + sDesc;
@@ -899,7 +899,7 @@ namespace com.welteno.gallero {
                     return;
                 }
 
-                string sNum = MainFrame.getMarketField(PRI_sUnderToken, (int)FIELD.LAST);
+                string sNum = MainFrame.getMarketField(PRI_sUnderToken, MarketDataPositions.LAST_TRADE_PRICE);
                 if (0 < sNum.Length && sNum != PRI_sLastPrice)
                 {
                     SetUTradePrice(sNum);
@@ -929,60 +929,60 @@ namespace com.welteno.gallero {
                 AppMain.PUB_oMarketStore.Contains(sToken, out oUMr);
                 MainFrame.ChangeSubCount(sSymbol, sExchange, oUMr, oWatch);
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.HIGH,
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.HIGH,
                     false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.LOW,
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.LOW,
                     false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.BID, false, oWatch
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.BID, false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.ASK, false, oWatch
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.ASK, false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.TOTALTRADEVOLUME,
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.TOTALTRADEVOLUME,
                     false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.CHANGE,
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.CHANGE,
                     false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.PERCENT_CHANGE,
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.PERCENT_CHANGE,
                     false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.NETCHANGE,
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.NETCHANGE,
                     false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.OPENPRICE,
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.OPENPRICE,
                     false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.OPENINTEREST,
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.OPENINTEREST,
                     false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.CLOSEPRICE,
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.CLOSEPRICE,
                     false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.CAP,
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.CAP,
                     false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.TRADING_SESSION_STATUS,
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.TRADING_SESSION_STATUS,
                     false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.ASK_SIZE, false, oWatch
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.ASK_SIZE, false, oWatch
                     );
                 MainFrame.ChangeSubCount(
-                    sSymbol, sExchange, oUMr, (int)FIELD.BID_SIZE, false, oWatch
+                    sSymbol, sExchange, oUMr, (int)OmneFieldDictionary.FIELD.BID_SIZE, false, oWatch
                     );
             }
             catch (Exception oEx)
@@ -999,7 +999,7 @@ namespace com.welteno.gallero {
             try
             {
                 MainFrame.ChangeSubCount(sSymbol, sExchange, new int[]{
-                    (int)FIELD.UNDERLYING, (int)FIELD.EXPIRATION_DATE
+                    (int)OmneFieldDictionary.FIELD.UNDERLYING, (int)OmneFieldDictionary.FIELD.EXPIRATION_DATE
                 },
                 new string[]{
                     PRI_sRealSymbol, PRI_sExpiry
@@ -1028,7 +1028,7 @@ namespace com.welteno.gallero {
                 oRi.PUB_sRequestName = MRV_UNDERLYING;
 
                 OmneRequestParams oRp = new OmneRequestParams();
-                oRp.PUB_iMnmIdKey = (int)FIELD.UNDERLYING;
+                oRp.PUB_iMnmIdKey = (int)OmneFieldDictionary.FIELD.UNDERLYING;
                 oRp.PUB_sValue = PRI_sRealSymbol;
                 oRi.PUB_oRequestParams.Add(oRp);
 
@@ -1057,12 +1057,12 @@ namespace com.welteno.gallero {
                 oRi.PUB_sRequestName = MRV_UNDERLYING;
 
                 OmneRequestParams oRp = new OmneRequestParams();
-                oRp.PUB_iMnmIdKey = (int)FIELD.UNDERLYING;
+                oRp.PUB_iMnmIdKey = (int)OmneFieldDictionary.FIELD.UNDERLYING;
                 oRp.PUB_sValue = PRI_sRealSymbol;
                 oRi.PUB_oRequestParams.Add(oRp);
 
                 oRp = new OmneRequestParams();
-                oRp.PUB_iMnmIdKey = (int)FIELD.EXCHANGE;
+                oRp.PUB_iMnmIdKey = (int)OmneFieldDictionary.FIELD.EXCHANGE;
                 oRp.PUB_sValue = PRI_sOptExchange;
                 oRi.PUB_oRequestParams.Add(oRp);
 
@@ -1124,22 +1124,22 @@ namespace com.welteno.gallero {
                 oRi.PUB_sRequestName = MRV_UNDERLYING_KOI;
 
                 OmneRequestParams oRp = new OmneRequestParams();
-                oRp.PUB_iMnmIdKey = (int)FIELD.UNDERLYING;
+                oRp.PUB_iMnmIdKey = (int)OmneFieldDictionary.FIELD.UNDERLYING;
                 oRp.PUB_sValue = PRI_sRealSymbol;
                 oRi.PUB_oRequestParams.Add(oRp);
 
                 oRp = new OmneRequestParams();
-                oRp.PUB_iMnmIdKey = (int)FIELD.EXCHANGE;
+                oRp.PUB_iMnmIdKey = (int)OmneFieldDictionary.FIELD.EXCHANGE;
                 oRp.PUB_sValue = PRI_sOptExchange;
                 oRi.PUB_oRequestParams.Add(oRp);
 
                 oRp = new OmneRequestParams();
-                oRp.PUB_iMnmIdKey = (int)FIELD.EXPIRATION_DATE;
+                oRp.PUB_iMnmIdKey = (int)OmneFieldDictionary.FIELD.EXPIRATION_DATE;
                 oRp.PUB_sValue = PRI_sExpiry;
                 oRi.PUB_oRequestParams.Add(oRp);
 
                 oRp = new OmneRequestParams();
-                oRp.PUB_iMnmIdKey = (int)FIELD.SEARCH_CONDITION;
+                oRp.PUB_iMnmIdKey = (int)OmneFieldDictionary.FIELD.SEARCH_CONDITION;
                 oRp.PUB_sValue = (10100).ToString();
                 oRi.PUB_oRequestParams.Add(oRp);
 

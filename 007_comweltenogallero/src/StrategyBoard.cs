@@ -308,9 +308,9 @@ namespace com.welteno.gallero
 
                 OmneRequestInfo oRi = new OmneRequestInfo();
                 oRi.PUB_sRequestName = ClientRequests.MRV_STRATEGY_KOI;
-                AddParam(oRi, (int)FIELD.EXCHANGE, sParts[0]);
-                AddParam(oRi, (int)FIELD.SYMBOL, sParts[1]);
-                AddParam(oRi, (int)FIELD.SEARCH_CONDITION, (54326).ToString());
+                AddParam(oRi, (int)OmneFieldDictionary.FIELD.EXCHANGE, sParts[0]);
+                AddParam(oRi, (int)OmneFieldDictionary.FIELD.SYMBOL, sParts[1]);
+                AddParam(oRi, (int)OmneFieldDictionary.FIELD.SEARCH_CONDITION, (54326).ToString());
                 AppMain.PUB_oOmneConn.putBRDRequest(oRi, this, null, out PRI_oRequest);
                 SetWindowText();
             }
