@@ -10,10 +10,10 @@ namespace com.welteno.gallero
         public const int Name = 1;
         public const int FcmId = 4;
         public const int AccountIb = 6;
-        public const int FCMAccountBalanceAlertLevel = 17;
+        public const int PnL = 17;
         public const int AccountId = 24;
-        public const int PL = 29;
-        public const int FCMAccountBalance = 38;
+        public const int MaxLoss = 29;
+        public const int AccountBalance = 38;
         public const int RiskMode = 41;
         public const int AvailableMargin = 50;
         public const int FormattedAccountId = 60;

@@ -120,7 +120,7 @@ namespace com.welteno.gallero {
                             // The percentage-loss check reads the account's balance alert level
                             // and its P&L together, so both values come from the same
                             // AccountRecord lookup made just above.
-                            ProcessPcLoss(oRow, sAccKey, oAcc, oAcc.Get(AccountField.FCMAccountBalanceAlertLevel), oAcc.Get(AccountField.PL));
+                            ProcessPcLoss(oRow, sAccKey, oAcc, oAcc.Get(AccountField.PnL), oAcc.Get(AccountField.MaxLoss));
                             // The algorithm field is assigned on every row, so it only changes
                             // when the grid has at least one data row; with an empty grid the
                             // previous value stays and is what GetExtendedData saves.
@@ -132,7 +132,7 @@ namespace com.welteno.gallero {
                             oRow = PRI_oGrid.DataRows[i];
                             sAccKey = oRow.Tag as string;
                             AppMain.PUB_oAccountStore.Contains(sAccKey, out oAcc);
-                            ProcessAccBal(oRow, sAccKey, oAcc, oAcc.Get(AccountField.FCMAccountBalance));
+                            ProcessAccBal(oRow, sAccKey, oAcc, oAcc.Get(AccountField.AccountBalance));
                             PRI_oRiskAlgorithm = RiskAlgorithmNew.AccountBalance;
                         }
                         break;
@@ -165,7 +165,7 @@ namespace com.welteno.gallero {
                             oRow = PRI_oGrid.DataRows[i];
                             sAccKey = oRow.Tag as string;
                             AppMain.PUB_oAccountStore.Contains(sAccKey, out oAcc);
-                            ProcessPcLoss(oRow, sAccKey, oAcc, oAcc.Get(AccountField.FCMAccountBalanceAlertLevel), oAcc.Get(AccountField.PL));
+                            ProcessPcLoss(oRow, sAccKey, oAcc, oAcc.Get(AccountField.PnL), oAcc.Get(AccountField.MaxLoss));
                             PRI_oRiskAlgorithm = RiskAlgorithmNew.MaxLoss;
                         }
                         break;
