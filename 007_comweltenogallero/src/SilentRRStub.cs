@@ -96,8 +96,8 @@ namespace com.welteno.gallero
         }
 
         /// <summary>
-        /// The risk management request at FCM level (no IB given) or IB level: the server
-        /// publishes the new flag, which the dashboards show.
+        /// The risk management request at IB level (54013, 54014) or, with no IB given, FCM level
+        /// (54013, 53184): the server publishes the new flag, which the dashboards show.
         /// </summary>
         private static void SetLimitsFlag(string sIBId, int iFlagField, string sFlag)
         {
@@ -109,13 +109,10 @@ namespace com.welteno.gallero
             oRequestParam.PUB_sValue = AppMain.PUB_oLoginDetails.sFCMID;
             oRequestInfo.PUB_oRequestParams.Add(oRequestParam);
 
-            if (sIBId != null)
-            {
-                oRequestParam = new OmneRequestParams();
-                oRequestParam.PUB_iMnmIdKey = MnmIds.MNM_IB_ID;
-                oRequestParam.PUB_sValue = sIBId;
-                oRequestInfo.PUB_oRequestParams.Add(oRequestParam);
-            }
+            oRequestParam = new OmneRequestParams();
+            oRequestParam.PUB_iMnmIdKey = sIBId != null ? MnmIds.MNM_IB_ID : MnmIds.MNM_CLEARING_FIRM_ID;
+            oRequestParam.PUB_sValue = sIBId ?? AppMain.PUB_oLoginDetails.sFCMID;
+            oRequestInfo.PUB_oRequestParams.Add(oRequestParam);
 
             oRequestParam = new OmneRequestParams();
             oRequestParam.PUB_iMnmIdKey = iFlagField;

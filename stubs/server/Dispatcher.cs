@@ -40,6 +40,7 @@ namespace stubs.server
             Add(SetSettings, "mrv_settings_set_info");
             Add(SaveWindow, "mrv_user_window_settings_set_info_and_publish", "save_ib_window_settings", "save_fcm_window_settings",
                 "mrv_user_window_settings_delete", "delete_ib_window_settings", "delete_fcm_window_settings");
+            Add(SetRiskManagement, "set_account_risk_management");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
@@ -308,6 +309,31 @@ namespace stubs.server
                     {
                         oNm.OMaddData(oFld);
                     }
+                    o.Send(oNm);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Risk settings: an IB (57006) or FCM (53185) limits enforcement flag goes out again, with
+        /// the request's firm keys, as an update to the firm's users on the link.
+        /// </summary>
+        private void SetRiskManagement(Session s, OMNM rq)
+        {
+            End(s, rq);
+            if (rq.OMgetFieldCount(57006) == 0 && rq.OMgetFieldCount(53185) == 0)
+            {
+                return;
+            }
+            OMNM oNm = new OMNM();
+            foreach (int iFld in new[] { 54013, 54014, 53184, 57006, 53185 })
+            {
+                rq.OMcopyField(oNm, iFld);
+            }
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
                     o.Send(oNm);
                 }
             }
