@@ -52,16 +52,16 @@ namespace com.welteno.gallero
 				FillRecord oFillRecord;
 				AppMain.PUB_oFillStore.Contains(sFillKey, out oFillRecord);
 
-				PRI_sToken = oFillRecord.Get((int)FillKeys.TOKEN);
+				PRI_sToken = oFillRecord.Get((int)FillDataPositions.TOKEN);
 
 				//updating heading with fill details
-				this.Text = "Sod for " + oFillRecord.Get((int)FillKeys.ACCOUNT_ID) + ", " + oFillRecord.Get((int)FillKeys.PRODUCT_CODE) + "." + oFillRecord.Get((int)FillKeys.EXCHANGE);
+				this.Text = "Sod for " + oFillRecord.Get((int)FillDataPositions.ACCOUNT_ID) + ", " + oFillRecord.Get((int)FillDataPositions.SYMBOL) + "." + oFillRecord.Get((int)FillDataPositions.EXCHANGE);
 
 				PRI_oCbBuySell.Items.Clear();
 				PRI_oCbBuySell.Items.Add("Buy");
 				PRI_oCbBuySell.Items.Add("Sell");
 
-				if (oFillRecord.Get((int)FillKeys.BUY_SELL) == "B")
+				if (oFillRecord.Get((int)FillDataPositions.TRANSACTION_TYPE) == "B")
 				{
 					PRI_oCbBuySell.SelectedItem = "Buy";
 				}
@@ -71,7 +71,7 @@ namespace com.welteno.gallero
 				}
 
 				SetNmDecimals(PRI_sToken);
-				string sSize = MarketDataStore.GetDisplayVolume(PRI_sToken, oFillRecord.Get((int)FillKeys.QTY), false);
+				string sSize = MarketDataStore.GetDisplayVolume(PRI_sToken, oFillRecord.Get((int)FillDataPositions.FILL_SIZE), false);
 				if (!MainFrame.IsEmpty(sSize))
 				{
 					PRI_oNmFillSize.Value = Decimal.Parse(sSize);
@@ -90,7 +90,7 @@ namespace com.welteno.gallero
 				PRI_oDuFillPrice.Dm.SelectedItem = "EMPTY";
 
 				string sPrice;
-				sPrice = oFillRecord.Get((int)FillKeys.TRAN_PRICE);
+				sPrice = oFillRecord.Get((int)FillDataPositions.FILL_PRICE);
 
 				if (!string.IsNullOrEmpty(sPrice))
 				{
@@ -541,23 +541,23 @@ namespace com.welteno.gallero
 				oRequestInfo.PUB_sRequestName = ClientRequests.EDIT_SOD;
 				oRequestParams = new OmneRequestParams();
 				oRequestParams.PUB_iMnmIdKey = 54013;
-				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillKeys.FILL_KEY);
+				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillDataPositions.FCM_ID);
 				oRequestInfo.PUB_oRequestParams.Add(oRequestParams);
 				oRequestParams = new OmneRequestParams();
 				oRequestParams.PUB_iMnmIdKey = 54014;
-				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillKeys.UNIQUE_KEY);
+				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillDataPositions.IB_ID);
 				oRequestInfo.PUB_oRequestParams.Add(oRequestParams);
 				oRequestParams = new OmneRequestParams();
 				oRequestParams.PUB_iMnmIdKey = 54008;
-				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillKeys.ACCOUNT_ID);
+				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillDataPositions.ACCOUNT_ID);
 				oRequestInfo.PUB_oRequestParams.Add(oRequestParams);
 				oRequestParams = new OmneRequestParams();
 				oRequestParams.PUB_iMnmIdKey = 10100;
-				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillKeys.PRODUCT_CODE);
+				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillDataPositions.SYMBOL);
 				oRequestInfo.PUB_oRequestParams.Add(oRequestParams);
 				oRequestParams = new OmneRequestParams();
 				oRequestParams.PUB_iMnmIdKey = 10101;
-				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillKeys.EXCHANGE);
+				oRequestParams.PUB_sValue = oFillRecord.Get((int)FillDataPositions.EXCHANGE);
 				oRequestInfo.PUB_oRequestParams.Add(oRequestParams);
 				oRequestParams = new OmneRequestParams();
 				oRequestParams.PUB_iMnmIdKey = 12003;

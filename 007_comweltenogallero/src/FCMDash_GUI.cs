@@ -21,7 +21,7 @@ namespace com.welteno.gallero
 				if (oRow == null)
 					return false;
 
-				string sIB = MainFrame.getIBField(oRow.Tag as string,GridIndex.FBK_IB_ID);
+				string sIB = MainFrame.getIBField(oRow.Tag as string,IBDataPos.IBID);
 
 				// The prompt asks the opposite of the current status: a DISABLED row offers to
 				// enable, any other value offers to disable.
@@ -75,7 +75,7 @@ namespace com.welteno.gallero
 				if (oRow == null)
 					return false;
 
-				string sFCM = MainFrame.getFCMField(oRow.Tag as string,GridIndex.FBK_FCM);
+				string sFCM = MainFrame.getFCMField(oRow.Tag as string,FCMDataPos.FCMID);
 
 				if (oRow.Cells["Exposure Status"].Value as string == DISABLED)
 				{
@@ -117,9 +117,9 @@ namespace com.welteno.gallero
 				// The sending grid decides the scope: the FCM grid pulls by FCM, the IB grid by IB
 				// id; a cell from any other grid does nothing.
 				if (oGrid == this.PRI_oGdFCM)
-					PullAllFCM(MainFrame.getFCMField(oRow.Tag as string,GridIndex.FBK_FCM));
+					PullAllFCM(MainFrame.getFCMField(oRow.Tag as string,FCMDataPos.FCMID));
 				else if (oGrid == PRI_oGrid)
-					PullAllIB(MainFrame.getIBField(oRow.Tag as string,GridIndex.FBK_IB_ID));
+					PullAllIB(MainFrame.getIBField(oRow.Tag as string,IBDataPos.IBID));
 			}
 			catch(Exception oException)
 			{
@@ -163,7 +163,7 @@ namespace com.welteno.gallero
 			try
 			{
 				if (PRI_oGrid.CurrentRow != null)
-					this.PullAllIB(MainFrame.getIBField(PRI_oGrid.CurrentRow.Tag as string,GridIndex.FBK_IB_ID));
+					this.PullAllIB(MainFrame.getIBField(PRI_oGrid.CurrentRow.Tag as string,IBDataPos.IBID));
 			}
 			catch(Exception oException)
 			{
@@ -175,7 +175,7 @@ namespace com.welteno.gallero
 			try
 			{
 				if (PRI_oGdFCM.CurrentRow != null)
-					this.PullAllFCM(MainFrame.getFCMField(PRI_oGdFCM.CurrentRow.Tag as string,GridIndex.FBK_FCM));
+					this.PullAllFCM(MainFrame.getFCMField(PRI_oGdFCM.CurrentRow.Tag as string,FCMDataPos.FCMID));
 			}
 			catch(Exception oException)
 			{
@@ -248,7 +248,7 @@ namespace com.welteno.gallero
 				// Stays null when no IB row is selected; IBDash then opens without an IB id.
 				string sIBId = null;
 				if (PRI_oGrid.CurrentRow != null && PRI_oGrid.CurrentRow.Tag != null)
-					sIBId = MainFrame.getIBField(PRI_oGrid.CurrentRow.Tag as string,GridIndex.FBK_IB_ID);
+					sIBId = MainFrame.getIBField(PRI_oGrid.CurrentRow.Tag as string,IBDataPos.IBID);
 
 				// The dashboard receives the current algorithm and the checked state of each alert
 				// menu item at the time it opens; later changes here do not reach it.
@@ -333,7 +333,7 @@ namespace com.welteno.gallero
 				if (PRI_oGrid.CurrentRow.Tag == null)
 					return;
 
-				string sIBId = MainFrame.getIBField(PRI_oGrid.CurrentRow.Tag as string,GridIndex.FBK_IB_ID);
+				string sIBId = MainFrame.getIBField(PRI_oGrid.CurrentRow.Tag as string,IBDataPos.IBID);
 				SMACProducts oSMACProducts = new SMACProducts(sIBId,null,this.Attached) ;
 				oSMACProducts.Show();
 			}
@@ -352,7 +352,7 @@ namespace com.welteno.gallero
 				if (PRI_oGrid.CurrentRow.Tag == null)
 					return;
 
-				string sIBId = MainFrame.getIBField(PRI_oGrid.CurrentRow.Tag as string,GridIndex.FBK_IB_ID);
+				string sIBId = MainFrame.getIBField(PRI_oGrid.CurrentRow.Tag as string,IBDataPos.IBID);
 				NoTradeSymbols oNoTradeSymbols = new NoTradeSymbols(sIBId,null,this.Attached);
 				oNoTradeSymbols.Show();
 			}

@@ -20,6 +20,7 @@ namespace com.welteno.gallero
 			public const int BUY_EXPOSURE = 3;
 			public const int SELL_EXPOSURE = 6;
 			public const int NETQTY = 9;
+			public const int TOTAL_PNL = 12;
 			public const int BUY_FILL_QTY = 21;
 			public const int SELL_FILL_QTY = 23;
 			public const int SYMBOL = 27;
@@ -30,6 +31,7 @@ namespace com.welteno.gallero
 			public const int OPENLONGOPTIONSVALUE = 50;
 			public const int OPENSHORTOPTIONSVALUE = 51;
 			public const int CLOSEDOPTIONSVALUE = 52;
+			public const int TOTAL_COMMISSION = 53;
 			public const int TOTAL_RESERVED_MARGIN = 54;
 			public const int POSITION_RESERVED_MARGIN = 55;
 			public const int ORDER_RESERVED_MARGIN = 56;
