@@ -42,21 +42,21 @@ namespace com.welteno.gallero
 
 				oCol = new ColumnEx("Underlying Symbol");
 				oCol.Width = 106;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.USYM;
+				oCol.Tag = (int)MarketDataPositions.UNDERLYING_SYMBOL;
 				oCol.Visible = true;
 				oCol.DefaultVisibility = true;
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Exchange");
 				oCol.Width = 58;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.EXCH;
+				oCol.Tag = (int)MarketDataPositions.EXCHANGE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Product");
 				oCol.Width = 58;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.PRODUCT;
+				oCol.Tag = (int)MarketDataPositions.PRODUCT_CODE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
 				// Sorting comparer chosen to match the data type: string, decimal or date.
@@ -67,42 +67,42 @@ namespace com.welteno.gallero
 				oCol.Width = 130;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.UNDDESC;
+				oCol.Tag = (int)MarketDataPositions.SYMBOL_NAME;
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Expiry");
 				oCol.Width = 50;
 				oCol.Visible = true;
 				oCol.DefaultVisibility = true;
-				oCol.Tag = (int)EXP.MATDATE;
+				oCol.Tag = (int)MarketDataPositions.EXPIRY_DATE;
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Expiration Date");
 				oCol.Width = 70;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.EXPDATE;
+				oCol.Tag = (int)MarketDataPositions.EXPIRY_DATE_ORG;
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Expiration Time");
 				oCol.Width = 70;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.EXPTIME;
+				oCol.Tag = (int)MarketDataPositions.EXPIRY_TIME;
 				PRI_oGdU.Columns.Add(oCol);
 
 
 				oCol = new ColumnEx("Net Change");
 				oCol.Width = 74;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.NETCHNG;
+				oCol.Tag = (int)MarketDataPositions.NET_CHANGE;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Percent Change");
 				oCol.Width = 70;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)EXP.PERCHG;
+				oCol.Tag = (int)MarketDataPositions.PERCENT_CHANGE;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
@@ -111,49 +111,49 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Bid Volume");
 				oCol.Width = 70;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.BIDSIZE;
+				oCol.Tag = (int)MarketDataPositions.BID_SIZE;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Bid Price");
 				oCol.Width = 70;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.BIDPRC;
+				oCol.Tag = (int)MarketDataPositions.BID_PRICE;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Last Price");
 				oCol.Width = 70;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.LSTTRDPRC;
+				oCol.Tag = (int)MarketDataPositions.LAST_TRADE_PRICE;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Last Volume");
 				oCol.Width = 70;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.LSTTRDSIZ;
+				oCol.Tag = (int)MarketDataPositions.LAST_TRADE_SIZE;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Offer Volume");
 				oCol.Width = 70;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.ASKSIZE;
+				oCol.Tag = (int)MarketDataPositions.ASK_SIZE;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Offer Price");
 				oCol.Width = 70;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.ASKPRC;
+				oCol.Tag = (int)MarketDataPositions.ASK_PRICE;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Low Price");
 				oCol.Width = 70;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.LOWPRC;
+				oCol.Tag = (int)MarketDataPositions.LOW_PRICE;
 				oCol.DataComparer = new CompareDecimal();
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
@@ -162,7 +162,7 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("High Price");
 				oCol.Width = 70;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.HIGHPRC;
+				oCol.Tag = (int)MarketDataPositions.HIGH_PRICE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
 				oCol.DataComparer = new CompareDecimal();
@@ -171,7 +171,7 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Open Price");
 				oCol.Width = 70;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.OPENPRC;
+				oCol.Tag = (int)MarketDataPositions.OPEN_PRICE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
 				oCol.DataComparer = new CompareDecimal();
@@ -183,7 +183,7 @@ namespace com.welteno.gallero
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.CLOSPRC;
+				oCol.Tag = (int)MarketDataPositions.CLOSE_PRICE;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
@@ -192,7 +192,7 @@ namespace com.welteno.gallero
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.TOTTODYVOL;
+				oCol.Tag = (int)MarketDataPositions.TOTAL_TRADED_VOLUME;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
@@ -200,13 +200,13 @@ namespace com.welteno.gallero
 				oCol.Width = 125;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.TDYTRADDT;
+				oCol.Tag = (int)MarketDataPositions.TIMESTAMP;
 				oCol.DataComparer = new CompareDate();
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Market Mode");
 				oCol.Width = 75;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.SESSION;
+				oCol.Tag = (int)MarketDataPositions.MARKET_MODE;
 				oCol.DataComparer = new CompareString();
 				PRI_oGdU.Columns.Add(oCol);
 
@@ -215,7 +215,7 @@ namespace com.welteno.gallero
 				oCol.Width = 80;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.PREVDAYVOL;
+				oCol.Tag = (int)MarketDataPositions.PREV_VOL;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
@@ -223,7 +223,7 @@ namespace com.welteno.gallero
 				oCol.Width = 80;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.TOTTODYBUY;
+				oCol.Tag = (int)MarketDataPositions.TOTAL_VOL_BID;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
@@ -231,13 +231,13 @@ namespace com.welteno.gallero
 				oCol.Width = 80;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.TOTTODYSEL;
+				oCol.Tag = (int)MarketDataPositions.TOTAL_VOL_ASK;
 				oCol.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Settlement Price");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.SETTPRC;
+				oCol.Tag = (int)MarketDataPositions.SETTLEMENT_PRICE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
 				oCol.Width = 100;
@@ -268,7 +268,7 @@ namespace com.welteno.gallero
 
 				oCol = new ColumnEx("Symbol");
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.ORIGSYM;
+				oCol.Tag = (int)MarketDataPositions.SYMBOL;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 110;
@@ -276,7 +276,7 @@ namespace com.welteno.gallero
 
 				oCol = new ColumnEx("Description");
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.INSTDESC;
+				oCol.Tag = (int)MarketDataPositions.SYMBOL_NAME;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 110;
@@ -287,28 +287,28 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Bid Qty");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.BIDSIZE;
+				oCol.Tag = (int)MarketDataPositions.BID_SIZE;
                 oCol.Width = 60;
 				PRI_oGdOptions.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Bid");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)EXP.BIDPRC;
+				oCol.Tag = (int)MarketDataPositions.BID_PRICE;
                 oCol.Width = 60;
 				PRI_oGdOptions.Columns.Add(oCol);               
 
 				oCol = new ColumnEx("Ask");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.ASKPRC;
+				oCol.Tag = (int)MarketDataPositions.ASK_PRICE;
                 oCol.Width = 60;
 				PRI_oGdOptions.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Ask Qty");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.ASKSIZE;
+				oCol.Tag = (int)MarketDataPositions.ASK_SIZE;
                 oCol.Width = 60;
 				PRI_oGdOptions.Columns.Add(oCol);
 
@@ -316,14 +316,14 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Last");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.LSTTRDPRC;
+				oCol.Tag = (int)MarketDataPositions.LAST_TRADE_PRICE;
                 oCol.Width = 60;
 				PRI_oGdOptions.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Net Change");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.NETCHNG;
+				oCol.Tag = (int)MarketDataPositions.NET_CHANGE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 60;
@@ -333,7 +333,7 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Volume");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.TOTTODYVOL;
+				oCol.Tag = (int)MarketDataPositions.TOTAL_TRADED_VOLUME;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 60;
@@ -343,7 +343,7 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Close Trade Price");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.CLOSPRC;
+				oCol.Tag = (int)MarketDataPositions.CLOSE_PRICE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 70;
@@ -352,7 +352,7 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Settlement Price");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.SETTPRC;
+				oCol.Tag = (int)MarketDataPositions.SETTLEMENT_PRICE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 70;
@@ -361,7 +361,7 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Open Interest");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.OPENINT;
+				oCol.Tag = (int)MarketDataPositions.OPEN_INTEREST;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 80;
@@ -370,7 +370,7 @@ namespace com.welteno.gallero
 			    oCol = new ColumnEx("Percent Change");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.PERCHG;
+				oCol.Tag = (int)MarketDataPositions.PERCENT_CHANGE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 65;
@@ -389,7 +389,7 @@ namespace com.welteno.gallero
 				// column above. The same rule holds for every put column below.
 				oCol = new ColumnEx("Symbol ");
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)EXP.ORIGSYM;
+				oCol.Tag = (int)MarketDataPositions.SYMBOL;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 110;
@@ -397,7 +397,7 @@ namespace com.welteno.gallero
 
 				oCol = new ColumnEx("Description ");
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)EXP.INSTDESC;
+				oCol.Tag = (int)MarketDataPositions.SYMBOL_NAME;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 110;
@@ -409,28 +409,28 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Bid Qty ");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.BIDSIZE;
+				oCol.Tag = (int)MarketDataPositions.BID_SIZE;
                 oCol.Width = 60;
 				PRI_oGdOptions.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Bid ");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.BIDPRC;
+				oCol.Tag = (int)MarketDataPositions.BID_PRICE;
                 oCol.Width = 60;
 				PRI_oGdOptions.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Ask ");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.ASKPRC;
+				oCol.Tag = (int)MarketDataPositions.ASK_PRICE;
                 oCol.Width = 60;
 				PRI_oGdOptions.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Ask Qty ");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.ASKSIZE;
+				oCol.Tag = (int)MarketDataPositions.ASK_SIZE;
                 oCol.Width = 60;
 				PRI_oGdOptions.Columns.Add(oCol);
 
@@ -438,14 +438,14 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Last ");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.LSTTRDPRC;
+				oCol.Tag = (int)MarketDataPositions.LAST_TRADE_PRICE;
                 oCol.Width = 60;
 				PRI_oGdOptions.Columns.Add(oCol);
 
 				oCol = new ColumnEx("Net Change ");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)EXP.NETCHNG;
+				oCol.Tag = (int)MarketDataPositions.NET_CHANGE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 60;
@@ -455,7 +455,7 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Volume ");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.TOTTODYVOL;
+				oCol.Tag = (int)MarketDataPositions.TOTAL_TRADED_VOLUME;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 60;
@@ -464,7 +464,7 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Close Trade Price ");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.CLOSPRC;
+				oCol.Tag = (int)MarketDataPositions.CLOSE_PRICE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 75;
@@ -473,7 +473,7 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Settlement Price ");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.SETTPRC;
+				oCol.Tag = (int)MarketDataPositions.SETTLEMENT_PRICE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 75;
@@ -482,7 +482,7 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Open Interest ");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.OPENINT;
+				oCol.Tag = (int)MarketDataPositions.OPEN_INTEREST;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 80;
@@ -491,7 +491,7 @@ namespace com.welteno.gallero
 				oCol = new ColumnEx("Percent Change ");
 				oCol.HorizontalAlignment = HorizontalAlignment.Right;
 				oCol.VerticalAlignment = VerticalAlignment.Center;
-				oCol.Tag = (int)com.prideren.omne.om.EXP.PERCHG;
+				oCol.Tag = (int)MarketDataPositions.PERCENT_CHANGE;
 				oCol.Visible = false;
 				oCol.DefaultVisibility = false;
                 oCol.Width = 70;

@@ -39,7 +39,7 @@ namespace com.welteno.gallero {
                 // the grid.
                 ColumnEx oColUnderlyingSymbolU = new ColumnEx("Underlying Symbol");
                 oColUnderlyingSymbolU.Width = 106;
-                oColUnderlyingSymbolU.Tag = FieldId.UNDERLYING_SYMBOL;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.UNDERLYING_SYMBOL;
                 oColUnderlyingSymbolU.Visible = false;
                 // Visible and DefaultVisibility are set to the same value in every block that sets
                 // them. Keep the two in step when changing a column's default.
@@ -47,7 +47,7 @@ namespace com.welteno.gallero {
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
                 oColUnderlyingSymbolU = new ColumnEx("Exchange");
                 oColUnderlyingSymbolU.Width = 58;
-                oColUnderlyingSymbolU.Tag = FieldId.EXCHANGE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.EXCHANGE;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
                 PRI_oGdU.Columns.Add (oColUnderlyingSymbolU);
@@ -57,7 +57,7 @@ namespace com.welteno.gallero {
 				// Expiration Time have no DataComparer set here.
 				oColUnderlyingSymbolU = new ColumnEx("Product");
 				oColUnderlyingSymbolU.Width = 58;
-                oColUnderlyingSymbolU.Tag = FieldId.OMNE_PRODUCT_CODE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.PRODUCT_CODE;
 				oColUnderlyingSymbolU.Visible = false;
 				oColUnderlyingSymbolU.DefaultVisibility = false;
 				oColUnderlyingSymbolU.DataComparer = new CompareString();
@@ -71,21 +71,21 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 180;
                 oColUnderlyingSymbolU.Visible = true;
                 oColUnderlyingSymbolU.DefaultVisibility = true;
-                oColUnderlyingSymbolU.Tag = FieldId.OMNE_PRODUCT_DESCRIPTION;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.SYMBOL_NAME;
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
                 oColUnderlyingSymbolU = new ColumnEx("Expiry");
                 oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.Visible = true;
                 oColUnderlyingSymbolU.DefaultVisibility = true;
-                oColUnderlyingSymbolU.Tag = FieldId.EXPIRY;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.EXPIRY_DATE;
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
                 oColUnderlyingSymbolU = new ColumnEx("Expiration Date");
                 oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.EXPIRATION_DATE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.EXPIRY_DATE_ORG;
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
                 oColUnderlyingSymbolU = new ColumnEx("Expiration Time");
@@ -94,7 +94,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.DefaultVisibility = false;
                 // This tag ends in TIMECN, unlike its header, Expiration Time. Use the FieldId as
                 // it is written here.
-                oColUnderlyingSymbolU.Tag = FieldId.EXPIRATION_TIMECN;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.EXPIRY_TIME;
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
                 // Numeric market-data columns are right-aligned and sort with CompareDecimal.
@@ -102,7 +102,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU = new ColumnEx("Net Change");
                 oColUnderlyingSymbolU.Width = 74;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-                oColUnderlyingSymbolU.Tag = FieldId.NET_CHANGE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.NET_CHANGE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
@@ -111,7 +111,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU = new ColumnEx("Percent Change");
                 oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-                oColUnderlyingSymbolU.Tag = FieldId.PERCENT_CHANGE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.PERCENT_CHANGE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
@@ -122,7 +122,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 54;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.NET_TICK_CHANGE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.TICK_CHANGE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -131,14 +131,14 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU = new ColumnEx("Bid Volume");
                 oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-                oColUnderlyingSymbolU.Tag = FieldId.BID_VOLUME;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.BID_SIZE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
                 oColUnderlyingSymbolU = new ColumnEx("Bid Price");
                 oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-                oColUnderlyingSymbolU.Tag = FieldId.BID_PRICE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.BID_PRICE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -147,7 +147,7 @@ namespace com.welteno.gallero {
 			    oColUnderlyingSymbolU = new ColumnEx("Last Price");
                 oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-			    oColUnderlyingSymbolU.Tag = FieldId.TRADE_PRICE;
+			    oColUnderlyingSymbolU.Tag = MarketDataPositions.LAST_TRADE_PRICE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
@@ -156,7 +156,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU = new ColumnEx("Last Volume");
 			    oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-                oColUnderlyingSymbolU.Tag = FieldId.TRADE_VOLUME;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.LAST_TRADE_SIZE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
@@ -166,21 +166,21 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU = new ColumnEx("Offer Volume");
                 oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-                oColUnderlyingSymbolU.Tag = FieldId.ASK_VOLUME;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.ASK_SIZE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
                 oColUnderlyingSymbolU = new ColumnEx("Offer Price");
 				oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-				oColUnderlyingSymbolU.Tag = FieldId.ASK_PRICE;
+				oColUnderlyingSymbolU.Tag = MarketDataPositions.ASK_PRICE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
                 oColUnderlyingSymbolU = new ColumnEx("Low Price");
 				oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-				oColUnderlyingSymbolU.Tag = FieldId.LOW_PRICE;
+				oColUnderlyingSymbolU.Tag = MarketDataPositions.LOW_PRICE;
 				oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
@@ -189,7 +189,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU = new ColumnEx("High Price");
 				oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-				oColUnderlyingSymbolU.Tag = FieldId.HIGH_PRICE;
+				oColUnderlyingSymbolU.Tag = MarketDataPositions.HIGH_PRICE;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
 				oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
@@ -198,7 +198,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU = new ColumnEx("Open Price");
                 oColUnderlyingSymbolU.Width = 70;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-                oColUnderlyingSymbolU.Tag = FieldId.OPEN_PRICE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.OPEN_PRICE;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
@@ -209,7 +209,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-				oColUnderlyingSymbolU.Tag = FieldId.CLOSE_PRICE;
+				oColUnderlyingSymbolU.Tag = MarketDataPositions.CLOSE_PRICE;
 				oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -218,7 +218,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-				oColUnderlyingSymbolU.Tag = FieldId.VOLUME;
+				oColUnderlyingSymbolU.Tag = MarketDataPositions.TOTAL_TRADED_VOLUME;
 				oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
 				PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -228,7 +228,7 @@ namespace com.welteno.gallero {
 				oColUnderlyingSymbolU.Width = 125;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-				oColUnderlyingSymbolU.Tag = FieldId.UPDATE_TIME;
+				oColUnderlyingSymbolU.Tag = MarketDataPositions.TIMESTAMP;
 				oColUnderlyingSymbolU.DataComparer = new CompareDate();
 				PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -236,7 +236,7 @@ namespace com.welteno.gallero {
                 // DefaultVisibility unset and sorts with CompareString.
                 oColUnderlyingSymbolU = new ColumnEx("Market Mode");
 				oColUnderlyingSymbolU.Width = 85;
-				oColUnderlyingSymbolU.Tag = FieldId.TRADING_MARKET_STATE;
+				oColUnderlyingSymbolU.Tag = MarketDataPositions.MARKET_MODE;
 				oColUnderlyingSymbolU.DataComparer = new CompareString();
 				PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -246,7 +246,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 80;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.PREVIOUS_DAY_VOLUME;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.PREV_VOL;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -254,7 +254,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 80;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.VOLUME_BUY;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.TOTAL_VOL_BID;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -262,13 +262,13 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 80;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.VOLUME_SELL;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.TOTAL_VOL_ASK;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
                 oColUnderlyingSymbolU = new ColumnEx("Settlement Price");
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
-				oColUnderlyingSymbolU.Tag = FieldId.SETTLEMENT_PRICE;
+				oColUnderlyingSymbolU.Tag = MarketDataPositions.SETTLEMENT_PRICE;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
 				oColUnderlyingSymbolU.Width = 100;
@@ -282,7 +282,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 80;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.MID_PRICE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.MID_LAST_PRICE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -291,7 +291,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 80;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.MID_PRICE_OPEN;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.MID_OPEN_PRICE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -300,7 +300,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 80;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.MID_PRICE_H;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.MID_HIGH_PRICE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -309,7 +309,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 80;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.MID_PRICE_L;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.MID_LOW_PRICE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -318,7 +318,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 80;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.MID_PRICE_CLOSED;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.MID_CLOSE_PRICE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -327,7 +327,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 80;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.MID_PRICE_NC;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.MID_NET_CHANGE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -336,7 +336,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.Width = 80;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.MID_PRICE_PC;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.MID_PER_CHANGE;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
                 
@@ -345,7 +345,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.VWAP;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.VWAP;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
@@ -356,13 +356,13 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
-                oColUnderlyingSymbolU.Tag = FieldId.RESET_VWAP;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.VWAP_LONG;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
                 PRI_oGdU.Columns.Add(oColUnderlyingSymbolU);
 
                 oColUnderlyingSymbolU = new ColumnEx("Session Type");
                 oColUnderlyingSymbolU.Width = 80;
-                oColUnderlyingSymbolU.Tag = FieldId.SESSION_TYPE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.SESSION_TYPE;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
                 oColUnderlyingSymbolU.DataComparer = new CompareString();
@@ -371,7 +371,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU = new ColumnEx("Consolidated Volume");
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
                 oColUnderlyingSymbolU.Width = 90;
-                oColUnderlyingSymbolU.Tag = FieldId.CONSOLIDATED_VOLUME;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.CONSOLIDATED_VOLUME;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
@@ -379,7 +379,7 @@ namespace com.welteno.gallero {
 
                 oColUnderlyingSymbolU = new ColumnEx("Trading Venue");
                 oColUnderlyingSymbolU.Width = 80;
-                oColUnderlyingSymbolU.Tag = FieldId.SOURCE_EXCHANGE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.TRADING_VENUE;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
                 oColUnderlyingSymbolU.DataComparer = new CompareString();
@@ -390,7 +390,7 @@ namespace com.welteno.gallero {
                 oColUnderlyingSymbolU = new ColumnEx("Tick");
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
                 oColUnderlyingSymbolU.Width = 70;
-                oColUnderlyingSymbolU.Tag = FieldId.TRADE_SIZE;
+                oColUnderlyingSymbolU.Tag = MarketDataPositions.CON_TRADE_SIZE;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
                 oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
@@ -403,7 +403,7 @@ namespace com.welteno.gallero {
 			    oColUnderlyingSymbolU = new ColumnEx("Previous Day's Adjusted Close Price");
                 oColUnderlyingSymbolU.HorizontalAlignment = HorizontalAlignment.Right;
 				oColUnderlyingSymbolU.Width = 130;
-				oColUnderlyingSymbolU.Tag = FieldId.ADJUSTED_CLOSE_PRICE;
+				oColUnderlyingSymbolU.Tag = MarketDataPositions.ADJ_CLOSE_PRICE;
                 oColUnderlyingSymbolU.Visible = false;
                 oColUnderlyingSymbolU.DefaultVisibility = false;
 				oColUnderlyingSymbolU.DataComparer = new CompareDecimal();
