@@ -226,10 +226,10 @@ namespace com.welteno.gallero
                     // Tokens missing from the store are skipped without notice.
                     if (AppMain.PUB_oMarketStore.Contains(oList[i] as string, out oRec))
                     {
-                        NewNewOrderBook oNewOB = new NewNewOrderBook(oRec.Get((int)MarketMsg.FIELDS.SYMBOL),
-                                                               oRec.Get((int)MarketMsg.FIELDS.EXCHANGE),
+                        NewNewOrderBook oNewOB = new NewNewOrderBook(oRec.Get((int)MarketDataPositions.SYMBOL),
+                                                               oRec.Get((int)MarketDataPositions.EXCHANGE),
                                                                null,
-                                                               oRec.Get((int)MarketMsg.FIELDS.TOKEN),
+                                                               oRec.Get((int)MarketDataPositions.TOKEN),
                                                                PRI_sAccKey,
                                                                Attached);
                         oNewOB.ShowContained();
@@ -548,7 +548,7 @@ namespace com.welteno.gallero
                 int iFieldId;
                 Cell oCell;
 
-                sColData = oMktData.Get((int)MarketMsg.FIELDS.NETCHANGE);
+                sColData = oMktData.Get((int)MarketDataPositions.NET_CHANGE);
                 MarketPrice iLastTrdDir;
                 // The net-change sign alone picks the color and direction used for the price-type
                 // columns. Text starting with "-" counts as down, and anything else, including an
@@ -576,15 +576,15 @@ namespace com.welteno.gallero
 
                         switch (iFieldId)
                         {
-                            case (int)MarketMsg.FIELDS.LTP:
-                            case (int)MarketMsg.FIELDS.SETTLEPRICE:
-                            case (int)MarketMsg.FIELDS.OPENINTEREST:
-                            case (int)MarketMsg.FIELDS.TODSETTLEPRICE:
-                            case (int)MarketMsg.FIELDS.NETCHANGE:
+                            case (int)MarketDataPositions.LAST_TRADE_PRICE:
+                            case (int)MarketDataPositions.SETTLEMENT_PRICE:
+                            case (int)MarketDataPositions.OPEN_INTEREST:
+                            case (int)MarketDataPositions.PRELIMINARY_SETTLEMENT:
+                            case (int)MarketDataPositions.NET_CHANGE:
                                 // The last traded price also drives the strike marker. This
                                 // happens only once strikes are loaded, and only when the price is
                                 // non-empty and differs from the one already shown.
-                                if (iFieldId == (int)MarketMsg.FIELDS.LTP && PRI_dStrikes != null)
+                                if (iFieldId == (int)MarketDataPositions.LAST_TRADE_PRICE && PRI_dStrikes != null)
                                 {
                                     sPrice = oMktData.Get(iFieldId);
                                     if (sPrice.Length > 0 && sPrice != PRI_sLastPrice)
@@ -601,29 +601,29 @@ namespace com.welteno.gallero
                                     oCell.Tag = iLastTrdDir;
                                 }
                                 break;
-                            case (int)MarketMsg.FIELDS.VOLUMEATASKPRICE:
-                                SetCellColor(oMktData.Get((int)MarketMsg.FIELDS.VOLUMEATASKPRICE_CHG), oCell, oRow);
+                            case (int)MarketDataPositions.ASK_SIZE:
+                                SetCellColor(oMktData.Get((int)MarketDataPositions.DIFF_ASK_QTY), oCell, oRow);
                                 break;
-                            case (int)MarketMsg.FIELDS.VOLUMEATBIDPRICE:
-                                SetCellColor(oMktData.Get((int)MarketMsg.FIELDS.VOLUMEATBIDPRICE_CHG), oCell, oRow);
+                            case (int)MarketDataPositions.BID_SIZE:
+                                SetCellColor(oMktData.Get((int)MarketDataPositions.DIFF_BID_QTY), oCell, oRow);
                                 break;
-                            case (int)MarketMsg.FIELDS.ASK_PRICE:
-                                SetCellColor(oMktData.Get((int)MarketMsg.FIELDS.ASK_PRICE_CHG), oCell, oRow);
+                            case (int)MarketDataPositions.ASK_PRICE:
+                                SetCellColor(oMktData.Get((int)MarketDataPositions.DIFF_ASK_PRICE), oCell, oRow);
                                 break;
-                            case (int)MarketMsg.FIELDS.BID_PRICE:
-                                SetCellColor(oMktData.Get((int)MarketMsg.FIELDS.BID_PRICE_CHG), oCell, oRow);
+                            case (int)MarketDataPositions.BID_PRICE:
+                                SetCellColor(oMktData.Get((int)MarketDataPositions.DIFF_BID_PRICE), oCell, oRow);
                                 break;
-                            case (int)MarketMsg.FIELDS.MKT_MODE:
-                                oColor = GetMarketModeColor(oMktData.Get((int)MarketMsg.FIELDS.MKT_MODE));
+                            case (int)MarketDataPositions.MARKET_MODE:
+                                oColor = GetMarketModeColor(oMktData.Get((int)MarketDataPositions.MARKET_MODE));
                                 if (oCell.ForeColor != oColor)
                                 {
                                     oCell.ForeColor = oColor;
                                 }
                                 break;
-                            case (int)MarketMsg.FIELDS.BIDSIZE:
-                            case (int)MarketMsg.FIELDS.ASKSIZE:
-                            case (int)MarketMsg.FIELDS.TRDQTY:
-                            case (int)MarketMsg.FIELDS.LASTTRADETIME:
+                            case (int)MarketDataPositions.TOTAL_BID_SIZE:
+                            case (int)MarketDataPositions.TOTAL_ASK_SIZE:
+                            case (int)MarketDataPositions.LAST_TRADE_SIZE:
+                            case (int)MarketDataPositions.TIMESTAMP:
                                 break;
                         }
 
@@ -1097,13 +1097,13 @@ namespace com.welteno.gallero
                     PRI_oLblUSymbol.Visible = true;
                     PRI_oPnlSymbol.Visible = true;
                 }
-                PRI_oTxtSymbol.Text = oMktData.Get((int)MarketMsg.FIELDS.SYMBOL) + AppMain.PUB_oGlobalOptions.SymbolSeparator + oMktData.Get((int)MarketMsg.FIELDS.TOKEN);
+                PRI_oTxtSymbol.Text = oMktData.Get((int)MarketDataPositions.SYMBOL) + AppMain.PUB_oGlobalOptions.SymbolSeparator + oMktData.Get((int)MarketDataPositions.TOKEN);
                 // The description joins both fields with ", ". When only one is present, it is
                 // shown alone.
-                PRI_oLblDesc.Text = AorB(oMktData.Get((int)MarketMsg.FIELDS.OPEN), oMktData.Get((int)MarketMsg.FIELDS.UNDERLYING));
+                PRI_oLblDesc.Text = AorB(oMktData.Get((int)MarketDataPositions.OPEN_PRICE), oMktData.Get((int)MarketDataPositions.UNDERLYING_SYMBOL));
                 SetTextBox();
 
-                sColData = oMktData.Get((int)MarketMsg.FIELDS.NETCHANGE);
+                sColData = oMktData.Get((int)MarketDataPositions.NET_CHANGE);
                 MarketPrice iLastTrdDir;
                 if (sColData.StartsWith("-"))
                 {
@@ -1122,11 +1122,11 @@ namespace com.welteno.gallero
 
                     switch (iFieldId)
                     {
-                        case (int)MarketMsg.FIELDS.LTP:
-                        case (int)MarketMsg.FIELDS.SETTLEPRICE:
-                        case (int)MarketMsg.FIELDS.OPENINTEREST:
-                        case (int)MarketMsg.FIELDS.TODSETTLEPRICE:
-                        case (int)MarketMsg.FIELDS.NETCHANGE:
+                        case (int)MarketDataPositions.LAST_TRADE_PRICE:
+                        case (int)MarketDataPositions.SETTLEMENT_PRICE:
+                        case (int)MarketDataPositions.OPEN_INTEREST:
+                        case (int)MarketDataPositions.PRELIMINARY_SETTLEMENT:
+                        case (int)MarketDataPositions.NET_CHANGE:
                             if (oCell.ForeColor != oColorNC)
                             {
                                 // Price-type columns use the net-change color with its brightness
@@ -1135,20 +1135,20 @@ namespace com.welteno.gallero
                                 oCell.Tag = iLastTrdDir;
                             }
                             break;
-                        case (int)MarketMsg.FIELDS.VOLUMEATASKPRICE:
-                            SetCellColor(oMktData.Get((int)MarketMsg.FIELDS.VOLUMEATASKPRICE_CHG), oCell, oRow);
+                        case (int)MarketDataPositions.ASK_SIZE:
+                            SetCellColor(oMktData.Get((int)MarketDataPositions.DIFF_ASK_QTY), oCell, oRow);
                             break;
-                        case (int)MarketMsg.FIELDS.VOLUMEATBIDPRICE:
-                            SetCellColor(oMktData.Get((int)MarketMsg.FIELDS.VOLUMEATBIDPRICE_CHG), oCell, oRow);
+                        case (int)MarketDataPositions.BID_SIZE:
+                            SetCellColor(oMktData.Get((int)MarketDataPositions.DIFF_BID_QTY), oCell, oRow);
                             break;
-                        case (int)MarketMsg.FIELDS.ASK_PRICE:
-                            SetCellColor(oMktData.Get((int)MarketMsg.FIELDS.ASK_PRICE_CHG), oCell, oRow);
+                        case (int)MarketDataPositions.ASK_PRICE:
+                            SetCellColor(oMktData.Get((int)MarketDataPositions.DIFF_ASK_PRICE), oCell, oRow);
                             break;
-                        case (int)MarketMsg.FIELDS.BID_PRICE:
-                            SetCellColor(oMktData.Get((int)MarketMsg.FIELDS.BID_PRICE_CHG), oCell, oRow);
+                        case (int)MarketDataPositions.BID_PRICE:
+                            SetCellColor(oMktData.Get((int)MarketDataPositions.DIFF_BID_PRICE), oCell, oRow);
                             break;
-                        case (int)MarketMsg.FIELDS.MKT_MODE:
-                            oColor = GetMarketModeColor(oMktData.Get((int)MarketMsg.FIELDS.MKT_MODE));
+                        case (int)MarketDataPositions.MARKET_MODE:
+                            oColor = GetMarketModeColor(oMktData.Get((int)MarketDataPositions.MARKET_MODE));
                             if (oCell.ForeColor != oColor)
                             {
                                 oCell.ForeColor = oColor;

@@ -101,10 +101,10 @@ namespace com.welteno.gallero
                 }
                 // The symbol box shows basis, separator and symbol. For example, "OPT", "." and
                 // "ABC" give "OPT.ABC".
-                PRI_oTxtSymbol.Text = oRec.Get(OPField.BASIS_NAME) + AppMain.PUB_oGlobalOptions.SymbolSeparator + oRec.Get(OPField.SYMBOL_NAME);
-                PRI_oLblDesc.Text = AorB(oRec.Get(OPField.MIRROR_SYM), oRec.Get(OPField.DISPLAY_NAME));
+                PRI_oTxtSymbol.Text = oRec.Get(MarketDataPositions.SYMBOL) + AppMain.PUB_oGlobalOptions.SymbolSeparator + oRec.Get(MarketDataPositions.EXCHANGE);
+                PRI_oLblDesc.Text = AorB(oRec.Get(MarketDataPositions.SYMBOL_NAME), oRec.Get(MarketDataPositions.TOKEN));
                 SetTextBox();
-                string sValue = oRec.Get(OPField.NET_CHNG);
+                string sValue = oRec.Get(MarketDataPositions.NET_CHANGE);
                 // The Deltas kept in the Tag of the GDHOFFERPRICE cell hold the row's previous
                 // tick, bid/ask prices, sizes and net-change sign. It is created on first use and
                 // reused, so the high/low comparisons carry over between updates.
@@ -115,7 +115,7 @@ namespace com.welteno.gallero
                     oRow.Cells[GDHOFFERPRICE].Tag = oData;
                 }
                 bool bColored = false;
-                sValue = oRec.Get(OPField.NET_CHNG);
+                sValue = oRec.Get(MarketDataPositions.NET_CHANGE);
                 // With an empty NET_CHNG, bColored stays false and the net-change-driven columns
                 // below are not recoloured on this populate.
                 if (sValue.Length > 0)
@@ -129,7 +129,7 @@ namespace com.welteno.gallero
                     int iPosition = (int)((GridElement)oCell.ParentColumn).Tag;
                     // ALIAS columns have no market field position and are not written by this
                     // loop.
-                    if (iPosition == OPField.ALIAS)
+                    if (iPosition == -1)
                     {
                         continue;
                     }
@@ -137,10 +137,10 @@ namespace com.welteno.gallero
 
                     switch (iPosition)
                     {
-                        case OPField.LAST:
-                        case OPField.LAST_SIZE:
+                        case MarketDataPositions.LAST_TRADE_PRICE:
+                        case MarketDataPositions.LAST_TRADE_SIZE:
                         case 14:
-                        case OPField.NET_CHNG:
+                        case MarketDataPositions.NET_CHANGE:
                         case 61:
                         case 100:
                             {
@@ -150,37 +150,37 @@ namespace com.welteno.gallero
                                 }
                                 break;
                             }
-                        case OPField.TICK_CHNG:
+                        case MarketDataPositions.TRADE_TICK:
                             {
                                 EquityOptions.SetCellColor(sField, ref oData.sTick, oCell, oRow);
                                 break;
                             }
-                        case OPField.ASK_PRICE:
+                        case MarketDataPositions.ASK_PRICE:
                             {
                                 EquityOptions.SetCellColor(sField, ref oData.dAskPrice, oCell, oRow);
                                 break;
                             }
-                        case OPField.ASK_SIZE:
+                        case MarketDataPositions.ASK_SIZE:
                             {
                                 EquityOptions.SetCellColor(sField, ref oData.iAskSize, oCell, oRow);
                                 break;
                             }
-                        case OPField.BID_PRICE:
+                        case MarketDataPositions.BID_PRICE:
                             {
                                 EquityOptions.SetCellColor(sField, ref oData.dBidPrice, oCell, oRow);
                                 break;
                             }
-                        case OPField.BID_SIZE:
+                        case MarketDataPositions.BID_SIZE:
                             {
                                 EquityOptions.SetCellColor(sField, ref oData.iBidSize, oCell, oRow);
                                 break;
                             }
-                        case OPField.TRADE_MODE:
+                        case MarketDataPositions.MARKET_MODE:
                             {
                                 // The trade-mode cell's text colour follows the mode and is
                                 // reassigned only when it differs, so unchanged modes cause no
                                 // repaint.
-                                Color oColor = EquityOptions.GetMarketModeColor(oRec.Get(OPField.TRADE_MODE));
+                                Color oColor = EquityOptions.GetMarketModeColor(oRec.Get(MarketDataPositions.MARKET_MODE));
                                 if (oCell.ForeColor != oColor)
                                 {
                                     oCell.ForeColor = oColor;
@@ -214,7 +214,7 @@ namespace com.welteno.gallero
                     oData = new Deltas();
                     oRow.Cells[GDHOFFERPRICE].Tag = oData;
                 }
-                string sValue = oMktData.Get(OPField.NET_CHNG);
+                string sValue = oMktData.Get(MarketDataPositions.NET_CHANGE);
                 // The six net-change-driven columns are recoloured only when the first character
                 // of NET_CHNG changes. "-0.25" to "-0.40" keeps '-' and repaints nothing, while
                 // "-0.25" to "0.10" changes '-' to '0' and repaints all six. An empty NET_CHNG
@@ -235,7 +235,7 @@ namespace com.welteno.gallero
                     int iPosition = (int)((GridElement)oCell.ParentColumn).Tag;
                     // IsUpdatableField always returns true, so in practice only ALIAS columns are
                     // skipped here.
-                    if (iPosition == OPField.ALIAS || !IsUpdatableField(iPosition))
+                    if (iPosition == -1 || !IsUpdatableField(iPosition))
                     {
                         continue;
                     }
@@ -249,13 +249,13 @@ namespace com.welteno.gallero
                     {
                         switch (iPosition)
                         {
-                            case OPField.LAST:
+                            case MarketDataPositions.LAST_TRADE_PRICE:
                                 // The trade location is moved only when strikes are loaded and a
                                 // non-empty last price differs from the one already applied.
                                 // Repeated identical prices do not reposition the highlight.
                                 if (PRI_dStrikes != null)
                                 {
-                                    string sLast = oMktData.Get(OPField.LAST);
+                                    string sLast = oMktData.Get(MarketDataPositions.LAST_TRADE_PRICE);
                                     if (sLast.Length != 0)
                                     {
                                         if (sLast != PRI_sLastPrice)
@@ -265,23 +265,23 @@ namespace com.welteno.gallero
                                     }
                                 }
                                 break;
-                            case OPField.TICK_CHNG:
+                            case MarketDataPositions.TRADE_TICK:
                                 EquityOptions.SetCellColor(sField, ref oData.sTick, oCell, oRow);
                                 break;
-                            case OPField.ASK_PRICE:
+                            case MarketDataPositions.ASK_PRICE:
                                 EquityOptions.SetCellColor(sField, ref oData.dAskPrice, oCell, oRow);
                                 break;
-                            case OPField.ASK_SIZE:
+                            case MarketDataPositions.ASK_SIZE:
                                 EquityOptions.SetCellColor(sField, ref oData.iAskSize, oCell, oRow);
                                 break;
-                            case OPField.BID_PRICE:
+                            case MarketDataPositions.BID_PRICE:
                                 EquityOptions.SetCellColor(sField, ref oData.dBidPrice, oCell, oRow);
                                 break;
-                            case OPField.BID_SIZE:
+                            case MarketDataPositions.BID_SIZE:
                                 EquityOptions.SetCellColor(sField, ref oData.iBidSize, oCell, oRow);
                                 break;
-                            case OPField.TRADE_MODE:
-                                Color oColor = EquityOptions.GetMarketModeColor(oMktData.Get(OPField.TRADE_MODE));
+                            case MarketDataPositions.MARKET_MODE:
+                                Color oColor = EquityOptions.GetMarketModeColor(oMktData.Get(MarketDataPositions.MARKET_MODE));
                                 if (oCell.ForeColor != oColor)
                                 {
                                     oCell.ForeColor = oColor;
@@ -295,10 +295,10 @@ namespace com.welteno.gallero
                     {
                         switch (iPosition)
                         {
-                            case OPField.BID_PRICE:
-                            case OPField.BID_SIZE:
-                            case OPField.ASK_PRICE:
-                            case OPField.ASK_SIZE:
+                            case MarketDataPositions.BID_PRICE:
+                            case MarketDataPositions.BID_SIZE:
+                            case MarketDataPositions.ASK_PRICE:
+                            case MarketDataPositions.ASK_SIZE:
                                 {
                                     if (oCell.ForeColor != oRow.ForeColor)
                                     {
@@ -433,24 +433,24 @@ namespace com.welteno.gallero
                         {
                             switch (iPosition)
                             {
-                                case OPField.MID:
+                                case MarketDataPositions.STRIKE_PRICE:
                                     sData = CalTick.GetInTickFormatOp(sToken, sResult, null);
                                     break;
-                                case OPField.ASK_PRICE:
+                                case MarketDataPositions.ASK_PRICE:
                                     sData = CalTick.GetInTickFormat(sToken, true, sResult);
                                     break;
                                 case 100:
                                     sData = CalTick.GetPriceInTicks(sToken, sResult);
                                     break;
-                                case OPField.NET_CHNG:
+                                case MarketDataPositions.NET_CHANGE:
                                     sData = CalTick.GetInTickFormatForNetChange(sToken, sResult);
                                     break;
-                                case OPField.BOND_SHORT_INT:
+                                case MarketDataPositions.SETTLEMENT_PRICE:
                                     sData = CalTick.GetInTickFormat(sToken, sResult);
-                                    sData += oMktData.Get(OPField.BOND_SHORT_INT_CUR);
+                                    sData += oMktData.Get(MarketDataPositions.SETTLEMENT_PRC_TYPE);
                                     break;
-                                case OPField.OPEN_INT:
-                                case OPField.OPEN_INT_CHNG:
+                                case MarketDataPositions.LEAN_PRICE:
+                                case MarketDataPositions.VWAP_LONG:
                                     sData = CalTick.GetInLFormat(sToken, sResult);
                                     break;
                                 default:
@@ -472,11 +472,11 @@ namespace com.welteno.gallero
                         // columns for that reason.
                         sData = MarketDataStore.GetDisplayVolume(oMktData, sResult, PRI_bSeparators);
                     }
-                    else if (iPosition == OPField.TRADE_TIME)
+                    else if (iPosition == MarketDataPositions.TIMESTAMP)
                     {
                         sData = AppMain.GetDateTimeFromBOE(sResult);
                     }
-                    else if (iPosition == OPField.DISPLAY_NAME)
+                    else if (iPosition == MarketDataPositions.TOKEN)
                     {
                         sData = sResult;
                     }
@@ -551,13 +551,13 @@ namespace com.welteno.gallero
             {
                 string sResult;
                 string sData = string.Empty;
-                if (iPosition == OPField.ALIAS)
+                if (iPosition == -1)
                 {
                     // "Mid" matches with or without a trailing space and is computed from bid and
                     // ask. Any other alias column is left empty.
                     if (sFieldName == "Mid" || sFieldName == "Mid ")
                     {
-                        return EquityOptions.GetTheo(sToken, oMktData.Get(OPField.BID_PRICE), oMktData.Get(OPField.ASK_PRICE));
+                        return EquityOptions.GetTheo(sToken, oMktData.Get(MarketDataPositions.BID_PRICE), oMktData.Get(MarketDataPositions.ASK_PRICE));
                     }
                     return sData;
                 }
@@ -570,20 +570,20 @@ namespace com.welteno.gallero
                         {
                             switch (iPosition)
                             {
-                                case OPField.MID:
+                                case MarketDataPositions.STRIKE_PRICE:
                                     sData = CalTick.GetInTickFormatOp(sToken, sResult, null);
                                     break;
-                                case OPField.ASK_PRICE:
+                                case MarketDataPositions.ASK_PRICE:
                                     sData = CalTick.GetInTickFormat(sToken, true, sResult);
                                     break;
-                                case OPField.NET_CHNG:
+                                case MarketDataPositions.NET_CHANGE:
                                     sData = CalTick.GetInTickFormatForNetChange(sToken, sResult);
                                     break;
-                                case OPField.BOND_SHORT_INT:
+                                case MarketDataPositions.SETTLEMENT_PRICE:
                                     sData = CalTick.GetInTickFormat(sToken, sResult);
-                                    sData += oMktData.Get(OPField.BOND_SHORT_INT_CUR);
+                                    sData += oMktData.Get(MarketDataPositions.SETTLEMENT_PRC_TYPE);
                                     break;
-                                case OPField.OPEN_INT:
+                                case MarketDataPositions.LEAN_PRICE:
                                     sData = CalTick.GetInLFormat(sToken, sResult);
                                     break;
                                 default:
@@ -602,11 +602,11 @@ namespace com.welteno.gallero
                         // the window's separator setting.
                         sData = MarketDataStore.GetDisplayVolume(oMktData, sResult, false);
                     }
-                    else if (iPosition == OPField.TRADE_TIME)
+                    else if (iPosition == MarketDataPositions.TIMESTAMP)
                     {
                         sData = AppMain.GetDateTimeFromBOE(sResult);
                     }
-                    else if (iPosition == OPField.DISPLAY_NAME)
+                    else if (iPosition == MarketDataPositions.TOKEN)
                     {
                         sData = sResult;
                     }
@@ -726,8 +726,8 @@ namespace com.welteno.gallero
                 {
                     return;
                 }
-                string sExch = oRec.Get(OPField.BASIS_NAME);
-                string sSymbol = oRec.Get(OPField.SYMBOL_NAME);
+                string sExch = oRec.Get(MarketDataPositions.SYMBOL);
+                string sSymbol = oRec.Get(MarketDataPositions.EXCHANGE);
                 PopulateRow(sToken, PRI_oRow);
                 AddToTagList(sExch, sSymbol, sToken);
             }
@@ -752,7 +752,7 @@ namespace com.welteno.gallero
                 {
                     return;
                 }
-                string sLast = MainFrame.getMarketField(PRI_sUnderToken, OPField.LAST);
+                string sLast = MainFrame.getMarketField(PRI_sUnderToken, MarketDataPositions.LAST_TRADE_PRICE);
                 if (sLast.Length != 0)
                 {
                     if (sLast != PRI_sLastPrice)
@@ -925,9 +925,9 @@ namespace com.welteno.gallero
                     // gives "".
                     if (sMarketMode.Length == 0)
                     {
-                        sMarketMode = MainFrame.getMarketField(PRI_oModeOptions[iIndex], OPField.TRADE_MODE);
+                        sMarketMode = MainFrame.getMarketField(PRI_oModeOptions[iIndex], MarketDataPositions.MARKET_MODE);
                     }
-                    else if (sMarketMode != MainFrame.getMarketField(PRI_oModeOptions[iIndex], OPField.TRADE_MODE))
+                    else if (sMarketMode != MainFrame.getMarketField(PRI_oModeOptions[iIndex], MarketDataPositions.MARKET_MODE))
                     {
                         sMarketMode = string.Empty;
                         break;
@@ -1099,7 +1099,7 @@ namespace com.welteno.gallero
                 {
                     int iPosition = (int)((GridElement)PRI_oGdU.Columns[iColumnNum]).Tag;
                     CustomValueCell oCell = (CustomValueCell)PRI_oRow.Cells[iColumnNum];
-                    if (iPosition == OPField.ALIAS || !IsVolumeField(iPosition))
+                    if (iPosition == -1 || !IsVolumeField(iPosition))
                     {
                         continue;
                     }
