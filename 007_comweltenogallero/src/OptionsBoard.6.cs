@@ -75,7 +75,7 @@ namespace com.welteno.gallero
 
                 if (PRI_sAccKey != null)
                 {
-                    sIBID = MainFrame.getAccountField(PRI_sAccKey, (int)AccountMsg.FIELDS.IB_ID);
+                    sIBID = MainFrame.getAccountField(PRI_sAccKey, AccountField.AccountIb);
                 }
                 else
                 {

@@ -51,8 +51,8 @@ namespace com.welteno.gallero
                 {
                     switch (oMsg.iMessage)
                     {
-                        case CommonMessage.TICKER_UPDATE:
-                        case CommonMessage.TICKER_PARTIAL:
+                        case (int)GenMessages.MARKET_UPDATE_NORMAL:
+                        case (int)GenMessages.MARKET_ENTRY_INTRA:
                             {
                                 // Notifications for any other token are dropped, for example late
                                 // updates for an underlying that has since been replaced. The
