@@ -288,7 +288,7 @@ namespace com.welteno.gallero
 			// 
 			// PRI_oPnlPNL
 			// 
-			this.PRI_oPnlPNL.Angle = 90F;
+			this.PRI_oPnlPNL.Angle = 90;
 			this.PRI_oPnlPNL.BackColor = System.Drawing.SystemColors.Control;
 			this.PRI_oPnlPNL.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("PRI_oPnlPNL.BackgroundImage")));
 			this.PRI_oPnlPNL.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
@@ -342,7 +342,7 @@ namespace com.welteno.gallero
 			// 
 			// PRI_oPnlGet
 			// 
-			this.PRI_oPnlGet.Angle = 90F;
+			this.PRI_oPnlGet.Angle = 90;
 			this.PRI_oPnlGet.BackColor = System.Drawing.Color.Transparent;
 			this.PRI_oPnlGet.BellShape = false;
 			this.PRI_oPnlGet.BorderColor = System.Drawing.Color.FromArgb(((System.Byte)(64)), ((System.Byte)(64)), ((System.Byte)(64)));
@@ -783,7 +783,7 @@ namespace com.welteno.gallero
 			// 
 			// PRI_oPnlAcc
 			// 
-			this.PRI_oPnlAcc.Angle = 90F;
+			this.PRI_oPnlAcc.Angle = 90;
 			this.PRI_oPnlAcc.BackColor = System.Drawing.Color.Transparent;
 			this.PRI_oPnlAcc.BellShape = false;
 			this.PRI_oPnlAcc.BorderColor = System.Drawing.Color.Empty;
@@ -1347,7 +1347,7 @@ namespace com.welteno.gallero
 			// 
 			// PRI_oPnlFillControl
 			// 
-			this.PRI_oPnlFillControl.Angle = 90F;
+			this.PRI_oPnlFillControl.Angle = 90;
 			this.PRI_oPnlFillControl.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("PRI_oPnlFillControl.BackgroundImage")));
 			this.PRI_oPnlFillControl.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
 			this.PRI_oPnlFillControl.BellShape = false;

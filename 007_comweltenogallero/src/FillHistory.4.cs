@@ -132,7 +132,7 @@ namespace com.welteno.gallero
                                 // The return value of the lookup is not checked, so every row tag
                                 // is expected to be a key present in the account store.
                                 AppMain.PUB_oAccountStore.Contains(sAccKey, out oAcc);
-                                this.ProcessPcLoss(oRow, sAccKey, oAcc, oAcc.Get((int)Global.AccountInfoStorePos.PnLPos), oAcc.Get((int)Global.AccountInfoStorePos.MaxLossPos));
+                                this.ProcessPcLoss(oRow, sAccKey, oAcc, oAcc.Get((int)AccountField.FCMAccountBalanceAlertLevel), oAcc.Get((int)AccountField.PL));
                                 // The chosen algorithm is stored on every pass of the loop. After
                                 // the loop it holds the same value, but only if the grid had at
                                 // least one row; an empty grid leaves the previous value in place.
@@ -149,7 +149,7 @@ namespace com.welteno.gallero
                                 AccountRecord oAcc;
                                 string sAccKey = oRow.Tag as string;
                                 AppMain.PUB_oAccountStore.Contains(sAccKey, out oAcc);
-                                this.ProcessAccBal(oRow, sAccKey, oAcc, oAcc.Get((int)Global.AccountInfoStorePos.AccountBalance));
+                                this.ProcessAccBal(oRow, sAccKey, oAcc, oAcc.Get((int)AccountField.FCMAccountBalance));
                                 this.PRI_oRiskAlgorithm = RiskAlgorithmNew.AccountBalance;
                             }
                             break;
@@ -167,7 +167,7 @@ namespace com.welteno.gallero
                                 AccountRecord oAcc;
                                 string sAccKey = oRow.Tag as string;
                                 AppMain.PUB_oAccountStore.Contains(sAccKey, out oAcc);
-                                this.ProcessAM(oRow, sAccKey, oAcc, oAcc.Get((int)Global.AccountInfoStorePos.AvailableMarginPos));
+                                this.ProcessAM(oRow, sAccKey, oAcc, oAcc.Get((int)AccountField.AvailableMargin));
                                 this.PRI_oRiskAlgorithm = RiskAlgorithmNew.AvailableMargin;
                             }
                             break;
@@ -289,15 +289,15 @@ namespace com.welteno.gallero
                     // The lookup result is ignored, because the keys come from the same store just
                     // above.
                     AppMain.PUB_oIBStore.Contains(keys[z], out oIb);
-                    string sIB = oIb.Get((int)Global.IBStorePos.IBName);
+                    string sIB = oIb.Get((int)IBDataPos.IBID);
                     SingleRecord oRec = new SingleRecord();
 
                     // When the local name is empty, the entry shows only the IB name, with no "()"
                     // suffix.
-                    if (string.IsNullOrEmpty(oIb.Get((int)Global.IBStorePos.IBLocalName)))
+                    if (string.IsNullOrEmpty(oIb.Get((int)IBDataPos.IBNAME)))
                         oRec.Value = sIB;
                     else
-                        oRec.Value = sIB + " (" + oIb.Get((int)Global.IBStorePos.IBLocalName) + ")";
+                        oRec.Value = sIB + " (" + oIb.Get((int)IBDataPos.IBNAME) + ")";
 
                     oRec.Key = keys[z];
                     this.PRI_oComboIB.Add(oRec);
@@ -326,11 +326,11 @@ namespace com.welteno.gallero
                     return;
                 IBRecord oIb;
                 AppMain.PUB_oIBStore.Contains(sKey, out oIb);
-                string sIB = oIb.Get((int)Global.IBStorePos.IBName);
+                string sIB = oIb.Get((int)IBDataPos.IBID);
                 SingleRecord oRec = new SingleRecord();
                 // Unlike doPopulateIBs, this always appends the local name in parentheses, even
                 // when it is empty.
-                oRec.Value = sIB + " (" + oIb.Get((int)Global.IBStorePos.IBLocalName) + ")";
+                oRec.Value = sIB + " (" + oIb.Get((int)IBDataPos.IBNAME) + ")";
                 oRec.Key = sKey;
                 if (this.PRI_oCbIB.FindStringExact(oRec.Value) == -1)
                 {
@@ -377,7 +377,7 @@ namespace com.welteno.gallero
                 IBRecord oIb;
                 if (AppMain.PUB_oIBStore.Contains(this.PRI_sIBKey, out oIb))
                 {
-                    string sItem = this.PRI_sIBID + " (" + oIb.Get((int)Global.IBStorePos.IBLocalName) + ")";
+                    string sItem = this.PRI_sIBID + " (" + oIb.Get((int)IBDataPos.IBNAME) + ")";
                     if (this.PRI_oCbIB.FindStringExact(sItem) != -1)
                     {
                         PRI_oCbIB.SelectedItem = sItem;
@@ -421,13 +421,13 @@ namespace com.welteno.gallero
                     return;
                 // Store values are copied into the labels as raw text. Only the exposure status is
                 // converted to display text.
-                this.PRI_oLblBuyLimit.Text = oIb.Get((int)Global.IBStorePos.BuyLimitPos);
-                this.PRI_oLblSellLimit.Text = oIb.Get((int)Global.IBStorePos.SellLimitPos);
-                this.PRI_oLblLimitStatus.Text = this.GetDisplayLimitsFlag(oIb.Get((int)Global.IBStorePos.IBExposureStatusPos));
-                this.PRI_oLblBuyExp.Text = oIb.Get((int)Global.IBStorePos.BuyExposurePos);
-                this.PRI_oLblSellExp.Text = oIb.Get((int)Global.IBStorePos.SellExposurePos);
-                this.PRI_oLblWBuyQty.Text = oIb.Get((int)Global.IBStorePos.BuyQtyPos);
-                this.PRI_oLblWSellQty.Text = oIb.Get((int)Global.IBStorePos.SellQtyPos);
+                this.PRI_oLblBuyLimit.Text = oIb.Get((int)IBDataPos.BUY_LIMIT);
+                this.PRI_oLblSellLimit.Text = oIb.Get((int)IBDataPos.SELL_LIMIT);
+                this.PRI_oLblLimitStatus.Text = this.GetDisplayLimitsFlag(oIb.Get((int)IBDataPos.IB_LIMITS_FLAG));
+                this.PRI_oLblBuyExp.Text = oIb.Get((int)IBDataPos.TOTAL_BUY_EXPOSURE);
+                this.PRI_oLblSellExp.Text = oIb.Get((int)IBDataPos.TOTAL_SELL_EXPOSURE);
+                this.PRI_oLblWBuyQty.Text = oIb.Get((int)IBDataPos.ORDER_BUY_QTY);
+                this.PRI_oLblWSellQty.Text = oIb.Get((int)IBDataPos.ORDER_SELL_QTY);
             }
             catch (System.Exception exception)
             {
@@ -472,7 +472,7 @@ namespace com.welteno.gallero
                 mgr.Height = 32;
 
                 oCol = new ColumnEx("Account");
-                oCol.Tag = (int)Global.FillInfoStorePos.Account;
+                oCol.Tag = (int)FillDataPositions.ACCOUNT_ID;
                 oCol.Width = 120;
                 // Account ascending and Order Number descending are the initial sort directions.
                 oCol.SortDirection = Xceed.Grid.SortDirection.Ascending;
@@ -480,21 +480,21 @@ namespace com.welteno.gallero
 
                 oCol = new ColumnEx("IB Id");
                 oCol.Width = 100;
-                oCol.Tag = (int)Global.FillInfoStorePos.IbId;
+                oCol.Tag = (int)FillDataPositions.IB_ID;
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Fill Id");
                 oCol.Width = 87;
-                oCol.Tag = (int)Global.FillInfoStorePos.FillId;
+                oCol.Tag = (int)FillDataPositions.FILL_ID;
                 oCol.DefaultVisibility = false;
                 oCol.Visible = false;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Order Number");
                 oCol.Width = 100;
-                oCol.Tag = (int)Global.FillInfoStorePos.UniqueOrderId;
+                oCol.Tag = (int)FillDataPositions.BASKET_ID;
                 // Order numbers are compared as decimals, so they sort numerically rather than as
                 // text.
                 oCol.DataComparer = new CompareDecimalPNL();
@@ -503,24 +503,24 @@ namespace com.welteno.gallero
 
                 oCol = new ColumnEx("Exchange Order Id");
                 oCol.Width = 80;
-                oCol.Tag = (int)Global.FillInfoStorePos.ExchangeOrderNo;
+                oCol.Tag = (int)FillDataPositions.EXCHANGE_ORDER_ID;
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Buy/Sell");
                 oCol.Width = 33;
-                oCol.Tag = (int)Global.FillInfoStorePos.BuySell;
+                oCol.Tag = (int)FillDataPositions.TRANSACTION_TYPE;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Symbol");
                 oCol.Width = 110;
-                oCol.Tag = (int)Global.FillInfoStorePos.Symbol;
+                oCol.Tag = (int)FillDataPositions.SYMBOL;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Expiry");
                 oCol.Width = 64;
-                oCol.Tag = (int)Global.FillInfoStorePos.Expiry;
+                oCol.Tag = (int)FillDataPositions.EXPIRATION_DATE;
                 // Expiry and Trade Date use the "New" decimal comparer rather than a text sort.
                 oCol.DataComparer = new CompareDecimalPNLNew();
                 oCol.DefaultVisibility = false;
@@ -529,12 +529,12 @@ namespace com.welteno.gallero
 
                 oCol = new ColumnEx("Exchange");
                 oCol.Width = 56;
-                oCol.Tag = (int)Global.FillInfoStorePos.Exchange;
+                oCol.Tag = (int)FillDataPositions.EXCHANGE;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Product");
                 oCol.Width = 56;
-                oCol.Tag = (int)Global.FillInfoStorePos.Product;
+                oCol.Tag = (int)FillDataPositions.PRODUCT_CODE;
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 this.PRI_oGrid.Columns.Add(oCol);
@@ -542,20 +542,20 @@ namespace com.welteno.gallero
                 oCol = new ColumnEx("Fill Size");
                 oCol.Width = 48;
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oCol.Tag = (int)Global.FillInfoStorePos.FillSize;
+                oCol.Tag = (int)FillDataPositions.FILL_SIZE;
                 oCol.DataComparer = new CompareDecimalPNL();
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Fill Price");
                 oCol.Width = 66;
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
-                oCol.Tag = (int)Global.FillInfoStorePos.FillPrice;
+                oCol.Tag = (int)FillDataPositions.FILL_PRICE;
                 oCol.DataComparer = new CompareDecimalPNL();
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Liquidity Indicator");
                 oCol.Width = 80;
-                oCol.Tag = (int)Global.FillInfoStorePos.Tradetype;
+                oCol.Tag = (int)FillDataPositions.TRADE_LIQUIDITY_INDICATOR;
                 oCol.DataComparer = new CompareStringPNL();
                 oCol.DefaultVisibility = false;
                 oCol.Visible = false;
@@ -563,7 +563,7 @@ namespace com.welteno.gallero
 
                 oCol = new ColumnEx("Exchange Access Fee");
                 oCol.Width = 80;
-                oCol.Tag = (int)Global.FillInfoStorePos.AccessFees;
+                oCol.Tag = (int)FillDataPositions.EXCH_FEE;
                 oCol.DataComparer = new CompareDecimalPNL();
                 oCol.DefaultVisibility = false;
                 oCol.Visible = false;
@@ -571,76 +571,76 @@ namespace com.welteno.gallero
 
                 oCol = new ColumnEx("Fill Time");
                 oCol.Width = 120;
-                oCol.Tag = (int)Global.FillInfoStorePos.BillTime;
+                oCol.Tag = (int)FillDataPositions.FILL_TIME;
                 // Fill Time is compared as a date, not as its display string.
                 oCol.DataComparer = new CompareDatePNL();
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Trade Date");
                 oCol.Width = 64;
-                oCol.Tag = (int)Global.FillInfoStorePos.TradeDate;
+                oCol.Tag = (int)FillDataPositions.TRADE_DATE;
                 oCol.DataComparer = new CompareDecimalPNLNew();
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Price Type");
                 oCol.Width = 64;
-                oCol.Tag = (int)Global.FillInfoStorePos.PriceType;
+                oCol.Tag = (int)FillDataPositions.PRICE_TYPE;
                 oCol.DefaultVisibility = false;
                 oCol.Visible = false;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Org Price Type");
                 oCol.Width = 64;
-                oCol.Tag = (int)Global.FillInfoStorePos.OriginalPriceType;
+                oCol.Tag = (int)FillDataPositions.ORIG_PRICE_TYPE;
                 oCol.DefaultVisibility = false;
                 oCol.Visible = false;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Limit Price");
                 oCol.Width = 75;
-                oCol.Tag = (int)Global.FillInfoStorePos.Price;
+                oCol.Tag = (int)FillDataPositions.PRICE_TO_FILL;
                 oCol.DefaultVisibility = false;
                 oCol.Visible = false;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Stop/Trigger Price");
                 oCol.Width = 75;
-                oCol.Tag = (int)Global.FillInfoStorePos.TriggerPrice;
+                oCol.Tag = (int)FillDataPositions.TRIGGER_PRICE;
                 oCol.DefaultVisibility = false;
                 oCol.Visible = false;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Application");
                 oCol.Width = 150;
-                oCol.Tag = (int)Global.FillInfoStorePos.AppName;
+                oCol.Tag = (int)FillDataPositions.ORDER_ORIGINATOR_APP_NAME;
                 oCol.DefaultVisibility = false;
                 oCol.Visible = false;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Version");
                 oCol.Width = 64;
-                oCol.Tag = (int)Global.FillInfoStorePos.AppVersion;
+                oCol.Tag = (int)FillDataPositions.ORDER_ORIGINATOR_APP_VERSION;
                 oCol.DefaultVisibility = false;
                 oCol.Visible = false;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Window Name");
                 oCol.Width = 200;
-                oCol.Tag = (int)Global.FillInfoStorePos.WindowIdentIfier;
+                oCol.Tag = (int)FillDataPositions.ORIGINATOR_WINDOW_NAME;
                 oCol.DefaultVisibility = false;
                 oCol.Visible = false;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("User Id");
                 oCol.Width = 100;
-                oCol.Tag = (int)Global.FillInfoStorePos.UserIdentifier;
+                oCol.Tag = (int)FillDataPositions.USER;
                 this.PRI_oGrid.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Order Tag");
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 oCol.Width = 125;
-                oCol.Tag = (int)Global.FillInfoStorePos.OrderTag;
+                oCol.Tag = (int)FillDataPositions.USER_ORIGIN;
                 this.PRI_oGrid.Columns.Add(oCol);
             }
             catch (System.Exception exception)
@@ -688,14 +688,14 @@ namespace com.welteno.gallero
 
                 oCol = new ColumnEx("IB");
                 oCol.Width = 150;
-                oCol.Tag = (int)Global.IBStorePos.IBName;
+                oCol.Tag = (int)IBDataPos.IBID;
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("IB Name");
                 oCol.Width = 150;
-                oCol.Tag = (int)Global.IBStorePos.IBLocalName;
+                oCol.Tag = (int)IBDataPos.IBNAME;
                 oCol.Visible = false;
                 oCol.DefaultVisibility = false;
                 this.PRI_oGdIB.Columns.Add(oCol);
@@ -706,14 +706,14 @@ namespace com.welteno.gallero
                 // The numeric IB columns, including Exposure Status, use CompareDecimal so that
                 // they sort by value.
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.BuyLimitPos; 
+                oCol.Tag = (int)IBDataPos.BUY_LIMIT; 
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Max Sell Exposure");
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.Width = 80;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.SellLimitPos; 
+                oCol.Tag = (int)IBDataPos.SELL_LIMIT; 
                 this.PRI_oGdIB.Columns.Add(oCol);
 
 
@@ -721,21 +721,21 @@ namespace com.welteno.gallero
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Center;
                 oCol.Width = 80;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.IBExposureStatusPos; 
+                oCol.Tag = (int)IBDataPos.IB_LIMITS_FLAG; 
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Buy Exposure");
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.Width = 80;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.BuyExposurePos; 
+                oCol.Tag = (int)IBDataPos.TOTAL_BUY_EXPOSURE; 
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Sell Exposure");
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.Width = 80;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.SellExposurePos; 
+                oCol.Tag = (int)IBDataPos.TOTAL_SELL_EXPOSURE; 
                 this.PRI_oGdIB.Columns.Add(oCol);
 
 
@@ -743,70 +743,70 @@ namespace com.welteno.gallero
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.Width = 80;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.BuyQtyPos; 
+                oCol.Tag = (int)IBDataPos.ORDER_BUY_QTY; 
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Working Sell Qty");
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.Width = 80;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.SellQtyPos; 
+                oCol.Tag = (int)IBDataPos.ORDER_SELL_QTY; 
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Cash On Hand");
                 oCol.Width = 72;
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.IBCashonHand; 
+                oCol.Tag = (int)IBDataPos.CASH_ON_HAND; 
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Buying Power Multiplier");
                 oCol.Width = 75;
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.BuyingPowerMultiplier; 
+                oCol.Tag = (int)IBDataPos.BUYING_POWER_FACTOR; 
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Pattern Day Trader Threshold");
                 oCol.Width = 100;
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.PdtThreshold;
+                oCol.Tag = (int)IBDataPos.BUYING_POWER_THRESHOLD;
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Buy Long Factor");
                 oCol.Width = 71;
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.BuyLongFactor;
+                oCol.Tag = (int)IBDataPos.BUY_LONG_MULTIPLIER;
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Sell Short Factor");
                 oCol.Width = 71;
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.SellShortFactor;
+                oCol.Tag = (int)IBDataPos.SELL_SHORT_MULTIPLIER;
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Reserved Buying Power");
                 oCol.Width = 75;
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.ReserveCash;
+                oCol.Tag = (int)IBDataPos.RESERVED_BUYING_POWER;
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Used Buying Power");
                 oCol.Width = 70;
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.UsedCash;
+                oCol.Tag = (int)IBDataPos.USED_BUYING_POWER;
                 this.PRI_oGdIB.Columns.Add(oCol);
 
                 oCol = new ColumnEx("Available Buying Power");
                 oCol.Width = 75;
                 oCol.HorizontalAlignment = Xceed.Grid.HorizontalAlignment.Right;
                 oCol.DataComparer = new CompareDecimal();
-                oCol.Tag = (int)Global.IBStorePos.AvailableCash;
+                oCol.Tag = (int)IBDataPos.AVAILABLE_BUYING_POWER;
                 this.PRI_oGdIB.Columns.Add(oCol);
             }
             catch (System.Exception exception)

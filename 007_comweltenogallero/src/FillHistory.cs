@@ -739,7 +739,7 @@ namespace com.welteno.gallero
 				}
 
 				InitiateFilter();
-				ApplyAccountFilter(oAccKeys);
+				ApplyAccountFilter(oAccKeys, null);
 			}
 			catch (Exception e)
 			{
