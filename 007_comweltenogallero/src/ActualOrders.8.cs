@@ -545,7 +545,7 @@ namespace com.welteno.gallero
 
                 switch (oMsg.iMessage)
                 {
-                    case MessageType.DATA_RECEIVED:                        
+                    case NotifyMsg.ORDER:                        
 
                         // manage working orders //
                         if (AppMain.PUB_oOrderStore.QualifyWO(sOrderId, PRI_oFilterWO, PRI_oFilterKw))
@@ -862,7 +862,7 @@ namespace com.welteno.gallero
                 this.PRI_oMnuSep25.Visible = bVisible;                
                 // Branch managers never see the manual cancel items shown here; for them those
                 // items keep whatever visibility they already had.
-                if(AppMain.PUB_oLoginDetails.sUserType != ((int) UserRights.BRANCH_MANAGER).ToString())
+                if(AppMain.PUB_oLoginDetails.sUserType != ((int) LoginDetails.UserType.SALES_REP).ToString())
                 {
                     PRI_oMnuManCancel2.Visible = bVisible;
                 }                
@@ -882,7 +882,7 @@ namespace com.welteno.gallero
                 this.PRI_oMnuSep5.Visible = bVisible;
                 this.PRI_oMnuCancelOrder.Visible = bVisible;
                 this.PRI_oMnuModifyExtra.Visible = bVisible;
-                if (AppMain.PUB_oLoginDetails.sUserType != ((int)UserRights.BRANCH_MANAGER).ToString())
+                if (AppMain.PUB_oLoginDetails.sUserType != ((int)LoginDetails.UserType.SALES_REP).ToString())
                 {
                     PRI_oMnuManualCancel.Visible = bVisible;
                 }                

@@ -334,14 +334,14 @@ namespace com.welteno.gallero
                 oCompVal.PUB_oValue1 = sAccKey;
                 oCompVal.PUB_oValue2 = sAccKey;
                 oFilte.Add(oCompVal);
-                oFilte.setPosition((int)OrderStorePosition.Account);
+                oFilte.setPosition(OrderDataPositions.ACCOUNT_KEY);
                 PRI_oFilterWO.Add(oFilte);
                 oFilte = new StringFilter();
                 oCompVal = new CompareValues();
                 oCompVal.PUB_oValue1 = sAccKey;
                 oCompVal.PUB_oValue2 = sAccKey;
                 oFilte.Add(oCompVal);
-                oFilte.setPosition((int)OrderStorePosition.Account);
+                oFilte.setPosition(OrderDataPositions.ACCOUNT_KEY);
                 PRI_oFilterCO.Add(oFilte);
                 // A token filter on the user-message column is added only when a token is passed.
                 if (sToken != null)
@@ -351,14 +351,14 @@ namespace com.welteno.gallero
                     oCompVal.PUB_oValue1 = sToken;
                     oCompVal.PUB_oValue2 = sToken;
                     oFilte.Add(oCompVal);
-                    oFilte.setPosition((int)OrderStorePosition.UserMsg);
+                    oFilte.setPosition(OrderDataPositions.USER_MSG);
                     PRI_oFilterWO.Add(oFilte);
                     oFilte = new StringFilter();
                     oCompVal = new CompareValues();
                     oCompVal.PUB_oValue1 = sToken;
                     oCompVal.PUB_oValue2 = sToken;
                     oFilte.Add(oCompVal);
-                    oFilte.setPosition((int)OrderStorePosition.UserMsg);
+                    oFilte.setPosition(OrderDataPositions.USER_MSG);
                     PRI_oFilterCO.Add(oFilte);
                 }
             }
@@ -542,8 +542,8 @@ namespace com.welteno.gallero
 				}
                 else
 				{
-					FixKwFilter((int)OrderStorePosition.Account, PRI_oFilterWO, ref PRI_oFilterKw);
-					FixKwFilter((int)OrderStorePosition.Account, PRI_oFilterCO, ref PRI_oFilterKw);
+					FixKwFilter(OrderDataPositions.ACCOUNT_KEY, PRI_oFilterWO, ref PRI_oFilterKw);
+					FixKwFilter(OrderDataPositions.ACCOUNT_KEY, PRI_oFilterCO, ref PRI_oFilterKw);
 				}
 				ClearStatusFilters();
 				SetWindowParams(oSvData);

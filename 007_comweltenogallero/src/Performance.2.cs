@@ -513,7 +513,7 @@ namespace com.welteno.gallero
                         DataRow value = oSymRow.DetailGrids[0].DataRows.AddNew();
                         PRI_oTagListFill.Add(text, value);
                         ApplyEventsDetail(value, bFill: true);
-                        PopulateRowFill(symPRF.sPosKey, symPRF.oFills[j], value, bFill: true);
+                        PopulateRowFill(symPRF.sPosKey, symPRF.oFills[j], value, bNew: true);
                         value.EndEdit();
                         // The row is tagged with its parent SymPRF, not the fill itself, so
                         // GetAccPRF can resolve the owning account from any fill row.

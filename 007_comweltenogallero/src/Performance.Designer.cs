@@ -829,7 +829,7 @@ namespace com.welteno.gallero
                 if (PRI_oGdIB.CurrentRow.Tag == null)
                     return false;
 
-                auto.SetCashIB oCash = new auto.SetCashIB(PRI_oGdIB.CurrentRow.Tag as String);
+                SetCashIB oCash = new SetCashIB(PRI_oGdIB.CurrentRow.Tag as String);
                 oCash.Owner = this;
                 oCash.Show();
                 return true;
@@ -873,7 +873,7 @@ namespace com.welteno.gallero
                                             MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.OK)
                         return false;
                 }
-                auto.SilentRRStub.ToggleIBLimits(oRow);
+                SilentRRStub.ToggleIBLimits(oRow);
                 return true;
             }
             catch (Exception ex)

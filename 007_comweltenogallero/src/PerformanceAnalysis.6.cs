@@ -91,7 +91,7 @@ namespace com.welteno.gallero
                             return;
                         }
 
-                        if (fPos == FillAttributes.pdFillQty)
+                        if (fPos == FillDataPositions.FILL_SIZE)
                         {
                             var oParams = oFilter1.getCompareParams();
                             // An empty parameter list is treated like the default quantity filter
@@ -148,7 +148,7 @@ namespace com.welteno.gallero
         /// <summary>
         /// Same test as CheckFilter, but it updates only PRI_oBnFilter and ignores hide-flat and
         /// the selected tab. Fill quantity is matched by the literal 12 here, not by
-        /// FillAttributes.pdFillQty.
+        /// FillDataPositions.FILL_SIZE.
         /// </summary>
         void CheckFilterInd(ArrayList oFilter, FilterTypes oType)
         {
@@ -917,10 +917,10 @@ namespace com.welteno.gallero
             {
                 switch (iPosition)
                 {
-                    case FillAttributes.pdFillPrice:
-                    case FillAttributes.pdTicks:
-                    case FillAttributes.pdCashValue:
-                    case FillAttributes.pdFillCash:
+                    case FillDataPositions.FILL_PRICE:
+                    case FillDataPositions.ASK_PRICE:
+                    case FillDataPositions.BID_PRICE:
+                    case FillDataPositions.TRADE_PRICE:
                         return true;
                     default:
                         return false;
@@ -936,7 +936,7 @@ namespace com.welteno.gallero
         {
             try
             {
-                if (iPosition == FillAttributes.pdFillQty)
+                if (iPosition == FillDataPositions.FILL_SIZE)
                     return true;
                 return false;
             }

@@ -485,8 +485,8 @@ namespace com.welteno.gallero {
                     RemoveAccFilter(PRI_oFilterFill, FilterTypes.Fills);
                     ClearTreeFilters();
                 } else {
-                    ActualOrders.FixKwFilter((Int32)rCommanderPositionStore.PositionFields.ACCOUNT_ID, PRI_oFilterPos, ref PRI_oFilterKw);
-                    ActualOrders.FixKwFilter((Int32)SolaceEngine.FILLFIELDS.ACCOUNT_ID, PRI_oFilterFill, ref PRI_oFilterKw);
+                    ActualOrders.FixKwFilter(PositionRecord.IConstants.ACCOUNT_ID, PRI_oFilterPos, ref PRI_oFilterKw);
+                    ActualOrders.FixKwFilter(FillDataPositions.ACCOUNT_KEY, PRI_oFilterFill, ref PRI_oFilterKw);
                 }
 
                 SetWindowParams(oSvData);
@@ -546,7 +546,7 @@ namespace com.welteno.gallero {
         protected void FrmLoad(Object oSender, EventArgs oArgs) {
             try {
                 CommonInit();
-                if ((AppMain.PUB_oLoginDetails.sUserType == ((Int32)rLoginSystem.ConnectivityType.Client).ToString()))
+                if ((AppMain.PUB_oLoginDetails.sUserType == ((Int32)LoginDetails.UserType.TRADER).ToString()))
                 {
                     PRI_oMnuIBDash.Text = "Trader Dashboard";
                     PRI_oMnuIBDash2.Text = "Trader Dashboard";
@@ -620,7 +620,7 @@ namespace com.welteno.gallero {
                 oCompVal.PUB_oValue1 = sAccKey;
                 oCompVal.PUB_oValue2 = sAccKey;
                 oAccFilterPos.Add(oCompVal);
-                oAccFilterPos.setPosition((int)rCommanderPositionStore.PositionFields.ACCOUNT_ID);
+                oAccFilterPos.setPosition(PositionRecord.IConstants.ACCOUNT_ID);
                 PRI_oFilterPos.Add(oAccFilterPos);
 
                 StringFilter oAccFilterFill = new StringFilter();
@@ -629,7 +629,7 @@ namespace com.welteno.gallero {
                 oCompVal2.PUB_oValue1 = sAccKey;
                 oCompVal2.PUB_oValue2 = sAccKey;
                 oAccFilterFill.Add(oCompVal2);
-                oAccFilterFill.setPosition((int)SolaceEngine.FILLFIELDS.ACCOUNT_ID);
+                oAccFilterFill.setPosition(FillDataPositions.ACCOUNT_KEY);
                 PRI_oFilterFill.Add(oAccFilterFill);
             } catch(Exception ex){
                 AppMain.PUB_oCommonFuns.addToLog(ex);
