@@ -132,7 +132,7 @@ namespace com.welteno.gallero
                                 // The return value of the lookup is not checked, so every row tag
                                 // is expected to be a key present in the account store.
                                 AppMain.PUB_oAccountStore.Contains(sAccKey, out oAcc);
-                                this.ProcessPcLoss(oRow, sAccKey, oAcc, oAcc.Get((int)AccountField.FCMAccountBalanceAlertLevel), oAcc.Get((int)AccountField.PL));
+                                this.ProcessPcLoss(oRow, sAccKey, oAcc, oAcc.Get((int)AccountField.PnL), oAcc.Get((int)AccountField.MaxLoss));
                                 // The chosen algorithm is stored on every pass of the loop. After
                                 // the loop it holds the same value, but only if the grid had at
                                 // least one row; an empty grid leaves the previous value in place.
@@ -149,7 +149,7 @@ namespace com.welteno.gallero
                                 AccountRecord oAcc;
                                 string sAccKey = oRow.Tag as string;
                                 AppMain.PUB_oAccountStore.Contains(sAccKey, out oAcc);
-                                this.ProcessAccBal(oRow, sAccKey, oAcc, oAcc.Get((int)AccountField.FCMAccountBalance));
+                                this.ProcessAccBal(oRow, sAccKey, oAcc, oAcc.Get((int)AccountField.AccountBalance));
                                 this.PRI_oRiskAlgorithm = RiskAlgorithmNew.AccountBalance;
                             }
                             break;

@@ -24,7 +24,7 @@ namespace com.welteno.gallero
 				string sColValue;
 				string sColHeaderText;
 				{
-					string sToken = oPos.Get(PositionRecord.IConstants.SYMBOL);
+					string sToken = oPos.Get((int)PositionRecord.IConstants.SYMBOL);
 					int iDetailCol;
 					Cell oDetailCell;
 
@@ -147,7 +147,7 @@ namespace com.welteno.gallero
 				{
 					if (sFieldName == "Net P&L")
 					{
-						sValue = GetNetPNL(oPos.Get(60), oPos.Get(61));
+						sValue = GetNetPNL(oPos.Get((int)PositionRecord.IConstants.TOTAL_PNL), oPos.Get((int)PositionRecord.IConstants.TOTAL_COMMISSION));
 					}
 				}
 				else
@@ -159,9 +159,9 @@ namespace com.welteno.gallero
 					{
 						switch (iPosition)
 						{
-							case PositionRecord.IConstants.NETQTY:
-							case PositionRecord.IConstants.BUY_FILL_QTY:
-							case PositionRecord.IConstants.SELL_FILL_QTY:
+							case (int)PositionRecord.IConstants.NETQTY:
+							case (int)PositionRecord.IConstants.BUY_ORDER_QTY:
+							case (int)PositionRecord.IConstants.BUY_FILL_QTY:
 								sValue = MarketDataStore.GetDisplayVolume(sToken, sColValue, false);
 								break;
 							default:
@@ -552,7 +552,7 @@ namespace com.welteno.gallero
 				}
 				else
 				{
-					string sAccKey = oPos.Get(PositionRecord.IConstants.ACCOUNT_ID);
+					string sAccKey = oPos.Get((int)PositionRecord.IConstants.ACCOUNT_ID);
 
 					if (!PRI_oTagList.TryGetValue(sAccKey, out oRow))
 					{
@@ -584,7 +584,7 @@ namespace com.welteno.gallero
 
                 if (!PRI_oTagListPos.TryGetValue(sPosKey, out oRow))
                 {
-                    string sAccKey = oPos.Get(PositionRecord.IConstants.ACCOUNT_ID);
+                    string sAccKey = oPos.Get((int)PositionRecord.IConstants.ACCOUNT_ID);
                     if (!PRI_oTagList.TryGetValue(sAccKey, out oRow))
                     {
                         return;
@@ -611,10 +611,10 @@ namespace com.welteno.gallero
             try
             {
                 DataRow oPosRow;
-                string asToken = oPos.Get(PositionRecord.IConstants.SYMBOL);
+                string asToken = oPos.Get((int)PositionRecord.IConstants.SYMBOL);
                 if (!string.IsNullOrEmpty(asToken) &&
                      !AppMain.PUB_oMarketStore.Contains(asToken))
-                     AppMain.PUB_oLoginSymbHandler.RqCheckAndGetSymbolDetails(asToken, oPos.Get(PositionRecord.IConstants.EXCHANGE), oPos.Get(PositionRecord.IConstants.TICKER_SYMBOL), null);
+                     AppMain.PUB_oLoginSymbHandler.RqCheckAndGetSymbolDetails(asToken, oPos.Get((int)PositionRecord.IConstants.TICKER_SYMBOL), oPos.Get((int)PositionRecord.IConstants.EXCHANGE), null);
 
                 // The account row must already have a detail grid; the first one holds the
                 // position rows.
@@ -645,7 +645,7 @@ namespace com.welteno.gallero
 			{
 				PositionRecord oPos;
 				AppMain.PUB_oPositionStore.Contains(sPosKey, out oPos);
-                var sNetQty = oPos.Get(PositionRecord.IConstants.NETQTY);
+                var sNetQty = oPos.Get((int)PositionRecord.IConstants.NETQTY);
 				DataRow oPosRow;
 
                 // Flat positions, with net quantity empty or "0", are neither added nor refreshed.
@@ -939,12 +939,12 @@ namespace com.welteno.gallero
 					{
 						if (PRI_oGrid.SelectedRows.Count > 0)
 						{
-							return MainFrame.getAccountField(PRI_oGrid.SelectedRows[0].Tag as string, AccountField.AccountIb);
+							return MainFrame.getAccountField(PRI_oGrid.SelectedRows[0].Tag as string, (int)AccountField.AccountIb);
 						}
 					}
 					else
 					{
-						return MainFrame.getAccountField(sAccKey, AccountField.AccountIb);
+						return MainFrame.getAccountField(sAccKey, (int)AccountField.AccountIb);
 					}
 				}
 				else
@@ -1005,13 +1005,13 @@ namespace com.welteno.gallero
 					}
 
 
-					string sIBId = MainFrame.getAccountField(sAccKey, AccountField.AccountIb);
+					string sIBId = MainFrame.getAccountField(sAccKey, (int)AccountField.AccountIb);
 					string[] nAccounts = AppMain.PUB_oAccountStore.GetAccountsIB(sIBId);
 					oAccountList = new KeyedCollectionEx<string, KV>(delegate (KV oKV) { return oKV.K; });
 
 					for (int i = 0; i < nAccounts.Length; i++)
 					{
-						oAccountList.Add(new KV(nAccounts[i], MainFrame.getAccountField(nAccounts[i], AccountField.AccountId)));
+						oAccountList.Add(new KV(nAccounts[i], MainFrame.getAccountField(nAccounts[i], (int)AccountField.AccountId)));
 					}
 
 					return oAccountList;
@@ -1071,13 +1071,13 @@ namespace com.welteno.gallero
 					}
 
 
-					string sIBId = MainFrame.getAccountField(sAccKey, AccountField.AccountIb);
+					string sIBId = MainFrame.getAccountField(sAccKey, (int)AccountField.AccountIb);
 					string[] nAccounts = AppMain.PUB_oAccountStore.GetAccountsIB(sIBId);
 					oAccountList = new SortedList<string, string>();
 
 					for (int i = 0; i < nAccounts.Length; i++)
 					{
-						oAccountList.Add(nAccounts[i], MainFrame.getAccountField(nAccounts[i], AccountField.AccountId));
+						oAccountList.Add(nAccounts[i], MainFrame.getAccountField(nAccounts[i], (int)AccountField.AccountId));
 					}
 
 					return oAccountList;
@@ -1162,7 +1162,7 @@ namespace com.welteno.gallero
 				}
 
 				// Button2 is the default, so pressing Enter cancels instead of pulling orders.
-				if (AppMain.pMessage("PULL all working orders for account: " + MainFrame.getAccountField(sAccKey, AccountField.AccountId) + "? "
+				if (AppMain.pMessage("PULL all working orders for account: " + MainFrame.getAccountField(sAccKey, (int)AccountField.AccountId) + "? "
 					, MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.OK)
 				{
 					CommonRRStub.PullAllOrders(sAccKey, GetWindowName());
@@ -1224,7 +1224,7 @@ namespace com.welteno.gallero
 					return;
 				}
 
-				if (AppMain.pMessage("PULL all working orders and EXIT all positions for account: " + MainFrame.getAccountField(sAccKey, AccountField.AccountId) + "? "
+				if (AppMain.pMessage("PULL all working orders and EXIT all positions for account: " + MainFrame.getAccountField(sAccKey, (int)AccountField.AccountId) + "? "
 					, MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.OK)
 				{
 					CommonRRStub.PullAllOrdersAndExitAllPosition(sAccKey, GetWindowName());
@@ -1279,7 +1279,7 @@ namespace com.welteno.gallero
 					// i is not skipped.
 					for (int i = 0; i < PRI_oFilter.Count; i++)
 					{
-						if (((BaseFilter)PRI_oFilter[i]).getPosition() == AccountField.AccountId)
+						if (((BaseFilter)PRI_oFilter[i]).getPosition() == (int)AccountField.AccountId)
 						{
 							PRI_oFilter.RemoveAt(i);
 							i--;
