@@ -28,7 +28,7 @@ namespace com.welteno.gallero
                 for (int iCount = 0; iCount < PRI_oGrid.DataRows.Count; iCount++)
                 {
                     oRow = PRI_oGrid.DataRows[iCount];
-                    if ((oRow.Cells[(int)FillHistoryCols.SYMBOL].Tag as string) == sToken)
+                    if ((oRow.Cells[1].Tag as string) == sToken)
                     {
                         UpdatePrice(oRow.Cells["Fill Price"], sToken);
                         UpdatePrice(oRow.Cells["Limit Price"], sToken);
