@@ -696,14 +696,14 @@ namespace com.welteno.gallero
 					return;
 				switch ((int)oMsg.iMessage)
 				{
-					case (int)RRT_SummaryRspItems.POSITION_NOTIFY: // position update
-					case (int)RRT_SummaryRspItems.ORDER_TYPE_ACCOUNT_SUMMARY:
+					case NotifyMsg.POSITIONPRF: // position update
+					case NotifyMsg.ACCOUNTPRF:
 						// Account data is processed only when UpdateActiveInactive returns true
 						// for the key.
 						if (UpdateActiveInactive(sKey))
 							ProcessAccountData(sKey, false);
 						break;
-					case (int)RRT_SummaryRspItems.TRADE:
+					case NotifyMsg.FILLPRF:
 						this.HandleTrade(oMsg.oRec as TradeRecord);
 						break;
 				}
@@ -842,7 +842,7 @@ namespace com.welteno.gallero
 				}
 
 				PRI_sIBKey = sKey;
-				PRI_sIBID = MainFrame.getIBField(PRI_sIBKey, (int)IBCols.IBID);
+				PRI_sIBID = MainFrame.getIBField(PRI_sIBKey, IBDataPos.IBID);
 
 				// A default title is cleared so SetWindowText rebuilds it for the new IB; a
 				// user-set title is kept.
