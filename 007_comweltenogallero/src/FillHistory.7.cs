@@ -173,7 +173,7 @@ namespace com.welteno.gallero
                 // Request symbol details if not yet known
                 if (!string.IsNullOrEmpty(sToken) && !AppMain.PUB_oMarketStore.Contains(sToken))
                 {
-                    RqCheckAndGetSymbolDetails(sToken, oTrade.Get(FillDataPositions.SYMBOL), oTrade.Get(FillDataPositions.EXCHANGE), null);
+                    RqCheckAndGetSymbolDetails(sToken, oTrade.Get(FillDataPositions.EXCHANGE), oTrade.Get(FillDataPositions.SYMBOL), null);
                 }
 
                 string sFieldName;

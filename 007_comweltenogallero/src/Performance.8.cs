@@ -614,7 +614,7 @@ namespace com.welteno.gallero
                 string asToken = oPos.Get((int)PositionRecord.IConstants.SYMBOL);
                 if (!string.IsNullOrEmpty(asToken) &&
                      !AppMain.PUB_oMarketStore.Contains(asToken))
-                     AppMain.PUB_oLoginSymbHandler.RqCheckAndGetSymbolDetails(asToken, oPos.Get((int)PositionRecord.IConstants.TICKER_SYMBOL), oPos.Get((int)PositionRecord.IConstants.EXCHANGE), null);
+                     AppMain.PUB_oLoginSymbHandler.RqCheckAndGetSymbolDetails(asToken, oPos.Get((int)PositionRecord.IConstants.EXCHANGE), oPos.Get((int)PositionRecord.IConstants.TICKER_SYMBOL), null);
 
                 // The account row must already have a detail grid; the first one holds the
                 // position rows.
