@@ -1083,7 +1083,7 @@ namespace com.welteno.gallero
                 // be dropped together.
                 AppMain.PUB_oOmneConn.SubscribeToBrdU(new int[] { (int)Field.TS_SYMBOL, (int)Field.TS_EXCH, 54405},
                                                      new string[] { PRI_sSymbol, PRI_sExchange, sPriceAPI },
-                                                     (int)Field.TS_TR_ID, PRI_oMBOHandler, Operation.GET_POSITION_IN_QUEUE_INFO, sPriceAPI, out oWatch);
+                                                     (int)Field.TS_TR_ID, PRI_oMBOHandler, ClientRequests.GET_MBO, sPriceAPI, out oWatch);
                 oMBOPrice.oWatch1 = oWatch;
 
                 AppMain.PUB_oOmneConn.SubscribeToBrdU(new int[] { (int)Field.TS_SYMBOL, (int)Field.TS_EXCH, 54906, (int)Field.TS_TR_ID },
@@ -1127,7 +1127,7 @@ namespace com.welteno.gallero
                 
                 //show_brackets
                 oInfo = new OmneRequestInfo();
-                oInfo.PUB_sRequestName = Operation.SHOW_BRACKETS;                
+                oInfo.PUB_sRequestName = ClientRequests.GET_BRACKET;                
                 oParam = new OmneRequestParams();
                 oParam.PUB_iMnmIdKey = (int)Field.USER_MSG;
                 oParam.PUB_sValue = AppMain.PUB_oLoginDetails.sFCMID;
@@ -1145,7 +1145,7 @@ namespace com.welteno.gallero
                 AppMain.PUB_oOmneConn.putINTRequest(oInfo, this, null, out PRI_oRq1);
 
                 //show_bracket_stops
-                oInfo.PUB_sRequestName = Operation.SHOW_BRACKET_STOPS;
+                oInfo.PUB_sRequestName = ClientRequests.GET_BRKT_STP;
                 AppMain.PUB_oOmneConn.putINTRequest(oInfo, this, null, out PRI_oRq2);
                 
                 // Two watches are needed, one keyed by original sender and one by original

@@ -155,12 +155,12 @@ namespace com.welteno.gallero
                                 {
                                     // Aggressor side "B" credits the whole trade count as buy
                                     // volume; any other side, or no side, credits zero.
-                                    HandleMPRealtime(PRI_oToday, oMnm.OMgetDataString((int)Constants.EXCHANGE, 0),
+                                    HandleMPRealtime(PRI_oToday, oMnm.OMgetDataString(50100, 0),
                                         dPrice, iCnt, sAgg == "B" ? iCnt : 0, false, true, 0);
                                 }
                                 else
                                 {
-                                    HandleMPRealtime(PRI_oToday, oMnm.OMgetDataString((int)Constants.EXCHANGE, 0),
+                                    HandleMPRealtime(PRI_oToday, oMnm.OMgetDataString(50100, 0),
                                         dPrice, iCnt, 0, false, true, 0);
                                 }
                             }
@@ -585,17 +585,17 @@ namespace com.welteno.gallero
 
 				if(oMnm.OMgetFieldCount(22)>0)
 				{
-					oRec.Set(MarketRecord.CLOSE_PRICE, oMnm.OMgetDataString(22, 0));
+					oRec.Set(MarketDataPositions.CLOSE_PRICE, oMnm.OMgetDataString(22, 0));
 				}
 
 				if(oMnm.OMgetFieldCount(25)>0)
 				{
-					oRec.Set(MarketRecord.OPEN, oMnm.OMgetDataString(25, 0));
+					oRec.Set(MarketDataPositions.OPEN_PRICE, oMnm.OMgetDataString(25, 0));
 				}
 
 				if(oMnm.OMgetFieldCount((int)Constants.LAST_TRADE)>0)
 				{
-					oRec.Set(MarketRecord.LAST_TRADE, oMnm.OMgetDataString((int)Constants.LAST_TRADE, 0));
+					oRec.Set(MarketDataPositions.LAST_TRADE_PRICE, oMnm.OMgetDataString((int)Constants.LAST_TRADE, 0));
 				}
 
 				// The record is written back even when nothing in it changed.
