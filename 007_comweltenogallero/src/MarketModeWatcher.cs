@@ -81,24 +81,24 @@ namespace com.welteno.gallero
 
 				if(mktRecord == null)
 				{
-					sSymbol = oMnm.OMgetDataString(OMNM.BDS_SYMBOL, 0);
-					sExchange = oMnm.OMgetDataString(OMNM.BDS_EXCHANGE_CODE, 0);
-					sToken = AppMain.generateToken(sSymbol,sExchange);
+					sSymbol = oMnm.OMgetDataString(MnmIds.MNM_SYMBOL, 0);
+					sExchange = oMnm.OMgetDataString(MnmIds.MNM_EXCHANGE, 0);
+					sToken = AppMain.generateToken(sExchange,sSymbol);
 					if(!AppMain.PUB_oMarketStore.Contains(sToken, out mktRecord))
 					{
 						mktRecord = new MarketRecord();
-						mktRecord.Set((int)FieldKeyDependenciesIndex.RECORD_INDEX, sToken);						
+						mktRecord.Set((int)MarketRecord.fld.TOKEN, sToken);						
 						MarketDataStore.AddSuggestion(sExchange + AppMain.PUB_oGlobalOptions.SymbolSeparator.ToString() + sSymbol);
 						AppMain.PUB_oMarketStore.Add(sToken, mktRecord);
 					}
 				}
 				else
-					sToken = mktRecord.Get((int)FieldKeyDependenciesIndex.RECORD_INDEX);
+					sToken = mktRecord.Get((int)MarketRecord.fld.TOKEN);
 
 				// The session field is set only when the message carries it, otherwise the record
 				// keeps its previous value.
-				if(oMnm.OMgetFieldCount(OMNM.BDS_TRADING_SESSION) > 0)
-					mktRecord.Set((int)MarketField.MKF_TRADING_SESSION, oMnm.OMgetDataString(OMNM.BDS_TRADING_SESSION, 0));
+				if(oMnm.OMgetFieldCount(MnmIds.MNM_MARKET_MODE) > 0)
+					mktRecord.Set((int)MarketField.MKF_TRADING_SESSION, oMnm.OMgetDataString(MnmIds.MNM_MARKET_MODE, 0));
 				
 				
 				AppMain.PUB_oMarketStore.Add(sToken, mktRecord, iMask);
