@@ -268,7 +268,7 @@ namespace com.welteno.gallero
             Process oProcess = GetProcessById(int.Parse(AppMain.PUB_sPId));
             if (oProcess == null) {
               OmneConnDetails.LogIfEnabled("Host not found, exiting...");
-              MainFrame.ApplicationExitNoOSE();
+              MainFrame.ApplicationExitNoOSE(false);
               return;
             }
             oProcess.Exited += Host_Exited;
@@ -311,7 +311,7 @@ namespace com.welteno.gallero
 
     private static void Host_Exited(object oSender, EventArgs oArgs) {
       OmneConnDetails.LogIfEnabled("Host exited, exiting client");
-      MainFrame.ApplicationExitNoOSE();
+      MainFrame.ApplicationExitNoOSE(false);
     }
 
     // Notification
@@ -371,7 +371,7 @@ namespace com.welteno.gallero
 
             case RQ_DESTROY_DEV:
               OmneConnDetails.LogIfEnabled("received host destroyed msg " + sPid + ", exiting client");
-              MainFrame.ApplicationExitNoOSE();
+              MainFrame.ApplicationExitNoOSE(false);
               break;
 
             case RQ_ADD_SYMBOL:
@@ -386,7 +386,7 @@ namespace com.welteno.gallero
 
             case RQ_CLOSE_APP:
               OmneConnDetails.LogIfEnabled("received close_app from host " + sPid + ", exiting");
-              MainFrame.ApplicationExitNoOSE();
+              MainFrame.ApplicationExitNoOSE(false);
               break;
           }
         }
@@ -540,7 +540,7 @@ namespace com.welteno.gallero
           PRI_iFails++;
           if (PRI_iFails > 5) {
             OmneConnDetails.LogIfEnabled("5 fails, exiting...");
-            MainFrame.ApplicationExitNoOSE();
+            MainFrame.ApplicationExitNoOSE(false);
           }
         }
       }
@@ -636,11 +636,11 @@ namespace com.welteno.gallero
       try {
         if (oMnm.OMgetFieldCount(MNM_transaction_id) > 0) {
           if (PRI_oInstance == null) return;
-          User32Local.SendMessage(PRI_oInstance.Handle, User32Local.WM_USER + 25, (IntPtr)GCHandle.Alloc(sDv), (IntPtr)GCHandle.Alloc(oMnm));
+          User32Local.SendMessage(PRI_oInstance.Handle, (int)WindowMessage.WM_USER + 25, (IntPtr)GCHandle.Alloc(sDv), (IntPtr)GCHandle.Alloc(oMnm));
         }
         else {
           if (PRI_oInstance == null) return;
-          User32Local.SendMessage(PRI_oInstance.Handle, User32Local.WM_USER + 2, (IntPtr)GCHandle.Alloc(sDv), (IntPtr)GCHandle.Alloc(oMnm));
+          User32Local.SendMessage(PRI_oInstance.Handle, (int)WindowMessage.WM_USER + 2, (IntPtr)GCHandle.Alloc(sDv), (IntPtr)GCHandle.Alloc(oMnm));
         }
       }
       catch (Exception ae) {
@@ -651,7 +651,7 @@ namespace com.welteno.gallero
     protected override void WndProc(ref Message oMsg) {
       try {
         switch (oMsg.Msg) {
-          case (User32Local.WM_USER + 2):
+          case ((int)WindowMessage.WM_USER + 2):
             GCHandle oHandle = (GCHandle)oMsg.LParam;
             OMNM oMnm = (OMNM) oHandle.Target;
             oHandle.Free();
@@ -660,7 +660,7 @@ namespace com.welteno.gallero
             oHandle.Free();
             HandleData(sDv, oMnm);
             break;
-          case (User32Local.WM_USER + 25):
+          case ((int)WindowMessage.WM_USER + 25):
             oHandle = (GCHandle)oMsg.LParam;
             oMnm = (OMNM)oHandle.Target;
             oHandle.Free();
@@ -1611,7 +1611,7 @@ namespace com.welteno.gallero
             oMDS.sExchange = oHostTokens[i].sExchange;
             oMDS.sToken = oHostTokens[i].sToken;
             PRI_oSymbols.Add(oMDS);
-            PRI_oSymbolFinder.FindSymbol(oMDS.sSymbol, oMDS.sExchange, oMDS.sToken, true);
+            PRI_oSymbolFinder.FindSymbol(oMDS.sSymbol, oMDS.sExchange, oMDS.sToken, true, false);
           }
         }
       }
@@ -1745,7 +1745,7 @@ namespace com.welteno.gallero
 
     private static void FindSymbol(string sSymbol, string sExchange) {
       try {
-        PRI_oSymbolFinder.FindSymbol(sSymbol, sExchange, AppMain.generateToken(sExchange, sSymbol), true);
+        PRI_oSymbolFinder.FindSymbol(sSymbol, sExchange, AppMain.generateToken(sExchange, sSymbol), true, false);
       }
       catch (Exception ae) {
         AppMain.PUB_oCommonFuns.addToLog(ae);
@@ -1788,7 +1788,7 @@ namespace com.welteno.gallero
                 WriteData(oMDWrap, oVs);
                 if (bLkd) oMx.ReleaseMutex();
                 PRI_oWriter = null;
-                MainFrame.ApplicationExitNoOSE();
+                MainFrame.ApplicationExitNoOSE(false);
                 return;
               }
             }

@@ -855,8 +855,8 @@ namespace com.welteno.gallero
                             sExchange,
                             oCurrBarType.oValue.ToString(),
                             // convert to GMT
-                            this.GetSSMInGMT(PRI_iSecondsFrom).ToString(),
-                            this.GetSSMInGMT(PRI_iSecondsTo).ToString(),
+                            GetSSMInGMT(PRI_iSecondsFrom).ToString(),
+                            GetSSMInGMT(PRI_iSecondsTo).ToString(),
                             null },
                        this.PRI_oHisWatcher, null, out oWatch) == 1)
                     {
@@ -878,19 +878,19 @@ namespace com.welteno.gallero
                 {
                     if (!this.PRI_bSecond)
                     {
-                        this.PRI_sTimeFormat = "hh:mmtt";
-                        this.PRI_sDateFormat = "ddd dd MMM yyyy hh:mmtt";
+                        PRI_sTimeFormat = "hh:mmtt";
+                        PRI_sDateFormat = "ddd dd MMM yyyy hh:mmtt";
                     }
                     else
                     {
-                        this.PRI_sTimeFormat = "hh:mm:sstt";
-                        this.PRI_sDateFormat = "ddd dd MMM yyyy hh:mm:sstt";
+                        PRI_sTimeFormat = "hh:mm:sstt";
+                        PRI_sDateFormat = "ddd dd MMM yyyy hh:mm:sstt";
                     }
                 }
                 else
                 {
-                    this.PRI_sTimeFormat = "hh:mm:sstt";
-                    this.PRI_sDateFormat = "ddd dd MMM yyyy hh:mm:sstt";
+                    PRI_sTimeFormat = "hh:mm:sstt";
+                    PRI_sDateFormat = "ddd dd MMM yyyy hh:mm:sstt";
                 }
 
                 // The symbol use count is raised before the entitlement check, so it is counted

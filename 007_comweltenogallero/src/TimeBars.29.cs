@@ -646,7 +646,7 @@ namespace com.welteno.gallero
                     // and drawn again, so no fill shows up twice.
                     for (int i = 0; i < this.PRI_oFills.Count; i++)
                     {
-                        this.doRemoveFill(this.PRI_oFills.Keys[i], this.PRI_oChart);
+                        doRemoveFill(this.PRI_oFills.Keys[i], this.PRI_oChart);
                     }
                     this.FilterAndPopulateFills();
                 }
@@ -696,7 +696,7 @@ namespace com.welteno.gallero
                 {
                     for (int i = 0; i < this.PRI_oFills.Count; i++)
                     {
-                        this.doRemoveFill(this.PRI_oFills.Keys[i], this.PRI_oChart);
+                        doRemoveFill(this.PRI_oFills.Keys[i], this.PRI_oChart);
                     }
                     this.FilterAndPopulateFills();
                 }
@@ -734,7 +734,7 @@ namespace com.welteno.gallero
                 {
                     for (int i = 0; i < this.PRI_oFills.Count; i++)
                     {
-                        this.doRemoveFill(this.PRI_oFills.Keys[i], this.PRI_oChart);
+                        doRemoveFill(this.PRI_oFills.Keys[i], this.PRI_oChart);
                     }
                 }
                 else
@@ -799,10 +799,10 @@ namespace com.welteno.gallero
         {
             try
             {
-                this.PUB_oColor.Color = this.PRI_oAskColor;
-                if (this.PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                PUB_oColor.Color = this.PRI_oAskColor;
+                if (PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    this.PRI_oAskColor = this.PUB_oColor.Color;
+                    this.PRI_oAskColor = PUB_oColor.Color;
                     this.PRI_oChart.set_ObjectColor((STOCKCHARTXLib.ObjectType)604, ASK_TREND, (uint)System.Drawing.ColorTranslator.ToOle(this.PRI_oAskColor));
                 }
             }
@@ -816,10 +816,10 @@ namespace com.welteno.gallero
         {
             try
             {
-                this.PUB_oColor.Color = this.PRI_oBidColor;
-                if (this.PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                PUB_oColor.Color = this.PRI_oBidColor;
+                if (PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    this.PRI_oBidColor = this.PUB_oColor.Color;
+                    this.PRI_oBidColor = PUB_oColor.Color;
                     this.PRI_oChart.set_ObjectColor((STOCKCHARTXLib.ObjectType)604, BID_TREND, (uint)System.Drawing.ColorTranslator.ToOle(this.PRI_oBidColor));
                 }
             }
@@ -833,10 +833,10 @@ namespace com.welteno.gallero
         {
             try
             {
-                this.PUB_oColor.Color = this.PRI_oTrdColor;
-                if (this.PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                PUB_oColor.Color = this.PRI_oTrdColor;
+                if (PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    this.PRI_oTrdColor = this.PUB_oColor.Color;
+                    this.PRI_oTrdColor = PUB_oColor.Color;
                     this.PRI_oChart.set_ObjectColor((STOCKCHARTXLib.ObjectType)604, TRD_TREND, (uint)System.Drawing.ColorTranslator.ToOle(this.PRI_oTrdColor));
                 }
             }
@@ -850,10 +850,10 @@ namespace com.welteno.gallero
         {
             try
             {
-                this.PUB_oColor.Color = this.PRI_oAOFPColor;
-                if (this.PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                PUB_oColor.Color = this.PRI_oAOFPColor;
+                if (PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    this.PRI_oAOFPColor = this.PUB_oColor.Color;
+                    this.PRI_oAOFPColor = PUB_oColor.Color;
                     // While PRI_bUpdateAOFPHide is set, the colour is applied elsewhere, so only
                     // the stored value changes here.
                     if (!this.PRI_bUpdateAOFPHide) // Done at FT_UPPF
@@ -872,10 +872,10 @@ namespace com.welteno.gallero
         {
             try
             {
-                this.PUB_oColor.Color = this.PRI_oTickerColor;
-                if (this.PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                PUB_oColor.Color = this.PRI_oTickerColor;
+                if (PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    this.PRI_oTickerColor = this.PUB_oColor.Color;
+                    this.PRI_oTickerColor = PUB_oColor.Color;
                     this.PRI_oChart.set_SeriesColor(TRADE, System.Drawing.ColorTranslator.ToOle(this.PRI_oTickerColor));
                 }
             }
@@ -889,10 +889,10 @@ namespace com.welteno.gallero
         {
             try
             {
-                this.PUB_oColor.Color = this.PRI_oBuyColor;
-                if (this.PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                PUB_oColor.Color = this.PRI_oBuyColor;
+                if (PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    this.PRI_oBuyColor = this.PUB_oColor.Color;
+                    this.PRI_oBuyColor = PUB_oColor.Color;
                     // Order and fill markers take their colour when they are drawn, so they are
                     // all drawn again to show the new colour.
                     this.RefreshOrdersAndFills();
@@ -908,10 +908,10 @@ namespace com.welteno.gallero
         {
             try
             {
-                this.PUB_oColor.Color = this.PRI_oSellColor;
-                if (this.PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                PUB_oColor.Color = this.PRI_oSellColor;
+                if (PUB_oColor.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    this.PRI_oSellColor = this.PUB_oColor.Color;
+                    this.PRI_oSellColor = PUB_oColor.Color;
                     this.RefreshOrdersAndFills();
                 }
             }

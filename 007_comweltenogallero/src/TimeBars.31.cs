@@ -529,6 +529,7 @@ namespace com.welteno.gallero
         private static string PRI_sTimeFormatDaily;
         private static NumberFormatInfo PRI_oNumInfo;
         private OmneRequestInfo PRI_oLastRequest;
+        private int PRI_iTag;
         /// <summary>
         /// Cap on how many fills are kept, 200.
         /// </summary>
@@ -551,6 +552,8 @@ namespace com.welteno.gallero
         /// Five years in days, counted as 5 × 365 = 1825, with no leap days added.
         /// </summary>
         private const int FIVE_YR = 1825;
+        private const int ZERO = 0;
+        private const int ONE = 1;
         private const string SEC_BAR = "second bar";
         private const string MIN_BAR = "minute bar";
         /// <summary>

@@ -578,12 +578,12 @@ namespace com.welteno.gallero
                         // empty fields.
                         oParams = new OmneRequestParams();
                         oParams.PUB_iMnmIdKey = 50100;
-                        oParams.PUB_sValue = this.GetSSBOEFromSSM(iStartSSM).ToString();
+                        oParams.PUB_sValue = GetSSBOEFromSSM(iStartSSM).ToString();
                         oInfo.PUB_oRequestParams.Add(oParams);
 
                         oParams = new OmneRequestParams();
                         oParams.PUB_iMnmIdKey = 50100;
-                        oParams.PUB_sValue = this.GetSSBOEFromSSM(iEndSSM).ToString();
+                        oParams.PUB_sValue = GetSSBOEFromSSM(iEndSSM).ToString();
                         oInfo.PUB_oRequestParams.Add(oParams);
 
                         this.PRI_oStart = DateTime.MaxValue;
@@ -656,12 +656,12 @@ namespace com.welteno.gallero
                 // Converted to GMT before sending. The filter bounds are seconds since midnight.
                 oParams = new OmneRequestParams();
                 oParams.PUB_iMnmIdKey = 19209;
-                oParams.PUB_sValue = this.GetSSMInGMT(iStartSSM).ToString();
+                oParams.PUB_sValue = GetSSMInGMT(iStartSSM).ToString();
                 oInfo.PUB_oRequestParams.Add(oParams);
 
                 oParams = new OmneRequestParams();
                 oParams.PUB_iMnmIdKey = 19210;
-                oParams.PUB_sValue = this.GetSSMInGMT(iEndSSM).ToString();
+                oParams.PUB_sValue = GetSSMInGMT(iEndSSM).ToString();
                 oInfo.PUB_oRequestParams.Add(oParams);
 
                 AppMain.PUB_oOmneConn.putHISRequest(oInfo, this, null,
