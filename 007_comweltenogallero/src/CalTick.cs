@@ -1536,7 +1536,7 @@ namespace com.welteno.gallero
         /// the truncated count. With tick 0.25 and field 52 = 1, 101.30 (405.2 ticks) shows 101.25
         /// for null or true, and 101.50 for false.
         /// </summary>
-        public static String GetAvgPriceInTicks(String sToken, String sAvgPrice, Boolean? bPositionNegative)
+        public static String GetAvgPriceInTicks(String sToken, String sAvgPrice, Boolean? bPositionNegative = null)
         {
             try
             {

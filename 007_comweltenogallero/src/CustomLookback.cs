@@ -57,6 +57,21 @@ namespace com.welteno.gallero
             {
                 PRI_oDtpFrom.Value = oFrom;
                 PRI_oDtpTo.Value = oTo;
+            }
+            catch (Exception oEx)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oEx);
+            }
+            SetLastTimes(iInterval, bSecond, iChartType, iChartType2);
+        }
+
+        /// <summary>
+        /// Shows the bar size alone, leaving the range as it is.
+        /// </summary>
+        public void SetLastTimes(int iInterval, bool bSecond, int iChartType, int iChartType2)
+        {
+            try
+            {
                 string sUnit;
                 if ((ChartType)iChartType != ChartType.TimeBar)
                 {

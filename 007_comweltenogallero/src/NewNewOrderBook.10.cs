@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.Grid.Printing;
+using PositionsDisplay = com.welteno.gallero.PosDisplay;
 
 namespace com.welteno.gallero
 {
@@ -999,7 +1000,7 @@ namespace com.welteno.gallero
 				{
 					return sSize;
 				}
-				return MarketDataStore.GetDisplayVolume(PRI_sToken, sSize, retZeroStr: false);
+				return MarketDataStore.GetDisplayVolume(PRI_sToken, sSize);
 			}
 			catch (Exception e)
 			{

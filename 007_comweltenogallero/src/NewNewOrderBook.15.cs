@@ -902,7 +902,7 @@ namespace com.welteno.gallero
                     // ulQueue tracks the highest queue position seen so far. It detects a snapshot
                     // that is not in strictly ascending queue order, for example positions 3, 7,
                     // 5.
-                    ulong ulQueue = 0;
+                    long ulQueue = 0;
                     oPrice.iInterestedPos = 0;
                     oPrice.iQty = 0;
                     oPrice.iTotalQty = 0;

@@ -288,7 +288,7 @@ namespace com.welteno.gallero
 							}
 						}
 
-						int iMax = PRI_oBookKeeper.asks();
+						RackEntry[] iMax = PRI_oBookKeeper.asks();
 						SetMaxAsks(iMax);
 
 						int	iAskRow = BookToDisplay(PRI_oBookKeeper.bestAskRow());
@@ -384,7 +384,7 @@ namespace com.welteno.gallero
 							}
 						}
 
-						int iMax = PRI_oBookKeeper.bids();
+						RackEntry[] iMax = PRI_oBookKeeper.bids();
 						SetMaxBids(iMax);
 
 						int	iBidRow = BookToDisplay(PRI_oBookKeeper.bestBidRow());

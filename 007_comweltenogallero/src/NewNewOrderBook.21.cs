@@ -631,7 +631,7 @@ namespace com.welteno.gallero
                 {
                     this.PRI_oBookKeeper.bids();
                     this.PRI_oBookKeeper.asks();
-                    int iFrom = this.GetCenter();
+                    double iFrom = this.GetCenter();
                     this.PositionCenter(iFrom);
                 }
             }

@@ -1112,7 +1112,7 @@ namespace com.welteno.gallero
             {
                 // A join is a limit order at the current best bid, so it rests with the buyers
                 // already there.
-                OrderType _Type = Def.GetOrderType("L");
+                string _Type = Def.GetOrderType("L");
                 PlaceOneClickOrder(_Type, TradeType.Buy, BasePrice.Bid, "Join Bid, Menu", 0, null);
             }
             catch (System.Exception e) { AppMain.PUB_oCommonFuns.addToLog(e); }
@@ -1127,7 +1127,7 @@ namespace com.welteno.gallero
             try
             {
                 // A limit sell at the current best ask, joining the existing offers.
-                OrderType _Type = Def.GetOrderType("L");
+                string _Type = Def.GetOrderType("L");
                 PlaceOneClickOrder(_Type, TradeType.Sell, BasePrice.Ask, "Join Ask, Menu", 0, null);
             }
             catch (System.Exception e) { AppMain.PUB_oCommonFuns.addToLog(e); }
@@ -1140,7 +1140,7 @@ namespace com.welteno.gallero
         {
             try
             {
-                OrderType _Type = Def.GetOrderType("L");
+                string _Type = Def.GetOrderType("L");
                 PlaceOneClickOrder(_Type, TradeType.Buy, BasePrice.Bid, sMethod, 0, null);
             }
             catch (System.Exception e) { AppMain.PUB_oCommonFuns.addToLog(e); }
@@ -1153,7 +1153,7 @@ namespace com.welteno.gallero
         {
             try
             {
-                OrderType _Type = Def.GetOrderType("L");
+                string _Type = Def.GetOrderType("L");
                 PlaceOneClickOrder(_Type, TradeType.Sell, BasePrice.Ask, sMethod, 0, null);
             }
             catch (System.Exception e) { AppMain.PUB_oCommonFuns.addToLog(e); }

@@ -289,7 +289,7 @@ namespace com.welteno.gallero
 
             if (oWnd != null)
             {
-                ApplyWindowData(oWnd);
+                ApplyWindowData(oWnd, false);
             }
             else
             {
@@ -341,7 +341,7 @@ namespace com.welteno.gallero
 
              if (oWnd != null)
              {
-                 ApplyWindowData(oWnd);
+                 ApplyWindowData(oWnd, false);
              }
              else 
              {

@@ -1152,7 +1152,7 @@ namespace com.welteno.gallero
             {
                 string sToken = AppMain.generateToken(PRI_sSvExchange, PRI_sSvSymbol);
                 if (!AppMain.PUB_oMarketStore.Contains(sToken))
-                    PRI_bSymRqSent = PRI_oSymbolFinder.FindSymbol(PRI_sSvSymbol, PRI_sSvExchange, null, true);
+                    PRI_bSymRqSent = PRI_oSymbolFinder.FindSymbol(PRI_sSvSymbol, PRI_sSvExchange, null, true, false);
                 else
                 {
                     PRI_sToken = sToken;

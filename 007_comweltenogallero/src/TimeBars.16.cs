@@ -1165,7 +1165,7 @@ namespace com.welteno.gallero
                 }
 
                 int iRecord = PRI_oRecordByMarker[oData.sMarker];
-                int iIndex;
+                string iIndex;
                 for (int i = 0; i < TRIND_LINES.Length; i++)
                 {
                     iIndex = TRIND_LINES[i];

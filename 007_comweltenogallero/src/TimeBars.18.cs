@@ -320,10 +320,10 @@ namespace com.welteno.gallero
 				case "update_stop_bracket_level":
 					break;
 				case "show_brackets":
-					HandleBracketTarget(oMnm, bShow: true);
+					HandleBracketTarget(oMnm, bRR: true);
 					break;
 				case "show_bracket_stops":
-					HandleBracketStop(oMnm, bShow: true);
+					HandleBracketStop(oMnm, bRR: true);
 					break;
 				case GET_INDICATOR:
 					// The message object crosses to the UI thread through a GCHandle, so it stays
@@ -400,7 +400,7 @@ namespace com.welteno.gallero
 					}
 					indicator.IndCache.Clear();
 					ClearInfoText();
-					doUpdateChart(bForceUpdate: true);
+					doUpdateChart(bForeUpdate: true);
 					UpdatePriceInfoForInd();
 				}
 			}
@@ -740,7 +740,7 @@ namespace com.welteno.gallero
 					{
 						if (PRI_bShowPriceInfo)
 						{
-							ShowPriceInfo(bSymbolChanged: true);
+							ShowPriceInfo(bShow: true);
 						}
 						PRI_oPriceInfo.PopulateValues(1, PRI_oPriceInfo.FIRST);
 						PRI_oPriceInfo.PopulateValues(PRI_oChart.RecordCount, PRI_oPriceInfo.LAST);
@@ -760,19 +760,19 @@ namespace com.welteno.gallero
 					ClearInfoText();
 					if (PRI_bShowAsk)
 					{
-						EnDisAskTrendLine(bIsON: true, bIsPopulate: true);
+						EnDisAskTrendLine(bEnable: true, bForce: true);
 					}
 					if (PRI_bShowBid)
 					{
-						EnDisBidTrendLine(bIsON: true, bIsPopulate: true);
+						EnDisBidTrendLine(bEnable: true, bForce: true);
 					}
 					if (PRI_bShowTrd)
 					{
-						EnDisTrdTrendLine(bIsON: true, bIsPopulate: true);
+						EnDisTrdTrendLine(bEnable: true, bForce: true);
 					}
 					if (PRI_bShowAOFP)
 					{
-						EnDisAOFPTrendLine(bIsON: true, bIsPopulate: true);
+						EnDisAOFPTrendLine(bEnable: true, bForce: true);
 					}
 					if (PRI_oTrendLines.Count > 0)
 					{

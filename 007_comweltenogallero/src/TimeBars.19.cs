@@ -865,7 +865,7 @@ namespace com.welteno.gallero
                         // quantity.
                         PRI_oPrevVal = Math.Abs(PRI_oPrevVal);
                         if (AppMain.PUB_oGlobalOptions.AutoSetDefaultQty)
-                            SetDefaultQty(PRI_oPrevVal, bShowMessageOrForce: false, bAuto: true, sTriggerInitiator: "Auto", bSuspendIfAlreadySuspended: false);
+                            SetDefaultQty(PRI_oPrevVal, false, true, "Auto");
                         SetQtyLabel(PRI_oPrevVal, (decimal)PRI_oBnDefault.Tag);
                         LogQtyChange(PRI_oPrevVal, "Keyboard");
                     }
@@ -885,7 +885,7 @@ namespace com.welteno.gallero
                 // Auto default is applied only when the default button's tag is set and differs
                 // from the current value. SetQtyLabel still casts the tag afterwards.
                 if (AppMain.PUB_oGlobalOptions.AutoSetDefaultQty && PRI_oBnDefault.Tag != null && (decimal)PRI_oBnDefault.Tag != PRI_oNuQty.Value)
-                    SetDefaultQty(PRI_oNuQty.Value, bShowMessageOrForce: false, bAuto: true, sTriggerInitiator: "Auto", bSuspendIfAlreadySuspended: true);
+                    SetDefaultQty(PRI_oNuQty.Value, false, true, "Auto");
                 SetQtyLabel(PRI_oNuQty.Value, (decimal)PRI_oBnDefault.Tag);
             }
             catch (Exception ex) { AppMain.PUB_oCommonFuns.addToLog(ex); }

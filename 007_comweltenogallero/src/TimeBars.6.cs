@@ -780,7 +780,7 @@ namespace com.welteno.gallero
                 Def.TopLevel = false;
                 PRI_oPnlOrderParams = Def.PRI_oPnlOrderParams;
                 Def.PopulateTrailFields();
-                Def.PopulateExchangeLevel(null, null, ref PRI_sSvDuration, ref PRI_sSvRoute, ref PRI_sSvVenue, false);
+                Def.PopulateExchangeLevel(null, null, ref PRI_sSvDuration, ref PRI_sSvRoute, ref PRI_sSvVenue, false, 0, false);
                 Def.SetOrderParamWidth();
                 Def.PRI_oChkPeg.CheckedChanged += new EventHandler(ChkPegCheckedChanged);
 
@@ -815,7 +815,7 @@ namespace com.welteno.gallero
 
         private void OBOrderOnCancelOCO(string sKey) {
             try {
-                RemoveOCOOrder(sKey);
+                RemoveOCOOrder(sKey, true);
             }
             catch (Exception oEx) {
                 AppMain.PUB_oCommonFuns.addToLog(oEx);

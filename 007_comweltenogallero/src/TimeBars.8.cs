@@ -1475,7 +1475,7 @@ namespace com.welteno.gallero
 			//
 			// PRI_oPnlRight
 			//
-			this.PRI_oPnlRight.Angle = 90F;
+			this.PRI_oPnlRight.Angle = 90;
 			this.PRI_oPnlRight.BackColor = System.Drawing.Color.Transparent;
 			this.PRI_oPnlRight.BellShape = false;
 			this.PRI_oPnlRight.BorderColor = System.Drawing.Color.Empty;
@@ -1507,7 +1507,7 @@ namespace com.welteno.gallero
 			//
 			// PRI_oPnlChartTool2
 			//
-			this.PRI_oPnlChartTool2.Angle = 90F;
+			this.PRI_oPnlChartTool2.Angle = 90;
 			this.PRI_oPnlChartTool2.BackColor = System.Drawing.Color.FromArgb(104, 104, 104);
 			this.PRI_oPnlChartTool2.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("PRI_oPnlChartTool2.BackgroundImage")));
 			this.PRI_oPnlChartTool2.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;

@@ -50,9 +50,10 @@ namespace Xceed.Grid.Collections
             return m_list.Contains(column);
         }
 
-        public void Add(Column column)
+        public int Add(Column column)
         {
             Insert(m_list.Count, column);
+            return m_list.IndexOf(column);
         }
 
         public void Insert(int index, Column column)
