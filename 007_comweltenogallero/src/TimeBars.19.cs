@@ -792,7 +792,7 @@ namespace com.welteno.gallero
                 // handlers are attached per column.
                 MgrRow ofpRow = PRI_oGdU.FixedHeaderRows[0] as MgrRow;
 
-                foreach (ColumnManagerCell oColumnManagerCell in ofpRow.Cells)
+                foreach (Xceed.Grid.ColumnManagerCell oColumnManagerCell in ofpRow.Cells)
                 {
                     oColumnManagerCell.BackColor = Color.FromArgb(96, 96, 96);
                     oColumnManagerCell.ForeColor = Color.WhiteSmoke;

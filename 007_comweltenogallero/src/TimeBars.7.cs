@@ -802,5 +802,44 @@ namespace com.welteno.gallero
 
 
         }
+
+        /// <summary>
+        /// Takes in the trend lines a saved window kept (name and price offset).
+        /// </summary>
+        private void CopyTrend(object oSaved)
+        {
+            SortedList<string, double> oLines = oSaved as SortedList<string, double>;
+            if (oLines == null)
+            {
+                return;
+            }
+            foreach (KeyValuePair<string, double> oLine in oLines)
+            {
+                PRI_oTrendLines[oLine.Key] = oLine.Value;
+            }
+        }
+
+        /// <summary>
+        /// The bar size of a window saved before the bar size was kept, from its interval in
+        /// minutes: a day (1440) is daily, whole hours are hourly, anything else minute bars.
+        /// </summary>
+        private ChartType2 GetSvChartType2FromInterval(int iInterval)
+        {
+            if (iInterval >= 60 * 24)
+            {
+                return ChartType2.DailyBars;
+            }
+            if (iInterval >= 60 && iInterval % 60 == 0)
+            {
+                return ChartType2.HourlyBars;
+            }
+            return ChartType2.MinuteBars;
+        }
+
+        private void EnableVolUpDownCol()
+        {
+            PRI_oChart.UseVolumeUpDownColors = true;
+            PRI_oMnuVolUpDownCol.Checked = true;
+        }
 	}
 }

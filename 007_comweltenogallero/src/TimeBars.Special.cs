@@ -493,7 +493,7 @@ namespace com.welteno.gallero
 
                         PRI_oSpecialList = oList;
 
-                        TimeFilter = false;
+                        PRI_bFilterTime = false;
 
                         PRI_oPriceInfo.CompactMode = true;
 

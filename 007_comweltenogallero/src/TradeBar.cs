@@ -506,7 +506,7 @@ namespace com.welteno.gallero
                 switch (oMsg.iMessage)
                 {
                     // NOTIF_ADD_ACCOUNT is the only message handled; all others are ignored.
-                    case (int)NotifyMessage.NOTIF_ADD_ACCOUNT:
+                    case (int)Constants.CBMessages.NEW_ACCOUNT:
                         {
                             if (PRI_oCbAccounts == null)
                             {
