@@ -16,6 +16,21 @@ namespace com.welteno.gallero
 {
     public partial class NewNewOrderBook : SavableForm, INotification, RqCb, WatchCb, ISavable, IUpdateSettings, IPopulateContract, IOBNotify
     {
+        // Message field ids (MnmIds) under the names the market-by-order and bracket watches below
+        // use: symbol, exchange and exchange order id of a level; FCM, IB and account of a bracket,
+        // whose target and stop updates carry their released quantities
+        private enum Field
+        {
+            TS_SYMBOL = MnmIds.MNM_SYMBOL,
+            TS_EXCH = MnmIds.MNM_EXCHANGE,
+            TS_TR_ID = MnmIds.MNM_EXCHANGE_ORDER_ID,
+            USER_MSG = MnmIds.MNM_FCM_ID,
+            ALIAS = MnmIds.MNM_IB_ID,
+            ACCT_NO = MnmIds.MNM_ACCOUNT_ID,
+            ORIG_SENDER = MnmIds.MNM_TARGET_QUANTITY_RELEASED,
+            ORIG_SENDER_FCM_ID = MnmIds.MNM_STOP_QUANTITY_RELEASED
+        }
+
         /// <summary>
         /// Place order
         /// </summary>

@@ -1753,7 +1753,7 @@ namespace com.welteno.gallero
 				}
 				switch (oMsg.iMessage)
 				{
-					case (int)Constants.CBMessages.NEW_ACCOUNT:
+					case NotifyMsg.ACCOUNTNEW:
 						CheckAndAddAccount(sKey);
 						break;
 				}

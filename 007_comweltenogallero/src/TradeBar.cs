@@ -506,7 +506,7 @@ namespace com.welteno.gallero
                 switch (oMsg.iMessage)
                 {
                     // NOTIF_ADD_ACCOUNT is the only message handled; all others are ignored.
-                    case (int)Constants.CBMessages.NEW_ACCOUNT:
+                    case NotifyMsg.ACCOUNTNEW:
                         {
                             if (PRI_oCbAccounts == null)
                             {
