@@ -1149,12 +1149,12 @@ namespace com.welteno.gallero
                 oInfo.PUB_oRequestParams.Add(oParam);
                 oParam = new OmneRequestParams();
                 oParam.PUB_iMnmIdKey = (int)Field.ALIAS;                
-                sBK = oAccount.Get((int)AccPos.BrokerKey);
+                sBK = oAccount.Get(6);
                 oParam.PUB_sValue = sBK;                
                 oInfo.PUB_oRequestParams.Add(oParam);
                 oParam = new OmneRequestParams();
                 oParam.PUB_iMnmIdKey = (int)Field.ACCT_NO;
-                sOrigSender = oAccount.Get((int)AccPos.AccId);
+                sOrigSender = oAccount.Get(24);
                 oParam.PUB_sValue = sOrigSender;
                 oInfo.PUB_oRequestParams.Add(oParam);
                 AppMain.PUB_oOmneConn.putINTRequest(oInfo, this, null, out PRI_oRq1);
