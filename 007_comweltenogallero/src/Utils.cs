@@ -58,20 +58,6 @@ namespace com.welteno.gallero
 
     }
 
-    /// <summary>
-    /// A SingleRecord whose tag is any object, for the lists that name no tag type.
-    /// </summary>
-    [Serializable]
-    public class SingleRecord : SingleRecord<object>
-    {
-        public SingleRecord()
-        {
-        }
-
-        public SingleRecord(string sKey, string sValue) : base(sKey, sValue)
-        {
-        }
-    }
     [Serializable]
     class CompareDecimal : IComparer
     {
