@@ -1149,12 +1149,12 @@ namespace com.welteno.gallero
                 oInfo.PUB_oRequestParams.Add(oParam);
                 oParam = new OmneRequestParams();
                 oParam.PUB_iMnmIdKey = (int)Field.ALIAS;                
-                sBK = oAccount.Get(6);
+                sBK = oAccount.Get(AccountField.AccountIb);
                 oParam.PUB_sValue = sBK;                
                 oInfo.PUB_oRequestParams.Add(oParam);
                 oParam = new OmneRequestParams();
                 oParam.PUB_iMnmIdKey = (int)Field.ACCT_NO;
-                sOrigSender = oAccount.Get(24);
+                sOrigSender = oAccount.Get(AccountField.AccountId);
                 oParam.PUB_sValue = sOrigSender;
                 oInfo.PUB_oRequestParams.Add(oParam);
                 AppMain.PUB_oOmneConn.putINTRequest(oInfo, this, null, out PRI_oRq1);

@@ -720,7 +720,7 @@ namespace com.welteno.gallero
 
 				if ((sAccKey != null) && AppMain.PUB_oAccountStore.Contains(sAccKey, out oRecord))
 				{
-					if ((oRecord.Get(41) == "SPAN") || (oRecord.Get(41) == "SMAC"))
+					if ((oRecord.Get(AccountField.RiskMode) == "SPAN") || (oRecord.Get(AccountField.RiskMode) == "SMAC"))
 					{
 						return true;
 					}
@@ -818,7 +818,7 @@ namespace com.welteno.gallero
 						ExitPosConfirm.Show(this, PRI_sAccKey, PRI_sToken, PRI_sSymbol + AppMain.PUB_oGlobalOptions.SymbolSeparator + PRI_sExchange,
 						                    GetWindowName() + ", Cncl All & Fltn", true,
 						                    "PULL all working orders and EXIT position for account: " +
-						                    MainFrame.getAccountField(PRI_sAccKey, 24) + " and Symbol: " + PRI_sSymbol + "? ");
+						                    MainFrame.getAccountField(PRI_sAccKey, AccountField.AccountId) + " and Symbol: " + PRI_sSymbol + "? ");
 					}
 					else
 					{
@@ -832,7 +832,7 @@ namespace com.welteno.gallero
 					{
 						ExitPosConfirm.Show(this, PRI_sAccKey, PRI_sToken, PRI_sSymbol + AppMain.PUB_oGlobalOptions.SymbolSeparator + PRI_sExchange,
 						                    GetWindowName() + ", Cncl All & Fltn", false,
-						                    "PULL all working orders for account: " + MainFrame.getAccountField(PRI_sAccKey, 24) +
+						                    "PULL all working orders for account: " + MainFrame.getAccountField(PRI_sAccKey, AccountField.AccountId) +
 						                    " and Symbol: " + PRI_sSymbol + "? ");
 					}
 					else
