@@ -216,13 +216,13 @@ namespace com.welteno.gallero
                 string sToken = oMsg.sKey;
                 switch (oMsg.iMessage)
                 {
-                    case TradingMsgTypes.MSG_REC_ADD:
+                    case NotifyMsg.ACCOUNTNEW:
                         PRI_oComboAcc.AddAccount(sToken, PRI_sAccKey);
                         break;
-                    case TradingMsgTypes.MSG_REC_UPD:
+                    case NotifyMsg.ACCOUNTMOD:
                         PRI_oComboAcc.ModifyAccount(sToken, PRI_sAccKey, oMsg);
                         break;
-                    case TradingMsgTypes.MSG_NTFY_MKTDATA:
+                    case NotifyMsg.MRKT_IMG:
                         {
                             // Market data can arrive before the grid window exists. Updates are
                             // dropped until its handle is created.
@@ -258,7 +258,7 @@ namespace com.welteno.gallero
                             }
                             break;
                         }
-                    case TradingMsgTypes.MSG_NTFY_MKTDATA_RAW:
+                    case NotifyMsg.MRKT_INFO:
                         {
                             if (!PRI_oGrid.IsHandleCreated)
                             {
@@ -296,7 +296,7 @@ namespace com.welteno.gallero
                             }
                             break;
                         }
-                    case TradingMsgTypes.MSG_NTFY_GROUP_TIMER:
+                    case NotifyMsg.OPT_POLL:
                         {
                             if (PRI_oWatch != null)
                             {
@@ -304,12 +304,12 @@ namespace com.welteno.gallero
                             }
                             break;
                         }
-                    case AppTradingMsgTypes.MSG_POST_EXCHANGE:
+                    case NotifyMsg.ROUTENEW:
                         {
                             UpdateRoute(sToken);
                             break;
                         }
-                    case AppTradingMsgTypes.MSG_PRE_EXCHANGE:
+                    case NotifyMsg.EXCHNEW:
                         {
                             UpdateExchange(sToken);
                             break;

@@ -308,14 +308,14 @@ namespace com.welteno.gallero
 
                 switch (oMsg.iMessage)
                 {
-                    case (int)NotifyMsgId.FillsHistory:
+                    case NotifyMsg.FILL:
                         HandleTrade(sKey, oMsg.oRec as FillRecord);
                         break;
 
-                    case (int)NotifyMsgId.BalanceIAbal:
+                    case NotifyMsg.IB:
                         break;
 
-                    case (int)NotifyMsgId.PositionIBpos:
+                    case NotifyMsg.IBRMS:
                         break;
                 }
             }
@@ -469,7 +469,7 @@ namespace com.welteno.gallero
 			    if (sKey == PRI_sIBKey) return;
 
 			    PRI_sIBKey = sKey;
-			    PRI_sIBID = MainFrame.getIBField(PRI_sIBKey, (int)IBField.Full_Name);
+			    PRI_sIBID = MainFrame.getIBField(PRI_sIBKey, IBDataPos.IBID);
 
 			    if (!PRI_bTitleUserDefined) PRI_sTitle = null;
 			    SetWindowText();
@@ -1249,7 +1249,7 @@ namespace com.welteno.gallero
                     PositionRecord oPosition;
                     if (AppMain.PUB_oPositionStore.Contains(sTag, out oPosition))
                     {
-                        return oPosition.Get(PositionField.FcmIdIbIdAccountId);
+                        return oPosition.Get(PositionRecord.IConstants.ACCOUNT_ID);
                     }
                     return null;
                 }

@@ -302,19 +302,19 @@ public partial class NewNewOrderBook : SavableForm, INotification, RqCb, WatchCb
 
             if (PRI_bIsEquity)
             {
-                sSettPrice = oQR.Get((int)MktDataPos.ClosePrice);
+                sSettPrice = oQR.Get(MarketDataPositions.CLOSE_PRICE);
                 UpdateSettPrice(sSettPrice);
                 return;
             }
 
-            sSettDate = oQR.Get((int)MktDataPos.LastSettDate);
+            sSettDate = oQR.Get(MarketDataPositions.SETTLEMENT_DATE);
 
             if (!IsSettDateLessThanCurTradeDate(sSettDate))
             {
                 return;
             }
 
-            sSettPrice = oQR.Get((int)MktDataPos.LastSettPrice);
+            sSettPrice = oQR.Get(MarketDataPositions.SETTLEMENT_PRICE);
             UpdateSettPrice(sSettPrice);
         }
         catch (Exception oE1)
