@@ -13,6 +13,118 @@ namespace com.welteno.gallero
 	public partial class AOOH : SavableForm, RqCb, INotification, IMissToOtherStore, IMissNotification, ISavable, IUpdateSettings, ISplitterResizable, IGridColumnResizable, IFilter
 	{
 		/// <summary>
+		/// Column tags (the order record slot each column shows, -1 for a computed one) and
+		/// widths, as ActualOrders' columns of the same names carry them.
+		/// </summary>
+		public const int ColIdx_AccountName = -1;
+		public const int ColIdx_Image = -1;
+		public const int ColIdx_InstDesc = -1;
+		public const int ColIdx_InstName = -1;
+		public const int ColIdx_LimitPriceField = -1;
+		public const int ColIdx_OrderCmpFld = -1;
+		public const int ColIdx_OrderExpiry = -1;
+		public const int ColIdx_OrderStatus_Name = -1;
+		public const int ColIdx_StopPriceField = -1;
+		public const int ColIdx_TrailByField = -1;
+		public const int ColIdx_AccountId = 2;
+		public const int ColIdx_Exchange = 7;
+		public const int ColIdx_FcmId = 9;
+		public const int ColIdx_IbId = 12;
+		public const int ColIdx_OrderNo = 15;
+		public const int ColIdx_PosDisp = 18;
+		public const int ColIdx_OrderBuySell = 19;
+		public const int ColIdx_OrderPrice = 23;
+		public const int ColIdx_OrderQty = 25;
+		public const int ColIdx_OrderStatus = 27;
+		public const int ColIdx_OrderDuration = 28;
+		public const int ColIdx_StopLimitPrice = 29;
+		public const int ColIdx_OrderType = 30;
+		public const int ColIdx_TradeRoute = 35;
+		public const int ColIdx_OrderUpdTime = 38;
+		public const int ColIdx_OrderUserId = 45;
+		public const int ColIdx_AvgFillPrice = 46;
+		public const int ColIdx_OrderExchId = 50;
+		public const int ColIdx_FilledQty = 51;
+		public const int ColIdx_WorkingQty = 56;
+		public const int ColIdx_InstId = 63;
+		public const int ColIdx_RejReason = 66;
+		public const int ColIdx_SeqNo = 70;
+		public const int ColIdx_OrderTriggerSym = 87;
+		public const int ColIdx_OrderTriggerxchg = 88;
+		public const int ColIdx_OrderTriggerCond = 89;
+		public const int ColIdx_OCOOrderType = 94;
+		public const int ColIdx_OrderFrmName = 95;
+		public const int ColIdx_FormVersion = 96;
+		public const int ColIdx_Path = 97;
+		public const int ColIdx_OrderReleaseTime = 100;
+		public const int ColIdx_OrigUserId = 101;
+		public const int ColIdx_OrigFrmName = 102;
+		public const int ColIdx_OrigFormVersion = 103;
+		public const int ColIdx_OrigLibName = 104;
+		public const int ColIdx_OrigLibVersion = 105;
+		public const int ColIdx_ElapsedTime = 106;
+		public const int ColIdx_OrderCreateTime = 107;
+		public const int ColIdx_MaxQty = 108;
+		public const int ColIdx_TradingVenueName = 109;
+		public const int ColIdx_LiquidityInd = 111;
+		public const int ColIdx_OrderCancelAfter = 113;
+		public const int ColIdx_TransitTime = 115;
+		public const int ColIdx_ExchangeFee = 116;
+		public const int ColIdx_CurSeqNo = 117;
+		public const int ColIdx_ClearingFirm = 129;
+		public const int ColIdx_ExecutingVenue = 131;
+		public const int ColIdx_TrailByTicks = 139;
+		public const int ColIdx_AutoOrderType = 142;
+		public const int ColIdx_ReleaseAtMarketMode = 143;
+		public const int ColIdx_CancelAtTime = 146;
+		public const int ColIdx_BracketEntryOrderNo = 147;
+		public const int ColIdx_WindowName = 149;
+		public const int ColIdx_BracketType = 150;
+		public const int ColIdx_ExchGatewayDeviceName = 151;
+		public const int ColIdx_ExchGatewayUniqueName = 152;
+		public const int ColIdx_ReleaseWhen = 153;
+		public const int ColIdx_OrderTag = 155;
+		public const int ColIdx_LimitPriceTicks = 157;
+		public const int ColIdx_StopPriceTicks = 159;
+		public const int ColIdx_TrailingStopTriggerTicks = 161;
+		public const int ColIdx_LinkedBracketOcoIds = 162;
+		public const int ColIdx_IndicatorId = 163;
+		public const int ColIdx_Source = 164;
+		public const int ColIdx_ExchGatewayHoldStatus = 165;
+		public const int ColIdx_MarketAfter = 170;
+		public const int ColIdx_MarketAtTime = 173;
+		public const int ColIdx_MarketIfTouch = 174;
+		public const int ColIdx_ToMarketOnReject = 175;
+		public const int ColIdx_ExtSys = 194;
+		public const int ColIdx_ExtUserId = 195;
+
+		public const int COLWIDTH_BS = 33;
+		public const int COLWIDTH_TYPE = 34;
+		public const int COLWIDTH_QTY = 45;
+		public const int COLWIDTH_SIZE_SMALL = 53;
+		public const int COLWIDTH_EXCHANGE = 56;
+		public const int COLWIDTH_EXCHANGE_NEW = 57;
+		public const int COLWIDTH_PRICE = 58;
+		public const int COLWIDTH_NAME_SMALL = 60;
+		public const int COLWIDTH_SIZE = 70;
+		public const int COLWIDTH_SLTP = 72;
+		public const int COLWIDTH_UDFNAME = 75;
+		public const int COLWIDTH_NAME = 80;
+		public const int COLWIDTH_H_DF = 84;
+		public const int COLWIDTH_ACCOUNT = 85;
+		public const int COLWIDTH_FCMIBID = 100;
+		public const int COLWIDTH_SEQNO = 100;
+		public const int COLWIDTH_TIMEIN = 100;
+		public const int COLWIDTH_DF_CHG = 101;
+		public const int COLWIDTH_ORD_TRIG = 110;
+		public const int COLWIDTH_TIMEMN = 110;
+		public const int COLWIDTH_NAME_LARGE = 120;
+		public const int COLWIDTH_NAME_MEDIUM = 120;
+		public const int COLWIDTH_WINDOW_NAME = 125;
+		public const int COLWIDTH_LIQIND = 144;
+		public const int COLWIDTH_PATH = 150;
+
+		/// <summary>
 		/// Builds the columns of both order grids: working orders in PRI_oGdWO first, then
 		/// completed orders in PRI_oGdCO. Each column's Tag holds a ColIdx constant that links it
 		/// to the order field it shows, and columns appear in the order they are added. Any
