@@ -477,7 +477,7 @@ namespace com.welteno.gallero
                              sRet = MainFrame.getMarketField(sToken, MarketRecord.CI_LONGDESCRIPTION);
                              break;
                          case "Account Name":
-                             sRet = MainFrame.getAccountField(oOrder.Get(OrderRecord.CI_ACCOUNT), AccountField.Name);
+                             sRet = MainFrame.getAccountField(oOrder.Get(OrderRecord.CI_ACCOUNT), AccountsRecord.CI_ACCNAME);
                              break;
                      }
 
@@ -656,7 +656,7 @@ namespace com.welteno.gallero
                              sRet = MainFrame.getMarketField(sToken, MarketRecord.CI_LONGDESCRIPTION);
                              break;
                          case "Account Name":
-                             sRet = MainFrame.getAccountField(oOrder.Get(OrderRecord.CI_ACCOUNT), AccountField.Name);
+                             sRet = MainFrame.getAccountField(oOrder.Get(OrderRecord.CI_ACCOUNT), AccountsRecord.CI_ACCNAME);
                              break;
                      }
 
@@ -1028,7 +1028,7 @@ namespace com.welteno.gallero
                      iPosition = ((BaseFilter)PRI_oFilterWO[l]).getPosition();
                      // Either an order-account filter or a user-account filter counts as an
                      // account filter.
-                     if (iPosition == OrderRecord.CI_ACCOUNT || iPosition == OrderDataPositions.USER_ID)
+                     if (iPosition == OrderRecord.CI_ACCOUNT || iPosition == AccountsRecord.CI_USERACCNT)
                      {
                          return true;
                      }
