@@ -769,7 +769,7 @@ namespace com.welteno.gallero
 
                     if (Def.PRI_oChkOrderConfirm.Checked)
                         ExitPosConfirm.Show(this, PRI_sAccKey, PRI_sRealToken, PRI_sRealSymbol + AppMain.PUB_oGlobalOptions.SymbolSeparator.ToString() + PRI_sRealExchange,
-                                                GetWindowName(), false, "PULL all working orders for account: " + MainFrame.getAccountField(PRI_sAccKey, AccountField.AccountId) +
+                                                GetWindowName(), false, "PULL all working orders for account: " + MainFrame.getAccountField(PRI_sAccKey, INDEX_ACCT.DISPLAY_ACCT_ID) +
                                                                         " and Symbol: " + PRI_sRealSymbol + "? ");
                     else
                         CommonRRStub.PullOrders(PRI_sAccKey + PRI_sRealToken, GetWindowName() + ", Cancel All, " + sMethod);
@@ -841,7 +841,7 @@ namespace com.welteno.gallero
                     {
                         if (Def.PRI_oChkOrderConfirm.Checked)
                             ExitPosConfirm.Show(this, PRI_sAccKey, PRI_sRealToken, PRI_sRealSymbol + AppMain.PUB_oGlobalOptions.SymbolSeparator.ToString() + PRI_sRealExchange, GetWindowName(),
-                                                    true, "PULL all working orders and EXIT position for account: " + MainFrame.getAccountField(PRI_sAccKey, AccountField.AccountId) +
+                                                    true, "PULL all working orders and EXIT position for account: " + MainFrame.getAccountField(PRI_sAccKey, INDEX_ACCT.DISPLAY_ACCT_ID) +
                                                                                                                         " and Symbol: " + PRI_sRealSymbol + "? ");
                         else
                         {
@@ -854,7 +854,7 @@ namespace com.welteno.gallero
                     {
                         if (Def.PRI_oChkOrderConfirm.Checked)
                             ExitPosConfirm.Show(this, PRI_sAccKey, PRI_sRealToken, PRI_sRealSymbol + AppMain.PUB_oGlobalOptions.SymbolSeparator.ToString() + PRI_sRealExchange, GetWindowName(),
-                                                false, "PULL all working orders for account: " + MainFrame.getAccountField(PRI_sAccKey, AccountField.AccountId) +
+                                                false, "PULL all working orders for account: " + MainFrame.getAccountField(PRI_sAccKey, INDEX_ACCT.DISPLAY_ACCT_ID) +
                                                                         " and Symbol: " + PRI_sRealSymbol + "? ");
                         else
                             CommonRRStub.PullOrders(PRI_sAccKey + PRI_sRealToken, GetWindowName() + ", Cncl All & Fltn, " + sMethod);
