@@ -126,7 +126,7 @@ namespace com.welteno.gallero
 					}
 					// Equity products with a volume increment of 1 use 100 as the step passed to
 					// SetDecimals instead.
-					if ((oMktRec.VolIncrement == 1) && (oMktRec.Get(MarketDataPositions.PRODUCT_TYPE) == "Equity"))
+					if ((oMktRec.VolIncrement == 1) && (oMktRec.Get((int)MarketKeys.PRODUCT_TYPE) == "Equity"))
 					{
 						PRI_oNmFillSize.SetDecimals(oMktRec.VolPrecision, 100);
 					}

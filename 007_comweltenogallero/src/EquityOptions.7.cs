@@ -216,13 +216,13 @@ namespace com.welteno.gallero
                 string sToken = oMsg.sKey;
                 switch (oMsg.iMessage)
                 {
-                    case NotifyMsg.ACCOUNTNEW:
+                    case TradingMsgTypes.MSG_REC_ADD:
                         PRI_oComboAcc.AddAccount(sToken, PRI_sAccKey);
                         break;
-                    case NotifyMsg.ACCOUNTMOD:
+                    case TradingMsgTypes.MSG_REC_UPD:
                         PRI_oComboAcc.ModifyAccount(sToken, PRI_sAccKey, oMsg);
                         break;
-                    case NotifyMsg.MRKT_IMG:
+                    case TradingMsgTypes.MSG_NTFY_MKTDATA:
                         {
                             // Market data can arrive before the grid window exists. Updates are
                             // dropped until its handle is created.
@@ -258,7 +258,7 @@ namespace com.welteno.gallero
                             }
                             break;
                         }
-                    case NotifyMsg.MRKT_INFO:
+                    case TradingMsgTypes.MSG_NTFY_MKTDATA_RAW:
                         {
                             if (!PRI_oGrid.IsHandleCreated)
                             {
@@ -296,7 +296,7 @@ namespace com.welteno.gallero
                             }
                             break;
                         }
-                    case NotifyMsg.OPT_POLL:
+                    case TradingMsgTypes.MSG_NTFY_GROUP_TIMER:
                         {
                             if (PRI_oWatch != null)
                             {
@@ -304,12 +304,12 @@ namespace com.welteno.gallero
                             }
                             break;
                         }
-                    case NotifyMsg.ROUTENEW:
+                    case AppTradingMsgTypes.MSG_POST_EXCHANGE:
                         {
                             UpdateRoute(sToken);
                             break;
                         }
-                    case NotifyMsg.EXCHNEW:
+                    case AppTradingMsgTypes.MSG_PRE_EXCHANGE:
                         {
                             UpdateExchange(sToken);
                             break;

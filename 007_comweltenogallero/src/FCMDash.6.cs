@@ -116,7 +116,7 @@ namespace com.welteno.gallero {
 				for (int i = 0; i < oList.Count; i++) {
 					AppMain.PUB_oPositionStore.Contains(oList.Keys[i], out oPos);
 
-					sPos = oPos.Get(PositionRecord.IConstants.NETQTY);
+					sPos = oPos.Get((int)PositionEvents.POS_NetQty);
 
 					if (!MainFrame.IsEmpty(sPos)) {
 						// The cast truncates, so a net quantity such as 0.4 reads as 0 and counts

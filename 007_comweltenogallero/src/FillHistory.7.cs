@@ -308,14 +308,14 @@ namespace com.welteno.gallero
 
                 switch (oMsg.iMessage)
                 {
-                    case NotifyMsg.FILL:
+                    case (int)NotifyMsgId.FillsHistory:
                         HandleTrade(sKey, oMsg.oRec as FillRecord);
                         break;
 
-                    case NotifyMsg.IB:
+                    case (int)NotifyMsgId.BalanceIAbal:
                         break;
 
-                    case NotifyMsg.IBRMS:
+                    case (int)NotifyMsgId.PositionIBpos:
                         break;
                 }
             }
@@ -469,7 +469,7 @@ namespace com.welteno.gallero
 			    if (sKey == PRI_sIBKey) return;
 
 			    PRI_sIBKey = sKey;
-			    PRI_sIBID = MainFrame.getIBField(PRI_sIBKey, IBDataPos.IBID);
+			    PRI_sIBID = MainFrame.getIBField(PRI_sIBKey, (int)IBField.Full_Name);
 
 			    if (!PRI_bTitleUserDefined) PRI_sTitle = null;
 			    SetWindowText();
@@ -1249,7 +1249,7 @@ namespace com.welteno.gallero
                     PositionRecord oPosition;
                     if (AppMain.PUB_oPositionStore.Contains(sTag, out oPosition))
                     {
-                        return oPosition.Get(PositionRecord.IConstants.ACCOUNT_ID);
+                        return oPosition.Get(PositionField.FcmIdIbIdAccountId);
                     }
                     return null;
                 }

@@ -302,19 +302,19 @@ public partial class NewNewOrderBook : SavableForm, INotification, RqCb, WatchCb
 
             if (PRI_bIsEquity)
             {
-                sSettPrice = oQR.Get(MarketDataPositions.CLOSE_PRICE);
+                sSettPrice = oQR.Get((int)MktDataPos.ClosePrice);
                 UpdateSettPrice(sSettPrice);
                 return;
             }
 
-            sSettDate = oQR.Get(MarketDataPositions.SETTLEMENT_DATE);
+            sSettDate = oQR.Get((int)MktDataPos.LastSettDate);
 
             if (!IsSettDateLessThanCurTradeDate(sSettDate))
             {
                 return;
             }
 
-            sSettPrice = oQR.Get(MarketDataPositions.SETTLEMENT_PRICE);
+            sSettPrice = oQR.Get((int)MktDataPos.LastSettPrice);
             UpdateSettPrice(sSettPrice);
         }
         catch (Exception oE1)

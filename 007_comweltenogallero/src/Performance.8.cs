@@ -842,7 +842,7 @@ namespace com.welteno.gallero
 				}
 
 				PRI_sIBKey = sKey;
-				PRI_sIBID = MainFrame.getIBField(PRI_sIBKey, IBDataPos.IBID);
+				PRI_sIBID = MainFrame.getIBField(PRI_sIBKey, (int)IBCols.IBID);
 
 				// A default title is cleared so SetWindowText rebuilds it for the new IB; a
 				// user-set title is kept.

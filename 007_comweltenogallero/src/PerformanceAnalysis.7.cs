@@ -689,7 +689,7 @@ namespace com.welteno.gallero
 				{
 					// P&L updates are routed by market token. Once a row becomes a zero position,
 					// it is unindexed and its market columns are blanked.
-					case NotifyMsg.MRKT_IMG: // Position P&L
+					case (int)NotifyType.POS_PL_EVENT: // Position P&L
 						{
                             if (!PRI_oGdPositions.IsHandleCreated) return;
 							List<DataRow> olRows;
@@ -723,7 +723,7 @@ namespace com.welteno.gallero
 					// Each market field is formatted once per event and then compared against
 					// every row on that token. If a row is missing, it falls back to the market
 					// store.
-					case NotifyMsg.MRKT_INFO: // Market Data Update
+					case (int)NotifyType.MD_EVENT: // Market Data Update
 						{
 							if (!PRI_oGdPositions.IsHandleCreated) return;
 							List<DataRow> olRows;
@@ -792,7 +792,7 @@ namespace com.welteno.gallero
 							}
 							break;
 						}
-					case NotifyMsg.ACCOUNTMOD: // Account Profile
+					case (int)NotifyType.ACCT_EVENT: // Account Profile
 						{
 							if (!PRI_oGdPositions.IsHandleCreated) return;
 							for (int i = 0; i < PRI_oGdPositions.DataRows.Count; i++)
@@ -816,9 +816,9 @@ namespace com.welteno.gallero
 							}
 							break;
 						}
-					case NotifyMsg.ACCOUNTPNL: // Account P&L
-					case NotifyMsg.ACCOUNTRMS:
-					case NotifyMsg.ACCOUNTCASH:
+					case (int)NotifyType.ACCT_PL_EVENT: // Account P&L
+					case (int)NotifyType.ACCT_MARGIN_EVENT:
+					case (int)NotifyType.ACCT_UPDATE_EVENT:
 						if (!PRI_oGdPositions.IsHandleCreated) return;
 						AccountRecord oRec = oMsg.oRec as AccountRecord;
 						if (oRec == null) return;
@@ -837,7 +837,7 @@ namespace com.welteno.gallero
 						}
 						break;
 
-					case NotifyMsg.POSITION:  // New Position related update
+					case (int)NotifyType.POS_EVENT:  // New Position related update
 						if (!PRI_oGdPositions.IsHandleCreated) return;
 						string sToken;
 						// Qualify tests against the current filter. When FormatKey succeeds, the
@@ -925,7 +925,7 @@ namespace com.welteno.gallero
 							}
 						}
 						break;
-					case NotifyMsg.FILL:  // New Fill
+					case (int)NotifyType.FILL_EVENT:  // New Fill
 						FillRecord oFill;
 						if (AppMain.PUB_oFillStore.Qualify(sKey, PRI_oFilterFill, PRI_oFilterKw))  // this means it's eligible for display
 						{

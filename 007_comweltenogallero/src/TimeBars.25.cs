@@ -589,7 +589,7 @@ namespace com.welteno.gallero
                         return;
                     }
 
-                    if (oMktData.VolIncrement == 1 && oMktData.Get(MarketDataPositions.PRODUCT_TYPE) == "Equity")
+                    if (oMktData.VolIncrement == 1 && oMktData.Get(FIELD_ID.PRODUCT_SUB_TYPE) == "Equity")
                     {
                         PRI_oNuQty.SetDecimals(oMktData.VolPrecision, 100);
                         Def.PRI_oNmMaxShowQty.SetDecimals(oMktData.VolPrecision, 100);
