@@ -17,8 +17,6 @@ namespace com.welteno.gallero
         public const int RiskMode = 41;
         public const int AvailableMargin = 50;
         public const int FormattedAccountId = 60;
-        public const int AutoLiqStatus = 66;
         public const int EnableQuantityLimits = 104;
-        public const int TBillBalance = 144;
     }
 }

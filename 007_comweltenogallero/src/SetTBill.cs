@@ -401,19 +401,19 @@ namespace com.welteno.gallero
                 // Returns 1 when the reply has no error reason and 0 with a message when it has a
                 // non-empty one. It returns -1 when an error field is present but its first value
                 // is empty, and the caller then drops the request without a message.
-                if (oMnm.OMgetFieldCount(MnmIds.MNM_RESPONSE_CODE) > 0)
+                if (oMnm.OMgetFieldCount((int)RICodes.RICode_ErrorReason) > 0)
                 {
-                    sError = oMnm.OMgetDataString(MnmIds.MNM_RESPONSE_CODE, 0);
-                    if (oMnm.OMgetFieldCount(MnmIds.MNM_RESPONSE_CODE) > 1)
+                    sError = oMnm.OMgetDataString((int)RICodes.RICode_ErrorReason, 0);
+                    if (oMnm.OMgetFieldCount((int)RICodes.RICode_ErrorReason) > 1)
                     {
-                        sError = sError + " (" + oMnm.OMgetDataString(MnmIds.MNM_RESPONSE_CODE, 1) + ")";
+                        sError = sError + " (" + oMnm.OMgetDataString((int)RICodes.RICode_ErrorReason, 1) + ")";
                     }
                     if (sError != string.Empty)
                     {
                         // Only the thread name before the first colon is shown, so a thread named
                         // "A:B" is reported as channel "A".
                         sError = "Channel : " + Thread.CurrentThread.Name.Split(':')[0] +
-                                      "\nRequest : " + oMnm.OMgetDataString(OMFieldIds.MNM_RESPONSE, 0) +
+                                      "\nRequest : " + oMnm.OMgetDataString((int)RICodes.RICode_MessageType, 0) +
                                       "\nError : " + sError;
                         return 0;
                     }
@@ -453,7 +453,7 @@ namespace com.welteno.gallero
                 // the context "None" and are not processed past the error check.
                 if (((string)oContext) == "gui_get_cash")
                 {
-                    if (oMnm.OMgetFieldCount(MnmIds.MNM_CASH_ON_HAND) > 0)
+                    if (oMnm.OMgetFieldCount((int)RICodes.RICode_CashOnHand) > 0)
                     {
                         UpdateCashOnHand(oMnm);
                     }
@@ -479,9 +479,9 @@ namespace com.welteno.gallero
                 // can't overwrite the balance of the account now selected.
                 if (!MainFrame.IsEmpty(PRI_sAccKey) && AppMain.GenerateAccKey(oMnm) == PRI_sAccKey)
                 {
-                    if (oMnm.OMgetFieldCount(MnmIds.MNM_TBILL_BALANCE) > 0)
+                    if (oMnm.OMgetFieldCount((int)RICodes.RICode_TBillBalance) > 0)
                     {
-                        PRI_oTxtCashOnHand.Text = oMnm.OMgetDataString(MnmIds.MNM_TBILL_BALANCE, 0);
+                        PRI_oTxtCashOnHand.Text = oMnm.OMgetDataString((int)RICodes.RICode_TBillBalance, 0);
                     }
                 }
 
@@ -507,19 +507,19 @@ namespace com.welteno.gallero
                 OmneRequestInfo oRequestParam = new OmneRequestInfo();
                 oRequestParam.PUB_sRequestName = ClientRequests.CLNT_GET_CASH_ON_HAND;
                 OmneRequestParams oParamsCash0 = new OmneRequestParams();
-                oParamsCash0.PUB_iMnmIdKey = MnmIds.MNM_FCM_ID;
+                oParamsCash0.PUB_iMnmIdKey = (int)RICodes.RICode_FCMID;
                 oParamsCash0.PUB_sValue = AppMain.PUB_oLoginDetails.sFCMID;
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash0);
                 OmneRequestParams oParamsCash1 = new OmneRequestParams();
-                oParamsCash1.PUB_iMnmIdKey = MnmIds.MNM_IB_ID;
-                oParamsCash1.PUB_sValue = MainFrame.getAccountField(PRI_sAccKey, AccountField.AccountIb);
+                oParamsCash1.PUB_iMnmIdKey = (int)RICodes.RICode_UserAccKey;
+                oParamsCash1.PUB_sValue = MainFrame.getAccountField(PRI_sAccKey, (int)AccountRecords.Field_UserAccKey);
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash1);
                 OmneRequestParams oParamsCash2 = new OmneRequestParams();
-                oParamsCash2.PUB_iMnmIdKey = MnmIds.MNM_USER_TYPE;
+                oParamsCash2.PUB_iMnmIdKey = (int)RICodes.RICode_UserType;
                 oParamsCash2.PUB_sValue = AppMain.PUB_oLoginDetails.sUserType;
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash2);
                 OmneRequestParams oParamsCash3 = new OmneRequestParams();
-                oParamsCash3.PUB_iMnmIdKey = MnmIds.MNM_ACCOUNT_ID;
+                oParamsCash3.PUB_iMnmIdKey = (int)RICodes.RICode_AccountID;
                 oParamsCash3.PUB_sValue = AppMain.GetAccountId(PRI_sAccKey);
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash3);
 
@@ -550,27 +550,27 @@ namespace com.welteno.gallero
                 OmneRequestInfo oRequestParam = new OmneRequestInfo();
                 oRequestParam.PUB_sRequestName = "set_tbill_balance";
                 OmneRequestParams oParamsCash0 = new OmneRequestParams();
-                oParamsCash0.PUB_iMnmIdKey = MnmIds.MNM_FCM_ID;
+                oParamsCash0.PUB_iMnmIdKey = (int)RICodes.RICode_FCMID;
                 oParamsCash0.PUB_sValue = AppMain.PUB_oLoginDetails.sFCMID;
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash0);
                 OmneRequestParams oParamsCash1 = new OmneRequestParams();
-                oParamsCash1.PUB_iMnmIdKey = MnmIds.MNM_IB_ID;
-                oParamsCash1.PUB_sValue = MainFrame.getAccountField(PRI_sAccKey, AccountField.AccountIb);
+                oParamsCash1.PUB_iMnmIdKey = (int)RICodes.RICode_UserAccKey;
+                oParamsCash1.PUB_sValue = MainFrame.getAccountField(PRI_sAccKey, (int)AccountRecords.Field_UserAccKey);
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash1);
                 OmneRequestParams oParamsCash2 = new OmneRequestParams();
-                oParamsCash2.PUB_iMnmIdKey = MnmIds.MNM_USER_TYPE;
+                oParamsCash2.PUB_iMnmIdKey = (int)RICodes.RICode_UserType;
                 oParamsCash2.PUB_sValue = AppMain.PUB_oLoginDetails.sUserType;
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash2);
                 OmneRequestParams oParamsCash3 = new OmneRequestParams();
-                oParamsCash3.PUB_iMnmIdKey = MnmIds.MNM_ACCOUNT_ID;
+                oParamsCash3.PUB_iMnmIdKey = (int)RICodes.RICode_AccountID;
                 oParamsCash3.PUB_sValue = AppMain.GetAccountId(PRI_sAccKey);
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash3);
                 OmneRequestParams oParamsCash4 = new OmneRequestParams();
-                oParamsCash4.PUB_iMnmIdKey = MnmIds.MNM_TBILL_BALANCE;
+                oParamsCash4.PUB_iMnmIdKey = (int)RICodes.RICode_TBillBalance;
                 oParamsCash4.PUB_sValue = PRI_oTxtCash.Text;
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash4);
                 OmneRequestParams oParamsCash5 = new OmneRequestParams();
-                oParamsCash5.PUB_iMnmIdKey = MnmIds.MNM_GENERIC_PARAMETER;
+                oParamsCash5.PUB_iMnmIdKey = (int)RICodes.RICode_Param;
                 oParamsCash5.PUB_sValue = sParameter;
                 oRequestParam.PUB_oRequestParams.Add(oParamsCash5);
 
@@ -662,7 +662,7 @@ namespace com.welteno.gallero
             try
             {
 
-                string szAutoLiqStatus = MainFrame.getAccountField(sAccKey, AccountField.AutoLiqStatus);
+                string szAutoLiqStatus = MainFrame.getAccountField(sAccKey, (int)AccountRecords.Field_AutoLiqStatus);
                 // If the field value is null, ToLower throws and the catch below logs it, leaving
                 // the labels and form size as they were.
                 if (szAutoLiqStatus == "enabled" || szAutoLiqStatus.ToLower() == "enabled")
@@ -695,12 +695,12 @@ namespace com.welteno.gallero
                 int iMessage = oMsg.iMessage;
                 switch (iMessage)
                 {
-                    case NotifyMsg.ACCOUNTNEW:
+                    case (int)Message.ADD_ACCOUNT:
                         PRI_oComboAcc.AddAccount(szKey, PRI_sAccKey, false, null);
                         break;
                     // The combo is updated for any modified account, but the warning is refreshed
                     // only when the modified account is the one shown.
-                    case NotifyMsg.ACCOUNTMOD:
+                    case (int)Message.MODIFY_ACCOUNT:
                         PRI_oComboAcc.ModifyAccount(szKey, PRI_sAccKey, oMsg);
 
                         if (szKey == PRI_sAccKey)
@@ -710,7 +710,7 @@ namespace com.welteno.gallero
                         break;
                     // Updates pushed for the shown account replace the balance box with the
                     // record's Field_AccountValue, without a server round trip.
-                    case NotifyMsg.ACCOUNTTBILL:
+                    case (int)Message.ACCOUNT_UPDATE:
                         if (szKey == PRI_sAccKey)
                         {
                             ProcessAccountData(szKey);
@@ -731,7 +731,7 @@ namespace com.welteno.gallero
             {
                 AccountRecord oRecord;
                 AppMain.PUB_oAccountStore.Contains(sAccKey, out oRecord);
-                PRI_oTxtCashOnHand.Text = oRecord.Get(AccountField.TBillBalance);
+                PRI_oTxtCashOnHand.Text = oRecord.Get((int)MktData.Field_AccountValue);
             }
             catch (Exception eException)
             {
