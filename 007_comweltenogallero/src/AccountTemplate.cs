@@ -143,25 +143,25 @@ namespace com.welteno.gallero
         {
             try
             {
-                if (AppMain.PUB_oLoginDetails.sUserType == 1.ToString())
+                if (AppMain.PUB_oLoginDetails.sUserType == ((int)OmneGlobalUserType.USER_TYPE_OMNE_CLIENT).ToString())
                 {
                     OmneRequestInfo oReq = new OmneRequestInfo();
                     oReq.PUB_sRequestName = ClientRequests.CLNT_GET_IB;
 
                     OmneRequestParams oReqParams = new OmneRequestParams();
-                    oReqParams.PUB_iMnmIdKey = MnmIds.MNM_FCM_ID;
+                    oReqParams.PUB_iMnmIdKey = (int)MNMFields._AcctFCMIDField;
                     oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sFCMID;
 
                     oReq.PUB_oRequestParams.Add(oReqParams);
                     oReqParams = new OmneRequestParams();
-                    oReqParams.PUB_iMnmIdKey = MnmIds.MNM_USER_TYPE;
+                    oReqParams.PUB_iMnmIdKey = (int)MNMFields._U_KeyUser1Id;
                     oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sUserType;
 
                     oReq.PUB_oRequestParams.Add(oReqParams);
 
                     string sContext = "gui_get_ib";
 
-                    if (AppMain.PUB_oOmneConn.putINTRequest(oReq, this, sContext, out PRI_oRequest) != (int)ConnRetCode.SUCCESS)
+                    if (AppMain.PUB_oOmneConn.putINTRequest(oReq, this, sContext, out PRI_oRequest) != (int)RequestStatusCodes.RQ_SUCCESS)
                     {
                     }
                 }
@@ -660,7 +660,7 @@ namespace com.welteno.gallero
                         if (sContext == ADD_ON_DEL)
                         {
                             OMNM oMNM = oOMReq.OMgetRqNM();
-                            AppMain.PUB_oOmneConn.BeginInvoke(new FunctionWrapSArg(MainFrame.RemoveTemplate), new object[] { oMNM.OMgetDataString(MnmIds.MNM_TEMPLATE_ID, 0) });
+                            AppMain.PUB_oOmneConn.BeginInvoke(new FunctionWrapSArg(MainFrame.RemoveTemplate), new object[] { oMNM.OMgetDataString((int)MNMFields._TemplateidField, 0) });
                         }
                         else
                         {
@@ -680,7 +680,7 @@ namespace com.welteno.gallero
                         case AccountTemplate.DEL:
                             {
                                 OMNM oMNM = oOMReq.OMgetRqNM();
-                                Deleted(oMNM.OMgetDataString(MnmIds.MNM_TEMPLATE_ID, 0));
+                                Deleted(oMNM.OMgetDataString((int)MNMFields._TemplateidField, 0));
                                 break;
                             }
                         // The old copy of a saved template is now gone on the server; Add sends
@@ -688,7 +688,7 @@ namespace com.welteno.gallero
                         case AccountTemplate.DEL_ADD:
                             {
                                 OMNM oMNM = oOMReq.OMgetRqNM();
-                                Add(oMNM.OMgetDataString(MnmIds.MNM_TEMPLATE_ID, 0));
+                                Add(oMNM.OMgetDataString((int)MNMFields._TemplateidField, 0));
                                 break;
                             }
                         // Each account of a template is its own request, so this runs once per
@@ -700,7 +700,7 @@ namespace com.welteno.gallero
                                 OMNM oMNM = oOMReq.OMgetRqNM();
 
                                 PopulateLevels(oMNM, sContext);
-                                SetTemplate(oMNM.OMgetDataString(MnmIds.MNM_TEMPLATE_ID, 0));
+                                SetTemplate(oMNM.OMgetDataString((int)MNMFields._TemplateidField, 0));
                             }
                             break;
                     }
@@ -716,14 +716,14 @@ namespace com.welteno.gallero
                         break;
 
                     case "gui_get_ib":
-                        if (oMnm.OMgetFieldCount(MnmIds.MNM_IB_ID) > 0)
+                        if (oMnm.OMgetFieldCount((int)MNMFields._AcctIbIDField) > 0)
                         {
-                            for (int i = 0; i < oMnm.OMgetFieldCount(MnmIds.MNM_IB_ID); i++)
+                            for (int i = 0; i < oMnm.OMgetFieldCount((int)MNMFields._AcctIbIDField); i++)
                             {
-                                string sIBId = oMnm.OMgetDataString(MnmIds.MNM_IB_ID, i);
+                                string sIBId = oMnm.OMgetDataString((int)MNMFields._AcctIbIDField, i);
                                 // SortedList.Add throws on a repeated IB id, and the remaining ids
                                 // in the reply are then skipped.
-                                PRI_oIBData.Add(sIBId, oMnm.OMgetDataString(MnmIds.MNM_IB_NAME, i) + " (" + sIBId + ")");
+                                PRI_oIBData.Add(sIBId, oMnm.OMgetDataString((int)MNMFields._AcctIbNameField, i) + " (" + sIBId + ")");
                             }
                         }
                         break;
@@ -786,13 +786,13 @@ namespace com.welteno.gallero
                     return;
                 }
 
-                int iNumTemplates = oMnm.OMgetFieldCount(MnmIds.MNM_TEMPLATE_ID);
+                int iNumTemplates = oMnm.OMgetFieldCount((int)MNMFields._TemplateidField);
                 for (int i = 0; i < iNumTemplates; i++)
                 {
-                    string sTemplate = oMnm.OMgetDataString(MnmIds.MNM_TEMPLATE_ID, i);
+                    string sTemplate = oMnm.OMgetDataString((int)MNMFields._TemplateidField, i);
                     // The level count is taken for the whole reply. Entry j of the quantity, FCM,
                     // IB and account fields is read with the same index as level j.
-                    int iNumTempLevels = oMnm.OMgetFieldCount(MnmIds.MNM_LEVEL);
+                    int iNumTempLevels = oMnm.OMgetFieldCount((int)MNMFields._BexbookAllocLevelField);
 
                     SortedList aAccountLevelsTemp = null;
 
@@ -818,7 +818,7 @@ namespace com.welteno.gallero
                     }
                     for (int j = 0; j < iNumTempLevels; j++)
                     {
-                        string sLevel = oMnm.OMgetDataString(MnmIds.MNM_LEVEL, j);
+                        string sLevel = oMnm.OMgetDataString((int)MNMFields._BexbookAllocLevelField, j);
 
                         // A non-numeric level throws, and the catch below drops the rest of this
                         // reply.
@@ -832,21 +832,21 @@ namespace com.welteno.gallero
                         }
 
                         AccountTemplateData kitstmpqty = new AccountTemplateData();
-                        if (oMnm.OMgetFieldCount(MnmIds.MNM_QUAN_TO_FILL) > 0)
+                        if (oMnm.OMgetFieldCount((int)MNMFields._QtyField) > 0)
                         {
-                            kitstmpqty[AccountTemplatePos.Quantity] = oMnm.OMgetDataString(MnmIds.MNM_QUAN_TO_FILL, j);
+                            kitstmpqty[AccountTemplatePos.Quantity] = oMnm.OMgetDataString((int)MNMFields._QtyField, j);
                         }
-                        if (oMnm.OMgetFieldCount(MnmIds.MNM_FCM_ID) > 0)
+                        if (oMnm.OMgetFieldCount((int)MNMFields._AcctFCMIDField) > 0)
                         {
-                            kitstmpqty[AccountTemplatePos.FCMId] = oMnm.OMgetDataString(MnmIds.MNM_FCM_ID, j);
+                            kitstmpqty[AccountTemplatePos.FCMId] = oMnm.OMgetDataString((int)MNMFields._AcctFCMIDField, j);
                         }
-                        if (oMnm.OMgetFieldCount(MnmIds.MNM_IB_ID) > 0)
+                        if (oMnm.OMgetFieldCount((int)MNMFields._AcctIbIDField) > 0)
                         {
-                            kitstmpqty[AccountTemplatePos.IBId] = oMnm.OMgetDataString(MnmIds.MNM_IB_ID, j);
+                            kitstmpqty[AccountTemplatePos.IBId] = oMnm.OMgetDataString((int)MNMFields._AcctIbIDField, j);
                         }
-                        if (oMnm.OMgetFieldCount(MnmIds.MNM_ACCOUNT_ID) > 0)
+                        if (oMnm.OMgetFieldCount((int)MNMFields._AcctAccountIDField) > 0)
                         {
-                            kitstmpqty[AccountTemplatePos.AccountId] = oMnm.OMgetDataString(MnmIds.MNM_ACCOUNT_ID, j);
+                            kitstmpqty[AccountTemplatePos.AccountId] = oMnm.OMgetDataString((int)MNMFields._AcctAccountIDField, j);
                         }
                         kitstmpqty[AccountTemplatePos.AccountKey] = AppMain.GenerateAccKey(oMnm);
 
@@ -924,12 +924,12 @@ namespace com.welteno.gallero
                 oReq.PUB_sRequestName = "mrv_account_allocation_templates_delete_recursively";
 
                 OmneRequestParams oReqParams = new OmneRequestParams();
-                oReqParams.PUB_iMnmIdKey = MnmIds.MNM_USER_TYPE;
+                oReqParams.PUB_iMnmIdKey = (int)MNMFields._U_KeyUser1Id;
                 oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sUserType;
                 oReq.PUB_oRequestParams.Add(oReqParams);
 
                 oReqParams = new OmneRequestParams();
-                oReqParams.PUB_iMnmIdKey = MnmIds.MNM_TEMPLATE_ID;
+                oReqParams.PUB_iMnmIdKey = (int)MNMFields._TemplateidField;
                 oReqParams.PUB_sValue = sTemplate;
                 oReq.PUB_oRequestParams.Add(oReqParams);
 
@@ -1033,37 +1033,37 @@ namespace com.welteno.gallero
                         oReq.PUB_sRequestName = "mrv_account_allocation_templates_set_info";
 
                         oReqParams = new OmneRequestParams();
-                        oReqParams.PUB_iMnmIdKey = MnmIds.MNM_USER_TYPE;
+                        oReqParams.PUB_iMnmIdKey = (int)MNMFields._U_KeyUser1Id;
                         oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sUserType;
                         oReq.PUB_oRequestParams.Add(oReqParams);
 
                         oReqParams = new OmneRequestParams();
-                        oReqParams.PUB_iMnmIdKey = MnmIds.MNM_TEMPLATE_ID;
+                        oReqParams.PUB_iMnmIdKey = (int)MNMFields._TemplateidField;
                         oReqParams.PUB_sValue = PRI_oCbTemplate.Text;
                         oReq.PUB_oRequestParams.Add(oReqParams);
 
                         oReqParams = new OmneRequestParams();
-                        oReqParams.PUB_iMnmIdKey = MnmIds.MNM_LEVEL;
+                        oReqParams.PUB_iMnmIdKey = (int)MNMFields._BexbookAllocLevelField;
                         oReqParams.PUB_sValue = i.ToString();
                         oReq.PUB_oRequestParams.Add(oReqParams);
 
                         oReqParams = new OmneRequestParams();
-                        oReqParams.PUB_iMnmIdKey = MnmIds.MNM_ACCOUNT_ID;
-                        oReqParams.PUB_sValue = oRec.Get(AccountField.AccountId);
+                        oReqParams.PUB_iMnmIdKey = (int)MNMFields._AcctAccountIDField;
+                        oReqParams.PUB_sValue = oRec.Get((int)DataStoreFields.Account);
                         oReq.PUB_oRequestParams.Add(oReqParams);
 
                         oReqParams = new OmneRequestParams();
-                        oReqParams.PUB_iMnmIdKey = MnmIds.MNM_FCM_ID;
+                        oReqParams.PUB_iMnmIdKey = (int)MNMFields._AcctFCMIDField;
                         oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sFCMID;
                         oReq.PUB_oRequestParams.Add(oReqParams);
 
                         oReqParams = new OmneRequestParams();
-                        oReqParams.PUB_iMnmIdKey = MnmIds.MNM_IB_ID;
-                        oReqParams.PUB_sValue = oRec.Get(AccountField.AccountIb);
+                        oReqParams.PUB_iMnmIdKey = (int)MNMFields._AcctIbIDField;
+                        oReqParams.PUB_sValue = oRec.Get((int)DataStoreFields.IBId);
                         oReq.PUB_oRequestParams.Add(oReqParams);
 
                         oReqParams = new OmneRequestParams();
-                        oReqParams.PUB_iMnmIdKey = MnmIds.MNM_QUAN_TO_FILL;
+                        oReqParams.PUB_iMnmIdKey = (int)MNMFields._QtyField;
                         oReqParams.PUB_sValue = PRI_oCurrTemplate[sLevel] as string;
                         oReq.PUB_oRequestParams.Add(oReqParams);
 
@@ -1172,8 +1172,8 @@ namespace com.welteno.gallero
                         // Keys come from the store itself, so the lookup is expected to find them.
                         AppMain.PUB_oAccountStore.Contains(sAllKeys[i], out oRec);
                         DataRow drCur = PRI_oGrid.DataRows.AddNew();
-                        drCur.Cells[0].Value = oRec.Get(AccountField.AccountId);
-                        drCur.Cells[1].Value = oRec.Get(AccountField.Name);
+                        drCur.Cells[0].Value = oRec.Get((int)DataStoreFields.Account);
+                        drCur.Cells[1].Value = oRec.Get((int)DataStoreFields.Name);
                         drCur.Cells[2].Value = string.Empty;
 
                         drCur.Tag = sAllKeys[i];
@@ -1199,8 +1199,8 @@ namespace com.welteno.gallero
                 if (AppMain.PUB_oAccountStore.Contains(sKey, out oRec))
                 {
                     DataRow drCur = PRI_oGrid.DataRows.AddNew();
-                    drCur.Cells[0].Value = oRec.Get(AccountField.AccountId);
-                    drCur.Cells[1].Value = oRec.Get(AccountField.Name);
+                    drCur.Cells[0].Value = oRec.Get((int)DataStoreFields.Account);
+                    drCur.Cells[1].Value = oRec.Get((int)DataStoreFields.Name);
                     drCur.Cells[2].Value = string.Empty;
 
                     drCur.Tag = sKey;
@@ -1412,7 +1412,7 @@ namespace com.welteno.gallero
                 oReq.PUB_sRequestName = "mrv_account_allocation_templates_show_tree_koi";
 
                 OmneRequestParams oReqParams = new OmneRequestParams();
-                oReqParams.PUB_iMnmIdKey = MnmIds.MNM_USER_TYPE;
+                oReqParams.PUB_iMnmIdKey = (int)MNMFields._U_KeyUser1Id;
                 oReqParams.PUB_sValue = AppMain.PUB_oLoginDetails.sUserType;
                 oReq.PUB_oRequestParams.Add(oReqParams);
 
