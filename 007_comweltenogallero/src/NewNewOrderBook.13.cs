@@ -16,6 +16,21 @@ namespace com.welteno.gallero
 {
     public partial class NewNewOrderBook : SavableForm, INotification, RqCb, WatchCb, ISavable, IUpdateSettings, IPopulateContract, IOBNotify
     {
+        // Message field ids (MnmIds) under the names the market-by-order and bracket watches below
+        // use: symbol, exchange and exchange order id of a level; FCM, IB and account of a bracket,
+        // whose target and stop updates carry their released quantities
+        private enum Field
+        {
+            TS_SYMBOL = MnmIds.MNM_SYMBOL,
+            TS_EXCH = MnmIds.MNM_EXCHANGE,
+            TS_TR_ID = MnmIds.MNM_EXCHANGE_ORDER_ID,
+            USER_MSG = MnmIds.MNM_FCM_ID,
+            ALIAS = MnmIds.MNM_IB_ID,
+            ACCT_NO = MnmIds.MNM_ACCOUNT_ID,
+            ORIG_SENDER = MnmIds.MNM_TARGET_QUANTITY_RELEASED,
+            ORIG_SENDER_FCM_ID = MnmIds.MNM_STOP_QUANTITY_RELEASED
+        }
+
         /// <summary>
         /// Place order
         /// </summary>
@@ -980,7 +995,7 @@ namespace com.welteno.gallero
                 OrderRecord oOrder;
                 if (AppMain.PUB_oOrderStore.Contains(sBasketId, out oOrder))
                 {
-                    GetMBO(sPrice, sBasketId, sExchOrderId, oOrder.Get((int)OrderPos.Side));
+                    GetMBO(sPrice, sBasketId, sExchOrderId, oOrder.Get((int)OrderDataPositions.ORDER_BUY_SELL));
                 }
             }
             catch (Exception e)
@@ -997,11 +1012,11 @@ namespace com.welteno.gallero
                 if (AppMain.PUB_oOrderStore.Contains(sKey, out oOrder))
                 {
                     // Orders with the market "simulator" get no queue-position watch.
-                    if (oOrder.Get((int)OrderPos.Market) == "simulator")
+                    if (oOrder.Get((int)OrderDataPositions.ROUTE) == "simulator")
                     {
                         return;
                     }
-                    GetMBO(oOrder.Get(iPricePos), sKey, GetExchOrderId(oOrder), oOrder.Get((int)OrderPos.Side));
+                    GetMBO(oOrder.Get(iPricePos), sKey, GetExchOrderId(oOrder), oOrder.Get((int)OrderDataPositions.ORDER_BUY_SELL));
                 }
             }
             catch (Exception e)
@@ -1014,11 +1029,11 @@ namespace com.welteno.gallero
         {
             try
             {
-                if (oOrder.Get((int)OrderPos.Market) == "simulator")
+                if (oOrder.Get((int)OrderDataPositions.ROUTE) == "simulator")
                 {
                     return;
                 }
-                GetMBO(oOrder.Get(iPricePos), sKey, GetExchOrderId(oOrder), oOrder.Get((int)OrderPos.Side));
+                GetMBO(oOrder.Get(iPricePos), sKey, GetExchOrderId(oOrder), oOrder.Get((int)OrderDataPositions.ORDER_BUY_SELL));
             }
             catch (Exception e)
             {
@@ -1083,7 +1098,7 @@ namespace com.welteno.gallero
                 // be dropped together.
                 AppMain.PUB_oOmneConn.SubscribeToBrdU(new int[] { (int)Field.TS_SYMBOL, (int)Field.TS_EXCH, 54405},
                                                      new string[] { PRI_sSymbol, PRI_sExchange, sPriceAPI },
-                                                     (int)Field.TS_TR_ID, PRI_oMBOHandler, Operation.GET_POSITION_IN_QUEUE_INFO, sPriceAPI, out oWatch);
+                                                     (int)Field.TS_TR_ID, PRI_oMBOHandler, ClientRequests.GET_MBO, sPriceAPI, out oWatch);
                 oMBOPrice.oWatch1 = oWatch;
 
                 AppMain.PUB_oOmneConn.SubscribeToBrdU(new int[] { (int)Field.TS_SYMBOL, (int)Field.TS_EXCH, 54906, (int)Field.TS_TR_ID },
@@ -1127,25 +1142,25 @@ namespace com.welteno.gallero
                 
                 //show_brackets
                 oInfo = new OmneRequestInfo();
-                oInfo.PUB_sRequestName = Operation.SHOW_BRACKETS;                
+                oInfo.PUB_sRequestName = ClientRequests.GET_BRACKET;                
                 oParam = new OmneRequestParams();
                 oParam.PUB_iMnmIdKey = (int)Field.USER_MSG;
                 oParam.PUB_sValue = AppMain.PUB_oLoginDetails.sFCMID;
                 oInfo.PUB_oRequestParams.Add(oParam);
                 oParam = new OmneRequestParams();
                 oParam.PUB_iMnmIdKey = (int)Field.ALIAS;                
-                sBK = oAccount.Get((int)AccPos.BrokerKey);
+                sBK = oAccount.Get(AccountField.AccountIb);
                 oParam.PUB_sValue = sBK;                
                 oInfo.PUB_oRequestParams.Add(oParam);
                 oParam = new OmneRequestParams();
                 oParam.PUB_iMnmIdKey = (int)Field.ACCT_NO;
-                sOrigSender = oAccount.Get((int)AccPos.AccId);
+                sOrigSender = oAccount.Get(AccountField.AccountId);
                 oParam.PUB_sValue = sOrigSender;
                 oInfo.PUB_oRequestParams.Add(oParam);
                 AppMain.PUB_oOmneConn.putINTRequest(oInfo, this, null, out PRI_oRq1);
 
                 //show_bracket_stops
-                oInfo.PUB_sRequestName = Operation.SHOW_BRACKET_STOPS;
+                oInfo.PUB_sRequestName = ClientRequests.GET_BRKT_STP;
                 AppMain.PUB_oOmneConn.putINTRequest(oInfo, this, null, out PRI_oRq2);
                 
                 // Two watches are needed, one keyed by original sender and one by original

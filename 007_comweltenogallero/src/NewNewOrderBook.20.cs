@@ -10,6 +10,38 @@ namespace com.welteno.gallero
 {
     public partial class NewNewOrderBook : SavableForm, INotification, com.prideren.omne.ose.RqCb, com.prideren.omne.ose.WatchCb, ISavable, IUpdateSettings, IPopulateContract, IOBNotify
 	{
+        // Price-feed field ids under the names the alternate handlers below use (HandleData reads
+        // the same ids by number)
+        private static class Constants
+        {
+            public const int EXTENDED_QUOTE_UPDATE_ID = MnmIds.MNM_UPDATE_TYPE;
+            public const int SYMBOL = MnmIds.MNM_SYMBOL;
+            public const int SYMBOL_DESC = MnmIds.MNM_SYMBOL_NAME;
+            public const int LAST_TRADE = MnmIds.MNM_TRADE_PRICE;
+            public const int NUM_TRADES_LAST = MnmIds.MNM_TRADE_SIZE;
+            public const int AGGRESSOR_SIDE = MnmIds.MNM_TRANSACTION_TYPE;
+            public const int OPEN_PRICE = MnmIds.MNM_OPEN_PRICE;
+            public const int CLOSE_PRICE = MnmIds.MNM_CLOSE_TRADE_PRICE;
+            public const int SETTLEMENT_PRICE = MnmIds.MNM_SETTLEMENT_PRICE;
+            public const int HIGH_TRADE_PRICE = MnmIds.MNM_HIGH_PRICE;
+            public const int LOW_TRADE_PRICE = MnmIds.MNM_LOW_PRICE;
+            public const int NET_CHANGE = MnmIds.MNM_NET_CHANGE;
+            public const int VOLUME = MnmIds.MNM_TRADE_VOLUME;
+            public const int VWAP = MnmIds.MNM_VWAP;
+            public const int LEAN_PRICE = MnmIds.MNM_LEAN_PRICE;
+            public const int MARKET_MODE = MnmIds.MNM_MARKET_MODE;
+            public const int CURRENT_TRADE_DATE = MnmIds.MNM_TRADE_DATE;
+            public const int PHANTOM_PRICE = MnmIds.MNM_OPENING_INDICATOR;
+            public const int BID_PRICE = MnmIds.MNM_MARKET_DEPTH_BID_PRICE;
+            public const int BID_SIZE = MnmIds.MNM_MARKET_DEPTH_BID_SIZE;
+            public const int NUM_BUY_ORDERS = MnmIds.MNM_MARKET_DEPTH_BID_NO_OF_ORDERS;
+            public const int MBO_NUM_IMPLICIT_BUY_ORDERS = MnmIds.MNM_MARKET_DEPTH_IMPLICIT_BID_SIZE;
+            public const int ASK_PRICE = MnmIds.MNM_MARKET_DEPTH_ASK_PRICE;
+            public const int ASK_SIZE = MnmIds.MNM_MARKET_DEPTH_ASK_SIZE;
+            public const int NUM_SELL_ORDERS = MnmIds.MNM_MARKET_DEPTH_ASK_NO_OF_ORDERS;
+            public const int MBO_NUM_IMPLICIT_SELL_ORDERS = MnmIds.MNM_MARKET_DEPTH_IMPLICIT_ASK_SIZE;
+        }
+
 		/// <summary>
 		/// Applies one market-data message to the ladder. Each field group is applied in its own
 		/// try/catch, so a bad value in one group skips only that group; only exceptions thrown
@@ -155,12 +187,12 @@ namespace com.welteno.gallero
                                 {
                                     // Aggressor side "B" credits the whole trade count as buy
                                     // volume; any other side, or no side, credits zero.
-                                    HandleMPRealtime(PRI_oToday, oMnm.OMgetDataString((int)Constants.EXCHANGE, 0),
+                                    HandleMPRealtime(PRI_oToday, oMnm.OMgetDataString(50100, 0),
                                         dPrice, iCnt, sAgg == "B" ? iCnt : 0, false, true, 0);
                                 }
                                 else
                                 {
-                                    HandleMPRealtime(PRI_oToday, oMnm.OMgetDataString((int)Constants.EXCHANGE, 0),
+                                    HandleMPRealtime(PRI_oToday, oMnm.OMgetDataString(50100, 0),
                                         dPrice, iCnt, 0, false, true, 0);
                                 }
                             }
@@ -288,7 +320,7 @@ namespace com.welteno.gallero
 							}
 						}
 
-						int iMax = PRI_oBookKeeper.asks();
+						RackEntry[] iMax = PRI_oBookKeeper.asks();
 						SetMaxAsks(iMax);
 
 						int	iAskRow = BookToDisplay(PRI_oBookKeeper.bestAskRow());
@@ -384,7 +416,7 @@ namespace com.welteno.gallero
 							}
 						}
 
-						int iMax = PRI_oBookKeeper.bids();
+						RackEntry[] iMax = PRI_oBookKeeper.bids();
 						SetMaxBids(iMax);
 
 						int	iBidRow = BookToDisplay(PRI_oBookKeeper.bestBidRow());
@@ -585,17 +617,17 @@ namespace com.welteno.gallero
 
 				if(oMnm.OMgetFieldCount(22)>0)
 				{
-					oRec.Set(MarketRecord.CLOSE_PRICE, oMnm.OMgetDataString(22, 0));
+					oRec.Set(MarketDataPositions.CLOSE_PRICE, oMnm.OMgetDataString(22, 0));
 				}
 
 				if(oMnm.OMgetFieldCount(25)>0)
 				{
-					oRec.Set(MarketRecord.OPEN, oMnm.OMgetDataString(25, 0));
+					oRec.Set(MarketDataPositions.OPEN_PRICE, oMnm.OMgetDataString(25, 0));
 				}
 
 				if(oMnm.OMgetFieldCount((int)Constants.LAST_TRADE)>0)
 				{
-					oRec.Set(MarketRecord.LAST_TRADE, oMnm.OMgetDataString((int)Constants.LAST_TRADE, 0));
+					oRec.Set(MarketDataPositions.LAST_TRADE_PRICE, oMnm.OMgetDataString((int)Constants.LAST_TRADE, 0));
 				}
 
 				// The record is written back even when nothing in it changed.

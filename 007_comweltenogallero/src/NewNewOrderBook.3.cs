@@ -289,7 +289,7 @@ namespace com.welteno.gallero
 
             if (oWnd != null)
             {
-                ApplyWindowData(oWnd);
+                ApplyWindowData(oWnd, false);
             }
             else
             {
@@ -341,7 +341,7 @@ namespace com.welteno.gallero
 
              if (oWnd != null)
              {
-                 ApplyWindowData(oWnd);
+                 ApplyWindowData(oWnd, false);
              }
              else 
              {
@@ -431,6 +431,24 @@ namespace com.welteno.gallero
         public void Show()
         {
             ShowContained();
+        }
+
+        /// <summary>
+        /// A book not yet in a container gets a tab container of its own, which shows it.
+        /// </summary>
+        public void ShowContained()
+        {
+            try
+            {
+                if (Contained)
+                    ContainerForm.Show();
+                else
+                    new TabContainer(this).Show();
+            }
+            catch (Exception ex)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(ex);
+            }
         }
 
         private void SetDefaultColors()

@@ -6,7 +6,7 @@ using Xceed.Grid;
 
 namespace Xceed.Grid.Collections
 {
-    public class ColumnList : IEnumerable<Column>
+    public class ColumnList : Xceed.Utils.Collections.ListBase, IEnumerable<Column>
     {
         private readonly DetailGrid m_group;
         private readonly List<Column> m_list = new List<Column>();
@@ -17,7 +17,7 @@ namespace Xceed.Grid.Collections
             m_group = oGroup;
         }
 
-        public int Count { get { return m_list.Count; } }
+        public override int Count { get { return m_list.Count; } }
 
         public Column this[int index] { get { return m_list[index]; } }
 
@@ -50,9 +50,10 @@ namespace Xceed.Grid.Collections
             return m_list.Contains(column);
         }
 
-        public void Add(Column column)
+        public int Add(Column column)
         {
             Insert(m_list.Count, column);
+            return m_list.IndexOf(column);
         }
 
         public void Insert(int index, Column column)
