@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using com.prideren.omne.om;
+using stubs.server;
+using Xunit;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// The start: the login window with the systems of omneconfig.tbl, its own checks, the licence
+    /// refusal through stubs/server, and behind a test-granted licence the completed login. The
+    /// program runs in a process of its own (each way out of it kills its process) and needs a
+    /// display (tests/run.sh starts Xvfb when none is set); its settings name the server's fixed
+    /// ports on 127.0.0.1, so the server runs here on its defaults.
+    /// </summary>
+    public class StartTests : IDisposable
+    {
+        private static readonly string PRI_sDir = Path.GetDirectoryName(typeof(StartTests).Assembly.Location);
+        private readonly Server PRI_oServer;
+
+        public StartTests()
+        {
+            PRI_oServer = new Server(ServerData.Load(Path.Combine(PRI_sDir, "server.tbl")));
+            PRI_oServer.Quiet = true;
+            PRI_oServer.Start();
+        }
+
+        public void Dispose()
+        {
+            PRI_oServer.Stop();
+        }
+
+        /// <summary>
+        /// Runs mono on the arguments in the test output folder until it ends or the time is up,
+        /// then kills it; returns the "RESULT what: answer" lines it printed.
+        /// </summary>
+        private static Dictionary<string, string> Run(string sArgs, int iSeconds, Func<bool> oDone = null)
+        {
+            Dictionary<string, string> oResults = new Dictionary<string, string>();
+            ProcessStartInfo oInfo = new ProcessStartInfo("mono", sArgs);
+            oInfo.WorkingDirectory = PRI_sDir;
+            oInfo.UseShellExecute = false;
+            oInfo.RedirectStandardOutput = true;
+            oInfo.RedirectStandardError = true;
+            oInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process oProcess = new Process { StartInfo = oInfo })
+            {
+                oProcess.OutputDataReceived += (o, e) =>
+                {
+                    if (e.Data != null && e.Data.StartsWith("RESULT "))
+                    {
+                        int i = e.Data.IndexOf(": ");
+                        lock (oResults)
+                            oResults[e.Data.Substring(7, i - 7)] = e.Data.Substring(i + 2);
+                    }
+                };
+                oProcess.ErrorDataReceived += (o, e) => { };
+                oProcess.Start();
+                oProcess.BeginOutputReadLine();
+                oProcess.BeginErrorReadLine();
+                Stopwatch oWatch = Stopwatch.StartNew();
+                while (!oProcess.WaitForExit(250) && oWatch.Elapsed.TotalSeconds < iSeconds)
+                {
+                    if (oDone != null && oDone())
+                        break;
+                }
+                if (!oProcess.HasExited)
+                    oProcess.Kill();
+                oProcess.WaitForExit(5000);
+            }
+            return oResults;
+        }
+
+        private static OMNM Request(string sSide, string sType, string sPrice)
+        {
+            OMNM oRq = new OMNM();
+            oRq.OMaddData(54008, "A1001");
+            oRq.OMaddData(10101, "CME");
+            oRq.OMaddData(10100, "ESZ6");
+            oRq.OMaddData(12004, "1");
+            oRq.OMaddData(12003, sSide);
+            oRq.OMaddData(12008, sType);
+            if (sPrice != null)
+                oRq.OMaddData(10306, sPrice);
+            return oRq;
+        }
+
+        [Fact]
+        public void LoginShowsTheSystemsAndRefusesAnEmptyUserOrPassword()
+        {
+            Dictionary<string, string> oResults = Run("GalleroLauncher.exe checks", 120);
+            Assert.Equal("Local", oResults["shown"]);
+            Assert.Equal("Please enter proper User ID", oResults["no user"]);
+            Assert.Equal("Password is empty", oResults["no password"]);
+        }
+
+        /// <summary>
+        /// Started as a user starts it, with the login on the command line: the licence server
+        /// refuses, the verse fails with 13 and the program says the connection failed (its trace
+        /// tells why), then waits for the user.
+        /// </summary>
+        [Fact]
+        public void LoginEndsWithTheLicenceRefusal()
+        {
+            string sTrace = Path.Combine(Path.GetTempPath(), "gallero-test-" + Guid.NewGuid().ToString("N"));
+            string sText = string.Empty;
+            bool bExited = true;
+            Run("\"Welteno Trader Pro.exe\" /usr=demo /pwd=demo /sys=Local /gwy=local-no-ssl /log=" + sTrace, 60, () =>
+            {
+                try
+                {
+                    using (FileStream oStream = new FileStream(sTrace + ".cur.txt", FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                        sText = new StreamReader(oStream).ReadToEnd();
+                }
+                catch (IOException)
+                {
+                }
+                if (!sText.Contains("Creation Error"))
+                    return false;
+                // the program stays up behind its "Connection Failed." message
+                Thread.Sleep(1000);
+                bExited = false;
+                return true;
+            });
+            File.Delete(sTrace + ".cur.txt");
+            Assert.Contains("Creation Error: com.prideren.omne.om.OMException: 13 (permission denied) OMNEVerse.initOMNEVerse", sText);
+            Assert.Contains("OM First Error: 13", sText);
+            Assert.False(bExited);
+        }
+
+        [Fact]
+        public void LicensedLoginCompletesAndOpensTheMainWindow()
+        {
+            // a working limit order and a filled market order for the login to load
+            User oDemo = PRI_oServer.Data.FindUser("demo");
+            string sError;
+            Assert.NotNull(PRI_oServer.Book.Place(oDemo, Request("B", "L", "6000"), out sError));
+            Assert.NotNull(PRI_oServer.Book.Place(oDemo, Request("S", "M", null), out sError));
+            Dictionary<string, string> oResults = Run("GalleroLauncher.exe licensed", 180);
+            Assert.Equal("Local", oResults["shown"]);
+            Assert.Equal(string.Empty, oResults["pressed"]);
+            string[] sLoaded = oResults["complete"].Split(' ');
+            Assert.True(sLoaded.Length == 4, oResults["complete"]);
+            Assert.True(int.Parse(sLoaded[0]) > 0, "accounts: " + oResults["complete"]);
+            Assert.True(int.Parse(sLoaded[1]) > 0, "orders: " + oResults["complete"]);
+            Assert.True(int.Parse(sLoaded[2]) > 0, "positions: " + oResults["complete"]);
+            Assert.Equal("True", sLoaded[3]);
+        }
+    }
+}
