@@ -129,7 +129,7 @@ namespace com.welteno.gallero {
                 CalculateCri2(oAcc);
                 // Writing the record back is what publishes the new threshold fields to listeners
                 // of the store.
-                AppMain.PUB_oAccountStore.Add(sAccKey, oAcc, CacheUpdateFlags.MOD_BY_UTIL);
+                AppMain.PUB_oAccountStore.Add(sAccKey, oAcc, NotifyMsg.ACCAUTOLIQTHLD);
             }
             catch (Exception ex) {
                 AppMain.PUB_oCommonFuns.addToLog(ex);

@@ -447,8 +447,8 @@ namespace com.welteno.gallero
                     if (sAddl != null)
                         sMessage += "\n\n"+sAddl;
                     switch (AppMain.pMessage(
-                               text: sMessage,
-                               buttons: oMB))
+                               sMessage: sMessage,
+                               oButtons: oMB))
                     {
                         case DialogResult.Yes:
                         case DialogResult.OK:

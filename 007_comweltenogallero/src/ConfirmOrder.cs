@@ -768,14 +768,14 @@ namespace com.welteno.gallero
                     return null;
                 }
 
-                oBaseOrder.Set(OrderField.S_UB_CLEARER, oAccount.Get(AccountField.S_OM_CLEARER));
+                oBaseOrder.Set(OrderField.S_UB_CLEARER, oAccount.Get(AccountField.AccountId));
                 oBaseOrder.Set(OrderField.S_UB_BASKET_ID, oAccount.Get(AccountField.S_OM_BOOTH_ID));
-                oBaseOrder.Set(OrderField.S_OM_ACCT_NO, oAccount.Get(AccountField.S_OM_ACCT_NO));
+                oBaseOrder.Set(OrderField.S_OM_ACCT_NO, oAccount.Get(AccountField.AccountIb));
                 oBaseOrder.Set(OrderField.S_UB_ACCT_TYPE, PRI_sAccKey);
 
                 // The exchange entry is keyed by the login FCM ID, the account number and the
                 // exchange shown in the dialog.
-                sExchangeToken = AppMain.generateToken(new string[] { AppMain.PUB_oLoginDetails.sFCMID, oAccount.Get(AccountField.S_OM_ACCT_NO), PRI_oLblExchange.Text });
+                sExchangeToken = AppMain.generateToken(new string[] { AppMain.PUB_oLoginDetails.sFCMID, oAccount.Get(AccountField.AccountIb), PRI_oLblExchange.Text });
 
                 if (!AppMain.PUB_oExchangeStore.Contains(sExchangeToken, out oExchange))
                 {
@@ -794,7 +794,7 @@ namespace com.welteno.gallero
                 if (PRI_bAccTemplate && ValidateAccTemplate() == 0)
                     return null;
 
-                if (!EZPlaceOrder.ValidateRoute(oExchange, PRI_oTxtRoute.Text, AppMain.pMessage))
+                if (!EZPlaceOrder.ValidateRoute(oExchange, PRI_oTxtRoute.Text, s => AppMain.pMessage(s)))
                     return null;
 
                 oBaseOrder.Set(OrderField.S_OM_ROUTED_VENUE, PRI_oTxtRoute.Text);

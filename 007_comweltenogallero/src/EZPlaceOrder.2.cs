@@ -166,7 +166,7 @@ namespace com.welteno.gallero
         {
             try
             {
-                Phoenix.LocalizeControl2(PRI_oLblMore);
+                Phoenix.LocalizeControl2(PRI_oLblMore, false);
                 base.OnSelectLanguage();
             }
             catch (Exception oEx) { AppMain.PUB_oCommonFuns.addToLog(oEx); }

@@ -421,7 +421,7 @@ namespace com.welteno.gallero
                 EquitySell oEquity;
                 // On modify only Deny_Sell blocks the order. Other outcomes, including a
                 // conversion to sell short, are not acted on here.
-                if ((oEquity = this.CanApplySellShort(PRI_oCbTxnType.Text, PRI_sAccKey, sToken, sOrdVol)) == EquitySell.Deny_Sell)
+                if ((oEquity = CanApplySellShort(PRI_oCbTxnType.Text, PRI_sAccKey, sToken, sOrdVol)) == EquitySell.Deny_Sell)
                 {
                     AppMain.pMessage("Flatten the position before selling short");
                     return;
@@ -650,7 +650,7 @@ namespace com.welteno.gallero
                 if (PRI_bAccTemplate == false)
                 {
                     EquitySell oEquity;
-                    if ((oEquity = this.CanApplySellShort(PRI_oCbTxnType.Text, PRI_sAccKey, sToken, sVolume)) == EquitySell.Convert_Sell_To_SellShort)
+                    if ((oEquity = CanApplySellShort(PRI_oCbTxnType.Text, PRI_sAccKey, sToken, sVolume)) == EquitySell.Convert_Sell_To_SellShort)
                     {
                         // If the user agrees, the transaction type is switched to "Sell Short"
                         // before the order is sent.

@@ -196,7 +196,7 @@ namespace com.welteno.gallero
 					string sError;
 					// Buy direction is read from the combo, not from sTxnType. On failure focus
 					// moves to the stop price box.
-					if ((sError = this.ValidateStpLimPrice(sToken, sOrderPrice, sOrderSTPPrice, this.PRI_oCbTxnType.Text == "Buy")) != null)
+					if ((sError = ValidateStpLimPrice(sToken, sOrderPrice, sOrderSTPPrice, this.PRI_oCbTxnType.Text == "Buy")) != null)
 					{
 						this.pMessage(sError);
 						this.PRI_oDuStopPrice.Select();
@@ -404,7 +404,7 @@ namespace com.welteno.gallero
 					}
 					if (this.PRI_oPnlDpLimit.Visible)
 					{
-						dripOrder[DripDataPos.LimitField] = this.GetFieldAPI(this.PRI_oCbDpPriceField.Text);
+						dripOrder[DripDataPos.LimitField] = GetFieldAPI(this.PRI_oCbDpPriceField.Text);
 						dripOrder[DripDataPos.LimitTicks] = this.PRI_oNmDpTicks.Value.ToString();
 					}
 					dripOrder.PUB_oOrder = oOrder;
@@ -451,16 +451,16 @@ namespace com.welteno.gallero
 					switch (this.PRI_oCbOrderType.Text)
 					{
 					case "Limit":
-						oOrder.Set(156, this.GetFieldAPI(this.PRI_oCbLimPriceField.SelectedItem as string));
+						oOrder.Set(156, GetFieldAPI(this.PRI_oCbLimPriceField.SelectedItem as string));
 						oOrder.Set(157, this.PRI_oNmLimTicks.Value.ToString());
 						break;
 					case "Stop Limit":
 						oOrder.Set(157, this.PRI_oNmLimTicks.Value.ToString());
-						oOrder.Set(158, this.GetFieldAPI(this.PRI_oCbStpPriceField.SelectedItem as string));
+						oOrder.Set(158, GetFieldAPI(this.PRI_oCbStpPriceField.SelectedItem as string));
 						oOrder.Set(159, this.PRI_oNmStpTicks.Value.ToString());
 						break;
 					case "Stop Market":
-						oOrder.Set(158, this.GetFieldAPI(this.PRI_oCbStpPriceField.SelectedItem as string));
+						oOrder.Set(158, GetFieldAPI(this.PRI_oCbStpPriceField.SelectedItem as string));
 						oOrder.Set(159, this.PRI_oNmStpTicks.Value.ToString());
 						break;
 					}
@@ -807,7 +807,7 @@ namespace com.welteno.gallero
 				this.PRI_sAccKey = sAccKey;
 				this.PRI_oCbAccounts.Items.Add(sAccText);
 				this.PRI_oCbAccounts.SelectedItem = sAccText;
-				this.PopulateExchanges(this.GetIBId(this.PRI_sAccKey));
+				this.PopulateExchanges(GetIBId(this.PRI_sAccKey));
 				// A Sell may be switched to Sell Short depending on this account and symbol.
 				if (CanApplySellShort(this.PRI_oCbTxnType.Text, sAccKey, this.PRI_sToken, null) == EquitySell.Convert_Sell_To_SellShort)
 				{
@@ -859,7 +859,7 @@ namespace com.welteno.gallero
 				{
 					this.PRI_oCbTxnType.SelectedItem = "Sell Short";
 				}
-				this.GetIBId(this.PRI_sAccKey);
+				GetIBId(this.PRI_sAccKey);
 			}
 			catch (Exception ex)
 			{

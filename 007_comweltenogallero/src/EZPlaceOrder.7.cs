@@ -754,7 +754,7 @@ namespace com.welteno.gallero
 		/// second venue list and other types use the first one. A list is refilled only when it was
 		/// hidden or has no selection, which keeps the user's choice across repeated calls.
 		/// </summary>
-		private void EnDisVenue(string sTradingVenue)
+		private void EnDisVenue(string sTradingVenue = null)
 		{
 			try
 			{

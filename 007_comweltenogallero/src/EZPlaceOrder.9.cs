@@ -961,8 +961,8 @@ namespace com.welteno.gallero
                 this.PRI_oNmDpTotalQty.Nm.Maximum = 9999;
                 this.PRI_oNmDpNumOrders.Nm.Minimum = 1;
                 this.PRI_oNmDpNumOrders.Nm.Maximum = 9999;
-                PopulateMktMode(this.PRI_oCbDpModeStart, null);
-                PopulateMktMode(this.PRI_oCbDpModeEnd, null);
+                PopulateMktMode(this.PRI_oCbDpModeStart);
+                PopulateMktMode(this.PRI_oCbDpModeEnd);
             }
             catch (Exception ex)
             {

@@ -926,6 +926,7 @@ namespace com.welteno.gallero
         public const int TRIGGER = 4;
         public const string STOPPRICE_C = "Stop Price";
         public const string TRIGGERPRICE_C = "Trigger Price";
+        public const string EZ_PLACE_ORDER_C = "Place Order";
 
         /// <summary>
         /// Comparison operators offered for touch triggers, in this order.

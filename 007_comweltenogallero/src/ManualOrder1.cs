@@ -1047,11 +1047,11 @@ namespace com.welteno.gallero
 				oOrdForm.Set((int)OrderPos.EXCHANGE_ORD_ID, PRI_oCbExchange.SelectedItem.ToString());
 				oOrdForm.Set((int)OrderPos.TOKEN, sToken);
 				oOrdForm.Set((int)OrderPos.COMMENT, PRI_oTxtComment.Text);
-				oOrdForm.Set((int)OrderPos.ACCOUNT_ID, oAcc.Get((int)AccountDataPos.ACCOUNTID));
+				oOrdForm.Set((int)OrderPos.ACCOUNT_ID, oAcc.Get(AccountField.AccountId));
 				oOrdForm.Set((int)OrderPos.INSTANCE, oAcc.Get(2));
 				oOrdForm.Set((int)OrderPos.TRADER_ID, AppMain.PUB_oLoginDetails.sUser);
 				oOrdForm.Set((int)OrderPos.SALES_REP, AppMain.PUB_oLoginDetails.sFCMID);
-				oOrdForm.Set((int)OrderPos.OPERATOR_ID, oAcc.Get((int)AccountDataPos.FCM_ID));
+				oOrdForm.Set((int)OrderPos.OPERATOR_ID, oAcc.Get(AccountField.FcmId));
 
 				// The record is stored before sending, so it is in the store whatever placeOrder
 				// returns.
@@ -1087,7 +1087,7 @@ namespace com.welteno.gallero
 		{
 			try
 			{
-				return CalTick.GetInTickFormat(oMarketData.Get((int)MarketDataPos.TICKSIZE), oAPIPrice);
+				return CalTick.GetInTickFormat(oMarketData, oAPIPrice);
 			}
 			catch (Exception oEx)
 			{
@@ -1596,12 +1596,12 @@ namespace com.welteno.gallero
 				string sKey = oMsg.sKey;
 				switch (oMsg.iMessage)
 				{
-					case (int)ENP.STORE_NEW_ADD:
+					case (int)GenMessages.ACCOUNT_ENTRY:
 						// Account store messages update the combo while keeping the current
 						// selection's key. Every other message is treated as a market key.
 						PRI_oComboVals.AddAccount(sKey, PRI_oComboVals.GetKey(PRI_oCbAccounts.SelectedItem as string), false, null);
                         break;
-					case (int)ENP.STORE_MOD:
+					case (int)GenMessages.ACCOUNT_UPDATE:
 						PRI_oComboVals.ModifyAccount(sKey, PRI_oComboVals.GetKey(PRI_oCbAccounts.SelectedItem as string), oMsg);
 						break;
 					default:

@@ -267,7 +267,7 @@ namespace com.welteno.gallero
                 oNewRow.Cells["T"].Value = "Copy From";
                 oNewRow.Cells["Account"].Value = oCopyFrom.sLeaderAcc;
                 oNewRow.Cells["Account"].ReadOnly = true;
-                oNewRow.Cells["Account Name"].Value = MainFrame.getAccountField(oCopyFrom.sLeaderKey, (int)AccountRecordField.AccountName);
+                oNewRow.Cells["Account Name"].Value = MainFrame.getAccountField(oCopyFrom.sLeaderKey, AccountField.Name);
                 oNewRow.Cells["Account Name"].ReadOnly = true;
                 if (oCopyFrom.sStatus == "enabled")
                 {
@@ -361,7 +361,7 @@ namespace com.welteno.gallero
                 oNewRow.Cells["T"].Value = "Copy To";
                 oNewRow.Cells["Account"].Value = oCopyTo.sFollowerAcc;
                 oNewRow.Cells["Account"].ReadOnly = true;
-                oNewRow.Cells["Account Name"].Value = MainFrame.getAccountField(oCopyTo.sFollowerKey, (int)AccountRecordField.AccountName);
+                oNewRow.Cells["Account Name"].Value = MainFrame.getAccountField(oCopyTo.sFollowerKey, AccountField.Name);
                 oNewRow.Cells["Account Name"].ReadOnly = true;
                 if (oCopyTo.sStatus == "enabled")
                 {
@@ -581,7 +581,7 @@ namespace com.welteno.gallero
                     oRow = PRI_oGrid.DataRows.AddNew();
                     oRow.Cells["T"].Value = "Copy From";
                     oRow.Cells["Account"].Value = oCopyFrom.PUB_sLeaderAcc;
-                    oRow.Cells["Account Name"].Value = MainFrame.getAccountField(oCopyFrom.PUB_sLeaderKey, (int)AccountRecordField.AccountName);
+                    oRow.Cells["Account Name"].Value = MainFrame.getAccountField(oCopyFrom.PUB_sLeaderKey, AccountField.Name);
                     oRow.Cells["Enable All"].Value = "Enable All";
                     oRow.Cells["Enable All"].MouseDown += oEnableAll_Click;
                     oRow.Cells["Enable All"].ForeColor = PRI_oColEnable;
@@ -605,7 +605,7 @@ namespace com.welteno.gallero
                             oRowF = oRow.DetailGrids[0].DataRows.AddNew();
                             oRowF.Cells["T"].Value = "Copy To";
                             oRowF.Cells["Account"].Value = oCopyTo.sFollowerAcc;
-                            oRowF.Cells["Account Name"].Value = MainFrame.getAccountField(oCopyTo.sFollowerKey, (int)AccountRecordField.AccountName);
+                            oRowF.Cells["Account Name"].Value = MainFrame.getAccountField(oCopyTo.sFollowerKey, AccountField.Name);
                             if (oCopyTo.sStatus == "enabled")
                             {
                                 oRowF.Cells["Status"].Value = "Enabled";

@@ -251,9 +251,9 @@ namespace com.welteno.gallero
                     }
 
                     // The account key is built from the login's IBID together with the account.
-                    // The Account Name cell then shows that account's NETLIQ field.
+                    // The Account Name cell then shows that account's name.
                     sAccKey = AppMain.GenerateAccKey(AppMain.PUB_oLoginDetails.sIBID, sAccount);
-                    oRow.Cells["Account Name"].Value = MainFrame.getAccountField(sAccKey, (int)ACCOUNT_INFO.NETLIQ);
+                    oRow.Cells["Account Name"].Value = MainFrame.getAccountField(sAccKey, AccountField.Name);
 
                     SetCopyTrade(oRow);
                 }
@@ -784,7 +784,7 @@ namespace com.welteno.gallero
                 // opens, but the key is still reported as handled.
                 if (AppMain.PUB_oAccountStore.Contains(oRow.Tag as string, out oAcc))
                 {
-                    var oIBDash = new IBDash(oAcc.Get(ACCOUNT_FIELD.BROKER), false);
+                    var oIBDash = new IBDash(oAcc.Get(AccountField.AccountIb), false);
                     oIBDash.SetAccountSelection(oRow.Tag as string);
                     oIBDash.Show();
 

@@ -58,6 +58,22 @@ namespace com.welteno.gallero
         [DllImport("user32.dll")]
         public static extern IntPtr ShowScrollBar(IntPtr hWnd, int wBar, int bShow);
 
+        public const int SW_SHOWNOACTIVATE = 4;
+        public const int HWND_TOPMOST = -1;
+        public const int WM_HSCROLL = 0x0114;
+        public const int WM_VSCROLL = 0x0115;
+
+        public enum ShowWindowCommand
+        {
+            SHOWNOACTIVATE = 4
+        }
+
+        [Flags]
+        public enum SetWindowPosFlags
+        {
+            DoNotActivate = 0x0010
+        }
+
         private User32Local()
         {
         }

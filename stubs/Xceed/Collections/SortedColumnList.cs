@@ -25,6 +25,15 @@ namespace Xceed.Grid.Collections
             return m_list.IndexOf(column);
         }
 
+        /// <summary>Sorts by one more column, named by its field name, ascending or descending.</summary>
+        public void Add(string fieldName, bool ascending)
+        {
+            Column column = m_group.Columns[fieldName];
+            column.SetSortDirectionQuietly(ascending ? SortDirection.Ascending : SortDirection.Descending);
+            if (!m_list.Contains(column)) m_list.Add(column);
+            m_group.OnSortChanged();
+        }
+
         /// <summary>Sorts by one more column; an unsorted column sorts ascending.</summary>
         public void Add(Column column)
         {
