@@ -769,7 +769,7 @@ namespace com.welteno.gallero
                 }
 
                 oBaseOrder.Set(OrderField.S_UB_CLEARER, oAccount.Get(AccountField.AccountId));
-                oBaseOrder.Set(OrderField.S_UB_BASKET_ID, oAccount.Get(AccountField.S_OM_BOOTH_ID));
+                oBaseOrder.Set(OrderField.S_UB_BASKET_ID, oAccount.Get(2));
                 oBaseOrder.Set(OrderField.S_OM_ACCT_NO, oAccount.Get(AccountField.AccountIb));
                 oBaseOrder.Set(OrderField.S_UB_ACCT_TYPE, PRI_sAccKey);
 

@@ -66,12 +66,12 @@ namespace com.welteno.gallero
             {
                 switch (iPosition)
                 {
-                    case (int)FillField.LimitPrice:
-                    case (int)FillField.FillPrice:
-                    case (int)FillField.TriggerPrice:
-                    case (int)FillField.AvgFillPrice:
-                    case (int)FillField.OrigLimitPrice:
-                    case (int)FillField.OrigTriggerPrice:
+                    case (int)FillDataPositions.PRICE_TO_FILL:
+                    case (int)FillDataPositions.FILL_PRICE:
+                    case (int)FillDataPositions.TRIGGER_PRICE:
+                    case (int)FillDataPositions.AVG_FILL_PRICE:
+                    case (int)FillDataPositions.ORIG_PRICE_TO_FILL:
+                    case (int)FillDataPositions.ORIG_TRIGGER_PRICE:
                         return true;
                     default:
                         return false;
@@ -104,7 +104,7 @@ namespace com.welteno.gallero
                     {
                         // Quantity goes through the volume display formatter for the token,
                         // because its display can differ from the raw number.
-                        if (iPosition == (int)FillField.Quantity)
+                        if (iPosition == (int)FillDataPositions.FILL_SIZE)
                         {
                             sData = MarketDataStore.GetDisplayVolume(sToken, sValue, false);
                         }
@@ -168,12 +168,12 @@ namespace com.welteno.gallero
                 if (PRI_oGrid.IsDisposed) return false;
 
                 string sData;
-                string sToken = oTrade.Get(FillField.Token);
+                string sToken = oTrade.Get(FillDataPositions.TOKEN);
 
                 // Request symbol details if not yet known
                 if (!string.IsNullOrEmpty(sToken) && !AppMain.PUB_oMarketStore.Contains(sToken))
                 {
-                    RqCheckAndGetSymbolDetails(sToken, oTrade.Get(FillField.Symbol), oTrade.Get(FillField.Exchange), null);
+                    RqCheckAndGetSymbolDetails(sToken, oTrade.Get(FillDataPositions.SYMBOL), oTrade.Get(FillDataPositions.EXCHANGE), null);
                 }
 
                 string sFieldName;
@@ -183,7 +183,7 @@ namespace com.welteno.gallero
 
                 // The side test ignores case, so "b" also counts as a buy; any other value takes
                 // the sell colour.
-                if (string.Compare(oTrade.Get(FillField.BuySell), "B", true) == 0)
+                if (string.Compare(oTrade.Get(FillDataPositions.TRANSACTION_TYPE), "B", true) == 0)
                 {
                     oColor = AppMain.PUB_oGlobalOptions.BuyColor;
                 }
@@ -212,23 +212,23 @@ namespace com.welteno.gallero
 
                 // The raw prices are kept in the Tags so they can be formatted again later without
                 // the record.
-                oRow.Cells["Fill Price"].Tag = oTrade.Get(FillField.FillPrice);
-                oRow.Cells["Limit Price"].Tag = oTrade.Get(FillField.LimitPrice);
-                oRow.Cells["Stop/Trigger Price"].Tag = oTrade.Get(FillField.TriggerPrice);
+                oRow.Cells["Fill Price"].Tag = oTrade.Get(FillDataPositions.FILL_PRICE);
+                oRow.Cells["Limit Price"].Tag = oTrade.Get(FillDataPositions.PRICE_TO_FILL);
+                oRow.Cells["Stop/Trigger Price"].Tag = oTrade.Get(FillDataPositions.TRIGGER_PRICE);
 
                 // Until the symbol details arrive, the prices are formatted with the price format
                 // carried in the fill record.
                 if (!AppMain.PUB_oMarketStore.Contains(sToken))
                 {
-                    UpdatePrice(oRow.Cells["Fill Price"], oTrade.Get(FillField.PriceFormat), sToken);
-                    UpdatePrice(oRow.Cells["Limit Price"], oTrade.Get(FillField.PriceFormat), sToken);
-                    UpdatePrice(oRow.Cells["Stop/Trigger Price"], oTrade.Get(FillField.PriceFormat), sToken);
+                    UpdatePrice(oRow.Cells["Fill Price"], oTrade.Get(FillDataPositions.FPRICE_TO_QPRICE), sToken);
+                    UpdatePrice(oRow.Cells["Limit Price"], oTrade.Get(FillDataPositions.FPRICE_TO_QPRICE), sToken);
+                    UpdatePrice(oRow.Cells["Stop/Trigger Price"], oTrade.Get(FillDataPositions.FPRICE_TO_QPRICE), sToken);
                 }
 
                 // GetFillRecord relies on these Tags: cell 0 holds the account key, and the row
                 // Tag holds the fill key inside that account.
-                oRow.Cells[0].Tag = oTrade.Get(FillField.FcmIdIbIdAccountId);
-                oRow.Cells[1].Tag = oTrade.Get(FillField.Token);
+                oRow.Cells[0].Tag = oTrade.Get(FillDataPositions.ACCOUNT_KEY);
+                oRow.Cells[1].Tag = oTrade.Get(FillDataPositions.TOKEN);
                 oRow.Tag = sKey;
                 return true;
             }
@@ -308,14 +308,14 @@ namespace com.welteno.gallero
 
                 switch (oMsg.iMessage)
                 {
-                    case (int)NotifyMsgId.FillsHistory:
+                    case NotifyMsg.FILL:
                         HandleTrade(sKey, oMsg.oRec as FillRecord);
                         break;
 
-                    case (int)NotifyMsgId.BalanceIAbal:
+                    case NotifyMsg.ACCOUNTPNL:
                         break;
 
-                    case (int)NotifyMsgId.PositionIBpos:
+                    case NotifyMsg.POSITION:
                         break;
                 }
             }
@@ -469,7 +469,7 @@ namespace com.welteno.gallero
 			    if (sKey == PRI_sIBKey) return;
 
 			    PRI_sIBKey = sKey;
-			    PRI_sIBID = MainFrame.getIBField(PRI_sIBKey, (int)IBField.Full_Name);
+			    PRI_sIBID = MainFrame.getIBField(PRI_sIBKey, IBDataPos.IBID);
 
 			    if (!PRI_bTitleUserDefined) PRI_sTitle = null;
 			    SetWindowText();
@@ -550,12 +550,12 @@ namespace com.welteno.gallero
                     {
                         if (PRI_oGrid.SelectedRows.Count > 0)
                         {
-                            return MainFrame.getAccountField(PRI_oGrid.SelectedRows[0].Tag as string, (int)AccField.AccountIb);
+                            return MainFrame.getAccountField(PRI_oGrid.SelectedRows[0].Tag as string, (int)AccountField.AccountIb);
                         }
                     }
                     else
                     {
-                        return MainFrame.getAccountField(sAccKey, (int)AccField.AccountIb);
+                        return MainFrame.getAccountField(sAccKey, (int)AccountField.AccountIb);
                     }
                 }
                 else
@@ -617,12 +617,12 @@ namespace com.welteno.gallero
 						return new KeyedCollectionEx<string, KV>(oData => oData.K);
 					}
 
-					string sAccIB = MainFrame.getAccountField(sAccKey, (int)AccField.AccountIb);
+					string sAccIB = MainFrame.getAccountField(sAccKey, (int)AccountField.AccountIb);
 					string[] sAccounts = AppMain.PUB_oAccountStore.GetAccountsIB(sAccIB);
 					oDstAccs = new KeyedCollectionEx<string, KV>(oKV => oKV.K);
 					for (int k = 0; k < sAccounts.Length; k++)
 					{
-						oDstAccs.Add(new KV(sAccounts[k], MainFrame.getAccountField(sAccounts[k], (int)AccField.AccountId)));
+						oDstAccs.Add(new KV(sAccounts[k], MainFrame.getAccountField(sAccounts[k], (int)AccountField.AccountId)));
 					}
 					return oDstAccs;
 				}
@@ -674,12 +674,12 @@ namespace com.welteno.gallero
                         return new SortedList<string, string>();
                     }
 
-                    String sAccIB = MainFrame.getAccountField(sAccKey, (int)AccField.AccountIb);
+                    String sAccIB = MainFrame.getAccountField(sAccKey, (int)AccountField.AccountIb);
                     String[] sAccounts = AppMain.PUB_oAccountStore.GetAccountsIB(sAccIB);
                     oDstAccs = new SortedList<string, string>();
                     for (int k = 0; k < sAccounts.Length; k++)
                     {
-                        oDstAccs.Add(sAccounts[k], MainFrame.getAccountField(sAccounts[k], (int)AccField.AccountId));
+                        oDstAccs.Add(sAccounts[k], MainFrame.getAccountField(sAccounts[k], (int)AccountField.AccountId));
                     }
                     return oDstAccs;
                 }
@@ -754,7 +754,7 @@ namespace com.welteno.gallero
 
                 // The prompt defaults to Cancel, so pressing Enter does not pull orders.
                 const string strCaption = "PULL all working orders for account: ";
-                if (AppMain.pMessage((strCaption + MainFrame.getAccountField(sAccKey, (int)AccField.AccountId)) +
+                if (AppMain.pMessage((strCaption + MainFrame.getAccountField(sAccKey, (int)AccountField.AccountId)) +
                                      "? ", MessageBoxButtons.OKCancel,
                                      MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.OK)
                 {
@@ -812,7 +812,7 @@ namespace com.welteno.gallero
 
                 // This both pulls orders and exits positions; Cancel is the default button.
                 const string strCaption = "PULL all working orders and EXIT all positions for account: ";
-                if (AppMain.pMessage((strCaption + MainFrame.getAccountField(sAccKey, (int)AccField.AccountId)) +
+                if (AppMain.pMessage((strCaption + MainFrame.getAccountField(sAccKey, (int)AccountField.AccountId)) +
                                      "? ", MessageBoxButtons.OKCancel,
                                      MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.OK)
                 {
@@ -874,7 +874,7 @@ namespace com.welteno.gallero
                     PRI_oBnAccountFilter.Visible = false;
                     for (int iCount = 0; iCount < PRI_oFilter.Count; iCount++)
                     {
-                        if (((BaseFilter)PRI_oFilter[iCount]).getPosition() == (int)AccField.AccountId)
+                        if (((BaseFilter)PRI_oFilter[iCount]).getPosition() == (int)AccountField.AccountId)
                         {
                             PRI_oFilter.RemoveAt(iCount);
                             // Stepping back after RemoveAt keeps the next item from being skipped.
@@ -909,7 +909,7 @@ namespace com.welteno.gallero
                 {
                     oFilter = (BaseFilter)PRI_oFilter[i];
                     iPosition = oFilter.getPosition();
-                    if (iPosition == (int)AccField.AccountId)
+                    if (iPosition == (int)AccountField.AccountId)
                     {
                         if (!PRI_bTrader || oFilter.getCompareParams().Count != 0)
                             return true;
@@ -946,7 +946,7 @@ namespace com.welteno.gallero
                 for (int j = 0; j < PRI_oFilter.Count; j++)
                 {
                     oFilter = (BaseFilter)PRI_oFilter[j];
-                    if (oFilter.getPosition() == (int)AccField.AccountId)
+                    if (oFilter.getPosition() == (int)AccountField.AccountId)
                     {
                         ArrayList oFilterVals = oFilter.getCompareParams();
                         for (int l = 0; l < oFilterVals.Count; l++)
@@ -1046,7 +1046,7 @@ namespace com.welteno.gallero
 
                 for (int i = 0; i < PRI_oFilter.Count; i++)
                 {
-                    if (((BaseFilter)PRI_oFilter[i]).getPosition() == (int)AccField.AccountId)
+                    if (((BaseFilter)PRI_oFilter[i]).getPosition() == (int)AccountField.AccountId)
                     {
                         PRI_oFilter.RemoveAt(i);
                         // Stepping back after RemoveAt keeps the next filter from being skipped.
@@ -1054,7 +1054,7 @@ namespace com.welteno.gallero
                     }
                 }
 
-                oAccFilter.setPosition((int)AccField.AccountId);
+                oAccFilter.setPosition((int)AccountField.AccountId);
 
                 for (int i = 0; i < oAccList.Count; i++)
                 {
@@ -1249,7 +1249,7 @@ namespace com.welteno.gallero
                     PositionRecord oPosition;
                     if (AppMain.PUB_oPositionStore.Contains(sTag, out oPosition))
                     {
-                        return oPosition.Get(PositionField.FcmIdIbIdAccountId);
+                        return oPosition.Get(PositionRecord.IConstants.ACCOUNT_ID);
                     }
                     return null;
                 }
@@ -1306,7 +1306,7 @@ namespace com.welteno.gallero
             try
             {
                 FillRecord oFill = GetFillRecord();
-                if(oFill!=null)  return oFill.Get(FillField.FcmIdIbIdAccountId);
+                if(oFill!=null)  return oFill.Get(FillDataPositions.ACCOUNT_KEY);
                 return null;
             }
             catch (System.Exception ex)
