@@ -10,6 +10,7 @@ using Xceed.Grid.Editors;
 using com.prideren.omne;
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
+using WM_PRI = com.welteno.gallero.Win32.WM;
 
 namespace com.welteno.gallero
 {

@@ -874,9 +874,9 @@ namespace com.welteno
             try
             {
                 return GetSvEffective(
-                                oSvData[SvWindowDataPos.DpiX],
-                                oSvData[SvWindowDataPos.DpiY], 
-                                oSvData[SvWindowDataPos.DpiRatio], 
+                                (float?)oSvData[SvWindowDataPos.DpiX],
+                                (float?)oSvData[SvWindowDataPos.DpiY], 
+                                (float?)oSvData[SvWindowDataPos.DpiRatio], 
                                 oFont);
             }
             catch (Exception oEr) { AppMain.PUB_oCommonFuns.addToLog(oEr); return oFont; }
