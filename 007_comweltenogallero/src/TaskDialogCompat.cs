@@ -37,37 +37,43 @@ namespace com.welteno.gallero
                 oForm.AutoSizeMode = AutoSizeMode.GrowAndShrink;
                 oForm.Padding = new Padding(10);
 
-                TableLayoutPanel oTable = new TableLayoutPanel();
-                oTable.AutoSize = true;
-                oTable.ColumnCount = 2;
-                oTable.RowCount = 3;
-                oForm.Controls.Add(oTable);
+                FlowLayoutPanel oPanel = new FlowLayoutPanel();
+                oPanel.FlowDirection = FlowDirection.TopDown;
+                oPanel.AutoSize = true;
+                oForm.Controls.Add(oPanel);
 
+                FlowLayoutPanel oMessage = new FlowLayoutPanel();
+                oMessage.AutoSize = true;
+                oMessage.WrapContents = false;
+                oPanel.Controls.Add(oMessage);
                 if (mainIcon != IntPtr.Zero)
                 {
                     PictureBox oIcon = new PictureBox();
                     oIcon.Image = Icon.FromHandle(mainIcon).ToBitmap();
                     oIcon.SizeMode = PictureBoxSizeMode.AutoSize;
-                    oTable.Controls.Add(oIcon, 0, 0);
-                    oTable.SetRowSpan(oIcon, 2);
+                    oMessage.Controls.Add(oIcon);
                 }
+                FlowLayoutPanel oTexts = new FlowLayoutPanel();
+                oTexts.FlowDirection = FlowDirection.TopDown;
+                oTexts.AutoSize = true;
+                oMessage.Controls.Add(oTexts);
                 if (!string.IsNullOrEmpty(mainInstruction))
                 {
                     Label oInstruction = new Label();
                     oInstruction.AutoSize = true;
                     oInstruction.Font = new Font(oForm.Font, FontStyle.Bold);
                     oInstruction.Text = mainInstruction;
-                    oTable.Controls.Add(oInstruction, 1, 0);
+                    oTexts.Controls.Add(oInstruction);
                 }
                 Label oContent = new Label();
                 oContent.AutoSize = true;
                 oContent.MaximumSize = new Size(420, 0);
                 oContent.Text = content;
-                oTable.Controls.Add(oContent, 1, 1);
+                oTexts.Controls.Add(oContent);
 
                 FlowLayoutPanel oButtons = new FlowLayoutPanel();
                 oButtons.AutoSize = true;
-                oButtons.Anchor = AnchorStyles.Right;
+                oButtons.WrapContents = false;
                 for (int i = 0; i < buttons.Count; i++)
                 {
                     Button oButton = new Button();
@@ -77,8 +83,7 @@ namespace com.welteno.gallero
                     oButton.Click += delegate { iResult = iId; oForm.Close(); };
                     oButtons.Controls.Add(oButton);
                 }
-                oTable.Controls.Add(oButtons, 0, 2);
-                oTable.SetColumnSpan(oButtons, 2);
+                oPanel.Controls.Add(oButtons);
 
                 Control oOwner = owner != IntPtr.Zero ? Control.FromHandle(owner) : null;
                 oForm.StartPosition = oOwner != null ? FormStartPosition.CenterParent : FormStartPosition.CenterScreen;
