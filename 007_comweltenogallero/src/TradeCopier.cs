@@ -11,6 +11,7 @@ using com.prideren.omne;
 using com.prideren.omne.ose;
 using com.prideren.omne.om;
 using WM_PRI = com.welteno.gallero.Win32.WM;
+using Usertype = com.welteno.gallero.UserType;
 
 namespace com.welteno.gallero
 {
