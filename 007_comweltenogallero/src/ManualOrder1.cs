@@ -1087,7 +1087,7 @@ namespace com.welteno.gallero
 		{
 			try
 			{
-				return CalTick.GetInTickFormat(oMarketData.Get((int)MarketDataPositions.TICK_SIZE), oAPIPrice);
+				return CalTick.GetInTickFormat(oMarketData, oAPIPrice);
 			}
 			catch (Exception oEx)
 			{
@@ -1596,12 +1596,12 @@ namespace com.welteno.gallero
 				string sKey = oMsg.sKey;
 				switch (oMsg.iMessage)
 				{
-					case (int)ENP.STORE_NEW_ADD:
+					case (int)GenMessages.ACCOUNT_ENTRY:
 						// Account store messages update the combo while keeping the current
 						// selection's key. Every other message is treated as a market key.
 						PRI_oComboVals.AddAccount(sKey, PRI_oComboVals.GetKey(PRI_oCbAccounts.SelectedItem as string), false, null);
                         break;
-					case (int)ENP.STORE_MOD:
+					case (int)GenMessages.ACCOUNT_UPDATE:
 						PRI_oComboVals.ModifyAccount(sKey, PRI_oComboVals.GetKey(PRI_oCbAccounts.SelectedItem as string), oMsg);
 						break;
 					default:

@@ -251,9 +251,9 @@ namespace com.welteno.gallero
                     }
 
                     // The account key is built from the login's IBID together with the account.
-                    // The Account Name cell then shows that account's NETLIQ field.
+                    // The Account Name cell then shows that account's name.
                     sAccKey = AppMain.GenerateAccKey(AppMain.PUB_oLoginDetails.sIBID, sAccount);
-                    oRow.Cells["Account Name"].Value = MainFrame.getAccountField(sAccKey, (int)ACCOUNT_INFO.NETLIQ);
+                    oRow.Cells["Account Name"].Value = MainFrame.getAccountField(sAccKey, AccountField.Name);
 
                     SetCopyTrade(oRow);
                 }
