@@ -226,7 +226,8 @@ namespace com.welteno.gallero
 					case 0x83:
 						if (AppMain.PUB_oGlobalOptions.SuppressScrollBars)
 						{
-							User32Local.ShowScrollBar(oMsg.HWnd, SB_BOTH, 0);
+							// user32 is missing under Mono on Linux: the scroll bars then stay as they are.
+							try { User32Local.ShowScrollBar(oMsg.HWnd, SB_BOTH, 0); } catch (TypeLoadException) { }
 						}
 						break;
 					
