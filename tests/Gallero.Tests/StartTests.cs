@@ -74,6 +74,12 @@ namespace Gallero.Tests
             return oResults;
         }
 
+        private static string Result(Dictionary<string, string> oResults, string sWhat)
+        {
+            string sAnswer;
+            return oResults.TryGetValue(sWhat, out sAnswer) ? sAnswer : "(no " + sWhat + " result)";
+        }
+
         private static OMNM Request(string sSide, string sType, string sPrice)
         {
             OMNM oRq = new OMNM();
@@ -92,9 +98,9 @@ namespace Gallero.Tests
         public void LoginShowsTheSystemsAndRefusesAnEmptyUserOrPassword()
         {
             Dictionary<string, string> oResults = Run("GalleroLauncher.exe checks", 120);
-            Assert.Equal("Local", oResults["shown"]);
-            Assert.Equal("Please enter proper User ID", oResults["no user"]);
-            Assert.Equal("Password is empty", oResults["no password"]);
+            Assert.Equal("Local", Result(oResults, "shown"));
+            Assert.Equal("Please enter proper User ID", Result(oResults, "no user"));
+            Assert.Equal("Password is empty", Result(oResults, "no password"));
         }
 
         /// <summary>
@@ -140,13 +146,14 @@ namespace Gallero.Tests
             Assert.NotNull(PRI_oServer.Book.Place(oDemo, Request("B", "L", "6000"), out sError));
             Assert.NotNull(PRI_oServer.Book.Place(oDemo, Request("S", "M", null), out sError));
             Dictionary<string, string> oResults = Run("GalleroLauncher.exe licensed", 180);
-            Assert.Equal("Local", oResults["shown"]);
-            Assert.Equal(string.Empty, oResults["pressed"]);
-            string[] sLoaded = oResults["complete"].Split(' ');
-            Assert.True(sLoaded.Length == 4, oResults["complete"]);
-            Assert.True(int.Parse(sLoaded[0]) > 0, "accounts: " + oResults["complete"]);
-            Assert.True(int.Parse(sLoaded[1]) > 0, "orders: " + oResults["complete"]);
-            Assert.True(int.Parse(sLoaded[2]) > 0, "positions: " + oResults["complete"]);
+            Assert.Equal("Local", Result(oResults, "shown"));
+            Assert.Equal(string.Empty, Result(oResults, "pressed"));
+            string sComplete = Result(oResults, "complete");
+            string[] sLoaded = sComplete.Split(' ');
+            Assert.True(sLoaded.Length == 4, sComplete);
+            Assert.True(int.Parse(sLoaded[0]) > 0, "accounts: " + sComplete);
+            Assert.True(int.Parse(sLoaded[1]) > 0, "orders: " + sComplete);
+            Assert.True(int.Parse(sLoaded[2]) > 0, "positions: " + sComplete);
             Assert.Equal("True", sLoaded[3]);
         }
     }
