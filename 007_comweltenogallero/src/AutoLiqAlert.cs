@@ -49,7 +49,11 @@ namespace com.welteno.gallero
         /// </summary>
         private int PRI_iDuplicate = 1;
         private int PRI_iCount;
-        private readonly int STAYDELAY;
+        /// <summary>
+        /// AdminHome and OrderAlert set their own delay and title.
+        /// </summary>
+        protected int STAYDELAY;
+        protected string PRI_sTitle = "Auto Liquidate Alert";
         private int PRI_iLayer;
         private int PRI_iHeight;
         private int PRI_iSerialNo;
@@ -67,15 +71,19 @@ namespace com.welteno.gallero
         /// </summary>
         public void SetDetails(AutoLiqAlertHome oAlertHome, int iSerialNo, int iLayer, string sKey, string sText)
         {
+            PRI_oAlertHome = oAlertHome;
+            SetDetails(iSerialNo, iLayer, sKey, sText);
+        }
+
+        protected void SetDetails(int iSerialNo, int iLayer, string sKey, string sText)
+        {
             try
             {
                 PRI_iSerialNo = iSerialNo;
                 PRI_iLayer = iLayer;
-                PRI_oAlertHome = oAlertHome;
-                PRI_oAlertHome.OnAlertDown += OnPopUpDown;
-                PRI_oAlertHome.OnAlertNumberChange += OnSerialNumberChange;
+                WireHome(true);
                 PRI_sKey = sKey;
-                Text = "Auto Liquidate Alert";
+                Text = PRI_sTitle;
                 PRI_oTxtMessage.Text = sText;
             }
             catch (Exception oEx)
@@ -98,7 +106,7 @@ namespace com.welteno.gallero
                 // Resetting the count restarts the stay delay for the repeat.
                 PRI_iCount = 0;
                 PRI_iDuplicate++;
-                Text = "Auto Liquidate Alert" + "[" + PRI_iDuplicate + "]";
+                Text = PRI_sTitle + "[" + PRI_iDuplicate + "]";
                 return true;
             }
             catch (Exception oEx)
@@ -110,7 +118,35 @@ namespace com.welteno.gallero
         #endregion PublicMethods
 
         #region PrivateMethods
-        private void OnSerialNumberChange(int iLayer)
+        /// <summary>
+        /// The alert home's calls; AdminHome and OrderAlert make them on their own homes.
+        /// </summary>
+        protected virtual void WireHome(bool bWire)
+        {
+            if (bWire)
+            {
+                PRI_oAlertHome.OnAlertDown += OnPopUpDown;
+                PRI_oAlertHome.OnAlertNumberChange += OnSerialNumberChange;
+            }
+            else
+            {
+                PRI_oAlertHome.OnAlertDown -= OnPopUpDown;
+                PRI_oAlertHome.OnAlertNumberChange -= OnSerialNumberChange;
+            }
+        }
+
+        protected virtual void HomeAlertDown(int iLayer)
+        {
+            PRI_oAlertHome.AlertDown(iLayer);
+        }
+
+        protected virtual void HomeAlertGone(int iLayer)
+        {
+            PRI_oAlertHome.AlertNumberChange(iLayer);
+            PRI_oAlertHome.PUB_oLastAlert.Remove(this);
+        }
+
+        protected void OnSerialNumberChange(int iLayer)
         {
             try
             {
@@ -135,7 +171,7 @@ namespace com.welteno.gallero
             }
         }
 
-        private void OnPopUpDown(int iLayer)
+        protected void OnPopUpDown(int iLayer)
         {
             try
             {
@@ -197,18 +233,16 @@ namespace com.welteno.gallero
                 PRI_oTmStayDelay.Enabled = false;
                 if (!PRI_bUnwiredEvents)
                 {
-                    PRI_oAlertHome.OnAlertDown -= OnPopUpDown;
-                    PRI_oAlertHome.OnAlertNumberChange -= OnSerialNumberChange;
+                    WireHome(false);
                     PRI_bUnwiredEvents = true;
                 }
 
-                PRI_oAlertHome.AlertNumberChange(PRI_iLayer);
-                PRI_oAlertHome.PUB_oLastAlert.Remove(this);
+                HomeAlertGone(PRI_iLayer);
                 // AlertDown is raised at most once here. A slide-out that already raised it is not
                 // repeated.
                 if (!PRI_bAlertDown)
                 {
-                    PRI_oAlertHome.AlertDown(PRI_iLayer);
+                    HomeAlertDown(PRI_iLayer);
                     PRI_bAlertDown = true;
                 }
             }
@@ -248,7 +282,7 @@ namespace com.welteno.gallero
                     // every tick, so the others in its layer move down with it.
                     if (PRI_iHeight <= Height)
                     {
-                        PRI_oAlertHome.AlertDown(PRI_iLayer);
+                        HomeAlertDown(PRI_iLayer);
                         PRI_bAlertDown = true;
                     }
                 }
@@ -347,16 +381,14 @@ namespace com.welteno.gallero
                 // px below the working area also leaves early.
                 if (++PRI_iCount > STAYDELAY || Bottom > SystemInformation.WorkingArea.Bottom + 5)
                 {
-                    PRI_oAlertHome.OnAlertDown -= OnPopUpDown;
-                    PRI_oAlertHome.OnAlertNumberChange -= OnSerialNumberChange;
+                    WireHome(false);
                     // The handlers are detached before the slide-out starts. The flag stops
                     // DestroyInBetween from detaching them a second time.
                     PRI_bUnwiredEvents = true;
                     PRI_oTmStayDelay.Enabled = false;
                     PRI_iCount = 0;
                     PRI_iHeight = 0;
-                    PRI_oAlertHome.AlertNumberChange(PRI_iLayer);
-                    PRI_oAlertHome.PUB_oLastAlert.Remove(this);
+                    HomeAlertGone(PRI_iLayer);
                     PRI_oTmUnPop.Enabled = true;
                 }
             }
