@@ -1,13 +1,12 @@
 namespace com.welteno.gallero
 {
     using System;
-    using System.Runtime.InteropServices;
 
     /// <summary>
     /// Per-product risk limits of the clearing firms, keyed by the token of clearing firm id, exchange and product.
     /// </summary>
     [Serializable]
-    public class CFProductStore : CommonStore<string, CFProductRecord>
+    public class CFProductStore : NotifyStore<CFProductRecord>
     {
         /// <summary>
         /// Record position (CFProductDataPos), message field.
@@ -23,54 +22,9 @@ namespace com.welteno.gallero
             Add(sKey, oValue, 120);
         }
 
-        /// <summary>
-        /// Stores the record and tells the listeners with message iType, through the main frame's
-        /// thread when called off it.
-        /// </summary>
-        public void Add(string sKey, CFProductRecord oValue, int iType)
+        protected override int WindowMessage(int iType)
         {
-            try
-            {
-                base.Add(sKey, oValue);
-
-                if (PRO_oGenNotList.Count > 0)
-                {
-                    NotifyMsg oMsg = new NotifyMsg();
-                    oMsg.sKey = sKey;
-                    oMsg.iMessage = iType;
-
-                    if (AppMain.PUB_oMainFrame.InvokeRequired)
-                    {
-                        User32Local.SendMessage(
-                            AppMain.PUB_oMainFrame.Handle,
-                            1040,
-                            IntPtr.Zero, (IntPtr)GCHandle.Alloc(oMsg));
-                    }
-                    else
-                    {
-                        NotifyAll(oMsg);
-                    }
-                }
-            }
-            catch (Exception e)
-            {
-                AppMain.PUB_oCommonFuns.addToLog(e);
-            }
-        }
-
-        public void NotifyAll(NotifyMsg oMsg)
-        {
-            try
-            {
-                for (int iIdx = 0; iIdx < PRO_oGenNotList.Count; iIdx++)
-                {
-                    PRO_oGenNotList[iIdx].OnGenNotify(oMsg);
-                }
-            }
-            catch (Exception e)
-            {
-                AppMain.PUB_oCommonFuns.addToLog(e);
-            }
+            return 1040;
         }
     }
 }
