@@ -192,6 +192,19 @@ namespace OmneChannel.Tests
             return System.Text.Encoding.ASCII.GetString(oMsg.OMgetData(), 0, oMsg.OMgetMsgLen());
         }
 
+        // a channel of this name over the peer, as the generator's settings make it
+        static com.prideren.omne.omnechannel.OmneChannel Channel(string sName, EchoPeer oPeer)
+        {
+            return OmneChannelGenerator.createOmneChannel(sName, "127.0.0.1:" + oPeer.Port, "system");
+        }
+
+        static void Close(com.prideren.omne.omnechannel.OmneChannel oChannel, EchoPeer oPeer)
+        {
+            oChannel.closeChannel();
+            oChannel.clean();
+            oPeer.Drop();
+        }
+
         static void Say(com.prideren.omne.omnechannel.OmneChannel oChannel, string sText)
         {
             OMNM oNm = new OMNM();
@@ -208,8 +221,7 @@ namespace OmneChannel.Tests
             try
             {
                 EchoPeer oPeer = new EchoPeer();
-                com.prideren.omne.omnechannel.OmneChannel oChannel =
-                    OmneChannelGenerator.createOmneChannel("feed", "127.0.0.1:" + oPeer.Port, "system");
+                com.prideren.omne.omnechannel.OmneChannel oChannel = Channel("feed", oPeer);
                 Assert.Same(oChannel, oVerse.OMfetchObject("feed:OmneChannel"));
 
                 EventLog oLog = new EventLog();
@@ -231,8 +243,7 @@ namespace OmneChannel.Tests
                 Thread.Sleep(50);
                 Assert.Throws<OMException>(() => oChannel.cancelEvent(sEvent));
 
-                oChannel.closeChannel();
-                oChannel.clean();
+                Close(oChannel, oPeer);
             }
             finally
             {
@@ -249,8 +260,7 @@ namespace OmneChannel.Tests
             try
             {
                 EchoPeer oPeer = new EchoPeer();
-                com.prideren.omne.omnechannel.OmneChannel oChannel =
-                    OmneChannelGenerator.createOmneChannel("again", "127.0.0.1:" + oPeer.Port, "system");
+                com.prideren.omne.omnechannel.OmneChannel oChannel = Channel("again", oPeer);
                 EventLog oLog = new EventLog();
                 oChannel.setConnectionListener(oLog);
                 oChannel.setRecoverFreq(100);
@@ -271,9 +281,7 @@ namespace OmneChannel.Tests
                 Assert.Contains("Transport disconnect count : 1", sInfo);
                 Assert.Contains("Transport open count : 2", sInfo);
 
-                oChannel.closeChannel();
-                oChannel.clean();
-                oBack.Drop();
+                Close(oChannel, oBack);
             }
             finally
             {
@@ -290,8 +298,7 @@ namespace OmneChannel.Tests
             try
             {
                 EchoPeer oPeer = new EchoPeer();
-                com.prideren.omne.omnechannel.OmneChannel oChannel =
-                    OmneChannelGenerator.createOmneChannel("beat", "127.0.0.1:" + oPeer.Port, "system");
+                com.prideren.omne.omnechannel.OmneChannel oChannel = Channel("beat", oPeer);
                 Quiet oQuiet = new Quiet();
                 oChannel.setHeartbeatListener(oQuiet);
                 oChannel.openChannel();
@@ -304,9 +311,7 @@ namespace OmneChannel.Tests
                 Assert.Contains("are_you_there", oPeer.PRI_oRequests.ToArray());
 
                 oChannel.disableHeartbeat();
-                oChannel.closeChannel();
-                oChannel.clean();
-                oPeer.Drop();
+                Close(oChannel, oPeer);
             }
             finally
             {
@@ -329,8 +334,7 @@ namespace OmneChannel.Tests
                 OmneChannelGenerator.setServiceCB("slow_inbox");
                 OmneChannelGenerator.setFlowControl(com.prideren.omne.omnechannel.OmneChannel.THROTTLED_FLOW_CONTROL);
                 OmneChannelGenerator.setQueueThreshold(200);
-                com.prideren.omne.omnechannel.OmneChannel oChannel =
-                    OmneChannelGenerator.createOmneChannel("slow", "127.0.0.1:" + oPeer.Port, "system");
+                com.prideren.omne.omnechannel.OmneChannel oChannel = Channel("slow", oPeer);
                 oChannel.openChannel();
                 Page(oVerse, "0 1 set_channel_high_watermark_msgs 23000 1 slow 24000 1 3");
                 Page(oVerse, "0 1 set_channel_low_watermark_msgs 23000 1 slow 24000 1 1");
@@ -349,9 +353,7 @@ namespace OmneChannel.Tests
                 Say(oChannel, "one more");
                 Assert.True(Until(() => oTrace.ToString().Contains("slow low water mark : ")));
 
-                oChannel.closeChannel();
-                oChannel.clean();
-                oPeer.Drop();
+                Close(oChannel, oPeer);
             }
             finally
             {
@@ -370,8 +372,7 @@ namespace OmneChannel.Tests
             {
                 EchoPeer oPeer = new EchoPeer();
                 OmneChannelGenerator.setEncoding(2);
-                com.prideren.omne.omnechannel.OmneChannel oChannel =
-                    OmneChannelGenerator.createOmneChannel("zip", "127.0.0.1:" + oPeer.Port, "system");
+                com.prideren.omne.omnechannel.OmneChannel oChannel = Channel("zip", oPeer);
                 oChannel.openChannel();
                 string sLong = new string('z', 5000);
                 Say(oChannel, sLong);
@@ -379,9 +380,7 @@ namespace OmneChannel.Tests
                 Assert.True(oPeer.PRI_oStream.OMgetMeters().OMgetLargestLogicalRcvd() < 1000);
                 Assert.Contains("Encoding : compressed (deflate)", Page(oVerse, "0 1 display_channel_info 23000 1 zip"));
 
-                oChannel.closeChannel();
-                oChannel.clean();
-                oPeer.Drop();
+                Close(oChannel, oPeer);
             }
             finally
             {
@@ -398,8 +397,7 @@ namespace OmneChannel.Tests
             try
             {
                 EchoPeer oPeer = new EchoPeer();
-                com.prideren.omne.omnechannel.OmneChannel oChannel =
-                    OmneChannelGenerator.createOmneChannel("desk", "127.0.0.1:" + oPeer.Port, "system");
+                com.prideren.omne.omnechannel.OmneChannel oChannel = Channel("desk", oPeer);
                 string sCh = " 23000 1 desk";
                 string[] asPages = {
                     "open_channel" + sCh,
