@@ -1,54 +1,14 @@
 namespace com.welteno.gallero
 {
-    using System;
-    using System.Runtime.InteropServices;
     using System.Windows.Forms;
-    using com.prideren.omne.om;
-    using com.prideren.omne.ose;
 
     /// <summary>
     /// Aggregated market data watcher, used instead of BrdWatcher when the feed is aggregated: passes each update to the switch window (message 1027).
     /// </summary>
-    public class AggWatcher : WatchCb
+    public class AggWatcher : SwitchWatcher
     {
-        private Form PRI_oParent;
-        private long PRI_iSeqNo = -1;
-
-        public AggWatcher(Form oParent)
+        public AggWatcher(Form oParent) : base(oParent, 1027, false)
         {
-            PRI_oParent = oParent;
-        }
-
-        public void notify(OMNM oMnm, int iType, WatchInfo oWatch, Object oContext)
-        {
-            try
-            {
-                if (oMnm == null || (iType != OMConstants.OM_NOTIFY_UPDATE && iType != OMConstants.OM_NOTIFY_IMAGE))
-                {
-                    return;
-                }
-                // One stream message can match several of this watcher's watches; it is passed
-                // on once.
-                if (iType == OMConstants.OM_NOTIFY_UPDATE)
-                {
-                    long iSeqNo = AppMain.PUB_oOmneConn.GetBrdStreamSequenceNo();
-                    if (PRI_iSeqNo == iSeqNo)
-                    {
-                        return;
-                    }
-                    PRI_iSeqNo = iSeqNo;
-                }
-                if (PRI_oParent.IsHandleCreated)
-                {
-                    // SendMessage blocks until the window has handled the message; its handler
-                    // frees the handle.
-                    User32Local.SendMessage(PRI_oParent.Handle, 1027, IntPtr.Zero, (IntPtr)GCHandle.Alloc(oMnm));
-                }
-            }
-            catch (Exception e)
-            {
-                AppMain.PUB_oCommonFuns.addToLog(e);
-            }
         }
     }
 }
