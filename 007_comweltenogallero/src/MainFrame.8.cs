@@ -1135,7 +1135,7 @@ namespace com.welteno.gallero
                 ChannelInfo.CloseForm();
                 FillAlertTrap.CloseForm();
                 AppMain.PUB_oAlertHistory.Close();
-                AppMain.PUB_oExceptionWatch.Close();
+                AppMain.PUB_oExceptionWatch?.Close();
                 if (AppMain.PUB_oBracket != null)
                 {
                     AppMain.PUB_oBracket.Close();

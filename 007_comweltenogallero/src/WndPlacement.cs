@@ -33,6 +33,12 @@ namespace com.welteno.gallero
 
                 return wndP;
             }
+            catch (EntryPointNotFoundException)
+            {
+                // Where user32 has no window placements (Mono on Linux) the saved size and
+                // position stand alone.
+                return default(WindowPlacement);
+            }
             catch (Exception ex)
             {
                 AppMain.PUB_oCommonFuns.addToLog(ex);
@@ -47,6 +53,9 @@ namespace com.welteno.gallero
             {
                 SetWindowPlacement(Handle, ref wndP);
             }
+            catch (EntryPointNotFoundException)
+            {
+            }
             catch (Exception ex)
             {
                 AppMain.PUB_oCommonFuns.addToLog(ex);
@@ -60,6 +69,9 @@ namespace com.welteno.gallero
                 // Sets the value-1 bit of flags and keeps any bits already set.
                 wndP.flags |= 1;
                 SetWindowPlacement(Handle, ref wndP);
+            }
+            catch (EntryPointNotFoundException)
+            {
             }
             catch (Exception ex)
             {

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -27,6 +29,10 @@ namespace Gallero.Tests
     /// the tests run this in a process of its own.
     ///   GalleroLauncher.exe checks      - the login's own checks on an empty user, then password
     ///   GalleroLauncher.exe licensed    - demo/demo behind the licence, up to the completed login
+    ///   GalleroLauncher.exe windows ITEM... - then clicks each main window menu item (L:name a launch
+    ///                                     bar label) and answers the forms it opened and the errors logged
+    ///   GalleroLauncher.exe relogin ITEM... - then opens the items, logs out saving the settings, logs
+    ///                                     in again (answering the windows reopened) and exits
     /// </summary>
     public static class Launcher
     {
@@ -36,7 +42,7 @@ namespace Gallero.Tests
         {
             string sDir = Path.GetDirectoryName(typeof(Launcher).Assembly.Location);
             PRI_oDomain = AppDomain.CreateDomain("program", null, new AppDomainSetup { ApplicationBase = sDir });
-            if (sArgs[0] == "licensed")
+            if (sArgs[0] != "checks")
                 PRI_oDomain.DoCallBack(TestLicence.Grant);
             Thread oThread = new Thread(() => PRI_oDomain.ExecuteAssembly(Path.Combine(sDir, "Welteno Trader Pro.exe")));
             oThread.IsBackground = true;
@@ -53,6 +59,27 @@ namespace Gallero.Tests
             {
                 Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
                 Result("complete", Wait(LoginComplete, 90));
+                for (int i = 1; i < sArgs.Length; i++)
+                {
+                    Wait(Click, 10, sArgs[i]);
+                    Thread.Sleep(1500);
+                    Result("item " + sArgs[i], Wait(Opened, 10, (sArgs[0] == "windows").ToString()));
+                }
+                if (sArgs[0] == "relogin")
+                {
+                    Wait(Click, 10, "PRI_oMnuLogout");
+                    Result("logout", Wait(Dialog, 10, "True"));
+                    Result("login again", Wait(LoginShown, 60));
+                    Result("DEBUG", Wait(Forms, 5));
+                    Result("pressed again", Wait(PressLogin, 10, "demo", "demo"));
+                    Result("complete again", Wait(LoginComplete, 90));
+                    Result("DEBUG2", Wait(Forms, 5));
+                    Result("reopened", Wait(Children, 10));
+                    Wait(Click, 10, "PRI_oMnuExit");
+                    Result("exit", Wait(Dialog, 10, "False"));
+                    Thread.Sleep(30000);
+                    Result("still", "up");
+                }
             }
             System.Console.Out.Flush();
             Process.GetCurrentProcess().Kill();
@@ -92,6 +119,9 @@ namespace Gallero.Tests
         }
 
         // ---- run inside the program's domain ----
+
+        private static List<Form> PRI_oBefore;
+        private static int PRI_iErrors;
 
         private static void Answer(string sAnswer)
         {
@@ -160,6 +190,87 @@ namespace Gallero.Tests
             bool bVisible = (bool)oMain.Invoke(new Func<bool>(() => oMain.Visible));
             Answer(AppMain.PUB_oAccountStore.GetCount() + " " + AppMain.PUB_oOrderStore.GetCount() + " " +
                    AppMain.PUB_oPositionStore.GetCount() + " " + bVisible);
+        }
+
+        private static object Member(object oObj, string sName)
+        {
+            return oObj.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(oObj);
+        }
+
+        /// <summary>
+        /// Notes the open forms and the errors logged so far, then clicks the main window's menu
+        /// item of args (L:name: the launch bar's label) on the UI thread, without waiting for it.
+        /// </summary>
+        private static void Click()
+        {
+            string sName = ((string[])AppDomain.CurrentDomain.GetData("args"))[0];
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            object oItem = sName.StartsWith("L:") ? Member(Member(oMain, "PRI_oToolWindow"), sName.Substring(2)) : Member(oMain, sName);
+            oMain.Invoke(new Action(() =>
+            {
+                PRI_oBefore = Application.OpenForms.Cast<Form>().ToList();
+                PRI_iErrors = CommonImpls.PUB_iErrorCount;
+            }));
+            oMain.BeginInvoke(new Action(() =>
+            {
+                if (oItem is MenuItem)
+                    ((MenuItem)oItem).PerformClick();
+                else
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oItem, new object[] { EventArgs.Empty });
+            }));
+            Answer(string.Empty);
+        }
+
+        /// <summary>
+        /// Answers the types of the forms opened since the click and the errors logged meanwhile;
+        /// closes them when args say so.
+        /// </summary>
+        private static void Opened()
+        {
+            bool bClose = bool.Parse(((string[])AppDomain.CurrentDomain.GetData("args"))[0]);
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() =>
+            {
+                List<Form> oNew = Application.OpenForms.Cast<Form>().Where(f => !PRI_oBefore.Contains(f)).ToList();
+                string sAnswer = string.Join(",", oNew.Select(f => f.GetType().Name == "MessageBoxForm" ? "MessageBox " + f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f) : f.GetType().Name)) + " errors " + (CommonImpls.PUB_iErrorCount - PRI_iErrors);
+                if (bClose)
+                    foreach (Form oForm in oNew)
+                        oForm.Close();
+                return sAnswer;
+            })));
+        }
+
+        /// <summary>
+        /// Answers Yes to the open CheckedDialog, its "Save current settings" box as args say.
+        /// </summary>
+        private static void Dialog()
+        {
+            bool bSave = bool.Parse(((string[])AppDomain.CurrentDomain.GetData("args"))[0]);
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() =>
+            {
+                CheckedDialog oDialog = Application.OpenForms.OfType<CheckedDialog>().FirstOrDefault();
+                if (oDialog == null)
+                    return null;
+                ((CheckBox)Member(oDialog, "PRI_oChkOption")).Checked = bSave;
+                ((Button)Member(oDialog, "PRI_oBnYes")).PerformClick();
+                return ((Label)Member(oDialog, "PRI_oLblMessage")).Text;
+            })));
+        }
+
+        /// <summary>
+        /// Answers the types of the main window's MDI children.
+        /// </summary>
+        private static void Children()
+        {
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() => string.Join(",", oMain.MdiChildren.Select(f => f.GetType().Name).OrderBy(s => s)))));
+        }
+
+        private static void Forms()
+        {
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() => string.Join(";", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + "/" + f.Visible + "/" + (f.GetType().Name == "MessageBoxForm" ? f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f) : f.Text))) + " main " + oMain.Visible + " lw " + (AppMain.PUB_oLoginWindow == null ? "null" : AppMain.PUB_oLoginWindow.Visible + "/" + AppMain.PUB_oLoginWindow.IsDisposed))));
         }
     }
 }
