@@ -23,6 +23,11 @@ if [ -z "${DISPLAY:-}" ] && command -v Xvfb >/dev/null; then
   export DISPLAY=:97
   trap 'kill $xvfb 2>/dev/null' EXIT
 fi
+# libgdiplus's text calls are not thread-safe: the program's tests run with stubs/textlock preloaded, as start.sh does.
+mkdir -p stubs/textlock/bin
+if gcc -shared -fPIC -O2 -o stubs/textlock/bin/libtextlock.so stubs/textlock/textlock.c -ldl -lpthread; then
+  export LD_PRELOAD="$PWD/stubs/textlock/bin/libtextlock.so"
+fi
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe 2>/dev/null | head -1)
 passed=0; failed=0
 for proj in tests/*/*.csproj; do
