@@ -135,6 +135,12 @@ namespace stubs.server
             oNm.OMaddData(13, Price(q.Symbol, q.Low));
             oNm.OMaddData(21, Price(q.Symbol, q.Close));
             oNm.OMaddData(11, Price(q.Symbol, q.Last - q.Close));
+            // reference data: prices go out as shown (factors 1), the tick size and the point value
+            oNm.OMaddData(54384, "1");
+            oNm.OMaddData(54385, "1");
+            oNm.OMaddData(54386, Price(q.Symbol, q.Symbol.TickSize));
+            oNm.OMaddData(54387, Price(q.Symbol, q.Symbol.TickSize));
+            oNm.OMaddData(54389, q.Symbol.PointValue.ToString(CultureInfo.InvariantCulture));
             AddTime(oNm, DateTime.UtcNow);
             return oNm;
         }

@@ -25,7 +25,7 @@ namespace stubs.server
     public class Symbol
     {
         public string Exchange, Name, Product, Description, Type;
-        public double TickSize;
+        public double TickSize, PointValue;
 
         public string Key
         {
@@ -108,7 +108,8 @@ namespace stubs.server
                     Routes.Add(new Route { Exchange = a[1], Code = a[2], FcmId = a[3], IbId = a[4], Primary = a[5] });
                     break;
                 case "symbol":
-                    Symbol oSym = new Symbol { Exchange = a[1], Name = a[2], Product = a[3], Description = a[4], TickSize = Double.Parse(a[6], System.Globalization.CultureInfo.InvariantCulture), Type = a[7] };
+                    Symbol oSym = new Symbol { Exchange = a[1], Name = a[2], Product = a[3], Description = a[4], TickSize = Double.Parse(a[6], System.Globalization.CultureInfo.InvariantCulture), Type = a[7],
+                        PointValue = a.Length > 8 ? Double.Parse(a[8], System.Globalization.CultureInfo.InvariantCulture) : 1 };
                     Symbols.Add(oSym);
                     Prices[oSym.Key] = Double.Parse(a[5], System.Globalization.CultureInfo.InvariantCulture);
                     break;
