@@ -27,6 +27,7 @@ namespace Gallero.Tests
     /// the tests run this in a process of its own.
     ///   GalleroLauncher.exe checks      - the login's own checks on an empty user, then password
     ///   GalleroLauncher.exe licensed    - demo/demo behind the licence, up to the completed login
+    ///   GalleroLauncher.exe licensed quoteboard - then opens a Quote Board and enters a contract
     /// </summary>
     public static class Launcher
     {
@@ -53,6 +54,8 @@ namespace Gallero.Tests
             {
                 Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
                 Result("complete", Wait(LoginComplete, 90));
+                if (sArgs.Length > 1 && sArgs[1] == "quoteboard")
+                    Result("quoteboard", Wait(QuoteBoardEntry, 30, "ESZ6"));
             }
             System.Console.Out.Flush();
             Process.GetCurrentProcess().Kill();
@@ -161,5 +164,30 @@ namespace Gallero.Tests
             Answer(AppMain.PUB_oAccountStore.GetCount() + " " + AppMain.PUB_oOrderStore.GetCount() + " " +
                    AppMain.PUB_oPositionStore.GetCount() + " " + bVisible);
         }
-    }
+    
+        /// <summary>
+        /// Opens a Quote Board from the main window's menu, adds a row as its Insert Row menu does
+        /// and ends an edit of the row's contract with args[0]; answers the row's tag.
+        /// </summary>
+        private static void QuoteBoardEntry()
+        {
+            string[] sArgs = (string[])AppDomain.CurrentDomain.GetData("args");
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() =>
+            {
+                const BindingFlags NP = BindingFlags.Instance | BindingFlags.NonPublic;
+                typeof(MainFrame).GetMethod("MnuQuoteBoardClick", NP).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                QuoteBoard oBoard = null;
+                foreach (Form oForm in Application.OpenForms)
+                    oBoard = oForm as QuoteBoard ?? oBoard;
+                Xceed.Grid.GridControl oGrid = (Xceed.Grid.GridControl)typeof(QuoteBoard).GetField("PRI_oGrid", NP).GetValue(oBoard);
+                oGrid.Focus();
+                typeof(QuoteBoard).GetMethod("MnuInsertRowClick", NP).Invoke(oBoard, new object[] { null, EventArgs.Empty });
+                Xceed.Grid.Cell oCell = ((Xceed.Grid.CellRow)oGrid.HeaderRows[0]).Cells["Contract Name"];
+                Xceed.Grid.LeavingEditEventArgs oArgs = new Xceed.Grid.LeavingEditEventArgs(null, sArgs[0]);
+                typeof(QuoteBoard).GetMethod("oCell_LeavingEdit", NP).Invoke(oBoard, new object[] { oCell, oArgs });
+                return oGrid.HeaderRows.Count + " " + oCell.ParentRow.Tag;
+            })));
+        }
+}
 }
