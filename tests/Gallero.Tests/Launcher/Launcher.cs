@@ -33,6 +33,7 @@ namespace Gallero.Tests
     ///                                     bar label) and answers the forms it opened and the errors logged
     ///   GalleroLauncher.exe relogin ITEM... - then opens the items, logs out saving the settings, logs
     ///                                     in again (answering the windows reopened) and exits
+    ///   GalleroLauncher.exe licensed quoteboard - then opens a Quote Board and enters a contract
     /// </summary>
     public static class Launcher
     {
@@ -59,7 +60,7 @@ namespace Gallero.Tests
             {
                 Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
                 Result("complete", Wait(LoginComplete, 90));
-                for (int i = 1; i < sArgs.Length; i++)
+                for (int i = 1; i < sArgs.Length && sArgs[0] != "licensed"; i++)
                 {
                     Wait(Click, 10, sArgs[i]);
                     Thread.Sleep(1500);
@@ -80,6 +81,8 @@ namespace Gallero.Tests
                     Thread.Sleep(30000);
                     Result("still", "up");
                 }
+                if (sArgs.Length > 1 && sArgs[1] == "quoteboard")
+                    Result("quoteboard", Wait(QuoteBoardEntry, 30, "ESZ6"));
             }
             System.Console.Out.Flush();
             Process.GetCurrentProcess().Kill();
@@ -273,4 +276,30 @@ namespace Gallero.Tests
             Answer((string)oMain.Invoke(new Func<string>(() => string.Join(";", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + "/" + f.Visible + "/" + (f.GetType().Name == "MessageBoxForm" ? f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f) : f.Text))) + " main " + oMain.Visible + " lw " + (AppMain.PUB_oLoginWindow == null ? "null" : AppMain.PUB_oLoginWindow.Visible + "/" + AppMain.PUB_oLoginWindow.IsDisposed))));
         }
     }
+    
+        /// <summary>
+        /// Opens a Quote Board from the main window's menu, adds a row as its Insert Row menu does
+        /// and ends an edit of the row's contract with args[0]; answers the row's tag.
+        /// </summary>
+        private static void QuoteBoardEntry()
+        {
+            string[] sArgs = (string[])AppDomain.CurrentDomain.GetData("args");
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() =>
+            {
+                const BindingFlags NP = BindingFlags.Instance | BindingFlags.NonPublic;
+                typeof(MainFrame).GetMethod("MnuQuoteBoardClick", NP).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                QuoteBoard oBoard = null;
+                foreach (Form oForm in Application.OpenForms)
+                    oBoard = oForm as QuoteBoard ?? oBoard;
+                Xceed.Grid.GridControl oGrid = (Xceed.Grid.GridControl)typeof(QuoteBoard).GetField("PRI_oGrid", NP).GetValue(oBoard);
+                oGrid.Focus();
+                typeof(QuoteBoard).GetMethod("MnuInsertRowClick", NP).Invoke(oBoard, new object[] { null, EventArgs.Empty });
+                Xceed.Grid.Cell oCell = ((Xceed.Grid.CellRow)oGrid.HeaderRows[0]).Cells["Contract Name"];
+                Xceed.Grid.LeavingEditEventArgs oArgs = new Xceed.Grid.LeavingEditEventArgs(null, sArgs[0]);
+                typeof(QuoteBoard).GetMethod("oCell_LeavingEdit", NP).Invoke(oBoard, new object[] { oCell, oArgs });
+                return oGrid.HeaderRows.Count + " " + oCell.ParentRow.Tag;
+            })));
+        }
+}
 }
