@@ -275,8 +275,7 @@ namespace Gallero.Tests
             MainFrame oMain = AppMain.PUB_oMainFrame;
             Answer((string)oMain.Invoke(new Func<string>(() => string.Join(";", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + "/" + f.Visible + "/" + (f.GetType().Name == "MessageBoxForm" ? f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f) : f.Text))) + " main " + oMain.Visible + " lw " + (AppMain.PUB_oLoginWindow == null ? "null" : AppMain.PUB_oLoginWindow.Visible + "/" + AppMain.PUB_oLoginWindow.IsDisposed))));
         }
-    }
-    
+
         /// <summary>
         /// Opens a Quote Board from the main window's menu, adds a row as its Insert Row menu does
         /// and ends an edit of the row's contract with args[0]; answers the row's tag.
@@ -301,5 +300,5 @@ namespace Gallero.Tests
                 return oGrid.HeaderRows.Count + " " + oCell.ParentRow.Tag;
             })));
         }
-}
+    }
 }
