@@ -497,8 +497,8 @@ namespace com.welteno.gallero
 			{
 				PRI_oMnuPauseStreaming.Checked = GridEx.PauseStreaming;
 				PRI_oMnuPauseStreaming2.Checked = GridEx.PauseStreaming;
-				IntPtr hMenu = SysMenu.GetSystemMenu(Handle, false);
-				if (hMenu != IntPtr.Zero && PRI_iPauseStreamId != -1)
+				IntPtr hMenu = PRI_iPauseStreamId != -1 ? SysMenu.GetSystemMenu(Handle, false) : IntPtr.Zero;
+				if (hMenu != IntPtr.Zero)
 				{
 					SysMenu.CheckMenuItem(hMenu, PRI_iPauseStreamId, GridEx.PauseStreaming ? (int)SysMenu.eMenuItemState.Checked : (int)SysMenu.eMenuItemState.Unchecked);
 				}

@@ -40,8 +40,26 @@ namespace com.welteno.gallero
         [DllImport("winmm.dll")]
         public static extern IntPtr PlaySound(string sName, int hmod, uint flags);
 
-        [DllImport("user32.dll")]
-        public static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+        [DllImport("user32.dll", EntryPoint = "SendMessage")]
+        private static extern IntPtr SendMessageW32(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+
+        /// <summary>
+        /// Mono's user32 on Linux only prints a sent message: there the program's own messages
+        /// (WM_USER and up) go to the window's WndProc on its thread, as Windows sends them.
+        /// </summary>
+        public static IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam)
+        {
+            System.Windows.Forms.Control oCtl;
+            if (Msg < 0x400 || Environment.OSVersion.Platform != PlatformID.Unix || (oCtl = System.Windows.Forms.Control.FromHandle(hWnd)) == null)
+                return SendMessageW32(hWnd, Msg, wParam, lParam);
+            object[] oArgs = { System.Windows.Forms.Message.Create(hWnd, Msg, wParam, lParam) };
+            Action oSend = () => typeof(System.Windows.Forms.Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(oCtl, oArgs);
+            if (oCtl.InvokeRequired)
+                oCtl.Invoke(oSend);
+            else
+                oSend();
+            return ((System.Windows.Forms.Message)oArgs[0]).Result;
+        }
 
         [DllImport("user32.dll")]
         public static extern IntPtr PostMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
