@@ -634,6 +634,7 @@ namespace com.welteno.gallero
                 // control owned by this container.
                 oForm.FormBorderStyle = FormBorderStyle.None;
                 oForm.Dock = DockStyle.Fill;
+                oForm.MdiParent = null;
                 oForm.TopLevel = false;
                 oForm.Contained = true;
                 oForm.ContainerForm = this;
@@ -686,6 +687,7 @@ namespace com.welteno.gallero
                 oTabPage = new TabPageEx(oForm.Title);
                 oForm.FormBorderStyle = FormBorderStyle.None;
                 oForm.Dock = DockStyle.Fill;
+                oForm.MdiParent = null;
                 oForm.TopLevel = false;
                 oForm.Contained = true;
                 oForm.ContainerForm = this;

@@ -49,6 +49,7 @@ namespace stubs.server
             Add((s, rq) => OrderList(s, rq, true), "show_orders");
             Add((s, rq) => OrderList(s, rq, false), "show_order_history");
             Add(Fills, "show_fills");
+            Add(FillHistory, "show_fill_history");
             Add(Positions, "show_positions");
             Add(PlaceOrder, "place_order", "submit_bracket_order");
             Add(ModifyOrder, "modify_order");
@@ -426,6 +427,28 @@ namespace stubs.server
             {
                 oRecs.Add(PRI_oServer.Book.FillFields(f));
             }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The fills traded from 53002 to 53003 (yyyyMMdd, each optional): a page of 54020 records
+        /// (all when absent) from record 10112 on.
+        /// </summary>
+        private void FillHistory(Session s, OMNM rq)
+        {
+            string sFrom = rq.OMgetDataString(53002, 0), sTo = rq.OMgetDataString(53003, 0);
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Fill f in PRI_oServer.Book.Fills(s.User, rq))
+            {
+                string sDate = f.Time.ToString("yyyyMMdd");
+                if ((String.IsNullOrEmpty(sFrom) || String.CompareOrdinal(sDate, sFrom) >= 0) && (String.IsNullOrEmpty(sTo) || String.CompareOrdinal(sDate, sTo) <= 0))
+                {
+                    oRecs.Add(PRI_oServer.Book.FillFields(f));
+                }
+            }
+            int iStart = Math.Min(oRecs.Count, (int)Market.Parse(rq.OMgetDataString(10112, 0)));
+            int iCount = (int)Market.Parse(rq.OMgetDataString(54020, 0));
+            oRecs = oRecs.GetRange(iStart, iCount > 0 ? Math.Min(iCount, oRecs.Count - iStart) : oRecs.Count - iStart);
             Records(s, rq, oRecs);
         }
 
