@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -53,6 +54,8 @@ namespace Gallero.Tests
             {
                 Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
                 Result("complete", Wait(LoginComplete, 90));
+                if (sArgs.Length > 1 && sArgs[1] == "orders")
+                    Result("orders", Wait(RecentOrders, 60));
             }
             System.Console.Out.Flush();
             Process.GetCurrentProcess().Kill();
@@ -145,6 +148,31 @@ namespace Gallero.Tests
                 typeof(Login).GetMethod("doLogin", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oLogin, null);
                 Label oFailed = (Label)Field(oLogin, "PRI_oLblFailed");
                 return oFailed.Visible ? oFailed.Text : string.Empty;
+            })));
+        }
+
+        /// <summary>
+        /// Opens Recent Orders from its menu item, then answers the order numbers and states of its
+        /// working and completed grids once both show an order.
+        /// </summary>
+        private static void RecentOrders()
+        {
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() =>
+            {
+                ActualOrders oWnd = Application.OpenForms.OfType<ActualOrders>().FirstOrDefault();
+                if (oWnd == null)
+                {
+                    typeof(MainFrame).GetMethod("MnuActualOrdersClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                    return null;
+                }
+                string[] sGrids = new string[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    Xceed.Grid.GridControl oGrid = (Xceed.Grid.GridControl)typeof(ActualOrders).GetField(i == 0 ? "PRI_oGdWO" : "PRI_oGdCO", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oWnd);
+                    sGrids[i] = string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells["Order Number"].Value + " " + r.Cells["Status"].Value));
+                }
+                return sGrids[0] == string.Empty || sGrids[1] == string.Empty ? null : sGrids[0] + "|" + sGrids[1];
             })));
         }
 
