@@ -29,6 +29,25 @@ namespace Gallero.Tests
             PRI_oServer.Stop();
         }
 
+        /// <summary>
+        /// Runs the launcher's Recent Orders probe of the mode, the server taking the orders of the
+        /// types given (limit 5000.00 or market) once the program's order link is logged in.
+        /// </summary>
+        private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, params string[] asTypes)
+        {
+            Thread oPlacer = new Thread(() =>
+            {
+                for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.ORDER && s.User != null); i++)
+                    Thread.Sleep(100);
+                Thread.Sleep(5000);
+                foreach (string sType in asTypes)
+                    oOrders.Add(Place("A1001", "ESZ6", sType, sType == "L" ? "5000.00" : null));
+            });
+            oPlacer.IsBackground = true;
+            oPlacer.Start();
+            return StartTests.Run("GalleroLauncher.exe licensed " + sMode, 240);
+        }
+
         private Order Place(string sAccount, string sSymbol, string sType, string sPrice)
         {
             OMNM oRq = new OMNM();
@@ -53,21 +72,25 @@ namespace Gallero.Tests
         [Fact]
         public void RecentOrdersShowsTheOrdersTheServerWorksAndFills()
         {
-            Order oWorking = null, oFilled = null;
-            Thread oPlacer = new Thread(() =>
-            {
-                // once the program's order link is logged in, the server takes the two orders
-                for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.ORDER && s.User != null); i++)
-                    Thread.Sleep(100);
-                Thread.Sleep(5000);
-                oWorking = Place("A1001", "ESZ6", "L", "5000.00");
-                oFilled = Place("A1001", "ESZ6", "M", null);
-            });
-            oPlacer.IsBackground = true;
-            oPlacer.Start();
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe licensed orders", 240);
-            Assert.NotNull(oWorking);
-            Assert.Equal(oWorking.Id + " open|" + oFilled.Id + " Filled", oResults["orders"]);
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("orders", oOrders, "L", "M");
+            Assert.Equal(2, oOrders.Count);
+            Assert.Equal(oOrders[0].Id + " open|" + oOrders[1].Id + " Filled", oResults["orders"]);
+        }
+
+        /// <summary>
+        /// Cancel Order on a working order sends pull_order: the server completes the order and the
+        /// window moves it to the completed orders as cancelled.
+        /// </summary>
+        [Fact]
+        public void RecentOrdersCancelsTheSelectedOrder()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("cancel", oOrders, "L");
+            Assert.Single(oOrders);
+            Assert.False(oOrders[0].Working);
+            Assert.Equal("C", oOrders[0].Completion);
+            Assert.Equal("|" + oOrders[0].Id + " Cancelled", oResults["cancel"]);
         }
     }
 }

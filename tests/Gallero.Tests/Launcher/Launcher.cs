@@ -54,8 +54,8 @@ namespace Gallero.Tests
             {
                 Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
                 Result("complete", Wait(LoginComplete, 90));
-                if (sArgs.Length > 1 && sArgs[1] == "orders")
-                    Result("orders", Wait(RecentOrders, 60));
+                if (sArgs.Length > 1)
+                    Result(sArgs[1], Wait(RecentOrders, 60, sArgs[1]));
             }
             System.Console.Out.Flush();
             Process.GetCurrentProcess().Kill();
@@ -153,7 +153,8 @@ namespace Gallero.Tests
 
         /// <summary>
         /// Opens Recent Orders from its menu item, then answers the order numbers and states of its
-        /// working and completed grids once both show an order.
+        /// working and completed grids once both show an order. With args "cancel" it first cancels
+        /// the working order through the window's Cancel Order item (without the confirmation).
         /// </summary>
         private static void RecentOrders()
         {
@@ -166,13 +167,21 @@ namespace Gallero.Tests
                     typeof(MainFrame).GetMethod("MnuActualOrdersClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oMain, new object[] { null, EventArgs.Empty });
                     return null;
                 }
+                Xceed.Grid.GridControl oWO = (Xceed.Grid.GridControl)typeof(ActualOrders).GetField("PRI_oGdWO", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oWnd);
+                bool bCancel = ((string[])AppDomain.CurrentDomain.GetData("args"))[0] == "cancel";
+                if (bCancel && oWO.DataRows.Count > 0)
+                {
+                    AppMain.PUB_oGlobalOptions.PullOrderConfirmation = false;
+                    oWO.CurrentRow = oWO.DataRows[0];
+                    typeof(ActualOrders).GetMethod("MnuCancelOrderClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oWnd, new object[] { null, EventArgs.Empty });
+                }
                 string[] sGrids = new string[2];
                 for (int i = 0; i < 2; i++)
                 {
                     Xceed.Grid.GridControl oGrid = (Xceed.Grid.GridControl)typeof(ActualOrders).GetField(i == 0 ? "PRI_oGdWO" : "PRI_oGdCO", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oWnd);
                     sGrids[i] = string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells["Order Number"].Value + " " + r.Cells["Status"].Value));
                 }
-                return sGrids[0] == string.Empty || sGrids[1] == string.Empty ? null : sGrids[0] + "|" + sGrids[1];
+                return (sGrids[0] == string.Empty && !bCancel) || sGrids[1] == string.Empty ? null : sGrids[0] + "|" + sGrids[1];
             })));
         }
 
