@@ -50,6 +50,8 @@ namespace stubs.server
             Add((s, rq) => OrderList(s, rq, false), "show_order_history");
             Add(Fills, "show_fills");
             Add(FillHistory, "show_fill_history");
+            Add(OrderHistoryDates, "show_order_history_dates");
+            Add(OrderHistorySummary, "show_order_history_summary");
             Add(Positions, "show_positions");
             Add(PlaceOrder, "place_order", "submit_bracket_order");
             Add(ModifyOrder, "modify_order");
@@ -449,6 +451,41 @@ namespace stubs.server
             int iStart = Math.Min(oRecs.Count, (int)Market.Parse(rq.OMgetDataString(10112, 0)));
             int iCount = (int)Market.Parse(rq.OMgetDataString(54020, 0));
             oRecs = oRecs.GetRange(iStart, iCount > 0 ? Math.Min(iCount, oRecs.Count - iStart) : oRecs.Count - iStart);
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The days (10615, yyyyMMdd, one value each) on which the user's accounts have orders.
+        /// </summary>
+        private void OrderHistoryDates(Session s, OMNM rq)
+        {
+            SortedSet<string> oDates = new SortedSet<string>();
+            foreach (Order o in PRI_oServer.Book.Select(s.User, new OMNM(), false))
+            {
+                oDates.Add(o.Created.ToString("yyyyMMdd"));
+            }
+            OMNM oRec = new OMNM();
+            foreach (string sDate in oDates)
+            {
+                oRec.OMaddData(10615, sDate);
+            }
+            Records(s, rq, oDates.Count == 0 ? new OMNM[0] : new[] { oRec });
+        }
+
+        /// <summary>
+        /// The orders of the account (54008) created on the day 10615 (yyyyMMdd).
+        /// </summary>
+        private void OrderHistorySummary(Session s, OMNM rq)
+        {
+            string sDate = rq.OMgetDataString(10615, 0);
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Order o in PRI_oServer.Book.Select(s.User, rq, false))
+            {
+                if (o.Created.ToString("yyyyMMdd") == sDate)
+                {
+                    oRecs.Add(PRI_oServer.Book.OrderFields(o, null));
+                }
+            }
             Records(s, rq, oRecs);
         }
 
