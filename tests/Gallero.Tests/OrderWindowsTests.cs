@@ -45,7 +45,7 @@ namespace Gallero.Tests
             });
             oPlacer.IsBackground = true;
             oPlacer.Start();
-            return StartTests.Run("GalleroLauncher.exe licensed " + sMode, 240);
+            return StartTests.Run("GalleroLauncher.exe " + sMode, 240);
         }
 
         private Order Place(string sAccount, string sSymbol, string sType, string sPrice)
