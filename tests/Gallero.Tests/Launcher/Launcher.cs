@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -34,6 +35,8 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe relogin ITEM... - then opens the items, logs out saving the settings, logs
     ///                                     in again (answering the windows reopened) and exits
     ///   GalleroLauncher.exe licensed quoteboard - then opens a Quote Board and enters a contract
+    ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
+    ///                                     completed orders (cancel: after cancelling the working one)
     /// </summary>
     public static class Launcher
     {
@@ -60,6 +63,8 @@ namespace Gallero.Tests
             {
                 Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
                 Result("complete", Wait(LoginComplete, 90));
+                if (sArgs[0] == "orders" || sArgs[0] == "cancel")
+                    Result(sArgs[0], Wait(RecentOrders, 60, sArgs[0]));
                 for (int i = 1; i < sArgs.Length && sArgs[0] != "licensed"; i++)
                 {
                     Wait(Click, 10, sArgs[i]);
@@ -178,6 +183,40 @@ namespace Gallero.Tests
                 typeof(Login).GetMethod("doLogin", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oLogin, null);
                 Label oFailed = (Label)Field(oLogin, "PRI_oLblFailed");
                 return oFailed.Visible ? oFailed.Text : string.Empty;
+            })));
+        }
+
+        /// <summary>
+        /// Opens Recent Orders from its menu item, then answers the order numbers and states of its
+        /// working and completed grids once both show an order. With args "cancel" it first cancels
+        /// the working order through the window's Cancel Order item (without the confirmation).
+        /// </summary>
+        private static void RecentOrders()
+        {
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() =>
+            {
+                ActualOrders oWnd = Application.OpenForms.OfType<ActualOrders>().FirstOrDefault();
+                if (oWnd == null)
+                {
+                    typeof(MainFrame).GetMethod("MnuActualOrdersClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                    return null;
+                }
+                Xceed.Grid.GridControl oWO = (Xceed.Grid.GridControl)typeof(ActualOrders).GetField("PRI_oGdWO", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oWnd);
+                bool bCancel = ((string[])AppDomain.CurrentDomain.GetData("args"))[0] == "cancel";
+                if (bCancel && oWO.DataRows.Count > 0)
+                {
+                    AppMain.PUB_oGlobalOptions.PullOrderConfirmation = false;
+                    oWO.CurrentRow = oWO.DataRows[0];
+                    typeof(ActualOrders).GetMethod("MnuCancelOrderClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oWnd, new object[] { null, EventArgs.Empty });
+                }
+                string[] sGrids = new string[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    Xceed.Grid.GridControl oGrid = (Xceed.Grid.GridControl)typeof(ActualOrders).GetField(i == 0 ? "PRI_oGdWO" : "PRI_oGdCO", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oWnd);
+                    sGrids[i] = string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells["Order Number"].Value + " " + r.Cells["Status"].Value));
+                }
+                return (sGrids[0] == string.Empty && !bCancel) || sGrids[1] == string.Empty ? null : sGrids[0] + "|" + sGrids[1];
             })));
         }
 
