@@ -32,7 +32,8 @@ namespace Gallero.Tests
             "PRI_oMnuEquityOptions", "PRI_oMnuOptionsBoard", "PRI_oMnuBinaryContracts", "PRI_oMnuCustomStrategies",
             "PRI_oMnuStrategyBoard", "PRI_oMnuEquityStrategy", "PRI_oMnuSyntheticBoard", "PRI_oMnuTradeHis",
             "PRI_oMnuChart", "PRI_oMnuIndexes", "PRI_oMnuWidgets", "PRI_oMnuTradeCopier", "PRI_oMnuProfile",
-            "PRI_oMnuEntitlements", "PRI_oMnuAgreements", "PRI_oMnuChangePassword", "PRI_oMnuManualCancel", "PRI_oMnuSendMessage", "PRI_oMnuMktMaker", "PRI_oMnuAddSymbol", "PRI_oMnuEasyToBorrow", "PRI_oMnuRestricted",
+            "PRI_oMnuEntitlements", "PRI_oMnuAgreements", "PRI_oMnuChangePassword", "PRI_oMnuManualCancel",
+            "PRI_oMnuSendMessage", "PRI_oMnuMktMaker", "PRI_oMnuAddSymbol", "PRI_oMnuEasyToBorrow", "PRI_oMnuRestricted",
             "PRI_oMnuCommSt", "PRI_oMnuMarginRates", "PRI_oMnuConsole", "PRI_oMnuLog", "PRI_oMnuChannelInfo",
             "PRI_oMnuChartDebug", "PRI_oMnuConnectionStats", "PRI_oMnuCompareMD", "PRI_oMnuAlertHistory",
             "PRI_oMnuFillTrap", "PRI_oMnuTimeConvertor", "PRI_oMnuAbout",
@@ -40,8 +41,7 @@ namespace Gallero.Tests
             "L:PRI_oLblCustomStrategies", "L:PRI_oLblBinaryContracts", "L:PRI_oLblIndexes", "L:PRI_oLblSyntheticBoard",
             "L:PRI_oLblActualOrders", "L:PRI_oLblCharts", "L:PRI_oLblTradeHistory", "L:PRI_oLblEquityStrategy",
             "L:PRI_oLblOrderHistory", "L:PRI_oLblEquityOptions", "L:PRI_oLblStrategyBoard", "L:PRI_oLblFutureOptions",
-            "L:PRI_oLblRMS", "L:PRI_oLblPerformanceAnalysis", "L:PRI_oLblQuoteBoard",
-            "L:PRI_oLblFillHistory",
+            "L:PRI_oLblRMS", "L:PRI_oLblPerformanceAnalysis", "L:PRI_oLblQuoteBoard", "L:PRI_oLblFillHistory",
         };
 
         [Fact]
@@ -57,6 +57,18 @@ namespace Gallero.Tests
                     oFailed.Add(sItem + ": " + sOpened);
             }
             Assert.True(oFailed.Count == 0, string.Join("\n", oFailed));
+        }
+
+        [Fact]
+        public void WindowsOpenAtLogoutReopenAtTheNextLoginAndExitEndsTheProgram()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe relogin PRI_oMnuActualOrders PRI_oMnuQuoteBoard", 400);
+            Assert.Equal("Do you want to logout?", oResults["logout"]);
+            Assert.Equal("Local", oResults["login again"]);
+            Assert.Equal("True", oResults["complete again"].Split(' ')[3]);
+            Assert.Equal("ActualOrders,QuoteBoard", oResults["reopened"]);
+            Assert.StartsWith("Do you want to exit the application?", oResults["exit"]);
+            Assert.False(oResults.ContainsKey("still"));
         }
     }
 }

@@ -70,10 +70,8 @@ namespace Gallero.Tests
                     Wait(Click, 10, "PRI_oMnuLogout");
                     Result("logout", Wait(Dialog, 10, "True"));
                     Result("login again", Wait(LoginShown, 60));
-                    Result("DEBUG", Wait(Forms, 5));
                     Result("pressed again", Wait(PressLogin, 10, "demo", "demo"));
                     Result("complete again", Wait(LoginComplete, 90));
-                    Result("DEBUG2", Wait(Forms, 5));
                     Result("reopened", Wait(Children, 10));
                     Wait(Click, 10, "PRI_oMnuExit");
                     Result("exit", Wait(Dialog, 10, "False"));
@@ -265,12 +263,6 @@ namespace Gallero.Tests
         {
             MainFrame oMain = AppMain.PUB_oMainFrame;
             Answer((string)oMain.Invoke(new Func<string>(() => string.Join(",", oMain.MdiChildren.Select(f => f.GetType().Name).OrderBy(s => s)))));
-        }
-
-        private static void Forms()
-        {
-            MainFrame oMain = AppMain.PUB_oMainFrame;
-            Answer((string)oMain.Invoke(new Func<string>(() => string.Join(";", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + "/" + f.Visible + "/" + (f.GetType().Name == "MessageBoxForm" ? f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f) : f.Text))) + " main " + oMain.Visible + " lw " + (AppMain.PUB_oLoginWindow == null ? "null" : AppMain.PUB_oLoginWindow.Visible + "/" + AppMain.PUB_oLoginWindow.IsDisposed))));
         }
     }
 }
