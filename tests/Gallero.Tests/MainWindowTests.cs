@@ -48,12 +48,12 @@ namespace Gallero.Tests
         public void EveryMenuAndLaunchItemOpensItsWindow()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe windows " + string.Join(" ", PRI_sItems), 600);
-            Assert.Equal("True", oResults["complete"].Split(' ')[3]);
+            Assert.True(oResults["complete"].EndsWith(" True"), oResults["complete"]);
             List<string> oFailed = new List<string>();
             foreach (string sItem in PRI_sItems)
             {
                 string sOpened;
-                if (!oResults.TryGetValue("item " + sItem, out sOpened) || sOpened.StartsWith(" ") || sOpened.Contains("MessageBox"))
+                if (!oResults.TryGetValue("item " + sItem, out sOpened) || sOpened.StartsWith(" ") || !sOpened.Contains(" errors ") || sOpened.Contains("MessageBox"))
                     oFailed.Add(sItem + ": " + sOpened);
             }
             Assert.True(oFailed.Count == 0, string.Join("\n", oFailed));
