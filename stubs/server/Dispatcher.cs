@@ -45,7 +45,7 @@ namespace stubs.server
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
             Add(Routes, "get_exchange_routes");
-            Add(Accounts, "list_accounts_fcm", "list_accounts_ib", "list_accounts_for_user", "list_accounts_user");
+            Add(Accounts, "list_accounts_fcm", "list_accounts_ib", "list_accounts_for_user", "list_accounts_user", "get_accounts_ib_by_status", "get_accounts_fcm_by_status");
             Add((s, rq) => OrderList(s, rq, true), "show_orders");
             Add((s, rq) => OrderList(s, rq, false), "show_order_history");
             Add(Fills, "show_fills");

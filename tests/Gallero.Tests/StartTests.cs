@@ -37,7 +37,7 @@ namespace Gallero.Tests
         /// Runs mono on the arguments in the test output folder until it ends or the time is up,
         /// then kills it; returns the "RESULT what: answer" lines it printed.
         /// </summary>
-        private static Dictionary<string, string> Run(string sArgs, int iSeconds, Func<bool> oDone = null)
+        internal static Dictionary<string, string> Run(string sArgs, int iSeconds, Func<bool> oDone = null)
         {
             Dictionary<string, string> oResults = new Dictionary<string, string>();
             ProcessStartInfo oInfo = new ProcessStartInfo("mono", sArgs);

@@ -27,6 +27,7 @@ namespace Gallero.Tests
     /// the tests run this in a process of its own.
     ///   GalleroLauncher.exe checks      - the login's own checks on an empty user, then password
     ///   GalleroLauncher.exe licensed    - demo/demo behind the licence, up to the completed login
+    ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
     /// </summary>
     public static class Launcher
     {
@@ -36,7 +37,7 @@ namespace Gallero.Tests
         {
             string sDir = Path.GetDirectoryName(typeof(Launcher).Assembly.Location);
             PRI_oDomain = AppDomain.CreateDomain("program", null, new AppDomainSetup { ApplicationBase = sDir });
-            if (sArgs[0] == "licensed")
+            if (sArgs[0] != "checks")
                 PRI_oDomain.DoCallBack(TestLicence.Grant);
             Thread oThread = new Thread(() => PRI_oDomain.ExecuteAssembly(Path.Combine(sDir, "Welteno Trader Pro.exe")));
             oThread.IsBackground = true;
@@ -48,6 +49,12 @@ namespace Gallero.Tests
             {
                 Result("no user", Wait(PressLogin, 10, "", "demo"));
                 Result("no password", Wait(PressLogin, 10, "demo", ""));
+            }
+            else if (sArgs[0] == "risk")
+            {
+                Result("pressed", Wait(PressLogin, 10, sArgs[1], sArgs[1]));
+                for (int i = 2; i < sArgs.Length; i++)
+                    Result(sArgs[i], Wait(RiskProbes.Probe, 90, sArgs[i]));
             }
             else
             {

@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.welteno.gallero;
+using Xceed.Grid;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// Test-only probes of the risk and account windows, run in the program's domain on its UI
+    /// thread (launcher mode "risk"); a probe answers null to be asked again.
+    ///   complete                 - answers once the login is complete
+    ///   answer:BUTTON            - answers the open message box with BUTTON (Yes, No, OK...)
+    ///   menu:HANDLER             - runs the main window's menu handler, answers the open forms
+    ///   accounts:FORM:GRID       - the Account cells of the form's grid once it has rows
+    ///   pwd:OLD:NEW:CONFIRM      - types into Change Password, presses Save, answers its message
+    ///   pwd                      - Change Password's message once it has one (the server's answer)
+    /// </summary>
+    public static class RiskProbes
+    {
+        private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        public static void Probe()
+        {
+            string[] sArgs = ((string)((string[])AppDomain.CurrentDomain.GetData("args"))[0]).Split(':');
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            AppDomain.CurrentDomain.SetData("answer", (string)oMain.Invoke(new Func<string>(() => Run(oMain, sArgs))));
+        }
+
+        private static Form Find(string sType)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == sType);
+        }
+
+        private static object Field(object oObj, string sName)
+        {
+            return oObj.GetType().GetField(sName, ALL).GetValue(oObj);
+        }
+
+        private static string Run(MainFrame oMain, string[] sArgs)
+        {
+            switch (sArgs[0])
+            {
+                case "complete":
+                    return AppMain.PUB_bLoginComplete ? "yes" : null;
+                case "answer":
+                    Form oBox = Find("MessageBoxForm");
+                    if (oBox == null)
+                        return null;
+                    oBox.DialogResult = (DialogResult)Enum.Parse(typeof(DialogResult), sArgs[1]);
+                    return (string)oBox.GetType().GetField("msgbox_text", ALL).GetValue(oBox);
+                case "menu":
+                    typeof(MainFrame).GetMethod(sArgs[1], ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                    return string.Join(",", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name));
+                case "accounts":
+                    GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
+                    if (oGrid.DataRows.Count == 0)
+                        return null;
+                    return string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells.Cast<Cell>().First(c => c.FieldName == "Account").Value).OrderBy(v => v));
+                case "pwd":
+                    if (sArgs.Length == 1)
+                        return Find("ChangePassword") == null ? "closed" : ((Label)Field(Find("ChangePassword"), "PRI_oLblMessage")).Text.Length == 0 ? null : ((Label)Field(Find("ChangePassword"), "PRI_oLblMessage")).Text;
+                    if (Find("ChangePassword") == null)
+                        typeof(MainFrame).GetMethod("MnuChangePasswordClick", ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                    Form oForm = Find("ChangePassword");
+                    ((TextBox)Field(oForm, "PRI_oTxtOldPassword")).Text = sArgs[1];
+                    ((TextBox)Field(oForm, "PRI_oTxtNewPassword")).Text = sArgs[2];
+                    ((TextBox)Field(oForm, "PRI_oTxtConfirmPassword")).Text = sArgs[3];
+                    oForm.GetType().GetMethod("BnSaveClick", ALL).Invoke(oForm, new object[] { null, EventArgs.Empty });
+                    return ((Label)Field(oForm, "PRI_oLblMessage")).Text;
+            }
+            return "unknown probe";
+        }
+    }
+}
