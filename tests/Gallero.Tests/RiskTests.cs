@@ -29,18 +29,26 @@ namespace Gallero.Tests
         [Fact]
         public void TraderDashboardOpensWithTheTradersAccounts()
         {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk demo complete menu:MnuRMSClick accounts:IBDash:PRI_oGrid", 180);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk demo complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account", 180);
             Assert.Contains("IBDash", oResults["menu:MnuRMSClick"]);
-            Assert.Equal("A1001,A1002", oResults["accounts:IBDash:PRI_oGrid"]);
+            Assert.Equal("A1001,A1002", oResults["cells:IBDash:PRI_oGrid:Account"]);
         }
 
         [Fact]
         public void IBDashboardOpensWithTheBrokersAccountsAfterTheSelectiveLoadQuestion()
         {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick accounts:IBDash:PRI_oGrid", 180);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account", 180);
             Assert.StartsWith("Enable selective load?", oResults["answer:No"]);
             Assert.Contains("IBDash", oResults["menu:MnuRMSClick"]);
-            Assert.Equal("A1001,A1002", oResults["accounts:IBDash:PRI_oGrid"]);
+            Assert.Equal("A1001,A1002", oResults["cells:IBDash:PRI_oGrid:Account"]);
+        }
+
+        [Fact]
+        public void FCMDashboardOpensWithTheFirmsIBs()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk clearing answer:No complete menu:MnuRMSClick cells:FCMDash:PRI_oGrid:IB", 180);
+            Assert.Contains("FCMDash", oResults["menu:MnuRMSClick"]);
+            Assert.Equal("IB1", oResults["cells:FCMDash:PRI_oGrid:IB"]);
         }
 
         [Fact]

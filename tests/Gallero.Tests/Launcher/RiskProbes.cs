@@ -13,7 +13,7 @@ namespace Gallero.Tests
     ///   complete                 - answers once the login is complete
     ///   answer:BUTTON            - answers the open message box with BUTTON (Yes, No, OK...)
     ///   menu:HANDLER             - runs the main window's menu handler, answers the open forms
-    ///   accounts:FORM:GRID       - the Account cells of the form's grid once it has rows
+    ///   cells:FORM:GRID:FIELD    - the FIELD cells of the form's grid once it has rows
     ///   pwd:OLD:NEW:CONFIRM      - types into Change Password, presses Save, answers its message
     ///   pwd                      - Change Password's message once it has one (the server's answer)
     /// </summary>
@@ -52,12 +52,12 @@ namespace Gallero.Tests
                     return (string)oBox.GetType().GetField("msgbox_text", ALL).GetValue(oBox);
                 case "menu":
                     typeof(MainFrame).GetMethod(sArgs[1], ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
-                    return string.Join(",", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name));
-                case "accounts":
+                    return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name));
+                case "cells":
                     GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
                     if (oGrid.DataRows.Count == 0)
                         return null;
-                    return string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells.Cast<Cell>().First(c => c.FieldName == "Account").Value).OrderBy(v => v));
+                    return string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells.Cast<Cell>().First(c => c.FieldName == sArgs[3]).Value).OrderBy(v => v));
                 case "pwd":
                     if (sArgs.Length == 1)
                         return Find("ChangePassword") == null ? "closed" : ((Label)Field(Find("ChangePassword"), "PRI_oLblMessage")).Text.Length == 0 ? null : ((Label)Field(Find("ChangePassword"), "PRI_oLblMessage")).Text;
