@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -27,6 +30,13 @@ namespace Gallero.Tests
     /// the tests run this in a process of its own.
     ///   GalleroLauncher.exe checks      - the login's own checks on an empty user, then password
     ///   GalleroLauncher.exe licensed    - demo/demo behind the licence, up to the completed login
+    ///   GalleroLauncher.exe windows ITEM... - then clicks each main window menu item (L:name a launch
+    ///                                     bar label) and answers the forms it opened and the errors logged
+    ///   GalleroLauncher.exe relogin ITEM... - then opens the items, logs out saving the settings, logs
+    ///                                     in again (answering the windows reopened) and exits
+    ///   GalleroLauncher.exe licensed quoteboard - then opens a Quote Board and enters a contract
+    ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
+    ///                                     completed orders (cancel: after cancelling the working one)
     ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
     /// </summary>
     public static class Launcher
@@ -60,6 +70,31 @@ namespace Gallero.Tests
             {
                 Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
                 Result("complete", Wait(LoginComplete, 90));
+                if (sArgs[0] == "orders" || sArgs[0] == "cancel")
+                    Result(sArgs[0], Wait(RecentOrders, 60, sArgs[0]));
+                for (int i = 1; i < sArgs.Length && sArgs[0] != "licensed"; i++)
+                {
+                    Wait(Click, 10, sArgs[i]);
+                    Thread.Sleep(1500);
+                    Result("item " + sArgs[i], Wait(Opened, 10, (sArgs[0] == "windows").ToString()));
+                }
+                if (sArgs[0] == "relogin")
+                {
+                    Wait(Click, 10, "PRI_oMnuLogout");
+                    Result("logout", Wait(Dialog, 10, "True"));
+                    Result("login again", Wait(LoginShown, 60));
+                    Result("DEBUG", Wait(Forms, 5));
+                    Result("pressed again", Wait(PressLogin, 10, "demo", "demo"));
+                    Result("complete again", Wait(LoginComplete, 90));
+                    Result("DEBUG2", Wait(Forms, 5));
+                    Result("reopened", Wait(Children, 10));
+                    Wait(Click, 10, "PRI_oMnuExit");
+                    Result("exit", Wait(Dialog, 10, "False"));
+                    Thread.Sleep(30000);
+                    Result("still", "up");
+                }
+                if (sArgs.Length > 1 && sArgs[1] == "quoteboard")
+                    Result("quoteboard", Wait(QuoteBoardEntry, 30, "ESZ6"));
             }
             System.Console.Out.Flush();
             Process.GetCurrentProcess().Kill();
@@ -99,6 +134,9 @@ namespace Gallero.Tests
         }
 
         // ---- run inside the program's domain ----
+
+        private static List<Form> PRI_oBefore;
+        private static int PRI_iErrors;
 
         private static void Answer(string sAnswer)
         {
@@ -156,6 +194,40 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// Opens Recent Orders from its menu item, then answers the order numbers and states of its
+        /// working and completed grids once both show an order. With args "cancel" it first cancels
+        /// the working order through the window's Cancel Order item (without the confirmation).
+        /// </summary>
+        private static void RecentOrders()
+        {
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() =>
+            {
+                ActualOrders oWnd = Application.OpenForms.OfType<ActualOrders>().FirstOrDefault();
+                if (oWnd == null)
+                {
+                    typeof(MainFrame).GetMethod("MnuActualOrdersClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                    return null;
+                }
+                Xceed.Grid.GridControl oWO = (Xceed.Grid.GridControl)typeof(ActualOrders).GetField("PRI_oGdWO", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oWnd);
+                bool bCancel = ((string[])AppDomain.CurrentDomain.GetData("args"))[0] == "cancel";
+                if (bCancel && oWO.DataRows.Count > 0)
+                {
+                    AppMain.PUB_oGlobalOptions.PullOrderConfirmation = false;
+                    oWO.CurrentRow = oWO.DataRows[0];
+                    typeof(ActualOrders).GetMethod("MnuCancelOrderClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oWnd, new object[] { null, EventArgs.Empty });
+                }
+                string[] sGrids = new string[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    Xceed.Grid.GridControl oGrid = (Xceed.Grid.GridControl)typeof(ActualOrders).GetField(i == 0 ? "PRI_oGdWO" : "PRI_oGdCO", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oWnd);
+                    sGrids[i] = string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells["Order Number"].Value + " " + r.Cells["Status"].Value));
+                }
+                return (sGrids[0] == string.Empty && !bCancel) || sGrids[1] == string.Empty ? null : sGrids[0] + "|" + sGrids[1];
+            })));
+        }
+
+        /// <summary>
         /// Once the login is complete, answers what it loaded: accounts, orders, positions and
         /// whether the main window is up.
         /// </summary>
@@ -167,6 +239,112 @@ namespace Gallero.Tests
             bool bVisible = (bool)oMain.Invoke(new Func<bool>(() => oMain.Visible));
             Answer(AppMain.PUB_oAccountStore.GetCount() + " " + AppMain.PUB_oOrderStore.GetCount() + " " +
                    AppMain.PUB_oPositionStore.GetCount() + " " + bVisible);
+        }
+
+        private static object Member(object oObj, string sName)
+        {
+            return oObj.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(oObj);
+        }
+
+        /// <summary>
+        /// Notes the open forms and the errors logged so far, then clicks the main window's menu
+        /// item of args (L:name: the launch bar's label) on the UI thread, without waiting for it.
+        /// </summary>
+        private static void Click()
+        {
+            string sName = ((string[])AppDomain.CurrentDomain.GetData("args"))[0];
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            object oItem = sName.StartsWith("L:") ? Member(Member(oMain, "PRI_oToolWindow"), sName.Substring(2)) : Member(oMain, sName);
+            oMain.Invoke(new Action(() =>
+            {
+                PRI_oBefore = Application.OpenForms.Cast<Form>().ToList();
+                PRI_iErrors = CommonImpls.PUB_iErrorCount;
+            }));
+            oMain.BeginInvoke(new Action(() =>
+            {
+                if (oItem is MenuItem)
+                    ((MenuItem)oItem).PerformClick();
+                else
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oItem, new object[] { EventArgs.Empty });
+            }));
+            Answer(string.Empty);
+        }
+
+        /// <summary>
+        /// Answers the types of the forms opened since the click and the errors logged meanwhile;
+        /// closes them when args say so.
+        /// </summary>
+        private static void Opened()
+        {
+            bool bClose = bool.Parse(((string[])AppDomain.CurrentDomain.GetData("args"))[0]);
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() =>
+            {
+                List<Form> oNew = Application.OpenForms.Cast<Form>().Where(f => !PRI_oBefore.Contains(f)).ToList();
+                string sAnswer = string.Join(",", oNew.Select(f => f.GetType().Name == "MessageBoxForm" ? "MessageBox " + f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f) : f.GetType().Name)) + " errors " + (CommonImpls.PUB_iErrorCount - PRI_iErrors);
+                if (bClose)
+                    foreach (Form oForm in oNew)
+                        oForm.Close();
+                return sAnswer;
+            })));
+        }
+
+        /// <summary>
+        /// Answers Yes to the open CheckedDialog, its "Save current settings" box as args say.
+        /// </summary>
+        private static void Dialog()
+        {
+            bool bSave = bool.Parse(((string[])AppDomain.CurrentDomain.GetData("args"))[0]);
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() =>
+            {
+                CheckedDialog oDialog = Application.OpenForms.OfType<CheckedDialog>().FirstOrDefault();
+                if (oDialog == null)
+                    return null;
+                ((CheckBox)Member(oDialog, "PRI_oChkOption")).Checked = bSave;
+                ((Button)Member(oDialog, "PRI_oBnYes")).PerformClick();
+                return ((Label)Member(oDialog, "PRI_oLblMessage")).Text;
+            })));
+        }
+
+        /// <summary>
+        /// Answers the types of the main window's MDI children.
+        /// </summary>
+        private static void Children()
+        {
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() => string.Join(",", oMain.MdiChildren.Select(f => f.GetType().Name).OrderBy(s => s)))));
+        }
+
+        private static void Forms()
+        {
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() => string.Join(";", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + "/" + f.Visible + "/" + (f.GetType().Name == "MessageBoxForm" ? f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f) : f.Text))) + " main " + oMain.Visible + " lw " + (AppMain.PUB_oLoginWindow == null ? "null" : AppMain.PUB_oLoginWindow.Visible + "/" + AppMain.PUB_oLoginWindow.IsDisposed))));
+        }
+
+        /// <summary>
+        /// Opens a Quote Board from the main window's menu, adds a row as its Insert Row menu does
+        /// and ends an edit of the row's contract with args[0]; answers the row's tag.
+        /// </summary>
+        private static void QuoteBoardEntry()
+        {
+            string[] sArgs = (string[])AppDomain.CurrentDomain.GetData("args");
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            Answer((string)oMain.Invoke(new Func<string>(() =>
+            {
+                const BindingFlags NP = BindingFlags.Instance | BindingFlags.NonPublic;
+                typeof(MainFrame).GetMethod("MnuQuoteBoardClick", NP).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                QuoteBoard oBoard = null;
+                foreach (Form oForm in Application.OpenForms)
+                    oBoard = oForm as QuoteBoard ?? oBoard;
+                Xceed.Grid.GridControl oGrid = (Xceed.Grid.GridControl)typeof(QuoteBoard).GetField("PRI_oGrid", NP).GetValue(oBoard);
+                oGrid.Focus();
+                typeof(QuoteBoard).GetMethod("MnuInsertRowClick", NP).Invoke(oBoard, new object[] { null, EventArgs.Empty });
+                Xceed.Grid.Cell oCell = ((Xceed.Grid.CellRow)oGrid.HeaderRows[0]).Cells["Contract Name"];
+                Xceed.Grid.LeavingEditEventArgs oArgs = new Xceed.Grid.LeavingEditEventArgs(null, sArgs[0]);
+                typeof(QuoteBoard).GetMethod("oCell_LeavingEdit", NP).Invoke(oBoard, new object[] { oCell, oArgs });
+                return oGrid.HeaderRows.Count + " " + oCell.ParentRow.Tag;
+            })));
         }
     }
 }

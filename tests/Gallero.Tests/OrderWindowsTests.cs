@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using com.prideren.omne.om;
+using stubs.server;
+using Xunit;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// The order windows behind a test-granted licence: orders the server takes once the program
+    /// is logged in reach its stores and the windows that list them.
+    /// </summary>
+    public class OrderWindowsTests : IDisposable
+    {
+        private static readonly string PRI_sDir = Path.GetDirectoryName(typeof(OrderWindowsTests).Assembly.Location);
+        private readonly Server PRI_oServer;
+
+        public OrderWindowsTests()
+        {
+            PRI_oServer = new Server(ServerData.Load(Path.Combine(PRI_sDir, "server.tbl")));
+            PRI_oServer.Quiet = true;
+            PRI_oServer.Start();
+        }
+
+        public void Dispose()
+        {
+            PRI_oServer.Stop();
+        }
+
+        /// <summary>
+        /// Runs the launcher's Recent Orders probe of the mode, the server taking the orders of the
+        /// types given (limit 5000.00 or market) once the program's order link is logged in.
+        /// </summary>
+        private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, params string[] asTypes)
+        {
+            Thread oPlacer = new Thread(() =>
+            {
+                for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.ORDER && s.User != null); i++)
+                    Thread.Sleep(100);
+                Thread.Sleep(5000);
+                foreach (string sType in asTypes)
+                    oOrders.Add(Place("A1001", "ESZ6", sType, sType == "L" ? "5000.00" : null));
+            });
+            oPlacer.IsBackground = true;
+            oPlacer.Start();
+            return StartTests.Run("GalleroLauncher.exe " + sMode, 240);
+        }
+
+        private Order Place(string sAccount, string sSymbol, string sType, string sPrice)
+        {
+            OMNM oRq = new OMNM();
+            oRq.OMaddData(54008, sAccount);
+            oRq.OMaddData(10101, "CME");
+            oRq.OMaddData(10100, sSymbol);
+            oRq.OMaddData(12003, "B");
+            oRq.OMaddData(12004, "2");
+            oRq.OMaddData(12008, sType);
+            if (sPrice != null)
+                oRq.OMaddData(10306, sPrice);
+            string sError;
+            Order o = PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
+            Assert.True(o != null, sError);
+            return o;
+        }
+
+        /// <summary>
+        /// A limit order below the market stays working and a market order fills: Recent Orders
+        /// shows the first among the working orders and the second among the completed ones.
+        /// </summary>
+        [Fact]
+        public void RecentOrdersShowsTheOrdersTheServerWorksAndFills()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("orders", oOrders, "L", "M");
+            Assert.Equal(2, oOrders.Count);
+            Assert.Equal(oOrders[0].Id + " open|" + oOrders[1].Id + " Filled", oResults["orders"]);
+        }
+
+        /// <summary>
+        /// Cancel Order on a working order sends pull_order: the server completes the order and the
+        /// window moves it to the completed orders as cancelled.
+        /// </summary>
+        [Fact]
+        public void RecentOrdersCancelsTheSelectedOrder()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("cancel", oOrders, "L");
+            Assert.Single(oOrders);
+            Assert.False(oOrders[0].Working);
+            Assert.Equal("C", oOrders[0].Completion);
+            Assert.Equal("|" + oOrders[0].Id + " Cancelled", oResults["cancel"]);
+        }
+    }
+}
