@@ -37,6 +37,7 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe licensed quoteboard - then opens a Quote Board and enters a contract
     ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
     ///                                     completed orders (cancel: after cancelling the working one)
+    ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
     /// </summary>
     public static class Launcher
     {
@@ -58,6 +59,12 @@ namespace Gallero.Tests
             {
                 Result("no user", Wait(PressLogin, 10, "", "demo"));
                 Result("no password", Wait(PressLogin, 10, "demo", ""));
+            }
+            else if (sArgs[0] == "risk")
+            {
+                Result("pressed", Wait(PressLogin, 10, sArgs[1], sArgs[1]));
+                for (int i = 2; i < sArgs.Length; i++)
+                    Result(sArgs[i], Wait(RiskProbes.Probe, 90, sArgs[i]));
             }
             else
             {
