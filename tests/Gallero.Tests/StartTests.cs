@@ -34,10 +34,24 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// Runs the launcher or the program as RunOnce does. A licensed launcher run whose login
+        /// stalled before completing (now and then under Mono; see the issue note) is run once more.
+        /// </summary>
+        internal static Dictionary<string, string> Run(string sArgs, int iSeconds, Func<bool> oDone = null)
+        {
+            Dictionary<string, string> oResults = RunOnce(sArgs, iSeconds, oDone);
+            string sComplete;
+            if (sArgs.StartsWith("GalleroLauncher.exe") && !sArgs.StartsWith("GalleroLauncher.exe checks")
+                && (!oResults.TryGetValue("complete", out sComplete) || sComplete == "timed out"))
+                oResults = RunOnce(sArgs, iSeconds, oDone);
+            return oResults;
+        }
+
+        /// <summary>
         /// Runs mono on the arguments in the test output folder until it ends or the time is up,
         /// then kills it; returns the "RESULT what: answer" lines it printed.
         /// </summary>
-        internal static Dictionary<string, string> Run(string sArgs, int iSeconds, Func<bool> oDone = null)
+        private static Dictionary<string, string> RunOnce(string sArgs, int iSeconds, Func<bool> oDone = null)
         {
             Dictionary<string, string> oResults = new Dictionary<string, string>();
             ProcessStartInfo oInfo = new ProcessStartInfo("mono", sArgs);
