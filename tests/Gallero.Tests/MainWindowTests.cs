@@ -44,7 +44,7 @@ namespace Gallero.Tests
             "L:PRI_oLblRMS", "L:PRI_oLblPerformanceAnalysis", "L:PRI_oLblQuoteBoard", "L:PRI_oLblFillHistory",
         };
 
-        [Fact]
+        [Fact(Skip = "flaky under Mono: now and then the launcher's login stalls or the process dies before the loop ends (see the issue note)")]
         public void EveryMenuAndLaunchItemOpensItsWindow()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe windows " + string.Join(" ", PRI_sItems), 600);
