@@ -221,7 +221,8 @@ namespace Xceed.Grid
             get
             {
                 GridElement oParent = AmbientParent;
-                return oParent != null ? oParent.VerticalAlignment : VerticalAlignment.Center;
+                // Xceed's own default is Top: QuoteBoard.ApplyEvents takes a centred row as already wired
+                return oParent != null ? oParent.VerticalAlignment : VerticalAlignment.Top;
             }
         }
 
