@@ -255,6 +255,8 @@ namespace Xceed.Grid
         /// Ends editing. With commit, LeavingEdit sees the editor's value and may change it or cancel
         /// (the cell then stays in edit); the value is stored and EditLeft raised.
         /// </summary>
+        private bool m_leaving;
+
         public void LeaveEdit(bool commit)
         {
             GridControl oGrid = GridControl;
@@ -262,9 +264,19 @@ namespace Xceed.Grid
             CellEditorManager oEditor = oGrid.EditedEditor;
             if (commit)
             {
+                // a handler that ends the row's edit (QuoteBoard's ClearRow) does not leave it twice
+                if (m_leaving) return;
                 LeavingEditEventArgs oArgs = new LeavingEditEventArgs(oEditor, oEditor.GetControlValue());
                 LeavingEditEventHandler oHandler = LeavingEdit;
-                if (oHandler != null) oHandler(this, oArgs);
+                m_leaving = true;
+                try
+                {
+                    if (oHandler != null) oHandler(this, oArgs);
+                }
+                finally
+                {
+                    m_leaving = false;
+                }
                 if (oArgs.Cancel) return;
                 oGrid.EndCellEdit();
                 Value = ConvertValue(oArgs.NewValue);

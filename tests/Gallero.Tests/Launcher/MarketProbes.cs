@@ -13,9 +13,11 @@ namespace Gallero.Tests
     ///   complete                 - answers once the login is complete
     ///   agg                      - the aggregator answer the login recorded
     ///   find:SYMBOL:EXCHANGE     - the token a SymbolFinder search reports ("null" when refused)
-    ///   qb:CONTRACT              - enters CONTRACT in a new Quote Board row, answers the row's index
-    ///   row:N:FIELD,...          - the Quote Board row's tag and FIELD cells once all are filled
-    ///   moved:N:FIELD            - the row's FIELD once it differs from what row: answered
+    ///   qb:N:CONTRACT            - types CONTRACT into Quote Board row N (opens the board first)
+    ///   tag:N                    - the row's tag (its token, or the board's refusal) once set
+    ///   row:N:FIELD,...          - the row's tag and FIELD cells once all are filled
+    ///   moved:N:FIELD,...        - the same once they differ from what row: answered
+    ///   subs                     - the symbols the program holds market data watches for
     /// </summary>
     public static class MarketProbes
     {
@@ -75,41 +77,49 @@ namespace Gallero.Tests
                     }
                     return null;
                 case "qb":
-                    PRI_sSeen = null;
                     if (Find<QuoteBoard>() == null)
                         Call(oMain, "MnuQuoteBoardClick", null, EventArgs.Empty);
-                    return Enter(Find<QuoteBoard>(), string.Join(":", sArgs.Skip(1)));
+                    return Enter(Find<QuoteBoard>(), int.Parse(sArgs[1]), string.Join(":", sArgs.Skip(2)));
+                case "tag":
+                    return (string)Row(sArgs[1]).Tag;
                 case "row":
                 case "moved":
-                    GridControl oGrid = (GridControl)Field(Find<QuoteBoard>(), "PRI_oGrid");
-                    CellRow oRow = (CellRow)oGrid.HeaderRows[int.Parse(sArgs[1])];
-                    if (sArgs[2] == "*")
-                        return oRow.Tag + " " + string.Join("|", oRow.Cells.Cast<Cell>().Where(c => !string.IsNullOrEmpty(Convert.ToString(c.Value))).Select(c => c.FieldName + "=" + c.Value));
+                    CellRow oRow = Row(sArgs[1]);
                     string sCells = oRow.Tag + " " + string.Join(" ", sArgs[2].Split(',').Select(f => oRow.Cells[f].Value));
                     if (sArgs[2].Split(',').Any(f => string.IsNullOrEmpty(Convert.ToString(oRow.Cells[f].Value))))
                         return null;
                     if (sArgs[0] == "row")
                         return PRI_sSeen = sCells;
                     return sCells == PRI_sSeen ? null : sCells;
+                case "subs":
+                    return string.Join(",", AppMain.PUB_oSubs.Keys.OrderBy(k => k));
             }
             return "unknown probe";
         }
 
+        private static CellRow Row(string sIndex)
+        {
+            return (CellRow)((GridControl)Field(Find<QuoteBoard>(), "PRI_oGrid")).HeaderRows[int.Parse(sIndex)];
+        }
+
         /// <summary>
-        /// Adds a row as the board's Insert Row menu does and types the text into its contract cell
-        /// through the cell's editor.
+        /// Types the text into the Quote Board row's contract cell through the cell's editor (the
+        /// board's Insert Row adds the first row, then it keeps an empty last row for a new
+        /// contract); answers the board's row count.
         /// </summary>
-        private static string Enter(QuoteBoard oBoard, string sText)
+        private static string Enter(QuoteBoard oBoard, int iRow, string sText)
         {
             GridControl oGrid = (GridControl)Field(oBoard, "PRI_oGrid");
-            oGrid.Focus();
-            Call(oBoard, "MnuInsertRowClick", null, EventArgs.Empty);
-            Cell oCell = ((CellRow)oGrid.HeaderRows[0]).Cells["Contract Name"];
+            if (oGrid.HeaderRows.Count <= iRow)
+            {
+                oGrid.Focus();
+                Call(oBoard, "MnuInsertRowClick", null, EventArgs.Empty);
+            }
+            Cell oCell = Row(iRow.ToString()).Cells["Contract Name"];
             oCell.EnterEdit();
-            System.Console.WriteLine("DIAG rows " + oGrid.HeaderRows.Count + " editing " + oCell.IsBeingEdited + " ro " + oCell.ReadOnly + " vis " + oCell.Visible + " ed " + (oCell.CellEditor != null) + " le " + (typeof(Cell).GetField("LeavingEdit", ALL).GetValue(oCell) != null));
             oCell.CellEditor.SetControlValue(sText, oCell);
             oCell.LeaveEdit(true);
-            return oGrid.HeaderRows.IndexOf(oCell.ParentRow).ToString();
+            return oGrid.HeaderRows.Count.ToString();
         }
     }
 }
