@@ -72,7 +72,7 @@ namespace Gallero.Tests
                     {
                         PRI_sSeen = string.Join(":", sArgs);
                         SymbolFinder oFinder = new SymbolFinder(true);
-                        oFinder.OnSymbolSearch += (sToken, oContext) => PRI_sFound = sToken ?? "null";
+                        oFinder.OnSymbolSearch += (sToken, oContext) => PRI_sFound = Text(sToken ?? "null");
                         oFinder.FindSymbol(sArgs[1], sArgs[2], null, false, false);
                     }
                     return null;
@@ -81,11 +81,11 @@ namespace Gallero.Tests
                         Call(oMain, "MnuQuoteBoardClick", null, EventArgs.Empty);
                     return Enter(Find<QuoteBoard>(), int.Parse(sArgs[1]), string.Join(":", sArgs.Skip(2)));
                 case "tag":
-                    return (string)Row(sArgs[1]).Tag;
+                    return Text((string)Row(sArgs[1]).Tag);
                 case "row":
                 case "moved":
                     CellRow oRow = Row(sArgs[1]);
-                    string sCells = oRow.Tag + " " + string.Join(" ", sArgs[2].Split(',').Select(f => oRow.Cells[f].Value));
+                    string sCells = Text((string)oRow.Tag) + " " + string.Join(" ", sArgs[2].Split(',').Select(f => oRow.Cells[f].Value));
                     if (sArgs[2].Split(',').Any(f => string.IsNullOrEmpty(Convert.ToString(oRow.Cells[f].Value))))
                         return null;
                     if (sArgs[0] == "row")
@@ -95,6 +95,14 @@ namespace Gallero.Tests
                     return string.Join(",", AppMain.PUB_oSubs.Keys.OrderBy(k => k));
             }
             return "unknown probe";
+        }
+
+        /// <summary>
+        /// A token as "exchange/symbol" (the program joins them with a control character).
+        /// </summary>
+        private static string Text(string sToken)
+        {
+            return AppMain.getTextFromToken(sToken) == null ? sToken : string.Join("/", AppMain.getTextFromToken(sToken));
         }
 
         private static CellRow Row(string sIndex)

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using stubs.server;
+using Xunit;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// Market data (issue 17) behind a test-granted licence against stubs/server's price link
+    /// (launcher mode "market" with MarketProbes).
+    /// </summary>
+    public class MarketDataTests : IDisposable
+    {
+        private readonly Server PRI_oServer;
+
+        public MarketDataTests()
+        {
+            PRI_oServer = new Server(ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(MarketDataTests).Assembly.Location), "server.tbl")));
+            PRI_oServer.Quiet = true;
+        }
+
+        public void Dispose()
+        {
+            PRI_oServer.Stop();
+        }
+
+        private Dictionary<string, string> Run(params string[] sProbes)
+        {
+            PRI_oServer.Start();
+            return StartTests.Run("GalleroLauncher.exe market complete \"" + string.Join("\" \"", sProbes) + "\"", 180);
+        }
+
+        /// <summary>
+        /// A contract typed into the Quote Board is looked up, shows the server's image and then its
+        /// ticks; a contract the server does not know is marked invalid; clearing the row drops the
+        /// symbol's watches.
+        /// </summary>
+        [Fact]
+        public void QuoteBoardShowsAndUpdatesASymbolRefusesAnUnknownOneAndRemovesIt()
+        {
+            const string FIELDS = "Bid Price,Offer Price,Last Price,Last Volume";
+            Dictionary<string, string> oResults = Run("qb:0:ESZ6.CME", "row:0:" + FIELDS, "moved:0:" + FIELDS, "qb:1:XYZ.CME", "tag:1", "qb:0:", "subs");
+            Assert.Equal("CME/ESZ6 6012.00 6012.50 6012.25 1", oResults["row:0:" + FIELDS]);
+            Assert.StartsWith("CME/ESZ6 ", oResults["moved:0:" + FIELDS]);
+            Assert.Equal("Invalid Symbol..", oResults["tag:1"]);
+            Assert.Equal(string.Empty, oResults["subs"]);
+        }
+
+        /// <summary>
+        /// SymbolFinder reports the token of a symbol the server knows and null for one it
+        /// refuses; the login records the server's aggregator answer.
+        /// </summary>
+        [Fact]
+        public void SymbolSearchFindsKnownSymbolsAndTheLoginAsksForTheAggregator()
+        {
+            PRI_oServer.Data.Aggregator = true;
+            Dictionary<string, string> oResults = Run("agg", "find:NQZ6:CME", "find:XYZ:CME");
+            Assert.Equal("True", oResults["agg"]);
+            Assert.Equal("CME/NQZ6", oResults["find:NQZ6:CME"]);
+            Assert.Equal("null", oResults["find:XYZ:CME"]);
+        }
+    }
+}
