@@ -61,6 +61,7 @@ namespace stubs.server
             Add(Image, "image_request");
             Add((s, rq) => Subscribe(s, rq, true), "subscribe");
             Add((s, rq) => Subscribe(s, rq, false), "unsubscribe");
+            Add(TradeList, "roth_trade", "get_single_ticks");
             Add(Bars, "get_time_bars", "get_sec_bars", "get_daily_bars", "get_weekly_bars", "get_aggregated_time_bars", "get_aggregated_sec_bars");
             Add((s, rq) => AgreementList(s, rq, false), "list_unaccepted_agreements");
             Add((s, rq) => AgreementList(s, rq, true), "list_accepted_agreements");
@@ -632,6 +633,37 @@ namespace stubs.server
             }
             long lStart = (long)Market.Parse(rq.OMgetDataString(53002, 0));
             Records(s, rq, PRI_oServer.Market.Bars(oSym, iPeriod, lStart, 500));
+        }
+
+        /// <summary>
+        /// The trades of a symbol (10100, 10101) made from 53002 to 53003, or from the first to the
+        /// second 50100 (seconds since 1970, each optional), as their updates went out.
+        /// </summary>
+        private void TradeList(Session s, OMNM rq)
+        {
+            Symbol oSym = PRI_oServer.Data.FindSymbol(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0));
+            if (oSym == null)
+            {
+                Refuse(s, rq, "Unknown symbol");
+                return;
+            }
+            bool bRange = rq.OMgetFieldCount(53002) > 0;
+            double dFrom = Market.Parse(rq.OMgetDataString(bRange ? 53002 : 50100, 0));
+            double dTo = Market.Parse(rq.OMgetDataString(bRange ? 53003 : 50100, bRange ? 0 : 1));
+            List<OMNM> oRecs = new List<OMNM>();
+            Quote q = PRI_oServer.Market.Get(oSym);
+            lock (PRI_oServer.Market)
+            {
+                foreach (OMNM oTrade in q.Trades)
+                {
+                    double dTime = Market.Parse(oTrade.OMgetDataString(50100, 0));
+                    if ((dFrom <= 0 || dTime >= dFrom) && (dTo <= 0 || dTime <= dTo))
+                    {
+                        oRecs.Add(oTrade);
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
         }
 
         /// <summary>

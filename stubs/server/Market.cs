@@ -16,6 +16,8 @@ namespace stubs.server
         public double Last, Bid, Ask, Open, High, Low, Close;
         public int BidSize, AskSize, TradeSize;
         public long Volume;
+        // the trades made so far, as their updates went out (the last 1000)
+        public readonly List<OMNM> Trades = new List<OMNM>();
     }
 
     public class Market
@@ -95,6 +97,11 @@ namespace stubs.server
                     q.High = Math.Max(q.High, q.Last);
                     q.Low = Math.Min(q.Low, q.Last);
                     oNm = Fields(q);
+                    q.Trades.Add(oNm);
+                    if (q.Trades.Count > 1000)
+                    {
+                        q.Trades.RemoveAt(0);
+                    }
                 }
                 foreach (Session oSession in PRI_oServer.Sessions())
                 {

@@ -48,6 +48,19 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// Trade History asks the history link for the day's trades of a symbol the Quote Board
+        /// has been ticking, shows them, and with Live ticked adds the trades that follow.
+        /// </summary>
+        [Fact]
+        public void TradeHistoryShowsTheDaysTradesThenLiveOnes()
+        {
+            Dictionary<string, string> oResults = Run("qb:0:ESZ6.CME", "row:0:Last Price", "moved:0:Last Price", "th:ESZ6.CME", "trades:1", "live", "trades:3");
+            // rows, then the first trade's price in the symbol's tick format and its size
+            Assert.Matches(@"^\d+ \d+\.\d\d \d+$", oResults["trades:1"]);
+            Assert.Matches(@"^\d+ \d+\.\d\d \d+$", oResults["trades:3"]);
+        }
+
+        /// <summary>
         /// SymbolFinder reports the token of a symbol the server knows and null for one it
         /// refuses; the login records the server's aggregator answer.
         /// </summary>

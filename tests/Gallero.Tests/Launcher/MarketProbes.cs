@@ -17,6 +17,9 @@ namespace Gallero.Tests
     ///   tag:N                    - the row's tag (its token, or the board's refusal) once set
     ///   row:N:FIELD,...          - the row's tag and FIELD cells once all are filled
     ///   moved:N:FIELD,...        - the same once they differ from what row: answered
+    ///   th:CONTRACT              - enters CONTRACT in Trade History (opens it first)
+    ///   live                     - ticks Trade History's Live box
+    ///   trades:N                 - Trade History's row count and first trade once it has N rows
     ///   subs                     - the symbols the program holds market data watches for
     /// </summary>
     public static class MarketProbes
@@ -91,6 +94,20 @@ namespace Gallero.Tests
                     if (sArgs[0] == "row")
                         return PRI_sSeen = sCells;
                     return sCells == PRI_sSeen ? null : sCells;
+                case "th":
+                    if (Find<TradeHistory>() == null)
+                        Call(oMain, "MnuTradeHistoryClick", null, EventArgs.Empty);
+                    ((TextBox)Field(Find<TradeHistory>(), "PRI_oTxtSymbol")).Text = string.Join(":", sArgs.Skip(1));
+                    Call(Find<TradeHistory>(), "TxtSymbolKeyDown", null, new KeyEventArgs(Keys.Return));
+                    return string.Empty;
+                case "live":
+                    ((CheckBox)Field(Find<TradeHistory>(), "PRI_oChkLive")).Checked = true;
+                    return string.Empty;
+                case "trades":
+                    GridControl oTrades = (GridControl)Field(Find<TradeHistory>(), "PRI_oGrid");
+                    if (oTrades.DataRows.Count < int.Parse(sArgs[1]))
+                        return null;
+                    return oTrades.DataRows.Count + " " + oTrades.DataRows[0].Cells["Trade Price"].Value + " " + oTrades.DataRows[0].Cells["Trade Size"].Value;
                 case "subs":
                     return string.Join(",", AppMain.PUB_oSubs.Keys.OrderBy(k => k));
             }
