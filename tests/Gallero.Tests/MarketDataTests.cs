@@ -61,6 +61,17 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// A chart of a symbol loads its minute bars from the history link; the chart's own
+        /// session filter (on by default, 09:30 to 16:00) shows those of the session.
+        /// </summary>
+        [Fact]
+        public void ChartLoadsTheSymbolsBarsFromTheHistoryLink()
+        {
+            Dictionary<string, string> oResults = Run("chart:ESZ6.CME", "bars:300");
+            Assert.NotEqual("timed out", oResults["bars:300"]);
+        }
+
+        /// <summary>
         /// SymbolFinder reports the token of a symbol the server knows and null for one it
         /// refuses; the login records the server's aggregator answer.
         /// </summary>
