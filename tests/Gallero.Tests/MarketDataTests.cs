@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using com.prideren.omne.om;
 using stubs.server;
 using Xunit;
 
@@ -72,16 +73,23 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// SymbolFinder reports the token of a symbol the server knows and null for one it
-        /// refuses; the login records the server's aggregator answer.
+        /// The login records the server's aggregator answer and loads the contract of a working
+        /// order into the market data store; SymbolFinder reports the token of a symbol the
+        /// server knows and null for one it refuses.
         /// </summary>
         [Fact]
-        public void SymbolSearchFindsKnownSymbolsAndTheLoginAsksForTheAggregator()
+        public void LoginLoadsTheAggregatorAndOrderContractsAndSymbolSearchFindsSymbols()
         {
+            OMNM oRq = new OMNM();
+            foreach (string[] a in new[] { new[] { "54008", "A1001" }, new[] { "10101", "CME" }, new[] { "10100", "NQZ6" }, new[] { "12004", "1" }, new[] { "12003", "B" }, new[] { "12008", "L" }, new[] { "10306", "21000" } })
+                oRq.OMaddData(int.Parse(a[0]), a[1]);
+            string sError;
+            Assert.NotNull(PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError));
             PRI_oServer.Data.Aggregator = true;
-            Dictionary<string, string> oResults = Run("agg", "find:NQZ6:CME", "find:XYZ:CME");
+            Dictionary<string, string> oResults = Run("agg", "store", "find:ESZ6:CME", "find:XYZ:CME");
             Assert.Equal("True", oResults["agg"]);
-            Assert.Equal("CME/NQZ6", oResults["find:NQZ6:CME"]);
+            Assert.Equal("CME/NQZ6", oResults["store"]);
+            Assert.Equal("CME/ESZ6", oResults["find:ESZ6:CME"]);
             Assert.Equal("null", oResults["find:XYZ:CME"]);
         }
     }

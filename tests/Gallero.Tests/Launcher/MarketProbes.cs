@@ -22,6 +22,7 @@ namespace Gallero.Tests
     ///   trades:N                 - Trade History's row count and first trade once it has N rows
     ///   chart:CONTRACT           - enters CONTRACT in a chart (opens one first)
     ///   bars:N                   - the chart's record count once it has N
+    ///   store                    - the contracts in the program's market data store
     ///   subs                     - the symbols the program holds market data watches for
     /// </summary>
     public static class MarketProbes
@@ -119,6 +120,8 @@ namespace Gallero.Tests
                 case "bars":
                     AxSTOCKCHARTXLib.AxStockChartX oChart = (AxSTOCKCHARTXLib.AxStockChartX)Field(Find<TimeBars>(), "PRI_oChart");
                     return oChart.RecordCount < int.Parse(sArgs[1]) ? null : oChart.RecordCount.ToString();
+                case "store":
+                    return string.Join(",", AppMain.PUB_oMarketStore.GetKeys().Select(Text).OrderBy(k => k));
                 case "subs":
                     return string.Join(",", AppMain.PUB_oSubs.Keys.OrderBy(k => k));
             }
