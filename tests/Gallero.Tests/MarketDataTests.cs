@@ -49,6 +49,19 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// A Quote Board opened from the data the board saves (as the next login reopens it)
+        /// shows its contracts again.
+        /// </summary>
+        [Fact]
+        public void QuoteBoardReopensWithItsContracts()
+        {
+            Dictionary<string, string> oResults = Run("qb:0:ESZ6.CME", "qb:1:CLF7.NYMEX", "row:1:Contract Description", "reopen", "tag:0", "tag:1", "row:1:Contract Description");
+            Assert.Equal("CME/ESZ6", oResults["tag:0"]);
+            Assert.Equal("NYMEX/CLF7", oResults["tag:1"]);
+            Assert.Equal("NYMEX/CLF7 Crude Oil Jan 2027", oResults["row:1:Contract Description"]);
+        }
+
+        /// <summary>
         /// Trade History asks the history link for the day's trades of a symbol the Quote Board
         /// has been ticking, shows them, and with Live ticked adds the trades that follow.
         /// </summary>

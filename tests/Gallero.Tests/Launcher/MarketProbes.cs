@@ -22,6 +22,8 @@ namespace Gallero.Tests
     ///   trades:N                 - Trade History's row count and first trade once it has N rows
     ///   chart:CONTRACT           - enters CONTRACT in a chart (opens one first)
     ///   bars:N                   - the chart's record count once it has N
+    ///   reopen                   - closes the Quote Board and opens one from the data it saves,
+    ///                              as the next login reopens it
     ///   store                    - the contracts in the program's market data store
     ///   subs                     - the symbols the program holds market data watches for
     /// </summary>
@@ -91,6 +93,8 @@ namespace Gallero.Tests
                 case "row":
                 case "moved":
                     CellRow oRow = Row(sArgs[1]);
+                    if (sArgs[2] == "*")
+                        return Text((string)oRow.Tag) + " " + string.Join("|", oRow.Cells.Cast<Cell>().Where(c => !string.IsNullOrEmpty(Convert.ToString(c.Value))).Select(c => c.FieldName + "=" + c.Value));
                     string sCells = Text((string)oRow.Tag) + " " + string.Join(" ", sArgs[2].Split(',').Select(f => oRow.Cells[f].Value));
                     if (sArgs[2].Split(',').Any(f => string.IsNullOrEmpty(Convert.ToString(oRow.Cells[f].Value))))
                         return null;
@@ -120,6 +124,11 @@ namespace Gallero.Tests
                 case "bars":
                     AxSTOCKCHARTXLib.AxStockChartX oChart = (AxSTOCKCHARTXLib.AxStockChartX)Field(Find<TimeBars>(), "PRI_oChart");
                     return oChart.RecordCount < int.Parse(sArgs[1]) ? null : oChart.RecordCount.ToString();
+                case "reopen":
+                    SvWindowData oSaved = MainFrame.GetSvWindowData(Find<QuoteBoard>());
+                    Find<QuoteBoard>().Close();
+                    ((Form)Activator.CreateInstance(typeof(QuoteBoard), new object[] { oSaved })).Show();
+                    return string.Empty;
                 case "store":
                     return string.Join(",", AppMain.PUB_oMarketStore.GetKeys().Select(Text).OrderBy(k => k));
                 case "subs":
