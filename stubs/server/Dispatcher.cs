@@ -62,6 +62,8 @@ namespace stubs.server
             Add((s, rq) => Subscribe(s, rq, true), "subscribe");
             Add((s, rq) => Subscribe(s, rq, false), "unsubscribe");
             Add(TradeList, "roth_trade", "get_single_ticks");
+            Add(OptionKeys, "mrv_option_expiration_date");
+            Add(OptionChain, "mrv_option_expiration_date_show_tree_koi");
             Add(Bars, "get_time_bars", "get_sec_bars", "get_daily_bars", "get_weekly_bars", "get_aggregated_time_bars", "get_aggregated_sec_bars");
             Add((s, rq) => AgreementList(s, rq, false), "list_unaccepted_agreements");
             Add((s, rq) => AgreementList(s, rq, true), "list_accepted_agreements");
@@ -661,6 +663,47 @@ namespace stubs.server
                     {
                         oRecs.Add(oTrade);
                     }
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The exchanges (10101) that list options, an exchange's option products (749), or a
+        /// product's expiries (67), as many values in one record.
+        /// </summary>
+        private void OptionKeys(Session s, OMNM rq)
+        {
+            string sExch = rq.OMgetDataString(10101, 0), sProd = rq.OMgetDataString(749, 0);
+            int iLevel = sExch == null ? 10101 : sProd == null ? 749 : 67;
+            SortedSet<string> oValues = new SortedSet<string>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                if (o.Expiry != null && (sExch == null || o.Exchange == sExch) && (sProd == null || o.Product == sProd))
+                {
+                    oValues.Add(iLevel == 10101 ? o.Exchange : iLevel == 749 ? o.Product : o.Expiry);
+                }
+            }
+            OMNM oRec = Record("10101", sExch, "749", sProd);
+            foreach (string sValue in oValues)
+            {
+                oRec.OMaddData(iLevel, sValue);
+            }
+            Records(s, rq, oValues.Count == 0 ? new OMNM[0] : new[] { oRec });
+        }
+
+        /// <summary>
+        /// The options of an exchange (10101), product (749) and expiry (67): symbol 10100, strike
+        /// 66, side 109 and underlying 1026.
+        /// </summary>
+        private void OptionChain(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                if (o.Expiry != null && o.Exchange == rq.OMgetDataString(10101, 0) && o.Product == rq.OMgetDataString(749, 0) && o.Expiry == rq.OMgetDataString(67, 0))
+                {
+                    oRecs.Add(Record("10100", o.Name, "10101", o.Exchange, "749", o.Product, "67", o.Expiry, "66", o.Strike, "109", o.PutCall, "1026", o.Underlying));
                 }
             }
             Records(s, rq, oRecs);

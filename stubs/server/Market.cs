@@ -148,6 +148,14 @@ namespace stubs.server
             oNm.OMaddData(54386, Price(q.Symbol, q.Symbol.TickSize));
             oNm.OMaddData(54387, Price(q.Symbol, q.Symbol.TickSize));
             oNm.OMaddData(54389, q.Symbol.PointValue.ToString(CultureInfo.InvariantCulture));
+            if (q.Symbol.Expiry != null)
+            {
+                // an option's expiry, strike, side and underlying
+                oNm.OMaddData(67, q.Symbol.Expiry);
+                oNm.OMaddData(66, q.Symbol.Strike);
+                oNm.OMaddData(109, q.Symbol.PutCall);
+                oNm.OMaddData(1026, q.Symbol.Underlying);
+            }
             AddTime(oNm, DateTime.UtcNow);
             return oNm;
         }

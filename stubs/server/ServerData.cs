@@ -26,6 +26,8 @@ namespace stubs.server
     {
         public string Exchange, Name, Product, Description, Type;
         public double TickSize, PointValue;
+        // an option's underlying symbol, expiry (yyyyMMdd), strike and side (Call or Put)
+        public string Underlying, Expiry, Strike, PutCall;
 
         public string Key
         {
@@ -110,6 +112,13 @@ namespace stubs.server
                 case "symbol":
                     Symbol oSym = new Symbol { Exchange = a[1], Name = a[2], Product = a[3], Description = a[4], TickSize = Double.Parse(a[6], System.Globalization.CultureInfo.InvariantCulture), Type = a[7],
                         PointValue = a.Length > 8 ? Double.Parse(a[8], System.Globalization.CultureInfo.InvariantCulture) : 1 };
+                    if (a.Length > 12)
+                    {
+                        oSym.Underlying = a[9];
+                        oSym.Expiry = a[10];
+                        oSym.Strike = a[11];
+                        oSym.PutCall = a[12];
+                    }
                     Symbols.Add(oSym);
                     Prices[oSym.Key] = Double.Parse(a[5], System.Globalization.CultureInfo.InvariantCulture);
                     break;

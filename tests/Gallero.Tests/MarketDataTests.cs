@@ -86,6 +86,20 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// Future Options lists the exchanges, products and expiries that have options, then the
+        /// chain of the expiry picked: a row a strike with its call and put and their quotes.
+        /// </summary>
+        [Fact]
+        public void FutureOptionsShowsTheChainOfAnExpiry()
+        {
+            const string FIELDS = "chain:Symbol,Symbol ,Bid,Bid ";
+            Dictionary<string, string> oResults = Run("opt", "optprod:ES", "optexp", FIELDS);
+            Assert.Equal("CME", oResults["opt"]);
+            Assert.Equal("18-Dec-26", oResults["optexp"]);
+            Assert.Matches(@"^ESZ6C6000 ESZ6P6000 \d+\.\d\d \d+\.\d\d / ESZ6C6050 ESZ6P6050 \d+\.\d\d \d+\.\d\d$", oResults[FIELDS]);
+        }
+
+        /// <summary>
         /// The login records the server's aggregator answer and loads the contract of a working
         /// order into the market data store; SymbolFinder reports the token of a symbol the
         /// server knows and null for one it refuses.

@@ -24,6 +24,10 @@ namespace Gallero.Tests
     ///   bars:N                   - the chart's record count once it has N
     ///   reopen                   - closes the Quote Board and opens one from the data it saves,
     ///                              as the next login reopens it
+    ///   opt                      - opens a Future Options board, answers the exchange it picks
+    ///   optprod:PRODUCT          - picks the board's product once listed
+    ///   optexp                   - picks the first expiry tab once listed, answers its text
+    ///   chain:FIELD,...          - the board's rows' FIELD cells once all are filled
     ///   store                    - the contracts in the program's market data store
     ///   subs                     - the symbols the program holds market data watches for
     /// </summary>
@@ -129,6 +133,34 @@ namespace Gallero.Tests
                     Find<QuoteBoard>().Close();
                     ((Form)Activator.CreateInstance(typeof(QuoteBoard), new object[] { oSaved })).Show();
                     return string.Empty;
+                case "opt":
+                    if (Find<OptionsBoard>() == null)
+                        new OptionsBoard().Show();
+                    string sExchange = ((ComboBox)Field(Find<OptionsBoard>(), "PRI_oCbExchange")).Text;
+                    return sExchange.Length == 0 ? null : sExchange;
+                case "optprod":
+                    ComboBoxInc oProducts = (ComboBoxInc)Field(Find<OptionsBoard>(), "PRI_oCbProduct");
+                    if (oProducts.Items.Count == 0)
+                        return null;
+                    oProducts.SelectItem(sArgs[1]);
+                    Call(Find<OptionsBoard>(), "GetInformation", oProducts);
+                    return oProducts.SelectedKey;
+                case "optexp":
+                    TabControl oExpiries = (TabControl)Field(Find<OptionsBoard>(), "PRI_oTbExpiry");
+                    if (oExpiries.TabPages.Count == 0)
+                        return null;
+                    oExpiries.SelectedIndex = 0;
+                    return oExpiries.TabPages[0].Text;
+                case "chain":
+                    GridControl oChain = (GridControl)Field(Find<OptionsBoard>(), "PRI_oGdOptions");
+                    if (oChain.DataRows.Count == 0)
+                        return null;
+                    if (sArgs[1] == "*")
+                        return string.Join(" / ", oChain.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => string.Join("|", r.Cells.Cast<Cell>().Where(c => !string.IsNullOrEmpty(Convert.ToString(c.Value))).Select(c => c.FieldName + "=" + c.Value))));
+                    string[] sCols = sArgs[1].Split(',');
+                    if (oChain.DataRows.Cast<Xceed.Grid.DataRow>().Any(r => sCols.Any(f => string.IsNullOrEmpty(Convert.ToString(r.Cells[f].Value)))))
+                        return null;
+                    return string.Join(" / ", oChain.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => string.Join(" ", sCols.Select(f => r.Cells[f].Value))));
                 case "store":
                     return string.Join(",", AppMain.PUB_oMarketStore.GetKeys().Select(Text).OrderBy(k => k));
                 case "subs":
