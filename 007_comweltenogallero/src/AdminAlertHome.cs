@@ -173,7 +173,7 @@ namespace com.welteno.gallero
                 PRI_oAlertHome = new AdminAlertHome();
                 PRI_oAlertHome.Select();
                 PRI_oAlertHome.Focus();
-                Application.Run(); 
+                AppMain.RunMessageLoop(); 
             }
             catch (Exception e) {
                 AppMain.PUB_oCommonFuns.addToLog(e);

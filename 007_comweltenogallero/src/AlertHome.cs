@@ -208,7 +208,7 @@ namespace com.welteno.gallero
 
                 // Application.Run without a form pumps messages for this thread, which BeginInvoke
                 // and the timer need. As a background thread it does not keep the process alive.
-                Application.Run();
+                AppMain.RunMessageLoop();
             }
             catch (Exception oEx)
             {

@@ -206,7 +206,7 @@ namespace com.welteno.gallero
                 // Application.Run without a form pumps messages for this thread, which BeginInvoke
                 // and the timer depend on. The thread is background, so it does not hold the
                 // process open.
-                Application.Run();
+                AppMain.RunMessageLoop();
             }
             catch (Exception oEx)
             {

@@ -204,7 +204,7 @@ namespace com.welteno.gallero
                 // Application.Run without a form keeps this thread pumping messages for
                 // BeginInvoke and the timer. A background thread does not keep the process
                 // running.
-                Application.Run();
+                AppMain.RunMessageLoop();
             }
             catch (Exception oEx)
             {

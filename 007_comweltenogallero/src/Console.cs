@@ -113,7 +113,7 @@ namespace com.welteno.gallero
                 oCns.Show();
                 // Run() is not tied to the form, so closing the form does not end the loop.
                 // Dispose ends it with ExitThread.
-                Application.Run();
+                AppMain.RunMessageLoop();
             }
             catch (Exception oEx) { AppMain.PUB_oCommonFuns.addToLog(oEx); }
         }

@@ -167,7 +167,7 @@ namespace com.welteno.gallero {
                 PRI_oAlertHome.Focus();
                 // Application.Run with no form keeps this thread pumping messages until the
                 // process exits.
-                Application.Run();
+                AppMain.RunMessageLoop();
             } catch (Exception e) {
 
                 com.welteno.gallero.AppMain.PUB_oCommonFuns.addToLog(e);

@@ -157,7 +157,7 @@ namespace com.welteno.gallero
                 PRI_oAlertHome.Focus();
                 // Message loop with no main form, which BeginInvoke and the timer need on this
                 // thread.
-                Application.Run();
+                AppMain.RunMessageLoop();
             }
             catch (Exception ex)
             {
