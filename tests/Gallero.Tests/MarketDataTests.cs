@@ -8,7 +8,7 @@ using Xunit;
 namespace Gallero.Tests
 {
     /// <summary>
-    /// Market data (issue 17) behind a test-granted licence against stubs/server's price link
+    /// Market data (issue 17) behind a test-granted licence against stubs/server's price and history links
     /// (launcher mode "market" with MarketProbes).
     /// </summary>
     public class MarketDataTests : IDisposable

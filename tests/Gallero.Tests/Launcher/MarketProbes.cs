@@ -97,8 +97,6 @@ namespace Gallero.Tests
                 case "row":
                 case "moved":
                     CellRow oRow = Row(sArgs[1]);
-                    if (sArgs[2] == "*")
-                        return Text((string)oRow.Tag) + " " + string.Join("|", oRow.Cells.Cast<Cell>().Where(c => !string.IsNullOrEmpty(Convert.ToString(c.Value))).Select(c => c.FieldName + "=" + c.Value));
                     string sCells = Text((string)oRow.Tag) + " " + string.Join(" ", sArgs[2].Split(',').Select(f => oRow.Cells[f].Value));
                     if (sArgs[2].Split(',').Any(f => string.IsNullOrEmpty(Convert.ToString(oRow.Cells[f].Value))))
                         return null;
@@ -155,8 +153,6 @@ namespace Gallero.Tests
                     GridControl oChain = (GridControl)Field(Find<OptionsBoard>(), "PRI_oGdOptions");
                     if (oChain.DataRows.Count == 0)
                         return null;
-                    if (sArgs[1] == "*")
-                        return string.Join(" / ", oChain.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => string.Join("|", r.Cells.Cast<Cell>().Where(c => !string.IsNullOrEmpty(Convert.ToString(c.Value))).Select(c => c.FieldName + "=" + c.Value))));
                     string[] sCols = sArgs[1].Split(',');
                     if (oChain.DataRows.Cast<Xceed.Grid.DataRow>().Any(r => sCols.Any(f => string.IsNullOrEmpty(Convert.ToString(r.Cells[f].Value)))))
                         return null;
