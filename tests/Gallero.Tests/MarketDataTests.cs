@@ -8,8 +8,8 @@ using Xunit;
 namespace Gallero.Tests
 {
     /// <summary>
-    /// Market data (issue 17) behind a test-granted licence against stubs/server's price and history links
-    /// (launcher mode "market" with MarketProbes).
+    /// Market data (issue 17) behind a test-granted licence against stubs/server's price and
+    /// history links (launcher mode "market" with MarketProbes).
     /// </summary>
     public class MarketDataTests : IDisposable
     {
