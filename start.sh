@@ -7,6 +7,8 @@ cd "$(dirname "$0")"
 dotnet build stubs/server/Server.csproj -nologo -v q -clp:ErrorsOnly || exit 1
 dotnet build 007_comweltenogallero/gallero.csproj -nologo -v q -clp:ErrorsOnly || exit 1
 export MONO_IOMAP=all
+# Mono's X11 input method filter crashes when several threads run message loops (the alert windows do): it is turned off.
+export MONO_WINFORMS_XIM_STYLE=disabled
 # libgdiplus draws text through pango, which is not thread-safe: stubs/textlock runs those calls one at a time.
 mkdir -p stubs/textlock/bin
 if gcc -shared -fPIC -O2 -o stubs/textlock/bin/libtextlock.so stubs/textlock/textlock.c -ldl -lpthread; then
