@@ -6,20 +6,20 @@ namespace com.welteno.gallero
 	/// </summary>
 	public enum TradeCols
 	{
-		TRADE_ID = 0,
-		TRADE_TRANSACTION_TYPE = 3,
-		ENTRY_PRICE = 5,
-		EXIT_PRICE = 6,
-		VOLUME = 11,
+		TRADE_TRANSACTION_TYPE = 2,
+		ENTRY_PRICE = 4,
+		EXIT_PRICE = 5,
 		ENTER_SECS = 14,
 		ENTER_MSECS = 15,
 		EXIT_SECS = 16,
 		EXIT_MSECS = 17,
-		TRADE_TYPE = 18,
+		VOLUME = 18,
 		PNL = 21,
 		ROUTING_KEY = 22,
 		COMMISSION = 24,
+		TRADE_ID = 27,
 		EXCH_MSG_DT = 28,
-		TICKS_MADE = 37
+		TICKS_MADE = 37,
+		TRADE_TYPE = 38
 	}
 }

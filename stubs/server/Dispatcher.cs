@@ -50,6 +50,7 @@ namespace stubs.server
             Add((s, rq) => OrderList(s, rq, false), "show_order_history");
             Add(Fills, "show_fills");
             Add(FillHistory, "show_fill_history");
+            Add(PerformanceHistory, "show_performance_history");
             Add(OrderHistoryDates, "show_order_history_dates");
             Add(OrderHistorySummary, "show_order_history_summary");
             Add(Positions, "show_positions");
@@ -57,6 +58,7 @@ namespace stubs.server
             Add(ModifyOrder, "modify_order");
             Add(PullOrder, "pull_order");
             Add(PullAllOrders, "pull_all_orders");
+            Add(ExitPositions, "exit_position", "exit_positions");
             Add(Products, "mrv_products_show_tree_all");
             Add(Image, "image_request");
             Add((s, rq) => Subscribe(s, rq, true), "subscribe");
@@ -150,7 +152,7 @@ namespace stubs.server
             oSession.Send(oNm);
         }
 
-        private static OMNM Record(params string[] asIdsAndValues)
+        internal static OMNM Record(params string[] asIdsAndValues)
         {
             OMNM oNm = new OMNM();
             for (int i = 0; i + 1 < asIdsAndValues.Length; i += 2)
@@ -433,25 +435,44 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// The fills traded from 53002 to 53003 (yyyyMMdd, each optional): a page of 54020 records
-        /// (all when absent) from record 10112 on.
+        /// The fills traded from 53002 to 53003 (yyyyMMdd, each optional), a page of them.
         /// </summary>
         private void FillHistory(Session s, OMNM rq)
         {
-            string sFrom = rq.OMgetDataString(53002, 0), sTo = rq.OMgetDataString(53003, 0);
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Fill f in PRI_oServer.Book.Fills(s.User, rq))
             {
-                string sDate = f.Time.ToString("yyyyMMdd");
-                if ((String.IsNullOrEmpty(sFrom) || String.CompareOrdinal(sDate, sFrom) >= 0) && (String.IsNullOrEmpty(sTo) || String.CompareOrdinal(sDate, sTo) <= 0))
+                if (InDates(rq, f.Time.ToString("yyyyMMdd")))
                 {
                     oRecs.Add(PRI_oServer.Book.FillFields(f));
                 }
             }
+            Records(s, rq, Page(rq, oRecs));
+        }
+
+        /// <summary>
+        /// The round trips (OrderBook.Trades) closed from 53002 to 53003 (yyyyMMdd, each optional),
+        /// a page of them.
+        /// </summary>
+        private void PerformanceHistory(Session s, OMNM rq)
+        {
+            Records(s, rq, Page(rq, PRI_oServer.Book.Trades(s.User, rq).FindAll(t => InDates(rq, t.OMgetDataString(49175, 0)))));
+        }
+
+        private static bool InDates(OMNM rq, string sDate)
+        {
+            string sFrom = rq.OMgetDataString(53002, 0), sTo = rq.OMgetDataString(53003, 0);
+            return (String.IsNullOrEmpty(sFrom) || String.CompareOrdinal(sDate, sFrom) >= 0) && (String.IsNullOrEmpty(sTo) || String.CompareOrdinal(sDate, sTo) <= 0);
+        }
+
+        /// <summary>
+        /// A page of 54020 records (all when absent) from record 10112 on.
+        /// </summary>
+        private static List<OMNM> Page(OMNM rq, List<OMNM> oRecs)
+        {
             int iStart = Math.Min(oRecs.Count, (int)Market.Parse(rq.OMgetDataString(10112, 0)));
             int iCount = (int)Market.Parse(rq.OMgetDataString(54020, 0));
-            oRecs = oRecs.GetRange(iStart, iCount > 0 ? Math.Min(iCount, oRecs.Count - iStart) : oRecs.Count - iStart);
-            Records(s, rq, oRecs);
+            return oRecs.GetRange(iStart, iCount > 0 ? Math.Min(iCount, oRecs.Count - iStart) : oRecs.Count - iStart);
         }
 
         /// <summary>
@@ -536,6 +557,18 @@ namespace stubs.server
                 }
             }
             Records(s, rq, oRecs);
+        }
+
+        private void ExitPositions(Session s, OMNM rq)
+        {
+            string sError;
+            List<Order> oOrders = PRI_oServer.Book.Exit(s.User, rq, out sError);
+            if (oOrders == null)
+            {
+                Refuse(s, rq, sError);
+                return;
+            }
+            Records(s, rq, oOrders.ConvertAll(o => Record("10300", o.Id, "54008", o.Account.Id)));
         }
 
         private static void OrderAnswer(Session s, OMNM rq, Order o, string sError)

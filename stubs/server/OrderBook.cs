@@ -5,6 +5,7 @@
 // fills, on the order link) and RmsWatcher (positions and account P&L, on the RMS link) read.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.prideren.omne.om;
 
 namespace stubs.server
@@ -207,6 +208,69 @@ namespace stubs.server
             }
         }
 
+        /// <summary>
+        /// The round trips of the fills Fills selects, in fill order: a fill closes the oldest open
+        /// fills of its account and symbol on the other side first (first in, first out), the rest
+        /// of it stays open.
+        /// </summary>
+        public List<OMNM> Trades(User oUser, OMNM oRq)
+        {
+            List<OMNM> oTrades = new List<OMNM>();
+            Dictionary<string, List<Fill>> oOpen = new Dictionary<string, List<Fill>>();
+            Dictionary<Fill, int> oLeft = new Dictionary<Fill, int>();
+            foreach (Fill f in Fills(oUser, oRq))
+            {
+                List<Fill> oLots;
+                if (!oOpen.TryGetValue(f.Order.Account.Id + "|" + f.Order.Symbol.Key, out oLots))
+                {
+                    oOpen[f.Order.Account.Id + "|" + f.Order.Symbol.Key] = oLots = new List<Fill>();
+                }
+                int iQty = f.Qty;
+                while (iQty > 0 && oLots.Count > 0 && oLots[0].Order.Buy != f.Order.Buy)
+                {
+                    int iClosed = Math.Min(iQty, oLeft[oLots[0]]);
+                    oTrades.Add(TradeFields(oLots[0], f, iClosed));
+                    iQty -= iClosed;
+                    if ((oLeft[oLots[0]] -= iClosed) == 0)
+                    {
+                        oLots.RemoveAt(0);
+                    }
+                }
+                if (iQty > 0)
+                {
+                    oLots.Add(f);
+                    oLeft[f] = iQty;
+                }
+            }
+            return oTrades;
+        }
+
+        /// <summary>
+        /// A round trip as Performance reads it (TradeRecord.PUB_iFieldMapBRD): trade id 57405,
+        /// entry and exit order ids, sides, prices, fill ids and fill times (57420-57437), quantity
+        /// 10308, P&L 57406 at the point value, commission 57407, ticks made 54225, the exit's
+        /// trading date 49175, users 57438/57439 and windows 57444/57445.
+        /// </summary>
+        private static OMNM TradeFields(Fill e, Fill x, int iQty)
+        {
+            Symbol oSym = e.Order.Symbol;
+            double dMove = (x.Price - e.Price) * (e.Order.Buy ? 1 : -1);
+            OMNM oNm = Dispatcher.Record("57405", e.Id + "/" + x.Id, "10101", oSym.Exchange, "10100", oSym.Name, "57420", e.Order.Id, "57421", x.Order.Id,
+                "57422", e.Order.Side, "57423", x.Order.Side, "57424", Market.Price(oSym, e.Price), "57425", Market.Price(oSym, x.Price),
+                "57426", e.Id, "57427", x.Id, "10308", iQty.ToString(), "57406", (dMove * iQty * oSym.PointValue).ToString("F2", System.Globalization.CultureInfo.InvariantCulture),
+                "57407", "0.00", "54225", Math.Round(dMove / oSym.TickSize).ToString(), "49175", x.Time.ToString("yyyyMMdd"),
+                "57438", e.Order.User, "57439", x.Order.User, "57444", e.Order.Window, "57445", x.Order.Window);
+            AddAccount(oNm, e.Order.Account);
+            foreach (Fill f in new[] { e, x })
+            {
+                OMNM oTime = new OMNM();
+                Market.AddTime(oTime, f.Time);
+                oNm.OMaddData(f == e ? 57434 : 57436, oTime.OMgetDataString(50100, 0));
+                oNm.OMaddData(f == e ? 57435 : 57437, oTime.OMgetDataString(50101, 0));
+            }
+            return oNm;
+        }
+
         private static bool Is(OMNM oRq, int iField, string sValue)
         {
             string s = oRq.OMgetDataString(iField, 0);
@@ -289,11 +353,7 @@ namespace stubs.server
                 o.Status = "complete";
                 o.Completion = "F";
 
-                string sKey = o.Account.Id + "|" + o.Symbol.Key;
-                if (!PRI_oPositions.TryGetValue(sKey, out p))
-                {
-                    PRI_oPositions[sKey] = p = new Position { Account = o.Account, Symbol = o.Symbol };
-                }
+                p = PositionOf(o.Account, o.Symbol);
                 if (o.Buy)
                 {
                     p.BuyQty += iQty;
@@ -307,13 +367,66 @@ namespace stubs.server
             }
             PRI_oServer.SendToAccount(Server.ORDER, o.Account, FillFields(f));
             Report(o, "complete");
-            PRI_oServer.SendToAccount(Server.RMS, o.Account, PositionFields(p));
             PRI_oServer.SendToAccount(Server.RMS, o.Account, AccountPnl(o.Account));
         }
 
+        /// <summary>
+        /// The order's update, then its position's (the working quantities change with it).
+        /// </summary>
         private void Report(Order o, string sStatus)
         {
             PRI_oServer.SendToAccount(Server.ORDER, o.Account, OrderFields(o, sStatus));
+            Position p;
+            lock (this)
+            {
+                p = PositionOf(o.Account, o.Symbol);
+            }
+            PRI_oServer.SendToAccount(Server.RMS, o.Account, PositionFields(p));
+        }
+
+        private Position PositionOf(Account oAcc, Symbol oSym)
+        {
+            Position p;
+            if (!PRI_oPositions.TryGetValue(oAcc.Id + "|" + oSym.Key, out p))
+            {
+                PRI_oPositions[oAcc.Id + "|" + oSym.Key] = p = new Position { Account = oAcc, Symbol = oSym };
+            }
+            return p;
+        }
+
+        /// <summary>
+        /// Exits the account's (54008) positions, of one symbol (10101, 10100) when given: a market
+        /// order of the net quantity on the other side for each one that is not flat.
+        /// </summary>
+        public List<Order> Exit(User oUser, OMNM oRq, out string sError)
+        {
+            List<Order> oOrders = new List<Order>();
+            sError = null;
+            foreach (Position p in Positions(oUser, oRq))
+            {
+                int iNet = p.BuyQty - p.SellQty;
+                if (iNet == 0 || !Is(oRq, 10101, p.Symbol.Exchange) || !Is(oRq, 10100, p.Symbol.Name))
+                {
+                    continue;
+                }
+                OMNM oOrder = new OMNM();
+                foreach (int iFld in new[] { 54008, 54629 })
+                {
+                    oRq.OMcopyField(oOrder, iFld);
+                }
+                oOrder.OMaddData(10101, p.Symbol.Exchange);
+                oOrder.OMaddData(10100, p.Symbol.Name);
+                oOrder.OMaddData(12003, iNet > 0 ? "S" : "B");
+                oOrder.OMaddData(12004, Math.Abs(iNet).ToString());
+                oOrder.OMaddData(12008, "M");
+                Order o = Place(oUser, oOrder, out sError);
+                if (o == null)
+                {
+                    return null;
+                }
+                oOrders.Add(o);
+            }
+            return oOrders;
         }
 
         private static void AddAccount(OMNM oNm, Account oAcc)
@@ -440,6 +553,10 @@ namespace stubs.server
                     oNm.OMaddData(54375, Market.Price(p.Symbol, p.SellAmount / p.SellQty));
                 }
                 oNm.OMaddData(56967, iNet.ToString());
+                // the working quantities and the implied net quantity (no spread legs here: the net)
+                oNm.OMaddData(54037, PRI_oOrders.FindAll(o => o.Working && o.Buy && o.Account == p.Account && o.Symbol == p.Symbol).Sum(o => o.Qty - o.Filled).ToString());
+                oNm.OMaddData(54038, PRI_oOrders.FindAll(o => o.Working && !o.Buy && o.Account == p.Account && o.Symbol == p.Symbol).Sum(o => o.Qty - o.Filled).ToString());
+                oNm.OMaddData(53378, iNet.ToString());
                 oNm.OMaddData(56962, Math.Abs(iNet).ToString());
                 oNm.OMaddData(56961, Market.Price(p.Symbol, dPnl));
                 oNm.OMaddData(54263, Market.Price(p.Symbol, dPnl));

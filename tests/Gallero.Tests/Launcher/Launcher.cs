@@ -38,6 +38,7 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
     ///                                     completed orders (cancel: after cancelling the working one)
     ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
+    ///   GalleroLauncher.exe positions PROBE... - demo/demo behind the licence, then each PositionProbes probe
     /// </summary>
     public static class Launcher
     {
@@ -65,6 +66,12 @@ namespace Gallero.Tests
                 Result("pressed", Wait(PressLogin, 10, sArgs[1], sArgs[1]));
                 for (int i = 2; i < sArgs.Length; i++)
                     Result(sArgs[i], Wait(RiskProbes.Probe, 90, sArgs[i]));
+            }
+            else if (sArgs[0] == "positions")
+            {
+                Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
+                for (int i = 1; i < sArgs.Length; i++)
+                    Result(sArgs[i], Wait(PositionProbes.Probe, 90, sArgs[i]));
             }
             else
             {

@@ -1,0 +1,65 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.welteno.gallero;
+using Xceed.Grid;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// Test-only probes of the Positions and Performance windows, run in the program's domain on
+    /// its UI thread (launcher mode "positions", user demo); a probe answers null to be asked again.
+    ///   complete                  - answers once the login is complete
+    ///   open:HANDLER:FORM         - runs the main window's menu handler unless FORM is open, answers FORM
+    ///   rows:FORM:GRID:COLS[:TEXT] - the grid's rows (the COLS cells, ',' between columns, ';' between
+    ///                               rows) once it has some (that contain TEXT); '_' in COLS stands for a space
+    ///   exit                      - Exit Position on the Positions window's first row, no confirmation
+    /// </summary>
+    public static class PositionProbes
+    {
+        private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        public static void Probe()
+        {
+            string[] sArgs = ((string[])AppDomain.CurrentDomain.GetData("args"))[0].Split(':');
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            AppDomain.CurrentDomain.SetData("answer", (string)oMain.Invoke(new Func<string>(() => Run(oMain, sArgs))));
+        }
+
+        private static Form Find(string sType)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == sType);
+        }
+
+        private static object Field(object oObj, string sName)
+        {
+            return oObj.GetType().GetField(sName, ALL).GetValue(oObj);
+        }
+
+        private static string Run(MainFrame oMain, string[] sArgs)
+        {
+            switch (sArgs[0])
+            {
+                case "complete":
+                    return AppMain.PUB_bLoginComplete ? "yes" : null;
+                case "open":
+                    if (Find(sArgs[2]) == null)
+                        typeof(MainFrame).GetMethod(sArgs[1], ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                    return Find(sArgs[2]) == null ? null : sArgs[2];
+                case "rows":
+                    GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
+                    string sRows = string.Join(";", oGrid.DataRows.Cast<DataRow>().Select(r => string.Join(",", sArgs[3].Replace('_', ' ').Split(',').Select(c => r.Cells[c].Value))));
+                    return sRows.Length == 0 || (sArgs.Length > 4 && !sRows.Contains(sArgs[4])) ? null : sRows;
+                case "exit":
+                    Form oPos = Find("PerformanceAnalysis");
+                    GridControl oPositions = (GridControl)Field(oPos, "PRI_oGdPositions");
+                    AppMain.PUB_oGlobalOptions.ExitPositionConfirmation = false;
+                    oPositions.CurrentRow = oPositions.DataRows[0];
+                    oPos.GetType().GetMethod("MnuExitPosClick", ALL).Invoke(oPos, new object[] { null, EventArgs.Empty });
+                    return "sent";
+            }
+            return "unknown probe";
+        }
+    }
+}
