@@ -27,7 +27,7 @@ namespace stubs.server
         private readonly Dictionary<string, Action<Session, OMNM>> PRI_oHandlers = new Dictionary<string, Action<Session, OMNM>>();
         private readonly Dictionary<string, OMField> PRI_oSettings = new Dictionary<string, OMField>();
         private readonly Dictionary<string, OMNM> PRI_oWindows = new Dictionary<string, OMNM>();
-        private readonly Dictionary<string, HashSet<string>> PRI_oAccepted = new Dictionary<string, HashSet<string>>();
+        private readonly Dictionary<string, Dictionary<string, string>> PRI_oAccepted = new Dictionary<string, Dictionary<string, string>>();
 
         public Dispatcher(Server oServer)
         {
@@ -668,18 +668,19 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Agreement id 53407, title 53406, format 53408, mandatory 53410, status 53415 and the
-        /// user's acceptance 53426.
+        /// Agreement id 53407, title 53406, text 53405, format 53408, mandatory 53410, status 53415,
+        /// the user's acceptance 53426 and, once accepted, its time 53427 (seconds since 1970).
         /// </summary>
         private void AgreementList(Session s, OMNM rq, bool bAccepted)
         {
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Agreement a in PRI_oServer.Data.Agreements)
             {
-                if (IsAccepted(s.User, a.Id) == bAccepted)
+                string sWhen = AcceptedAt(s.User, a.Id);
+                if ((sWhen != null) == bAccepted)
                 {
-                    oRecs.Add(Record("53407", a.Id, "53406", a.Title, "53408", "text", "53410", a.Mandatory,
-                                     "53415", "active", "53426", bAccepted ? "accepted" : "unaccepted"));
+                    oRecs.Add(Record("53407", a.Id, "53406", a.Title, "53405", a.Text, "53408", "text", "53410", a.Mandatory,
+                                     "53415", "active", "53426", bAccepted ? "accepted" : "unaccepted", "53427", sWhen));
                 }
             }
             Records(s, rq, oRecs);
@@ -696,6 +697,10 @@ namespace stubs.server
             Records(s, rq, new[] { Record("53407", a.Id, "53406", a.Title, "53408", "text", "53410", a.Mandatory, "53405", a.Text) });
         }
 
+        /// <summary>
+        /// Keeps the user's acceptance and its time, then sends it to the user's connections of the
+        /// link (user 31003, agreement 53407, acceptance 53426 and 53427, capacity 53431 if given).
+        /// </summary>
         private void Accept(Session s, OMNM rq)
         {
             string sId = rq.OMgetDataString(53407, 0);
@@ -704,24 +709,33 @@ namespace stubs.server
                 Refuse(s, rq, "Unknown agreement");
                 return;
             }
+            string sWhen = ((long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds).ToString();
             lock (PRI_oAccepted)
             {
-                HashSet<string> oIds;
+                Dictionary<string, string> oIds;
                 if (!PRI_oAccepted.TryGetValue(s.User.Name, out oIds))
                 {
-                    PRI_oAccepted[s.User.Name] = oIds = new HashSet<string>();
+                    PRI_oAccepted[s.User.Name] = oIds = new Dictionary<string, string>();
                 }
-                oIds.Add(sId);
+                oIds[sId] = sWhen;
             }
             End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User == s.User)
+                {
+                    o.Send(Record("31003", s.User.Name, "53407", sId, "53426", "accepted", "53427", sWhen, "53431", rq.OMgetDataString(53431, 0)));
+                }
+            }
         }
 
-        private bool IsAccepted(User oUser, string sId)
+        private string AcceptedAt(User oUser, string sId)
         {
             lock (PRI_oAccepted)
             {
-                HashSet<string> oIds;
-                return PRI_oAccepted.TryGetValue(oUser.Name, out oIds) && oIds.Contains(sId);
+                Dictionary<string, string> oIds;
+                string sWhen;
+                return PRI_oAccepted.TryGetValue(oUser.Name, out oIds) && oIds.TryGetValue(sId, out sWhen) ? sWhen : null;
             }
         }
 

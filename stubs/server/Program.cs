@@ -7,7 +7,7 @@
 //
 // links: licence, order, rms, price, history, repository, eventtrade, sink. Defaults come from
 // server.tbl beside the program (data/server.tbl): 127.0.0.1, licence 7100, sinks 7101-7104,
-// order 7105, price 7106, rms 7107, history 7108, as 007's omneconfig.tbl and omneconfig.lsa name
+// order 7105, price 7106, rms 7107, history 7108, repository 7109, as 007's omneconfig.tbl and omneconfig.lsa name
 // them. It runs until stopped (Ctrl+C) or for the given seconds.
 using System;
 using System.IO;

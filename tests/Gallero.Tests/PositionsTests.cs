@@ -9,7 +9,8 @@ namespace Gallero.Tests
 {
     /// <summary>
     /// The Positions and Performance windows behind a test-granted licence (launcher mode
-    /// "positions"): the server's positions, Exit Position and the round trip it closes.
+    /// "positions"): the server's positions, Exit Position and the round trip it closes; the
+    /// repository link's agreements and update check.
     /// </summary>
     public class PositionsTests : IDisposable
     {
@@ -55,6 +56,21 @@ namespace Gallero.Tests
             Assert.Equal("sent", oResults["exit"]);
             Assert.Equal("ESZ6,0", oResults["rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0"]);
             Assert.Contains("A1001,1", oResults["rows:Performance:PRI_oGrid:Account,Trade_Count"]);
+        }
+    
+        /// <summary>
+        /// The login's repository link lists the unaccepted agreements (the window of unsigned ones
+        /// opens), an acceptance comes back as accepted, and the update check finds no update.
+        /// </summary>
+        [Fact]
+        public void RepositoryLinkAnswersTheAgreementsAndTheUpdateCheck()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete rows:Agreement:PRI_oGrid:Id,Type"
+                + " accept:AG1 rows:Agreement:PRI_oGrid:Id,Status:accepted menu:MnuUpdateClick answer", 240);
+            Assert.Equal("AG1,Mandatory;AG2,Mandatory", oResults["rows:Agreement:PRI_oGrid:Id,Type"]);
+            Assert.Equal("AG1", oResults["accept:AG1"]);
+            Assert.Equal("AG1,accepted;AG2,", oResults["rows:Agreement:PRI_oGrid:Id,Status:accepted"]);
+            Assert.Equal("No update found.", oResults["answer"]);
         }
     }
 }

@@ -225,7 +225,7 @@ namespace Server.Tests
                 Assert.Equal("F", oDone.OMgetDataString(49273, 0));
                 Assert.Equal(0, oDone.OMgetFieldCount(32767));
 
-                OMNM oPos = oRms.WaitFor(x => x.OMgetFieldCount(54263) > 0);
+                OMNM oPos = oRms.WaitFor(x => x.OMgetFieldCount(54263) > 0 && x.OMgetDataString(56967, 0) != "0");
                 Assert.Equal("ESZ6", oPos.OMgetDataString(10100, 0));
                 Assert.Equal("2", oPos.OMgetDataString(56967, 0));
                 oRms.WaitFor(x => x.OMgetFieldCount(54262) > 0);
@@ -283,6 +283,58 @@ namespace Server.Tests
                 OMNM oTick = oPrices.WaitFor(x => x.OMgetDataString(10100, 0) == "ESZ6");
                 Assert.Equal(0, oTick.OMgetFieldCount(32767));
                 Assert.True(oTick.OMgetFieldCount(6) > 0 && oTick.OMgetFieldCount(22) > 0);
+            }
+        }
+
+        /// <summary>
+        /// A working order shows on its position (54037); a fill closes the oldest open fills
+        /// first (first in, first out) and an exit flattens what is left: the performance history
+        /// holds each round trip, dated and paged.
+        /// </summary>
+        [Fact]
+        public void Positions_carry_working_quantities_exits_flatten_and_round_trips_are_first_in_first_out()
+        {
+            using (Client oOrders = Connect("order"))
+            using (Client oRms = Connect("rms"))
+            {
+                oOrders.Ask("place_order", "54008", "A1001", "10101", "CME", "10100", "ESZ6", "12003", "B", "12004", "1", "12008", "L", "10306", "5000.00");
+                Assert.Equal("0", oRms.WaitFor(x => x.OMgetDataString(54037, 0) == "1").OMgetDataString(56967, 0));
+                oOrders.Ask("place_order", "54008", "A1001", "10101", "CME", "10100", "ESZ6", "12003", "B", "12004", "2", "12008", "M");
+                oOrders.Ask("place_order", "54008", "A1001", "10101", "CME", "10100", "ESZ6", "12003", "S", "12004", "3", "12008", "M");
+                OMRequest oRq = oOrders.Ask("exit_position", "54008", "A1001", "10101", "CME", "10100", "ESZ6");
+                Assert.Equal(0, oRq.OMgetRp(0).OMgetRpCode());
+                OMNM oFlat = oRms.WaitFor(x => x.OMgetFieldCount(54263) > 0 && x.OMgetDataString(54260, 0) == "3" && x.OMgetDataString(54261, 0) == "3");
+                Assert.Equal("0", oFlat.OMgetDataString(53378, 0));
+
+                oRq = oRms.Ask("show_performance_history", "54008", "A1001");
+                Assert.Equal(3, oRq.OMgetRp(0).OMgetRpMsgs().Count);
+                Assert.Equal("B 2 S", Msg(oRq, 0).OMgetDataString(57422, 0) + " " + Msg(oRq, 0).OMgetDataString(10308, 0) + " " + Msg(oRq, 0).OMgetDataString(57423, 0));
+                Assert.Equal("S 1 B", Msg(oRq, 1).OMgetDataString(57422, 0) + " " + Msg(oRq, 1).OMgetDataString(10308, 0) + " " + Msg(oRq, 1).OMgetDataString(57423, 0));
+                // bought at the ask, sold at the bid: two ticks of 12.50 lost a contract
+                Assert.Equal("-50.00", Msg(oRq, 0).OMgetDataString(57406, 0));
+                Assert.Equal("-2", Msg(oRq, 0).OMgetDataString(54225, 0));
+
+                oRq = oRms.Ask("show_performance_history", "54008", "A1001", "10112", "1", "54020", "5");
+                Assert.Equal("S", Msg(oRq, 0).OMgetDataString(57422, 0));
+                oRq = oRms.Ask("show_performance_history", "54008", "A1001", "53002", DateTime.UtcNow.AddDays(1).ToString("yyyyMMdd"));
+                Assert.Equal(1, oRq.OMgetRp(0).OMgetRpMsgs().Count);
+            }
+        }
+
+        [Fact]
+        public void An_accepted_agreement_moves_to_the_accepted_list_with_its_time_and_is_sent_to_the_user()
+        {
+            using (Client oRep = Connect("order"))
+            {
+                Assert.Equal(3, oRep.Ask("list_unaccepted_agreements").OMgetRp(0).OMgetRpMsgs().Count);
+                Assert.Equal(0, oRep.Ask("accept_agreement", "31003", "demo", "53407", "AG1").OMgetRp(0).OMgetRpCode());
+                Assert.NotEqual(0, oRep.Ask("accept_agreement", "31003", "demo", "53407", "AG9").OMgetRp(0).OMgetRpCode());
+                Assert.Equal("accepted", oRep.WaitFor(x => x.OMgetDataString(53407, 0) == "AG1" && x.OMgetFieldCount(53427) > 0).OMgetDataString(53426, 0));
+
+                OMRequest oRq = oRep.Ask("list_accepted_agreements");
+                Assert.Equal("AG1", Msg(oRq, 0).OMgetDataString(53407, 0));
+                Assert.True(Msg(oRq, 0).OMgetFieldCount(53427) > 0);
+                Assert.Equal("AG2", Msg(oRep.Ask("list_unaccepted_agreements"), 0).OMgetDataString(53407, 0));
             }
         }
 

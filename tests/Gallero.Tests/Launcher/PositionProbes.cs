@@ -15,6 +15,9 @@ namespace Gallero.Tests
     ///   rows:FORM:GRID:COLS[:TEXT] - the grid's rows (the COLS cells, ',' between columns, ';' between
     ///                               rows) once it has some (that contain TEXT); '_' in COLS stands for a space
     ///   exit                      - Exit Position on the Positions window's first row, no confirmation
+    ///   accept:ID                 - selects agreement ID in the Agreement window and presses Accept
+    ///   menu:HANDLER              - runs the main window's menu handler
+    ///   answer                    - closes the open message box with OK, answers its text
     /// </summary>
     public static class PositionProbes
     {
@@ -58,6 +61,24 @@ namespace Gallero.Tests
                     oPositions.CurrentRow = oPositions.DataRows[0];
                     oPos.GetType().GetMethod("MnuExitPosClick", ALL).Invoke(oPos, new object[] { null, EventArgs.Empty });
                     return "sent";
+                case "accept":
+                    Form oAgr = Find("Agreement");
+                    GridControl oList = oAgr == null ? null : (GridControl)Field(oAgr, "PRI_oGrid");
+                    DataRow oRow = oList == null ? null : oList.DataRows.Cast<DataRow>().FirstOrDefault(r => (string)r.Tag == sArgs[1]);
+                    if (oRow == null)
+                        return null;
+                    oList.CurrentRow = oRow;
+                    oAgr.GetType().GetMethod("BnAcceptClick", ALL).Invoke(oAgr, new object[] { null, EventArgs.Empty });
+                    return (string)Field(oAgr, "PRI_sId");
+                case "menu":
+                    typeof(MainFrame).GetMethod(sArgs[1], ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                    return string.Empty;
+                case "answer":
+                    Form oBox = Find("MessageBoxForm");
+                    if (oBox == null)
+                        return null;
+                    oBox.DialogResult = DialogResult.OK;
+                    return (string)Field(oBox, "msgbox_text");
             }
             return "unknown probe";
         }
