@@ -27,6 +27,7 @@ namespace stubs.server
         private readonly Dictionary<string, Action<Session, OMNM>> PRI_oHandlers = new Dictionary<string, Action<Session, OMNM>>();
         private readonly Dictionary<string, OMField> PRI_oSettings = new Dictionary<string, OMField>();
         private readonly Dictionary<string, OMNM> PRI_oWindows = new Dictionary<string, OMNM>();
+        private readonly Dictionary<string, Dictionary<int, string>> PRI_oRisk = new Dictionary<string, Dictionary<int, string>>();
         private readonly Dictionary<string, Dictionary<string, string>> PRI_oAccepted = new Dictionary<string, Dictionary<string, string>>();
 
         public Dispatcher(Server oServer)
@@ -40,7 +41,11 @@ namespace stubs.server
             Add(SetSettings, "mrv_settings_set_info");
             Add(SaveWindow, "mrv_user_window_settings_set_info_and_publish", "save_ib_window_settings", "save_fcm_window_settings",
                 "mrv_user_window_settings_delete", "delete_ib_window_settings", "delete_fcm_window_settings");
-            Add(SetRiskManagement, "set_account_risk_management");
+            Add(SetRiskManagement, "set_account_risk_management", "set_product_risk_management");
+            Add((s, rq) => GetRisk(s, rq, false), "get_account_risk_management");
+            Add((s, rq) => GetRisk(s, rq, true), "get_product_risk_management");
+            Add(GetCash, "get_cash_on_hand");
+            Add(SetCash, "set_cash_on_hand");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
@@ -320,11 +325,13 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Risk settings: an IB (57006) or FCM (53185) limits enforcement flag goes out again, with
-        /// the request's firm keys, as an update to the firm's users on the link.
+        /// Risk settings, kept at their level (KeepRisk): an IB (57006) or FCM (53185) limits
+        /// enforcement flag goes out again, with the request's firm keys, as an update to the
+        /// firm's users on the link.
         /// </summary>
         private void SetRiskManagement(Session s, OMNM rq)
         {
+            KeepRisk(rq);
             End(s, rq);
             if (rq.OMgetFieldCount(57006) == 0 && rq.OMgetFieldCount(53185) == 0)
             {
@@ -341,6 +348,115 @@ namespace stubs.server
                 {
                     o.Send(oNm);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The level a risk setting belongs to: FCM 54013, IB 54014, account 54008, exchange 10101
+        /// and product 749, those the request gives.
+        /// </summary>
+        private static string RiskLevel(OMNM rq)
+        {
+            return String.Join("|", Array.ConvertAll(new[] { 54013, 54014, 54008, 10101, 749 }, i => rq.OMgetDataString(i, 0) ?? ""));
+        }
+
+        /// <summary>
+        /// Keeps the fields a set request gives (all but its name and 32760) at its level.
+        /// </summary>
+        private Dictionary<int, string> KeepRisk(OMNM rq)
+        {
+            lock (PRI_oRisk)
+            {
+                Dictionary<int, string> oKept;
+                if (!PRI_oRisk.TryGetValue(RiskLevel(rq), out oKept))
+                {
+                    PRI_oRisk[RiskLevel(rq)] = oKept = new Dictionary<int, string>();
+                }
+                for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
+                {
+                    if (f.OMgetFieldId() != 0 && f.OMgetFieldId() != OMFieldIds.MNM_USER_MSG)
+                    {
+                        oKept[f.OMgetFieldId()] = f.OMgetDataString();
+                    }
+                }
+                return oKept;
+            }
+        }
+
+        /// <summary>
+        /// The settings kept at the levels the request's keys select (a key it leaves out selects
+        /// any), account levels (no product 749) or product levels.
+        /// </summary>
+        private void GetRisk(Session s, OMNM rq, bool bProducts)
+        {
+            string[] asAsked = RiskLevel(rq).Split('|');
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oRisk)
+            {
+                foreach (KeyValuePair<string, Dictionary<int, string>> o in PRI_oRisk)
+                {
+                    string[] asLevel = o.Key.Split('|');
+                    if ((asLevel[4].Length > 0) == bProducts && Array.TrueForAll(new[] { 0, 1, 2, 3, 4 }, i => asAsked[i].Length == 0 || asAsked[i] == asLevel[i]))
+                    {
+                        OMNM oRec = new OMNM();
+                        foreach (KeyValuePair<int, string> f in o.Value)
+                        {
+                            oRec.OMaddData(f.Key, f.Value);
+                        }
+                        oRecs.Add(oRec);
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The cash on hand (56971) kept at the request's level; an account's starts at the data
+        /// file's.
+        /// </summary>
+        private string Cash(OMNM rq)
+        {
+            Dictionary<int, string> oKept;
+            string sCash;
+            lock (PRI_oRisk)
+            {
+                if (PRI_oRisk.TryGetValue(RiskLevel(rq), out oKept) && oKept.TryGetValue(56971, out sCash))
+                {
+                    return sCash;
+                }
+            }
+            Account oAcc = PRI_oServer.Data.FindAccount(rq.OMgetDataString(54008, 0));
+            return oAcc != null && !String.IsNullOrEmpty(rq.OMgetDataString(54008, 0)) ? oAcc.Cash : "0";
+        }
+
+        private void GetCash(Session s, OMNM rq)
+        {
+            Records(s, rq, new[] { Record("54013", rq.OMgetDataString(54013, 0), "54014", rq.OMgetDataString(54014, 0), "54008", rq.OMgetDataString(54008, 0), "56971", Cash(rq)) });
+        }
+
+        /// <summary>
+        /// Adds, subtracts or sets (24000 "add", "subtract", "set") the amount 56971 to the cash
+        /// kept at the request's level; an account's new cash goes out with its P&L on the RMS link.
+        /// </summary>
+        private void SetCash(Session s, OMNM rq)
+        {
+            double dAmount = Market.Parse(rq.OMgetDataString(56971, 0)), dCash = Market.Parse(Cash(rq));
+            string sOp = rq.OMgetDataString(24000, 0);
+            if (sOp != "add" && sOp != "subtract" && sOp != "set")
+            {
+                Refuse(s, rq, "Unknown operation");
+                return;
+            }
+            OMNM oSet = Record("54013", rq.OMgetDataString(54013, 0), "54014", rq.OMgetDataString(54014, 0), "54008", rq.OMgetDataString(54008, 0),
+                "56971", (sOp == "set" ? dAmount : sOp == "add" ? dCash + dAmount : dCash - dAmount).ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+            KeepRisk(oSet);
+            End(s, rq);
+            Account oAcc = PRI_oServer.Data.FindAccount(rq.OMgetDataString(54008, 0));
+            if (oAcc != null)
+            {
+                OMNM oNm = PRI_oServer.Book.AccountPnl(oAcc);
+                oSet.OMcopyField(oNm, 56971);
+                PRI_oServer.SendToAccount(Server.RMS, oAcc, oNm);
             }
         }
 

@@ -14,7 +14,7 @@ namespace stubs.server
 
     public class Account
     {
-        public string Id, Name, FcmId, IbId, User;
+        public string Id, Name, FcmId, IbId, User, Cash;
     }
 
     public class Route
@@ -102,7 +102,7 @@ namespace stubs.server
                     Ibs.Add(new string[] { a[1], a[2], a[3] });
                     break;
                 case "account":
-                    Accounts.Add(new Account { Id = a[1], Name = a[2], FcmId = a[3], IbId = a[4], User = a[5] });
+                    Accounts.Add(new Account { Id = a[1], Name = a[2], FcmId = a[3], IbId = a[4], User = a[5], Cash = a.Length > 6 ? a[6] : "0" });
                     break;
                 case "route":
                     Routes.Add(new Route { Exchange = a[1], Code = a[2], FcmId = a[3], IbId = a[4], Primary = a[5] });

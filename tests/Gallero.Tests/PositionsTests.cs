@@ -72,5 +72,17 @@ namespace Gallero.Tests
             Assert.Equal("AG1,accepted;AG2,", oResults["rows:Agreement:PRI_oGrid:Id,Status:accepted"]);
             Assert.Equal("No update found.", oResults["answer"]);
         }
+    
+        /// <summary>
+        /// The trader dashboard's Edit Cash On Hand shows the account's cash the server holds, and
+        /// Add sends the amount and shows the new cash.
+        /// </summary>
+        [Fact]
+        public void CashOnHandShowsTheAccountsCashAndAddsToIt()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete cash:A1001 cash:A1001:500", 240);
+            Assert.Equal("100000.00", oResults["cash:A1001"]);
+            Assert.Equal("100500.00", oResults["cash:A1001:500"]);
+        }
     }
 }

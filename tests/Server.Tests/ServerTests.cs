@@ -339,6 +339,26 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void Cash_on_hand_starts_at_the_data_file_and_risk_settings_are_kept_at_their_level()
+        {
+            using (Client oOrders = Connect("order"))
+            using (Client oRms = Connect("rms"))
+            {
+                Assert.Equal("100000.00", Msg(oOrders.Ask("get_cash_on_hand", "54008", "A1001"), 0).OMgetDataString(56971, 0));
+                Assert.Equal(0, oOrders.Ask("set_cash_on_hand", "54008", "A1001", "56971", "250", "24000", "subtract").OMgetRp(0).OMgetRpCode());
+                Assert.Equal("99750.00", oRms.WaitFor(x => x.OMgetFieldCount(56971) > 0 && x.OMgetFieldCount(54262) > 0).OMgetDataString(56971, 0));
+                Assert.NotEqual(0, oOrders.Ask("set_cash_on_hand", "54008", "A1001", "56971", "1", "24000", "double").OMgetRp(0).OMgetRpCode());
+
+                oOrders.Ask("set_product_risk_management", "54008", "A1001", "10101", "CME", "749", "ES", "57007", "5");
+                oOrders.Ask("set_account_risk_management", "54008", "A1001", "57007", "20");
+                Assert.Equal("5", Msg(oOrders.Ask("get_product_risk_management", "54008", "A1001"), 0).OMgetDataString(57007, 0));
+                OMNM oAcc = Msg(oOrders.Ask("get_account_risk_management", "54008", "A1001"), 0);
+                Assert.Equal("20 99750.00", oAcc.OMgetDataString(57007, 0) + " " + oAcc.OMgetDataString(56971, 0));
+                Assert.Equal(1, oOrders.Ask("get_account_risk_management", "54008", "A1002").OMgetRp(0).OMgetRpMsgs().Count);
+            }
+        }
+
+        [Fact]
         public void The_licence_server_answers_with_a_refusal()
         {
             string sSrvr = "127.0.0.1:" + PRI_oData.GetPort(ServerData.LICENCE);

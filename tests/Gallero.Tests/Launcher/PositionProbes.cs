@@ -18,6 +18,8 @@ namespace Gallero.Tests
     ///   accept:ID                 - selects agreement ID in the Agreement window and presses Accept
     ///   menu:HANDLER              - runs the main window's menu handler
     ///   answer                    - closes the open message box with OK, answers its text
+    ///   cash:ACCOUNT[:AMOUNT]     - Edit Cash On Hand of the dashboard's ACCOUNT row: the cash the
+    ///                               window shows; with AMOUNT, Add pressed once it shows, then the new cash
     /// </summary>
     public static class PositionProbes
     {
@@ -79,6 +81,32 @@ namespace Gallero.Tests
                         return null;
                     oBox.DialogResult = DialogResult.OK;
                     return (string)Field(oBox, "msgbox_text");
+                case "cash":
+                    Form oCash = Find("SetCash");
+                    if (oCash == null)
+                    {
+                        Form oDash = Find("IBDash");
+                        if (oDash == null)
+                        {
+                            typeof(MainFrame).GetMethod("MnuRMSClick", ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                            return null;
+                        }
+                        DataRow oAcc = ((GridControl)Field(oDash, "PRI_oGrid")).DataRows.Cast<DataRow>().FirstOrDefault(r => (string)r.Cells["Account"].Value == sArgs[1]);
+                        if (oAcc == null)
+                            return null;
+                        oAcc.IsSelected = true;
+                        oDash.GetType().GetMethod("MnuEditCashOnHandClick", ALL).Invoke(oDash, new object[] { null, EventArgs.Empty });
+                        return null;
+                    }
+                    string sCash = ((TextBox)Field(oCash, "PRI_oTxtCashOnHand")).Text;
+                    if (sCash.Length == 0 || (sArgs.Length > 2 && oCash.Tag != null && sCash == (string)oCash.Tag))
+                        return null;
+                    if (sArgs.Length == 2 || oCash.Tag != null)
+                        return sCash;
+                    oCash.Tag = sCash;
+                    ((TextBox)Field(oCash, "PRI_oTxtCash")).Text = sArgs[2];
+                    oCash.Controls.OfType<Button>().First(b => (string)b.Tag == "add").PerformClick();
+                    return null;
             }
             return "unknown probe";
         }
