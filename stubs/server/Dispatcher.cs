@@ -46,6 +46,7 @@ namespace stubs.server
             Add((s, rq) => GetRisk(s, rq, true), "get_product_risk_management");
             Add(GetCash, "get_cash_on_hand");
             Add(SetCash, "set_cash_on_hand");
+            Add(SetSmac, "set_smac_fcm_product", "set_smac_ib_product", "set_smac_account_product");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
@@ -380,6 +381,31 @@ namespace stubs.server
                     }
                 }
                 return oKept;
+            }
+        }
+
+        /// <summary>
+        /// SMAC product settings (status 53389 and the rest), kept at their level and sent as kept
+        /// to the firm's users on the link.
+        /// </summary>
+        private void SetSmac(Session s, OMNM rq)
+        {
+            OMNM oNm = new OMNM();
+            Dictionary<int, string> oKept = KeepRisk(rq);
+            lock (PRI_oRisk)
+            {
+                foreach (KeyValuePair<int, string> f in oKept)
+                {
+                    oNm.OMaddData(f.Key, f.Value);
+                }
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
+                    o.Send(oNm);
+                }
             }
         }
 

@@ -355,6 +355,9 @@ namespace Server.Tests
                 OMNM oAcc = Msg(oOrders.Ask("get_account_risk_management", "54008", "A1001"), 0);
                 Assert.Equal("20 99750.00", oAcc.OMgetDataString(57007, 0) + " " + oAcc.OMgetDataString(56971, 0));
                 Assert.Equal(1, oOrders.Ask("get_account_risk_management", "54008", "A1002").OMgetRp(0).OMgetRpMsgs().Count);
+
+                oOrders.Ask("set_smac_account_product", "54013", "FCM1", "54014", "IB1", "54008", "A1001", "749", "NQ", "10101", "CME", "53389", "enabled");
+                Assert.Equal("A1001", oOrders.WaitFor(x => x.OMgetDataString(53389, 0) == "enabled").OMgetDataString(54008, 0));
             }
         }
 
