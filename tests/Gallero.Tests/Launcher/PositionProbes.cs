@@ -15,6 +15,7 @@ namespace Gallero.Tests
     ///   rows:FORM:GRID:COLS[:TEXT] - the grid's rows (the COLS cells, ',' between columns, ';' between
     ///                               rows) once it has some (that contain TEXT); '_' in COLS stands for a space
     ///   exit                      - Exit Position on the Positions window's first row, no confirmation
+    ///   hideflat:BOOL             - the Positions window's filter applied with hide-flat on or off: its row count
     ///   accept:ID                 - selects agreement ID in the Agreement window and presses Accept
     ///   menu:HANDLER              - runs the main window's menu handler
     ///   answer                    - closes the open message box with OK, answers its text
@@ -61,8 +62,13 @@ namespace Gallero.Tests
                     GridControl oPositions = (GridControl)Field(oPos, "PRI_oGdPositions");
                     AppMain.PUB_oGlobalOptions.ExitPositionConfirmation = false;
                     oPositions.CurrentRow = oPositions.DataRows[0];
+                    oPositions.DataRows[0].IsSelected = true;
                     oPos.GetType().GetMethod("MnuExitPosClick", ALL).Invoke(oPos, new object[] { null, EventArgs.Empty });
                     return "sent";
+                case "hideflat":
+                    Form oPa = Find("PerformanceAnalysis");
+                    oPa.GetType().GetMethod("ApplyFilter", ALL).Invoke(oPa, new object[] { Field(oPa, "PRI_oFilterPos"), FilterTypes.Positions, bool.Parse(sArgs[1]), false });
+                    return ((GridControl)Field(oPa, "PRI_oGdPositions")).DataRows.Count.ToString();
                 case "accept":
                     Form oAgr = Find("Agreement");
                     GridControl oList = oAgr == null ? null : (GridControl)Field(oAgr, "PRI_oGrid");
