@@ -215,10 +215,15 @@ namespace stubs.server
         /// </summary>
         public List<OMNM> Trades(User oUser, OMNM oRq)
         {
+            return Trades(Fills(oUser, oRq));
+        }
+
+        private static List<OMNM> Trades(List<Fill> oFills)
+        {
             List<OMNM> oTrades = new List<OMNM>();
             Dictionary<string, List<Fill>> oOpen = new Dictionary<string, List<Fill>>();
             Dictionary<Fill, int> oLeft = new Dictionary<Fill, int>();
-            foreach (Fill f in Fills(oUser, oRq))
+            foreach (Fill f in oFills)
             {
                 List<Fill> oLots;
                 if (!oOpen.TryGetValue(f.Order.Account.Id + "|" + f.Order.Symbol.Key, out oLots))
@@ -368,6 +373,16 @@ namespace stubs.server
             PRI_oServer.SendToAccount(Server.ORDER, o.Account, FillFields(f));
             Report(o, "complete");
             PRI_oServer.SendToAccount(Server.RMS, o.Account, AccountPnl(o.Account));
+            List<Fill> oFills;
+            lock (this)
+            {
+                oFills = PRI_oFills.FindAll(x => x.Order.Account == o.Account);
+            }
+            // the round trips the fill closed
+            foreach (OMNM t in Trades(oFills).FindAll(t => t.OMgetDataString(57427, 0) == f.Id))
+            {
+                PRI_oServer.SendToAccount(Server.RMS, o.Account, t);
+            }
         }
 
         /// <summary>

@@ -44,17 +44,18 @@ namespace Gallero.Tests
         /// <summary>
         /// Positions lists the account's position; Exit Position sends the exit, the server fills
         /// it and the row goes flat, the fills grid shows the position's two fills and hide-flat
-        /// takes the row away; Performance then shows the round trip the exit closed.
+        /// takes the row away; the open Performance window counts the round trip the exit closed.
         /// </summary>
         [Fact]
         public void PositionsShowsExitsAndPerformanceShowsTheTrade()
         {
             Fill("ESZ6", "B", 2);
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete open:MnuPerformanceAnalysisClick:PerformanceAnalysis"
-                + " rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity exit rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0"
-                + " rows:PerformanceAnalysis:PRI_oGdFills:Fill_Id,Buy/Sell,Contract_Name hideflat:true"
-                + " open:MnuPerformanceClick:Performance rows:Performance:PRI_oGrid:Account,Trade_Count:A1001,1", 240);
+                + " rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity open:MnuPerformanceClick:Performance rows:Performance:PRI_oGrid:Account,Trade_Count"
+                + " exit rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0 rows:PerformanceAnalysis:PRI_oGdFills:Fill_Id,Buy/Sell,Contract_Name"
+                + " hideflat:true rows:Performance:PRI_oGrid:Account,Trade_Count:A1001,1", 240);
             Assert.Equal("ESZ6,2", oResults["rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity"]);
+            Assert.Equal("A1001,0;A1002,0", oResults["rows:Performance:PRI_oGrid:Account,Trade_Count"]);
             Assert.Equal("sent", oResults["exit"]);
             Assert.Equal("ESZ6,0", oResults["rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0"]);
             Assert.Equal("SF2,B,ESZ6;SF4,S,ESZ6", oResults["rows:PerformanceAnalysis:PRI_oGdFills:Fill_Id,Buy/Sell,Contract_Name"]);

@@ -303,6 +303,7 @@ namespace Server.Tests
                 oOrders.Ask("place_order", "54008", "A1001", "10101", "CME", "10100", "ESZ6", "12003", "S", "12004", "3", "12008", "M");
                 OMRequest oRq = oOrders.Ask("exit_position", "54008", "A1001", "10101", "CME", "10100", "ESZ6");
                 Assert.Equal(0, oRq.OMgetRp(0).OMgetRpCode());
+                Assert.Equal("2", oRms.WaitFor(x => x.OMgetFieldCount(57405) > 0).OMgetDataString(10308, 0));
                 OMNM oFlat = oRms.WaitFor(x => x.OMgetFieldCount(54263) > 0 && x.OMgetDataString(54260, 0) == "3" && x.OMgetDataString(54261, 0) == "3");
                 Assert.Equal("0", oFlat.OMgetDataString(53378, 0));
 
