@@ -46,6 +46,7 @@ namespace stubs.server
             Add((s, rq) => GetRisk(s, rq, true), "get_product_risk_management");
             Add(GetCash, "get_cash_on_hand");
             Add(SetCash, "set_cash_on_hand");
+            Add(ClearingLimits, "get_clearing_limits", "show_clearing_limits");
             Add(SetSmac, "set_smac_fcm_product", "set_smac_ib_product", "set_smac_account_product");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
@@ -353,12 +354,38 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// The level a risk setting belongs to: FCM 54013, IB 54014, account 54008, exchange 10101
-        /// and product 749, those the request gives.
+        /// The level a risk setting belongs to: FCM 54013, clearing firm 53184, IB 54014, account
+        /// 54008, exchange 10101 and product 749, those the request gives.
         /// </summary>
         private static string RiskLevel(OMNM rq)
         {
-            return String.Join("|", Array.ConvertAll(new[] { 54013, 54014, 54008, 10101, 749 }, i => rq.OMgetDataString(i, 0) ?? ""));
+            return String.Join("|", Array.ConvertAll(new[] { 54013, 53184, 54014, 54008, 10101, 749 }, i => rq.OMgetDataString(i, 0) ?? ""));
+        }
+
+        /// <summary>
+        /// The user's FCM (get_clearing_limits) or its clearing firm (show_clearing_limits, the
+        /// FCM clearing for itself, 53184): its id, name 28562 and the settings kept at its level.
+        /// </summary>
+        private void ClearingLimits(Session s, OMNM rq)
+        {
+            string sName;
+            PRI_oServer.Data.Fcms.TryGetValue(s.User.FcmId, out sName);
+            OMNM oRec = Record("54013", s.User.FcmId, "53184", rq.OMgetDataString(0, 0) == "show_clearing_limits" ? s.User.FcmId : null, "28562", sName);
+            Dictionary<int, string> oKept;
+            lock (PRI_oRisk)
+            {
+                if (PRI_oRisk.TryGetValue(RiskLevel(oRec), out oKept))
+                {
+                    foreach (KeyValuePair<int, string> f in oKept)
+                    {
+                        if (oRec.OMgetFieldCount(f.Key) == 0)
+                        {
+                            oRec.OMaddData(f.Key, f.Value);
+                        }
+                    }
+                }
+            }
+            Records(s, rq, new[] { oRec });
         }
 
         /// <summary>
@@ -422,7 +449,7 @@ namespace stubs.server
                 foreach (KeyValuePair<string, Dictionary<int, string>> o in PRI_oRisk)
                 {
                     string[] asLevel = o.Key.Split('|');
-                    if ((asLevel[4].Length > 0) == bProducts && Array.TrueForAll(new[] { 0, 1, 2, 3, 4 }, i => asAsked[i].Length == 0 || asAsked[i] == asLevel[i]))
+                    if ((asLevel[5].Length > 0) == bProducts && Array.TrueForAll(new[] { 0, 1, 2, 3, 4, 5 }, i => asAsked[i].Length == 0 || asAsked[i] == asLevel[i]))
                     {
                         OMNM oRec = new OMNM();
                         foreach (KeyValuePair<int, string> f in o.Value)

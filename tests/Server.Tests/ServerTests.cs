@@ -357,6 +357,11 @@ namespace Server.Tests
                 Assert.Equal("20 99750.00", oAcc.OMgetDataString(57007, 0) + " " + oAcc.OMgetDataString(56971, 0));
                 Assert.Equal(1, oOrders.Ask("get_account_risk_management", "54008", "A1002").OMgetRp(0).OMgetRpMsgs().Count);
 
+                oOrders.Ask("set_account_risk_management", "54013", "FCM1", "57007", "900");
+                OMNM oFcm = Msg(oOrders.Ask("get_clearing_limits"), 0);
+                Assert.Equal("FCM1 Demo Clearing Firm 900", oFcm.OMgetDataString(54013, 0) + " " + oFcm.OMgetDataString(28562, 0) + " " + oFcm.OMgetDataString(57007, 0));
+                Assert.Equal("FCM1", Msg(oOrders.Ask("show_clearing_limits"), 0).OMgetDataString(53184, 0));
+
                 oOrders.Ask("set_smac_account_product", "54013", "FCM1", "54014", "IB1", "54008", "A1001", "749", "NQ", "10101", "CME", "53389", "enabled");
                 Assert.Equal("A1001", oOrders.WaitFor(x => x.OMgetDataString(53389, 0) == "enabled").OMgetDataString(54008, 0));
             }
