@@ -679,12 +679,22 @@ namespace stubs.server
             Records(s, rq, oRecs);
         }
 
+        /// <summary>
+        /// The positions of the accounts asked (54008, all when absent), then each account's P&L
+        /// with its cash on hand (56971).
+        /// </summary>
         private void Positions(Session s, OMNM rq)
         {
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Position p in PRI_oServer.Book.Positions(s.User, rq))
             {
                 oRecs.Add(PRI_oServer.Book.PositionFields(p));
+            }
+            foreach (Account a in PRI_oServer.Data.AccountsOf(s.User).FindAll(a => String.IsNullOrEmpty(rq.OMgetDataString(54008, 0)) || a.Id == rq.OMgetDataString(54008, 0)))
+            {
+                OMNM oPnl = PRI_oServer.Book.AccountPnl(a);
+                oPnl.OMaddData(56971, Cash(Record("54013", a.FcmId, "54014", a.IbId, "54008", a.Id)));
+                oRecs.Add(oPnl);
             }
             Records(s, rq, oRecs);
         }

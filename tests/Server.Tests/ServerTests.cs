@@ -346,6 +346,7 @@ namespace Server.Tests
             using (Client oRms = Connect("rms"))
             {
                 Assert.Equal("100000.00", Msg(oOrders.Ask("get_cash_on_hand", "54008", "A1001"), 0).OMgetDataString(56971, 0));
+                Assert.Equal("25000.00", Msg(oOrders.Ask("show_positions", "54008", "A1002"), 0).OMgetDataString(56971, 0));
                 Assert.Equal(0, oOrders.Ask("set_cash_on_hand", "54008", "A1001", "56971", "250", "24000", "subtract").OMgetRp(0).OMgetRpCode());
                 Assert.Equal("99750.00", oRms.WaitFor(x => x.OMgetFieldCount(56971) > 0 && x.OMgetFieldCount(54262) > 0).OMgetDataString(56971, 0));
                 Assert.NotEqual(0, oOrders.Ask("set_cash_on_hand", "54008", "A1001", "56971", "1", "24000", "double").OMgetRp(0).OMgetRpCode());
