@@ -44,7 +44,8 @@ namespace Gallero.Tests
         /// <summary>
         /// Positions lists the account's position; Exit Position sends the exit, the server fills
         /// it and the row goes flat, the fills grid shows the position's two fills and hide-flat
-        /// takes the row away; the open Performance window counts the round trip the exit closed.
+        /// takes the row away; the open Performance window counts the round trip the exit closed and lists
+        /// it under the account and symbol.
         /// </summary>
         [Fact]
         public void PositionsShowsExitsAndPerformanceShowsTheTrade()
@@ -53,7 +54,7 @@ namespace Gallero.Tests
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete open:MnuPerformanceAnalysisClick:PerformanceAnalysis"
                 + " rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity open:MnuPerformanceClick:Performance rows:Performance:PRI_oGrid:Account,Trade_Count"
                 + " exit rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0 rows:PerformanceAnalysis:PRI_oGdFills:Fill_Id,Buy/Sell,Contract_Name"
-                + " hideflat:true rows:Performance:PRI_oGrid:Account,Trade_Count:A1001,1", 240);
+                + " hideflat:true rows:Performance:PRI_oGrid:Account,Trade_Count:A1001,1 trades:A1001:Entry_Fill_Id,Entry_Buy/Sell,Exit_Fill_Id,Fill_Size", 240);
             Assert.Equal("ESZ6,2", oResults["rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity"]);
             Assert.Equal("A1001,0;A1002,0", oResults["rows:Performance:PRI_oGrid:Account,Trade_Count"]);
             Assert.Equal("sent", oResults["exit"]);
@@ -61,6 +62,7 @@ namespace Gallero.Tests
             Assert.Equal("SF2,B,ESZ6;SF4,S,ESZ6", oResults["rows:PerformanceAnalysis:PRI_oGdFills:Fill_Id,Buy/Sell,Contract_Name"]);
             Assert.Equal("0", oResults["hideflat:true"]);
             Assert.Equal("A1001,1;A1002,0", oResults["rows:Performance:PRI_oGrid:Account,Trade_Count:A1001,1"]);
+            Assert.Equal("SF2,B,SF4,2", oResults["trades:A1001:Entry_Fill_Id,Entry_Buy/Sell,Exit_Fill_Id,Fill_Size"]);
         }
     
         /// <summary>

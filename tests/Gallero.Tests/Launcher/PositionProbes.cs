@@ -16,6 +16,8 @@ namespace Gallero.Tests
     ///                               rows) once it has some (that contain TEXT); '_' in COLS stands for a space
     ///   exit                      - Exit Position on the Positions window's first row, no confirmation
     ///   hideflat:BOOL             - the Positions window's filter applied with hide-flat on or off: its row count
+    ///   trades:ACCOUNT:COLS       - Performance: expands the ACCOUNT row and its first symbol, answers the
+    ///                               trade rows' COLS cells once there are some
     ///   accept:ID                 - selects agreement ID in the Agreement window and presses Accept
     ///   menu:HANDLER              - runs the main window's menu handler
     ///   answer                    - closes the open message box with OK, answers its text
@@ -69,6 +71,15 @@ namespace Gallero.Tests
                     Form oPa = Find("PerformanceAnalysis");
                     oPa.GetType().GetMethod("ApplyFilter", ALL).Invoke(oPa, new object[] { Field(oPa, "PRI_oFilterPos"), FilterTypes.Positions, bool.Parse(sArgs[1]), false });
                     return ((GridControl)Field(oPa, "PRI_oGdPositions")).DataRows.Count.ToString();
+                case "trades":
+                    DataRow oAccRow = ((GridControl)Field(Find("Performance"), "PRI_oGrid")).DataRows.Cast<DataRow>().First(r => (string)r.Cells["Account"].Value == sArgs[1]);
+                    oAccRow.DetailGrids[0].Expand();
+                    if (oAccRow.DetailGrids[0].DataRows.Count == 0)
+                        return null;
+                    oAccRow.DetailGrids[0].DataRows[0].DetailGrids[0].Expand();
+                    DetailGrid oTrades = oAccRow.DetailGrids[0].DataRows[0].DetailGrids[0];
+                    string sTrades = string.Join(";", oTrades.DataRows.Cast<DataRow>().Select(r => string.Join(",", sArgs[2].Replace('_', ' ').Split(',').Select(c => r.Cells[c].Value))));
+                    return sTrades.Length == 0 ? null : sTrades;
                 case "accept":
                     Form oAgr = Find("Agreement");
                     GridControl oList = oAgr == null ? null : (GridControl)Field(oAgr, "PRI_oGrid");
