@@ -70,6 +70,21 @@ namespace Gallero.Tests
         }
     
         /// <summary>
+        /// The trader dashboard's View Positions lists the account's positions and its Exit All
+        /// flattens every one of them.
+        /// </summary>
+        [Fact]
+        public void ExitAllFlattensTheAccountsPositions()
+        {
+            Place("ESZ6", "B", 1);
+            Place("NQZ6", "S", 1);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete exitall:A1001"
+                + " rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0;NQZ6,0", 240);
+            Assert.Equal("ESZ6,1;NQZ6,-1", oResults["exitall:A1001"]);
+            Assert.Equal("ESZ6,0;NQZ6,0", oResults["rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0;NQZ6,0"]);
+        }
+
+        /// <summary>
         /// The login's repository link lists the unaccepted agreements (the window of unsigned ones
         /// opens), an acceptance comes back as accepted, and the update check finds no update.
         /// </summary>

@@ -12,9 +12,11 @@ namespace Gallero.Tests
     /// its UI thread (launcher mode "positions", user demo); a probe answers null to be asked again.
     ///   complete                  - answers once the login is complete
     ///   open:HANDLER:FORM         - runs the main window's menu handler unless FORM is open, answers FORM
-    ///   rows:FORM:GRID:COLS[:TEXT] - the grid's rows (the COLS cells, ',' between columns, ';' between
-    ///                               rows) once it has some (that contain TEXT); '_' in COLS stands for a space
+    ///   rows:FORM:GRID:COLS[:TEXT] - the grid's rows in order (the COLS cells, ',' between columns, ';'
+    ///                               between rows) once it has some (that contain TEXT); '_' in COLS is a space
     ///   exit                      - Exit Position on the Positions window's first row, no confirmation
+    ///   exitall:ACCOUNT           - the trader dashboard's View Positions of ACCOUNT, then its Exit All once
+    ///                               it lists positions: the rows it listed
     ///   hideflat:BOOL             - the Positions window's filter applied with hide-flat on or off: its row count
     ///   trades:ACCOUNT:COLS       - Performance: expands the ACCOUNT row and its first symbol, answers the
     ///                               trade rows' COLS cells once there are some
@@ -57,7 +59,7 @@ namespace Gallero.Tests
                     return Find(sArgs[2]) == null ? null : sArgs[2];
                 case "rows":
                     GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
-                    string sRows = string.Join(";", oGrid.DataRows.Cast<DataRow>().Select(r => string.Join(",", sArgs[3].Replace('_', ' ').Split(',').Select(c => r.Cells[c].Value))));
+                    string sRows = string.Join(";", oGrid.DataRows.Cast<DataRow>().Select(r => string.Join(",", sArgs[3].Replace('_', ' ').Split(',').Select(c => r.Cells[c].Value))).OrderBy(r => r));
                     return sRows.Length == 0 || (sArgs.Length > 4 && !sRows.Contains(sArgs[4])) ? null : sRows;
                 case "exit":
                     Form oPos = Find("PerformanceAnalysis");
@@ -67,6 +69,28 @@ namespace Gallero.Tests
                     oPositions.DataRows[0].IsSelected = true;
                     oPos.GetType().GetMethod("MnuExitPosClick", ALL).Invoke(oPos, new object[] { null, EventArgs.Empty });
                     return "sent";
+                case "exitall":
+                    Form oDash2 = Find("IBDash");
+                    if (oDash2 == null)
+                    {
+                        typeof(MainFrame).GetMethod("MnuRMSClick", ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                        return null;
+                    }
+                    Form oAccPos = Find("PerformanceAnalysis");
+                    if (oAccPos == null)
+                    {
+                        DataRow oAccRow2 = ((GridControl)Field(oDash2, "PRI_oGrid")).DataRows.Cast<DataRow>().FirstOrDefault(r => (string)r.Cells["Account"].Value == sArgs[1]);
+                        if (oAccRow2 == null)
+                            return null;
+                        oAccRow2.IsSelected = true;
+                        oDash2.GetType().GetMethod("HandlePositions", ALL).Invoke(oDash2, null);
+                        return null;
+                    }
+                    GridControl oAccGrid = (GridControl)Field(oAccPos, "PRI_oGdPositions");
+                    if (oAccGrid.DataRows.Count == 0)
+                        return null;
+                    oAccPos.BeginInvoke(new Action(() => oAccPos.GetType().GetMethod("ExitAllClick", ALL).Invoke(oAccPos, new object[] { null, EventArgs.Empty })));
+                    return string.Join(";", oAccGrid.DataRows.Cast<DataRow>().Select(r => r.Cells["Contract Name"].Value + "," + r.Cells["Net Quantity"].Value).OrderBy(r => r));
                 case "hideflat":
                     Form oPa = Find("PerformanceAnalysis");
                     oPa.GetType().GetMethod("ApplyFilter", ALL).Invoke(oPa, new object[] { Field(oPa, "PRI_oFilterPos"), FilterTypes.Positions, bool.Parse(sArgs[1]), false });
