@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using com.prideren.omne.om;
 using stubs.server;
 using Xunit;
@@ -26,6 +27,15 @@ namespace Gallero.Tests
         public void Dispose()
         {
             PRI_oServer.Stop();
+        }
+
+        /// <summary>
+        /// The launcher's answer, or all its answers when it gave none to this probe.
+        /// </summary>
+        private static string Result(Dictionary<string, string> oResults, string sProbe)
+        {
+            string sAnswer;
+            return oResults.TryGetValue(sProbe, out sAnswer) ? sAnswer : "(none; answers: " + string.Join(" | ", oResults.Select(o => o.Key + " => " + o.Value)) + ")";
         }
 
         private void Place(string sSymbol, string sSide, int iQty)
@@ -56,14 +66,14 @@ namespace Gallero.Tests
                 + " rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity open:MnuPerformanceClick:Performance rows:Performance:PRI_oGrid:Account,Trade_Count"
                 + " exit rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0 rows:PerformanceAnalysis:PRI_oGdFills:Fill_Id,Buy/Sell,Contract_Name"
                 + " hideflat:true rows:Performance:PRI_oGrid:Account,Trade_Count:A1001,1 trades:A1001:Entry_Fill_Id,Entry_Buy/Sell,Exit_Fill_Id,Fill_Size", 240);
-            Assert.Equal("ESZ6,2", oResults["rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity"]);
-            Assert.Equal("A1001,0;A1002,0", oResults["rows:Performance:PRI_oGrid:Account,Trade_Count"]);
-            Assert.Equal("sent", oResults["exit"]);
-            Assert.Equal("ESZ6,0", oResults["rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0"]);
-            Assert.Equal("SF2,B,ESZ6;SF4,S,ESZ6", oResults["rows:PerformanceAnalysis:PRI_oGdFills:Fill_Id,Buy/Sell,Contract_Name"]);
-            Assert.Equal("0", oResults["hideflat:true"]);
-            Assert.Equal("A1001,1;A1002,0", oResults["rows:Performance:PRI_oGrid:Account,Trade_Count:A1001,1"]);
-            Assert.Equal("SF2,B,SF4,2", oResults["trades:A1001:Entry_Fill_Id,Entry_Buy/Sell,Exit_Fill_Id,Fill_Size"]);
+            Assert.Equal("ESZ6,2", Result(oResults, "rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity"));
+            Assert.Equal("A1001,0;A1002,0", Result(oResults, "rows:Performance:PRI_oGrid:Account,Trade_Count"));
+            Assert.Equal("sent", Result(oResults, "exit"));
+            Assert.Equal("ESZ6,0", Result(oResults, "rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0"));
+            Assert.Equal("SF2,B,ESZ6;SF4,S,ESZ6", Result(oResults, "rows:PerformanceAnalysis:PRI_oGdFills:Fill_Id,Buy/Sell,Contract_Name"));
+            Assert.Equal("0", Result(oResults, "hideflat:true"));
+            Assert.Equal("A1001,1;A1002,0", Result(oResults, "rows:Performance:PRI_oGrid:Account,Trade_Count:A1001,1"));
+            Assert.Equal("SF2,B,SF4,2", Result(oResults, "trades:A1001:Entry_Fill_Id,Entry_Buy/Sell,Exit_Fill_Id,Fill_Size"));
         }
     
         /// <summary>
@@ -77,8 +87,8 @@ namespace Gallero.Tests
             Place("NQZ6", "S", 1);
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete exitall:A1001"
                 + " rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0;NQZ6,0", 240);
-            Assert.Equal("ESZ6,1;NQZ6,-1", oResults["exitall:A1001"]);
-            Assert.Equal("ESZ6,0;NQZ6,0", oResults["rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0;NQZ6,0"]);
+            Assert.Equal("ESZ6,1;NQZ6,-1", Result(oResults, "exitall:A1001"));
+            Assert.Equal("ESZ6,0;NQZ6,0", Result(oResults, "rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0;NQZ6,0"));
         }
 
         /// <summary>
@@ -90,10 +100,10 @@ namespace Gallero.Tests
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete rows:Agreement:PRI_oGrid:Id,Type"
                 + " accept:AG1 rows:Agreement:PRI_oGrid:Id,Status:accepted menu:MnuUpdateClick answer", 240);
-            Assert.Equal("AG1,Mandatory;AG2,Mandatory", oResults["rows:Agreement:PRI_oGrid:Id,Type"]);
-            Assert.Equal("AG1", oResults["accept:AG1"]);
-            Assert.Equal("AG1,accepted;AG2,", oResults["rows:Agreement:PRI_oGrid:Id,Status:accepted"]);
-            Assert.Equal("No update found.", oResults["answer"]);
+            Assert.Equal("AG1,Mandatory;AG2,Mandatory", Result(oResults, "rows:Agreement:PRI_oGrid:Id,Type"));
+            Assert.Equal("AG1", Result(oResults, "accept:AG1"));
+            Assert.Equal("AG1,accepted;AG2,", Result(oResults, "rows:Agreement:PRI_oGrid:Id,Status:accepted"));
+            Assert.Equal("No update found.", Result(oResults, "answer"));
         }
     
         /// <summary>
@@ -104,8 +114,8 @@ namespace Gallero.Tests
         public void CashOnHandShowsTheAccountsCashAndAddsToIt()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete cash:A1001 cash:A1001:500", 240);
-            Assert.Equal("100000.00", oResults["cash:A1001"]);
-            Assert.Equal("100500.00", oResults["cash:A1001:500"]);
+            Assert.Equal("100000.00", Result(oResults, "cash:A1001"));
+            Assert.Equal("100500.00", Result(oResults, "cash:A1001:500"));
         }
     }
 }
