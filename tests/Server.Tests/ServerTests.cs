@@ -136,7 +136,14 @@ namespace Server.Tests
             PRI_oData.Ports.Clear();
             foreach (string sLink in new[] { ServerData.LICENCE, "order", "rms", "price" })
             {
-                PRI_oData.SetPort(sLink, FreePort());
+                // a port just freed may come back from the next ask: each link gets its own
+                int iPort;
+                do
+                {
+                    iPort = FreePort();
+                }
+                while (PRI_oData.Ports.Exists(p => p.Value == iPort));
+                PRI_oData.SetPort(sLink, iPort);
             }
             PRI_oData.TickMs = 50;
             PRI_oServer = new stubs.server.Server(PRI_oData);
