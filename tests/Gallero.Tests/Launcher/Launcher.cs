@@ -39,6 +39,7 @@ namespace Gallero.Tests
     ///                                     completed orders (cancel: after cancelling the working one)
     ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
     ///   GalleroLauncher.exe market PROBE...  - demo/demo behind the licence, then each MarketProbes probe
+    ///   GalleroLauncher.exe positions PROBE... - demo/demo behind the licence, then each PositionProbes probe
     /// </summary>
     public static class Launcher
     {
@@ -72,6 +73,12 @@ namespace Gallero.Tests
                 Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
                 for (int i = 1; i < sArgs.Length; i++)
                     Result(sArgs[i], Wait(MarketProbes.Probe, 60, sArgs[i]));
+            }
+            else if (sArgs[0] == "positions")
+            {
+                Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
+                for (int i = 1; i < sArgs.Length; i++)
+                    Result(sArgs[i], Wait(PositionProbes.Probe, 90, sArgs[i]));
             }
             else
             {
