@@ -1735,9 +1735,9 @@ namespace com.welteno.gallero
 				}
 				else if (sSel == EMPTY)
 				{
-					oDuDm.Items.Clear();
-					oDuDm.Items.Add(string.Empty);
-					oDuDm.SelectedIndex = 0;
+					// Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
+					oDuDm.SelectedIndex = oDuDm.Items.Add(string.Empty);
+					while (oDuDm.Items.Count > 1) oDuDm.Items.RemoveAt(0);
 				}
                 //For all the other cases, the Item would have been selected by the user.
             }

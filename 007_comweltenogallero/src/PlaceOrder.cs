@@ -3138,9 +3138,9 @@ namespace com.welteno.gallero
 				}
 				else if (sSelItem == EMPTY)
 				{
-					oDu.Items.Clear();
-					oDu.Items.Add(string.Empty);
-					oDu.SelectedIndex = 0;
+					// Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
+					oDu.SelectedIndex = oDu.Items.Add(string.Empty);
+					while (oDu.Items.Count > 1) oDu.Items.RemoveAt(0);
 				}
 			}
 			catch(Exception oEx)
@@ -3209,9 +3209,9 @@ namespace com.welteno.gallero
 				}
 				else if (sSelItem == EMPTY)
 				{
-					oDomainUpDown.Items.Clear();
-					oDomainUpDown.Items.Add(string.Empty);
-					oDomainUpDown.SelectedIndex = 0;
+					// Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
+					oDomainUpDown.SelectedIndex = oDomainUpDown.Items.Add(string.Empty);
+					while (oDomainUpDown.Items.Count > 1) oDomainUpDown.Items.RemoveAt(0);
 				}
 			}
 			catch(Exception oEx)

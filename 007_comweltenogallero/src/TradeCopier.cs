@@ -505,9 +505,9 @@ namespace com.welteno.gallero
                 }
                 else if (sItem == EMPTY)
                 {
-                    oDu.Items.Clear();
-                    oDu.Items.Add(NEVER);
-                    oDu.SelectedIndex = 0;
+                    // Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
+                    oDu.SelectedIndex = oDu.Items.Add(NEVER);
+                    while (oDu.Items.Count > 1) oDu.Items.RemoveAt(0);
                 }
             }
             catch (Exception ex)
