@@ -142,7 +142,7 @@ namespace com.welteno.gallero
 		{
 			try
 			{
-				string[] oKeys = AppMain.PUB_oExchangeStore.GetKeys();
+				string[] oKeys = EZPlaceOrder.GetExchanges(AppMain.PUB_oLoginDetails.sIBID);
 				oKeys = MainFrame.ValidateExchangeList(oKeys, true);
 				// Sorted is turned off for the bulk add and back on afterwards, so the combo sorts
 				// once when the flag flips instead of on each insert.
@@ -999,7 +999,7 @@ namespace com.welteno.gallero
 					oOrdForm = new OrderRecord();
 					// If the exchange is not in the store, duration, fill price and route are left
 					// unset on the record.
-					if (AppMain.PUB_oExchangeStore.Contains(PRI_oCbExchange.Text, out oExch))
+					if (AppMain.PUB_oExchangeStore.Contains(AppMain.generateToken(AppMain.PUB_oLoginDetails.sFCMID, AppMain.PUB_oLoginDetails.sIBID, PRI_oCbExchange.Text), out oExch))
 					{
 						oOrdForm.Set((int)OrderDataPositions.ORDER_TIME_IN_FORCE, oExch.PUB_oDurations[0]);
 						oOrdForm.Set((int)OrderDataPositions.AVEG_PRICE, "0");
@@ -1365,7 +1365,7 @@ namespace com.welteno.gallero
 				PRI_oCbProduct.Items.Clear();
 				PRI_oCbOrderDuration.Items.Clear();
 				ExchangeRecord oExch;
-				if (AppMain.PUB_oExchangeStore.Contains(PRI_oCbExchange.Text, out oExch))
+				if (AppMain.PUB_oExchangeStore.Contains(AppMain.generateToken(AppMain.PUB_oLoginDetails.sFCMID, AppMain.PUB_oLoginDetails.sIBID, PRI_oCbExchange.Text), out oExch))
 				{
 					PopulateContractProd(PRI_oCbExchange.Text);
 					// Only the exchange's first duration is offered, the same one written to the

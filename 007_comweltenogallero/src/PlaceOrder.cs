@@ -306,7 +306,7 @@ namespace com.welteno.gallero
 		{
 			try
 			{
-				string[] oExKeys = AppMain.PUB_oExchangeStore.GetKeys();
+				string[] oExKeys = EZPlaceOrder.GetExchanges(AppMain.PUB_oLoginDetails.sIBID);
 				oExKeys = MainFrame.ValidateExchangeList(oExKeys, true);
 
 				PRI_oCbExchange.Items.Clear();
@@ -1482,7 +1482,7 @@ namespace com.welteno.gallero
 				if(this.IsNewOrder)
 				{
 					oOrder = new OrderRecord();
-					if(AppMain.PUB_oExchangeStore.Contains(PRI_oCbExchange.Text, out oExchange))
+					if(AppMain.PUB_oExchangeStore.Contains(AppMain.generateToken(AppMain.PUB_oLoginDetails.sFCMID, AppMain.PUB_oLoginDetails.sIBID, PRI_oCbExchange.Text), out oExchange))
 					{
 						oOrder.Set(35, oExchange.Get(ExchangeDataPos.ORDER_ROUTE));
 						
@@ -2447,7 +2447,7 @@ namespace com.welteno.gallero
 				PRI_oNuOrderSize.SetDecimals(0, 1);
 
 				ExchangeRecord oExchange;
-				if(AppMain.PUB_oExchangeStore.Contains(PRI_oCbExchange.Text, out oExchange))
+				if(AppMain.PUB_oExchangeStore.Contains(AppMain.generateToken(AppMain.PUB_oLoginDetails.sFCMID, AppMain.PUB_oLoginDetails.sIBID, PRI_oCbExchange.Text), out oExchange))
 				{
 					List<string> oDurations = oExchange.PUB_oDurations;
 					PopulateContractProd(PRI_oCbExchange.Text);
@@ -2479,7 +2479,7 @@ namespace com.welteno.gallero
 				PRI_oCbTriggerSymbol.Items.Clear();
 				PRI_oCbTrigProduct.Items.Clear();
 		
-				if(AppMain.PUB_oExchangeStore.Contains(PRI_oCbTriggerExchange.Text))
+				if(AppMain.PUB_oExchangeStore.Contains(AppMain.generateToken(AppMain.PUB_oLoginDetails.sFCMID, AppMain.PUB_oLoginDetails.sIBID, PRI_oCbTriggerExchange.Text)))
 				{
 					PopulateTouchProd(PRI_oCbTriggerExchange.Text);
 				}

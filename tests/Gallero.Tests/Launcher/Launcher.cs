@@ -38,6 +38,8 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
     ///                                     completed orders (cancel: after cancelling the working one)
     ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
+    ///   GalleroLauncher.exe entry PROBE... - demo/demo behind the licence, then each EntryProbes probe
+    ///                                     (quote:SYMBOL: the Quote Board entry of SYMBOL)
     /// </summary>
     public static class Launcher
     {
@@ -72,7 +74,9 @@ namespace Gallero.Tests
                 Result("complete", Wait(LoginComplete, 90));
                 if (sArgs[0] == "orders" || sArgs[0] == "cancel")
                     Result(sArgs[0], Wait(RecentOrders, 60, sArgs[0]));
-                for (int i = 1; i < sArgs.Length && sArgs[0] != "licensed"; i++)
+                for (int i = 1; i < sArgs.Length && sArgs[0] == "entry"; i++)
+                    Result(sArgs[i], sArgs[i].StartsWith("quote:") ? Wait(QuoteBoardEntry, 30, sArgs[i].Substring(6)) : Wait(EntryProbes.Probe, 30, sArgs[i]));
+                for (int i = 1; i < sArgs.Length && sArgs[0] != "licensed" && sArgs[0] != "entry"; i++)
                 {
                     Wait(Click, 10, sArgs[i]);
                     Thread.Sleep(1500);

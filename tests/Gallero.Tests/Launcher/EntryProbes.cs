@@ -1,0 +1,147 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.welteno.gallero;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// Test-only probes of the order entry windows, run in the program's domain on its UI thread
+    /// (launcher mode "entry"); a probe answers null to be asked again. Actions that may open a
+    /// modal box run with BeginInvoke; "box" then answers the box.
+    ///   menu:HANDLER              - runs the main window's menu handler (BeginInvoke)
+    ///   open:FORM                 - once FORM is open: its type and the errors logged since the menu
+    ///   set:FORM:FIELD:VALUE      - sets a control of the form as a user would (combo item or text,
+    ///                               number, price list, radio/check box, text); answers its text
+    ///   text:FORM:FIELD           - the text of the form's control once it has one
+    ///   items:FORM:FIELD          - the items of the form's combo
+    ///   click:FORM:HANDLER        - runs the form's handler (BeginInvoke)
+    ///   box[:BUTTON]              - the open message box's text, answered with BUTTON (OK)
+    ///   order:SYMBOL[:STATUS]     - the status texts and codes of the order store's orders in SYMBOL
+    ///                               once one has STATUS (once there is one)
+    ///   market                    - the market store's tokens, once it has any
+    /// </summary>
+    public static class EntryProbes
+    {
+        private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private static int PRI_iErrors;
+
+        public static void Probe()
+        {
+            string[] sArgs = ((string[])AppDomain.CurrentDomain.GetData("args"))[0].Split(':');
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            AppDomain.CurrentDomain.SetData("answer", (string)oMain.Invoke(new Func<string>(() => Run(oMain, sArgs))));
+        }
+
+        private static Form Find(string sType)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == sType);
+        }
+
+        private static object Field(object oObj, string sName)
+        {
+            for (Type t = oObj.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo oField = t.GetField(sName, ALL | BindingFlags.DeclaredOnly);
+                if (oField != null)
+                    return oField.GetValue(oObj);
+            }
+            throw new MissingFieldException(oObj.GetType().Name, sName);
+        }
+
+        private static void Handler(object oObj, string sName)
+        {
+            MethodInfo oMethod = null;
+            for (Type t = oObj.GetType(); oMethod == null && t != null; t = t.BaseType)
+                oMethod = t.GetMethod(sName, ALL | BindingFlags.DeclaredOnly);
+            oMethod.Invoke(oObj, oMethod.GetParameters().Length == 0 ? null : new object[] { null, EventArgs.Empty });
+        }
+
+        private static string Set(object oControl, string sValue)
+        {
+            if (oControl is Numeric)
+            {
+                ((Numeric)oControl).Value = decimal.Parse(sValue);
+                return ((Numeric)oControl).Value.ToString();
+            }
+            if (oControl is Domain)
+            {
+                // a typed price is written over the value slot and selected, as the windows do
+                DomainUpDown oDm = ((Domain)oControl).Dm;
+                if (!oDm.Items.Contains(sValue))
+                {
+                    if (oDm.Items.Count > 1)
+                        oDm.Items[1] = sValue;
+                    else
+                        oDm.Items.Add(sValue);
+                }
+                oDm.SelectedItem = sValue;
+                return oDm.Text;
+            }
+            if (oControl is ButtonBase)
+            {
+                PropertyInfo oChecked = oControl.GetType().GetProperty("Checked");
+                oChecked.SetValue(oControl, bool.Parse(sValue), null);
+                return oChecked.GetValue(oControl, null).ToString();
+            }
+            if (oControl is ComboBox)
+            {
+                ComboBox oCombo = (ComboBox)oControl;
+                object oItem = oCombo.Items.Cast<object>().FirstOrDefault(o => o.ToString() == sValue || o.ToString().StartsWith(sValue + " "));
+                if (oItem != null)
+                {
+                    // a user's pick commits the selection
+                    oCombo.SelectedItem = oItem;
+                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", ALL).Invoke(oCombo, new object[] { EventArgs.Empty });
+                }
+                else
+                    oCombo.Text = sValue;
+                return oCombo.Text;
+            }
+            ((Control)oControl).Text = sValue;
+            return ((Control)oControl).Text;
+        }
+
+        private static string Run(MainFrame oMain, string[] sArgs)
+        {
+            switch (sArgs[0])
+            {
+                case "menu":
+                    PRI_iErrors = CommonImpls.PUB_iErrorCount;
+                    oMain.BeginInvoke(new Action(() => Handler(oMain, sArgs[1])));
+                    return string.Empty;
+                case "open":
+                    return Find(sArgs[1]) == null ? null : sArgs[1] + " errors " + (CommonImpls.PUB_iErrorCount - PRI_iErrors);
+                case "set":
+                    return Set(Field(Find(sArgs[1]), sArgs[2]), string.Join(":", sArgs.Skip(3)));
+                case "text":
+                    if (Find(sArgs[1]) == null)
+                        return "closed";
+                    string sText = ((Control)Field(Find(sArgs[1]), sArgs[2])).Text;
+                    return sText.Length == 0 ? null : sText;
+                case "items":
+                    ComboBox oBox2 = (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
+                    return string.Join(",", oBox2.Items.Cast<object>()) + " selected " + oBox2.SelectedIndex;
+                case "click":
+                    Form oForm = Find(sArgs[1]);
+                    oMain.BeginInvoke(new Action(() => Handler(oForm, sArgs[2])));
+                    return string.Empty;
+                case "box":
+                    Form oBox = Find("MessageBoxForm");
+                    if (oBox == null)
+                        return null;
+                    oBox.DialogResult = (DialogResult)Enum.Parse(typeof(DialogResult), sArgs.Length > 1 ? sArgs[1] : "OK");
+                    return ((string)Field(oBox, "msgbox_text")).Replace("\n", " / ");
+                case "order":
+                    string[] sStates = AppMain.PUB_oOrderStore.GetKeys().Select(k => { OrderRecord o; return AppMain.PUB_oOrderStore.Contains(k, out o) && o.Get(63) == sArgs[1] ? o.Get(27) + " " + o.Get(67) : null; })
+                        .Where(s => s != null).ToArray();
+                    return sStates.Any(t => sArgs.Length < 3 || t.Split(' ').Contains(sArgs[2])) ? string.Join(",", sStates.OrderBy(s => s)) : null;
+                case "market":
+                    string[] sKeys = AppMain.PUB_oMarketStore.GetKeys();
+                    return sKeys.Length == 0 ? null : string.Join(",", sKeys.OrderBy(s => s));
+            }
+            return "unknown probe";
+        }
+    }
+}
