@@ -1540,6 +1540,7 @@ namespace com.welteno.gallero
 			try
 			{
 				oUpDown.SelectedItem = EMPTY;
+				oUpDown.SelectedIndex = -1; // Mono keeps the selected index through Items.Clear() and shifts it on Add
 				oUpDown.Items.Clear();
 				oUpDown.Items.Add(FIRST);
 				oUpDown.Items.Add(sPrice);

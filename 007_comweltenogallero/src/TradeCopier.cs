@@ -587,6 +587,7 @@ namespace com.welteno.gallero
                 // Moves the selection off the old value before the list is rebuilt. This raises
                 // the selection handler again.
                 oUpDown.SelectedItem = EMPTY;
+                oUpDown.SelectedIndex = -1; // Mono keeps the selected index through Items.Clear() and shifts it on Add
                 oUpDown.Items.Clear();
 
                 oUpDown.Items.Add(FIRST);

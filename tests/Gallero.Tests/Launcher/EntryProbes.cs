@@ -14,10 +14,10 @@ namespace Gallero.Tests
     ///   open:FORM                 - once FORM is open: its type and the errors logged since the menu
     ///   set:FORM:FIELD:VALUE      - sets a control of the form as a user would (combo item or text,
     ///                               number, price list, radio/check box, text); answers its text
-    ///   text:FORM:FIELD           - the text of the form's control once it has one
-    ///   items:FORM:FIELD          - the items of the form's combo
+    ///   text:FORM:FIELD[:LABEL]   - the text of the form's control once it has one (LABEL tells runs apart)
+    ///   items:FORM:FIELD          - the items of the form's combo once one is selected
     ///   click:FORM:HANDLER        - runs the form's handler (BeginInvoke)
-    ///   box[:BUTTON]              - the open message box's text, answered with BUTTON (OK)
+    ///   box[:BUTTON[:LABEL]]      - the open message box's text, answered with BUTTON (OK)
     ///   order:SYMBOL[:STATUS]     - the status texts and codes of the order store's orders in SYMBOL
     ///                               once one has STATUS (once there is one)
     ///   market                    - the market store's tokens, once it has any
@@ -91,9 +91,9 @@ namespace Gallero.Tests
                 object oItem = oCombo.Items.Cast<object>().FirstOrDefault(o => o.ToString() == sValue || o.ToString().StartsWith(sValue + " "));
                 if (oItem != null)
                 {
-                    // a user's pick commits the selection
+                    // a user's pick commits the selection (posted: it may open a box)
                     oCombo.SelectedItem = oItem;
-                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", ALL).Invoke(oCombo, new object[] { EventArgs.Empty });
+                    oCombo.BeginInvoke(new Action(() => typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", ALL).Invoke(oCombo, new object[] { EventArgs.Empty })));
                 }
                 else
                     oCombo.Text = sValue;
@@ -122,7 +122,7 @@ namespace Gallero.Tests
                     return sText.Length == 0 ? null : sText;
                 case "items":
                     ComboBox oBox2 = (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
-                    return string.Join(",", oBox2.Items.Cast<object>()) + " selected " + oBox2.SelectedIndex;
+                    return oBox2.SelectedIndex == -1 ? null : string.Join(",", oBox2.Items.Cast<object>()) + " selected " + oBox2.SelectedItem;
                 case "click":
                     Form oForm = Find(sArgs[1]);
                     oMain.BeginInvoke(new Action(() => Handler(oForm, sArgs[2])));

@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using com.prideren.omne.om;
+using stubs.server;
+using Xunit;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// The order entry windows behind a test-granted licence (launcher mode "entry"): each is
+    /// opened from its menu item, filled in as a user does and sent; the window's own refusals
+    /// show, and the orders reach the server and come back to the order store.
+    /// </summary>
+    public class OrderEntryTests : IDisposable
+    {
+        private readonly Server PRI_oServer;
+
+        public OrderEntryTests()
+        {
+            PRI_oServer = new Server(ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(OrderEntryTests).Assembly.Location), "server.tbl")));
+            PRI_oServer.Quiet = true;
+            PRI_oServer.Start();
+        }
+
+        public void Dispose()
+        {
+            PRI_oServer.Stop();
+        }
+
+        private List<Order> Orders()
+        {
+            return PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+        }
+
+        /// <summary>
+        /// Launcher probes that open the window from its menu handler and pick the account and exchange.
+        /// </summary>
+        private static string Open(string sForm, string sMenu)
+        {
+            return "menu:" + sMenu + " open:" + sForm + " set:" + sForm + ":PRI_oCbAccounts:A1001 set:" + sForm + ":PRI_oCbExchange:CME";
+        }
+
+        /// <summary>
+        /// EZ Place Order: an unknown symbol, a missing price (the EMPTY item of the price list) and
+        /// a zero quantity are refused in the window's message line; a limit buy below the market
+        /// is sent and comes back working, and a market buy then comes back filled.
+        /// </summary>
+        [Fact]
+        public void EZPlaceOrderRefusesBadInputAndSendsOrdersThatComeBackWorkingAndFilled()
+        {
+            const string EZ = "set:EZPlaceOrder:", PLACE = " click:EZPlaceOrder:BnPlaceOrderClick", MESSAGE = " text:EZPlaceOrder:PRI_oLblMessage:";
+            string sLookup = " " + EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract ";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry " +
+                Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + " " + EZ + "PRI_oCbContract:XXZ9 click:EZPlaceOrder:CbContractValidated" + MESSAGE + "symbol" + sLookup + "text:EZPlaceOrder:PRI_oLblDesc " +
+                EZ + "PRI_oChkCloseAfter:False " + EZ + "PRI_oCbOrderType:Limit " + EZ + "PRI_oDuOrderPrice:EMPTY " + EZ + "PRI_oNuOrderSize:2" + PLACE + MESSAGE + "price " +
+                EZ + "PRI_oDuOrderPrice:6000.00 " + EZ + "PRI_oNuOrderSize:0" + PLACE + MESSAGE + "quantity " + EZ + "PRI_oNuOrderSize:2" + PLACE + " order:ESZ6:open " +
+                EZ + "PRI_oCbOrderType:Market " + EZ + "PRI_oNuOrderSize:1" + PLACE + " order:ESZ6:F", 240);
+            Assert.Equal("EZPlaceOrder errors 0", oResults["open:EZPlaceOrder"]);
+            Assert.Equal("Invalid Symbol..", oResults["text:EZPlaceOrder:PRI_oLblMessage:symbol"]);
+            Assert.Equal("E-mini S&P 500 Dec 2026", oResults["text:EZPlaceOrder:PRI_oLblDesc"]);
+            Assert.Equal("Enter the Order Price", oResults["text:EZPlaceOrder:PRI_oLblMessage:price"]);
+            Assert.Equal("Enter a non-zero quantity as Order Size", oResults["text:EZPlaceOrder:PRI_oLblMessage:quantity"]);
+            List<Order> oOrders = Orders();
+            Assert.True(oOrders.Count == 2, string.Join("\n", oResults));
+            Assert.Equal("A1001 ESZ6 B L 2 6000 open", string.Join(" ", oOrders[0].Account.Id, oOrders[0].Symbol.Name, oOrders[0].Side, oOrders[0].Type, oOrders[0].Qty, oOrders[0].Price, oOrders[0].Status));
+            Assert.Equal("M 1 F", string.Join(" ", oOrders[1].Type, oOrders[1].Filled, oOrders[1].Completion));
+            Assert.Equal("complete F,open ", oResults["order:ESZ6:F"]);
+        }
+    }
+}
