@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace com.welteno.gallero
@@ -14,6 +15,19 @@ namespace com.welteno.gallero
         {
             get { return PRI_bMapPlusMinus; }
             set { PRI_bMapPlusMinus = value; }
+        }
+
+        /// <summary>
+        /// Items.Clear() for the price lists: Mono's DomainUpDown keeps its selected index through
+        /// Clear (and shifts it on the next Adds), so the next selection reads past the list; the
+        /// index is dropped as Windows drops it.
+        /// </summary>
+        public static void ClearItems(DomainUpDown oUpDown)
+        {
+            oUpDown.Items.Clear();
+            FieldInfo oIndex = typeof(DomainUpDown).GetField("selected_index", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (oIndex != null)
+                oIndex.SetValue(oUpDown, -1);
         }
 
         public bool Up()

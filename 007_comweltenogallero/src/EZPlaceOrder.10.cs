@@ -504,9 +504,9 @@ namespace com.welteno.gallero
                 else if (sSel == EMPTY)
                 {
                     // EMPTY resets the list to a single blank entry and selects it.
-                    // Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
-                    oDU.SelectedIndex = oDU.Items.Add(string.Empty);
-                    while (oDU.Items.Count > 1) oDU.Items.RemoveAt(0);
+                    DomainUpDownEx.ClearItems(oDU);
+                    oDU.Items.Add(string.Empty);
+                    oDU.SelectedIndex = 0;
                 }
             }
             catch (Exception oEx)
@@ -600,9 +600,9 @@ namespace com.welteno.gallero
                 }
                 else if (sSel == EMPTY)
                 {
-                    // Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
-                    oDU.SelectedIndex = oDU.Items.Add(string.Empty);
-                    while (oDU.Items.Count > 1) oDU.Items.RemoveAt(0);
+                    DomainUpDownEx.ClearItems(oDU);
+                    oDU.Items.Add(string.Empty);
+                    oDU.SelectedIndex = 0;
                 }
             }
             catch (Exception oEx)

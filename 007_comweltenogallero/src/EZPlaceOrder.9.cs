@@ -979,8 +979,7 @@ namespace com.welteno.gallero
             try
             {
                 oUpDown.SelectedItem = EMPTY;
-                oUpDown.SelectedIndex = -1; // Mono keeps the selected index through Items.Clear() and shifts it on Add
-                oUpDown.Items.Clear();
+                DomainUpDownEx.ClearItems(oUpDown);
                 oUpDown.Items.Add(FIRST);
                 oUpDown.Items.Add(sPrice);
                 oUpDown.Items.Add(LAST);

@@ -1540,8 +1540,7 @@ namespace com.welteno.gallero
 			try
 			{
 				oUpDown.SelectedItem = EMPTY;
-				oUpDown.SelectedIndex = -1; // Mono keeps the selected index through Items.Clear() and shifts it on Add
-				oUpDown.Items.Clear();
+				DomainUpDownEx.ClearItems(oUpDown);
 				oUpDown.Items.Add(FIRST);
 				oUpDown.Items.Add(sPrice);
 				oUpDown.Items.Add(LAST);
@@ -1736,9 +1735,9 @@ namespace com.welteno.gallero
 				}
 				else if (sSel == EMPTY)
 				{
-					// Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
-					oDuDm.SelectedIndex = oDuDm.Items.Add(string.Empty);
-					while (oDuDm.Items.Count > 1) oDuDm.Items.RemoveAt(0);
+					DomainUpDownEx.ClearItems(oDuDm);
+					oDuDm.Items.Add(string.Empty);
+					oDuDm.SelectedIndex = 0;
 				}
                 //For all the other cases, the Item would have been selected by the user.
             }

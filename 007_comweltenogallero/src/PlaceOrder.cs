@@ -2798,8 +2798,7 @@ namespace com.welteno.gallero
 			try
 			{
 				oUpDown.SelectedItem = EMPTY;
-				oUpDown.SelectedIndex = -1; // Mono keeps the selected index through Items.Clear() and shifts it on Add
-				oUpDown.Items.Clear();
+				DomainUpDownEx.ClearItems(oUpDown);
 				oUpDown.Items.Add(FIRST);
 				oUpDown.Items.Add(sPrice);
 				oUpDown.Items.Add(LAST);
@@ -3139,9 +3138,9 @@ namespace com.welteno.gallero
 				}
 				else if (sSelItem == EMPTY)
 				{
-					// Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
-					oDu.SelectedIndex = oDu.Items.Add(string.Empty);
-					while (oDu.Items.Count > 1) oDu.Items.RemoveAt(0);
+					DomainUpDownEx.ClearItems(oDu);
+					oDu.Items.Add(string.Empty);
+					oDu.SelectedIndex = 0;
 				}
 			}
 			catch(Exception oEx)
@@ -3210,9 +3209,9 @@ namespace com.welteno.gallero
 				}
 				else if (sSelItem == EMPTY)
 				{
-					// Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
-					oDomainUpDown.SelectedIndex = oDomainUpDown.Items.Add(string.Empty);
-					while (oDomainUpDown.Items.Count > 1) oDomainUpDown.Items.RemoveAt(0);
+					DomainUpDownEx.ClearItems(oDomainUpDown);
+					oDomainUpDown.Items.Add(string.Empty);
+					oDomainUpDown.SelectedIndex = 0;
 				}
 			}
 			catch(Exception oEx)

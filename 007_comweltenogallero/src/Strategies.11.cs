@@ -895,9 +895,9 @@ namespace com.welteno.gallero
                 }
                 if (sSelectedItem == EMPTY)
                 {
-                    // Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
-                    oDu.SelectedIndex = oDu.Items.Add(string.Empty);
-                    while (oDu.Items.Count > 1) oDu.Items.RemoveAt(0);
+                    DomainUpDownEx.ClearItems(oDu);
+                    oDu.Items.Add(string.Empty);
+                    oDu.SelectedIndex = 0;
                     return;
                 }
             }
@@ -968,9 +968,9 @@ namespace com.welteno.gallero
                 }
                 if (sSelectedItem == EMPTY)
                 {
-                    // Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
-                    oDu.SelectedIndex = oDu.Items.Add(string.Empty);
-                    while (oDu.Items.Count > 1) oDu.Items.RemoveAt(0);
+                    DomainUpDownEx.ClearItems(oDu);
+                    oDu.Items.Add(string.Empty);
+                    oDu.SelectedIndex = 0;
                     return;
                 }
             }

@@ -505,9 +505,9 @@ namespace com.welteno.gallero
                 }
                 else if (sItem == EMPTY)
                 {
-                    // Mono keeps a stale selected index after Items.Clear(): select an added item, drop the rest
-                    oDu.SelectedIndex = oDu.Items.Add(NEVER);
-                    while (oDu.Items.Count > 1) oDu.Items.RemoveAt(0);
+                    DomainUpDownEx.ClearItems(oDu);
+                    oDu.Items.Add(NEVER);
+                    oDu.SelectedIndex = 0;
                 }
             }
             catch (Exception ex)
@@ -587,8 +587,7 @@ namespace com.welteno.gallero
                 // Moves the selection off the old value before the list is rebuilt. This raises
                 // the selection handler again.
                 oUpDown.SelectedItem = EMPTY;
-                oUpDown.SelectedIndex = -1; // Mono keeps the selected index through Items.Clear() and shifts it on Add
-                oUpDown.Items.Clear();
+                DomainUpDownEx.ClearItems(oUpDown);
 
                 oUpDown.Items.Add(FIRST);
                 oUpDown.Items.Add(sPrice);
