@@ -128,7 +128,7 @@ namespace Gallero.Tests
                     oMain.BeginInvoke(new Action(() => Handler(oForm, sArgs[2])));
                     return string.Empty;
                 case "box":
-                    Form oBox = Find("MessageBoxForm");
+                    Form oBox = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.DialogResult == DialogResult.None);
                     if (oBox == null)
                         return null;
                     oBox.DialogResult = (DialogResult)Enum.Parse(typeof(DialogResult), sArgs.Length > 1 ? sArgs[1] : "OK");
