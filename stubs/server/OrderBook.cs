@@ -1,8 +1,9 @@
 // Stands in for the trading back end's order handling: it keeps the orders it is sent, works,
 // modifies and cancels them, fills them against the market's prices (a market order, or a limit
-// or stop order made marketable, fills at the current bid or ask) and keeps the fills and the
-// positions they make. Each change goes out as the updates 007's IntBrdcastWatcher (orders and
-// fills, on the order link) and RmsWatcher (positions and account P&L, on the RMS link) read.
+// or stop order made marketable, fills at the current bid or ask; a manual fill at its own price)
+// and keeps the fills and the positions they make. Each change goes out as the updates 007's
+// IntBrdcastWatcher (orders and fills, on the order link) and RmsWatcher (positions and account
+// P&L, on the RMS link) read.
 using System;
 using System.Collections.Generic;
 using com.prideren.omne.om;
@@ -250,6 +251,11 @@ namespace stubs.server
                 {
                     case "M":
                         bFill = true;
+                        break;
+                    case "E":
+                        // a manual fill (route "manual") is a fill entered at its own price
+                        bFill = true;
+                        dAt = o.Price;
                         break;
                     case "STP":
                     case "MIT":

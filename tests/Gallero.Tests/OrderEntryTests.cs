@@ -93,5 +93,24 @@ namespace Gallero.Tests
             Order oOrder = Orders().Single();
             Assert.Equal("A1001 ESZ6 S L 3 6000 3", string.Join(" ", oOrder.Account.Id, oOrder.Symbol.Name, oOrder.Side, oOrder.Type, oOrder.Qty, oOrder.Price, oOrder.Filled));
         }
+
+        /// <summary>
+        /// Place Manual Fills asks for confirmation: Cancel sends nothing, OK sends the fill, which
+        /// the server books at its price.
+        /// </summary>
+        [Fact]
+        public void ManualFillIsSentOnlyOnceConfirmedAndComesBackFilled()
+        {
+            const string EZ = "set:EZPlaceOrder:", PLACE = " click:EZPlaceOrder:BnPlaceOrderClick box:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry " + Open("EZPlaceOrder", "MnuManualFillsClick") + " " +
+                EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract items:EZPlaceOrder:PRI_oCbOrderType " + EZ + "PRI_oNuOrderSize:2 " +
+                EZ + "PRI_oDuOrderPrice:6005.00" + PLACE + "Cancel" + PLACE + "OK order:ESZ6:F", 240);
+            Assert.Equal("Manual Fill selected Manual Fill", oResults["items:EZPlaceOrder:PRI_oCbOrderType"]);
+            Assert.StartsWith("Entering a manual fill will alter the current position.", oResults["box:Cancel"]);
+            Assert.EndsWith("Buy 2 ESZ6  Account: A1001 - Demo Futures", oResults["box:OK"]);
+            Assert.Equal("complete F", oResults["order:ESZ6:F"]);
+            Order oOrder = Orders().Single();
+            Assert.Equal("E manual 2 6005", string.Join(" ", oOrder.Type, oOrder.Route, oOrder.Filled, oOrder.AvgPrice));
+        }
     }
 }
