@@ -67,6 +67,11 @@ namespace stubs.server
             Add(AgreementText, "mrv_agreement");
             Add(Accept, "accept_agreement");
             Add(Heartbeat, "are_you_there");
+            Add((s, rq) => Records(s, rq, new[] { Record("53628", PRI_oServer.Data.CopySystem) }), "get_order_copy_system");
+            Add((s, rq) => Records(s, rq, PRI_oServer.Copier.Links(rq.OMgetDataString(58203, 0))), "get_order_copy_accounts");
+            Add(CopyChange, "omd_set_order_copy_leader_account", "omd_set_order_copy_follower_account", "omd_enable_order_copy_leader_account",
+                "omd_disable_order_copy_leader_account", "omd_enable_order_copy_follower_account", "omd_disable_order_copy_follower_account",
+                "omd_remove_order_copy_leader_account", "omd_remove_order_copy_follower_account");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -536,6 +541,17 @@ namespace stubs.server
                 }
             }
             Records(s, rq, oRecs);
+        }
+
+        private void CopyChange(Session s, OMNM rq)
+        {
+            string sError;
+            if (PRI_oServer.Copier.Change(s.User, rq.OMgetDataString(0, 0), rq, out sError) == null)
+            {
+                Refuse(s, rq, sError);
+                return;
+            }
+            End(s, rq);
         }
 
         private static void OrderAnswer(Session s, OMNM rq, Order o, string sError)

@@ -315,6 +315,7 @@ namespace stubs.server
             Report(o, "complete");
             PRI_oServer.SendToAccount(Server.RMS, o.Account, PositionFields(p));
             PRI_oServer.SendToAccount(Server.RMS, o.Account, AccountPnl(o.Account));
+            PRI_oServer.Copier.Copy(f);
         }
 
         private void Report(Order o, string sStatus)

@@ -22,6 +22,7 @@ namespace stubs.server
         public readonly Dispatcher Dispatcher;
         public readonly OrderBook Book;
         public readonly Market Market;
+        public readonly Copier Copier;
         public bool Quiet;
 
         private readonly List<TcpListener> PRI_oListeners = new List<TcpListener>();
@@ -32,6 +33,7 @@ namespace stubs.server
             Data = oData;
             Market = new Market(this);
             Book = new OrderBook(this);
+            Copier = new Copier(this);
             Dispatcher = new Dispatcher(this);
         }
 

@@ -112,5 +112,26 @@ namespace Gallero.Tests
             Order oOrder = Orders().Single();
             Assert.Equal("E manual 2 6005", string.Join(" ", oOrder.Type, oOrder.Route, oOrder.Filled, oOrder.AvgPrice));
         }
+
+        /// <summary>
+        /// Trade Copier: a leader (Copy From) and its follower (Copy To) are set, both come back
+        /// disabled, are enabled, and a leader's market order filled from EZ Place Order is copied
+        /// to a follower's order, which fills too.
+        /// </summary>
+        [Fact]
+        public void TradeCopierCopiesALeadersFillToItsFollower()
+        {
+            const string TC = "TradeCopier:", EZ = "set:EZPlaceOrder:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry menu:MnuTradeCopierClick open:TradeCopier click:" + TC + "BnDisclaimerOkClick click:" + TC + "BnAddCopyFromClick " +
+                "set:TradeCopyAdd2:PRI_oCbCopyFrom:A1001 click:TradeCopyAdd2:BnSetClick copies:A1001 click:" + TC + "MnuCopyToClick select:TradeCopyTo:PRI_oGrid:A1002 click:TradeCopyTo:BnSetClick copies:A1002 " +
+                "click:" + TC + "MnuEnAllClick copies:A1002_Enabled select:" + TC + "PRI_oGrid:A1001 click:" + TC + "LblEnableClick copies:A1001_Enabled " +
+                Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + " " + EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract " +
+                EZ + "PRI_oCbOrderType:Market " + EZ + "PRI_oNuOrderSize:2 click:EZPlaceOrder:BnPlaceOrderClick order:ESZ6:F order:ESZ6", 240);
+            Assert.StartsWith("TradeCopier", oResults["open:TradeCopier"]);
+            Assert.Equal("A1001 Disabled A1002 Disabled", oResults["copies:A1002"]);
+            Assert.Equal("A1001 Enabled A1002 Enabled", oResults["copies:A1001_Enabled"]);
+            List<Order> oOrders = Orders();
+            Assert.Equal("A1001 M 2 F,A1002 M 2 F", string.Join(",", oOrders.Select(o => string.Join(" ", o.Account.Id, o.Type, o.Filled, o.Completion))));
+        }
     }
 }

@@ -21,6 +21,9 @@ namespace Gallero.Tests
     ///   order:SYMBOL[:STATUS]     - the status texts and codes of the order store's orders in SYMBOL
     ///                               once one has STATUS (once there is one)
     ///   market                    - the market store's tokens, once it has any
+    ///   select:FORM:GRID:ACCOUNT  - selects the grid's row of the account (and makes it current)
+    ///   copies[:TEXT]             - Trade Copier's leaders and followers with their status, once
+    ///                               they read TEXT (_ for space)
     /// </summary>
     public static class EntryProbes
     {
@@ -137,6 +140,20 @@ namespace Gallero.Tests
                     string[] sStates = AppMain.PUB_oOrderStore.GetKeys().Select(k => { OrderRecord o; return AppMain.PUB_oOrderStore.Contains(k, out o) && o.Get(63) == sArgs[1] ? o.Get(27) + " " + o.Get(67) : null; })
                         .Where(s => s != null).ToArray();
                     return sStates.Any(t => sArgs.Length < 3 || t.Split(' ').Contains(sArgs[2])) ? string.Join(",", sStates.OrderBy(s => s)) : null;
+                case "select":
+                    Xceed.Grid.GridControl oList = (Xceed.Grid.GridControl)Field(Find(sArgs[1]), sArgs[2]);
+                    Xceed.Grid.DataRow oPick = oList.DataRows.Cast<Xceed.Grid.DataRow>().FirstOrDefault(r => (r.Cells["Account"].Value as string) == sArgs[3]);
+                    if (oPick == null)
+                        return null;
+                    oList.SelectedRows.Clear();
+                    oList.SelectedRows.Add(oPick);
+                    oList.CurrentRow = oPick;
+                    return sArgs[3];
+                case "copies":
+                    Xceed.Grid.GridControl oGrid = (Xceed.Grid.GridControl)Field(Find("TradeCopier"), "PRI_oGrid");
+                    string sCopies = string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Where(r => r.Cells["Account"].Value != null).Select(r => r.Cells["Account"].Value + " " + r.Cells["Status"].Value +
+                        string.Concat(r.DetailGrids[0].DataRows.Cast<Xceed.Grid.DataRow>().Where(d => d.Cells["Account"].Value != null).Select(d => " " + d.Cells["Account"].Value + " " + d.Cells["Status"].Value))));
+                    return sCopies.Contains(sArgs.Length > 1 ? sArgs[1].Replace('_', ' ') : " ") ? sCopies : null;
                 case "market":
                     string[] sKeys = AppMain.PUB_oMarketStore.GetKeys();
                     return sKeys.Length == 0 ? null : string.Join(",", sKeys.OrderBy(s => s));
