@@ -39,7 +39,7 @@ namespace Gallero.Tests
     ///                                     completed orders (cancel: after cancelling the working one)
     ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
     ///   GalleroLauncher.exe entry PROBE... - demo/demo behind the licence, then each EntryProbes probe
-    ///                                     (quote:SYMBOL: the Quote Board entry of SYMBOL)
+    ///   GalleroLauncher.exe positions PROBE... - demo/demo behind the licence, then each PositionProbes probe
     /// </summary>
     public static class Launcher
     {
@@ -68,6 +68,12 @@ namespace Gallero.Tests
                 for (int i = 2; i < sArgs.Length; i++)
                     Result(sArgs[i], Wait(RiskProbes.Probe, 90, sArgs[i]));
             }
+            else if (sArgs[0] == "positions")
+            {
+                Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
+                for (int i = 1; i < sArgs.Length; i++)
+                    Result(sArgs[i], Wait(PositionProbes.Probe, 90, sArgs[i]));
+            }
             else
             {
                 Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
@@ -75,7 +81,7 @@ namespace Gallero.Tests
                 if (sArgs[0] == "orders" || sArgs[0] == "cancel")
                     Result(sArgs[0], Wait(RecentOrders, 60, sArgs[0]));
                 for (int i = 1; i < sArgs.Length && sArgs[0] == "entry"; i++)
-                    Result(sArgs[i], sArgs[i].StartsWith("quote:") ? Wait(QuoteBoardEntry, 30, sArgs[i].Substring(6)) : Wait(EntryProbes.Probe, 30, sArgs[i]));
+                    Result(sArgs[i], Wait(EntryProbes.Probe, 30, sArgs[i]));
                 for (int i = 1; i < sArgs.Length && sArgs[0] != "licensed" && sArgs[0] != "entry"; i++)
                 {
                     Wait(Click, 10, sArgs[i]);
