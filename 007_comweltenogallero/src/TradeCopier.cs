@@ -505,7 +505,7 @@ namespace com.welteno.gallero
                 }
                 else if (sItem == EMPTY)
                 {
-                    oDu.Items.Clear();
+                    DomainUpDownEx.ClearItems(oDu);
                     oDu.Items.Add(NEVER);
                     oDu.SelectedIndex = 0;
                 }
@@ -587,7 +587,7 @@ namespace com.welteno.gallero
                 // Moves the selection off the old value before the list is rebuilt. This raises
                 // the selection handler again.
                 oUpDown.SelectedItem = EMPTY;
-                oUpDown.Items.Clear();
+                DomainUpDownEx.ClearItems(oUpDown);
 
                 oUpDown.Items.Add(FIRST);
                 oUpDown.Items.Add(sPrice);
