@@ -46,8 +46,7 @@ namespace stubs.server
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
             Add(Routes, "get_exchange_routes");
             Add(Accounts, "list_accounts_fcm", "list_accounts_ib", "list_accounts_for_user", "list_accounts_user", "get_accounts_ib_by_status", "get_accounts_fcm_by_status");
-            Add((s, rq) => OrderList(s, rq, true), "show_orders");
-            Add((s, rq) => OrderList(s, rq, false), "show_order_history");
+            Add((s, rq) => OrderList(s, rq, false), "show_orders", "show_order_history");
             Add(Fills, "show_fills");
             Add(FillHistory, "show_fill_history");
             Add(OrderHistoryDates, "show_order_history_dates");

@@ -69,7 +69,7 @@ namespace Gallero.Tests
         /// A limit order below the market stays working and a market order fills: Recent Orders
         /// shows the first among the working orders and the second among the completed ones.
         /// </summary>
-        [Fact(Skip = "flaky under Mono: now and then the orders never reach Recent Orders within the minute (see the issue note)")]
+        [Fact]
         public void RecentOrdersShowsTheOrdersTheServerWorksAndFills()
         {
             List<Order> oOrders = new List<Order>();
