@@ -634,7 +634,7 @@ namespace com.welteno.gallero
                 // control owned by this container.
                 oForm.FormBorderStyle = FormBorderStyle.None;
                 oForm.Dock = DockStyle.Fill;
-                oForm.MdiParent = null;
+                LeaveMdiParent(oForm);
                 oForm.TopLevel = false;
                 oForm.Contained = true;
                 oForm.ContainerForm = this;
@@ -678,6 +678,19 @@ namespace com.welteno.gallero
             }
         }
 
+        /// <summary>
+        /// Mono leaves the MDI window manager of a form hooked to its size, location, text, visible and
+        /// close events, where it throws once the form has no MDI parent: its handlers go first.
+        /// </summary>
+        private static void LeaveMdiParent(Form oForm)
+        {
+            object oWm = typeof(Form).GetField("window_manager", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(oForm);
+            if (oWm != null && oWm.GetType().Name == "MdiWindowManager")
+                foreach (string sEvent in new[] { "SizeChanged", "LocationChanged", "TextChanged", "VisibleChanged", "Closed" })
+                    typeof(Form).GetEvent(sEvent).RemoveEventHandler(oForm, Delegate.CreateDelegate(typeof(EventHandler), oWm, sEvent == "Closed" ? "FormClosed" : "Form" + sEvent + "Handler"));
+            oForm.MdiParent = null;
+        }
+
         private void AddAHiddenPage(SavableForm oForm)
         {
             try
@@ -687,7 +700,7 @@ namespace com.welteno.gallero
                 oTabPage = new TabPageEx(oForm.Title);
                 oForm.FormBorderStyle = FormBorderStyle.None;
                 oForm.Dock = DockStyle.Fill;
-                oForm.MdiParent = null;
+                LeaveMdiParent(oForm);
                 oForm.TopLevel = false;
                 oForm.Contained = true;
                 oForm.ContainerForm = this;

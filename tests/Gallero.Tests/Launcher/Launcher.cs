@@ -38,6 +38,7 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
     ///                                     completed orders (cancel: after cancelling the working one)
     ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
+    ///   GalleroLauncher.exe order PROBE... - demo/demo behind the licence, then each OrderProbes probe
     /// </summary>
     public static class Launcher
     {
@@ -65,6 +66,13 @@ namespace Gallero.Tests
                 Result("pressed", Wait(PressLogin, 10, sArgs[1], sArgs[1]));
                 for (int i = 2; i < sArgs.Length; i++)
                     Result(sArgs[i], Wait(RiskProbes.Probe, 90, sArgs[i]));
+            }
+            else if (sArgs[0] == "order")
+            {
+                Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
+                Result("complete", Wait(LoginComplete, 90));
+                for (int i = 1; i < sArgs.Length; i++)
+                    Result(sArgs[i], Wait(OrderProbes.Probe, 30, sArgs[i]));
             }
             else
             {
