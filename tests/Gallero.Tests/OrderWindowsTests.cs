@@ -92,5 +92,56 @@ namespace Gallero.Tests
             Assert.Equal("C", oOrders[0].Completion);
             Assert.Equal("|" + oOrders[0].Id + " Cancelled", oResults["cancel"]);
         }
+    
+        /// <summary>
+        /// Fill History lists the fill of the market order the server filled.
+        /// </summary>
+        [Fact]
+        public void FillHistoryListsTheServersFills()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuFillHistoryClick rows:FillHistory:PRI_oGrid:Order_Number", oOrders, "L", "M");
+            Assert.Equal(oOrders[1].Id, oResults["rows:FillHistory:PRI_oGrid:Order_Number"]);
+        }
+
+        /// <summary>
+        /// Recent Orders' account box set to Filtered shows only the orders of the accounts ticked
+        /// in the account filter; set back to ALL it shows every order again.
+        /// </summary>
+        [Fact]
+        public void RecentOrdersAccountFilterNarrowsTheRows()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuActualOrdersClick rows:ActualOrders:PRI_oGdCO:Order_Number accounts:A1002 accounts:A1001 accounts", oOrders, "L", "M");
+            string sAll = oOrders[0].Id + "|" + oOrders[1].Id;
+            Assert.Equal("1 |", oResults["accounts:A1002"]);
+            Assert.Equal("1 " + sAll, oResults["accounts:A1001"]);
+            Assert.Equal("0 " + sAll, oResults["accounts"]);
+        }
+
+        /// <summary>
+        /// Order History asks the server for the days with orders; a search of today over every
+        /// account (show_order_history_summary) lists the working and the filled order.
+        /// </summary>
+        [Fact]
+        public void OrderHistorySearchListsTheOrdersOfTheDay()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuOrderHistoryClick history rows:AOOH:PRI_oGdWO:Order_Number rows:AOOH:PRI_oGdCO:Order_Number", oOrders, "L", "M");
+            Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd") + " 2", oResults["history"]);
+            Assert.Equal(oOrders[0].Id, oResults["rows:AOOH:PRI_oGdWO:Order_Number"]);
+            Assert.Equal(oOrders[1].Id, oResults["rows:AOOH:PRI_oGdCO:Order_Number"]);
+        }
+
+        /// <summary>
+        /// The Order Book opens inside a tab container: it leaves the main window's MDI area for
+        /// the container's panel without an error box.
+        /// </summary>
+        [Fact]
+        public void OrderBookOpensInItsTabContainer()
+        {
+            Dictionary<string, string> oResults = RunWithOrders("order open:MnuOrderBookClick book", new List<Order>());
+            Assert.Equal("TabContainer True False False", oResults["book"]);
+        }
     }
 }

@@ -13,7 +13,15 @@ namespace Gallero.Tests
     /// null to be asked again.
     ///   open:HANDLER           - queues the main window's menu handler, answers at once
     ///   forms                  - the open forms, the open message box's text, the errors logged
-    ///   rows:FORM:GRID:FIELD   - the FIELD cells of the form's grid once it has rows
+    ///   rows:FORM:GRID:FIELD   - the FIELD cells (_ for a space) of the form's grid once it has rows
+    ///   book                   - once the Order Book's tab container is up: its container, whether
+    ///                            it is visible, top-level, and whether a message box is open
+    ///   orders:N               - answers once the order store holds N orders
+    ///   accounts[:ACCOUNT]     - Recent Orders' account box set to Filtered with the accounts named
+    ///                            ACCOUNT ticked (without: to ALL); answers its working|completed orders
+    ///   history                - in Order History once it has its dates: ticks every account in
+    ///                            the account filter and applies it, sets the date range to today
+    ///                            through the date drop-down and presses Search
     /// </summary>
     public static class OrderProbes
     {
@@ -46,6 +54,75 @@ namespace Gallero.Tests
             return string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells[sField].Value));
         }
 
+        private static string History()
+        {
+            Form oWnd = Find("AOOH");
+            if (oWnd == null || ((System.Collections.ICollection)Field(oWnd, "PRI_oComboDate")).Count == 0)
+                return null;
+            Call(oWnd, "BnAccountFilterClick", oWnd, EventArgs.Empty);
+            int iAccounts = Tick("");
+            Call(oWnd, "LblSetDateClick", oWnd, new LinkLabelLinkClickedEventArgs(null));
+            ((ToolStripDropDown)Field(oWnd, "PRI_oDateDp")).Close();
+            Call(oWnd, "TbTMButtonClick", oWnd, new ToolBarButtonClickEventArgs((ToolBarButton)Field(oWnd, "PRI_oTbnSearch")));
+            return (string)Field(oWnd, "PRI_sDateFrom") + " " + iAccounts;
+        }
+
+        /// <summary>
+        /// Ticks the accounts of the open account filter whose name holds sAccount (all for ""),
+        /// unticks the others and applies it; answers how many are ticked.
+        /// </summary>
+        private static int Tick(string sAccount)
+        {
+            ListView oAccounts = (ListView)Field(AppMain.PUB_oAccFilter, "PRI_oLvAccounts");
+            foreach (ListViewItem oItem in oAccounts.Items)
+                oItem.Checked = oItem.Text.Contains(sAccount);
+            Call(AppMain.PUB_oAccFilter, "BnApplyClick", AppMain.PUB_oAccFilter, EventArgs.Empty);
+            return oAccounts.CheckedItems.Count;
+        }
+
+        /// <summary>
+        /// Picks the item of Recent Orders' account box (Filtered: then ticks the accounts named
+        /// ACCOUNT in the filter it opens); answers the order numbers of its two grids.
+        /// </summary>
+        private static string Accounts(string sItem, string sAccount)
+        {
+            Form oWnd = Find("ActualOrders");
+            ComboBox oBox = (ComboBox)Field(oWnd, "PRI_oCbAccounts");
+            oBox.SelectedItem = sItem;
+            Call(oWnd, "CbAccountsSelectionCommitted", oBox, EventArgs.Empty);
+            return (sAccount != null ? Tick(sAccount) : 0) + " " + Rows((GridControl)Field(oWnd, "PRI_oGdWO"), "Order Number") + "|" + Rows((GridControl)Field(oWnd, "PRI_oGdCO"), "Order Number");
+        }
+
+        /// <summary>
+        /// Without a price: selects the first working order of Recent Orders and queues its Modify
+        /// Order item. With one: once the modify window is up, queues picking the price and
+        /// pressing its button; answers the window's title, price and message.
+        /// </summary>
+        private static string Modify(MainFrame oMain, string sPrice)
+        {
+            Form oWnd = Find("ActualOrders");
+            GridControl oWO = (GridControl)Field(oWnd, "PRI_oGdWO");
+            if (oWO.DataRows.Count == 0)
+                return null;
+            Form oEz = Find("EZPlaceOrder");
+            if (sPrice == null)
+            {
+                oWO.CurrentRow = oWO.DataRows[0];
+                oMain.BeginInvoke(new Action(() => Call(oWnd, "MnuModifyOrderClick", oWnd, EventArgs.Empty)));
+                return string.Empty;
+            }
+            if (oEz == null)
+                return null;
+            DomainUpDown oPrice = ((Domain)Field(oEz, "PRI_oDuOrderPrice")).Dm;
+            string sAnswer = oEz.Text + "|" + oPrice.Text + "|" + oPrice.Items.IndexOf(sPrice) + "|" + ((Label)Field(oEz, "PRI_oLblMessage")).Text;
+            oMain.BeginInvoke(new Action(() =>
+            {
+                oPrice.UpButton();
+                Call(oEz, "BnPlaceOrderClick", oEz, EventArgs.Empty);
+            }));
+            return sAnswer;
+        }
+
         private static string Run(MainFrame oMain, string[] sArgs)
         {
             switch (sArgs[0])
@@ -56,11 +133,22 @@ namespace Gallero.Tests
                 case "forms":
                     Form oBox = Find("MessageBoxForm");
                     return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)) + " errors " + CommonImpls.PUB_iErrorCount
-                        + (oBox == null ? "" : " box " + oBox.GetType().GetField("msgbox_text", ALL).GetValue(oBox));
+                        + (oBox == null ? "" : " box " + ((string)oBox.GetType().GetField("msgbox_text", ALL).GetValue(oBox)).Replace("\n", " / "));
                 case "rows":
                     Form oForm = Find(sArgs[1]);
                     GridControl oGrid = oForm == null ? null : (GridControl)Field(oForm, sArgs[2]);
-                    return oGrid == null || oGrid.DataRows.Count == 0 ? null : Rows(oGrid, sArgs[3]);
+                    return oGrid == null || oGrid.DataRows.Count == 0 ? null : Rows(oGrid, sArgs[3].Replace('_', ' '));
+                case "book":
+                    SavableForm oBook = (SavableForm)Find("NewNewOrderBook");
+                    return oBook == null || Find("TabContainer") == null ? null : oBook.ContainerForm.GetType().Name + " " + oBook.Visible + " " + oBook.TopLevel + " " + (Find("MessageBoxForm") != null);
+                case "orders":
+                    return AppMain.PUB_oOrderStore.GetCount() < int.Parse(sArgs[1]) ? null : AppMain.PUB_oOrderStore.GetCount().ToString();
+                case "modify":
+                    return Modify(oMain, sArgs.Length > 1 ? sArgs[1] : null);
+                case "accounts":
+                    return Accounts(sArgs.Length > 1 ? "Filtered" : " ALL", sArgs.Length > 1 ? sArgs[1] : null);
+                case "history":
+                    return History();
             }
             return "unknown probe";
         }
