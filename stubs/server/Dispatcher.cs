@@ -28,6 +28,7 @@ namespace stubs.server
         private readonly Dictionary<string, OMField> PRI_oSettings = new Dictionary<string, OMField>();
         private readonly Dictionary<string, OMNM> PRI_oWindows = new Dictionary<string, OMNM>();
         private readonly Dictionary<string, HashSet<string>> PRI_oAccepted = new Dictionary<string, HashSet<string>>();
+        private readonly SortedDictionary<string, OMNM> PRI_oBrackets = new SortedDictionary<string, OMNM>();
 
         public Dispatcher(Server oServer)
         {
@@ -41,6 +42,8 @@ namespace stubs.server
             Add(SaveWindow, "mrv_user_window_settings_set_info_and_publish", "save_ib_window_settings", "save_fcm_window_settings",
                 "mrv_user_window_settings_delete", "delete_ib_window_settings", "delete_fcm_window_settings");
             Add(SetRiskManagement, "set_account_risk_management");
+            Add(SaveBracket, "mrv_bracket_templates_set_info", "mrv_bracket_templates_delete_recursively");
+            Add(Brackets, "mrv_bracket_templates_show_tree_koi");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
@@ -314,6 +317,54 @@ namespace stubs.server
                     o.Send(oNm);
                 }
             }
+        }
+
+        /// <summary>
+        /// A user's bracket template level (name 54467, level 54244) with the fields it was set
+        /// with; a deletion drops every level of the name.
+        /// </summary>
+        private void SaveBracket(Session s, OMNM rq)
+        {
+            string sKey = s.User.Name + "\n" + rq.OMgetDataString(54467, 0) + "\n";
+            lock (PRI_oBrackets)
+            {
+                foreach (string sOld in new List<string>(PRI_oBrackets.Keys))
+                {
+                    if (sOld.StartsWith(sKey) && rq.OMgetDataString(0, 0).Contains("delete"))
+                    {
+                        PRI_oBrackets.Remove(sOld);
+                    }
+                }
+                if (!rq.OMgetDataString(0, 0).Contains("delete"))
+                {
+                    OMNM oRec = new OMNM();
+                    for (OMField oFld = rq.OMgetFirstField(); oFld != null; oFld = rq.OMgetNextField())
+                    {
+                        if (oFld.OMgetFieldId() != 0 && oFld.OMgetFieldId() != OMFieldIds.MNM_USER_MSG)
+                        {
+                            oRec.OMaddData(oFld);
+                        }
+                    }
+                    PRI_oBrackets[sKey + rq.OMgetDataString(54244, 0)] = oRec;
+                }
+            }
+            End(s, rq);
+        }
+
+        private void Brackets(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oBrackets)
+            {
+                foreach (KeyValuePair<string, OMNM> o in PRI_oBrackets)
+                {
+                    if (o.Key.StartsWith(s.User.Name + "\n"))
+                    {
+                        oRecs.Add(o.Value);
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
         }
 
         /// <summary>

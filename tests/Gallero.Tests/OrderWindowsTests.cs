@@ -143,5 +143,19 @@ namespace Gallero.Tests
             Dictionary<string, string> oResults = RunWithOrders("order open:MnuOrderBookClick book", new List<Order>());
             Assert.Equal("TabContainer True False False", oResults["book"]);
         }
+
+        /// <summary>
+        /// The bracket templates window refuses a template without levels; a saved template goes
+        /// to the server, which hands it back at the next login.
+        /// </summary>
+        [Fact]
+        public void BracketTemplateIsRefusedWithoutLevelsAndRestoredAtTheNextLogin()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order bracket:B1 forms bracket:B2:8 brackets", 120);
+            Assert.EndsWith("box Target is empty", oResults["forms"]);
+            Assert.Equal("B2 8-8", oResults["brackets"]);
+            oResults = StartTests.Run("GalleroLauncher.exe order brackets", 120);
+            Assert.Equal("B2 8-8", oResults["brackets"]);
+        }
     }
 }

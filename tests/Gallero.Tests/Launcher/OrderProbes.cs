@@ -16,9 +16,14 @@ namespace Gallero.Tests
     ///   rows:FORM:GRID:FIELD   - the FIELD cells (_ for a space) of the form's grid once it has rows
     ///   book                   - once the Order Book's tab container is up: its container, whether
     ///                            it is visible, top-level, and whether a message box is open
+    ///   bracket:NAME[:TICKS]   - names a template in the bracket window (with TICKS: one level of
+    ///                            TICKS target and stop ticks) and presses Save
+    ///   brackets               - the bracket templates the program holds once it holds any:
+    ///                            NAME TARGET-STOP ticks of each level
     ///   orders:N               - answers once the order store holds N orders
     ///   accounts[:ACCOUNT]     - Recent Orders' account box set to Filtered with the accounts named
-    ///                            ACCOUNT ticked (without: to ALL); answers its working|completed orders
+    ///                            ACCOUNT ticked (without: to ALL); answers how many are ticked and
+    ///                            its working|completed orders
     ///   history                - in Order History once it has its dates: ticks every account in
     ///                            the account filter and applies it, sets the date range to today
     ///                            through the date drop-down and presses Search
@@ -94,33 +99,22 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Without a price: selects the first working order of Recent Orders and queues its Modify
-        /// Order item. With one: once the modify window is up, queues picking the price and
-        /// pressing its button; answers the window's title, price and message.
+        /// Shows the bracket templates window as the order windows do, names a template and, with
+        /// TICKS, inserts one level of TICKS target and stop ticks (quantity 1), then queues Save.
         /// </summary>
-        private static string Modify(MainFrame oMain, string sPrice)
+        private static string Bracket(MainFrame oMain, string sName, string sTicks)
         {
-            Form oWnd = Find("ActualOrders");
-            GridControl oWO = (GridControl)Field(oWnd, "PRI_oGdWO");
-            if (oWO.DataRows.Count == 0)
-                return null;
-            Form oEz = Find("EZPlaceOrder");
-            if (sPrice == null)
+            Bracket oWnd = AppMain.PUB_oBracket;
+            oWnd.Show();
+            ((ComboBox)Field(oWnd, "PRI_oCbBracket")).Text = sName;
+            foreach (string sGrid in sTicks == null ? new string[0] : new[] { "PRI_oGdTarget", "PRI_oGdStop" })
             {
-                oWO.CurrentRow = oWO.DataRows[0];
-                oMain.BeginInvoke(new Action(() => Call(oWnd, "MnuModifyOrderClick", oWnd, EventArgs.Empty)));
-                return string.Empty;
+                CellRow oRow = (CellRow)oWnd.GetType().GetMethod("InsertARow", ALL).Invoke(oWnd, new object[] { Field(oWnd, sGrid), 0 });
+                oRow.Cells[0].Value = sTicks;
+                oRow.Cells[1].Value = "1";
             }
-            if (oEz == null)
-                return null;
-            DomainUpDown oPrice = ((Domain)Field(oEz, "PRI_oDuOrderPrice")).Dm;
-            string sAnswer = oEz.Text + "|" + oPrice.Text + "|" + oPrice.Items.IndexOf(sPrice) + "|" + ((Label)Field(oEz, "PRI_oLblMessage")).Text;
-            oMain.BeginInvoke(new Action(() =>
-            {
-                oPrice.UpButton();
-                Call(oEz, "BnPlaceOrderClick", oEz, EventArgs.Empty);
-            }));
-            return sAnswer;
+            oMain.BeginInvoke(new Action(() => Call(oWnd, "BnSaveClick", oWnd, EventArgs.Empty)));
+            return string.Empty;
         }
 
         private static string Run(MainFrame oMain, string[] sArgs)
@@ -141,10 +135,13 @@ namespace Gallero.Tests
                 case "book":
                     SavableForm oBook = (SavableForm)Find("NewNewOrderBook");
                     return oBook == null || Find("TabContainer") == null ? null : oBook.ContainerForm.GetType().Name + " " + oBook.Visible + " " + oBook.TopLevel + " " + (Find("MessageBoxForm") != null);
+                case "bracket":
+                    return Bracket(oMain, sArgs[1], sArgs.Length > 2 ? sArgs[2] : null);
+                case "brackets":
+                    return AppMain.PUB_oBracketTemplates.Count == 0 ? null : string.Join(",", AppMain.PUB_oBracketTemplates.Keys.Cast<string>()
+                        .Select(k => k + " " + string.Join("/", ((System.Collections.SortedList)AppMain.PUB_oBracketTemplates[k]).Values.Cast<BracketData>().Select(d => d[BracketPos.TargetTks] + "-" + d[BracketPos.StopTks]))));
                 case "orders":
                     return AppMain.PUB_oOrderStore.GetCount() < int.Parse(sArgs[1]) ? null : AppMain.PUB_oOrderStore.GetCount().ToString();
-                case "modify":
-                    return Modify(oMain, sArgs.Length > 1 ? sArgs[1] : null);
                 case "accounts":
                     return Accounts(sArgs.Length > 1 ? "Filtered" : " ALL", sArgs.Length > 1 ? sArgs[1] : null);
                 case "history":
