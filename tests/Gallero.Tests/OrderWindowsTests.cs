@@ -135,13 +135,14 @@ namespace Gallero.Tests
 
         /// <summary>
         /// The Order Book opens inside a tab container: it leaves the main window's MDI area for
-        /// the container's panel without an error box.
+        /// the container's panel without an error box. Drip Orders refuses a drip without a symbol.
         /// </summary>
         [Fact]
-        public void OrderBookOpensInItsTabContainer()
+        public void OrderBookOpensInItsTabContainerAndDripOrdersWantsASymbol()
         {
-            Dictionary<string, string> oResults = RunWithOrders("order open:MnuOrderBookClick book", new List<Order>());
+            Dictionary<string, string> oResults = RunWithOrders("order open:MnuOrderBookClick book drip", new List<Order>());
             Assert.Equal("TabContainer True False False", oResults["book"]);
+            Assert.Equal("Invalid Symbol..", oResults["drip"]);
         }
 
         /// <summary>

@@ -20,6 +20,8 @@ namespace Gallero.Tests
     ///                            TICKS target and stop ticks) and presses Save
     ///   brackets               - the bracket templates the program holds once it holds any:
     ///                            NAME TARGET-STOP ticks of each level
+    ///   drip                   - opens Drip Orders from its menu item, presses Drip and answers its
+    ///                            message
     ///   orders:N               - answers once the order store holds N orders
     ///   accounts[:ACCOUNT]     - Recent Orders' account box set to Filtered with the accounts named
     ///                            ACCOUNT ticked (without: to ALL); answers how many are ticked and
@@ -135,6 +137,13 @@ namespace Gallero.Tests
                 case "book":
                     SavableForm oBook = (SavableForm)Find("NewNewOrderBook");
                     return oBook == null || Find("TabContainer") == null ? null : oBook.ContainerForm.GetType().Name + " " + oBook.Visible + " " + oBook.TopLevel + " " + (Find("MessageBoxForm") != null);
+                case "drip":
+                    Form oDrip = Find("DripOrders");
+                    if (oDrip == null)
+                        typeof(MainFrame).GetMethod("MnuDripOrdersClick", ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                    oDrip = Find("DripOrders");
+                    Call(oDrip, "BnDripClick", oDrip, EventArgs.Empty);
+                    return ((Label)Field(oDrip, "PRI_oLblMessage")).Text;
                 case "bracket":
                     return Bracket(oMain, sArgs[1], sArgs.Length > 2 ? sArgs[2] : null);
                 case "brackets":
