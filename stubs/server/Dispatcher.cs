@@ -29,6 +29,7 @@ namespace stubs.server
         private readonly Dictionary<string, OMNM> PRI_oWindows = new Dictionary<string, OMNM>();
         private readonly Dictionary<string, Dictionary<int, string>> PRI_oRisk = new Dictionary<string, Dictionary<int, string>>();
         private readonly Dictionary<string, Dictionary<string, string>> PRI_oAccepted = new Dictionary<string, Dictionary<string, string>>();
+        private readonly SortedDictionary<string, OMNM> PRI_oBrackets = new SortedDictionary<string, OMNM>();
 
         public Dispatcher(Server oServer)
         {
@@ -48,13 +49,14 @@ namespace stubs.server
             Add(SetCash, "set_cash_on_hand");
             Add(ClearingLimits, "get_clearing_limits", "show_clearing_limits");
             Add(SetSmac, "set_smac_fcm_product", "set_smac_ib_product", "set_smac_account_product");
+            Add(SaveBracket, "mrv_bracket_templates_set_info", "mrv_bracket_templates_delete_recursively");
+            Add(Brackets, "mrv_bracket_templates_show_tree_koi");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
             Add(Routes, "get_exchange_routes");
             Add(Accounts, "list_accounts_fcm", "list_accounts_ib", "list_accounts_for_user", "list_accounts_user", "get_accounts_ib_by_status", "get_accounts_fcm_by_status");
-            Add((s, rq) => OrderList(s, rq, true), "show_orders");
-            Add((s, rq) => OrderList(s, rq, false), "show_order_history");
+            Add((s, rq) => OrderList(s, rq, false), "show_orders", "show_order_history");
             Add(Fills, "show_fills");
             Add(FillHistory, "show_fill_history");
             Add(PerformanceHistory, "show_performance_history");
@@ -332,6 +334,54 @@ namespace stubs.server
                     o.Send(oNm);
                 }
             }
+        }
+
+        /// <summary>
+        /// A user's bracket template level (name 54467, level 54244) with the fields it was set
+        /// with; a deletion drops every level of the name.
+        /// </summary>
+        private void SaveBracket(Session s, OMNM rq)
+        {
+            string sKey = s.User.Name + "\n" + rq.OMgetDataString(54467, 0) + "\n";
+            lock (PRI_oBrackets)
+            {
+                foreach (string sOld in new List<string>(PRI_oBrackets.Keys))
+                {
+                    if (sOld.StartsWith(sKey) && rq.OMgetDataString(0, 0).Contains("delete"))
+                    {
+                        PRI_oBrackets.Remove(sOld);
+                    }
+                }
+                if (!rq.OMgetDataString(0, 0).Contains("delete"))
+                {
+                    OMNM oRec = new OMNM();
+                    for (OMField oFld = rq.OMgetFirstField(); oFld != null; oFld = rq.OMgetNextField())
+                    {
+                        if (oFld.OMgetFieldId() != 0 && oFld.OMgetFieldId() != OMFieldIds.MNM_USER_MSG)
+                        {
+                            oRec.OMaddData(oFld);
+                        }
+                    }
+                    PRI_oBrackets[sKey + rq.OMgetDataString(54244, 0)] = oRec;
+                }
+            }
+            End(s, rq);
+        }
+
+        private void Brackets(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oBrackets)
+            {
+                foreach (KeyValuePair<string, OMNM> o in PRI_oBrackets)
+                {
+                    if (o.Key.StartsWith(s.User.Name + "\n"))
+                    {
+                        oRecs.Add(o.Value);
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
         }
 
         /// <summary>

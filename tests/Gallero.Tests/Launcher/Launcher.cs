@@ -41,6 +41,7 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe market PROBE...  - demo/demo behind the licence, then each MarketProbes probe
     ///   GalleroLauncher.exe entry PROBE... - demo/demo behind the licence, then each EntryProbes probe
     ///   GalleroLauncher.exe positions PROBE... - demo/demo behind the licence, then each PositionProbes probe
+    ///   GalleroLauncher.exe order PROBE... - demo/demo behind the licence, then each OrderProbes probe
     /// </summary>
     public static class Launcher
     {
@@ -80,6 +81,13 @@ namespace Gallero.Tests
                 Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
                 for (int i = 1; i < sArgs.Length; i++)
                     Result(sArgs[i], Wait(PositionProbes.Probe, 90, sArgs[i]));
+            }
+            else if (sArgs[0] == "order")
+            {
+                Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
+                Result("complete", Wait(LoginComplete, 90));
+                for (int i = 1; i < sArgs.Length; i++)
+                    Result(sArgs[i], Wait(OrderProbes.Probe, 30, sArgs[i]));
             }
             else
             {
