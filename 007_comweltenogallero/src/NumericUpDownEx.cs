@@ -20,6 +20,15 @@ namespace com.welteno.gallero
 
         public event EventHandler OnEnterPressed;
 
+        /// <summary>
+        /// Takes negative values too (the loss limits of Preferences); callers that need a floor set
+        /// Minimum themselves (e.g. to 0 or 1).
+        /// </summary>
+        public NumericUpDownEx()
+        {
+            Minimum = -1000000000;
+        }
+
         public bool FormatText
         {
             get { return PRI_bFormatText; }

@@ -44,6 +44,7 @@ namespace stubs.server
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
+            Add((s, rq) => Records(s, rq, new List<OMNM> { Record("54013", s.User.FcmId, "53400", PRI_oServer.Data.Entitlements) }), "show_fcm_bd_entitlement_status");
             Add(Routes, "get_exchange_routes");
             Add(Accounts, "list_accounts_fcm", "list_accounts_ib", "list_accounts_for_user", "list_accounts_user", "get_accounts_ib_by_status", "get_accounts_fcm_by_status");
             Add((s, rq) => OrderList(s, rq, true), "show_orders");

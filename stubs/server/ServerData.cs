@@ -47,6 +47,7 @@ namespace stubs.server
         public List<KeyValuePair<string, int>> Ports = new List<KeyValuePair<string, int>>();
         public int TickMs = 1000;
         public bool Aggregator;
+        public string Entitlements = "disabled";
         public List<User> Users = new List<User>();
         public Dictionary<string, string> Fcms = new Dictionary<string, string>();
         public List<string[]> Ibs = new List<string[]>();
@@ -91,6 +92,9 @@ namespace stubs.server
                     break;
                 case "aggregator":
                     Aggregator = a[1] == "yes";
+                    break;
+                case "entitlements":
+                    Entitlements = a[1];
                     break;
                 case "user":
                     Users.Add(new User { Name = a[1], Password = a[2], Type = a[3], FcmId = a[4], IbId = a[5], FirstName = a[6], LastName = a[7] });
