@@ -703,9 +703,9 @@ namespace com.welteno.gallero
             {
                 for (int i = 0; i < PRI_oGdWO.DataRows.Count; i++)
                 {
-                    // Working-order rows take the buy colour only for the zero order type. Every
-                    // other type gets the sell colour.
-                    if (((TagValue)PRI_oGdWO.DataRows[i].Tag).PUB_oOrderType == 0)
+                    // Working-order rows take the buy colour for a buy (as ApplyRowColorWO gave
+                    // them). Every other type gets the sell colour.
+                    if (((TagValue)PRI_oGdWO.DataRows[i].Tag).PUB_oOrderType == OrderType.Buy)
                     {
                         PRI_oGdWO.DataRows[i].BackColor = AppMain.PUB_oGlobalOptions.BuyColor;
                     }

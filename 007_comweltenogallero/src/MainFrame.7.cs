@@ -907,6 +907,10 @@ namespace com.welteno.gallero
                     // marks sFileName as a file path.
                     User32Local.PlaySound(sFileName, 0, (uint)(User32Local.SND_ASYNC | User32Local.SND_FILENAME));
                 }
+                catch (DllNotFoundException)
+                {
+                    // Mono on Linux has no winmm: no sound, and no error box over the window.
+                }
                 catch (Exception ex)
                 {
                     AppMain.PUB_oCommonFuns.addToLog(ex);
