@@ -37,15 +37,18 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe licensed quoteboard - then opens a Quote Board and enters a contract
     ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
     ///                                     completed orders (cancel: after cancelling the working one)
-    ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
-    ///   GalleroLauncher.exe market PROBE...  - demo/demo behind the licence, then each MarketProbes probe
-    ///   GalleroLauncher.exe entry PROBE... - demo/demo behind the licence, then each EntryProbes probe
-    ///   GalleroLauncher.exe positions PROBE... - demo/demo behind the licence, then each PositionProbes probe
-    ///   GalleroLauncher.exe order PROBE... - demo/demo behind the licence, then each OrderProbes probe
+    ///   GalleroLauncher.exe AREA [USER] PROBE... - USER/USER (demo/demo where AREA names no user)
+    ///                                     behind the licence, up to the completed login, then each
+    ///                                     probe of AREA's class (PRI_oProbes)
     /// </summary>
     public static class Launcher
     {
         private static AppDomain PRI_oDomain;
+        private static readonly Dictionary<string, CrossAppDomainDelegate> PRI_oProbes = new Dictionary<string, CrossAppDomainDelegate>
+        {
+            { "risk", RiskProbes.Probe }, { "settings", SettingsProbes.Probe }, { "market", MarketProbes.Probe },
+            { "positions", PositionProbes.Probe }, { "order", OrderProbes.Probe }, { "entry", EntryProbes.Probe },
+        };
 
         public static int Main(string[] sArgs)
         {
@@ -64,30 +67,13 @@ namespace Gallero.Tests
                 Result("no user", Wait(PressLogin, 10, "", "demo"));
                 Result("no password", Wait(PressLogin, 10, "demo", ""));
             }
-            else if (sArgs[0] == "risk")
+            else if (PRI_oProbes.ContainsKey(sArgs[0]))
             {
-                Result("pressed", Wait(PressLogin, 10, sArgs[1], sArgs[1]));
-                for (int i = 2; i < sArgs.Length; i++)
-                    Result(sArgs[i], Wait(RiskProbes.Probe, 90, sArgs[i]));
-            }
-            else if (sArgs[0] == "market")
-            {
-                Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
-                for (int i = 1; i < sArgs.Length; i++)
-                    Result(sArgs[i], Wait(MarketProbes.Probe, 60, sArgs[i]));
-            }
-            else if (sArgs[0] == "positions")
-            {
-                Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
-                for (int i = 1; i < sArgs.Length; i++)
-                    Result(sArgs[i], Wait(PositionProbes.Probe, 90, sArgs[i]));
-            }
-            else if (sArgs[0] == "order")
-            {
-                Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
+                bool bUser = sArgs[0] == "risk" || sArgs[0] == "settings";
+                Result("pressed", Wait(PressLogin, 10, bUser ? sArgs[1] : "demo", bUser ? sArgs[1] : "demo"));
                 Result("complete", Wait(LoginComplete, 90));
-                for (int i = 1; i < sArgs.Length; i++)
-                    Result(sArgs[i], Wait(OrderProbes.Probe, 30, sArgs[i]));
+                for (int i = bUser ? 2 : 1; i < sArgs.Length; i++)
+                    Result(sArgs[i], Wait(PRI_oProbes[sArgs[0]], 90, sArgs[i]));
             }
             else
             {
@@ -95,9 +81,7 @@ namespace Gallero.Tests
                 Result("complete", Wait(LoginComplete, 90));
                 if (sArgs[0] == "orders" || sArgs[0] == "cancel")
                     Result(sArgs[0], Wait(RecentOrders, 60, sArgs[0]));
-                for (int i = 1; i < sArgs.Length && sArgs[0] == "entry"; i++)
-                    Result(sArgs[i], Wait(EntryProbes.Probe, 30, sArgs[i]));
-                for (int i = 1; i < sArgs.Length && sArgs[0] != "licensed" && sArgs[0] != "entry"; i++)
+                for (int i = 1; i < sArgs.Length && sArgs[0] != "licensed"; i++)
                 {
                     Wait(Click, 10, sArgs[i]);
                     Thread.Sleep(1500);
