@@ -613,8 +613,9 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Bars of period 19112 (seconds; a day for daily, a week for weekly bars) of a symbol, from
-        /// 53002 (seconds since 1970) when it is given.
+        /// Bars of period 19112 (seconds; a day for daily, a week for weekly bars) of a symbol: every
+        /// bar from 53002 (seconds since 1970; a chart's look-back) when it is given, up to 10000,
+        /// otherwise the last 500.
         /// </summary>
         private void Bars(Session s, OMNM rq)
         {
@@ -631,7 +632,7 @@ namespace stubs.server
                 iPeriod = 60;
             }
             long lStart = (long)Market.Parse(rq.OMgetDataString(53002, 0));
-            Records(s, rq, PRI_oServer.Market.Bars(oSym, iPeriod, lStart, 500));
+            Records(s, rq, PRI_oServer.Market.Bars(oSym, iPeriod, lStart, lStart > 0 ? 10000 : 500));
         }
 
         /// <summary>

@@ -38,6 +38,7 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
     ///                                     completed orders (cancel: after cancelling the working one)
     ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
+    ///   GalleroLauncher.exe grid USER PROBE... - the same with GridProbes
     /// </summary>
     public static class Launcher
     {
@@ -60,11 +61,11 @@ namespace Gallero.Tests
                 Result("no user", Wait(PressLogin, 10, "", "demo"));
                 Result("no password", Wait(PressLogin, 10, "demo", ""));
             }
-            else if (sArgs[0] == "risk")
+            else if (sArgs[0] == "risk" || sArgs[0] == "grid")
             {
                 Result("pressed", Wait(PressLogin, 10, sArgs[1], sArgs[1]));
                 for (int i = 2; i < sArgs.Length; i++)
-                    Result(sArgs[i], Wait(RiskProbes.Probe, 90, sArgs[i]));
+                    Result(sArgs[i], Wait(sArgs[0] == "risk" ? RiskProbes.Probe : (CrossAppDomainDelegate)GridProbes.Probe, 90, sArgs[i]));
             }
             else
             {
