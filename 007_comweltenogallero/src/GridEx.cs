@@ -3981,8 +3981,9 @@ namespace com.welteno.gallero
             #region oCell_Click
             try
             {
-                // A click is ignored while the cursor shows anything other than the arrow.
-                if (Cursor.Current != Cursors.Arrow)
+                // A click is ignored while the cursor shows anything other than the arrow (under
+                // Mono the arrow reads as Cursors.Default).
+                if (Cursor.Current != Cursors.Arrow && Cursor.Current != Cursors.Default)
                     return;
 
                 ColumnEx oCol = (ColumnEx)((ColumnManagerCell)oSender).ParentColumn;

@@ -15,6 +15,7 @@ namespace Xceed.Grid
         private object m_value;
         private CellEditorManager m_editor;
         private bool m_canBeCurrent = true;
+        private bool m_leaving;
 
         public event EventHandler ValueChanged;
         public event EventHandler ReadOnlyChanged;
@@ -258,13 +259,16 @@ namespace Xceed.Grid
         public void LeaveEdit(bool commit)
         {
             GridControl oGrid = GridControl;
-            if (oGrid == null || oGrid.EditedCell != this) return;
+            if (oGrid == null || oGrid.EditedCell != this || m_leaving) return;
             CellEditorManager oEditor = oGrid.EditedEditor;
             if (commit)
             {
                 LeavingEditEventArgs oArgs = new LeavingEditEventArgs(oEditor, oEditor.GetControlValue());
                 LeavingEditEventHandler oHandler = LeavingEdit;
-                if (oHandler != null) oHandler(this, oArgs);
+                // A LeavingEdit handler that ends its row's edit (QuoteBoard's) leaves this one to finish.
+                m_leaving = true;
+                try { if (oHandler != null) oHandler(this, oArgs); }
+                finally { m_leaving = false; }
                 if (oArgs.Cancel) return;
                 oGrid.EndCellEdit();
                 Value = ConvertValue(oArgs.NewValue);

@@ -216,12 +216,13 @@ namespace Xceed.Grid
 
         internal bool IsVerticalAlignmentSet { get { return m_vAlign.HasValue; } }
 
+        // Top unless set above: QuoteBoard.ApplyEvents takes a centred row for one it has wired.
         internal virtual VerticalAlignment AmbientVerticalAlignment
         {
             get
             {
                 GridElement oParent = AmbientParent;
-                return oParent != null ? oParent.VerticalAlignment : VerticalAlignment.Center;
+                return oParent != null ? oParent.VerticalAlignment : VerticalAlignment.Top;
             }
         }
 

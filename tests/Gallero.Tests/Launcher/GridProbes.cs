@@ -16,6 +16,9 @@ namespace Gallero.Tests
     ///   chart:SYMBOL:EXCH    - opens a chart from the main menu, enters the symbol as typed with
     ///                          Return; answers its records, the last close and the up/down bar pixels drawn
     ///   errors               - the exceptions the program logged (its exception window's text)
+    ///   qbtype:SYMBOL:EXCH   - types a contract into a Quote Board's empty row (see QuoteBoardType)
+    ///   qbrows:FIELD         - the board's rows once each shows FIELD (see QuoteBoardRows)
+    ///   qbsort:FIELD         - clicks FIELD's column header, answers the rows in their new order
     /// </summary>
     public static class GridProbes
     {
@@ -51,13 +54,19 @@ namespace Gallero.Tests
                     return AppMain.PUB_bLoginComplete ? "yes" : null;
                 case "errors":
                     return AppMain.PUB_oExceptionWatch == null ? "" : ((RichTextBox)Field(AppMain.PUB_oExceptionWatch, "PRI_oTxtStackTrace")).Text;
-                case "sleep":
-                    { DateTime t = DateTime.Now.AddSeconds(int.Parse(sArgs[1])); while (DateTime.Now < t) { Application.DoEvents(); System.Threading.Thread.Sleep(50); } }
-                    return "slept";
-                case "ctl":
-                    { Control c = (Control)Field(Find(sArgs[1]), sArgs[2]); string r = ""; for (; c != null; c = c.Parent) r += c.GetType().Name + "/" + c.Name + " " + c.Visible + " " + c.Bounds + "; "; return r; }
-                case "dump":
-                    return string.Join(" ", sArgs[2].Split(',').Select(f => { object o = Field(Find(sArgs[1]), f); return f + "=" + (o is System.Collections.ICollection ? "#" + ((System.Collections.ICollection)o).Count : o); }));
+                case "qbtype":
+                    return QuoteBoardType(oMain, sArgs[1] + AppMain.PUB_oGlobalOptions.SymbolSeparator + sArgs[2]);
+                case "qbrows":
+                    return QuoteBoardRows(sArgs[1], true);
+                case "qbsort":
+                    {
+                        GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
+                        Cell oHeader = ((CellRow)oGrid.FixedHeaderRows.Cast<Row>().First(r => r is ColumnManagerRow)).Cells[sArgs[1]];
+                        Point oAt = new Point(oHeader.Bounds.X + oHeader.Bounds.Width / 2, oHeader.Bounds.Y + oHeader.Bounds.Height / 2);
+                        Call(oGrid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, oAt.X, oAt.Y, 0));
+                        Call(oGrid, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, oAt.X, oAt.Y, 0));
+                        return QuoteBoardRows(sArgs[1], false);
+                    }
                 case "chart":
                     TimeBars oBars = (TimeBars)Find("TimeBars");
                     if (oBars == null)
@@ -87,6 +96,71 @@ namespace Gallero.Tests
                     return oChart.RecordCount + " " + oChart.GetValue(TimeBars.CLOSE, oChart.RecordCount) + " " + (iUp > 0) + " " + (iDown > 0);
             }
             return "unknown probe";
+        }
+
+        /// <summary>
+        /// Opens a Quote Board once, inserts a row as its Insert Row menu does when none is empty,
+        /// makes the row's contract cell current and types the contract into the grid with Return;
+        /// answers the cell's value and the row's tag.
+        /// </summary>
+        private static string QuoteBoardType(MainFrame oMain, string sContract)
+        {
+            if (Find("QuoteBoard") == null)
+                Call(oMain, "MnuQuoteBoardClick", null, EventArgs.Empty);
+            GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
+            CellRow oRow = oGrid.HeaderRows.OfType<CellRow>().LastOrDefault(r => r.Cells["Contract Name"].Value == null);
+            oGrid.Focus();
+            if (oRow == null)
+            {
+                Call(Find("QuoteBoard"), "MnuInsertRowClick", null, EventArgs.Empty);
+                return null;
+            }
+            oGrid.CurrentCell = oRow.Cells["Contract Name"];
+            Type(Find("QuoteBoard"), sContract + "\r");
+            return oRow.Cells["Contract Name"].Value + " " + oRow.Tag;
+        }
+
+        /// <summary>
+        /// Types the keys into the form's focused control as a keyboard does, without a window
+        /// manager to give the form focus (SendKeys needs an active form): each key as WM_KEYDOWN
+        /// offered to PreProcessMessage first, then WM_CHAR and WM_KEYUP; the focus may move between keys.
+        /// </summary>
+        private static void Type(Control oForm, string sKeys)
+        {
+            foreach (char c in sKeys)
+            {
+                Control oFocus = Focused(oForm);
+                IntPtr iKey = (IntPtr)(c == '.' ? Keys.OemPeriod : c == '\r' ? Keys.Return : (Keys)char.ToUpper(c));
+                Message oMsg = Message.Create(oFocus.Handle, 0x100, iKey, IntPtr.Zero);
+                if (oFocus.PreProcessMessage(ref oMsg))
+                    continue;
+                Call(oFocus, "WndProc", oMsg);
+                Call(oFocus, "WndProc", Message.Create(oFocus.Handle, 0x102, (IntPtr)c, IntPtr.Zero));
+                Call(oFocus, "WndProc", Message.Create(oFocus.Handle, 0x101, iKey, IntPtr.Zero));
+            }
+        }
+
+        private static Control Focused(Control oControl)
+        {
+            if (oControl.Focused)
+                return oControl;
+            foreach (Control oChild in oControl.Controls)
+                if (oChild.ContainsFocus)
+                    return Focused(oChild);
+            return null;
+        }
+
+        /// <summary>
+        /// The board's rows in their order, each as contract=FIELD value/tag; with bWait null until
+        /// every row with a contract shows the field.
+        /// </summary>
+        private static string QuoteBoardRows(string sField, bool bWait)
+        {
+            GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
+            CellRow[] oRows = oGrid.HeaderRows.OfType<CellRow>().Where(r => r.Cells["Contract Name"].Value != null).ToArray();
+            if (bWait && oRows.Any(r => r.Cells[sField].Value == null))
+                return null;
+            return string.Join(",", oRows.Select(r => r.Cells["Contract Name"].Value + "=" + r.Cells[sField].Value + "/" + r.Tag));
         }
     }
 }
