@@ -2,7 +2,7 @@
 // creatable ApplicationClass). Excel is a host program that is not here: this keeps the settings
 // Spreadsheet.cs gives it in memory. It is reached through "new ApplicationClass()", the path
 // Spreadsheet.cs takes when Marshal.GetActiveObject("Excel.Application") finds no running Excel
-// (always, under Mono).
+// (always, under Mono). Made visible, it writes its workbooks to files, where Excel would show them.
 namespace Microsoft.Office.Interop.Excel
 {
     public class Application
@@ -19,7 +19,23 @@ namespace Microsoft.Office.Interop.Excel
         public bool EnableEvents { get; set; } = true;
         public string Version { get { return "12.0"; } }
         public XlWindowState WindowState { get; set; }
-        public bool Visible { get; set; }
+        private bool PRI_bVisible;
+
+        /// <summary>
+        /// Excel shows its workbooks when made visible; the stand-in, which has no window, writes
+        /// each one to a file instead (see Workbook.Show).
+        /// </summary>
+        public bool Visible
+        {
+            get { return PRI_bVisible; }
+            set
+            {
+                PRI_bVisible = value;
+                if (value)
+                    foreach (Workbook oBook in Workbooks.PRI_oBooks)
+                        oBook.Show();
+            }
+        }
         public ErrorCheckingOptions ErrorCheckingOptions { get; } = new ErrorCheckingOptions();
         public object CommandBars { get; } = new Microsoft.Office.Core.CommandBars();
         public object ActiveSheet { get { return PRI_oActiveSheet; } }

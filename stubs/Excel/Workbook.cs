@@ -2,6 +2,8 @@
 // (Microsoft.Office.Interop.Excel). Collections are numbered from 1, as in Excel.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml;
 
 namespace Microsoft.Office.Interop.Excel
 {
@@ -24,6 +26,58 @@ namespace Microsoft.Office.Interop.Excel
         public bool Date1904 { get; set; }
 
         public event WorkbookEvents_BeforeCloseEventHandler BeforeClose;
+
+        /// <summary>
+        /// The file the stand-in shows the workbook in: an Excel 2003 XML spreadsheet named after the
+        /// workbook in the temporary folder, each sheet with the values its cells show.
+        /// </summary>
+        public string FullName
+        {
+            get { return Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(Name) + ".xml"); }
+        }
+
+        internal void Show()
+        {
+            const string NS = "urn:schemas-microsoft-com:office:spreadsheet";
+            using (XmlWriter w = XmlWriter.Create(FullName, new XmlWriterSettings { Indent = true }))
+            {
+                w.WriteStartElement("Workbook", NS);
+                w.WriteAttributeString("xmlns", "ss", null, NS);
+                foreach (Worksheet oSheet in Sheets.PRI_oSheets)
+                {
+                    w.WriteStartElement("Worksheet", NS);
+                    w.WriteAttributeString("Name", NS, oSheet.Name);
+                    w.WriteStartElement("Table", NS);
+                    List<long> oKeys = new List<long>(oSheet.PRI_oCells.Keys);
+                    oKeys.Sort();
+                    int iRow = 0;
+                    foreach (long lKey in oKeys)
+                    {
+                        int r = (int)(lKey / (Worksheet.MaxColumns + 1)), c = (int)(lKey % (Worksheet.MaxColumns + 1));
+                        if (r != iRow)
+                        {
+                            if (iRow != 0) w.WriteEndElement();
+                            w.WriteStartElement("Row", NS);
+                            w.WriteAttributeString("Index", NS, r.ToString());
+                            iRow = r;
+                        }
+                        object oValue = oSheet.Evaluate(r, c);
+                        bool bNumber = oValue is double || oValue is int || oValue is decimal || oValue is float || oValue is long;
+                        w.WriteStartElement("Cell", NS);
+                        w.WriteAttributeString("Index", NS, c.ToString());
+                        w.WriteStartElement("Data", NS);
+                        w.WriteAttributeString("Type", NS, bNumber ? "Number" : "String");
+                        w.WriteString(bNumber ? Convert.ToString(oValue, System.Globalization.CultureInfo.InvariantCulture) : Convert.ToString(oValue));
+                        w.WriteEndElement();
+                        w.WriteEndElement();
+                    }
+                    if (iRow != 0) w.WriteEndElement();
+                    w.WriteEndElement();
+                    w.WriteEndElement();
+                }
+                w.WriteEndElement();
+            }
+        }
 
         public void Close(object oSaveChanges, object oFileName, object oRouteWorkbook)
         {

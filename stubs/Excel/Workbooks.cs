@@ -10,7 +10,7 @@ namespace Microsoft.Office.Interop.Excel
     public class Workbooks
     {
         private readonly Application PRI_oApp;
-        private readonly List<Workbook> PRI_oBooks = new List<Workbook>();
+        internal readonly List<Workbook> PRI_oBooks = new List<Workbook>();
 
         internal Workbooks(Application oApp)
         {

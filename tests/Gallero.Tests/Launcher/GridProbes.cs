@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.IO;
+using System.Xml.Linq;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -17,8 +19,9 @@ namespace Gallero.Tests
     ///                          Return; answers its records, the last close and the up/down bar pixels drawn
     ///   errors               - the exceptions the program logged (its exception window's text)
     ///   qbtype:SYMBOL:EXCH   - types a contract into a Quote Board's empty row (see QuoteBoardType)
-    ///   qbrows:FIELD         - the board's rows once each shows FIELD (see QuoteBoardRows)
-    ///   qbsort:FIELD         - clicks FIELD's column header, answers the rows in their new order
+    ///   qbsort:FIELD[:x]     - clicks FIELD's column header, answers the rows in their new order
+    ///   excel:FORM           - opens the form's live spreadsheet, answers the first rows of each
+    ///                          sheet of the workbook the Excel stand-in wrote
     /// </summary>
     public static class GridProbes
     {
@@ -56,8 +59,6 @@ namespace Gallero.Tests
                     return AppMain.PUB_oExceptionWatch == null ? "" : ((RichTextBox)Field(AppMain.PUB_oExceptionWatch, "PRI_oTxtStackTrace")).Text;
                 case "qbtype":
                     return QuoteBoardType(oMain, sArgs[1] + AppMain.PUB_oGlobalOptions.SymbolSeparator + sArgs[2]);
-                case "qbrows":
-                    return QuoteBoardRows(sArgs[1], true);
                 case "qbsort":
                     {
                         GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
@@ -65,7 +66,21 @@ namespace Gallero.Tests
                         Point oAt = new Point(oHeader.Bounds.X + oHeader.Bounds.Width / 2, oHeader.Bounds.Y + oHeader.Bounds.Height / 2);
                         Call(oGrid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, oAt.X, oAt.Y, 0));
                         Call(oGrid, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, oAt.X, oAt.Y, 0));
-                        return QuoteBoardRows(sArgs[1], false);
+                        return QuoteBoardRows(sArgs[1]);
+                    }
+                case "excel":
+                    {
+                        string sFile = Path.Combine(Path.GetTempPath(), "Book1.xml");
+                        if (sArgs.Length > 1)
+                        {
+                            File.Delete(sFile);
+                            typeof(SavableForm).GetMethod("MnuLiveSpreadsheetClick", ALL).Invoke(Find(sArgs[1]), new object[] { null, EventArgs.Empty });
+                        }
+                        if (!File.Exists(sFile))
+                            return null;
+                        XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+                        return string.Join("|", XDocument.Load(sFile).Root.Elements(ss + "Worksheet").Select(w => w.Attribute(ss + "Name").Value + ": " +
+                            string.Join(";", w.Descendants(ss + "Row").Take(6).Select(r => string.Join(",", r.Elements(ss + "Cell").Select(c => c.Value))))));
                     }
                 case "chart":
                     TimeBars oBars = (TimeBars)Find("TimeBars");
@@ -101,7 +116,7 @@ namespace Gallero.Tests
         /// <summary>
         /// Opens a Quote Board once, inserts a row as its Insert Row menu does when none is empty,
         /// makes the row's contract cell current and types the contract into the grid with Return;
-        /// answers the cell's value and the row's tag.
+        /// answers the cell's value and the board's row count.
         /// </summary>
         private static string QuoteBoardType(MainFrame oMain, string sContract)
         {
@@ -117,7 +132,7 @@ namespace Gallero.Tests
             }
             oGrid.CurrentCell = oRow.Cells["Contract Name"];
             Type(Find("QuoteBoard"), sContract + "\r");
-            return oRow.Cells["Contract Name"].Value + " " + oRow.Tag;
+            return oRow.Cells["Contract Name"].Value + " " + oGrid.HeaderRows.Count;
         }
 
         /// <summary>
@@ -151,16 +166,13 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// The board's rows in their order, each as contract=FIELD value/tag; with bWait null until
-        /// every row with a contract shows the field.
+        /// The board's rows with a contract in their order, each as contract=FIELD value/tag.
         /// </summary>
-        private static string QuoteBoardRows(string sField, bool bWait)
+        private static string QuoteBoardRows(string sField)
         {
             GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
             CellRow[] oRows = oGrid.HeaderRows.OfType<CellRow>().Where(r => r.Cells["Contract Name"].Value != null).ToArray();
-            if (bWait && oRows.Any(r => r.Cells[sField].Value == null))
-                return null;
-            return string.Join(",", oRows.Select(r => r.Cells["Contract Name"].Value + "=" + r.Cells[sField].Value + "/" + r.Tag));
+            return string.Join(",", oRows.Select(r => r.Cells["Contract Name"].Value + "=" + r.Cells[sField].Value + "/" + (r.Tag as string ?? "").Replace((char)0x1e, '+')));
         }
     }
 }

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.IO;
+using stubs.server;
+using Xunit;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// The chart window on the StockChartX stand-in (issue 10), behind a test-granted licence
+    /// against stubs/server, whose history link serves the bars.
+    /// </summary>
+    public class ChartTests : System.IDisposable
+    {
+        private readonly Server PRI_oServer;
+
+        public ChartTests()
+        {
+            PRI_oServer = new Server(ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(ChartTests).Assembly.Location), "server.tbl")));
+            PRI_oServer.Quiet = true;
+            PRI_oServer.Start();
+        }
+
+        public void Dispose()
+        {
+            PRI_oServer.Stop();
+        }
+
+        /// <summary>
+        /// A chart opened from the main menu loads a day of minute bars for the symbol typed into
+        /// it, keeps those of the session hours it filters to, and draws them as up and down candles.
+        /// </summary>
+        [Fact]
+        public void ChartOpensFromTheMenuLoadsBarsFromTheHistoryLinkAndDrawsThem()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME errors", 180);
+            string[] sChart = oResults["chart:ESZ6:CME"].Split(' ');
+            Assert.InRange(int.Parse(sChart[0]), 300, 400);
+            Assert.InRange(double.Parse(sChart[1], System.Globalization.CultureInfo.InvariantCulture), 5000, 7000);
+            Assert.Equal("True True", sChart[2] + " " + sChart[3]);
+            Assert.Equal(string.Empty, oResults["errors"]);
+        }
+    }
+}
