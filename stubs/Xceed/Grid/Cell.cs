@@ -15,6 +15,7 @@ namespace Xceed.Grid
         private object m_value;
         private CellEditorManager m_editor;
         private bool m_canBeCurrent = true;
+        private bool m_leaving;
 
         public event EventHandler ValueChanged;
         public event EventHandler ReadOnlyChanged;
@@ -260,7 +261,7 @@ namespace Xceed.Grid
         public void LeaveEdit(bool commit)
         {
             GridControl oGrid = GridControl;
-            if (oGrid == null || oGrid.EditedCell != this) return;
+            if (oGrid == null || oGrid.EditedCell != this || m_leaving) return;
             CellEditorManager oEditor = oGrid.EditedEditor;
             if (commit)
             {

@@ -216,6 +216,7 @@ namespace Xceed.Grid
 
         internal bool IsVerticalAlignmentSet { get { return m_vAlign.HasValue; } }
 
+        // Top unless set above: QuoteBoard.ApplyEvents takes a centred row for one it has wired.
         internal virtual VerticalAlignment AmbientVerticalAlignment
         {
             get

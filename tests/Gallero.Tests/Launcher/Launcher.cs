@@ -37,7 +37,7 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe licensed quoteboard - then opens a Quote Board and enters a contract
     ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
     ///                                     completed orders (cancel: after cancelling the working one)
-    ///   GalleroLauncher.exe AREA [USER] PROBE... - USER/USER (demo/demo where AREA names no user)
+    ///   GalleroLauncher.exe AREA [USER] PROBE... - USER/USER (demo/demo unless AREA is risk, settings or grid)
     ///                                     behind the licence, up to the completed login, then each
     ///                                     probe of AREA's class (PRI_oProbes)
     /// </summary>
@@ -47,7 +47,7 @@ namespace Gallero.Tests
         private static readonly Dictionary<string, CrossAppDomainDelegate> PRI_oProbes = new Dictionary<string, CrossAppDomainDelegate>
         {
             { "risk", RiskProbes.Probe }, { "settings", SettingsProbes.Probe }, { "market", MarketProbes.Probe },
-            { "positions", PositionProbes.Probe }, { "order", OrderProbes.Probe }, { "entry", EntryProbes.Probe },
+            { "positions", PositionProbes.Probe }, { "order", OrderProbes.Probe }, { "entry", EntryProbes.Probe } { "grid", GridProbes.Probe },
         };
 
         public static int Main(string[] sArgs)
@@ -69,7 +69,7 @@ namespace Gallero.Tests
             }
             else if (PRI_oProbes.ContainsKey(sArgs[0]))
             {
-                bool bUser = sArgs[0] == "risk" || sArgs[0] == "settings";
+                bool bUser = sArgs[0] == "risk" || sArgs[0] == "settings" || sArgs[0] == "grid";
                 Result("pressed", Wait(PressLogin, 10, bUser ? sArgs[1] : "demo", bUser ? sArgs[1] : "demo"));
                 Result("complete", Wait(LoginComplete, 90));
                 for (int i = bUser ? 2 : 1; i < sArgs.Length; i++)
