@@ -256,8 +256,6 @@ namespace Xceed.Grid
         /// Ends editing. With commit, LeavingEdit sees the editor's value and may change it or cancel
         /// (the cell then stays in edit); the value is stored and EditLeft raised.
         /// </summary>
-        private bool m_leaving;
-
         public void LeaveEdit(bool commit)
         {
             GridControl oGrid = GridControl;
@@ -265,10 +263,9 @@ namespace Xceed.Grid
             CellEditorManager oEditor = oGrid.EditedEditor;
             if (commit)
             {
-                // a handler that ends the row's edit (QuoteBoard's ClearRow) does not leave it twice
-                if (m_leaving) return;
                 LeavingEditEventArgs oArgs = new LeavingEditEventArgs(oEditor, oEditor.GetControlValue());
                 LeavingEditEventHandler oHandler = LeavingEdit;
+                // A LeavingEdit handler that ends its row's edit (QuoteBoard's) leaves this one to finish.
                 m_leaving = true;
                 try
                 {

@@ -47,7 +47,8 @@ namespace Gallero.Tests
         private static readonly Dictionary<string, CrossAppDomainDelegate> PRI_oProbes = new Dictionary<string, CrossAppDomainDelegate>
         {
             { "risk", RiskProbes.Probe }, { "settings", SettingsProbes.Probe }, { "market", MarketProbes.Probe },
-            { "positions", PositionProbes.Probe }, { "order", OrderProbes.Probe }, { "entry", EntryProbes.Probe } { "grid", GridProbes.Probe },
+            { "positions", PositionProbes.Probe }, { "order", OrderProbes.Probe }, { "entry", EntryProbes.Probe },
+            { "grid", GridProbes.Probe },
         };
 
         public static int Main(string[] sArgs)
