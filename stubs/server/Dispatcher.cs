@@ -41,6 +41,7 @@ namespace stubs.server
             Add(SaveWindow, "mrv_user_window_settings_set_info_and_publish", "save_ib_window_settings", "save_fcm_window_settings",
                 "mrv_user_window_settings_delete", "delete_ib_window_settings", "delete_fcm_window_settings");
             Add(SetRiskManagement, "set_account_risk_management");
+            Add(AccountRisk, "get_account_risk_management");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
@@ -323,6 +324,25 @@ namespace stubs.server
         /// </summary>
         private void SetRiskManagement(Session s, OMNM rq)
         {
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
+            if (a != null)
+            {
+                // an account's limits (any field but the keys and the request's own) are kept and
+                // go out on the order link as the account's settings update
+                lock (a.Risk)
+                {
+                    for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
+                    {
+                        if (f.OMgetFieldId() != 0 && f.OMgetFieldId() < 32700 && Array.IndexOf(new[] { 54008, 54013, 54014, 54036, 54003 }, f.OMgetFieldId()) < 0)
+                        {
+                            a.Risk[f.OMgetFieldId()] = f.OMgetDataString();
+                        }
+                    }
+                }
+                End(s, rq);
+                PRI_oServer.SendToAccount(Server.ORDER, a, RiskFields(Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId), a));
+                return;
+            }
             End(s, rq);
             if (rq.OMgetFieldCount(57006) == 0 && rq.OMgetFieldCount(53185) == 0)
             {
@@ -407,9 +427,35 @@ namespace stubs.server
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Account a in PRI_oServer.Data.AccountsOf(s.User))
             {
-                oRecs.Add(Record("54008", a.Id, "54002", a.Name, "54003", "active", "54013", a.FcmId, "54014", a.IbId, "31003", a.User));
+                oRecs.Add(RiskFields(Record("54008", a.Id, "54002", a.Name, "54003", "active", "54013", a.FcmId, "54014", a.IbId, "31003", a.User), a));
             }
             Records(s, rq, oRecs);
+        }
+
+        private static OMNM RiskFields(OMNM oNm, Account a)
+        {
+            lock (a.Risk)
+            {
+                foreach (KeyValuePair<int, string> o in a.Risk)
+                {
+                    oNm.OMaddData(o.Key, o.Value);
+                }
+            }
+            return oNm;
+        }
+
+        /// <summary>
+        /// The balances and limits (data file "risk") of the account asked (54008).
+        /// </summary>
+        private void AccountRisk(Session s, OMNM rq)
+        {
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
+            if (a == null)
+            {
+                Refuse(s, rq, "Unknown account");
+                return;
+            }
+            Records(s, rq, new[] { RiskFields(Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId), a) });
         }
 
         private void OrderList(Session s, OMNM rq, bool bWorking)

@@ -15,6 +15,7 @@ namespace stubs.server
     public class Account
     {
         public string Id, Name, FcmId, IbId, User;
+        public SortedDictionary<int, string> Risk = new SortedDictionary<int, string>();
     }
 
     public class Route
@@ -103,6 +104,12 @@ namespace stubs.server
                     break;
                 case "account":
                     Accounts.Add(new Account { Id = a[1], Name = a[2], FcmId = a[3], IbId = a[4], User = a[5] });
+                    break;
+                case "risk":
+                    for (int i = 2; i < a.Length; i++)
+                    {
+                        FindAccount(a[1]).Risk[Int32.Parse(a[i].Split('=')[0])] = a[i].Split('=')[1];
+                    }
                     break;
                 case "route":
                     Routes.Add(new Route { Exchange = a[1], Code = a[2], FcmId = a[3], IbId = a[4], Primary = a[5] });
