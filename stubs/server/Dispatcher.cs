@@ -333,7 +333,7 @@ namespace stubs.server
                 {
                     for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
                     {
-                        if (f.OMgetFieldId() != 0 && f.OMgetFieldId() < 32700 && Array.IndexOf(new[] { 54008, 54013, 54014, 54036, 54003 }, f.OMgetFieldId()) < 0)
+                        if ((f.OMgetFieldId() < 32725 || f.OMgetFieldId() > 32767) && Array.IndexOf(new[] { 0, 54008, 54013, 54014, 54036, 54003 }, f.OMgetFieldId()) < 0 && !String.IsNullOrEmpty(f.OMgetDataString()))
                         {
                             a.Risk[f.OMgetFieldId()] = f.OMgetDataString();
                         }

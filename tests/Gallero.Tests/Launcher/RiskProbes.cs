@@ -16,6 +16,12 @@ namespace Gallero.Tests
     ///   cells:FORM:GRID:FIELD    - the FIELD cells of the form's grid once it has rows
     ///   pwd:OLD:NEW:CONFIRM      - types into Change Password, presses Save, answers its message
     ///   pwd                      - Change Password's message once it has one (the server's answer)
+    ///   value:FORM:GRID:KEY:FIELD[:OLD] - the FIELD cell of the grid row holding KEY once it is
+    ///                              neither empty nor OLD (the grid's first header row when KEY is empty)
+    ///   select:FORM:GRID:KEY:HANDLER - selects the row holding KEY, runs the form's HANDLER, answers the open forms
+    ///   edit:FORM:GRID:FIELD:TEXT - types TEXT into the FIELD cell of the grid's first header row,
+    ///                              answers "kept", or "refused" when the form's checks kept it in edit
+    ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click), answers the open forms
     /// </summary>
     public static class RiskProbes
     {
@@ -38,10 +44,52 @@ namespace Gallero.Tests
             return oObj.GetType().GetField(sName, ALL).GetValue(oObj);
         }
 
+        private static CellRow Row(string[] sArgs)
+        {
+            GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
+            if (sArgs[3].Length == 0)
+                return oGrid.HeaderRows.Count == 0 ? null : oGrid.HeaderRows[0] as CellRow;
+            return oGrid.DataRows.Cast<Xceed.Grid.DataRow>().FirstOrDefault(r => r.Cells.Cast<Cell>().Any(c => sArgs[3].Equals(c.Value)));
+        }
+
+        private static string Handler(Form oForm, string sHandler)
+        {
+            oForm.GetType().GetMethod(sHandler, ALL).Invoke(oForm, new object[] { null, EventArgs.Empty });
+            return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name));
+        }
+
         private static string Run(MainFrame oMain, string[] sArgs)
         {
+            CellRow oRow;
             switch (sArgs[0])
             {
+                case "value":
+                    oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
+                    string sValue = oRow == null ? null : oRow.Cells[sArgs[4]].Value as string;
+                    return string.IsNullOrEmpty(sValue) || (sArgs.Length > 5 && sValue == sArgs[5]) ? null : sValue;
+                case "select":
+                    oRow = Row(sArgs);
+                    if (oRow == null)
+                        return null;
+                    ((GridControl)Field(Find(sArgs[1]), sArgs[2])).SelectedRows.Clear();
+                    ((GridControl)Field(Find(sArgs[1]), sArgs[2])).SelectedRows.Add(oRow);
+                    return Handler(Find(sArgs[1]), sArgs[4]);
+                case "edit":
+                    oRow = Find(sArgs[1]) == null ? null : Row(new[] { sArgs[0], sArgs[1], sArgs[2], "" });
+                    if (oRow == null || string.IsNullOrEmpty(oRow.Cells[0].Value as string))
+                        return null;
+                    Cell oCell = oRow.Cells[sArgs[3]];
+                    oCell.EnterEdit();
+                    if (!oCell.IsBeingEdited)
+                        return "not editable";
+                    oCell.CellEditor.SetControlValue(sArgs[4], oCell);
+                    oCell.LeaveEdit(true);
+                    if (!oCell.IsBeingEdited)
+                        return "kept " + oCell.Value;
+                    oCell.LeaveEdit(false);
+                    return "refused";
+                case "click":
+                    return Handler(Find(sArgs[1]), sArgs[2]);
                 case "complete":
                     return AppMain.PUB_bLoginComplete ? "yes" : null;
                 case "answer":
