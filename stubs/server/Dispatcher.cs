@@ -42,6 +42,8 @@ namespace stubs.server
                 "mrv_user_window_settings_delete", "delete_ib_window_settings", "delete_fcm_window_settings");
             Add(SetRiskManagement, "set_account_risk_management");
             Add(AccountRisk, "get_account_risk_management");
+            Add((sn, rq) => SetAccountValue(sn, rq, 31040), "reset_auto_liquidate_threshold_value");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53545), "reset_ib_auto_liquidate_threshold_value");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
@@ -360,6 +362,26 @@ namespace stubs.server
                     o.Send(oNm);
                 }
             }
+        }
+
+        /// <summary>
+        /// A value an account's record carries in iField (the auto-liquidate threshold value of the
+        /// FCM's 31040 or the IB's 53545 level), sent in 24000: kept, and sent out on the order link.
+        /// </summary>
+        private void SetAccountValue(Session s, OMNM rq, int iField)
+        {
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
+            if (a == null)
+            {
+                Refuse(s, rq, "Unknown account");
+                return;
+            }
+            lock (a.Risk)
+            {
+                a.Risk[iField] = rq.OMgetDataString(24000, 0);
+            }
+            End(s, rq);
+            PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, iField.ToString(), rq.OMgetDataString(24000, 0)));
         }
 
         private void FcmInfo(Session s, OMNM rq)

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
+using com.prideren.omne.om;
 using stubs.server;
 using Xunit;
 
@@ -26,21 +28,65 @@ namespace Gallero.Tests
             PRI_oServer.Stop();
         }
 
+        /// <summary>
+        /// The trader's dashboard lists its accounts with the balances and limits of the data file,
+        /// shows the P&amp;L of a fill the server makes (a market order it takes once the program's
+        /// RMS link is logged in), and its account filter narrows the list to the account ticked.
+        /// </summary>
         [Fact]
-        public void TraderDashboardOpensWithTheTradersAccounts()
+        public void TraderDashboardShowsBalancesLimitsAndFillPnlAndFiltersAccounts()
         {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk demo complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account", 180);
+            Thread oPlacer = new Thread(() =>
+            {
+                for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.RMS && s.User != null); i++)
+                    Thread.Sleep(100);
+                Thread.Sleep(8000);
+                OMNM oRq = new OMNM();
+                oRq.OMaddData(54008, "A1001");
+                oRq.OMaddData(10101, "CME");
+                oRq.OMaddData(10100, "ESZ6");
+                oRq.OMaddData(12003, "B");
+                oRq.OMaddData(12004, "2");
+                oRq.OMaddData(12008, "M");
+                string sError;
+                PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
+            });
+            oPlacer.IsBackground = true;
+            oPlacer.Start();
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk demo complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account"
+                + " \"value:IBDash:PRI_oGrid:A1001:Account Balance\" \"value:IBDash:PRI_oGrid:A1002:Buy Limit\" value:IBDash:PRI_oGrid:A1001:PNL"
+                + " click:IBDash:BnAccountFilterClick check:AccountFilter:PRI_oLvAccounts:A1002 click:AccountFilter:BnApplyClick \"cells:IBDash:PRI_oGrid:Account Name\"", 240);
             Assert.Contains("IBDash", oResults["menu:MnuRMSClick"]);
             Assert.Equal("A1001,A1002", oResults["cells:IBDash:PRI_oGrid:Account"]);
+            Assert.Equal("250000.00", oResults["value:IBDash:PRI_oGrid:A1001:Account Balance"]);
+            Assert.Equal("500", oResults["value:IBDash:PRI_oGrid:A1002:Buy Limit"]);
+            double dPnl;
+            Assert.True(double.TryParse(oResults["value:IBDash:PRI_oGrid:A1001:PNL"], out dPnl), oResults["value:IBDash:PRI_oGrid:A1001:PNL"]);
+            Assert.Contains("A1002", oResults["check:AccountFilter:PRI_oLvAccounts:A1002"]);
+            Assert.Equal("Demo Equities", oResults["cells:IBDash:PRI_oGrid:Account Name"]);
         }
 
+        /// <summary>
+        /// The IB dashboard lists the broker's accounts. Risk Parameters of an account sends a new
+        /// buy limit, and Reset Auto Liquidate Threshold Value refuses an empty value and sends a
+        /// new one: the server keeps both and the dashboard shows them back.
+        /// </summary>
         [Fact]
-        public void IBDashboardOpensWithTheBrokersAccountsAfterTheSelectiveLoadQuestion()
+        public void IBDashboardEditsABuyLimitAndAnAutoLiquidateValue()
         {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account", 180);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account"
+                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick \"value:EditRiskParam:PRI_oGdAccount::Buy Limit\" \"edit:EditRiskParam:PRI_oGdAccount:Buy Limit:35\""
+                + " click:EditRiskParam:BnApplyClick \"value:IBDash:PRI_oGrid:A1001:Buy Limit:20\" select:IBDash:PRI_oGrid:A1002:MnuResetALTVClick"
+                + " click:SetAutoLiqValue:BnSetClick answer:OK type:SetAutoLiqValue:PRI_oTxtCash:1500 click:SetAutoLiqValue:BnSetClick"
+                + " \"value:IBDash:PRI_oGrid:A1002:Auto Liquidate Threshold Value\"", 180);
             Assert.StartsWith("Enable selective load?", oResults["answer:No"]);
-            Assert.Contains("IBDash", oResults["menu:MnuRMSClick"]);
             Assert.Equal("A1001,A1002", oResults["cells:IBDash:PRI_oGrid:Account"]);
+            Assert.Equal("20", oResults["value:EditRiskParam:PRI_oGdAccount::Buy Limit"]);
+            Assert.Equal("kept 35", oResults["edit:EditRiskParam:PRI_oGdAccount:Buy Limit:35"]);
+            Assert.Equal("35", oResults["value:IBDash:PRI_oGrid:A1001:Buy Limit:20"]);
+            Assert.Contains("SetAutoLiqValue", oResults["select:IBDash:PRI_oGrid:A1002:MnuResetALTVClick"]);
+            Assert.Equal("Invalid Auto Liquidate Threshold Value", oResults["answer:OK"]);
+            Assert.Equal("1500", oResults["value:IBDash:PRI_oGrid:A1002:Auto Liquidate Threshold Value"]);
         }
 
         [Fact]

@@ -83,7 +83,9 @@ namespace Gallero.Tests
                 }
                 if (!oProcess.HasExited)
                     oProcess.Kill();
-                oProcess.WaitForExit(5000);
+                // only the untimed wait waits for the output read to end too
+                if (oProcess.WaitForExit(5000))
+                    oProcess.WaitForExit();
             }
             return oResults;
         }

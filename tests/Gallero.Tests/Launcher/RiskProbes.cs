@@ -19,9 +19,11 @@ namespace Gallero.Tests
     ///   value:FORM:GRID:KEY:FIELD[:OLD] - the FIELD cell of the grid row holding KEY once it is
     ///                              neither empty nor OLD (the grid's first header row when KEY is empty)
     ///   select:FORM:GRID:KEY:HANDLER - selects the row holding KEY, runs the form's HANDLER, answers the open forms
-    ///   edit:FORM:GRID:FIELD:TEXT - types TEXT into the FIELD cell of the grid's first header row,
+    ///   edit:FORM:GRID:FIELD:TEXT - (FIELD may hold ':') types TEXT into the FIELD cell of the grid's first header row,
     ///                              answers "kept", or "refused" when the form's checks kept it in edit
-    ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click), answers the open forms
+    ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT
+    ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box
+    ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click) next on the UI thread
     /// </summary>
     public static class RiskProbes
     {
@@ -78,18 +80,31 @@ namespace Gallero.Tests
                     oRow = Find(sArgs[1]) == null ? null : Row(new[] { sArgs[0], sArgs[1], sArgs[2], "" });
                     if (oRow == null || string.IsNullOrEmpty(oRow.Cells[0].Value as string))
                         return null;
-                    Cell oCell = oRow.Cells[sArgs[3]];
+                    Cell oCell = oRow.Cells[string.Join(":", sArgs, 3, sArgs.Length - 4)];
                     oCell.EnterEdit();
                     if (!oCell.IsBeingEdited)
                         return "not editable";
-                    oCell.CellEditor.SetControlValue(sArgs[4], oCell);
+                    oCell.CellEditor.SetControlValue(sArgs[sArgs.Length - 1], oCell);
                     oCell.LeaveEdit(true);
                     if (!oCell.IsBeingEdited)
                         return "kept " + oCell.Value;
                     oCell.LeaveEdit(false);
                     return "refused";
+                case "check":
+                    ListViewItem oItem = Find(sArgs[1]) == null ? null : ((ListView)Field(Find(sArgs[1]), sArgs[2])).Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text.Contains(sArgs[3]));
+                    if (oItem == null)
+                        return null;
+                    oItem.Checked = true;
+                    return oItem.Text;
+                case "type":
+                    if (Find(sArgs[1]) == null)
+                        return null;
+                    ((TextBox)Field(Find(sArgs[1]), sArgs[2])).Text = sArgs[3];
+                    return "typed";
                 case "click":
-                    return Handler(Find(sArgs[1]), sArgs[2]);
+                    // later, so that a message box it opens does not hold this probe
+                    Find(sArgs[1]).BeginInvoke(new Func<Form, string, string>(Handler), Find(sArgs[1]), sArgs[2]);
+                    return "clicked";
                 case "complete":
                     return AppMain.PUB_bLoginComplete ? "yes" : null;
                 case "answer":
