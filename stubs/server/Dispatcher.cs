@@ -58,7 +58,7 @@ namespace stubs.server
             Add(Positions, "show_positions");
             Add(PlaceOrder, "place_order", "submit_bracket_order");
             Add(ModifyOrder, "modify_order");
-            Add(PullOrder, "pull_order");
+            Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
             Add(Products, "mrv_products_show_tree_all");
             Add(Image, "image_request");
@@ -68,6 +68,10 @@ namespace stubs.server
             Add((s, rq) => AgreementList(s, rq, false), "list_unaccepted_agreements");
             Add((s, rq) => AgreementList(s, rq, true), "list_accepted_agreements");
             Add(AgreementText, "mrv_agreement");
+            Add(NoTradeList, "get_no_trade_fcm", "get_no_trade_ib", "get_no_trade_account");
+            Add(SetNoTrade, "set_no_trade_fcm", "set_no_trade_ib", "set_no_trade_account");
+            Add(EasyToBorrowList, "get_easy_to_borrow_list");
+            Add(SetEasyToBorrow, "update_easy_to_borrow_list");
             Add(Accept, "accept_agreement");
             Add(Heartbeat, "are_you_there");
         }
@@ -718,6 +722,93 @@ namespace stubs.server
                 }
             }
             Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// No-trade symbols of the FCM (54013), its IB (54014) or account (54008) the request names:
+        /// exchange 10101, symbol 10100, status 40019.
+        /// </summary>
+        private void NoTradeList(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oServer.Data.NoTrade)
+            {
+                foreach (string[] a in PRI_oServer.Data.NoTrade)
+                {
+                    if (a[0] == s.User.FcmId && a[1] == (rq.OMgetDataString(54014, 0) ?? "") && a[2] == (rq.OMgetDataString(54008, 0) ?? ""))
+                    {
+                        oRecs.Add(NoTradeFields(a));
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private static OMNM NoTradeFields(string[] a)
+        {
+            return Record("54013", a[0], "54014", a[1] == "" ? null : a[1], "54008", a[2] == "" ? null : a[2], "10101", a[3], "10100", a[4], "40019", a[5]);
+        }
+
+        /// <summary>
+        /// Sets the status of a no-trade symbol at the level the request names, then sends it out
+        /// on the order link.
+        /// </summary>
+        private void SetNoTrade(Session s, OMNM rq)
+        {
+            string[] oNew = { s.User.FcmId, rq.OMgetDataString(54014, 0) ?? "", rq.OMgetDataString(54008, 0) ?? "", rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0), rq.OMgetDataString(40019, 0) };
+            lock (PRI_oServer.Data.NoTrade)
+            {
+                PRI_oServer.Data.NoTrade.RemoveAll(a => a[0] == oNew[0] && a[1] == oNew[1] && a[2] == oNew[2] && a[3] == oNew[3] && a[4] == oNew[4]);
+                PRI_oServer.Data.NoTrade.Add(oNew);
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
+                    o.Send(NoTradeFields(oNew));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The easy to borrow list: symbol 10100, description 3, quantity available 54613,
+        /// borrowable 10353; an update goes out with the firm (54612) on the order link.
+        /// </summary>
+        private void EasyToBorrowList(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oServer.Data.EasyToBorrow)
+            {
+                foreach (string[] a in PRI_oServer.Data.EasyToBorrow.Values)
+                {
+                    oRecs.Add(EasyToBorrowFields(a, null));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private OMNM EasyToBorrowFields(string[] a, string sFcm)
+        {
+            Symbol oSym = PRI_oServer.Data.Symbols.Find(x => x.Name == a[0]);
+            return Record("54612", sFcm, "10100", a[0], "3", oSym == null ? null : oSym.Description, "54613", a[1], "10353", a[2]);
+        }
+
+        private void SetEasyToBorrow(Session s, OMNM rq)
+        {
+            string[] oNew = { rq.OMgetDataString(10100, 0), rq.OMgetDataString(54613, 0), rq.OMgetDataString(10353, 0) };
+            lock (PRI_oServer.Data.EasyToBorrow)
+            {
+                PRI_oServer.Data.EasyToBorrow[oNew[0]] = oNew;
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
+                    o.Send(EasyToBorrowFields(oNew, s.User.FcmId));
+                }
+            }
         }
 
         private void AgreementText(Session s, OMNM rq)

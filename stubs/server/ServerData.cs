@@ -56,6 +56,8 @@ namespace stubs.server
         public List<Symbol> Symbols = new List<Symbol>();
         public Dictionary<string, double> Prices = new Dictionary<string, double>();
         public List<Agreement> Agreements = new List<Agreement>();
+        public List<string[]> NoTrade = new List<string[]>();
+        public SortedDictionary<string, string[]> EasyToBorrow = new SortedDictionary<string, string[]>();
 
         public static ServerData Load(string sFile)
         {
@@ -119,6 +121,12 @@ namespace stubs.server
                         PointValue = a.Length > 8 ? Double.Parse(a[8], System.Globalization.CultureInfo.InvariantCulture) : 1 };
                     Symbols.Add(oSym);
                     Prices[oSym.Key] = Double.Parse(a[5], System.Globalization.CultureInfo.InvariantCulture);
+                    break;
+                case "notrade":
+                    NoTrade.Add(new string[] { a[1], a[2], a[3], a[4], a[5], a[6] });
+                    break;
+                case "etb":
+                    EasyToBorrow[a[1]] = new string[] { a[1], a[2], a[3] };
                     break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });

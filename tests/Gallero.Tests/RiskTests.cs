@@ -75,14 +75,14 @@ namespace Gallero.Tests
         public void IBDashboardEditsABuyLimitAndAnAutoLiquidateValue()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account"
-                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick \"value:EditRiskParam:PRI_oGdAccount::Buy Limit\" \"edit:EditRiskParam:PRI_oGdAccount:Buy Limit:35\""
+                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick \"value:EditRiskParam:PRI_oGdAccount::Buy Limit\" \"edit:EditRiskParam:PRI_oGdAccount::Buy Limit:35\""
                 + " click:EditRiskParam:BnApplyClick \"value:IBDash:PRI_oGrid:A1001:Buy Limit:20\" select:IBDash:PRI_oGrid:A1002:MnuResetALTVClick"
                 + " click:SetAutoLiqValue:BnSetClick answer:OK type:SetAutoLiqValue:PRI_oTxtCash:1500 click:SetAutoLiqValue:BnSetClick"
                 + " \"value:IBDash:PRI_oGrid:A1002:Auto Liquidate Threshold Value\"", 180);
             Assert.StartsWith("Enable selective load?", oResults["answer:No"]);
             Assert.Equal("A1001,A1002", oResults["cells:IBDash:PRI_oGrid:Account"]);
             Assert.Equal("20", oResults["value:EditRiskParam:PRI_oGdAccount::Buy Limit"]);
-            Assert.Equal("kept 35", oResults["edit:EditRiskParam:PRI_oGdAccount:Buy Limit:35"]);
+            Assert.Equal("kept 35", oResults["edit:EditRiskParam:PRI_oGdAccount::Buy Limit:35"]);
             Assert.Equal("35", oResults["value:IBDash:PRI_oGrid:A1001:Buy Limit:20"]);
             Assert.Contains("SetAutoLiqValue", oResults["select:IBDash:PRI_oGrid:A1002:MnuResetALTVClick"]);
             Assert.Equal("Invalid Auto Liquidate Threshold Value", oResults["answer:OK"]);

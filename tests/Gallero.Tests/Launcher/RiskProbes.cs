@@ -19,10 +19,11 @@ namespace Gallero.Tests
     ///   value:FORM:GRID:KEY:FIELD[:OLD] - the FIELD cell of the grid row holding KEY once it is
     ///                              neither empty nor OLD (the grid's first header row when KEY is empty)
     ///   select:FORM:GRID:KEY:HANDLER - selects the row holding KEY, runs the form's HANDLER, answers the open forms
-    ///   edit:FORM:GRID:FIELD:TEXT - (FIELD may hold ':') types TEXT into the FIELD cell of the grid's first header row,
+    ///   edit:FORM:GRID:KEY:FIELD:TEXT - (FIELD may hold ':') types TEXT into the FIELD cell of the row as value finds it,
     ///                              answers "kept", or "refused" when the form's checks kept it in edit
     ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT
     ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box
+    ///   close:FORM               - closes the form
     ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click) next on the UI thread
     /// </summary>
     public static class RiskProbes
@@ -38,12 +39,13 @@ namespace Gallero.Tests
 
         private static Form Find(string sType)
         {
-            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == sType);
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == sType);
         }
 
         private static object Field(object oObj, string sName)
         {
-            return oObj.GetType().GetField(sName, ALL).GetValue(oObj);
+            FieldInfo oField = oObj.GetType().GetField(sName, ALL);
+            return oField != null ? oField.GetValue(oObj) : oObj.GetType().GetProperty(sName, ALL).GetValue(oObj);
         }
 
         private static CellRow Row(string[] sArgs)
@@ -77,10 +79,10 @@ namespace Gallero.Tests
                     ((GridControl)Field(Find(sArgs[1]), sArgs[2])).SelectedRows.Add(oRow);
                     return Handler(Find(sArgs[1]), sArgs[4]);
                 case "edit":
-                    oRow = Find(sArgs[1]) == null ? null : Row(new[] { sArgs[0], sArgs[1], sArgs[2], "" });
+                    oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
                     if (oRow == null || string.IsNullOrEmpty(oRow.Cells[0].Value as string))
                         return null;
-                    Cell oCell = oRow.Cells[string.Join(":", sArgs, 3, sArgs.Length - 4)];
+                    Cell oCell = oRow.Cells[string.Join(":", sArgs, 4, sArgs.Length - 5)];
                     oCell.EnterEdit();
                     if (!oCell.IsBeingEdited)
                         return "not editable";
@@ -101,6 +103,9 @@ namespace Gallero.Tests
                         return null;
                     ((TextBox)Field(Find(sArgs[1]), sArgs[2])).Text = sArgs[3];
                     return "typed";
+                case "close":
+                    Find(sArgs[1]).Close();
+                    return "closed";
                 case "click":
                     // later, so that a message box it opens does not hold this probe
                     Find(sArgs[1]).BeginInvoke(new Func<Form, string, string>(Handler), Find(sArgs[1]), sArgs[2]);
