@@ -32,30 +32,37 @@ namespace Gallero.Tests
         /// The trader's dashboard lists its accounts with the balances and limits of the data file,
         /// shows the P&amp;L of a fill the server makes (a market order it takes once the program's
         /// RMS link is logged in), and its account filter narrows the list to the account ticked.
+        /// Manual Cancel refuses to go on without an order and cancels the working one chosen.
         /// </summary>
         [Fact]
-        public void TraderDashboardShowsBalancesLimitsAndFillPnlAndFiltersAccounts()
+        public void TraderDashboardShowsBalancesLimitsAndFillPnlFiltersAndManualCancelCancels()
         {
             Thread oPlacer = new Thread(() =>
             {
                 for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.RMS && s.User != null); i++)
                     Thread.Sleep(100);
                 Thread.Sleep(8000);
-                OMNM oRq = new OMNM();
-                oRq.OMaddData(54008, "A1001");
-                oRq.OMaddData(10101, "CME");
-                oRq.OMaddData(10100, "ESZ6");
-                oRq.OMaddData(12003, "B");
-                oRq.OMaddData(12004, "2");
-                oRq.OMaddData(12008, "M");
-                string sError;
-                PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
+                foreach (string sType in new[] { "L", "M" })
+                {
+                    OMNM oRq = new OMNM();
+                    oRq.OMaddData(54008, "A1001");
+                    oRq.OMaddData(10101, "CME");
+                    oRq.OMaddData(10100, "ESZ6");
+                    oRq.OMaddData(12003, "B");
+                    oRq.OMaddData(12004, "2");
+                    oRq.OMaddData(12008, sType);
+                    oRq.OMaddData(10306, "5000.00");
+                    string sError;
+                    PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
+                }
             });
             oPlacer.IsBackground = true;
             oPlacer.Start();
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk demo complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account"
                 + " \"value:IBDash:PRI_oGrid:A1001:Account Balance\" \"value:IBDash:PRI_oGrid:A1002:Buy Limit\" value:IBDash:PRI_oGrid:A1001:PNL"
-                + " click:IBDash:BnAccountFilterClick check:AccountFilter:PRI_oLvAccounts:A1002 click:AccountFilter:BnApplyClick \"cells:IBDash:PRI_oGrid:Account Name\"", 240);
+                + " click:IBDash:BnAccountFilterClick check:AccountFilter:PRI_oLvAccounts:A1002 click:AccountFilter:BnApplyClick \"cells:IBDash:PRI_oGrid:Account Name\""
+                + " menu:MnuManualCancelClick click:ManualCancel:BnPullClick answer:OK pick:ManualCancel:PRI_oCbOrders:CbOrdersSelectionCommitted"
+                + " click:ManualCancel:BnPullClick answer:OK: text:ManualCancel:PRI_oLblStatus", 240);
             Assert.Contains("IBDash", oResults["menu:MnuRMSClick"]);
             Assert.Equal("A1001,A1002", oResults["cells:IBDash:PRI_oGrid:Account"]);
             Assert.Equal("250000.00", oResults["value:IBDash:PRI_oGrid:A1001:Account Balance"]);
@@ -64,21 +71,30 @@ namespace Gallero.Tests
             Assert.True(double.TryParse(oResults["value:IBDash:PRI_oGrid:A1001:PNL"], out dPnl), oResults["value:IBDash:PRI_oGrid:A1001:PNL"]);
             Assert.Contains("A1002", oResults["check:AccountFilter:PRI_oLvAccounts:A1002"]);
             Assert.Equal("Demo Equities", oResults["cells:IBDash:PRI_oGrid:Account Name"]);
+            Assert.Equal("Select an order", oResults["answer:OK"]);
+            Assert.StartsWith("The order may have been filled", oResults["answer:OK:"]);
+            Assert.Equal("Order Completed.", oResults["text:ManualCancel:PRI_oLblStatus"]);
         }
 
         /// <summary>
         /// The IB dashboard lists the broker's accounts. Risk Parameters of an account sends a new
         /// buy limit, and Reset Auto Liquidate Threshold Value refuses an empty value and sends a
-        /// new one: the server keeps both and the dashboard shows them back.
+        /// new one: the server keeps both and the dashboard shows them back. The account's
+        /// No-Trade Symbols and the Easy To Borrow list load from the server and a change made
+        /// in each is there when the window opens again.
         /// </summary>
         [Fact]
-        public void IBDashboardEditsABuyLimitAndAnAutoLiquidateValue()
+        public void IBDashboardEditsLimitsAutoLiquidateValueNoTradeSymbolsAndEasyToBorrow()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account"
                 + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick \"value:EditRiskParam:PRI_oGdAccount::Buy Limit\" \"edit:EditRiskParam:PRI_oGdAccount::Buy Limit:35\""
                 + " click:EditRiskParam:BnApplyClick \"value:IBDash:PRI_oGrid:A1001:Buy Limit:20\" select:IBDash:PRI_oGrid:A1002:MnuResetALTVClick"
                 + " click:SetAutoLiqValue:BnSetClick answer:OK type:SetAutoLiqValue:PRI_oTxtCash:1500 click:SetAutoLiqValue:BnSetClick"
-                + " \"value:IBDash:PRI_oGrid:A1002:Auto Liquidate Threshold Value\"", 180);
+                + " \"value:IBDash:PRI_oGrid:A1002:Auto Liquidate Threshold Value\" select:IBDash:PRI_oGrid:A1001:MnuNTSAccClick"
+                + " value:NoTradeSymbols:PRI_oGdProduct::Symbol value:NoTradeSymbols:PRI_oGdProduct::Status edit:NoTradeSymbols:PRI_oGdProduct::Status:Disabled"
+                + " click:NoTradeSymbols:BnOKClick select:IBDash:PRI_oGrid:A1001:MnuNTSAccClick value:NoTradeSymbols:PRI_oGdProduct::Status:Enabled"
+                + " menu:MnuEasyToBorrowClick \"value:EasyToBorrow:PRI_oGrid:AAPL:Qty Available\" \"edit:EasyToBorrow:PRI_oGrid:AAPL:Qty Available:2500\""
+                + " click:EasyToBorrow:BnSubmitClick close:EasyToBorrow menu:MnuEasyToBorrowClick \"value:EasyToBorrow:PRI_oGrid:AAPL:Qty Available:10000\"", 180);
             Assert.StartsWith("Enable selective load?", oResults["answer:No"]);
             Assert.Equal("A1001,A1002", oResults["cells:IBDash:PRI_oGrid:Account"]);
             Assert.Equal("20", oResults["value:EditRiskParam:PRI_oGdAccount::Buy Limit"]);
@@ -87,6 +103,11 @@ namespace Gallero.Tests
             Assert.Contains("SetAutoLiqValue", oResults["select:IBDash:PRI_oGrid:A1002:MnuResetALTVClick"]);
             Assert.Equal("Invalid Auto Liquidate Threshold Value", oResults["answer:OK"]);
             Assert.Equal("1500", oResults["value:IBDash:PRI_oGrid:A1002:Auto Liquidate Threshold Value"]);
+            Assert.Equal("NQZ6", oResults["value:NoTradeSymbols:PRI_oGdProduct::Symbol"]);
+            Assert.Equal("Enabled", oResults["value:NoTradeSymbols:PRI_oGdProduct::Status"]);
+            Assert.Equal("Disabled", oResults["value:NoTradeSymbols:PRI_oGdProduct::Status:Enabled"]);
+            Assert.Equal("10000", oResults["value:EasyToBorrow:PRI_oGrid:AAPL:Qty Available"]);
+            Assert.Equal("2500", oResults["value:EasyToBorrow:PRI_oGrid:AAPL:Qty Available:10000"]);
         }
 
         [Fact]

@@ -23,6 +23,8 @@ namespace Gallero.Tests
     ///                              answers "kept", or "refused" when the form's checks kept it in edit
     ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT
     ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box
+    ///   pick:FORM:COMBO:HANDLER  - selects the first item of the form's combo box, runs HANDLER
+    ///   text:FORM:CONTROL        - the text of the form's control once it has one
     ///   close:FORM               - closes the form
     ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click) next on the UI thread
     /// </summary>
@@ -103,6 +105,16 @@ namespace Gallero.Tests
                         return null;
                     ((TextBox)Field(Find(sArgs[1]), sArgs[2])).Text = sArgs[3];
                     return "typed";
+                case "pick":
+                    ComboBox oCombo = Find(sArgs[1]) == null ? null : (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
+                    if (oCombo == null || oCombo.Items.Count == 0)
+                        return null;
+                    oCombo.SelectedIndex = 0;
+                    Handler(Find(sArgs[1]), sArgs[3]);
+                    return oCombo.Text;
+                case "text":
+                    string sText = Find(sArgs[1]) == null ? null : ((Control)Field(Find(sArgs[1]), sArgs[2])).Text;
+                    return string.IsNullOrEmpty(sText) ? null : sText;
                 case "close":
                     Find(sArgs[1]).Close();
                     return "closed";
