@@ -406,7 +406,16 @@ namespace stubs.server
             {
                 if (a[1] == s.User.FcmId && (String.IsNullOrEmpty(sIb) || a[0] == sIb))
                 {
-                    oRecs.Add(Record("54014", a[0], "54013", a[1], "54275", a[2]));
+                    OMNM oRec = Record("54014", a[0], "54013", a[1], "54275", a[2]);
+                    SortedDictionary<int, string> oRisk;
+                    if (PRI_oServer.Data.IbRisk.TryGetValue(a[0], out oRisk))
+                    {
+                        foreach (KeyValuePair<int, string> o in oRisk)
+                        {
+                            oRec.OMaddData(o.Key, o.Value);
+                        }
+                    }
+                    oRecs.Add(oRec);
                 }
             }
             Records(s, rq, oRecs);

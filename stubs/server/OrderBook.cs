@@ -309,6 +309,7 @@ namespace stubs.server
             Report(o, "complete");
             PRI_oServer.SendToAccount(Server.RMS, o.Account, PositionFields(p));
             PRI_oServer.SendToAccount(Server.RMS, o.Account, AccountPnl(o.Account));
+            PRI_oServer.SendToAccount(Server.RMS, o.Account, IbExposure(o.Account));
         }
 
         private void Report(Order o, string sStatus)
@@ -444,6 +445,32 @@ namespace stubs.server
                 oNm.OMaddData(56961, Market.Price(p.Symbol, dPnl));
                 oNm.OMaddData(54263, Market.Price(p.Symbol, dPnl));
             }
+            Market.AddTime(oNm, DateTime.UtcNow);
+            return oNm;
+        }
+
+        /// <summary>
+        /// The buy (57007) and sell (57008) quantities the positions of an account's IB hold.
+        /// </summary>
+        public OMNM IbExposure(Account oAcc)
+        {
+            int iBuy = 0, iSell = 0;
+            lock (this)
+            {
+                foreach (Position p in PRI_oPositions.Values)
+                {
+                    if (p.Account.FcmId == oAcc.FcmId && p.Account.IbId == oAcc.IbId)
+                    {
+                        iBuy += p.BuyQty;
+                        iSell += p.SellQty;
+                    }
+                }
+            }
+            OMNM oNm = new OMNM();
+            oNm.OMaddData(54013, oAcc.FcmId);
+            oNm.OMaddData(54014, oAcc.IbId);
+            oNm.OMaddData(57007, iBuy.ToString());
+            oNm.OMaddData(57008, iSell.ToString());
             Market.AddTime(oNm, DateTime.UtcNow);
             return oNm;
         }

@@ -51,6 +51,7 @@ namespace stubs.server
         public List<User> Users = new List<User>();
         public Dictionary<string, string> Fcms = new Dictionary<string, string>();
         public List<string[]> Ibs = new List<string[]>();
+        public Dictionary<string, SortedDictionary<int, string>> IbRisk = new Dictionary<string, SortedDictionary<int, string>>();
         public List<Account> Accounts = new List<Account>();
         public List<Route> Routes = new List<Route>();
         public List<Symbol> Symbols = new List<Symbol>();
@@ -108,9 +109,13 @@ namespace stubs.server
                     Accounts.Add(new Account { Id = a[1], Name = a[2], FcmId = a[3], IbId = a[4], User = a[5] });
                     break;
                 case "risk":
+                    if (FindAccount(a[1]) == null && !IbRisk.ContainsKey(a[1]))
+                    {
+                        IbRisk[a[1]] = new SortedDictionary<int, string>();
+                    }
                     for (int i = 2; i < a.Length; i++)
                     {
-                        FindAccount(a[1]).Risk[Int32.Parse(a[i].Split('=')[0])] = a[i].Split('=')[1];
+                        (FindAccount(a[1]) == null ? IbRisk[a[1]] : FindAccount(a[1]).Risk)[Int32.Parse(a[i].Split('=')[0])] = a[i].Split('=')[1];
                     }
                     break;
                 case "route":

@@ -110,12 +110,37 @@ namespace Gallero.Tests
             Assert.Equal("2500", oResults["value:EasyToBorrow:PRI_oGrid:AAPL:Qty Available:10000"]);
         }
 
+        /// <summary>
+        /// The FCM dashboard lists the firm's IBs with the limits of the data file and shows the
+        /// buy exposure of a fill the server makes in one of the IB's accounts.
+        /// </summary>
         [Fact]
-        public void FCMDashboardOpensWithTheFirmsIBs()
+        public void FCMDashboardShowsTheFirmsIBsWithLimitsAndFillExposure()
         {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk clearing answer:No complete menu:MnuRMSClick cells:FCMDash:PRI_oGrid:IB", 180);
+            Thread oPlacer = new Thread(() =>
+            {
+                for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.RMS && s.User != null); i++)
+                    Thread.Sleep(100);
+                Thread.Sleep(8000);
+                OMNM oRq = new OMNM();
+                oRq.OMaddData(54008, "A1002");
+                oRq.OMaddData(10101, "NASDAQ");
+                oRq.OMaddData(10100, "AAPL");
+                oRq.OMaddData(12003, "B");
+                oRq.OMaddData(12004, "300");
+                oRq.OMaddData(12008, "M");
+                string sError;
+                PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
+            });
+            oPlacer.IsBackground = true;
+            oPlacer.Start();
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk clearing answer:No complete menu:MnuRMSClick cells:FCMDash:PRI_oGrid:IB"
+                + " \"value:FCMDash:PRI_oGrid:IB1:Max Buy Exposure\" \"value:FCMDash:PRI_oGrid:IB1:Max Order Qty\" \"value:FCMDash:PRI_oGrid:IB1:Buy Exposure:0\"", 180);
             Assert.Contains("FCMDash", oResults["menu:MnuRMSClick"]);
             Assert.Equal("IB1", oResults["cells:FCMDash:PRI_oGrid:IB"]);
+            Assert.Equal("1000", oResults["value:FCMDash:PRI_oGrid:IB1:Max Buy Exposure"]);
+            Assert.Equal("50", oResults["value:FCMDash:PRI_oGrid:IB1:Max Order Qty"]);
+            Assert.Equal("300", oResults["value:FCMDash:PRI_oGrid:IB1:Buy Exposure:0"]);
         }
 
         [Fact]
