@@ -459,7 +459,7 @@ namespace com.welteno.gallero
                 RMSWarning warning = new RMSWarning(this.PRI_iRMSAlertSlNo, this.PRI_iRMSAlertLayers, sAccount, sWarning);
                 // Win32 command 4 (SW_SHOWNOACTIVATE) shows the window without taking focus, so
                 // the trader's typing is not interrupted.
-                User32Local.ShowWindow(warning.Handle, 4);
+                try { User32Local.ShowWindow(warning.Handle, 4); } catch (TypeLoadException) { warning.Show(); }
             }
             catch (Exception exception)
             {

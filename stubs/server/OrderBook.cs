@@ -86,6 +86,22 @@ namespace stubs.server
                 sError = "Invalid quantity or side";
                 return null;
             }
+            string sMax;
+            lock (oAcc.Risk)
+            {
+                oAcc.Risk.TryGetValue(10105, out sMax);
+            }
+            if (!String.IsNullOrEmpty(sMax) && iQty > Market.Parse(sMax))
+            {
+                // the account's max order qty (10105) is exceeded: refused, with an RMS warning
+                // (54295) to the account's users
+                sError = "Order quantity " + iQty + " exceeds the max order qty " + sMax + " of account " + oAcc.Id;
+                OMNM oWarning = new OMNM();
+                AddAccount(oWarning, oAcc);
+                oWarning.OMaddData(54295, sError);
+                PRI_oServer.SendToAccount(Server.ORDER, oAcc, oWarning);
+                return null;
+            }
 
             Order o = new Order
             {

@@ -32,25 +32,26 @@ namespace Gallero.Tests
         /// The trader's dashboard lists its accounts with the balances and limits of the data file,
         /// shows the P&amp;L of a fill the server makes (a market order it takes once the program's
         /// RMS link is logged in), and its account filter narrows the list to the account ticked.
-        /// Manual Cancel refuses to go on without an order and cancels the working one chosen.
+        /// Manual Cancel refuses to go on without an order and cancels the working one chosen. An
+        /// order above the account's max order qty brings the server's RMS warning up.
         /// </summary>
         [Fact]
-        public void TraderDashboardShowsBalancesLimitsAndFillPnlFiltersAndManualCancelCancels()
+        public void TraderDashboardShowsBalancesLimitsFillPnlFiltersManualCancelAndRMSWarning()
         {
             Thread oPlacer = new Thread(() =>
             {
                 for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.RMS && s.User != null); i++)
                     Thread.Sleep(100);
                 Thread.Sleep(8000);
-                foreach (string sType in new[] { "L", "M" })
+                foreach (string sOrder in new[] { "L2", "M2", "L150" })
                 {
                     OMNM oRq = new OMNM();
                     oRq.OMaddData(54008, "A1001");
                     oRq.OMaddData(10101, "CME");
                     oRq.OMaddData(10100, "ESZ6");
                     oRq.OMaddData(12003, "B");
-                    oRq.OMaddData(12004, "2");
-                    oRq.OMaddData(12008, sType);
+                    oRq.OMaddData(12004, sOrder.Substring(1));
+                    oRq.OMaddData(12008, sOrder.Substring(0, 1));
                     oRq.OMaddData(10306, "5000.00");
                     string sError;
                     PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
@@ -62,7 +63,7 @@ namespace Gallero.Tests
                 + " \"value:IBDash:PRI_oGrid:A1001:Account Balance\" \"value:IBDash:PRI_oGrid:A1002:Buy Limit\" value:IBDash:PRI_oGrid:A1001:PNL"
                 + " click:IBDash:BnAccountFilterClick check:AccountFilter:PRI_oLvAccounts:A1002 click:AccountFilter:BnApplyClick \"cells:IBDash:PRI_oGrid:Account Name\""
                 + " menu:MnuManualCancelClick click:ManualCancel:BnPullClick answer:OK pick:ManualCancel:PRI_oCbOrders:CbOrdersSelectionCommitted"
-                + " click:ManualCancel:BnPullClick answer:OK: text:ManualCancel:PRI_oLblStatus", 240);
+                + " click:ManualCancel:BnPullClick answer:OK: text:ManualCancel:PRI_oLblStatus text:RMSWarning:PRI_oTxtMessage", 240);
             Assert.Contains("IBDash", oResults["menu:MnuRMSClick"]);
             Assert.Equal("A1001,A1002", oResults["cells:IBDash:PRI_oGrid:Account"]);
             Assert.Equal("250000.00", oResults["value:IBDash:PRI_oGrid:A1001:Account Balance"]);
@@ -74,6 +75,7 @@ namespace Gallero.Tests
             Assert.Equal("Select an order", oResults["answer:OK"]);
             Assert.StartsWith("The order may have been filled", oResults["answer:OK:"]);
             Assert.Equal("Order Completed.", oResults["text:ManualCancel:PRI_oLblStatus"]);
+            Assert.Equal("Order quantity 150 exceeds the max order qty 100 of account A1001", oResults["text:RMSWarning:PRI_oTxtMessage"]);
         }
 
         /// <summary>
