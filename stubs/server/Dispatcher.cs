@@ -325,16 +325,16 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Risk settings: an IB (57006) or FCM (53185) limits enforcement flag goes out again, with
-        /// the request's firm keys, as an update to the firm's users on the link.
+        /// Risk settings: an account's (54008) limits are kept and go out as the account's settings
+        /// update; an IB (57006) or FCM (53185) limits enforcement flag goes out again, with the
+        /// request's firm keys, as an update to the firm's users on the link.
         /// </summary>
         private void SetRiskManagement(Session s, OMNM rq)
         {
             Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
             if (a != null)
             {
-                // an account's limits (any field but the keys and the request's own) are kept and
-                // go out on the order link as the account's settings update
+                // any field but the keys and the request's own
                 lock (a.Risk)
                 {
                     for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())

@@ -9,7 +9,8 @@ namespace Gallero.Tests
 {
     /// <summary>
     /// Test-only probes of the risk and account windows, run in the program's domain on its UI
-    /// thread (launcher mode "risk"); a probe answers null to be asked again.
+    /// thread (launcher mode "risk"); a probe answers null to be asked again. FORM is the form of
+    /// that type opened last.
     ///   complete                 - answers once the login is complete
     ///   answer:BUTTON            - answers the open message box with BUTTON (Yes, No, OK...)
     ///   menu:HANDLER             - runs the main window's menu handler, answers the open forms
@@ -20,7 +21,7 @@ namespace Gallero.Tests
     ///                              neither empty nor OLD (the grid's first header row when KEY is empty)
     ///   select:FORM:GRID:KEY:HANDLER - selects the row holding KEY, runs the form's HANDLER, answers the open forms
     ///   edit:FORM:GRID:KEY:FIELD:TEXT - (FIELD may hold ':') types TEXT into the FIELD cell of the row as value finds it,
-    ///                              answers "kept", or "refused" when the form's checks kept it in edit
+    ///                              answers "kept" or "refused" (the form's checks kept it in edit) and the cell's value
     ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT
     ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box
     ///   pick:FORM:COMBO:HANDLER  - selects the first item of the form's combo box, runs HANDLER
@@ -90,10 +91,7 @@ namespace Gallero.Tests
                         return "not editable";
                     oCell.CellEditor.SetControlValue(sArgs[sArgs.Length - 1], oCell);
                     oCell.LeaveEdit(true);
-                    if (!oCell.IsBeingEdited)
-                        return "kept " + oCell.Value;
-                    oCell.LeaveEdit(false);
-                    return "refused";
+                    return (oCell.IsBeingEdited ? "refused " : "kept ") + oCell.Value;
                 case "check":
                     ListViewItem oItem = Find(sArgs[1]) == null ? null : ((ListView)Field(Find(sArgs[1]), sArgs[2])).Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text.Contains(sArgs[3]));
                     if (oItem == null)
