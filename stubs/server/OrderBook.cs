@@ -492,11 +492,13 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// An account's P&L (54262), the sum of its positions'.
+        /// An account's P&L (54262) and buy (54260) and sell (54261) quantities, the sums of its
+        /// positions'.
         /// </summary>
         public OMNM AccountPnl(Account oAcc)
         {
             double dPnl = 0;
+            int iBuy = 0, iSell = 0;
             List<Position> oPositions;
             lock (this)
             {
@@ -505,10 +507,14 @@ namespace stubs.server
             foreach (Position p in oPositions)
             {
                 dPnl += Market.Parse(PositionFields(p).OMgetDataString(54263, 0));
+                iBuy += p.BuyQty;
+                iSell += p.SellQty;
             }
             OMNM oNm = new OMNM();
             AddAccount(oNm, oAcc);
             oNm.OMaddData(54262, dPnl.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+            oNm.OMaddData(54260, iBuy.ToString());
+            oNm.OMaddData(54261, iSell.ToString());
             Market.AddTime(oNm, DateTime.UtcNow);
             return oNm;
         }

@@ -30,7 +30,7 @@ namespace Gallero.Tests
 
         /// <summary>
         /// The trader's dashboard lists its accounts with the balances and limits of the data file,
-        /// shows the P&amp;L of a fill the server makes (a market order it takes once the program's
+        /// shows the P&amp;L and buy exposure of a fill the server makes (a market order it takes once the program's
         /// RMS link is logged in), and its account filter narrows the list to the account ticked.
         /// Manual Cancel refuses to go on without an order and cancels the working one chosen. An
         /// order above the account's max order qty brings the server's RMS warning up.
@@ -60,7 +60,7 @@ namespace Gallero.Tests
             oPlacer.IsBackground = true;
             oPlacer.Start();
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk demo complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account"
-                + " \"value:IBDash:PRI_oGrid:A1001:Account Balance\" \"value:IBDash:PRI_oGrid:A1002:Buy Limit\" value:IBDash:PRI_oGrid:A1001:PNL"
+                + " \"value:IBDash:PRI_oGrid:A1001:Account Balance\" \"value:IBDash:PRI_oGrid:A1002:Buy Limit\" value:IBDash:PRI_oGrid:A1001:PNL \"value:IBDash:PRI_oGrid:A1001:Buy Exposure\""
                 + " click:IBDash:BnAccountFilterClick check:AccountFilter:PRI_oLvAccounts:A1002 click:AccountFilter:BnApplyClick \"cells:IBDash:PRI_oGrid:Account Name\""
                 + " menu:MnuManualCancelClick click:ManualCancel:BnPullClick answer:OK pick:ManualCancel:PRI_oCbOrders:CbOrdersSelectionCommitted"
                 + " click:ManualCancel:BnPullClick answer:OK: text:ManualCancel:PRI_oLblStatus text:RMSWarning:PRI_oTxtMessage", 240);
@@ -70,6 +70,7 @@ namespace Gallero.Tests
             Assert.Equal("500", oResults["value:IBDash:PRI_oGrid:A1002:Buy Limit"]);
             double dPnl;
             Assert.True(double.TryParse(oResults["value:IBDash:PRI_oGrid:A1001:PNL"], out dPnl), oResults["value:IBDash:PRI_oGrid:A1001:PNL"]);
+            Assert.Equal("2", oResults["value:IBDash:PRI_oGrid:A1001:Buy Exposure"]);
             Assert.Contains("A1002", oResults["check:AccountFilter:PRI_oLvAccounts:A1002"]);
             Assert.Equal("Demo Equities", oResults["cells:IBDash:PRI_oGrid:Account Name"]);
             Assert.Equal("Select an order", oResults["answer:OK"]);
