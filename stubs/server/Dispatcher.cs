@@ -27,7 +27,8 @@ namespace stubs.server
         private readonly Dictionary<string, Action<Session, OMNM>> PRI_oHandlers = new Dictionary<string, Action<Session, OMNM>>();
         private readonly Dictionary<string, OMField> PRI_oSettings = new Dictionary<string, OMField>();
         private readonly Dictionary<string, OMNM> PRI_oWindows = new Dictionary<string, OMNM>();
-        private readonly Dictionary<string, HashSet<string>> PRI_oAccepted = new Dictionary<string, HashSet<string>>();
+        private readonly Dictionary<string, Dictionary<int, string>> PRI_oRisk = new Dictionary<string, Dictionary<int, string>>();
+        private readonly Dictionary<string, Dictionary<string, string>> PRI_oAccepted = new Dictionary<string, Dictionary<string, string>>();
 
         public Dispatcher(Server oServer)
         {
@@ -40,8 +41,13 @@ namespace stubs.server
             Add(SetSettings, "mrv_settings_set_info");
             Add(SaveWindow, "mrv_user_window_settings_set_info_and_publish", "save_ib_window_settings", "save_fcm_window_settings",
                 "mrv_user_window_settings_delete", "delete_ib_window_settings", "delete_fcm_window_settings");
-            Add(SetRiskManagement, "set_account_risk_management");
-            Add(AccountRisk, "get_account_risk_management");
+            Add(SetRiskManagement, "set_account_risk_management", "set_product_risk_management");
+            Add((s, rq) => GetRisk(s, rq, false), "get_account_risk_management");
+            Add((s, rq) => GetRisk(s, rq, true), "get_product_risk_management");
+            Add(GetCash, "get_cash_on_hand");
+            Add(SetCash, "set_cash_on_hand");
+            Add(ClearingLimits, "get_clearing_limits", "show_clearing_limits");
+            Add(SetSmac, "set_smac_fcm_product", "set_smac_ib_product", "set_smac_account_product");
             Add((sn, rq) => SetAccountValue(sn, rq, 31040), "reset_auto_liquidate_threshold_value");
             Add((sn, rq) => SetAccountValue(sn, rq, 53545), "reset_ib_auto_liquidate_threshold_value");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
@@ -53,6 +59,7 @@ namespace stubs.server
             Add((s, rq) => OrderList(s, rq, false), "show_order_history");
             Add(Fills, "show_fills");
             Add(FillHistory, "show_fill_history");
+            Add(PerformanceHistory, "show_performance_history");
             Add(OrderHistoryDates, "show_order_history_dates");
             Add(OrderHistorySummary, "show_order_history_summary");
             Add(Positions, "show_positions");
@@ -60,6 +67,7 @@ namespace stubs.server
             Add(ModifyOrder, "modify_order");
             Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
+            Add(ExitPositions, "exit_position", "exit_positions");
             Add(Products, "mrv_products_show_tree_all");
             Add(Image, "image_request");
             Add((s, rq) => Subscribe(s, rq, true), "subscribe");
@@ -157,7 +165,7 @@ namespace stubs.server
             oSession.Send(oNm);
         }
 
-        private static OMNM Record(params string[] asIdsAndValues)
+        internal static OMNM Record(params string[] asIdsAndValues)
         {
             OMNM oNm = new OMNM();
             for (int i = 0; i + 1 < asIdsAndValues.Length; i += 2)
@@ -325,12 +333,13 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Risk settings: an account's (54008) limits are kept and go out as the account's settings
-        /// update; an IB (57006) or FCM (53185) limits enforcement flag goes out again, with the
-        /// request's firm keys, as an update to the firm's users on the link.
+        /// Risk settings, kept at their level (KeepRisk): an account's (54008) limits go out as the
+        /// account's settings update; an IB (57006) or FCM (53185) limits enforcement flag goes
+        /// out again, with the request's firm keys, as an update to the firm's users on the link.
         /// </summary>
         private void SetRiskManagement(Session s, OMNM rq)
         {
+            KeepRisk(rq);
             Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
             if (a != null)
             {
@@ -386,6 +395,172 @@ namespace stubs.server
             }
             End(s, rq);
             PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, iField.ToString(), rq.OMgetDataString(24000, 0)));
+        }
+
+        /// <summary>
+        /// The level a risk setting belongs to: FCM 54013, clearing firm 53184, IB 54014, account
+        /// 54008, exchange 10101 and product 749, those the request gives.
+        /// </summary>
+        private static string RiskLevel(OMNM rq)
+        {
+            return String.Join("|", Array.ConvertAll(new[] { 54013, 53184, 54014, 54008, 10101, 749 }, i => rq.OMgetDataString(i, 0) ?? ""));
+        }
+
+        /// <summary>
+        /// The user's FCM (get_clearing_limits) or its clearing firm (show_clearing_limits, the
+        /// FCM clearing for itself, 53184): its id, name 28562 and the settings kept at its level.
+        /// </summary>
+        private void ClearingLimits(Session s, OMNM rq)
+        {
+            string sName;
+            PRI_oServer.Data.Fcms.TryGetValue(s.User.FcmId, out sName);
+            OMNM oRec = Record("54013", s.User.FcmId, "53184", rq.OMgetDataString(0, 0) == "show_clearing_limits" ? s.User.FcmId : null, "28562", sName);
+            Dictionary<int, string> oKept;
+            lock (PRI_oRisk)
+            {
+                if (PRI_oRisk.TryGetValue(RiskLevel(oRec), out oKept))
+                {
+                    foreach (KeyValuePair<int, string> f in oKept)
+                    {
+                        if (oRec.OMgetFieldCount(f.Key) == 0)
+                        {
+                            oRec.OMaddData(f.Key, f.Value);
+                        }
+                    }
+                }
+            }
+            Records(s, rq, new[] { oRec });
+        }
+
+        /// <summary>
+        /// Keeps the fields a set request gives (all but its name and 32760) at its level.
+        /// </summary>
+        private Dictionary<int, string> KeepRisk(OMNM rq)
+        {
+            lock (PRI_oRisk)
+            {
+                Dictionary<int, string> oKept;
+                if (!PRI_oRisk.TryGetValue(RiskLevel(rq), out oKept))
+                {
+                    PRI_oRisk[RiskLevel(rq)] = oKept = new Dictionary<int, string>();
+                }
+                for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
+                {
+                    if (f.OMgetFieldId() != 0 && f.OMgetFieldId() != OMFieldIds.MNM_USER_MSG)
+                    {
+                        oKept[f.OMgetFieldId()] = f.OMgetDataString();
+                    }
+                }
+                return oKept;
+            }
+        }
+
+        /// <summary>
+        /// SMAC product settings (status 53389 and the rest), kept at their level and sent as kept
+        /// to the firm's users on the link.
+        /// </summary>
+        private void SetSmac(Session s, OMNM rq)
+        {
+            OMNM oNm = new OMNM();
+            Dictionary<int, string> oKept = KeepRisk(rq);
+            lock (PRI_oRisk)
+            {
+                foreach (KeyValuePair<int, string> f in oKept)
+                {
+                    oNm.OMaddData(f.Key, f.Value);
+                }
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
+                    o.Send(oNm);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The settings kept at the levels the request's keys select (a key it leaves out selects
+        /// any), account levels (no product 749) or product levels.
+        /// </summary>
+        private void GetRisk(Session s, OMNM rq, bool bProducts)
+        {
+            string[] asAsked = RiskLevel(rq).Split('|');
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oRisk)
+            {
+                foreach (KeyValuePair<string, Dictionary<int, string>> o in PRI_oRisk)
+                {
+                    string[] asLevel = o.Key.Split('|');
+                    if ((asLevel[5].Length > 0) == bProducts && Array.TrueForAll(new[] { 0, 1, 2, 3, 4, 5 }, i => asAsked[i].Length == 0 || asAsked[i] == asLevel[i]))
+                    {
+                        OMNM oRec = new OMNM();
+                        foreach (KeyValuePair<int, string> f in o.Value)
+                        {
+                            oRec.OMaddData(f.Key, f.Value);
+                        }
+                        oRecs.Add(oRec);
+                    }
+                }
+            }
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == asAsked[3]);
+            if (!bProducts && oRecs.Count == 0 && a != null && a.Risk.Count > 0)
+            {
+                // none kept yet: the account's balances and limits of the data file
+                oRecs.Add(RiskFields(Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId), a));
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The cash on hand (56971) kept at the request's level; an account's starts at the data
+        /// file's.
+        /// </summary>
+        private string Cash(OMNM rq)
+        {
+            Dictionary<int, string> oKept;
+            string sCash;
+            lock (PRI_oRisk)
+            {
+                if (PRI_oRisk.TryGetValue(RiskLevel(rq), out oKept) && oKept.TryGetValue(56971, out sCash))
+                {
+                    return sCash;
+                }
+            }
+            Account oAcc = PRI_oServer.Data.FindAccount(rq.OMgetDataString(54008, 0));
+            return oAcc != null && !String.IsNullOrEmpty(rq.OMgetDataString(54008, 0)) ? oAcc.Cash : "0";
+        }
+
+        private void GetCash(Session s, OMNM rq)
+        {
+            Records(s, rq, new[] { Record("54013", rq.OMgetDataString(54013, 0), "54014", rq.OMgetDataString(54014, 0), "54008", rq.OMgetDataString(54008, 0), "56971", Cash(rq)) });
+        }
+
+        /// <summary>
+        /// Adds, subtracts or sets (24000 "add", "subtract", "set") the amount 56971 to the cash
+        /// kept at the request's level; an account's new cash goes out with its P&L on the RMS link.
+        /// </summary>
+        private void SetCash(Session s, OMNM rq)
+        {
+            double dAmount = Market.Parse(rq.OMgetDataString(56971, 0)), dCash = Market.Parse(Cash(rq));
+            string sOp = rq.OMgetDataString(24000, 0);
+            if (sOp != "add" && sOp != "subtract" && sOp != "set")
+            {
+                Refuse(s, rq, "Unknown operation");
+                return;
+            }
+            OMNM oSet = Record("54013", rq.OMgetDataString(54013, 0), "54014", rq.OMgetDataString(54014, 0), "54008", rq.OMgetDataString(54008, 0),
+                "56971", (sOp == "set" ? dAmount : sOp == "add" ? dCash + dAmount : dCash - dAmount).ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+            KeepRisk(oSet);
+            End(s, rq);
+            Account oAcc = PRI_oServer.Data.FindAccount(rq.OMgetDataString(54008, 0));
+            if (oAcc != null)
+            {
+                OMNM oNm = PRI_oServer.Book.AccountPnl(oAcc);
+                oSet.OMcopyField(oNm, 56971);
+                PRI_oServer.SendToAccount(Server.RMS, oAcc, oNm);
+            }
         }
 
         private void FcmInfo(Session s, OMNM rq)
@@ -479,20 +654,6 @@ namespace stubs.server
             return oNm;
         }
 
-        /// <summary>
-        /// The balances and limits (data file "risk") of the account asked (54008).
-        /// </summary>
-        private void AccountRisk(Session s, OMNM rq)
-        {
-            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
-            if (a == null)
-            {
-                Refuse(s, rq, "Unknown account");
-                return;
-            }
-            Records(s, rq, new[] { RiskFields(Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId), a) });
-        }
-
         private void OrderList(Session s, OMNM rq, bool bWorking)
         {
             List<OMNM> oRecs = new List<OMNM>();
@@ -514,25 +675,44 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// The fills traded from 53002 to 53003 (yyyyMMdd, each optional): a page of 54020 records
-        /// (all when absent) from record 10112 on.
+        /// The fills traded from 53002 to 53003 (yyyyMMdd, each optional), a page of them.
         /// </summary>
         private void FillHistory(Session s, OMNM rq)
         {
-            string sFrom = rq.OMgetDataString(53002, 0), sTo = rq.OMgetDataString(53003, 0);
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Fill f in PRI_oServer.Book.Fills(s.User, rq))
             {
-                string sDate = f.Time.ToString("yyyyMMdd");
-                if ((String.IsNullOrEmpty(sFrom) || String.CompareOrdinal(sDate, sFrom) >= 0) && (String.IsNullOrEmpty(sTo) || String.CompareOrdinal(sDate, sTo) <= 0))
+                if (InDates(rq, f.Time.ToString("yyyyMMdd")))
                 {
                     oRecs.Add(PRI_oServer.Book.FillFields(f));
                 }
             }
+            Records(s, rq, Page(rq, oRecs));
+        }
+
+        /// <summary>
+        /// The round trips (OrderBook.Trades) closed from 53002 to 53003 (yyyyMMdd, each optional),
+        /// a page of them.
+        /// </summary>
+        private void PerformanceHistory(Session s, OMNM rq)
+        {
+            Records(s, rq, Page(rq, PRI_oServer.Book.Trades(s.User, rq).FindAll(t => InDates(rq, t.OMgetDataString(49175, 0)))));
+        }
+
+        private static bool InDates(OMNM rq, string sDate)
+        {
+            string sFrom = rq.OMgetDataString(53002, 0), sTo = rq.OMgetDataString(53003, 0);
+            return (String.IsNullOrEmpty(sFrom) || String.CompareOrdinal(sDate, sFrom) >= 0) && (String.IsNullOrEmpty(sTo) || String.CompareOrdinal(sDate, sTo) <= 0);
+        }
+
+        /// <summary>
+        /// A page of 54020 records (all when absent) from record 10112 on.
+        /// </summary>
+        private static List<OMNM> Page(OMNM rq, List<OMNM> oRecs)
+        {
             int iStart = Math.Min(oRecs.Count, (int)Market.Parse(rq.OMgetDataString(10112, 0)));
             int iCount = (int)Market.Parse(rq.OMgetDataString(54020, 0));
-            oRecs = oRecs.GetRange(iStart, iCount > 0 ? Math.Min(iCount, oRecs.Count - iStart) : oRecs.Count - iStart);
-            Records(s, rq, oRecs);
+            return oRecs.GetRange(iStart, iCount > 0 ? Math.Min(iCount, oRecs.Count - iStart) : oRecs.Count - iStart);
         }
 
         /// <summary>
@@ -570,12 +750,22 @@ namespace stubs.server
             Records(s, rq, oRecs);
         }
 
+        /// <summary>
+        /// The positions of the accounts asked (54008, all when absent), then each account's P&L
+        /// with its cash on hand (56971).
+        /// </summary>
         private void Positions(Session s, OMNM rq)
         {
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Position p in PRI_oServer.Book.Positions(s.User, rq))
             {
                 oRecs.Add(PRI_oServer.Book.PositionFields(p));
+            }
+            foreach (Account a in PRI_oServer.Data.AccountsOf(s.User).FindAll(a => String.IsNullOrEmpty(rq.OMgetDataString(54008, 0)) || a.Id == rq.OMgetDataString(54008, 0)))
+            {
+                OMNM oPnl = PRI_oServer.Book.AccountPnl(a);
+                oPnl.OMaddData(56971, Cash(Record("54013", a.FcmId, "54014", a.IbId, "54008", a.Id)));
+                oRecs.Add(oPnl);
             }
             Records(s, rq, oRecs);
         }
@@ -617,6 +807,18 @@ namespace stubs.server
                 }
             }
             Records(s, rq, oRecs);
+        }
+
+        private void ExitPositions(Session s, OMNM rq)
+        {
+            string sError;
+            List<Order> oOrders = PRI_oServer.Book.Exit(s.User, rq, out sError);
+            if (oOrders == null)
+            {
+                Refuse(s, rq, sError);
+                return;
+            }
+            Records(s, rq, oOrders.ConvertAll(o => Record("10300", o.Id, "54008", o.Account.Id)));
         }
 
         private static void OrderAnswer(Session s, OMNM rq, Order o, string sError)
@@ -716,18 +918,19 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Agreement id 53407, title 53406, format 53408, mandatory 53410, status 53415 and the
-        /// user's acceptance 53426.
+        /// Agreement id 53407, title 53406, text 53405, format 53408, mandatory 53410, status 53415,
+        /// the user's acceptance 53426 and, once accepted, its time 53427 (seconds since 1970).
         /// </summary>
         private void AgreementList(Session s, OMNM rq, bool bAccepted)
         {
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Agreement a in PRI_oServer.Data.Agreements)
             {
-                if (IsAccepted(s.User, a.Id) == bAccepted)
+                string sWhen = AcceptedAt(s.User, a.Id);
+                if ((sWhen != null) == bAccepted)
                 {
-                    oRecs.Add(Record("53407", a.Id, "53406", a.Title, "53408", "text", "53410", a.Mandatory,
-                                     "53415", "active", "53426", bAccepted ? "accepted" : "unaccepted"));
+                    oRecs.Add(Record("53407", a.Id, "53406", a.Title, "53405", a.Text, "53408", "text", "53410", a.Mandatory,
+                                     "53415", "active", "53426", bAccepted ? "accepted" : "unaccepted", "53427", sWhen));
                 }
             }
             Records(s, rq, oRecs);
@@ -831,6 +1034,10 @@ namespace stubs.server
             Records(s, rq, new[] { Record("53407", a.Id, "53406", a.Title, "53408", "text", "53410", a.Mandatory, "53405", a.Text) });
         }
 
+        /// <summary>
+        /// Keeps the user's acceptance and its time, then sends it to the user's connections of the
+        /// link (user 31003, agreement 53407, acceptance 53426 and 53427, capacity 53431 if given).
+        /// </summary>
         private void Accept(Session s, OMNM rq)
         {
             string sId = rq.OMgetDataString(53407, 0);
@@ -839,24 +1046,33 @@ namespace stubs.server
                 Refuse(s, rq, "Unknown agreement");
                 return;
             }
+            string sWhen = ((long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds).ToString();
             lock (PRI_oAccepted)
             {
-                HashSet<string> oIds;
+                Dictionary<string, string> oIds;
                 if (!PRI_oAccepted.TryGetValue(s.User.Name, out oIds))
                 {
-                    PRI_oAccepted[s.User.Name] = oIds = new HashSet<string>();
+                    PRI_oAccepted[s.User.Name] = oIds = new Dictionary<string, string>();
                 }
-                oIds.Add(sId);
+                oIds[sId] = sWhen;
             }
             End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User == s.User)
+                {
+                    o.Send(Record("31003", s.User.Name, "53407", sId, "53426", "accepted", "53427", sWhen, "53431", rq.OMgetDataString(53431, 0)));
+                }
+            }
         }
 
-        private bool IsAccepted(User oUser, string sId)
+        private string AcceptedAt(User oUser, string sId)
         {
             lock (PRI_oAccepted)
             {
-                HashSet<string> oIds;
-                return PRI_oAccepted.TryGetValue(oUser.Name, out oIds) && oIds.Contains(sId);
+                Dictionary<string, string> oIds;
+                string sWhen;
+                return PRI_oAccepted.TryGetValue(oUser.Name, out oIds) && oIds.TryGetValue(sId, out sWhen) ? sWhen : null;
             }
         }
 

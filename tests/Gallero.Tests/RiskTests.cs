@@ -60,17 +60,17 @@ namespace Gallero.Tests
             oPlacer.IsBackground = true;
             oPlacer.Start();
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk demo complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account"
-                + " \"value:IBDash:PRI_oGrid:A1001:Account Balance\" \"value:IBDash:PRI_oGrid:A1002:Buy Limit\" value:IBDash:PRI_oGrid:A1001:PNL \"value:IBDash:PRI_oGrid:A1001:Buy Exposure\""
+                + " \"value:IBDash:PRI_oGrid:A1001:Account Balance\" \"value:IBDash:PRI_oGrid:A1001:Buy Limit\" value:IBDash:PRI_oGrid:A1001:PNL \"value:IBDash:PRI_oGrid:A1001:Buy Exposure:0\""
                 + " click:IBDash:BnAccountFilterClick check:AccountFilter:PRI_oLvAccounts:A1002 click:AccountFilter:BnApplyClick \"cells:IBDash:PRI_oGrid:Account Name\""
                 + " menu:MnuManualCancelClick click:ManualCancel:BnPullClick answer:OK pick:ManualCancel:PRI_oCbOrders:CbOrdersSelectionCommitted"
                 + " click:ManualCancel:BnPullClick answer:OK: text:ManualCancel:PRI_oLblStatus text:RMSWarning:PRI_oTxtMessage", 240);
             Assert.Contains("IBDash", oResults["menu:MnuRMSClick"]);
             Assert.Equal("A1001,A1002", oResults["cells:IBDash:PRI_oGrid:Account"]);
             Assert.Equal("250000.00", oResults["value:IBDash:PRI_oGrid:A1001:Account Balance"]);
-            Assert.Equal("500", oResults["value:IBDash:PRI_oGrid:A1002:Buy Limit"]);
+            Assert.Equal("20", oResults["value:IBDash:PRI_oGrid:A1001:Buy Limit"]);
             double dPnl;
             Assert.True(double.TryParse(oResults["value:IBDash:PRI_oGrid:A1001:PNL"], out dPnl), oResults["value:IBDash:PRI_oGrid:A1001:PNL"]);
-            Assert.Equal("2", oResults["value:IBDash:PRI_oGrid:A1001:Buy Exposure"]);
+            Assert.Equal("2", oResults["value:IBDash:PRI_oGrid:A1001:Buy Exposure:0"]);
             Assert.Contains("A1002", oResults["check:AccountFilter:PRI_oLvAccounts:A1002"]);
             Assert.Equal("Demo Equities", oResults["cells:IBDash:PRI_oGrid:Account Name"]);
             Assert.Equal("Select an order", oResults["answer:OK"]);
