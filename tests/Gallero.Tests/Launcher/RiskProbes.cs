@@ -9,13 +9,25 @@ namespace Gallero.Tests
 {
     /// <summary>
     /// Test-only probes of the risk and account windows, run in the program's domain on its UI
-    /// thread (launcher mode "risk"); a probe answers null to be asked again.
+    /// thread (launcher mode "risk"); a probe answers null to be asked again. FORM is the form of
+    /// that type opened last.
     ///   complete                 - answers once the login is complete
     ///   answer:BUTTON            - answers the open message box with BUTTON (Yes, No, OK...)
     ///   menu:HANDLER             - runs the main window's menu handler, answers the open forms
     ///   cells:FORM:GRID:FIELD    - the FIELD cells of the form's grid once it has rows
     ///   pwd:OLD:NEW:CONFIRM      - types into Change Password, presses Save, answers its message
     ///   pwd                      - Change Password's message once it has one (the server's answer)
+    ///   value:FORM:GRID:KEY:FIELD[:OLD] - the FIELD cell of the grid row holding KEY once it is
+    ///                              neither empty nor OLD (the grid's first header row when KEY is empty)
+    ///   select:FORM:GRID:KEY:HANDLER - selects the row holding KEY, runs the form's HANDLER, answers the open forms
+    ///   edit:FORM:GRID:KEY:FIELD:TEXT - (FIELD may hold ':') types TEXT into the FIELD cell of the row as value finds it,
+    ///                              answers "kept" or "refused" (the form's checks kept it in edit) and the cell's value
+    ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT
+    ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box
+    ///   pick:FORM:COMBO:HANDLER  - selects the first item of the form's combo box, runs HANDLER
+    ///   text:FORM:CONTROL        - the text of the form's control once it has one
+    ///   close:FORM               - closes the form
+    ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click) next on the UI thread
     /// </summary>
     public static class RiskProbes
     {
@@ -30,18 +42,84 @@ namespace Gallero.Tests
 
         private static Form Find(string sType)
         {
-            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == sType);
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == sType);
         }
 
         private static object Field(object oObj, string sName)
         {
-            return oObj.GetType().GetField(sName, ALL).GetValue(oObj);
+            FieldInfo oField = oObj.GetType().GetField(sName, ALL);
+            return oField != null ? oField.GetValue(oObj) : oObj.GetType().GetProperty(sName, ALL).GetValue(oObj);
+        }
+
+        private static CellRow Row(string[] sArgs)
+        {
+            GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
+            if (sArgs[3].Length == 0)
+                return oGrid.HeaderRows.Count == 0 ? null : oGrid.HeaderRows[0] as CellRow;
+            return oGrid.DataRows.Cast<Xceed.Grid.DataRow>().FirstOrDefault(r => r.Cells.Cast<Cell>().Any(c => sArgs[3].Equals(c.Value)));
+        }
+
+        private static string Handler(Form oForm, string sHandler)
+        {
+            oForm.GetType().GetMethod(sHandler, ALL).Invoke(oForm, new object[] { null, EventArgs.Empty });
+            return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name));
         }
 
         private static string Run(MainFrame oMain, string[] sArgs)
         {
+            CellRow oRow;
             switch (sArgs[0])
             {
+                case "value":
+                    oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
+                    string sValue = oRow == null ? null : oRow.Cells[sArgs[4]].Value as string;
+                    return string.IsNullOrEmpty(sValue) || (sArgs.Length > 5 && sValue == sArgs[5]) ? null : sValue;
+                case "select":
+                    oRow = Row(sArgs);
+                    if (oRow == null)
+                        return null;
+                    ((GridControl)Field(Find(sArgs[1]), sArgs[2])).SelectedRows.Clear();
+                    ((GridControl)Field(Find(sArgs[1]), sArgs[2])).SelectedRows.Add(oRow);
+                    return Handler(Find(sArgs[1]), sArgs[4]);
+                case "edit":
+                    oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
+                    if (oRow == null || string.IsNullOrEmpty(oRow.Cells[0].Value as string))
+                        return null;
+                    Cell oCell = oRow.Cells[string.Join(":", sArgs, 4, sArgs.Length - 5)];
+                    oCell.EnterEdit();
+                    if (!oCell.IsBeingEdited)
+                        return "not editable";
+                    oCell.CellEditor.SetControlValue(sArgs[sArgs.Length - 1], oCell);
+                    oCell.LeaveEdit(true);
+                    return (oCell.IsBeingEdited ? "refused " : "kept ") + oCell.Value;
+                case "check":
+                    ListViewItem oItem = Find(sArgs[1]) == null ? null : ((ListView)Field(Find(sArgs[1]), sArgs[2])).Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text.Contains(sArgs[3]));
+                    if (oItem == null)
+                        return null;
+                    oItem.Checked = true;
+                    return oItem.Text;
+                case "type":
+                    if (Find(sArgs[1]) == null)
+                        return null;
+                    ((TextBox)Field(Find(sArgs[1]), sArgs[2])).Text = sArgs[3];
+                    return "typed";
+                case "pick":
+                    ComboBox oCombo = Find(sArgs[1]) == null ? null : (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
+                    if (oCombo == null || oCombo.Items.Count == 0)
+                        return null;
+                    oCombo.SelectedIndex = 0;
+                    Handler(Find(sArgs[1]), sArgs[3]);
+                    return oCombo.Text;
+                case "text":
+                    string sText = Find(sArgs[1]) == null ? null : ((Control)Field(Find(sArgs[1]), sArgs[2])).Text;
+                    return string.IsNullOrEmpty(sText) ? null : sText;
+                case "close":
+                    Find(sArgs[1]).Close();
+                    return "closed";
+                case "click":
+                    // later, so that a message box it opens does not hold this probe
+                    Find(sArgs[1]).BeginInvoke(new Func<Form, string, string>(Handler), Find(sArgs[1]), sArgs[2]);
+                    return "clicked";
                 case "complete":
                     return AppMain.PUB_bLoginComplete ? "yes" : null;
                 case "answer":
