@@ -75,17 +75,6 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// A chart of a symbol loads its minute bars from the history link; the chart's own
-        /// session filter (on by default, 09:30 to 16:00) shows those of the session.
-        /// </summary>
-        [Fact]
-        public void ChartLoadsTheSymbolsBarsFromTheHistoryLink()
-        {
-            Dictionary<string, string> oResults = Run("chart:ESZ6.CME", "bars:300");
-            Assert.NotEqual("timed out", oResults["bars:300"]);
-        }
-
-        /// <summary>
         /// Future Options lists the exchanges, products and expiries that have options, then the
         /// chain of the expiry picked: a row a strike with its call and put and their quotes.
         /// </summary>

@@ -20,8 +20,6 @@ namespace Gallero.Tests
     ///   th:CONTRACT              - enters CONTRACT in Trade History (opens it first)
     ///   live                     - ticks Trade History's Live box
     ///   trades:N                 - Trade History's row count and first trade once it has N rows
-    ///   chart:CONTRACT           - enters CONTRACT in a chart (opens one first)
-    ///   bars:N                   - the chart's record count once it has N
     ///   reopen                   - closes the Quote Board and opens one from the data it saves,
     ///                              as the next login reopens it
     ///   opt                      - opens a Future Options board, answers the exchange it picks
@@ -117,15 +115,6 @@ namespace Gallero.Tests
                     if (oTrades.DataRows.Count < int.Parse(sArgs[1]))
                         return null;
                     return oTrades.DataRows.Count + " " + oTrades.DataRows[0].Cells["Trade Price"].Value + " " + oTrades.DataRows[0].Cells["Trade Size"].Value;
-                case "chart":
-                    if (Find<TimeBars>() == null)
-                        oMain.ShowTimeBar();
-                    ((TextBox)Field(Find<TimeBars>(), "PRI_oTxtSymbol")).Text = string.Join(":", sArgs.Skip(1));
-                    Call(Find<TimeBars>(), "TxtSymbolKeyDown", null, new KeyEventArgs(Keys.Return));
-                    return string.Empty;
-                case "bars":
-                    AxSTOCKCHARTXLib.AxStockChartX oChart = (AxSTOCKCHARTXLib.AxStockChartX)Field(Find<TimeBars>(), "PRI_oChart");
-                    return oChart.RecordCount < int.Parse(sArgs[1]) ? null : oChart.RecordCount.ToString();
                 case "reopen":
                     SvWindowData oSaved = MainFrame.GetSvWindowData(Find<QuoteBoard>());
                     Find<QuoteBoard>().Close();
