@@ -121,7 +121,8 @@ namespace com.welteno.gallero
                 }
 
                 _oNew.SetDetails(this, PRI_iAlertSlNo, PRI_iAlertLayers, oData.sKey, oData.sMessage, oData.sUser, oData.sAltText, oData.iAltHeight);
-                User32Local.ShowWindow(_oNew.Handle, 4);
+                // user32 is missing under Mono on Linux: there the pop-up is shown the plain way.
+                try { User32Local.ShowWindow(_oNew.Handle, 4); } catch (TypeLoadException) { _oNew.Show(); }
             }
             catch (Exception e)
             {

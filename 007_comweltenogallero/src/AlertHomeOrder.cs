@@ -148,7 +148,8 @@ namespace com.welteno.gallero
                 oAlertNew.SetDetails(this, PRI_iAlertSlNo, PRI_iAlertLayers, oData.sKey, oData.sMessage);
                 // Shown without activation so the pop-up does not take focus from the window the
                 // user is working in.
-                User32Local.ShowWindow(oAlertNew.Handle, User32Local.SW_SHOWNOACTIVATE);
+                // user32 is missing under Mono on Linux: there the pop-up is shown the plain way.
+                try { User32Local.ShowWindow(oAlertNew.Handle, User32Local.SW_SHOWNOACTIVATE); } catch (TypeLoadException) { oAlertNew.Show(); }
             }
             catch (Exception oEx)
             {

@@ -146,7 +146,8 @@ namespace com.welteno.gallero
                 // The key is passed before the message, as for order pop-ups.
                 oAlertNew.SetDetails(this, PRI_iAlertSlNo, PRI_iAlertLayers, oData.sKey, oData.sMessage);
                 // Shown without activation so focus stays in the window the user is working in.
-                User32Local.ShowWindow(oAlertNew.Handle, User32Local.SW_SHOWNOACTIVATE);
+                // user32 is missing under Mono on Linux: there the pop-up is shown the plain way.
+                try { User32Local.ShowWindow(oAlertNew.Handle, User32Local.SW_SHOWNOACTIVATE); } catch (TypeLoadException) { oAlertNew.Show(); }
             }
             catch (Exception oEx)
             {

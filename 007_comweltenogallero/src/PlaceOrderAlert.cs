@@ -122,7 +122,8 @@ namespace com.welteno.gallero {
                 oForm.SetDetails(this, this.PRI_iAlertSlNo, this.PRI_iAlertLayers, oData.sKey, oData.sTitle, oData.sMessage, oData.sMessage2, oData.bIsBuy);
                 // SHOWNOACTIVATE shows the pop-up without taking focus from the window the user is
                 // working in.
-                User32Local.ShowWindow(oForm.Handle, (int)User32Local.ShowWindowCommand.SHOWNOACTIVATE);
+                // user32 is missing under Mono on Linux: there the pop-up is shown the plain way.
+                try { User32Local.ShowWindow(oForm.Handle, (int)User32Local.ShowWindowCommand.SHOWNOACTIVATE); } catch (TypeLoadException) { oForm.Show(); }
 
 			} catch(Exception e) {
                 com.welteno.gallero.AppMain.PUB_oCommonFuns.addToLog(e);

@@ -106,7 +106,8 @@ namespace com.welteno.gallero
                     if (PRI_iAlertLayers == 1000) PRI_iAlertLayers = 0;
                 }
                 oLastAlert.SetDetails(this, PRI_iAlertSlNo, PRI_iAlertLayers, oData.sKey, oData.sMessage, oData.bUp);
-                User32Local.ShowWindow(oLastAlert.Handle, 4);
+                // user32 is missing under Mono on Linux: there the pop-up is shown the plain way.
+                try { User32Local.ShowWindow(oLastAlert.Handle, 4); } catch (TypeLoadException) { oLastAlert.Show(); }
             }
             catch (Exception ex)
             {

@@ -42,7 +42,7 @@ namespace Gallero.Tests
             Dictionary<string, string> oResults = RunOnce(sArgs, iSeconds, oDone);
             string sComplete;
             if (sArgs.StartsWith("GalleroLauncher.exe") && !sArgs.StartsWith("GalleroLauncher.exe checks")
-                && (!oResults.TryGetValue("complete", out sComplete) || sComplete == "timed out"))
+                && oResults.TryGetValue("complete", out sComplete) && sComplete == "timed out")
                 oResults = RunOnce(sArgs, iSeconds, oDone);
             return oResults;
         }

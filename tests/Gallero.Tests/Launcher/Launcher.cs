@@ -37,8 +37,8 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe licensed quoteboard - then opens a Quote Board and enters a contract
     ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
     ///                                     completed orders (cancel: after cancelling the working one)
-    ///   GalleroLauncher.exe AREA [USER] PROBE... - USER/USER (demo/demo unless AREA is risk, settings or grid)
-    ///                                     behind the licence, up to the completed login, then each
+    ///   GalleroLauncher.exe AREA [USER] PROBE... - USER/USER (demo/demo, up to the completed login, unless AREA
+    ///                                     is risk, settings or grid) behind the licence, then each
     ///                                     probe of AREA's class (PRI_oProbes)
     /// </summary>
     public static class Launcher
@@ -72,7 +72,8 @@ namespace Gallero.Tests
             {
                 bool bUser = sArgs[0] == "risk" || sArgs[0] == "settings" || sArgs[0] == "grid";
                 Result("pressed", Wait(PressLogin, 10, bUser ? sArgs[1] : "demo", bUser ? sArgs[1] : "demo"));
-                Result("complete", Wait(LoginComplete, 90));
+                if (!bUser)
+                    Result("complete", Wait(LoginComplete, 90));
                 for (int i = bUser ? 2 : 1; i < sArgs.Length; i++)
                     Result(sArgs[i], Wait(PRI_oProbes[sArgs[0]], 90, sArgs[i]));
             }
