@@ -36,6 +36,23 @@ namespace com.welteno.gallero
             get { return PRI_bShowFocusRect && base.ShowFocusCues; }
         }
 
+        // Mono's LinkLabel invalidates its links' regions when the focus comes or goes, and they
+        // are null until its text is laid out: the focus then moves without the repaint.
+        protected override void Select(bool directed, bool forward)
+        {
+            try { base.Select(directed, forward); } catch (NullReferenceException) { }
+        }
+
+        protected override void OnGotFocus(EventArgs oArgs)
+        {
+            try { base.OnGotFocus(oArgs); } catch (NullReferenceException) { }
+        }
+
+        protected override void OnLostFocus(EventArgs oArgs)
+        {
+            try { base.OnLostFocus(oArgs); } catch (NullReferenceException) { }
+        }
+
         protected override bool IsInputKey(Keys keyData)
         {
             if (keyData == Keys.Enter)
