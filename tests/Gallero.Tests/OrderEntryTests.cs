@@ -72,10 +72,11 @@ namespace Gallero.Tests
         /// <summary>
         /// Place Order lists the contracts the program has (here one EZ Place Order looked up):
         /// its own boxes refuse a missing account, an exchange without a known product, a zero
-        /// quantity and a missing price; a sell limit at the bid's side is sent and comes back filled.
+        /// quantity, a missing price and a missing trigger; a sell limit at the bid's side comes back
+        /// filled and a buy stop above the market stays working.
         /// </summary>
         [Fact]
-        public void PlaceOrderRefusesBadInputAndSendsAnOrderThatComesBackFilled()
+        public void PlaceOrderRefusesBadInputAndSendsLimitAndStopOrders()
         {
             const string PO = "set:PlaceOrder:", PLACE = " click:PlaceOrder:BnPlaceOrderClick box:OK:";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry menu:MnuPlaceOrderClick open:PlaceOrder" + PLACE + "account " +
@@ -83,15 +84,19 @@ namespace Gallero.Tests
                 Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + " set:EZPlaceOrder:PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract click:EZPlaceOrder:BnCancelClick " +
                 PO + "PRI_oCbExchange:NYMEX " + PO + "PRI_oCbExchange:CME " + PO + "PRI_oCbProduct:ES " + PO + "PRI_oCbContract:ESZ6 " + PO + "PRI_oCbAccounts:A1001 " +
                 PO + "PRI_oCbOrderType:Limit " + PO + "PRI_oDuOrderPrice:EMPTY" + PLACE + "quantity " + PO + "PRI_oNuOrderSize:3" + PLACE + "price " +
-                PO + "PRI_oDuOrderPrice:6000.00 " + PO + "PRI_oRdSell:True click:PlaceOrder:BnPlaceOrderClick order:ESZ6:F", 240);
+                PO + "PRI_oDuOrderPrice:6000.00 " + PO + "PRI_oRdSell:True click:PlaceOrder:BnPlaceOrderClick order:ESZ6:F " +
+                PO + "PRI_oCbOrderType:Stop_Market " + PO + "PRI_oRdBuy:True " + PO + "PRI_oDuStopPrice:EMPTY" + PLACE + "trigger " + PO + "PRI_oDuStopPrice:6100.00 click:PlaceOrder:BnPlaceOrderClick order:ESZ6:open", 240);
             Assert.Equal("PlaceOrder errors 0", oResults["open:PlaceOrder"]);
             Assert.Equal("Select an Account", oResults["box:OK:account"]);
             Assert.Equal("Select a Product for the order ", oResults["box:OK:product"]);
             Assert.Equal("Enter a non-zero quantity as Order Size", oResults["box:OK:quantity"]);
             Assert.Equal("Enter the Order Price", oResults["box:OK:price"]);
             Assert.Equal("complete F", oResults["order:ESZ6:F"]);
-            Order oOrder = Orders().Single();
-            Assert.Equal("A1001 ESZ6 S L 3 6000 3", string.Join(" ", oOrder.Account.Id, oOrder.Symbol.Name, oOrder.Side, oOrder.Type, oOrder.Qty, oOrder.Price, oOrder.Filled));
+            Assert.Equal("Enter the Trigger Price", oResults["box:OK:trigger"]);
+            List<Order> oOrders = Orders();
+            Assert.Equal(2, oOrders.Count);
+            Assert.Equal("A1001 ESZ6 S L 3 6000 3", string.Join(" ", oOrders[0].Account.Id, oOrders[0].Symbol.Name, oOrders[0].Side, oOrders[0].Type, oOrders[0].Qty, oOrders[0].Price, oOrders[0].Filled));
+            Assert.Equal("B STP 3 6100 open", string.Join(" ", oOrders[1].Side, oOrders[1].Type, oOrders[1].Qty, oOrders[1].Trigger, oOrders[1].Status));
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Gallero.Tests
     ///   menu:HANDLER              - runs the main window's menu handler (BeginInvoke)
     ///   open:FORM                 - once FORM is open: its type and the errors logged since the menu
     ///   set:FORM:FIELD:VALUE      - sets a control of the form as a user would (combo item or text,
-    ///                               number, price list, radio/check box, text); answers its text
+    ///                               number, price list, radio/check box, text; _ for space); answers its text
     ///   text:FORM:FIELD[:LABEL]   - the text of the form's control once it has one (LABEL tells runs apart)
     ///   items:FORM:FIELD          - the items of the form's combo once one is selected
     ///   click:FORM:HANDLER        - runs the form's handler (BeginInvoke)
@@ -117,7 +117,7 @@ namespace Gallero.Tests
                 case "open":
                     return Find(sArgs[1]) == null ? null : sArgs[1] + " errors " + (CommonImpls.PUB_iErrorCount - PRI_iErrors);
                 case "set":
-                    return Set(Field(Find(sArgs[1]), sArgs[2]), string.Join(":", sArgs.Skip(3)));
+                    return Set(Field(Find(sArgs[1]), sArgs[2]), string.Join(":", sArgs.Skip(3)).Replace('_', ' '));
                 case "text":
                     if (Find(sArgs[1]) == null)
                         return "closed";
