@@ -1,0 +1,201 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.welteno.gallero;
+using Xceed.Grid;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// Test-only probes of the market data windows, run in the program's domain on its UI thread
+    /// (launcher mode "market"); a probe answers null to be asked again.
+    ///   complete                 - answers once the login is complete
+    ///   agg                      - the aggregator answer the login recorded
+    ///   find:SYMBOL:EXCHANGE     - the token a SymbolFinder search reports ("null" when refused)
+    ///   qb:N:CONTRACT            - types CONTRACT into Quote Board row N (opens the board first)
+    ///   tag:N                    - the row's tag (its token, or the board's refusal) once set
+    ///   row:N:FIELD,...          - the row's tag and FIELD cells once all are filled
+    ///   moved:N:FIELD,...        - the same once they differ from what row: answered
+    ///   th:CONTRACT              - enters CONTRACT in Trade History (opens it first)
+    ///   live                     - ticks Trade History's Live box
+    ///   trades:N                 - Trade History's row count and first trade once it has N rows
+    ///   chart:CONTRACT           - enters CONTRACT in a chart (opens one first)
+    ///   bars:N                   - the chart's record count once it has N
+    ///   reopen                   - closes the Quote Board and opens one from the data it saves,
+    ///                              as the next login reopens it
+    ///   opt                      - opens a Future Options board, answers the exchange it picks
+    ///   optprod:PRODUCT          - picks the board's product once listed
+    ///   optexp                   - picks the first expiry tab once listed, answers its text
+    ///   chain:FIELD,...          - the board's rows' FIELD cells once all are filled
+    ///   store                    - the contracts in the program's market data store
+    ///   subs                     - the symbols the program holds market data watches for
+    /// </summary>
+    public static class MarketProbes
+    {
+        private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private static string PRI_sFound, PRI_sSeen;
+
+        public static void Probe()
+        {
+            string[] sArgs = ((string[])AppDomain.CurrentDomain.GetData("args"))[0].Split(':');
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            try
+            {
+                AppDomain.CurrentDomain.SetData("answer", (string)oMain.Invoke(new Func<string>(() => Run(oMain, sArgs))));
+            }
+            catch (Exception oEx)
+            {
+                AppDomain.CurrentDomain.SetData("answer", oEx.GetBaseException().ToString());
+            }
+        }
+
+        private static T Find<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().FirstOrDefault();
+        }
+
+        private static object Field(object oObj, string sName)
+        {
+            return oObj.GetType().GetField(sName, ALL).GetValue(oObj);
+        }
+
+        private static void Call(object oObj, string sName, params object[] oArgs)
+        {
+            oObj.GetType().GetMethod(sName, ALL).Invoke(oObj, oArgs);
+        }
+
+        private static string Run(MainFrame oMain, string[] sArgs)
+        {
+            switch (sArgs[0])
+            {
+                case "complete":
+                    return AppMain.PUB_bLoginComplete ? "yes" : null;
+                case "agg":
+                    return ConfiguationSettings.IS_AGGREGATED_RR.ToString();
+                case "find":
+                    if (PRI_sFound != null)
+                    {
+                        string s = PRI_sFound;
+                        PRI_sFound = null;
+                        return s;
+                    }
+                    if (PRI_sSeen != string.Join(":", sArgs))
+                    {
+                        PRI_sSeen = string.Join(":", sArgs);
+                        SymbolFinder oFinder = new SymbolFinder(true);
+                        oFinder.OnSymbolSearch += (sToken, oContext) => PRI_sFound = Text(sToken ?? "null");
+                        oFinder.FindSymbol(sArgs[1], sArgs[2], null, false, false);
+                    }
+                    return null;
+                case "qb":
+                    if (Find<QuoteBoard>() == null)
+                        Call(oMain, "MnuQuoteBoardClick", null, EventArgs.Empty);
+                    return Enter(Find<QuoteBoard>(), int.Parse(sArgs[1]), string.Join(":", sArgs.Skip(2)));
+                case "tag":
+                    return Text((string)Row(sArgs[1]).Tag);
+                case "row":
+                case "moved":
+                    CellRow oRow = Row(sArgs[1]);
+                    string sCells = Text((string)oRow.Tag) + " " + string.Join(" ", sArgs[2].Split(',').Select(f => oRow.Cells[f].Value));
+                    if (sArgs[2].Split(',').Any(f => string.IsNullOrEmpty(Convert.ToString(oRow.Cells[f].Value))))
+                        return null;
+                    if (sArgs[0] == "row")
+                        return PRI_sSeen = sCells;
+                    return sCells == PRI_sSeen ? null : sCells;
+                case "th":
+                    if (Find<TradeHistory>() == null)
+                        Call(oMain, "MnuTradeHistoryClick", null, EventArgs.Empty);
+                    ((TextBox)Field(Find<TradeHistory>(), "PRI_oTxtSymbol")).Text = string.Join(":", sArgs.Skip(1));
+                    Call(Find<TradeHistory>(), "TxtSymbolKeyDown", null, new KeyEventArgs(Keys.Return));
+                    return string.Empty;
+                case "live":
+                    ((CheckBox)Field(Find<TradeHistory>(), "PRI_oChkLive")).Checked = true;
+                    return string.Empty;
+                case "trades":
+                    GridControl oTrades = (GridControl)Field(Find<TradeHistory>(), "PRI_oGrid");
+                    if (oTrades.DataRows.Count < int.Parse(sArgs[1]))
+                        return null;
+                    return oTrades.DataRows.Count + " " + oTrades.DataRows[0].Cells["Trade Price"].Value + " " + oTrades.DataRows[0].Cells["Trade Size"].Value;
+                case "chart":
+                    if (Find<TimeBars>() == null)
+                        oMain.ShowTimeBar();
+                    ((TextBox)Field(Find<TimeBars>(), "PRI_oTxtSymbol")).Text = string.Join(":", sArgs.Skip(1));
+                    Call(Find<TimeBars>(), "TxtSymbolKeyDown", null, new KeyEventArgs(Keys.Return));
+                    return string.Empty;
+                case "bars":
+                    AxSTOCKCHARTXLib.AxStockChartX oChart = (AxSTOCKCHARTXLib.AxStockChartX)Field(Find<TimeBars>(), "PRI_oChart");
+                    return oChart.RecordCount < int.Parse(sArgs[1]) ? null : oChart.RecordCount.ToString();
+                case "reopen":
+                    SvWindowData oSaved = MainFrame.GetSvWindowData(Find<QuoteBoard>());
+                    Find<QuoteBoard>().Close();
+                    ((Form)Activator.CreateInstance(typeof(QuoteBoard), new object[] { oSaved })).Show();
+                    return string.Empty;
+                case "opt":
+                    if (Find<OptionsBoard>() == null)
+                        new OptionsBoard().Show();
+                    string sExchange = ((ComboBox)Field(Find<OptionsBoard>(), "PRI_oCbExchange")).Text;
+                    return sExchange.Length == 0 ? null : sExchange;
+                case "optprod":
+                    ComboBoxInc oProducts = (ComboBoxInc)Field(Find<OptionsBoard>(), "PRI_oCbProduct");
+                    if (oProducts.Items.Count == 0)
+                        return null;
+                    oProducts.SelectItem(sArgs[1]);
+                    Call(Find<OptionsBoard>(), "GetInformation", oProducts);
+                    return oProducts.SelectedKey;
+                case "optexp":
+                    TabControl oExpiries = (TabControl)Field(Find<OptionsBoard>(), "PRI_oTbExpiry");
+                    if (oExpiries.TabPages.Count == 0)
+                        return null;
+                    oExpiries.SelectedIndex = 0;
+                    return oExpiries.TabPages[0].Text;
+                case "chain":
+                    GridControl oChain = (GridControl)Field(Find<OptionsBoard>(), "PRI_oGdOptions");
+                    if (oChain.DataRows.Count == 0)
+                        return null;
+                    string[] sCols = sArgs[1].Split(',');
+                    if (oChain.DataRows.Cast<Xceed.Grid.DataRow>().Any(r => sCols.Any(f => string.IsNullOrEmpty(Convert.ToString(r.Cells[f].Value)))))
+                        return null;
+                    return string.Join(" / ", oChain.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => string.Join(" ", sCols.Select(f => r.Cells[f].Value))));
+                case "store":
+                    return string.Join(",", AppMain.PUB_oMarketStore.GetKeys().Select(Text).OrderBy(k => k));
+                case "subs":
+                    return string.Join(",", AppMain.PUB_oSubs.Keys.OrderBy(k => k));
+            }
+            return "unknown probe";
+        }
+
+        /// <summary>
+        /// A token as "exchange/symbol" (the program joins them with a control character).
+        /// </summary>
+        private static string Text(string sToken)
+        {
+            return AppMain.getTextFromToken(sToken) == null ? sToken : string.Join("/", AppMain.getTextFromToken(sToken));
+        }
+
+        private static CellRow Row(string sIndex)
+        {
+            return (CellRow)((GridControl)Field(Find<QuoteBoard>(), "PRI_oGrid")).HeaderRows[int.Parse(sIndex)];
+        }
+
+        /// <summary>
+        /// Types the text into the Quote Board row's contract cell through the cell's editor (the
+        /// board's Insert Row adds the first row, then it keeps an empty last row for a new
+        /// contract); answers the board's row count.
+        /// </summary>
+        private static string Enter(QuoteBoard oBoard, int iRow, string sText)
+        {
+            GridControl oGrid = (GridControl)Field(oBoard, "PRI_oGrid");
+            if (oGrid.HeaderRows.Count <= iRow)
+            {
+                oGrid.Focus();
+                Call(oBoard, "MnuInsertRowClick", null, EventArgs.Empty);
+            }
+            Cell oCell = Row(iRow.ToString()).Cells["Contract Name"];
+            oCell.EnterEdit();
+            oCell.CellEditor.SetControlValue(sText, oCell);
+            oCell.LeaveEdit(true);
+            return oGrid.HeaderRows.Count.ToString();
+        }
+    }
+}
