@@ -17,6 +17,8 @@ namespace Gallero.Tests
     ///   complete             - answers once the login is complete
     ///   chart:SYMBOL:EXCH    - opens a chart from the main menu, enters the symbol as typed with
     ///                          Return; answers its records, the last close and the up/down bar pixels drawn
+    ///   study:NAME           - adds the named indicator to the open chart as its indicator menu does;
+    ///                          answers the panels, the study's last value and the last 14 closes' mean
     ///   errors               - the exceptions the program logged (its exception window's text)
     ///   qbtype:SYMBOL:EXCH   - types a contract into a Quote Board's empty row (see QuoteBoardType)
     ///   qbsort:FIELD[:x]     - clicks FIELD's column header, answers the rows in their new order
@@ -81,6 +83,13 @@ namespace Gallero.Tests
                         XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
                         return string.Join("|", XDocument.Load(sFile).Root.Elements(ss + "Worksheet").Select(w => w.Attribute(ss + "Name").Value + ": " +
                             string.Join(";", w.Descendants(ss + "Row").Take(6).Select(r => string.Join(",", r.Elements(ss + "Cell").Select(c => c.Value))))));
+                    }
+                case "study":
+                    {
+                        TimeBars oChartForm = (TimeBars)Find("TimeBars");
+                        Call(oChartForm, "oMenuClick", new ToolStripMenuItem(sArgs[1]), EventArgs.Empty);
+                        AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(oChartForm, "PRI_oChart");
+                        return oAx.PanelCount + " " + Math.Round(oAx.GetValue(sArgs[1], oAx.RecordCount), 2) + " " + Math.Round(Enumerable.Range(oAx.RecordCount - 13, 14).Average(i => oAx.GetValue(TimeBars.CLOSE, i)), 2);
                     }
                 case "chart":
                     TimeBars oBars = (TimeBars)Find("TimeBars");
