@@ -21,6 +21,7 @@ namespace Gallero.Tests
     ///                          answers the panels, the study's last value and the last 14 closes' mean
     ///   errors               - the exceptions the program logged (its exception window's text)
     ///   qbtype:SYMBOL:EXCH   - types a contract into a Quote Board's empty row (see QuoteBoardType)
+    ///   qbrows:FIELD         - the board's rows once each contract typed is looked up (see QuoteBoardRows)
     ///   qbsort:FIELD[:x]     - clicks FIELD's column header, answers the rows in their new order
     ///   excel:FORM           - opens the form's live spreadsheet, answers the first rows of each
     ///                          sheet of the workbook the Excel stand-in wrote
@@ -61,6 +62,11 @@ namespace Gallero.Tests
                     return AppMain.PUB_oExceptionWatch == null ? "" : ((RichTextBox)Field(AppMain.PUB_oExceptionWatch, "PRI_oTxtStackTrace")).Text;
                 case "qbtype":
                     return QuoteBoardType(oMain, sArgs[1] + AppMain.PUB_oGlobalOptions.SymbolSeparator + sArgs[2]);
+                case "qbrows":
+                    {
+                        GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
+                        return oGrid.HeaderRows.OfType<CellRow>().Any(r => r.Cells["Contract Name"].Value != null && r.Tag == null) ? null : QuoteBoardRows(sArgs[1]);
+                    }
                 case "qbsort":
                     {
                         GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
