@@ -28,18 +28,20 @@ namespace Gallero.Tests
         /// <summary>
         /// A chart opened from the main menu loads a day of minute bars for the symbol typed into
         /// it, keeps those of the session hours it filters to, and draws them as up and down candles;
-        /// a moving average added from its indicator menu averages the last closes.
+        /// a moving average added from its indicator menu averages the last closes; a free-hand
+        /// drawing started from its menu ends when the mouse is dragged over the chart.
         /// </summary>
         [Fact]
-        public void ChartOpensFromTheMenuLoadsAndDrawsHistoryBarsAndAddsAStudy()
+        public void ChartOpensFromTheMenuLoadsAndDrawsHistoryBarsAddsAStudyAndADrawing()
         {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME \"study:Simple Moving Average\" errors", 180);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME \"study:Simple Moving Average\" draw:MnuFreeHandClick errors", 180);
             string[] sChart = oResults["chart:ESZ6:CME"].Split(' ');
             Assert.InRange(int.Parse(sChart[0]), 300, 400);
             Assert.InRange(double.Parse(sChart[1], System.Globalization.CultureInfo.InvariantCulture), 5000, 7000);
             Assert.Equal("True True", sChart[2] + " " + sChart[3]);
             string[] sStudy = oResults["study:Simple Moving Average"].Split(' ');
             Assert.Equal(sStudy[2], sStudy[1]);
+            Assert.Equal("True False", oResults["draw:MnuFreeHandClick"]);
             Assert.Equal(string.Empty, oResults["errors"]);
         }
     }

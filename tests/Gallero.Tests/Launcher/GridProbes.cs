@@ -19,6 +19,8 @@ namespace Gallero.Tests
     ///                          Return; answers its records, the last close and the up/down bar pixels drawn
     ///   study:NAME           - adds the named indicator to the open chart as its indicator menu does;
     ///                          answers the panels, the study's last value and the last 14 closes' mean
+    ///   draw:HANDLER         - runs the chart's drawing menu handler, drags the mouse over the chart;
+    ///                          answers whether the chart was drawing before and after
     ///   errors               - the exceptions the program logged (its exception window's text)
     ///   qbtype:SYMBOL:EXCH   - types a contract into a Quote Board's empty row (see QuoteBoardType)
     ///   qbrows:FIELD         - the board's rows once each contract typed is looked up (see QuoteBoardRows)
@@ -96,6 +98,17 @@ namespace Gallero.Tests
                         Call(oChartForm, "oMenuClick", new ToolStripMenuItem(sArgs[1]), EventArgs.Empty);
                         AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(oChartForm, "PRI_oChart");
                         return oAx.PanelCount + " " + Math.Round(oAx.GetValue(sArgs[1], oAx.RecordCount), 2) + " " + Math.Round(Enumerable.Range(oAx.RecordCount - 13, 14).Average(i => oAx.GetValue(TimeBars.CLOSE, i)), 2);
+                    }
+                case "draw":
+                    {
+                        TimeBars oChartForm = (TimeBars)Find("TimeBars");
+                        Control oAx = (Control)Field(oChartForm, "PRI_oChart");
+                        Call(oChartForm, sArgs[1], null, EventArgs.Empty);
+                        string sDrawing = Field(oChartForm, "PRI_bUserDrawing").ToString();
+                        Call(oAx, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, oAx.Width / 3, oAx.Height / 3, 0));
+                        Call(oAx, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, oAx.Width / 2, oAx.Height / 2, 0));
+                        Call(oAx, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, oAx.Width * 2 / 3, oAx.Height / 2, 0));
+                        return sDrawing + " " + Field(oChartForm, "PRI_bUserDrawing");
                     }
                 case "chart":
                     TimeBars oBars = (TimeBars)Find("TimeBars");
