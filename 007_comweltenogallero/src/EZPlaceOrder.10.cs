@@ -504,7 +504,7 @@ namespace com.welteno.gallero
                 else if (sSel == EMPTY)
                 {
                     // EMPTY resets the list to a single blank entry and selects it.
-                    oDU.Items.Clear();
+                    DomainUpDownEx.ClearItems(oDU);
                     oDU.Items.Add(string.Empty);
                     oDU.SelectedIndex = 0;
                 }
@@ -600,7 +600,7 @@ namespace com.welteno.gallero
                 }
                 else if (sSel == EMPTY)
                 {
-                    oDU.Items.Clear();
+                    DomainUpDownEx.ClearItems(oDU);
                     oDU.Items.Add(string.Empty);
                     oDU.SelectedIndex = 0;
                 }

@@ -26,6 +26,8 @@ namespace stubs.server
     {
         public string Exchange, Name, Product, Description, Type;
         public double TickSize, PointValue;
+        // an option's underlying symbol, expiry (yyyyMMdd), strike and side (Call or Put)
+        public string Underlying, Expiry, Strike, PutCall;
 
         public string Key
         {
@@ -47,6 +49,8 @@ namespace stubs.server
         public List<KeyValuePair<string, int>> Ports = new List<KeyValuePair<string, int>>();
         public int TickMs = 1000;
         public bool Aggregator;
+        public string CopySystem;
+        public string Entitlements = "disabled";
         public List<User> Users = new List<User>();
         public Dictionary<string, string> Fcms = new Dictionary<string, string>();
         public List<string[]> Ibs = new List<string[]>();
@@ -92,6 +96,12 @@ namespace stubs.server
                 case "aggregator":
                     Aggregator = a[1] == "yes";
                     break;
+                case "copier":
+                    CopySystem = a[1];
+                    break;
+                case "entitlements":
+                    Entitlements = a[1];
+                    break;
                 case "user":
                     Users.Add(new User { Name = a[1], Password = a[2], Type = a[3], FcmId = a[4], IbId = a[5], FirstName = a[6], LastName = a[7] });
                     break;
@@ -110,6 +120,13 @@ namespace stubs.server
                 case "symbol":
                     Symbol oSym = new Symbol { Exchange = a[1], Name = a[2], Product = a[3], Description = a[4], TickSize = Double.Parse(a[6], System.Globalization.CultureInfo.InvariantCulture), Type = a[7],
                         PointValue = a.Length > 8 ? Double.Parse(a[8], System.Globalization.CultureInfo.InvariantCulture) : 1 };
+                    if (a.Length > 12)
+                    {
+                        oSym.Underlying = a[9];
+                        oSym.Expiry = a[10];
+                        oSym.Strike = a[11];
+                        oSym.PutCall = a[12];
+                    }
                     Symbols.Add(oSym);
                     Prices[oSym.Key] = Double.Parse(a[5], System.Globalization.CultureInfo.InvariantCulture);
                     break;

@@ -267,8 +267,14 @@ namespace Xceed.Grid
                 LeavingEditEventHandler oHandler = LeavingEdit;
                 // A LeavingEdit handler that ends its row's edit (QuoteBoard's) leaves this one to finish.
                 m_leaving = true;
-                try { if (oHandler != null) oHandler(this, oArgs); }
-                finally { m_leaving = false; }
+                try
+                {
+                    if (oHandler != null) oHandler(this, oArgs);
+                }
+                finally
+                {
+                    m_leaving = false;
+                }
                 if (oArgs.Cancel) return;
                 oGrid.EndCellEdit();
                 Value = ConvertValue(oArgs.NewValue);

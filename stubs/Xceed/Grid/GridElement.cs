@@ -222,6 +222,7 @@ namespace Xceed.Grid
             get
             {
                 GridElement oParent = AmbientParent;
+                // Xceed's own default is Top: QuoteBoard.ApplyEvents takes a centred row as already wired
                 return oParent != null ? oParent.VerticalAlignment : VerticalAlignment.Top;
             }
         }

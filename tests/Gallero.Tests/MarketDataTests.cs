@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using com.prideren.omne.om;
+using stubs.server;
+using Xunit;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// Market data (issue 17) behind a test-granted licence against stubs/server's price and
+    /// history links (launcher mode "market" with MarketProbes).
+    /// </summary>
+    public class MarketDataTests : IDisposable
+    {
+        private readonly Server PRI_oServer;
+
+        public MarketDataTests()
+        {
+            PRI_oServer = new Server(ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(MarketDataTests).Assembly.Location), "server.tbl")));
+            PRI_oServer.Quiet = true;
+        }
+
+        public void Dispose()
+        {
+            PRI_oServer.Stop();
+        }
+
+        private Dictionary<string, string> Run(params string[] sProbes)
+        {
+            PRI_oServer.Start();
+            return StartTests.Run("GalleroLauncher.exe market complete \"" + string.Join("\" \"", sProbes) + "\"", 180);
+        }
+
+        /// <summary>
+        /// A contract typed into the Quote Board is looked up, shows the server's image and then its
+        /// ticks; a contract the server does not know is marked invalid; clearing the row drops the
+        /// symbol's watches.
+        /// </summary>
+        [Fact]
+        public void QuoteBoardShowsAndUpdatesASymbolRefusesAnUnknownOneAndRemovesIt()
+        {
+            const string FIELDS = "Bid Price,Offer Price,Last Price,Last Volume";
+            Dictionary<string, string> oResults = Run("qb:0:ESZ6.CME", "row:0:" + FIELDS, "moved:0:" + FIELDS, "qb:1:XYZ.CME", "tag:1", "qb:0:", "subs");
+            Assert.Equal("CME/ESZ6 6012.00 6012.50 6012.25 1", oResults["row:0:" + FIELDS]);
+            Assert.StartsWith("CME/ESZ6 ", oResults["moved:0:" + FIELDS]);
+            Assert.Equal("Invalid Symbol..", oResults["tag:1"]);
+            Assert.Equal(string.Empty, oResults["subs"]);
+        }
+
+        /// <summary>
+        /// A Quote Board opened from the data the board saves (as the next login reopens it)
+        /// shows its contracts again.
+        /// </summary>
+        [Fact]
+        public void QuoteBoardReopensWithItsContracts()
+        {
+            Dictionary<string, string> oResults = Run("qb:0:ESZ6.CME", "qb:1:CLF7.NYMEX", "row:1:Contract Description", "reopen", "tag:0", "tag:1", "row:1:Contract Description");
+            Assert.Equal("CME/ESZ6", oResults["tag:0"]);
+            Assert.Equal("NYMEX/CLF7", oResults["tag:1"]);
+            Assert.Equal("NYMEX/CLF7 Crude Oil Jan 2027", oResults["row:1:Contract Description"]);
+        }
+
+        /// <summary>
+        /// Trade History asks the history link for the day's trades of a symbol the Quote Board
+        /// has been ticking, shows them, and with Live ticked adds the trades that follow.
+        /// </summary>
+        [Fact]
+        public void TradeHistoryShowsTheDaysTradesThenLiveOnes()
+        {
+            Dictionary<string, string> oResults = Run("qb:0:ESZ6.CME", "row:0:Last Price", "moved:0:Last Price", "th:ESZ6.CME", "trades:1", "live", "trades:3");
+            // rows, then the first trade's price in the symbol's tick format and its size
+            Assert.Matches(@"^\d+ \d+\.\d\d \d+$", oResults["trades:1"]);
+            Assert.Matches(@"^\d+ \d+\.\d\d \d+$", oResults["trades:3"]);
+        }
+
+        /// <summary>
+        /// A chart of a symbol loads its minute bars from the history link; the chart's own
+        /// session filter (on by default, 09:30 to 16:00) shows those of the session.
+        /// </summary>
+        [Fact]
+        public void ChartLoadsTheSymbolsBarsFromTheHistoryLink()
+        {
+            Dictionary<string, string> oResults = Run("chart:ESZ6.CME", "bars:300");
+            Assert.NotEqual("timed out", oResults["bars:300"]);
+        }
+
+        /// <summary>
+        /// Future Options lists the exchanges, products and expiries that have options, then the
+        /// chain of the expiry picked: a row a strike with its call and put and their quotes.
+        /// </summary>
+        [Fact]
+        public void FutureOptionsShowsTheChainOfAnExpiry()
+        {
+            const string FIELDS = "chain:Symbol,Symbol ,Bid,Bid ";
+            Dictionary<string, string> oResults = Run("opt", "optprod:ES", "optexp", FIELDS);
+            Assert.Equal("CME", oResults["opt"]);
+            Assert.Equal("18-Dec-26", oResults["optexp"]);
+            Assert.Matches(@"^ESZ6C6000 ESZ6P6000 \d+\.\d\d \d+\.\d\d / ESZ6C6050 ESZ6P6050 \d+\.\d\d \d+\.\d\d$", oResults[FIELDS]);
+        }
+
+        /// <summary>
+        /// The login records the server's aggregator answer and loads the contract of a working
+        /// order into the market data store; SymbolFinder reports the token of a symbol the
+        /// server knows and null for one it refuses.
+        /// </summary>
+        [Fact]
+        public void LoginLoadsTheAggregatorAndOrderContractsAndSymbolSearchFindsSymbols()
+        {
+            OMNM oRq = new OMNM();
+            foreach (string[] a in new[] { new[] { "54008", "A1001" }, new[] { "10101", "CME" }, new[] { "10100", "NQZ6" }, new[] { "12004", "1" }, new[] { "12003", "B" }, new[] { "12008", "L" }, new[] { "10306", "21000" } })
+                oRq.OMaddData(int.Parse(a[0]), a[1]);
+            string sError;
+            Assert.NotNull(PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError));
+            PRI_oServer.Data.Aggregator = true;
+            Dictionary<string, string> oResults = Run("agg", "store", "find:ESZ6:CME", "find:XYZ:CME");
+            Assert.Equal("True", oResults["agg"]);
+            Assert.Equal("CME/NQZ6", oResults["store"]);
+            Assert.Equal("CME/ESZ6", oResults["find:ESZ6:CME"]);
+            Assert.Equal("null", oResults["find:XYZ:CME"]);
+        }
+    }
+}

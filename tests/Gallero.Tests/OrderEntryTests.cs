@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using com.prideren.omne.om;
+using stubs.server;
+using Xunit;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// The order entry windows behind a test-granted licence (launcher mode "entry"): each is
+    /// opened from its menu item, filled in as a user does and sent; the window's own refusals
+    /// show, and the orders reach the server and come back to the order store.
+    /// </summary>
+    public class OrderEntryTests : IDisposable
+    {
+        private readonly Server PRI_oServer;
+
+        public OrderEntryTests()
+        {
+            PRI_oServer = new Server(ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(OrderEntryTests).Assembly.Location), "server.tbl")));
+            PRI_oServer.Quiet = true;
+            PRI_oServer.Start();
+        }
+
+        public void Dispose()
+        {
+            PRI_oServer.Stop();
+        }
+
+        private List<Order> Orders()
+        {
+            return PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+        }
+
+        /// <summary>
+        /// Launcher probes that open the window from its menu handler and pick the account and exchange.
+        /// </summary>
+        private static string Open(string sForm, string sMenu)
+        {
+            return "menu:" + sMenu + " open:" + sForm + " set:" + sForm + ":PRI_oCbAccounts:A1001 set:" + sForm + ":PRI_oCbExchange:CME";
+        }
+
+        /// <summary>
+        /// EZ Place Order: an unknown symbol, a missing price (the EMPTY item of the price list) and
+        /// a zero quantity are refused in the window's message line; a limit buy below the market
+        /// is sent and comes back working, and a market buy then comes back filled.
+        /// </summary>
+        [Fact]
+        public void EZPlaceOrderRefusesBadInputAndSendsOrdersThatComeBackWorkingAndFilled()
+        {
+            const string EZ = "set:EZPlaceOrder:", PLACE = " click:EZPlaceOrder:BnPlaceOrderClick", MESSAGE = " text:EZPlaceOrder:PRI_oLblMessage:";
+            string sLookup = " " + EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract ";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry " +
+                Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + " " + EZ + "PRI_oCbContract:XXZ9 click:EZPlaceOrder:CbContractValidated" + MESSAGE + "symbol" + sLookup + "text:EZPlaceOrder:PRI_oLblDesc " +
+                EZ + "PRI_oChkCloseAfter:False " + EZ + "PRI_oCbOrderType:Limit " + EZ + "PRI_oDuOrderPrice:EMPTY " + EZ + "PRI_oNuOrderSize:2" + PLACE + MESSAGE + "price " +
+                EZ + "PRI_oDuOrderPrice:6000.00 " + EZ + "PRI_oNuOrderSize:0" + PLACE + MESSAGE + "quantity " + EZ + "PRI_oNuOrderSize:2" + PLACE + " order:ESZ6:open " +
+                EZ + "PRI_oCbOrderType:Market " + EZ + "PRI_oNuOrderSize:1" + PLACE + " order:ESZ6:F", 240);
+            Assert.Equal("EZPlaceOrder errors 0", oResults["open:EZPlaceOrder"]);
+            Assert.Equal("Invalid Symbol..", oResults["text:EZPlaceOrder:PRI_oLblMessage:symbol"]);
+            Assert.Equal("E-mini S&P 500 Dec 2026", oResults["text:EZPlaceOrder:PRI_oLblDesc"]);
+            Assert.Equal("Enter the Order Price", oResults["text:EZPlaceOrder:PRI_oLblMessage:price"]);
+            Assert.Equal("Enter a non-zero quantity as Order Size", oResults["text:EZPlaceOrder:PRI_oLblMessage:quantity"]);
+            List<Order> oOrders = Orders();
+            Assert.Equal(2, oOrders.Count);
+            Assert.Equal("A1001 ESZ6 B L 2 6000 open", string.Join(" ", oOrders[0].Account.Id, oOrders[0].Symbol.Name, oOrders[0].Side, oOrders[0].Type, oOrders[0].Qty, oOrders[0].Price, oOrders[0].Status));
+            Assert.Equal("M 1 F", string.Join(" ", oOrders[1].Type, oOrders[1].Filled, oOrders[1].Completion));
+            Assert.Equal("complete F,open ", oResults["order:ESZ6:F"]);
+        }
+
+        /// <summary>
+        /// Place Order lists the contracts the program has (here one EZ Place Order looked up):
+        /// its own boxes refuse a missing account, an exchange without a known product, a zero
+        /// quantity and a missing price; a sell limit at the bid's side is sent and comes back filled.
+        /// </summary>
+        [Fact]
+        public void PlaceOrderRefusesBadInputAndSendsAnOrderThatComesBackFilled()
+        {
+            const string PO = "set:PlaceOrder:", PLACE = " click:PlaceOrder:BnPlaceOrderClick box:OK:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry menu:MnuPlaceOrderClick open:PlaceOrder" + PLACE + "account " +
+                PO + "PRI_oCbExchange:CME " + PO + "PRI_oCbAccounts:A1001" + PLACE + "product " +
+                Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + " set:EZPlaceOrder:PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract click:EZPlaceOrder:BnCancelClick " +
+                PO + "PRI_oCbExchange:NYMEX " + PO + "PRI_oCbExchange:CME " + PO + "PRI_oCbProduct:ES " + PO + "PRI_oCbContract:ESZ6 " + PO + "PRI_oCbAccounts:A1001 " +
+                PO + "PRI_oCbOrderType:Limit " + PO + "PRI_oDuOrderPrice:EMPTY" + PLACE + "quantity " + PO + "PRI_oNuOrderSize:3" + PLACE + "price " +
+                PO + "PRI_oDuOrderPrice:6000.00 " + PO + "PRI_oRdSell:True click:PlaceOrder:BnPlaceOrderClick order:ESZ6:F", 240);
+            Assert.Equal("PlaceOrder errors 0", oResults["open:PlaceOrder"]);
+            Assert.Equal("Select an Account", oResults["box:OK:account"]);
+            Assert.Equal("Select a Product for the order ", oResults["box:OK:product"]);
+            Assert.Equal("Enter a non-zero quantity as Order Size", oResults["box:OK:quantity"]);
+            Assert.Equal("Enter the Order Price", oResults["box:OK:price"]);
+            Assert.Equal("complete F", oResults["order:ESZ6:F"]);
+            Order oOrder = Orders().Single();
+            Assert.Equal("A1001 ESZ6 S L 3 6000 3", string.Join(" ", oOrder.Account.Id, oOrder.Symbol.Name, oOrder.Side, oOrder.Type, oOrder.Qty, oOrder.Price, oOrder.Filled));
+        }
+
+        /// <summary>
+        /// Place Manual Fills asks for confirmation: Cancel sends nothing, OK sends the fill, which
+        /// the server books at its price.
+        /// </summary>
+        [Fact]
+        public void ManualFillIsSentOnlyOnceConfirmedAndComesBackFilled()
+        {
+            const string EZ = "set:EZPlaceOrder:", PLACE = " click:EZPlaceOrder:BnPlaceOrderClick box:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry " + Open("EZPlaceOrder", "MnuManualFillsClick") + " " +
+                EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract items:EZPlaceOrder:PRI_oCbOrderType " + EZ + "PRI_oNuOrderSize:2 " +
+                EZ + "PRI_oDuOrderPrice:6005.00" + PLACE + "Cancel" + PLACE + "OK order:ESZ6:F", 240);
+            Assert.Equal("Manual Fill selected Manual Fill", oResults["items:EZPlaceOrder:PRI_oCbOrderType"]);
+            Assert.StartsWith("Entering a manual fill will alter the current position.", oResults["box:Cancel"]);
+            Assert.EndsWith("Buy 2 ESZ6  Account: A1001 - Demo Futures", oResults["box:OK"]);
+            Assert.Equal("complete F", oResults["order:ESZ6:F"]);
+            Order oOrder = Orders().Single();
+            Assert.Equal("E manual 2 6005", string.Join(" ", oOrder.Type, oOrder.Route, oOrder.Filled, oOrder.AvgPrice));
+        }
+
+        /// <summary>
+        /// Trade Copier: a leader (Copy From) and its follower (Copy To) are set, both come back
+        /// disabled, are enabled, and a leader's market order filled from EZ Place Order is copied
+        /// to a follower's order, which fills too.
+        /// </summary>
+        [Fact]
+        public void TradeCopierCopiesALeadersFillToItsFollower()
+        {
+            const string TC = "TradeCopier:", EZ = "set:EZPlaceOrder:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry menu:MnuTradeCopierClick open:TradeCopier click:" + TC + "BnDisclaimerOkClick click:" + TC + "BnAddCopyFromClick " +
+                "set:TradeCopyAdd2:PRI_oCbCopyFrom:A1001 click:TradeCopyAdd2:BnSetClick copies:A1001 click:" + TC + "MnuCopyToClick select:TradeCopyTo:PRI_oGrid:A1002 click:TradeCopyTo:BnSetClick copies:A1002 " +
+                "click:" + TC + "MnuEnAllClick copies:A1002_Enabled select:" + TC + "PRI_oGrid:A1001 click:" + TC + "LblEnableClick copies:A1001_Enabled " +
+                Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + " " + EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract " +
+                EZ + "PRI_oCbOrderType:Market " + EZ + "PRI_oNuOrderSize:2 click:EZPlaceOrder:BnPlaceOrderClick order:ESZ6:F order:ESZ6", 240);
+            Assert.StartsWith("TradeCopier", oResults["open:TradeCopier"]);
+            Assert.Equal("A1001 Disabled A1002 Disabled", oResults["copies:A1002"]);
+            Assert.Equal("A1001 Enabled A1002 Enabled", oResults["copies:A1001_Enabled"]);
+            List<Order> oOrders = Orders();
+            Assert.Equal("A1001 M 2 F,A1002 M 2 F", string.Join(",", oOrders.Select(o => string.Join(" ", o.Account.Id, o.Type, o.Filled, o.Completion))));
+        }
+    }
+}
