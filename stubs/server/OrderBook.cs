@@ -88,6 +88,22 @@ namespace stubs.server
                 sError = "Invalid quantity or side";
                 return null;
             }
+            string sMax;
+            lock (oAcc.Risk)
+            {
+                oAcc.Risk.TryGetValue(10105, out sMax);
+            }
+            if (!String.IsNullOrEmpty(sMax) && iQty > Market.Parse(sMax))
+            {
+                // the account's max order qty (10105) is exceeded: refused, with an RMS warning
+                // (54295) to the account's users
+                sError = "Order quantity " + iQty + " exceeds the max order qty " + sMax + " of account " + oAcc.Id;
+                OMNM oWarning = new OMNM();
+                AddAccount(oWarning, oAcc);
+                oWarning.OMaddData(54295, sError);
+                PRI_oServer.SendToAccount(Server.ORDER, oAcc, oWarning);
+                return null;
+            }
 
             Order o = new Order
             {
@@ -390,6 +406,7 @@ namespace stubs.server
                 PRI_oServer.SendToAccount(Server.RMS, o.Account, t);
             }
             PRI_oServer.Copier.Copy(f);
+            PRI_oServer.SendToAccount(Server.RMS, o.Account, IbExposure(o.Account));
         }
 
         /// <summary>
@@ -588,11 +605,39 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// An account's P&L (54262), the sum of its positions'.
+        /// The buy (57007) and sell (57008) quantities the positions of an account's IB hold.
+        /// </summary>
+        public OMNM IbExposure(Account oAcc)
+        {
+            int iBuy = 0, iSell = 0;
+            lock (this)
+            {
+                foreach (Position p in PRI_oPositions.Values)
+                {
+                    if (p.Account.FcmId == oAcc.FcmId && p.Account.IbId == oAcc.IbId)
+                    {
+                        iBuy += p.BuyQty;
+                        iSell += p.SellQty;
+                    }
+                }
+            }
+            OMNM oNm = new OMNM();
+            oNm.OMaddData(54013, oAcc.FcmId);
+            oNm.OMaddData(54014, oAcc.IbId);
+            oNm.OMaddData(57007, iBuy.ToString());
+            oNm.OMaddData(57008, iSell.ToString());
+            Market.AddTime(oNm, DateTime.UtcNow);
+            return oNm;
+        }
+
+        /// <summary>
+        /// An account's P&L (54262) and buy (54260) and sell (54261) quantities, the sums of its
+        /// positions'.
         /// </summary>
         public OMNM AccountPnl(Account oAcc)
         {
             double dPnl = 0;
+            int iBuy = 0, iSell = 0;
             List<Position> oPositions;
             lock (this)
             {
@@ -601,10 +646,14 @@ namespace stubs.server
             foreach (Position p in oPositions)
             {
                 dPnl += Market.Parse(PositionFields(p).OMgetDataString(54263, 0));
+                iBuy += p.BuyQty;
+                iSell += p.SellQty;
             }
             OMNM oNm = new OMNM();
             AddAccount(oNm, oAcc);
             oNm.OMaddData(54262, dPnl.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+            oNm.OMaddData(54260, iBuy.ToString());
+            oNm.OMaddData(54261, iSell.ToString());
             Market.AddTime(oNm, DateTime.UtcNow);
             return oNm;
         }
