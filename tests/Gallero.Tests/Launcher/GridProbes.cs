@@ -17,8 +17,13 @@ namespace Gallero.Tests
     ///   complete             - answers once the login is complete
     ///   chart:SYMBOL:EXCH    - opens a chart from the main menu, enters the symbol as typed with
     ///                          Return; answers its records, the last close and the up/down bar pixels drawn
+    ///   study:NAME           - adds the named indicator to the open chart as its indicator menu does;
+    ///                          answers the panels, the study's last value and the last 14 closes' mean
+    ///   draw:HANDLER         - runs the chart's drawing menu handler, drags the mouse over the chart;
+    ///                          answers whether the chart was drawing before and after
     ///   errors               - the exceptions the program logged (its exception window's text)
     ///   qbtype:SYMBOL:EXCH   - types a contract into a Quote Board's empty row (see QuoteBoardType)
+    ///   qbrows:FIELD         - the board's rows once each contract typed is looked up (see QuoteBoardRows)
     ///   qbsort:FIELD[:x]     - clicks FIELD's column header, answers the rows in their new order
     ///   excel:FORM           - opens the form's live spreadsheet, answers the first rows of each
     ///                          sheet of the workbook the Excel stand-in wrote
@@ -59,6 +64,11 @@ namespace Gallero.Tests
                     return AppMain.PUB_oExceptionWatch == null ? "" : ((RichTextBox)Field(AppMain.PUB_oExceptionWatch, "PRI_oTxtStackTrace")).Text;
                 case "qbtype":
                     return QuoteBoardType(oMain, sArgs[1] + AppMain.PUB_oGlobalOptions.SymbolSeparator + sArgs[2]);
+                case "qbrows":
+                    {
+                        GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
+                        return oGrid.HeaderRows.OfType<CellRow>().Any(r => r.Cells["Contract Name"].Value != null && r.Tag == null) ? null : QuoteBoardRows(sArgs[1]);
+                    }
                 case "qbsort":
                     {
                         GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
@@ -81,6 +91,24 @@ namespace Gallero.Tests
                         XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
                         return string.Join("|", XDocument.Load(sFile).Root.Elements(ss + "Worksheet").Select(w => w.Attribute(ss + "Name").Value + ": " +
                             string.Join(";", w.Descendants(ss + "Row").Take(6).Select(r => string.Join(",", r.Elements(ss + "Cell").Select(c => c.Value))))));
+                    }
+                case "study":
+                    {
+                        TimeBars oChartForm = (TimeBars)Find("TimeBars");
+                        Call(oChartForm, "oMenuClick", new ToolStripMenuItem(sArgs[1]), EventArgs.Empty);
+                        AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(oChartForm, "PRI_oChart");
+                        return oAx.PanelCount + " " + Math.Round(oAx.GetValue(sArgs[1], oAx.RecordCount), 2) + " " + Math.Round(Enumerable.Range(oAx.RecordCount - 13, 14).Average(i => oAx.GetValue(TimeBars.CLOSE, i)), 2);
+                    }
+                case "draw":
+                    {
+                        TimeBars oChartForm = (TimeBars)Find("TimeBars");
+                        Control oAx = (Control)Field(oChartForm, "PRI_oChart");
+                        Call(oChartForm, sArgs[1], null, EventArgs.Empty);
+                        string sDrawing = Field(oChartForm, "PRI_bUserDrawing").ToString();
+                        Call(oAx, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, oAx.Width / 3, oAx.Height / 3, 0));
+                        Call(oAx, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, oAx.Width / 2, oAx.Height / 2, 0));
+                        Call(oAx, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, oAx.Width * 2 / 3, oAx.Height / 2, 0));
+                        return sDrawing + " " + Field(oChartForm, "PRI_bUserDrawing");
                     }
                 case "chart":
                     TimeBars oBars = (TimeBars)Find("TimeBars");
