@@ -113,7 +113,7 @@ namespace com.welteno.gallero
 		#region RqCb Implementation
 		/// <summary>
 		/// Results 0 and -1 both end the request and drop it from the pending set. Any other result
-		/// leaves the request registered.
+		/// leaves the request registered and goes to HandleDripResponse.
 		/// </summary>
 		public void notify(OMRequest oOMReq, OMNM oMnm, object oContext)
 		{
@@ -132,6 +132,10 @@ namespace com.welteno.gallero
 				else if (iRet == -1)
 				{
 					AppMain.PUB_oOmneConn.removeINTRequest(oOMReq);
+				}
+				else
+				{
+					HandleDripResponse(oMnm, oOMReq);
 				}
 			}
 			catch (Exception oExp)

@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using com.prideren.omne.om;
 
 namespace stubs.server
@@ -29,6 +30,21 @@ namespace stubs.server
         private readonly Dictionary<string, OMNM> PRI_oWindows = new Dictionary<string, OMNM>();
         private readonly Dictionary<string, HashSet<string>> PRI_oAccepted = new Dictionary<string, HashSet<string>>();
         private readonly SortedDictionary<string, OMNM> PRI_oBrackets = new SortedDictionary<string, OMNM>();
+        private readonly Dictionary<string, Drip> PRI_oDrips = new Dictionary<string, Drip>();
+        private int PRI_iNextDrip = 1;
+
+        /// <summary>
+        /// A drip order: the order it places (its request's fields) with its drip id 57077 and
+        /// status 57082, the user it places for, the quantity and orders placed so far.
+        /// </summary>
+        private class Drip
+        {
+            public OMNM Fields;
+            public User User;
+            public Account Account;
+            public int Qty, Orders;
+            public Timer Timer;
+        }
 
         public Dispatcher(Server oServer)
         {
@@ -43,6 +59,9 @@ namespace stubs.server
                 "mrv_user_window_settings_delete", "delete_ib_window_settings", "delete_fcm_window_settings");
             Add(SetRiskManagement, "set_account_risk_management");
             Add(SaveBracket, "mrv_bracket_templates_set_info", "mrv_bracket_templates_delete_recursively");
+            Add(SubmitDrip, "omd_submit_drip_order");
+            Add(DripState, "omd_enable_drip_order", "omd_disable_drip_order", "omd_remove_drip_order");
+            Add(DripList, "get_drip_orders_account");
             Add(Brackets, "mrv_bracket_templates_show_tree_koi");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
@@ -361,6 +380,126 @@ namespace stubs.server
                     if (o.Key.StartsWith(s.User.Name + "\n"))
                     {
                         oRecs.Add(o.Value);
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// A drip order (omd_submit_drip_order) of the user's account and a known symbol is kept
+        /// disabled under a new drip id, which the answer and an update to the account carry.
+        /// </summary>
+        private void SubmitDrip(Session s, OMNM rq)
+        {
+            Account oAcc = PRI_oServer.Data.FindAccount(rq.OMgetDataString(54008, 0));
+            if (oAcc == null || !PRI_oServer.Data.AccountsOf(s.User).Contains(oAcc)
+                || PRI_oServer.Data.FindSymbol(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0)) == null)
+            {
+                Refuse(s, rq, "Unknown account or symbol");
+                return;
+            }
+            Drip d = new Drip { Fields = Record("54013", oAcc.FcmId, "54014", oAcc.IbId), User = s.User, Account = oAcc };
+            for (OMField oFld = rq.OMgetFirstField(); oFld != null; oFld = rq.OMgetNextField())
+            {
+                if (oFld.OMgetFieldId() != 0 && oFld.OMgetFieldId() != OMFieldIds.MNM_USER_MSG && oFld.OMgetFieldId() != 54013 && oFld.OMgetFieldId() != 54014)
+                {
+                    d.Fields.OMaddData(oFld);
+                }
+            }
+            lock (PRI_oDrips)
+            {
+                d.Fields.OMaddData(57077, "SD" + PRI_iNextDrip++);
+                d.Fields.OMaddData(57082, "disabled");
+                PRI_oDrips[d.Fields.OMgetDataString(57077, 0)] = d;
+            }
+            Records(s, rq, new[] { Record("57077", d.Fields.OMgetDataString(57077, 0), "54008", oAcc.Id) });
+            PRI_oServer.SendToAccount(Server.ORDER, oAcc, d.Fields.OMcopy());
+        }
+
+        /// <summary>
+        /// Enables (places the order every interval 57075 seconds until the total quantity 57074
+        /// or the number of orders 57083 is reached), disables or removes a drip order (57077).
+        /// </summary>
+        private void DripState(Session s, OMNM rq)
+        {
+            Drip d;
+            string sName = rq.OMgetDataString(0, 0);
+            lock (PRI_oDrips)
+            {
+                if (!PRI_oDrips.TryGetValue(rq.OMgetDataString(57077, 0) ?? "", out d) || !PRI_oServer.Data.AccountsOf(s.User).Contains(d.Account))
+                {
+                    Refuse(s, rq, "Unknown drip order");
+                    return;
+                }
+                if (d.Timer != null)
+                {
+                    d.Timer.Dispose();
+                    d.Timer = null;
+                }
+                if (sName.Contains("enable"))
+                {
+                    int iMs = (int)(Market.Parse(d.Fields.OMgetDataString(57075, 0)) * 1000);
+                    d.Timer = new Timer(o => DripTick(d), null, iMs, iMs);
+                }
+                if (sName.Contains("remove"))
+                {
+                    PRI_oDrips.Remove(d.Fields.OMgetDataString(57077, 0));
+                }
+            }
+            End(s, rq);
+            DripStatus(d, sName.Contains("enable") ? "enabled" : sName.Contains("disable") ? "disabled" : "removed");
+        }
+
+        private void DripTick(Drip d)
+        {
+            string sError;
+            int iTotal = (int)Market.Parse(d.Fields.OMgetDataString(57074, 0)), iMax = (int)Market.Parse(d.Fields.OMgetDataString(57083, 0));
+            lock (PRI_oDrips)
+            {
+                if (d.Timer == null)
+                {
+                    return;
+                }
+                if (PRI_oServer.Book.Place(d.User, d.Fields, out sError) != null)
+                {
+                    d.Qty += (int)Market.Parse(d.Fields.OMgetDataString(12004, 0));
+                    d.Orders++;
+                }
+                if (sError == null && (iTotal == 0 || d.Qty < iTotal) && (iMax == 0 || d.Orders < iMax))
+                {
+                    return;
+                }
+                d.Timer.Dispose();
+                d.Timer = null;
+            }
+            DripStatus(d, sError == null ? "complete" : "failed: " + sError);
+        }
+
+        private void DripStatus(Drip d, string sStatus)
+        {
+            OMNM oNm = Record("57077", d.Fields.OMgetDataString(57077, 0), "54008", d.Account.Id, "54013", d.Account.FcmId, "54014", d.Account.IbId, "57082", sStatus);
+            lock (PRI_oDrips)
+            {
+                d.Fields.OMdeleteField(57082);
+                d.Fields.OMaddData(57082, sStatus);
+            }
+            PRI_oServer.SendToAccount(Server.ORDER, d.Account, oNm);
+        }
+
+        /// <summary>
+        /// The drip orders of the account asked (54008).
+        /// </summary>
+        private void DripList(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oDrips)
+            {
+                foreach (Drip d in PRI_oDrips.Values)
+                {
+                    if (d.Account.Id == rq.OMgetDataString(54008, 0) && PRI_oServer.Data.AccountsOf(s.User).Contains(d.Account))
+                    {
+                        oRecs.Add(d.Fields.OMcopy());
                     }
                 }
             }

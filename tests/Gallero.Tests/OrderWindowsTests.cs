@@ -158,5 +158,22 @@ namespace Gallero.Tests
             oResults = StartTests.Run("GalleroLauncher.exe order brackets", 120);
             Assert.Equal("B2 8-8", oResults["brackets"]);
         }
+
+        /// <summary>
+        /// A drip order sent from Drip Orders (omd_submit_drip_order) is enabled by the program once
+        /// the server answers its id; the server then places its market orders of 1 each second
+        /// up to the total, and the drip order comes back complete.
+        /// </summary>
+        [Fact(Skip = "hangs now and then under Mono: choosing the account scrolls the combo's text, and Mono's X11 ScrollWindow waits for an expose event another thread's message loop (the alert windows') can read first")]
+        public void DripOrderPlacesItsOrdersUpToTheTotal()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 drip dripsend:ESZ6.CME:3 drips:complete orders:5", oOrders, "L", "M");
+            Assert.Equal("", oResults["dripsend:ESZ6.CME:3"]);
+            Assert.Equal("complete", oResults["drips:complete"]);
+            List<Order> oDripped = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false).FindAll(o => !oOrders.Contains(o));
+            Assert.Equal(3, oDripped.Count);
+            Assert.All(oDripped, o => Assert.Equal("ESZ6 M B 1 F", o.Symbol.Name + " " + o.Type + " " + o.Side + " " + o.Qty + " " + o.Completion));
+        }
     }
 }

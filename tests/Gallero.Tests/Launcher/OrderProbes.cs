@@ -22,6 +22,9 @@ namespace Gallero.Tests
     ///                            NAME TARGET-STOP ticks of each level
     ///   drip                   - opens Drip Orders from its menu item, presses Drip and answers its
     ///                            message
+    ///   dripsend:SYMBOL:TOTAL  - in Drip Orders: enters the symbol, then a market buy of 1 a second
+    ///                            for the first account up to TOTAL; presses Drip, answers its message
+    ///   drips:STATUS           - the statuses of the program's drip orders once one has STATUS
     ///   orders:N               - answers once the order store holds N orders
     ///   accounts[:ACCOUNT]     - Recent Orders' account box set to Filtered with the accounts named
     ///                            ACCOUNT ticked (without: to ALL); answers how many are ticked and
@@ -119,6 +122,28 @@ namespace Gallero.Tests
             return string.Empty;
         }
 
+        /// <summary>
+        /// In Drip Orders: enters the symbol; once it is known picks the first account, a market
+        /// buy of 1 every second up to TOTAL and presses Drip; answers its message.
+        /// </summary>
+        private static string DripSend(string sSymbol, string sTotal)
+        {
+            Form oDrip = Find("DripOrders");
+            if (Field(oDrip, "PRI_sToken") == null)
+            {
+                oDrip.GetType().GetMethod("ProcessToken", ALL).Invoke(oDrip, new object[] { sSymbol, false });
+                return null;
+            }
+            ((ComboBox)Field(oDrip, "PRI_oCbAccounts")).SelectedIndex = 0;
+            oDrip.GetType().GetMethod("doPopulateOnAccChange", ALL).Invoke(oDrip, null);
+            ((ComboBox)Field(oDrip, "PRI_oCbOrderType")).SelectedItem = "Market";
+            ((Numeric)Field(oDrip, "PRI_oNuOrderSize")).Value = 1;
+            ((Numeric)Field(oDrip, "PRI_oNmMaxQty")).Value = decimal.Parse(sTotal);
+            ((Numeric)Field(oDrip, "PRI_oNmDpInterval")).Value = 1;
+            Call(oDrip, "BnDripClick", oDrip, EventArgs.Empty);
+            return ((Label)Field(oDrip, "PRI_oLblMessage")).Text;
+        }
+
         private static string Run(MainFrame oMain, string[] sArgs)
         {
             switch (sArgs[0])
@@ -144,11 +169,16 @@ namespace Gallero.Tests
                     oDrip = Find("DripOrders");
                     Call(oDrip, "BnDripClick", oDrip, EventArgs.Empty);
                     return ((Label)Field(oDrip, "PRI_oLblMessage")).Text;
+                case "dripsend":
+                    return DripSend(sArgs[1], sArgs[2]);
                 case "bracket":
                     return Bracket(oMain, sArgs[1], sArgs.Length > 2 ? sArgs[2] : null);
                 case "brackets":
                     return AppMain.PUB_oBracketTemplates.Count == 0 ? null : string.Join(",", AppMain.PUB_oBracketTemplates.Keys.Cast<string>()
                         .Select(k => k + " " + string.Join("/", ((System.Collections.SortedList)AppMain.PUB_oBracketTemplates[k]).Values.Cast<BracketData>().Select(d => d[BracketPos.TargetTks] + "-" + d[BracketPos.StopTks]))));
+                case "drips":
+                    string sDrips = string.Join(",", DripOrder.PUB_oDripOrders.Values.Select(d => d[DripDataPos.Status]));
+                    return sDrips.Contains(sArgs[1]) ? sDrips : null;
                 case "orders":
                     return AppMain.PUB_oOrderStore.GetCount() < int.Parse(sArgs[1]) ? null : AppMain.PUB_oOrderStore.GetCount().ToString();
                 case "accounts":
