@@ -29,11 +29,17 @@ namespace Gallero.Tests
             PRI_oServer.Stop();
         }
 
+        private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, params string[] asTypes)
+        {
+            return RunWithOrders(sMode, oOrders, null, asTypes);
+        }
+
         /// <summary>
         /// Runs the launcher's Recent Orders probe of the mode, the server taking the orders of the
-        /// types given (limit 5000.00 or market) once the program's order link is logged in.
+        /// types given (limit 5000.00 or market) once the program's order link is logged in, then
+        /// after 5 s doing what oThen does.
         /// </summary>
-        private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, params string[] asTypes)
+        private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, Action oThen, params string[] asTypes)
         {
             Thread oPlacer = new Thread(() =>
             {
@@ -42,6 +48,9 @@ namespace Gallero.Tests
                 Thread.Sleep(5000);
                 foreach (string sType in asTypes)
                     oOrders.Add(Place("A1001", "ESZ6", sType, sType == "L" ? "5000.00" : null));
+                Thread.Sleep(5000);
+                if (oThen != null)
+                    oThen();
             });
             oPlacer.IsBackground = true;
             oPlacer.Start();
@@ -76,6 +85,25 @@ namespace Gallero.Tests
             Dictionary<string, string> oResults = RunWithOrders("orders", oOrders, "L", "M");
             Assert.Equal(2, oOrders.Count);
             Assert.Equal(oOrders[0].Id + " open|" + oOrders[1].Id + " Filled", oResults["orders"]);
+        }
+
+        /// <summary>
+        /// The server re-prices a working order: Recent Orders shows the new limit price.
+        /// </summary>
+        [Fact]
+        public void RecentOrdersShowsAnOrderTheServerModifies()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("order open:MnuActualOrdersClick rows:ActualOrders:PRI_oGdWO:Limit_Price rows:ActualOrders:PRI_oGdWO:Limit_Price:4999.00", oOrders, () =>
+            {
+                OMNM oRq = new OMNM();
+                oRq.OMaddData(10300, oOrders[0].Id);
+                oRq.OMaddData(10306, "4999.00");
+                string sError;
+                PRI_oServer.Book.Modify(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
+            }, "L");
+            Assert.Equal("5000.00", oResults["rows:ActualOrders:PRI_oGdWO:Limit_Price"]);
+            Assert.Equal("4999.00", oResults["rows:ActualOrders:PRI_oGdWO:Limit_Price:4999.00"]);
         }
 
         /// <summary>

@@ -13,7 +13,8 @@ namespace Gallero.Tests
     /// null to be asked again.
     ///   open:HANDLER           - queues the main window's menu handler, answers at once
     ///   forms                  - the open forms, the open message box's text, the errors logged
-    ///   rows:FORM:GRID:FIELD   - the FIELD cells (_ for a space) of the form's grid once it has rows
+    ///   rows:FORM:GRID:FIELD[:CELLS] - the FIELD cells (_ for a space) of the form's grid once it
+    ///                            has rows (and they read CELLS)
     ///   book                   - once the Order Book's tab container is up: its container, whether
     ///                            it is visible, top-level, and whether a message box is open
     ///   bracket:NAME[:TICKS]   - names a template in the bracket window (with TICKS: one level of
@@ -158,7 +159,8 @@ namespace Gallero.Tests
                 case "rows":
                     Form oForm = Find(sArgs[1]);
                     GridControl oGrid = oForm == null ? null : (GridControl)Field(oForm, sArgs[2]);
-                    return oGrid == null || oGrid.DataRows.Count == 0 ? null : Rows(oGrid, sArgs[3].Replace('_', ' '));
+                    string sRows = oGrid == null || oGrid.DataRows.Count == 0 ? null : Rows(oGrid, sArgs[3].Replace('_', ' '));
+                    return sArgs.Length > 4 && sRows != sArgs[4] ? null : sRows;
                 case "book":
                     SavableForm oBook = (SavableForm)Find("NewNewOrderBook");
                     return oBook == null || Find("TabContainer") == null ? null : oBook.ContainerForm.GetType().Name + " " + oBook.Visible + " " + oBook.TopLevel + " " + (Find("MessageBoxForm") != null);
