@@ -895,7 +895,7 @@ namespace com.welteno.gallero
                 }
                 if (sSelectedItem == EMPTY)
                 {
-                    oDu.Items.Clear();
+                    DomainUpDownEx.ClearItems(oDu);
                     oDu.Items.Add(string.Empty);
                     oDu.SelectedIndex = 0;
                     return;
@@ -968,7 +968,7 @@ namespace com.welteno.gallero
                 }
                 if (sSelectedItem == EMPTY)
                 {
-                    oDu.Items.Clear();
+                    DomainUpDownEx.ClearItems(oDu);
                     oDu.Items.Add(string.Empty);
                     oDu.SelectedIndex = 0;
                     return;

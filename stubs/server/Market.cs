@@ -16,6 +16,8 @@ namespace stubs.server
         public double Last, Bid, Ask, Open, High, Low, Close;
         public int BidSize, AskSize, TradeSize;
         public long Volume;
+        // the trades made so far, as their updates went out (the last 1000)
+        public readonly List<OMNM> Trades = new List<OMNM>();
     }
 
     public class Market
@@ -95,6 +97,11 @@ namespace stubs.server
                     q.High = Math.Max(q.High, q.Last);
                     q.Low = Math.Min(q.Low, q.Last);
                     oNm = Fields(q);
+                    q.Trades.Add(oNm);
+                    if (q.Trades.Count > 1000)
+                    {
+                        q.Trades.RemoveAt(0);
+                    }
                 }
                 foreach (Session oSession in PRI_oServer.Sessions())
                 {
@@ -141,6 +148,14 @@ namespace stubs.server
             oNm.OMaddData(54386, Price(q.Symbol, q.Symbol.TickSize));
             oNm.OMaddData(54387, Price(q.Symbol, q.Symbol.TickSize));
             oNm.OMaddData(54389, q.Symbol.PointValue.ToString(CultureInfo.InvariantCulture));
+            if (q.Symbol.Expiry != null)
+            {
+                // an option's expiry, strike, side and underlying
+                oNm.OMaddData(67, q.Symbol.Expiry);
+                oNm.OMaddData(66, q.Symbol.Strike);
+                oNm.OMaddData(109, q.Symbol.PutCall);
+                oNm.OMaddData(1026, q.Symbol.Underlying);
+            }
             AddTime(oNm, DateTime.UtcNow);
             return oNm;
         }

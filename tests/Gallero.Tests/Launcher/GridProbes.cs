@@ -1,0 +1,178 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Xml.Linq;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.welteno.gallero;
+using Xceed.Grid;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// Test-only probes of the grid, chart and spreadsheet stand-ins as the program's windows use
+    /// them (launcher mode "grid USER PROBE..."), run in the program's domain on its UI thread; a
+    /// probe answers null to be asked again.
+    ///   complete             - answers once the login is complete
+    ///   chart:SYMBOL:EXCH    - opens a chart from the main menu, enters the symbol as typed with
+    ///                          Return; answers its records, the last close and the up/down bar pixels drawn
+    ///   errors               - the exceptions the program logged (its exception window's text)
+    ///   qbtype:SYMBOL:EXCH   - types a contract into a Quote Board's empty row (see QuoteBoardType)
+    ///   qbsort:FIELD[:x]     - clicks FIELD's column header, answers the rows in their new order
+    ///   excel:FORM           - opens the form's live spreadsheet, answers the first rows of each
+    ///                          sheet of the workbook the Excel stand-in wrote
+    /// </summary>
+    public static class GridProbes
+    {
+        private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        public static void Probe()
+        {
+            string[] sArgs = ((string[])AppDomain.CurrentDomain.GetData("args"))[0].Split(':');
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            AppDomain.CurrentDomain.SetData("answer", (string)oMain.Invoke(new Func<string>(() => Run(oMain, sArgs))));
+        }
+
+        private static Form Find(string sType)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == sType);
+        }
+
+        private static object Field(object oObj, string sName)
+        {
+            return oObj.GetType().GetField(sName, ALL).GetValue(oObj);
+        }
+
+        private static object Call(object oObj, string sName, params object[] oArgs)
+        {
+            return oObj.GetType().GetMethod(sName, ALL).Invoke(oObj, oArgs);
+        }
+
+        private static string Run(MainFrame oMain, string[] sArgs)
+        {
+            switch (sArgs[0])
+            {
+                case "complete":
+                    return AppMain.PUB_bLoginComplete ? "yes" : null;
+                case "errors":
+                    return AppMain.PUB_oExceptionWatch == null ? "" : ((RichTextBox)Field(AppMain.PUB_oExceptionWatch, "PRI_oTxtStackTrace")).Text;
+                case "qbtype":
+                    return QuoteBoardType(oMain, sArgs[1] + AppMain.PUB_oGlobalOptions.SymbolSeparator + sArgs[2]);
+                case "qbsort":
+                    {
+                        GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
+                        Cell oHeader = ((CellRow)oGrid.FixedHeaderRows.Cast<Row>().First(r => r is ColumnManagerRow)).Cells[sArgs[1]];
+                        Point oAt = new Point(oHeader.Bounds.X + oHeader.Bounds.Width / 2, oHeader.Bounds.Y + oHeader.Bounds.Height / 2);
+                        Call(oGrid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, oAt.X, oAt.Y, 0));
+                        Call(oGrid, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, oAt.X, oAt.Y, 0));
+                        return QuoteBoardRows(sArgs[1]);
+                    }
+                case "excel":
+                    {
+                        string sFile = Path.Combine(Path.GetTempPath(), "Book1.xml");
+                        if (sArgs.Length > 1)
+                        {
+                            File.Delete(sFile);
+                            typeof(SavableForm).GetMethod("MnuLiveSpreadsheetClick", ALL).Invoke(Find(sArgs[1]), new object[] { null, EventArgs.Empty });
+                        }
+                        if (!File.Exists(sFile))
+                            return null;
+                        XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+                        return string.Join("|", XDocument.Load(sFile).Root.Elements(ss + "Worksheet").Select(w => w.Attribute(ss + "Name").Value + ": " +
+                            string.Join(";", w.Descendants(ss + "Row").Take(6).Select(r => string.Join(",", r.Elements(ss + "Cell").Select(c => c.Value))))));
+                    }
+                case "chart":
+                    TimeBars oBars = (TimeBars)Find("TimeBars");
+                    if (oBars == null)
+                    {
+                        Call(oMain, "MnuChartClick", null, EventArgs.Empty);
+                        oBars = (TimeBars)Find("TimeBars");
+                        TextBox oSymbol = (TextBox)Field(oBars, "PRI_oTxtSymbol");
+                        oSymbol.Text = sArgs[1] + AppMain.PUB_oGlobalOptions.SymbolSeparator + sArgs[2];
+                        Call(oBars, "TxtSymbolKeyDown", oSymbol, new KeyEventArgs(Keys.Return));
+                        return null;
+                    }
+                    AxSTOCKCHARTXLib.AxStockChartX oChart = (AxSTOCKCHARTXLib.AxStockChartX)Field(oBars, "PRI_oChart");
+                    if (oChart.RecordCount < 2)
+                        return null;
+                    int iUp = 0, iDown = 0;
+                    using (Bitmap oImage = new Bitmap(oChart.Width, oChart.Height))
+                    {
+                        oChart.DrawToBitmap(oImage, new Rectangle(0, 0, oChart.Width, oChart.Height));
+                        for (int x = 0; x < oImage.Width; x++)
+                            for (int y = 0; y < oImage.Height; y++)
+                            {
+                                int iArgb = oImage.GetPixel(x, y).ToArgb();
+                                iUp += iArgb == oChart.UpColor.ToArgb() ? 1 : 0;
+                                iDown += iArgb == oChart.DownColor.ToArgb() ? 1 : 0;
+                            }
+                    }
+                    return oChart.RecordCount + " " + oChart.GetValue(TimeBars.CLOSE, oChart.RecordCount) + " " + (iUp > 0) + " " + (iDown > 0);
+            }
+            return "unknown probe";
+        }
+
+        /// <summary>
+        /// Opens a Quote Board once, inserts a row as its Insert Row menu does when none is empty,
+        /// makes the row's contract cell current and types the contract into the grid with Return;
+        /// answers the cell's value and the board's row count.
+        /// </summary>
+        private static string QuoteBoardType(MainFrame oMain, string sContract)
+        {
+            if (Find("QuoteBoard") == null)
+                Call(oMain, "MnuQuoteBoardClick", null, EventArgs.Empty);
+            GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
+            CellRow oRow = oGrid.HeaderRows.OfType<CellRow>().LastOrDefault(r => r.Cells["Contract Name"].Value == null);
+            oGrid.Focus();
+            if (oRow == null)
+            {
+                Call(Find("QuoteBoard"), "MnuInsertRowClick", null, EventArgs.Empty);
+                return null;
+            }
+            oGrid.CurrentCell = oRow.Cells["Contract Name"];
+            Type(Find("QuoteBoard"), sContract + "\r");
+            return oRow.Cells["Contract Name"].Value + " " + oGrid.HeaderRows.Count;
+        }
+
+        /// <summary>
+        /// Types the keys into the form's focused control as a keyboard does, without a window
+        /// manager to give the form focus (SendKeys needs an active form): each key as WM_KEYDOWN
+        /// offered to PreProcessMessage first, then WM_CHAR and WM_KEYUP; the focus may move between keys.
+        /// </summary>
+        private static void Type(Control oForm, string sKeys)
+        {
+            foreach (char c in sKeys)
+            {
+                Control oFocus = Focused(oForm);
+                IntPtr iKey = (IntPtr)(c == '.' ? Keys.OemPeriod : c == '\r' ? Keys.Return : (Keys)char.ToUpper(c));
+                Message oMsg = Message.Create(oFocus.Handle, 0x100, iKey, IntPtr.Zero);
+                if (oFocus.PreProcessMessage(ref oMsg))
+                    continue;
+                Call(oFocus, "WndProc", oMsg);
+                Call(oFocus, "WndProc", Message.Create(oFocus.Handle, 0x102, (IntPtr)c, IntPtr.Zero));
+                Call(oFocus, "WndProc", Message.Create(oFocus.Handle, 0x101, iKey, IntPtr.Zero));
+            }
+        }
+
+        private static Control Focused(Control oControl)
+        {
+            if (oControl.Focused)
+                return oControl;
+            foreach (Control oChild in oControl.Controls)
+                if (oChild.ContainsFocus)
+                    return Focused(oChild);
+            return null;
+        }
+
+        /// <summary>
+        /// The board's rows with a contract in their order, each as contract=FIELD value/tag.
+        /// </summary>
+        private static string QuoteBoardRows(string sField)
+        {
+            GridControl oGrid = (GridControl)Field(Find("QuoteBoard"), "PRI_oGrid");
+            CellRow[] oRows = oGrid.HeaderRows.OfType<CellRow>().Where(r => r.Cells["Contract Name"].Value != null).ToArray();
+            return string.Join(",", oRows.Select(r => r.Cells["Contract Name"].Value + "=" + r.Cells[sField].Value + "/" + (r.Tag as string ?? "").Replace((char)0x1e, '+')));
+        }
+    }
+}
