@@ -29,17 +29,11 @@ namespace Gallero.Tests
             PRI_oServer.Stop();
         }
 
-        private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, params string[] asTypes)
-        {
-            return RunWithOrders(sMode, oOrders, null, asTypes);
-        }
-
         /// <summary>
         /// Runs the launcher's Recent Orders probe of the mode, the server taking the orders of the
-        /// types given (limit 5000.00 or market) once the program's order link is logged in, then
-        /// after 5 s doing what oThen does.
+        /// types given (limit 5000.00 or market) once the program's order link is logged in.
         /// </summary>
-        private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, Action oThen, params string[] asTypes)
+        private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, params string[] asTypes)
         {
             Thread oPlacer = new Thread(() =>
             {
@@ -48,9 +42,6 @@ namespace Gallero.Tests
                 Thread.Sleep(5000);
                 foreach (string sType in asTypes)
                     oOrders.Add(Place("A1001", "ESZ6", sType, sType == "L" ? "5000.00" : null));
-                Thread.Sleep(5000);
-                if (oThen != null)
-                    oThen();
             });
             oPlacer.IsBackground = true;
             oPlacer.Start();
@@ -88,22 +79,17 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// The server re-prices a working order: Recent Orders shows the new limit price.
+        /// Modify Order on a working order opens the modify window with the order's price; a price
+        /// step up and its button send modify_order, and the new price comes back to Recent Orders.
         /// </summary>
         [Fact]
-        public void RecentOrdersShowsAnOrderTheServerModifies()
+        public void RecentOrdersModifiesTheSelectedOrder()
         {
             List<Order> oOrders = new List<Order>();
-            Dictionary<string, string> oResults = RunWithOrders("order open:MnuActualOrdersClick rows:ActualOrders:PRI_oGdWO:Limit_Price rows:ActualOrders:PRI_oGdWO:Limit_Price:4999.00", oOrders, () =>
-            {
-                OMNM oRq = new OMNM();
-                oRq.OMaddData(10300, oOrders[0].Id);
-                oRq.OMaddData(10306, "4999.00");
-                string sError;
-                PRI_oServer.Book.Modify(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
-            }, "L");
-            Assert.Equal("5000.00", oResults["rows:ActualOrders:PRI_oGdWO:Limit_Price"]);
-            Assert.Equal("4999.00", oResults["rows:ActualOrders:PRI_oGdWO:Limit_Price:4999.00"]);
+            Dictionary<string, string> oResults = RunWithOrders("order orders:1 open:MnuActualOrdersClick modify modify:up rows:ActualOrders:PRI_oGdWO:Limit_Price:5000.25", oOrders, "L");
+            Assert.Equal("Modify Order " + oOrders[0].Id + "|5000.00|", oResults["modify:up"]);
+            Assert.Equal("5000.25", oResults["rows:ActualOrders:PRI_oGdWO:Limit_Price:5000.25"]);
+            Assert.Equal(5000.25, oOrders[0].Price);
         }
 
         /// <summary>

@@ -26,6 +26,9 @@ namespace Gallero.Tests
     ///   dripsend:SYMBOL:TOTAL  - in Drip Orders: enters the symbol, then a market buy of 1 a second
     ///                            for the first account up to TOTAL; presses Drip, answers its message
     ///   drips:STATUS           - the statuses of the program's drip orders once one has STATUS
+    ///   modify[:up]            - queues Recent Orders' Modify Order on its first working order;
+    ///                            with up, once the modify window is up, queues a price step up and
+    ///                            its button; answers the window's title|price|message
     ///   orders:N               - answers once the order store holds N orders
     ///   accounts[:ACCOUNT]     - Recent Orders' account box set to Filtered with the accounts named
     ///                            ACCOUNT ticked (without: to ALL); answers how many are ticked and
@@ -145,6 +148,34 @@ namespace Gallero.Tests
             return ((Label)Field(oDrip, "PRI_oLblMessage")).Text;
         }
 
+        /// <summary>
+        /// Selects the first working order of Recent Orders and queues its Modify Order item; with
+        /// up, once the modify window is up, queues a price step up and its button. Answers the
+        /// window's title, price and message.
+        /// </summary>
+        private static string Modify(MainFrame oMain, bool bUp)
+        {
+            Form oWnd = Find("ActualOrders");
+            GridControl oWO = (GridControl)Field(oWnd, "PRI_oGdWO");
+            Form oEz = Find("EZPlaceOrder");
+            if (oWO.DataRows.Count == 0 || (bUp && oEz == null))
+                return null;
+            if (!bUp)
+            {
+                oWO.CurrentRow = oWO.DataRows[0];
+                oMain.BeginInvoke(new Action(() => Call(oWnd, "MnuModifyOrderClick", oWnd, EventArgs.Empty)));
+                return string.Empty;
+            }
+            DomainUpDown oPrice = ((Domain)Field(oEz, "PRI_oDuOrderPrice")).Dm;
+            string sAnswer = oEz.Text + "|" + oPrice.Text + "|" + ((Label)Field(oEz, "PRI_oLblMessage")).Text;
+            oMain.BeginInvoke(new Action(() =>
+            {
+                oPrice.UpButton();
+                Call(oEz, "BnPlaceOrderClick", oEz, EventArgs.Empty);
+            }));
+            return sAnswer;
+        }
+
         private static string Run(MainFrame oMain, string[] sArgs)
         {
             switch (sArgs[0])
@@ -173,6 +204,8 @@ namespace Gallero.Tests
                     return ((Label)Field(oDrip, "PRI_oLblMessage")).Text;
                 case "dripsend":
                     return DripSend(sArgs[1], sArgs[2]);
+                case "modify":
+                    return Modify(oMain, sArgs.Length > 1);
                 case "bracket":
                     return Bracket(oMain, sArgs[1], sArgs.Length > 2 ? sArgs[2] : null);
                 case "brackets":
