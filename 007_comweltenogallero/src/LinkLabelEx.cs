@@ -36,6 +36,12 @@ namespace com.welteno.gallero
             get { return PRI_bShowFocusRect && base.ShowFocusCues; }
         }
 
+        // Mono: a link not laid out yet has no region, and losing the focus invalidates it
+        protected override void OnLostFocus(EventArgs oArgs)
+        {
+            try { base.OnLostFocus(oArgs); } catch (NullReferenceException) { }
+        }
+
         protected override bool IsInputKey(Keys keyData)
         {
             if (keyData == Keys.Enter)
