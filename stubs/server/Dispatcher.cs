@@ -70,6 +70,8 @@ namespace stubs.server
             Add(DripState, "omd_enable_drip_order", "omd_disable_drip_order", "omd_remove_drip_order");
             Add(DripList, "get_drip_orders_account");
             Add(Brackets, "mrv_bracket_templates_show_tree_koi");
+            Add((sn, rq) => SetAccountValue(sn, rq, 31040), "reset_auto_liquidate_threshold_value");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53545), "reset_ib_auto_liquidate_threshold_value");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
@@ -85,7 +87,7 @@ namespace stubs.server
             Add(Positions, "show_positions");
             Add(PlaceOrder, "place_order", "submit_bracket_order");
             Add(ModifyOrder, "modify_order");
-            Add(PullOrder, "pull_order");
+            Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
             Add(ExitPositions, "exit_position", "exit_positions");
             Add(Products, "mrv_products_show_tree_all");
@@ -99,6 +101,10 @@ namespace stubs.server
             Add((s, rq) => AgreementList(s, rq, false), "list_unaccepted_agreements");
             Add((s, rq) => AgreementList(s, rq, true), "list_accepted_agreements");
             Add(AgreementText, "mrv_agreement");
+            Add(NoTradeList, "get_no_trade_fcm", "get_no_trade_ib", "get_no_trade_account");
+            Add(SetNoTrade, "set_no_trade_fcm", "set_no_trade_ib", "set_no_trade_account");
+            Add(EasyToBorrowList, "get_easy_to_borrow_list");
+            Add(SetEasyToBorrow, "update_easy_to_borrow_list");
             Add(Accept, "accept_agreement");
             Add(Heartbeat, "are_you_there");
             Add((s, rq) => Records(s, rq, new[] { Record("53628", PRI_oServer.Data.CopySystem) }), "get_order_copy_system");
@@ -525,13 +531,31 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Risk settings, kept at their level (KeepRisk): an IB (57006) or FCM (53185) limits
-        /// enforcement flag goes out again, with the request's firm keys, as an update to the
-        /// firm's users on the link.
+        /// Risk settings, kept at their level (KeepRisk): an account's (54008) limits go out as the
+        /// account's settings update; an IB (57006) or FCM (53185) limits enforcement flag goes
+        /// out again, with the request's firm keys, as an update to the firm's users on the link.
         /// </summary>
         private void SetRiskManagement(Session s, OMNM rq)
         {
             KeepRisk(rq);
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
+            if (a != null)
+            {
+                // any field but the keys and the request's own
+                lock (a.Risk)
+                {
+                    for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
+                    {
+                        if ((f.OMgetFieldId() < 32725 || f.OMgetFieldId() > 32767) && Array.IndexOf(new[] { 0, 54008, 54013, 54014, 54036, 54003 }, f.OMgetFieldId()) < 0 && !String.IsNullOrEmpty(f.OMgetDataString()))
+                        {
+                            a.Risk[f.OMgetFieldId()] = f.OMgetDataString();
+                        }
+                    }
+                }
+                End(s, rq);
+                PRI_oServer.SendToAccount(Server.ORDER, a, RiskFields(Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId), a));
+                return;
+            }
             End(s, rq);
             if (rq.OMgetFieldCount(57006) == 0 && rq.OMgetFieldCount(53185) == 0)
             {
@@ -549,6 +573,26 @@ namespace stubs.server
                     o.Send(oNm);
                 }
             }
+        }
+
+        /// <summary>
+        /// A value an account's record carries in iField (the auto-liquidate threshold value of the
+        /// FCM's 31040 or the IB's 53545 level), sent in 24000: kept, and sent out on the order link.
+        /// </summary>
+        private void SetAccountValue(Session s, OMNM rq, int iField)
+        {
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
+            if (a == null)
+            {
+                Refuse(s, rq, "Unknown account");
+                return;
+            }
+            lock (a.Risk)
+            {
+                a.Risk[iField] = rq.OMgetDataString(24000, 0);
+            }
+            End(s, rq);
+            PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, iField.ToString(), rq.OMgetDataString(24000, 0)));
         }
 
         /// <summary>
@@ -658,6 +702,12 @@ namespace stubs.server
                     }
                 }
             }
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == asAsked[3]);
+            if (!bProducts && oRecs.Count == 0 && a != null && a.Risk.Count > 0)
+            {
+                // none kept yet: the account's balances and limits of the data file
+                oRecs.Add(RiskFields(Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId), a));
+            }
             Records(s, rq, oRecs);
         }
 
@@ -729,7 +779,16 @@ namespace stubs.server
             {
                 if (a[1] == s.User.FcmId && (String.IsNullOrEmpty(sIb) || a[0] == sIb))
                 {
-                    oRecs.Add(Record("54014", a[0], "54013", a[1], "54275", a[2]));
+                    OMNM oRec = Record("54014", a[0], "54013", a[1], "54275", a[2]);
+                    SortedDictionary<int, string> oRisk;
+                    if (PRI_oServer.Data.IbRisk.TryGetValue(a[0], out oRisk))
+                    {
+                        foreach (KeyValuePair<int, string> o in oRisk)
+                        {
+                            oRec.OMaddData(o.Key, o.Value);
+                        }
+                    }
+                    oRecs.Add(oRec);
                 }
             }
             Records(s, rq, oRecs);
@@ -776,9 +835,21 @@ namespace stubs.server
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Account a in PRI_oServer.Data.AccountsOf(s.User))
             {
-                oRecs.Add(Record("54008", a.Id, "54002", a.Name, "54003", "active", "54013", a.FcmId, "54014", a.IbId, "31003", a.User));
+                oRecs.Add(RiskFields(Record("54008", a.Id, "54002", a.Name, "54003", "active", "54013", a.FcmId, "54014", a.IbId, "31003", a.User), a));
             }
             Records(s, rq, oRecs);
+        }
+
+        private static OMNM RiskFields(OMNM oNm, Account a)
+        {
+            lock (a.Risk)
+            {
+                foreach (KeyValuePair<int, string> o in a.Risk)
+                {
+                    oNm.OMaddData(o.Key, o.Value);
+                }
+            }
+            return oNm;
         }
 
         private void OrderList(Session s, OMNM rq, bool bWorking)
@@ -1144,6 +1215,93 @@ namespace stubs.server
                 }
             }
             Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// No-trade symbols of the FCM (54013), its IB (54014) or account (54008) the request names:
+        /// exchange 10101, symbol 10100, status 40019.
+        /// </summary>
+        private void NoTradeList(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oServer.Data.NoTrade)
+            {
+                foreach (string[] a in PRI_oServer.Data.NoTrade)
+                {
+                    if (a[0] == s.User.FcmId && a[1] == (rq.OMgetDataString(54014, 0) ?? "") && a[2] == (rq.OMgetDataString(54008, 0) ?? ""))
+                    {
+                        oRecs.Add(NoTradeFields(a));
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private static OMNM NoTradeFields(string[] a)
+        {
+            return Record("54013", a[0], "54014", a[1] == "" ? null : a[1], "54008", a[2] == "" ? null : a[2], "10101", a[3], "10100", a[4], "40019", a[5]);
+        }
+
+        /// <summary>
+        /// Sets the status of a no-trade symbol at the level the request names, then sends it out
+        /// on the order link.
+        /// </summary>
+        private void SetNoTrade(Session s, OMNM rq)
+        {
+            string[] oNew = { s.User.FcmId, rq.OMgetDataString(54014, 0) ?? "", rq.OMgetDataString(54008, 0) ?? "", rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0), rq.OMgetDataString(40019, 0) };
+            lock (PRI_oServer.Data.NoTrade)
+            {
+                PRI_oServer.Data.NoTrade.RemoveAll(a => a[0] == oNew[0] && a[1] == oNew[1] && a[2] == oNew[2] && a[3] == oNew[3] && a[4] == oNew[4]);
+                PRI_oServer.Data.NoTrade.Add(oNew);
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
+                    o.Send(NoTradeFields(oNew));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The easy to borrow list: symbol 10100, description 3, quantity available 54613,
+        /// borrowable 10353; an update goes out with the firm (54612) on the order link.
+        /// </summary>
+        private void EasyToBorrowList(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oServer.Data.EasyToBorrow)
+            {
+                foreach (string[] a in PRI_oServer.Data.EasyToBorrow.Values)
+                {
+                    oRecs.Add(EasyToBorrowFields(a, null));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private OMNM EasyToBorrowFields(string[] a, string sFcm)
+        {
+            Symbol oSym = PRI_oServer.Data.Symbols.Find(x => x.Name == a[0]);
+            return Record("54612", sFcm, "10100", a[0], "3", oSym == null ? null : oSym.Description, "54613", a[1], "10353", a[2]);
+        }
+
+        private void SetEasyToBorrow(Session s, OMNM rq)
+        {
+            string[] oNew = { rq.OMgetDataString(10100, 0), rq.OMgetDataString(54613, 0), rq.OMgetDataString(10353, 0) };
+            lock (PRI_oServer.Data.EasyToBorrow)
+            {
+                PRI_oServer.Data.EasyToBorrow[oNew[0]] = oNew;
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
+                    o.Send(EasyToBorrowFields(oNew, s.User.FcmId));
+                }
+            }
         }
 
         private void AgreementText(Session s, OMNM rq)
