@@ -13,7 +13,8 @@ namespace Gallero.Tests
     /// null to be asked again.
     ///   open:HANDLER           - queues the main window's menu handler, answers at once
     ///   forms                  - the open forms, the open message box's text, the errors logged
-    ///   rows:FORM:GRID:FIELD   - the FIELD cells (_ for a space) of the form's grid once it has rows
+    ///   rows:FORM:GRID:FIELD[:CELLS] - the FIELD cells (_ for a space) of the form's grid once it
+    ///                            has rows (and they read CELLS)
     ///   book                   - once the Order Book's tab container is up: its container, whether
     ///                            it is visible, top-level, and whether a message box is open
     ///   bracket:NAME[:TICKS]   - names a template in the bracket window (with TICKS: one level of
@@ -22,6 +23,12 @@ namespace Gallero.Tests
     ///                            NAME TARGET-STOP ticks of each level
     ///   drip                   - opens Drip Orders from its menu item, presses Drip and answers its
     ///                            message
+    ///   dripsend:SYMBOL:TOTAL  - in Drip Orders: enters the symbol, then a market buy of 1 a second
+    ///                            for the first account up to TOTAL; presses Drip, answers its message
+    ///   drips:STATUS           - the statuses of the program's drip orders once one has STATUS
+    ///   modify[:up]            - queues Recent Orders' Modify Order on its first working order;
+    ///                            with up, once the modify window is up, queues a price step up and
+    ///                            its button; answers the window's title|price|message
     ///   orders:N               - answers once the order store holds N orders
     ///   accounts[:ACCOUNT]     - Recent Orders' account box set to Filtered with the accounts named
     ///                            ACCOUNT ticked (without: to ALL); answers how many are ticked and
@@ -119,6 +126,56 @@ namespace Gallero.Tests
             return string.Empty;
         }
 
+        /// <summary>
+        /// In Drip Orders: enters the symbol; once it is known picks the first account, a market
+        /// buy of 1 every second up to TOTAL and presses Drip; answers its message.
+        /// </summary>
+        private static string DripSend(string sSymbol, string sTotal)
+        {
+            Form oDrip = Find("DripOrders");
+            if (Field(oDrip, "PRI_sToken") == null)
+            {
+                oDrip.GetType().GetMethod("ProcessToken", ALL).Invoke(oDrip, new object[] { sSymbol, false });
+                return null;
+            }
+            ((ComboBox)Field(oDrip, "PRI_oCbAccounts")).SelectedIndex = 0;
+            oDrip.GetType().GetMethod("doPopulateOnAccChange", ALL).Invoke(oDrip, null);
+            ((ComboBox)Field(oDrip, "PRI_oCbOrderType")).SelectedItem = "Market";
+            ((Numeric)Field(oDrip, "PRI_oNuOrderSize")).Value = 1;
+            ((Numeric)Field(oDrip, "PRI_oNmMaxQty")).Value = decimal.Parse(sTotal);
+            ((Numeric)Field(oDrip, "PRI_oNmDpInterval")).Value = 1;
+            Call(oDrip, "BnDripClick", oDrip, EventArgs.Empty);
+            return ((Label)Field(oDrip, "PRI_oLblMessage")).Text;
+        }
+
+        /// <summary>
+        /// Selects the first working order of Recent Orders and queues its Modify Order item; with
+        /// up, once the modify window is up, queues a price step up and its button. Answers the
+        /// window's title, price and message.
+        /// </summary>
+        private static string Modify(MainFrame oMain, bool bUp)
+        {
+            Form oWnd = Find("ActualOrders");
+            GridControl oWO = (GridControl)Field(oWnd, "PRI_oGdWO");
+            Form oEz = Find("EZPlaceOrder");
+            if (oWO.DataRows.Count == 0 || (bUp && oEz == null))
+                return null;
+            if (!bUp)
+            {
+                oWO.CurrentRow = oWO.DataRows[0];
+                oMain.BeginInvoke(new Action(() => Call(oWnd, "MnuModifyOrderClick", oWnd, EventArgs.Empty)));
+                return string.Empty;
+            }
+            DomainUpDown oPrice = ((Domain)Field(oEz, "PRI_oDuOrderPrice")).Dm;
+            string sAnswer = oEz.Text + "|" + oPrice.Text + "|" + ((Label)Field(oEz, "PRI_oLblMessage")).Text;
+            oMain.BeginInvoke(new Action(() =>
+            {
+                oPrice.UpButton();
+                Call(oEz, "BnPlaceOrderClick", oEz, EventArgs.Empty);
+            }));
+            return sAnswer;
+        }
+
         private static string Run(MainFrame oMain, string[] sArgs)
         {
             switch (sArgs[0])
@@ -133,7 +190,8 @@ namespace Gallero.Tests
                 case "rows":
                     Form oForm = Find(sArgs[1]);
                     GridControl oGrid = oForm == null ? null : (GridControl)Field(oForm, sArgs[2]);
-                    return oGrid == null || oGrid.DataRows.Count == 0 ? null : Rows(oGrid, sArgs[3].Replace('_', ' '));
+                    string sRows = oGrid == null || oGrid.DataRows.Count == 0 ? null : Rows(oGrid, sArgs[3].Replace('_', ' '));
+                    return sArgs.Length > 4 && sRows != sArgs[4] ? null : sRows;
                 case "book":
                     SavableForm oBook = (SavableForm)Find("NewNewOrderBook");
                     return oBook == null || Find("TabContainer") == null ? null : oBook.ContainerForm.GetType().Name + " " + oBook.Visible + " " + oBook.TopLevel + " " + (Find("MessageBoxForm") != null);
@@ -144,11 +202,18 @@ namespace Gallero.Tests
                     oDrip = Find("DripOrders");
                     Call(oDrip, "BnDripClick", oDrip, EventArgs.Empty);
                     return ((Label)Field(oDrip, "PRI_oLblMessage")).Text;
+                case "dripsend":
+                    return DripSend(sArgs[1], sArgs[2]);
+                case "modify":
+                    return Modify(oMain, sArgs.Length > 1);
                 case "bracket":
                     return Bracket(oMain, sArgs[1], sArgs.Length > 2 ? sArgs[2] : null);
                 case "brackets":
                     return AppMain.PUB_oBracketTemplates.Count == 0 ? null : string.Join(",", AppMain.PUB_oBracketTemplates.Keys.Cast<string>()
                         .Select(k => k + " " + string.Join("/", ((System.Collections.SortedList)AppMain.PUB_oBracketTemplates[k]).Values.Cast<BracketData>().Select(d => d[BracketPos.TargetTks] + "-" + d[BracketPos.StopTks]))));
+                case "drips":
+                    string sDrips = string.Join(",", DripOrder.PUB_oDripOrders.Values.Select(d => d[DripDataPos.Status]));
+                    return sDrips.Contains(sArgs[1]) ? sDrips : null;
                 case "orders":
                     return AppMain.PUB_oOrderStore.GetCount() < int.Parse(sArgs[1]) ? null : AppMain.PUB_oOrderStore.GetCount().ToString();
                 case "accounts":
