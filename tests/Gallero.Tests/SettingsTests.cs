@@ -52,5 +52,31 @@ namespace Gallero.Tests
             oResults = StartTests.Run("GalleroLauncher.exe settings demo complete options", 180);
             Assert.Equal("Red 11 False", oResults["options"]);
         }
+
+        [Fact]
+        public void EntitlementsListTheExchangesTheServerPermits()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe settings demo complete menu:MnuEntitlementsClick cells:Entitlements:PRI_oGrid:Exchange cells:Entitlements:PRI_oGrid:Entitlement", 180);
+            Assert.EndsWith("Entitlements errors 0", oResults["menu:MnuEntitlementsClick"]);
+            Assert.Equal("CME,NASDAQ,NYMEX", oResults["cells:Entitlements:PRI_oGrid:Exchange"]);
+            Assert.Equal("Enabled,Enabled,Enabled", oResults["cells:Entitlements:PRI_oGrid:Entitlement"]);
+        }
+
+        /// <summary>
+        /// A wrong pass entry leaves the console tools shut; once authorised, the request log opens,
+        /// channel info lists the links and their state and connection stats opens. (The
+        /// console itself runs on a UI thread of its own, which Mono's X11 driver now and then
+        /// crashes or stalls on: the "console" probe tries it by hand.)
+        /// </summary>
+        [Fact]
+        public void ConsoleToolsOpenBehindTheirPassEntry()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe settings demo complete pentry:MnuConsoleClick:wrong grant menu:MnuLogClick " +
+                "menu:MnuChannelInfoClick items:ChannelInfo:PRI_oLv menu:MnuConnStatsClick", 180);
+            Assert.Equal("authorised False", oResults["pentry:MnuConsoleClick:wrong"]);
+            Assert.EndsWith("Log errors 0", oResults["menu:MnuLogClick"]);
+            Assert.Equal("Order 127.0.0.1:7105 Connected,RMS 127.0.0.1:7107 Connected,Price 127.0.0.1:7106 Connected,History 127.0.0.1:7108 Connected", oResults["items:ChannelInfo:PRI_oLv"]);
+            Assert.EndsWith("ConnectionStats errors 0", oResults["menu:MnuConnStatsClick"]);
+        }
     }
 }

@@ -14,11 +14,18 @@ namespace Gallero.Tests
     ///   complete                 - answers once the login is complete
     ///   menu:HANDLER             - runs the main window's menu handler, answers the open forms and
     ///                              the errors logged by it
-    ///   cells:FORM:GRID:FIELD    - the FIELD cells of the form's grid once it has rows
+    ///   cells:FORM:GRID:FIELD    - the FIELD (~ for a space) cells of the form's grid once it has rows
     ///   prefs:COLOR:SIZE:BOOL    - opens Preferences from its menu, sets the buy colour and grid
     ///                              font size in its options, the pull order confirmation box,
     ///                              presses Apply and OK; answers the options then in force and the
     ///                              colours of the open Recent Orders' working orders
+    ///   pentry:HANDLER:TEXT      - runs the menu handler, types TEXT and Enter into the pass entry it
+    ///                              opened; answers whether the console tools are now authorised
+    ///   grant                    - authorises the console tools as a right pass entry would
+    ///   console:DOMAIN:REQUEST   - sends REQUEST ('~' for a space) from the open console to DOMAIN
+    ///                              (Order, Local...) as its Enter key does; answers its lines once replied
+    ///   text:FORM:FIELD          - the text of the form's control once it has some
+    ///   items:FORM:FIELD         - the rows of the form's list view once it has some
     ///   idle:SECONDS             - answers once the seconds have passed (a reply under way arrives)
     ///   options                  - the buy colour, grid font size and pull order confirmation in force
     /// </summary>
@@ -65,7 +72,7 @@ namespace Gallero.Tests
                     GridControl oGrid = Find(sArgs[1]) == null ? null : (GridControl)Field(Find(sArgs[1]), sArgs[2]);
                     if (oGrid == null || oGrid.DataRows.Count == 0)
                         return null;
-                    return string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells.Cast<Cell>().First(c => c.FieldName == sArgs[3]).Value).OrderBy(v => v));
+                    return string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells.Cast<Cell>().First(c => c.FieldName == sArgs[3].Replace('~', ' ')).Value).OrderBy(v => v));
                 case "prefs":
                     typeof(MainFrame).GetMethod("MnuOptionsClick", ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
                     Form oPrefs = Find("Preferences");
@@ -77,6 +84,38 @@ namespace Gallero.Tests
                     oPrefs.GetType().GetMethod("BnOKClick", ALL).Invoke(oPrefs, new object[] { null, EventArgs.Empty });
                     GridControl oWO = (GridControl)Field(Find("ActualOrders"), "PRI_oGdWO");
                     return Options() + " " + string.Join(",", oWO.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.BackColor.Name)) + (oPrefs.Visible ? " shown" : " hidden") + " errors " + (CommonImpls.PUB_iErrorCount - iErrors);
+                case "pentry":
+                    typeof(MainFrame).GetMethod(sArgs[1], ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                    Form oEntry = Find("PEntry");
+                    ((Control)Field(oEntry, "PRI_oTxtEntry")).Text = sArgs[2];
+                    oEntry.GetType().GetMethod("TxtEntryKeyPress", ALL).Invoke(oEntry, new object[] { null, new KeyPressEventArgs('\r') });
+                    return "authorised " + com.welteno.gallero.Console.Authored;
+                case "grant":
+                    com.welteno.gallero.Console.Authored = true;
+                    return "yes";
+                case "console":
+                    Form oConsole = Find("Console");
+                    if (oConsole == null || !oConsole.IsHandleCreated)
+                        return null;
+                    return (string)oConsole.Invoke(new Func<string>(() =>
+                    {
+                        RichTextBox oText = (RichTextBox)Field(oConsole, "PRI_oTxtResponse");
+                        if (oText.Text.Length == 0)
+                        {
+                            ((Control)Field(oConsole, "PRI_oBnDomain")).Text = sArgs[1] + ">";
+                            ((Control)Field(oConsole, "PRI_oCbRequest")).Text = sArgs[2].Replace('~', ' ');
+                            oConsole.GetType().GetMethod("CbRequestKeyPress", ALL).Invoke(oConsole, new object[] { null, new KeyPressEventArgs('\r') });
+                        }
+                        return oText.Text.Contains("<") ? string.Join("|", oText.Lines.Select(l => l.Trim()).Where(l => l.Length > 0)) : null;
+                    }));
+                case "text":
+                    Control oControl = Find(sArgs[1]) == null ? null : (Control)Field(Find(sArgs[1]), sArgs[2]);
+                    return oControl == null || oControl.Text.Length == 0 ? null : oControl.Text;
+                case "items":
+                    ListView oList = Find(sArgs[1]) == null ? null : (ListView)Field(Find(sArgs[1]), sArgs[2]);
+                    if (oList == null || oList.Items.Count == 0)
+                        return null;
+                    return string.Join(",", oList.Items.Cast<ListViewItem>().Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text))));
                 case "idle":
                     if (PRI_oIdle == null)
                         PRI_oIdle = System.Diagnostics.Stopwatch.StartNew();
