@@ -27,7 +27,9 @@ namespace stubs.server
         private readonly Dictionary<string, Action<Session, OMNM>> PRI_oHandlers = new Dictionary<string, Action<Session, OMNM>>();
         private readonly Dictionary<string, OMField> PRI_oSettings = new Dictionary<string, OMField>();
         private readonly Dictionary<string, OMNM> PRI_oWindows = new Dictionary<string, OMNM>();
-        private readonly Dictionary<string, HashSet<string>> PRI_oAccepted = new Dictionary<string, HashSet<string>>();
+        private readonly Dictionary<string, Dictionary<int, string>> PRI_oRisk = new Dictionary<string, Dictionary<int, string>>();
+        private readonly Dictionary<string, Dictionary<string, string>> PRI_oAccepted = new Dictionary<string, Dictionary<string, string>>();
+        private readonly SortedDictionary<string, OMNM> PRI_oBrackets = new SortedDictionary<string, OMNM>();
 
         public Dispatcher(Server oServer)
         {
@@ -40,34 +42,57 @@ namespace stubs.server
             Add(SetSettings, "mrv_settings_set_info");
             Add(SaveWindow, "mrv_user_window_settings_set_info_and_publish", "save_ib_window_settings", "save_fcm_window_settings",
                 "mrv_user_window_settings_delete", "delete_ib_window_settings", "delete_fcm_window_settings");
-            Add(SetRiskManagement, "set_account_risk_management");
+            Add(SetRiskManagement, "set_account_risk_management", "set_product_risk_management");
+            Add((s, rq) => GetRisk(s, rq, false), "get_account_risk_management");
+            Add((s, rq) => GetRisk(s, rq, true), "get_product_risk_management");
+            Add(GetCash, "get_cash_on_hand");
+            Add(SetCash, "set_cash_on_hand");
+            Add(ClearingLimits, "get_clearing_limits", "show_clearing_limits");
+            Add(SetSmac, "set_smac_fcm_product", "set_smac_ib_product", "set_smac_account_product");
+            Add(SaveBracket, "mrv_bracket_templates_set_info", "mrv_bracket_templates_delete_recursively");
+            Add(Brackets, "mrv_bracket_templates_show_tree_koi");
+            Add((sn, rq) => SetAccountValue(sn, rq, 31040), "reset_auto_liquidate_threshold_value");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53545), "reset_ib_auto_liquidate_threshold_value");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
             Add((s, rq) => Records(s, rq, new List<OMNM> { Record("54013", s.User.FcmId, "53400", PRI_oServer.Data.Entitlements) }), "show_fcm_bd_entitlement_status");
             Add(Routes, "get_exchange_routes");
             Add(Accounts, "list_accounts_fcm", "list_accounts_ib", "list_accounts_for_user", "list_accounts_user", "get_accounts_ib_by_status", "get_accounts_fcm_by_status");
-            Add((s, rq) => OrderList(s, rq, true), "show_orders");
-            Add((s, rq) => OrderList(s, rq, false), "show_order_history");
+            Add((s, rq) => OrderList(s, rq, false), "show_orders", "show_order_history");
             Add(Fills, "show_fills");
             Add(FillHistory, "show_fill_history");
+            Add(PerformanceHistory, "show_performance_history");
             Add(OrderHistoryDates, "show_order_history_dates");
             Add(OrderHistorySummary, "show_order_history_summary");
             Add(Positions, "show_positions");
             Add(PlaceOrder, "place_order", "submit_bracket_order");
             Add(ModifyOrder, "modify_order");
-            Add(PullOrder, "pull_order");
+            Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
+            Add(ExitPositions, "exit_position", "exit_positions");
             Add(Products, "mrv_products_show_tree_all");
             Add(Image, "image_request");
             Add((s, rq) => Subscribe(s, rq, true), "subscribe");
             Add((s, rq) => Subscribe(s, rq, false), "unsubscribe");
+            Add(TradeList, "roth_trade", "get_single_ticks");
+            Add(OptionKeys, "mrv_option_expiration_date");
+            Add(OptionChain, "mrv_option_expiration_date_show_tree_koi");
             Add(Bars, "get_time_bars", "get_sec_bars", "get_daily_bars", "get_weekly_bars", "get_aggregated_time_bars", "get_aggregated_sec_bars");
             Add((s, rq) => AgreementList(s, rq, false), "list_unaccepted_agreements");
             Add((s, rq) => AgreementList(s, rq, true), "list_accepted_agreements");
             Add(AgreementText, "mrv_agreement");
+            Add(NoTradeList, "get_no_trade_fcm", "get_no_trade_ib", "get_no_trade_account");
+            Add(SetNoTrade, "set_no_trade_fcm", "set_no_trade_ib", "set_no_trade_account");
+            Add(EasyToBorrowList, "get_easy_to_borrow_list");
+            Add(SetEasyToBorrow, "update_easy_to_borrow_list");
             Add(Accept, "accept_agreement");
             Add(Heartbeat, "are_you_there");
+            Add((s, rq) => Records(s, rq, new[] { Record("53628", PRI_oServer.Data.CopySystem) }), "get_order_copy_system");
+            Add((s, rq) => Records(s, rq, PRI_oServer.Copier.Links(rq.OMgetDataString(58203, 0))), "get_order_copy_accounts");
+            Add(CopyChange, "omd_set_order_copy_leader_account", "omd_set_order_copy_follower_account", "omd_enable_order_copy_leader_account",
+                "omd_disable_order_copy_leader_account", "omd_enable_order_copy_follower_account", "omd_disable_order_copy_follower_account",
+                "omd_remove_order_copy_leader_account", "omd_remove_order_copy_follower_account");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -151,7 +176,7 @@ namespace stubs.server
             oSession.Send(oNm);
         }
 
-        private static OMNM Record(params string[] asIdsAndValues)
+        internal static OMNM Record(params string[] asIdsAndValues)
         {
             OMNM oNm = new OMNM();
             for (int i = 0; i + 1 < asIdsAndValues.Length; i += 2)
@@ -319,11 +344,79 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Risk settings: an IB (57006) or FCM (53185) limits enforcement flag goes out again, with
-        /// the request's firm keys, as an update to the firm's users on the link.
+        /// A user's bracket template level (name 54467, level 54244) with the fields it was set
+        /// with; a deletion drops every level of the name.
+        /// </summary>
+        private void SaveBracket(Session s, OMNM rq)
+        {
+            string sKey = s.User.Name + "\n" + rq.OMgetDataString(54467, 0) + "\n";
+            lock (PRI_oBrackets)
+            {
+                foreach (string sOld in new List<string>(PRI_oBrackets.Keys))
+                {
+                    if (sOld.StartsWith(sKey) && rq.OMgetDataString(0, 0).Contains("delete"))
+                    {
+                        PRI_oBrackets.Remove(sOld);
+                    }
+                }
+                if (!rq.OMgetDataString(0, 0).Contains("delete"))
+                {
+                    OMNM oRec = new OMNM();
+                    for (OMField oFld = rq.OMgetFirstField(); oFld != null; oFld = rq.OMgetNextField())
+                    {
+                        if (oFld.OMgetFieldId() != 0 && oFld.OMgetFieldId() != OMFieldIds.MNM_USER_MSG)
+                        {
+                            oRec.OMaddData(oFld);
+                        }
+                    }
+                    PRI_oBrackets[sKey + rq.OMgetDataString(54244, 0)] = oRec;
+                }
+            }
+            End(s, rq);
+        }
+
+        private void Brackets(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oBrackets)
+            {
+                foreach (KeyValuePair<string, OMNM> o in PRI_oBrackets)
+                {
+                    if (o.Key.StartsWith(s.User.Name + "\n"))
+                    {
+                        oRecs.Add(o.Value);
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// Risk settings, kept at their level (KeepRisk): an account's (54008) limits go out as the
+        /// account's settings update; an IB (57006) or FCM (53185) limits enforcement flag goes
+        /// out again, with the request's firm keys, as an update to the firm's users on the link.
         /// </summary>
         private void SetRiskManagement(Session s, OMNM rq)
         {
+            KeepRisk(rq);
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
+            if (a != null)
+            {
+                // any field but the keys and the request's own
+                lock (a.Risk)
+                {
+                    for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
+                    {
+                        if ((f.OMgetFieldId() < 32725 || f.OMgetFieldId() > 32767) && Array.IndexOf(new[] { 0, 54008, 54013, 54014, 54036, 54003 }, f.OMgetFieldId()) < 0 && !String.IsNullOrEmpty(f.OMgetDataString()))
+                        {
+                            a.Risk[f.OMgetFieldId()] = f.OMgetDataString();
+                        }
+                    }
+                }
+                End(s, rq);
+                PRI_oServer.SendToAccount(Server.ORDER, a, RiskFields(Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId), a));
+                return;
+            }
             End(s, rq);
             if (rq.OMgetFieldCount(57006) == 0 && rq.OMgetFieldCount(53185) == 0)
             {
@@ -340,6 +433,192 @@ namespace stubs.server
                 {
                     o.Send(oNm);
                 }
+            }
+        }
+
+        /// <summary>
+        /// A value an account's record carries in iField (the auto-liquidate threshold value of the
+        /// FCM's 31040 or the IB's 53545 level), sent in 24000: kept, and sent out on the order link.
+        /// </summary>
+        private void SetAccountValue(Session s, OMNM rq, int iField)
+        {
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
+            if (a == null)
+            {
+                Refuse(s, rq, "Unknown account");
+                return;
+            }
+            lock (a.Risk)
+            {
+                a.Risk[iField] = rq.OMgetDataString(24000, 0);
+            }
+            End(s, rq);
+            PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, iField.ToString(), rq.OMgetDataString(24000, 0)));
+        }
+
+        /// <summary>
+        /// The level a risk setting belongs to: FCM 54013, clearing firm 53184, IB 54014, account
+        /// 54008, exchange 10101 and product 749, those the request gives.
+        /// </summary>
+        private static string RiskLevel(OMNM rq)
+        {
+            return String.Join("|", Array.ConvertAll(new[] { 54013, 53184, 54014, 54008, 10101, 749 }, i => rq.OMgetDataString(i, 0) ?? ""));
+        }
+
+        /// <summary>
+        /// The user's FCM (get_clearing_limits) or its clearing firm (show_clearing_limits, the
+        /// FCM clearing for itself, 53184): its id, name 28562 and the settings kept at its level.
+        /// </summary>
+        private void ClearingLimits(Session s, OMNM rq)
+        {
+            string sName;
+            PRI_oServer.Data.Fcms.TryGetValue(s.User.FcmId, out sName);
+            OMNM oRec = Record("54013", s.User.FcmId, "53184", rq.OMgetDataString(0, 0) == "show_clearing_limits" ? s.User.FcmId : null, "28562", sName);
+            Dictionary<int, string> oKept;
+            lock (PRI_oRisk)
+            {
+                if (PRI_oRisk.TryGetValue(RiskLevel(oRec), out oKept))
+                {
+                    foreach (KeyValuePair<int, string> f in oKept)
+                    {
+                        if (oRec.OMgetFieldCount(f.Key) == 0)
+                        {
+                            oRec.OMaddData(f.Key, f.Value);
+                        }
+                    }
+                }
+            }
+            Records(s, rq, new[] { oRec });
+        }
+
+        /// <summary>
+        /// Keeps the fields a set request gives (all but its name and 32760) at its level.
+        /// </summary>
+        private Dictionary<int, string> KeepRisk(OMNM rq)
+        {
+            lock (PRI_oRisk)
+            {
+                Dictionary<int, string> oKept;
+                if (!PRI_oRisk.TryGetValue(RiskLevel(rq), out oKept))
+                {
+                    PRI_oRisk[RiskLevel(rq)] = oKept = new Dictionary<int, string>();
+                }
+                for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
+                {
+                    if (f.OMgetFieldId() != 0 && f.OMgetFieldId() != OMFieldIds.MNM_USER_MSG)
+                    {
+                        oKept[f.OMgetFieldId()] = f.OMgetDataString();
+                    }
+                }
+                return oKept;
+            }
+        }
+
+        /// <summary>
+        /// SMAC product settings (status 53389 and the rest), kept at their level and sent as kept
+        /// to the firm's users on the link.
+        /// </summary>
+        private void SetSmac(Session s, OMNM rq)
+        {
+            OMNM oNm = new OMNM();
+            Dictionary<int, string> oKept = KeepRisk(rq);
+            lock (PRI_oRisk)
+            {
+                foreach (KeyValuePair<int, string> f in oKept)
+                {
+                    oNm.OMaddData(f.Key, f.Value);
+                }
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
+                    o.Send(oNm);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The settings kept at the levels the request's keys select (a key it leaves out selects
+        /// any), account levels (no product 749) or product levels.
+        /// </summary>
+        private void GetRisk(Session s, OMNM rq, bool bProducts)
+        {
+            string[] asAsked = RiskLevel(rq).Split('|');
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oRisk)
+            {
+                foreach (KeyValuePair<string, Dictionary<int, string>> o in PRI_oRisk)
+                {
+                    string[] asLevel = o.Key.Split('|');
+                    if ((asLevel[5].Length > 0) == bProducts && Array.TrueForAll(new[] { 0, 1, 2, 3, 4, 5 }, i => asAsked[i].Length == 0 || asAsked[i] == asLevel[i]))
+                    {
+                        OMNM oRec = new OMNM();
+                        foreach (KeyValuePair<int, string> f in o.Value)
+                        {
+                            oRec.OMaddData(f.Key, f.Value);
+                        }
+                        oRecs.Add(oRec);
+                    }
+                }
+            }
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == asAsked[3]);
+            if (!bProducts && oRecs.Count == 0 && a != null && a.Risk.Count > 0)
+            {
+                // none kept yet: the account's balances and limits of the data file
+                oRecs.Add(RiskFields(Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId), a));
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The cash on hand (56971) kept at the request's level; an account's starts at the data
+        /// file's.
+        /// </summary>
+        private string Cash(OMNM rq)
+        {
+            Dictionary<int, string> oKept;
+            string sCash;
+            lock (PRI_oRisk)
+            {
+                if (PRI_oRisk.TryGetValue(RiskLevel(rq), out oKept) && oKept.TryGetValue(56971, out sCash))
+                {
+                    return sCash;
+                }
+            }
+            Account oAcc = PRI_oServer.Data.FindAccount(rq.OMgetDataString(54008, 0));
+            return oAcc != null && !String.IsNullOrEmpty(rq.OMgetDataString(54008, 0)) ? oAcc.Cash : "0";
+        }
+
+        private void GetCash(Session s, OMNM rq)
+        {
+            Records(s, rq, new[] { Record("54013", rq.OMgetDataString(54013, 0), "54014", rq.OMgetDataString(54014, 0), "54008", rq.OMgetDataString(54008, 0), "56971", Cash(rq)) });
+        }
+
+        /// <summary>
+        /// Adds, subtracts or sets (24000 "add", "subtract", "set") the amount 56971 to the cash
+        /// kept at the request's level; an account's new cash goes out with its P&L on the RMS link.
+        /// </summary>
+        private void SetCash(Session s, OMNM rq)
+        {
+            double dAmount = Market.Parse(rq.OMgetDataString(56971, 0)), dCash = Market.Parse(Cash(rq));
+            string sOp = rq.OMgetDataString(24000, 0);
+            if (sOp != "add" && sOp != "subtract" && sOp != "set")
+            {
+                Refuse(s, rq, "Unknown operation");
+                return;
+            }
+            OMNM oSet = Record("54013", rq.OMgetDataString(54013, 0), "54014", rq.OMgetDataString(54014, 0), "54008", rq.OMgetDataString(54008, 0),
+                "56971", (sOp == "set" ? dAmount : sOp == "add" ? dCash + dAmount : dCash - dAmount).ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+            KeepRisk(oSet);
+            End(s, rq);
+            Account oAcc = PRI_oServer.Data.FindAccount(rq.OMgetDataString(54008, 0));
+            if (oAcc != null)
+            {
+                OMNM oNm = PRI_oServer.Book.AccountPnl(oAcc);
+                oSet.OMcopyField(oNm, 56971);
+                PRI_oServer.SendToAccount(Server.RMS, oAcc, oNm);
             }
         }
 
@@ -361,7 +640,16 @@ namespace stubs.server
             {
                 if (a[1] == s.User.FcmId && (String.IsNullOrEmpty(sIb) || a[0] == sIb))
                 {
-                    oRecs.Add(Record("54014", a[0], "54013", a[1], "54275", a[2]));
+                    OMNM oRec = Record("54014", a[0], "54013", a[1], "54275", a[2]);
+                    SortedDictionary<int, string> oRisk;
+                    if (PRI_oServer.Data.IbRisk.TryGetValue(a[0], out oRisk))
+                    {
+                        foreach (KeyValuePair<int, string> o in oRisk)
+                        {
+                            oRec.OMaddData(o.Key, o.Value);
+                        }
+                    }
+                    oRecs.Add(oRec);
                 }
             }
             Records(s, rq, oRecs);
@@ -408,9 +696,21 @@ namespace stubs.server
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Account a in PRI_oServer.Data.AccountsOf(s.User))
             {
-                oRecs.Add(Record("54008", a.Id, "54002", a.Name, "54003", "active", "54013", a.FcmId, "54014", a.IbId, "31003", a.User));
+                oRecs.Add(RiskFields(Record("54008", a.Id, "54002", a.Name, "54003", "active", "54013", a.FcmId, "54014", a.IbId, "31003", a.User), a));
             }
             Records(s, rq, oRecs);
+        }
+
+        private static OMNM RiskFields(OMNM oNm, Account a)
+        {
+            lock (a.Risk)
+            {
+                foreach (KeyValuePair<int, string> o in a.Risk)
+                {
+                    oNm.OMaddData(o.Key, o.Value);
+                }
+            }
+            return oNm;
         }
 
         private void OrderList(Session s, OMNM rq, bool bWorking)
@@ -434,25 +734,44 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// The fills traded from 53002 to 53003 (yyyyMMdd, each optional): a page of 54020 records
-        /// (all when absent) from record 10112 on.
+        /// The fills traded from 53002 to 53003 (yyyyMMdd, each optional), a page of them.
         /// </summary>
         private void FillHistory(Session s, OMNM rq)
         {
-            string sFrom = rq.OMgetDataString(53002, 0), sTo = rq.OMgetDataString(53003, 0);
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Fill f in PRI_oServer.Book.Fills(s.User, rq))
             {
-                string sDate = f.Time.ToString("yyyyMMdd");
-                if ((String.IsNullOrEmpty(sFrom) || String.CompareOrdinal(sDate, sFrom) >= 0) && (String.IsNullOrEmpty(sTo) || String.CompareOrdinal(sDate, sTo) <= 0))
+                if (InDates(rq, f.Time.ToString("yyyyMMdd")))
                 {
                     oRecs.Add(PRI_oServer.Book.FillFields(f));
                 }
             }
+            Records(s, rq, Page(rq, oRecs));
+        }
+
+        /// <summary>
+        /// The round trips (OrderBook.Trades) closed from 53002 to 53003 (yyyyMMdd, each optional),
+        /// a page of them.
+        /// </summary>
+        private void PerformanceHistory(Session s, OMNM rq)
+        {
+            Records(s, rq, Page(rq, PRI_oServer.Book.Trades(s.User, rq).FindAll(t => InDates(rq, t.OMgetDataString(49175, 0)))));
+        }
+
+        private static bool InDates(OMNM rq, string sDate)
+        {
+            string sFrom = rq.OMgetDataString(53002, 0), sTo = rq.OMgetDataString(53003, 0);
+            return (String.IsNullOrEmpty(sFrom) || String.CompareOrdinal(sDate, sFrom) >= 0) && (String.IsNullOrEmpty(sTo) || String.CompareOrdinal(sDate, sTo) <= 0);
+        }
+
+        /// <summary>
+        /// A page of 54020 records (all when absent) from record 10112 on.
+        /// </summary>
+        private static List<OMNM> Page(OMNM rq, List<OMNM> oRecs)
+        {
             int iStart = Math.Min(oRecs.Count, (int)Market.Parse(rq.OMgetDataString(10112, 0)));
             int iCount = (int)Market.Parse(rq.OMgetDataString(54020, 0));
-            oRecs = oRecs.GetRange(iStart, iCount > 0 ? Math.Min(iCount, oRecs.Count - iStart) : oRecs.Count - iStart);
-            Records(s, rq, oRecs);
+            return oRecs.GetRange(iStart, iCount > 0 ? Math.Min(iCount, oRecs.Count - iStart) : oRecs.Count - iStart);
         }
 
         /// <summary>
@@ -490,12 +809,22 @@ namespace stubs.server
             Records(s, rq, oRecs);
         }
 
+        /// <summary>
+        /// The positions of the accounts asked (54008, all when absent), then each account's P&L
+        /// with its cash on hand (56971).
+        /// </summary>
         private void Positions(Session s, OMNM rq)
         {
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Position p in PRI_oServer.Book.Positions(s.User, rq))
             {
                 oRecs.Add(PRI_oServer.Book.PositionFields(p));
+            }
+            foreach (Account a in PRI_oServer.Data.AccountsOf(s.User).FindAll(a => String.IsNullOrEmpty(rq.OMgetDataString(54008, 0)) || a.Id == rq.OMgetDataString(54008, 0)))
+            {
+                OMNM oPnl = PRI_oServer.Book.AccountPnl(a);
+                oPnl.OMaddData(56971, Cash(Record("54013", a.FcmId, "54014", a.IbId, "54008", a.Id)));
+                oRecs.Add(oPnl);
             }
             Records(s, rq, oRecs);
         }
@@ -537,6 +866,29 @@ namespace stubs.server
                 }
             }
             Records(s, rq, oRecs);
+        }
+
+        private void CopyChange(Session s, OMNM rq)
+        {
+            string sError;
+            if (PRI_oServer.Copier.Change(s.User, rq.OMgetDataString(0, 0), rq, out sError) == null)
+            {
+                Refuse(s, rq, sError);
+                return;
+            }
+            End(s, rq);
+        }
+
+        private void ExitPositions(Session s, OMNM rq)
+        {
+            string sError;
+            List<Order> oOrders = PRI_oServer.Book.Exit(s.User, rq, out sError);
+            if (oOrders == null)
+            {
+                Refuse(s, rq, sError);
+                return;
+            }
+            Records(s, rq, oOrders.ConvertAll(o => Record("10300", o.Id, "54008", o.Account.Id)));
         }
 
         private static void OrderAnswer(Session s, OMNM rq, Order o, string sError)
@@ -614,8 +966,8 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Bars of period 19112 (seconds; a day for daily, a week for weekly bars) of a symbol, from
-        /// 53002 (seconds since 1970) when it is given.
+        /// Bars of period 19112 (seconds; a day for daily, a week for weekly bars) of a symbol: all
+        /// from 53002 (seconds since 1970) when it is given, else the last 500.
         /// </summary>
         private void Bars(Session s, OMNM rq)
         {
@@ -632,25 +984,185 @@ namespace stubs.server
                 iPeriod = 60;
             }
             long lStart = (long)Market.Parse(rq.OMgetDataString(53002, 0));
-            Records(s, rq, PRI_oServer.Market.Bars(oSym, iPeriod, lStart, 500));
+            Records(s, rq, PRI_oServer.Market.Bars(oSym, iPeriod, lStart, lStart > 0 ? 100000 : 500));
         }
 
         /// <summary>
-        /// Agreement id 53407, title 53406, format 53408, mandatory 53410, status 53415 and the
-        /// user's acceptance 53426.
+        /// The trades of a symbol (10100, 10101) made from 53002 to 53003, or from the first to the
+        /// second 50100 (seconds since 1970, each optional), as their updates went out.
+        /// </summary>
+        private void TradeList(Session s, OMNM rq)
+        {
+            Symbol oSym = PRI_oServer.Data.FindSymbol(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0));
+            if (oSym == null)
+            {
+                Refuse(s, rq, "Unknown symbol");
+                return;
+            }
+            bool bRange = rq.OMgetFieldCount(53002) > 0;
+            double dFrom = Market.Parse(rq.OMgetDataString(bRange ? 53002 : 50100, 0));
+            double dTo = Market.Parse(rq.OMgetDataString(bRange ? 53003 : 50100, bRange ? 0 : 1));
+            List<OMNM> oRecs = new List<OMNM>();
+            Quote q = PRI_oServer.Market.Get(oSym);
+            lock (PRI_oServer.Market)
+            {
+                foreach (OMNM oTrade in q.Trades)
+                {
+                    double dTime = Market.Parse(oTrade.OMgetDataString(50100, 0));
+                    if ((dFrom <= 0 || dTime >= dFrom) && (dTo <= 0 || dTime <= dTo))
+                    {
+                        oRecs.Add(oTrade);
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The exchanges (10101) that list options, an exchange's option products (749), or a
+        /// product's expiries (67), as many values in one record.
+        /// </summary>
+        private void OptionKeys(Session s, OMNM rq)
+        {
+            string sExch = rq.OMgetDataString(10101, 0), sProd = rq.OMgetDataString(749, 0);
+            int iLevel = sExch == null ? 10101 : sProd == null ? 749 : 67;
+            SortedSet<string> oValues = new SortedSet<string>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                if (o.Expiry != null && (sExch == null || o.Exchange == sExch) && (sProd == null || o.Product == sProd))
+                {
+                    oValues.Add(iLevel == 10101 ? o.Exchange : iLevel == 749 ? o.Product : o.Expiry);
+                }
+            }
+            OMNM oRec = Record("10101", sExch, "749", sProd);
+            foreach (string sValue in oValues)
+            {
+                oRec.OMaddData(iLevel, sValue);
+            }
+            Records(s, rq, oValues.Count == 0 ? new OMNM[0] : new[] { oRec });
+        }
+
+        /// <summary>
+        /// The options of an exchange (10101), product (749) and expiry (67): symbol 10100, strike
+        /// 66, side 109 and underlying 1026.
+        /// </summary>
+        private void OptionChain(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                if (o.Expiry != null && o.Exchange == rq.OMgetDataString(10101, 0) && o.Product == rq.OMgetDataString(749, 0) && o.Expiry == rq.OMgetDataString(67, 0))
+                {
+                    oRecs.Add(Record("10100", o.Name, "10101", o.Exchange, "749", o.Product, "67", o.Expiry, "66", o.Strike, "109", o.PutCall, "1026", o.Underlying));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// Agreement id 53407, title 53406, text 53405, format 53408, mandatory 53410, status 53415,
+        /// the user's acceptance 53426 and, once accepted, its time 53427 (seconds since 1970).
         /// </summary>
         private void AgreementList(Session s, OMNM rq, bool bAccepted)
         {
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Agreement a in PRI_oServer.Data.Agreements)
             {
-                if (IsAccepted(s.User, a.Id) == bAccepted)
+                string sWhen = AcceptedAt(s.User, a.Id);
+                if ((sWhen != null) == bAccepted)
                 {
-                    oRecs.Add(Record("53407", a.Id, "53406", a.Title, "53408", "text", "53410", a.Mandatory,
-                                     "53415", "active", "53426", bAccepted ? "accepted" : "unaccepted"));
+                    oRecs.Add(Record("53407", a.Id, "53406", a.Title, "53405", a.Text, "53408", "text", "53410", a.Mandatory,
+                                     "53415", "active", "53426", bAccepted ? "accepted" : "unaccepted", "53427", sWhen));
                 }
             }
             Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// No-trade symbols of the FCM (54013), its IB (54014) or account (54008) the request names:
+        /// exchange 10101, symbol 10100, status 40019.
+        /// </summary>
+        private void NoTradeList(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oServer.Data.NoTrade)
+            {
+                foreach (string[] a in PRI_oServer.Data.NoTrade)
+                {
+                    if (a[0] == s.User.FcmId && a[1] == (rq.OMgetDataString(54014, 0) ?? "") && a[2] == (rq.OMgetDataString(54008, 0) ?? ""))
+                    {
+                        oRecs.Add(NoTradeFields(a));
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private static OMNM NoTradeFields(string[] a)
+        {
+            return Record("54013", a[0], "54014", a[1] == "" ? null : a[1], "54008", a[2] == "" ? null : a[2], "10101", a[3], "10100", a[4], "40019", a[5]);
+        }
+
+        /// <summary>
+        /// Sets the status of a no-trade symbol at the level the request names, then sends it out
+        /// on the order link.
+        /// </summary>
+        private void SetNoTrade(Session s, OMNM rq)
+        {
+            string[] oNew = { s.User.FcmId, rq.OMgetDataString(54014, 0) ?? "", rq.OMgetDataString(54008, 0) ?? "", rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0), rq.OMgetDataString(40019, 0) };
+            lock (PRI_oServer.Data.NoTrade)
+            {
+                PRI_oServer.Data.NoTrade.RemoveAll(a => a[0] == oNew[0] && a[1] == oNew[1] && a[2] == oNew[2] && a[3] == oNew[3] && a[4] == oNew[4]);
+                PRI_oServer.Data.NoTrade.Add(oNew);
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
+                    o.Send(NoTradeFields(oNew));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The easy to borrow list: symbol 10100, description 3, quantity available 54613,
+        /// borrowable 10353; an update goes out with the firm (54612) on the order link.
+        /// </summary>
+        private void EasyToBorrowList(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oServer.Data.EasyToBorrow)
+            {
+                foreach (string[] a in PRI_oServer.Data.EasyToBorrow.Values)
+                {
+                    oRecs.Add(EasyToBorrowFields(a, null));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private OMNM EasyToBorrowFields(string[] a, string sFcm)
+        {
+            Symbol oSym = PRI_oServer.Data.Symbols.Find(x => x.Name == a[0]);
+            return Record("54612", sFcm, "10100", a[0], "3", oSym == null ? null : oSym.Description, "54613", a[1], "10353", a[2]);
+        }
+
+        private void SetEasyToBorrow(Session s, OMNM rq)
+        {
+            string[] oNew = { rq.OMgetDataString(10100, 0), rq.OMgetDataString(54613, 0), rq.OMgetDataString(10353, 0) };
+            lock (PRI_oServer.Data.EasyToBorrow)
+            {
+                PRI_oServer.Data.EasyToBorrow[oNew[0]] = oNew;
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
+                    o.Send(EasyToBorrowFields(oNew, s.User.FcmId));
+                }
+            }
         }
 
         private void AgreementText(Session s, OMNM rq)
@@ -664,6 +1176,10 @@ namespace stubs.server
             Records(s, rq, new[] { Record("53407", a.Id, "53406", a.Title, "53408", "text", "53410", a.Mandatory, "53405", a.Text) });
         }
 
+        /// <summary>
+        /// Keeps the user's acceptance and its time, then sends it to the user's connections of the
+        /// link (user 31003, agreement 53407, acceptance 53426 and 53427, capacity 53431 if given).
+        /// </summary>
         private void Accept(Session s, OMNM rq)
         {
             string sId = rq.OMgetDataString(53407, 0);
@@ -672,24 +1188,33 @@ namespace stubs.server
                 Refuse(s, rq, "Unknown agreement");
                 return;
             }
+            string sWhen = ((long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds).ToString();
             lock (PRI_oAccepted)
             {
-                HashSet<string> oIds;
+                Dictionary<string, string> oIds;
                 if (!PRI_oAccepted.TryGetValue(s.User.Name, out oIds))
                 {
-                    PRI_oAccepted[s.User.Name] = oIds = new HashSet<string>();
+                    PRI_oAccepted[s.User.Name] = oIds = new Dictionary<string, string>();
                 }
-                oIds.Add(sId);
+                oIds[sId] = sWhen;
             }
             End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User == s.User)
+                {
+                    o.Send(Record("31003", s.User.Name, "53407", sId, "53426", "accepted", "53427", sWhen, "53431", rq.OMgetDataString(53431, 0)));
+                }
+            }
         }
 
-        private bool IsAccepted(User oUser, string sId)
+        private string AcceptedAt(User oUser, string sId)
         {
             lock (PRI_oAccepted)
             {
-                HashSet<string> oIds;
-                return PRI_oAccepted.TryGetValue(oUser.Name, out oIds) && oIds.Contains(sId);
+                Dictionary<string, string> oIds;
+                string sWhen;
+                return PRI_oAccepted.TryGetValue(oUser.Name, out oIds) && oIds.TryGetValue(sId, out sWhen) ? sWhen : null;
             }
         }
 

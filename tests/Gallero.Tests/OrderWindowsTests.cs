@@ -69,7 +69,7 @@ namespace Gallero.Tests
         /// A limit order below the market stays working and a market order fills: Recent Orders
         /// shows the first among the working orders and the second among the completed ones.
         /// </summary>
-        [Fact(Skip = "flaky under Mono: now and then the orders never reach Recent Orders within the minute (see the issue note)")]
+        [Fact]
         public void RecentOrdersShowsTheOrdersTheServerWorksAndFills()
         {
             List<Order> oOrders = new List<Order>();
@@ -91,6 +91,72 @@ namespace Gallero.Tests
             Assert.False(oOrders[0].Working);
             Assert.Equal("C", oOrders[0].Completion);
             Assert.Equal("|" + oOrders[0].Id + " Cancelled", oResults["cancel"]);
+        }
+    
+        /// <summary>
+        /// Fill History lists the fill of the market order the server filled.
+        /// </summary>
+        [Fact]
+        public void FillHistoryListsTheServersFills()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuFillHistoryClick rows:FillHistory:PRI_oGrid:Order_Number", oOrders, "L", "M");
+            Assert.Equal(oOrders[1].Id, oResults["rows:FillHistory:PRI_oGrid:Order_Number"]);
+        }
+
+        /// <summary>
+        /// Recent Orders' account box set to Filtered shows only the orders of the accounts ticked
+        /// in the account filter; set back to ALL it shows every order again.
+        /// </summary>
+        [Fact]
+        public void RecentOrdersAccountFilterNarrowsTheRows()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuActualOrdersClick rows:ActualOrders:PRI_oGdCO:Order_Number accounts:A1002 accounts:A1001 accounts", oOrders, "L", "M");
+            string sAll = oOrders[0].Id + "|" + oOrders[1].Id;
+            Assert.Equal("1 |", oResults["accounts:A1002"]);
+            Assert.Equal("1 " + sAll, oResults["accounts:A1001"]);
+            Assert.Equal("0 " + sAll, oResults["accounts"]);
+        }
+
+        /// <summary>
+        /// Order History asks the server for the days with orders; a search of today over every
+        /// account (show_order_history_summary) lists the working and the filled order.
+        /// </summary>
+        [Fact]
+        public void OrderHistorySearchListsTheOrdersOfTheDay()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuOrderHistoryClick history rows:AOOH:PRI_oGdWO:Order_Number rows:AOOH:PRI_oGdCO:Order_Number", oOrders, "L", "M");
+            Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd") + " 2", oResults["history"]);
+            Assert.Equal(oOrders[0].Id, oResults["rows:AOOH:PRI_oGdWO:Order_Number"]);
+            Assert.Equal(oOrders[1].Id, oResults["rows:AOOH:PRI_oGdCO:Order_Number"]);
+        }
+
+        /// <summary>
+        /// The Order Book opens inside a tab container: it leaves the main window's MDI area for
+        /// the container's panel without an error box. Drip Orders refuses a drip without a symbol.
+        /// </summary>
+        [Fact]
+        public void OrderBookOpensInItsTabContainerAndDripOrdersWantsASymbol()
+        {
+            Dictionary<string, string> oResults = RunWithOrders("order open:MnuOrderBookClick book drip", new List<Order>());
+            Assert.Equal("TabContainer True False False", oResults["book"]);
+            Assert.Equal("Invalid Symbol..", oResults["drip"]);
+        }
+
+        /// <summary>
+        /// The bracket templates window refuses a template without levels; a saved template goes
+        /// to the server, which hands it back at the next login.
+        /// </summary>
+        [Fact]
+        public void BracketTemplateIsRefusedWithoutLevelsAndRestoredAtTheNextLogin()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order bracket:B1 forms bracket:B2:8 brackets", 120);
+            Assert.EndsWith("box Target is empty", oResults["forms"]);
+            Assert.Equal("B2 8-8", oResults["brackets"]);
+            oResults = StartTests.Run("GalleroLauncher.exe order brackets", 120);
+            Assert.Equal("B2 8-8", oResults["brackets"]);
         }
     }
 }

@@ -37,12 +37,19 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe licensed quoteboard - then opens a Quote Board and enters a contract
     ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
     ///                                     completed orders (cancel: after cancelling the working one)
-    ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
-    ///   GalleroLauncher.exe settings USER PROBE... - the same with the SettingsProbes probes
+    ///   GalleroLauncher.exe AREA [USER] PROBE... - USER/USER (demo/demo, up to the completed login, unless AREA
+    ///                                     is risk, settings or grid) behind the licence, then each
+    ///                                     probe of AREA's class (PRI_oProbes)
     /// </summary>
     public static class Launcher
     {
         private static AppDomain PRI_oDomain;
+        private static readonly Dictionary<string, CrossAppDomainDelegate> PRI_oProbes = new Dictionary<string, CrossAppDomainDelegate>
+        {
+            { "risk", RiskProbes.Probe }, { "settings", SettingsProbes.Probe }, { "market", MarketProbes.Probe },
+            { "positions", PositionProbes.Probe }, { "order", OrderProbes.Probe }, { "entry", EntryProbes.Probe },
+            { "grid", GridProbes.Probe },
+        };
 
         public static int Main(string[] sArgs)
         {
@@ -61,11 +68,14 @@ namespace Gallero.Tests
                 Result("no user", Wait(PressLogin, 10, "", "demo"));
                 Result("no password", Wait(PressLogin, 10, "demo", ""));
             }
-            else if (sArgs[0] == "risk" || sArgs[0] == "settings")
+            else if (PRI_oProbes.ContainsKey(sArgs[0]))
             {
-                Result("pressed", Wait(PressLogin, 10, sArgs[1], sArgs[1]));
-                for (int i = 2; i < sArgs.Length; i++)
-                    Result(sArgs[i], Wait(sArgs[0] == "risk" ? (CrossAppDomainDelegate)RiskProbes.Probe : SettingsProbes.Probe, 90, sArgs[i]));
+                bool bUser = sArgs[0] == "risk" || sArgs[0] == "settings" || sArgs[0] == "grid";
+                Result("pressed", Wait(PressLogin, 10, bUser ? sArgs[1] : "demo", bUser ? sArgs[1] : "demo"));
+                if (!bUser)
+                    Result("complete", Wait(LoginComplete, 90));
+                for (int i = bUser ? 2 : 1; i < sArgs.Length; i++)
+                    Result(sArgs[i], Wait(PRI_oProbes[sArgs[0]], 90, sArgs[i]));
             }
             else
             {

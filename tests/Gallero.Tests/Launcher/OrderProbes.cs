@@ -1,0 +1,162 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.welteno.gallero;
+using Xceed.Grid;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// Test-only probes of the order windows, run in the program's domain on its UI thread
+    /// (launcher mode "order": demo/demo behind the licence, then each probe); a probe answers
+    /// null to be asked again.
+    ///   open:HANDLER           - queues the main window's menu handler, answers at once
+    ///   forms                  - the open forms, the open message box's text, the errors logged
+    ///   rows:FORM:GRID:FIELD   - the FIELD cells (_ for a space) of the form's grid once it has rows
+    ///   book                   - once the Order Book's tab container is up: its container, whether
+    ///                            it is visible, top-level, and whether a message box is open
+    ///   bracket:NAME[:TICKS]   - names a template in the bracket window (with TICKS: one level of
+    ///                            TICKS target and stop ticks) and presses Save
+    ///   brackets               - the bracket templates the program holds once it holds any:
+    ///                            NAME TARGET-STOP ticks of each level
+    ///   drip                   - opens Drip Orders from its menu item, presses Drip and answers its
+    ///                            message
+    ///   orders:N               - answers once the order store holds N orders
+    ///   accounts[:ACCOUNT]     - Recent Orders' account box set to Filtered with the accounts named
+    ///                            ACCOUNT ticked (without: to ALL); answers how many are ticked and
+    ///                            its working|completed orders
+    ///   history                - in Order History once it has its dates: ticks every account in
+    ///                            the account filter and applies it, sets the date range to today
+    ///                            through the date drop-down and presses Search
+    /// </summary>
+    public static class OrderProbes
+    {
+        private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        public static void Probe()
+        {
+            string[] sArgs = ((string[])AppDomain.CurrentDomain.GetData("args"))[0].Split(':');
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            AppDomain.CurrentDomain.SetData("answer", (string)oMain.Invoke(new Func<string>(() => Run(oMain, sArgs))));
+        }
+
+        private static Form Find(string sType)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == sType);
+        }
+
+        private static object Field(object oObj, string sName)
+        {
+            return oObj.GetType().GetField(sName, ALL).GetValue(oObj);
+        }
+
+        private static object Call(object oObj, string sName, params object[] oArgs)
+        {
+            return oObj.GetType().GetMethod(sName, ALL, null, oArgs.Select(o => o.GetType()).ToArray(), null).Invoke(oObj, oArgs);
+        }
+
+        private static string Rows(GridControl oGrid, string sField)
+        {
+            return string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells[sField].Value));
+        }
+
+        private static string History()
+        {
+            Form oWnd = Find("AOOH");
+            if (oWnd == null || ((System.Collections.ICollection)Field(oWnd, "PRI_oComboDate")).Count == 0)
+                return null;
+            Call(oWnd, "BnAccountFilterClick", oWnd, EventArgs.Empty);
+            int iAccounts = Tick("");
+            Call(oWnd, "LblSetDateClick", oWnd, new LinkLabelLinkClickedEventArgs(null));
+            ((ToolStripDropDown)Field(oWnd, "PRI_oDateDp")).Close();
+            Call(oWnd, "TbTMButtonClick", oWnd, new ToolBarButtonClickEventArgs((ToolBarButton)Field(oWnd, "PRI_oTbnSearch")));
+            return (string)Field(oWnd, "PRI_sDateFrom") + " " + iAccounts;
+        }
+
+        /// <summary>
+        /// Ticks the accounts of the open account filter whose name holds sAccount (all for ""),
+        /// unticks the others and applies it; answers how many are ticked.
+        /// </summary>
+        private static int Tick(string sAccount)
+        {
+            ListView oAccounts = (ListView)Field(AppMain.PUB_oAccFilter, "PRI_oLvAccounts");
+            foreach (ListViewItem oItem in oAccounts.Items)
+                oItem.Checked = oItem.Text.Contains(sAccount);
+            Call(AppMain.PUB_oAccFilter, "BnApplyClick", AppMain.PUB_oAccFilter, EventArgs.Empty);
+            return oAccounts.CheckedItems.Count;
+        }
+
+        /// <summary>
+        /// Picks the item of Recent Orders' account box (Filtered: then ticks the accounts named
+        /// ACCOUNT in the filter it opens); answers the order numbers of its two grids.
+        /// </summary>
+        private static string Accounts(string sItem, string sAccount)
+        {
+            Form oWnd = Find("ActualOrders");
+            ComboBox oBox = (ComboBox)Field(oWnd, "PRI_oCbAccounts");
+            oBox.SelectedItem = sItem;
+            Call(oWnd, "CbAccountsSelectionCommitted", oBox, EventArgs.Empty);
+            return (sAccount != null ? Tick(sAccount) : 0) + " " + Rows((GridControl)Field(oWnd, "PRI_oGdWO"), "Order Number") + "|" + Rows((GridControl)Field(oWnd, "PRI_oGdCO"), "Order Number");
+        }
+
+        /// <summary>
+        /// Shows the bracket templates window as the order windows do, names a template and, with
+        /// TICKS, inserts one level of TICKS target and stop ticks (quantity 1), then queues Save.
+        /// </summary>
+        private static string Bracket(MainFrame oMain, string sName, string sTicks)
+        {
+            Bracket oWnd = AppMain.PUB_oBracket;
+            oWnd.Show();
+            ((ComboBox)Field(oWnd, "PRI_oCbBracket")).Text = sName;
+            foreach (string sGrid in sTicks == null ? new string[0] : new[] { "PRI_oGdTarget", "PRI_oGdStop" })
+            {
+                CellRow oRow = (CellRow)oWnd.GetType().GetMethod("InsertARow", ALL).Invoke(oWnd, new object[] { Field(oWnd, sGrid), 0 });
+                oRow.Cells[0].Value = sTicks;
+                oRow.Cells[1].Value = "1";
+            }
+            oMain.BeginInvoke(new Action(() => Call(oWnd, "BnSaveClick", oWnd, EventArgs.Empty)));
+            return string.Empty;
+        }
+
+        private static string Run(MainFrame oMain, string[] sArgs)
+        {
+            switch (sArgs[0])
+            {
+                case "open":
+                    oMain.BeginInvoke(new Action(() => typeof(MainFrame).GetMethod(sArgs[1], ALL).Invoke(oMain, new object[] { null, EventArgs.Empty })));
+                    return string.Empty;
+                case "forms":
+                    Form oBox = Find("MessageBoxForm");
+                    return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)) + " errors " + CommonImpls.PUB_iErrorCount
+                        + (oBox == null ? "" : " box " + ((string)oBox.GetType().GetField("msgbox_text", ALL).GetValue(oBox)).Replace("\n", " / "));
+                case "rows":
+                    Form oForm = Find(sArgs[1]);
+                    GridControl oGrid = oForm == null ? null : (GridControl)Field(oForm, sArgs[2]);
+                    return oGrid == null || oGrid.DataRows.Count == 0 ? null : Rows(oGrid, sArgs[3].Replace('_', ' '));
+                case "book":
+                    SavableForm oBook = (SavableForm)Find("NewNewOrderBook");
+                    return oBook == null || Find("TabContainer") == null ? null : oBook.ContainerForm.GetType().Name + " " + oBook.Visible + " " + oBook.TopLevel + " " + (Find("MessageBoxForm") != null);
+                case "drip":
+                    Form oDrip = Find("DripOrders");
+                    if (oDrip == null)
+                        typeof(MainFrame).GetMethod("MnuDripOrdersClick", ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                    oDrip = Find("DripOrders");
+                    Call(oDrip, "BnDripClick", oDrip, EventArgs.Empty);
+                    return ((Label)Field(oDrip, "PRI_oLblMessage")).Text;
+                case "bracket":
+                    return Bracket(oMain, sArgs[1], sArgs.Length > 2 ? sArgs[2] : null);
+                case "brackets":
+                    return AppMain.PUB_oBracketTemplates.Count == 0 ? null : string.Join(",", AppMain.PUB_oBracketTemplates.Keys.Cast<string>()
+                        .Select(k => k + " " + string.Join("/", ((System.Collections.SortedList)AppMain.PUB_oBracketTemplates[k]).Values.Cast<BracketData>().Select(d => d[BracketPos.TargetTks] + "-" + d[BracketPos.StopTks]))));
+                case "orders":
+                    return AppMain.PUB_oOrderStore.GetCount() < int.Parse(sArgs[1]) ? null : AppMain.PUB_oOrderStore.GetCount().ToString();
+                case "accounts":
+                    return Accounts(sArgs.Length > 1 ? "Filtered" : " ALL", sArgs.Length > 1 ? sArgs[1] : null);
+                case "history":
+                    return History();
+            }
+            return "unknown probe";
+        }
+    }
+}
