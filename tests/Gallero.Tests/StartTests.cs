@@ -34,15 +34,16 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Runs the launcher or the program as RunOnce does. A licensed launcher run whose login
-        /// stalled before completing (now and then under Mono; see the issue note) is run once more.
+        /// Runs the launcher or the program as RunOnce does. A licensed launcher run whose process
+        /// died before its last result (Mono's X11 driver now and then crashes or hangs with the
+        /// alert windows' message loops beside the main one) is run once more; relogin's ends with
+        /// the program's own exit.
         /// </summary>
         internal static Dictionary<string, string> Run(string sArgs, int iSeconds, Func<bool> oDone = null)
         {
             Dictionary<string, string> oResults = RunOnce(sArgs, iSeconds, oDone);
-            string sComplete;
             if (sArgs.StartsWith("GalleroLauncher.exe") && !sArgs.StartsWith("GalleroLauncher.exe checks")
-                && oResults.TryGetValue("complete", out sComplete) && sComplete == "timed out")
+                && !sArgs.StartsWith("GalleroLauncher.exe relogin") && !oResults.ContainsKey("end"))
                 oResults = RunOnce(sArgs, iSeconds, oDone);
             return oResults;
         }

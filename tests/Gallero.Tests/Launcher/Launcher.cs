@@ -105,7 +105,7 @@ namespace Gallero.Tests
                 if (sArgs.Length > 1 && sArgs[1] == "quoteboard")
                     Result("quoteboard", Wait(QuoteBoardEntry, 30, "ESZ6"));
             }
-            System.Console.Out.Flush();
+            Result("end", "yes");
             Process.GetCurrentProcess().Kill();
             return 0;
         }
