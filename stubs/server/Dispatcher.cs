@@ -76,6 +76,8 @@ namespace stubs.server
             Add(AgreementText, "mrv_agreement");
             Add(Accept, "accept_agreement");
             Add(Heartbeat, "are_you_there");
+            Add(Underlying, "mrv_underlying_wpc");
+            Add(OptionImage, "ouxs_wpc", "ouxs");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -108,13 +110,53 @@ namespace stubs.server
                 PRI_oServer.Log(oSession.Link + ": " + sName);
                 oHandler(oSession, oRq);
             }
-            else if (oRq.OMgetFieldCount(OMFieldIds.MNM_USER_MSG) > 0)
+            else if (oRq.OMgetFieldCount(OMFieldIds.MNM_USER_MSG) > 0 || !PRI_oServer.Quiet && Log(oSession, oRq))
             {
                 // a request it keeps nothing for: an empty answer (an unkeyed one, such as the
                 // device information a client device sends on open, gets none)
                 PRI_oServer.Log(oSession.Link + ": " + sName + " (empty answer)");
                 End(oSession, oRq);
             }
+        }
+
+        private bool Log(Session s, OMNM rq) { string t = ""; for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField()) t += "|" + f; PRI_oServer.Log("DEBUG " + s.Link + ": " + t); return false; }
+
+        /// <summary>
+        /// The option exchanges (10101) of an underlying (1026), or with 10101 its expiries (67), a record each.
+        /// </summary>
+        private void Underlying(Session s, OMNM rq)
+        {
+            string sExch = rq.OMgetDataString(10101, 0);
+            List<OMNM> oRecs = new List<OMNM>();
+            HashSet<string> oSeen = new HashSet<string>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                if (o.Underlying == rq.OMgetDataString(1026, 0) && (String.IsNullOrEmpty(sExch) ? oSeen.Add(o.Exchange) : o.Exchange == sExch && oSeen.Add(o.Expiry)))
+                {
+                    oRecs.Add(Record("1026", o.Underlying, "10101", o.Exchange, "67", String.IsNullOrEmpty(sExch) ? null : o.Expiry));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The image of the options of an underlying (1026), on an exchange (10101) and expiry (67) when given, a record each.
+        /// </summary>
+        private void OptionImage(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                if (o.Underlying != null && o.Underlying == rq.OMgetDataString(1026, 0) && (rq.OMgetFieldCount(10101) == 0 || o.Exchange == rq.OMgetDataString(10101, 0))
+                    && (rq.OMgetFieldCount(67) == 0 || o.Expiry == rq.OMgetDataString(67, 0)))
+                {
+                    lock (PRI_oServer.Market)
+                    {
+                        oRecs.Add(PRI_oServer.Market.Fields(PRI_oServer.Market.Get(o)));
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
         }
 
         /// <summary>
@@ -807,6 +849,7 @@ namespace stubs.server
         private void Subscribe(Session s, OMNM rq, bool bOn)
         {
             string sSym = rq.OMgetDataString(10100, 0), sExch = rq.OMgetDataString(10101, 0);
+            Log(s, rq);
             if (String.IsNullOrEmpty(sSym) || String.IsNullOrEmpty(sExch) || PRI_oServer.Data.FindSymbol(sExch, sSym) == null)
             {
                 return;

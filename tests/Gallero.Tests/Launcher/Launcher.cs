@@ -39,6 +39,7 @@ namespace Gallero.Tests
     ///                                     completed orders (cancel: after cancelling the working one)
     ///   GalleroLauncher.exe risk USER PROBE... - USER/USER behind the licence, then each RiskProbes probe
     ///   GalleroLauncher.exe positions PROBE... - demo/demo behind the licence, then each PositionProbes probe
+    ///   GalleroLauncher.exe options PROBE... - demo/demo behind the licence, then each OptionProbes probe
     /// </summary>
     public static class Launcher
     {
@@ -66,6 +67,12 @@ namespace Gallero.Tests
                 Result("pressed", Wait(PressLogin, 10, sArgs[1], sArgs[1]));
                 for (int i = 2; i < sArgs.Length; i++)
                     Result(sArgs[i], Wait(RiskProbes.Probe, 90, sArgs[i]));
+            }
+            else if (sArgs[0] == "options")
+            {
+                Result("pressed", Wait(PressLogin, 10, "demo", "demo"));
+                for (int i = 1; i < sArgs.Length; i++)
+                    Result(sArgs[i], Wait(OptionProbes.Probe, 60, sArgs[i]));
             }
             else if (sArgs[0] == "positions")
             {
