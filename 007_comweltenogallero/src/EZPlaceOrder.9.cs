@@ -979,7 +979,7 @@ namespace com.welteno.gallero
             try
             {
                 oUpDown.SelectedItem = EMPTY;
-                oUpDown.Items.Clear();
+                DomainUpDownEx.ClearItems(oUpDown);
                 oUpDown.Items.Add(FIRST);
                 oUpDown.Items.Add(sPrice);
                 oUpDown.Items.Add(LAST);

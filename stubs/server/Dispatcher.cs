@@ -29,6 +29,7 @@ namespace stubs.server
         private readonly Dictionary<string, OMNM> PRI_oWindows = new Dictionary<string, OMNM>();
         private readonly Dictionary<string, Dictionary<int, string>> PRI_oRisk = new Dictionary<string, Dictionary<int, string>>();
         private readonly Dictionary<string, Dictionary<string, string>> PRI_oAccepted = new Dictionary<string, Dictionary<string, string>>();
+        private readonly SortedDictionary<string, OMNM> PRI_oBrackets = new SortedDictionary<string, OMNM>();
 
         public Dispatcher(Server oServer)
         {
@@ -48,13 +49,15 @@ namespace stubs.server
             Add(SetCash, "set_cash_on_hand");
             Add(ClearingLimits, "get_clearing_limits", "show_clearing_limits");
             Add(SetSmac, "set_smac_fcm_product", "set_smac_ib_product", "set_smac_account_product");
+            Add(SaveBracket, "mrv_bracket_templates_set_info", "mrv_bracket_templates_delete_recursively");
+            Add(Brackets, "mrv_bracket_templates_show_tree_koi");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
+            Add((s, rq) => Records(s, rq, new List<OMNM> { Record("54013", s.User.FcmId, "53400", PRI_oServer.Data.Entitlements) }), "show_fcm_bd_entitlement_status");
             Add(Routes, "get_exchange_routes");
             Add(Accounts, "list_accounts_fcm", "list_accounts_ib", "list_accounts_for_user", "list_accounts_user", "get_accounts_ib_by_status", "get_accounts_fcm_by_status");
-            Add((s, rq) => OrderList(s, rq, true), "show_orders");
-            Add((s, rq) => OrderList(s, rq, false), "show_order_history");
+            Add((s, rq) => OrderList(s, rq, false), "show_orders", "show_order_history");
             Add(Fills, "show_fills");
             Add(FillHistory, "show_fill_history");
             Add(PerformanceHistory, "show_performance_history");
@@ -70,14 +73,25 @@ namespace stubs.server
             Add(Image, "image_request");
             Add((s, rq) => Subscribe(s, rq, true), "subscribe");
             Add((s, rq) => Subscribe(s, rq, false), "unsubscribe");
+            Add(TradeList, "roth_trade", "get_single_ticks");
+            Add(OptionKeys, "mrv_option_expiration_date");
+            Add(OptionChain, "mrv_option_expiration_date_show_tree_koi");
             Add(Bars, "get_time_bars", "get_sec_bars", "get_daily_bars", "get_weekly_bars", "get_aggregated_time_bars", "get_aggregated_sec_bars");
             Add((s, rq) => AgreementList(s, rq, false), "list_unaccepted_agreements");
             Add((s, rq) => AgreementList(s, rq, true), "list_accepted_agreements");
             Add(AgreementText, "mrv_agreement");
             Add(Accept, "accept_agreement");
             Add(Heartbeat, "are_you_there");
+<<<<<<< HEAD
             Add(Underlying, "mrv_underlying_wpc");
             Add(OptionImage, "ouxs_wpc", "ouxs");
+=======
+            Add((s, rq) => Records(s, rq, new[] { Record("53628", PRI_oServer.Data.CopySystem) }), "get_order_copy_system");
+            Add((s, rq) => Records(s, rq, PRI_oServer.Copier.Links(rq.OMgetDataString(58203, 0))), "get_order_copy_accounts");
+            Add(CopyChange, "omd_set_order_copy_leader_account", "omd_set_order_copy_follower_account", "omd_enable_order_copy_leader_account",
+                "omd_disable_order_copy_leader_account", "omd_enable_order_copy_follower_account", "omd_disable_order_copy_follower_account",
+                "omd_remove_order_copy_leader_account", "omd_remove_order_copy_follower_account");
+>>>>>>> main
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -366,6 +380,54 @@ namespace stubs.server
                     o.Send(oNm);
                 }
             }
+        }
+
+        /// <summary>
+        /// A user's bracket template level (name 54467, level 54244) with the fields it was set
+        /// with; a deletion drops every level of the name.
+        /// </summary>
+        private void SaveBracket(Session s, OMNM rq)
+        {
+            string sKey = s.User.Name + "\n" + rq.OMgetDataString(54467, 0) + "\n";
+            lock (PRI_oBrackets)
+            {
+                foreach (string sOld in new List<string>(PRI_oBrackets.Keys))
+                {
+                    if (sOld.StartsWith(sKey) && rq.OMgetDataString(0, 0).Contains("delete"))
+                    {
+                        PRI_oBrackets.Remove(sOld);
+                    }
+                }
+                if (!rq.OMgetDataString(0, 0).Contains("delete"))
+                {
+                    OMNM oRec = new OMNM();
+                    for (OMField oFld = rq.OMgetFirstField(); oFld != null; oFld = rq.OMgetNextField())
+                    {
+                        if (oFld.OMgetFieldId() != 0 && oFld.OMgetFieldId() != OMFieldIds.MNM_USER_MSG)
+                        {
+                            oRec.OMaddData(oFld);
+                        }
+                    }
+                    PRI_oBrackets[sKey + rq.OMgetDataString(54244, 0)] = oRec;
+                }
+            }
+            End(s, rq);
+        }
+
+        private void Brackets(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oBrackets)
+            {
+                foreach (KeyValuePair<string, OMNM> o in PRI_oBrackets)
+                {
+                    if (o.Key.StartsWith(s.User.Name + "\n"))
+                    {
+                        oRecs.Add(o.Value);
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
         }
 
         /// <summary>
@@ -780,6 +842,17 @@ namespace stubs.server
             Records(s, rq, oRecs);
         }
 
+        private void CopyChange(Session s, OMNM rq)
+        {
+            string sError;
+            if (PRI_oServer.Copier.Change(s.User, rq.OMgetDataString(0, 0), rq, out sError) == null)
+            {
+                Refuse(s, rq, sError);
+                return;
+            }
+            End(s, rq);
+        }
+
         private void ExitPositions(Session s, OMNM rq)
         {
             string sError;
@@ -868,8 +941,8 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Bars of period 19112 (seconds; a day for daily, a week for weekly bars) of a symbol, from
-        /// 53002 (seconds since 1970) when it is given.
+        /// Bars of period 19112 (seconds; a day for daily, a week for weekly bars) of a symbol: all
+        /// from 53002 (seconds since 1970) when it is given, else the last 500.
         /// </summary>
         private void Bars(Session s, OMNM rq)
         {
@@ -886,7 +959,79 @@ namespace stubs.server
                 iPeriod = 60;
             }
             long lStart = (long)Market.Parse(rq.OMgetDataString(53002, 0));
-            Records(s, rq, PRI_oServer.Market.Bars(oSym, iPeriod, lStart, 500));
+            Records(s, rq, PRI_oServer.Market.Bars(oSym, iPeriod, lStart, lStart > 0 ? 100000 : 500));
+        }
+
+        /// <summary>
+        /// The trades of a symbol (10100, 10101) made from 53002 to 53003, or from the first to the
+        /// second 50100 (seconds since 1970, each optional), as their updates went out.
+        /// </summary>
+        private void TradeList(Session s, OMNM rq)
+        {
+            Symbol oSym = PRI_oServer.Data.FindSymbol(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0));
+            if (oSym == null)
+            {
+                Refuse(s, rq, "Unknown symbol");
+                return;
+            }
+            bool bRange = rq.OMgetFieldCount(53002) > 0;
+            double dFrom = Market.Parse(rq.OMgetDataString(bRange ? 53002 : 50100, 0));
+            double dTo = Market.Parse(rq.OMgetDataString(bRange ? 53003 : 50100, bRange ? 0 : 1));
+            List<OMNM> oRecs = new List<OMNM>();
+            Quote q = PRI_oServer.Market.Get(oSym);
+            lock (PRI_oServer.Market)
+            {
+                foreach (OMNM oTrade in q.Trades)
+                {
+                    double dTime = Market.Parse(oTrade.OMgetDataString(50100, 0));
+                    if ((dFrom <= 0 || dTime >= dFrom) && (dTo <= 0 || dTime <= dTo))
+                    {
+                        oRecs.Add(oTrade);
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The exchanges (10101) that list options, an exchange's option products (749), or a
+        /// product's expiries (67), as many values in one record.
+        /// </summary>
+        private void OptionKeys(Session s, OMNM rq)
+        {
+            string sExch = rq.OMgetDataString(10101, 0), sProd = rq.OMgetDataString(749, 0);
+            int iLevel = sExch == null ? 10101 : sProd == null ? 749 : 67;
+            SortedSet<string> oValues = new SortedSet<string>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                if (o.Expiry != null && (sExch == null || o.Exchange == sExch) && (sProd == null || o.Product == sProd))
+                {
+                    oValues.Add(iLevel == 10101 ? o.Exchange : iLevel == 749 ? o.Product : o.Expiry);
+                }
+            }
+            OMNM oRec = Record("10101", sExch, "749", sProd);
+            foreach (string sValue in oValues)
+            {
+                oRec.OMaddData(iLevel, sValue);
+            }
+            Records(s, rq, oValues.Count == 0 ? new OMNM[0] : new[] { oRec });
+        }
+
+        /// <summary>
+        /// The options of an exchange (10101), product (749) and expiry (67): symbol 10100, strike
+        /// 66, side 109 and underlying 1026.
+        /// </summary>
+        private void OptionChain(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                if (o.Expiry != null && o.Exchange == rq.OMgetDataString(10101, 0) && o.Product == rq.OMgetDataString(749, 0) && o.Expiry == rq.OMgetDataString(67, 0))
+                {
+                    oRecs.Add(Record("10100", o.Name, "10101", o.Exchange, "749", o.Product, "67", o.Expiry, "66", o.Strike, "109", o.PutCall, "1026", o.Underlying));
+                }
+            }
+            Records(s, rq, oRecs);
         }
 
         /// <summary>

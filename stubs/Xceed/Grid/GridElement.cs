@@ -216,12 +216,14 @@ namespace Xceed.Grid
 
         internal bool IsVerticalAlignmentSet { get { return m_vAlign.HasValue; } }
 
+        // Top unless set above: QuoteBoard.ApplyEvents takes a centred row for one it has wired.
         internal virtual VerticalAlignment AmbientVerticalAlignment
         {
             get
             {
                 GridElement oParent = AmbientParent;
-                return oParent != null ? oParent.VerticalAlignment : VerticalAlignment.Center;
+                // Xceed's own default is Top: QuoteBoard.ApplyEvents takes a centred row as already wired
+                return oParent != null ? oParent.VerticalAlignment : VerticalAlignment.Top;
             }
         }
 
