@@ -82,16 +82,13 @@ namespace stubs.server
             Add(AgreementText, "mrv_agreement");
             Add(Accept, "accept_agreement");
             Add(Heartbeat, "are_you_there");
-<<<<<<< HEAD
-            Add(Underlying, "mrv_underlying_wpc");
-            Add(OptionImage, "ouxs_wpc", "ouxs");
-=======
             Add((s, rq) => Records(s, rq, new[] { Record("53628", PRI_oServer.Data.CopySystem) }), "get_order_copy_system");
             Add((s, rq) => Records(s, rq, PRI_oServer.Copier.Links(rq.OMgetDataString(58203, 0))), "get_order_copy_accounts");
             Add(CopyChange, "omd_set_order_copy_leader_account", "omd_set_order_copy_follower_account", "omd_enable_order_copy_leader_account",
                 "omd_disable_order_copy_leader_account", "omd_enable_order_copy_follower_account", "omd_disable_order_copy_follower_account",
                 "omd_remove_order_copy_leader_account", "omd_remove_order_copy_follower_account");
->>>>>>> main
+            Add(Underlying, "mrv_underlying_wpc");
+            Add(OptionImage, "ouxs_wpc", "ouxs");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -124,7 +121,7 @@ namespace stubs.server
                 PRI_oServer.Log(oSession.Link + ": " + sName);
                 oHandler(oSession, oRq);
             }
-            else if (oRq.OMgetFieldCount(OMFieldIds.MNM_USER_MSG) > 0 || !PRI_oServer.Quiet && Log(oSession, oRq))
+            else if (oRq.OMgetFieldCount(OMFieldIds.MNM_USER_MSG) > 0)
             {
                 // a request it keeps nothing for: an empty answer (an unkeyed one, such as the
                 // device information a client device sends on open, gets none)
@@ -132,8 +129,6 @@ namespace stubs.server
                 End(oSession, oRq);
             }
         }
-
-        private bool Log(Session s, OMNM rq) { string t = ""; for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField()) t += "|" + f; PRI_oServer.Log("DEBUG " + s.Link + ": " + t); return false; }
 
         /// <summary>
         /// The option exchanges (10101) of an underlying (1026), or with 10101 its expiries (67), a record each.
@@ -922,7 +917,6 @@ namespace stubs.server
         private void Subscribe(Session s, OMNM rq, bool bOn)
         {
             string sSym = rq.OMgetDataString(10100, 0), sExch = rq.OMgetDataString(10101, 0);
-            Log(s, rq);
             if (String.IsNullOrEmpty(sSym) || String.IsNullOrEmpty(sExch) || PRI_oServer.Data.FindSymbol(sExch, sSym) == null)
             {
                 return;

@@ -157,22 +157,7 @@ namespace stubs.server
                 oNm.OMaddData(1026, q.Symbol.Underlying);
             }
             AddTime(oNm, DateTime.UtcNow);
-            AddOption(oNm, q.Symbol);
             return oNm;
-        }
-
-        /// <summary>
-        /// An option's underlying 1026, expiry 67, strike 66 and Call or Put 109.
-        /// </summary>
-        private static void AddOption(OMNM oNm, Symbol oSym)
-        {
-            if (oSym.Underlying != null)
-            {
-                oNm.OMaddData(1026, oSym.Underlying);
-                oNm.OMaddData(67, oSym.Expiry);
-                oNm.OMaddData(66, oSym.Strike);
-                oNm.OMaddData(109, oSym.PutCall);
-            }
         }
 
         /// <summary>

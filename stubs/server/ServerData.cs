@@ -26,10 +26,7 @@ namespace stubs.server
     {
         public string Exchange, Name, Product, Description, Type;
         public double TickSize, PointValue;
-<<<<<<< HEAD
-=======
         // an option's underlying symbol, expiry (yyyyMMdd), strike and side (Call or Put)
->>>>>>> main
         public string Underlying, Expiry, Strike, PutCall;
 
         public string Key
@@ -133,28 +130,12 @@ namespace stubs.server
                     Symbols.Add(oSym);
                     Prices[oSym.Key] = Double.Parse(a[5], System.Globalization.CultureInfo.InvariantCulture);
                     break;
-                case "option":
-                    AddOption(a);
-                    break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });
                     break;
                 default:
                     throw new InvalidDataException("unknown record " + a[0]);
             }
-        }
-
-        /// <summary>
-        /// An option: a symbol (its first columns as a symbol's) of an underlying, expiry, strike, Call or Put.
-        /// </summary>
-        private void AddOption(string[] a)
-        {
-            Add(new[] { "symbol", a[1], a[2], a[3], a[4], a[5], a[6], "option", a[11] });
-            Symbol oSym = Symbols[Symbols.Count - 1];
-            oSym.Underlying = a[7];
-            oSym.Expiry = a[8];
-            oSym.Strike = a[9];
-            oSym.PutCall = a[10];
         }
 
         /// <summary>

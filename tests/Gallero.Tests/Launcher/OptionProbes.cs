@@ -13,6 +13,7 @@ namespace Gallero.Tests
     ///   complete                     - answers once the login is complete
     ///   open:HANDLER:FORM            - runs the main window's menu handler unless FORM is open, answers FORM
     ///   call:FORM:METHOD[:ARG...]    - calls the form's method with the string args, answers what it returns
+    ///   field:FORM:FIELD             - the form's field (a collection's count)
     ///   text:FORM:CONTROL:TEXT       - sets the text of the form's control
     ///   tabs:FORM:CONTROL[:INDEX]    - the tab control's captions once it has some (then selects INDEX)
     ///   rows:FORM:GRID:COLS[:TEXT]   - the grid's rows (the COLS cells, ',' between columns, ';' between
@@ -56,6 +57,9 @@ namespace Gallero.Tests
                     object[] oArgs = oMethod.GetParameters().Select((p, i) => i + 3 < sArgs.Length ? Convert.ChangeType(sArgs[i + 3], p.ParameterType)
                         : p.HasDefaultValue ? p.DefaultValue : p.ParameterType == typeof(EventArgs) ? EventArgs.Empty : null).ToArray();
                     return Convert.ToString(oMethod.Invoke(oForm, oArgs));
+                case "field":
+                    object oValue = Field(Find(sArgs[1]), sArgs[2]);
+                    return oValue is System.Collections.ICollection ? ((System.Collections.ICollection)oValue).Count.ToString() : Convert.ToString(oValue);
                 case "text":
                     ((Control)Field(Find(sArgs[1]), sArgs[2])).Text = sArgs[3];
                     return string.Empty;
