@@ -14,10 +14,13 @@ namespace Gallero.Tests
     ///   open:HANDLER:FORM            - runs the main window's menu handler unless FORM is open, answers FORM
     ///   call:FORM:METHOD[:ARG...]    - calls the form's method with the string args, answers what it returns
     ///   field:FORM:FIELD             - the form's field (a collection's count)
-    ///   text:FORM:CONTROL:TEXT       - sets the text of the form's control
+    ///   set:FORM:FIELD:PROP:VALUE    - sets a property of the form's field
+    ///   cellcall:FORM:GRID:ROW:COL:METHOD[:ARG...] - call (not waited for) with the tag of the grid's
+    ///                                  cell as first arg; answers the tag
     ///   tabs:FORM:CONTROL[:INDEX]    - the tab control's captions once it has some (then selects INDEX)
     ///   rows:FORM:GRID:COLS[:TEXT]   - the grid's rows (the COLS cells, ',' between columns, ';' between
     ///                                  rows) once it has some (that contain TEXT); '_' in COLS is a space
+    ///   orders                       - the count of the order store once it holds an order
     ///   answer                       - closes the open message box with OK, answers its text
     /// </summary>
     public static class OptionProbes
@@ -60,9 +63,16 @@ namespace Gallero.Tests
                 case "field":
                     object oValue = Field(Find(sArgs[1]), sArgs[2]);
                     return oValue is System.Collections.ICollection ? ((System.Collections.ICollection)oValue).Count.ToString() : Convert.ToString(oValue);
-                case "text":
-                    ((Control)Field(Find(sArgs[1]), sArgs[2])).Text = sArgs[3];
+                case "set":
+                    object oCtl = Field(Find(sArgs[1]), sArgs[2]);
+                    PropertyInfo oProp = oCtl.GetType().GetProperty(sArgs[3]);
+                    oProp.SetValue(oCtl, Convert.ChangeType(sArgs[4], oProp.PropertyType));
                     return string.Empty;
+                case "cellcall":
+                    DataRow oRow = ((GridControl)Field(Find(sArgs[1]), sArgs[2])).DataRows[int.Parse(sArgs[3])];
+                    string[] sCall = new[] { "call", sArgs[1], sArgs[5], (string)oRow.Cells[sArgs[4].Replace('_', ' ')].Tag }.Concat(sArgs.Skip(6)).ToArray();
+                    oMain.BeginInvoke(new Action(() => Run(oMain, sCall)));
+                    return sCall[3];
                 case "tabs":
                     TabControl oTabs = (TabControl)Field(Find(sArgs[1]), sArgs[2]);
                     if (oTabs.TabPages.Count == 0)
@@ -74,6 +84,8 @@ namespace Gallero.Tests
                     GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
                     string sRows = string.Join(";", oGrid.DataRows.Cast<DataRow>().Select(r => string.Join(",", sArgs[3].Replace('_', ' ').Split(',').Select(c => r.Cells[c].Value))));
                     return sRows.Length == 0 || (sArgs.Length > 4 && !sRows.Contains(sArgs[4])) ? null : sRows;
+                case "orders":
+                    return AppMain.PUB_oOrderStore.GetCount() == 0 ? null : AppMain.PUB_oOrderStore.GetCount().ToString();
                 case "answer":
                     Form oBox = Find("MessageBoxForm");
                     if (oBox == null)
