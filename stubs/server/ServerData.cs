@@ -15,6 +15,7 @@ namespace stubs.server
     public class Account
     {
         public string Id, Name, FcmId, IbId, User, Cash;
+        public SortedDictionary<int, string> Risk = new SortedDictionary<int, string>();
     }
 
     public class Route
@@ -54,11 +55,14 @@ namespace stubs.server
         public List<User> Users = new List<User>();
         public Dictionary<string, string> Fcms = new Dictionary<string, string>();
         public List<string[]> Ibs = new List<string[]>();
+        public Dictionary<string, SortedDictionary<int, string>> IbRisk = new Dictionary<string, SortedDictionary<int, string>>();
         public List<Account> Accounts = new List<Account>();
         public List<Route> Routes = new List<Route>();
         public List<Symbol> Symbols = new List<Symbol>();
         public Dictionary<string, double> Prices = new Dictionary<string, double>();
         public List<Agreement> Agreements = new List<Agreement>();
+        public List<string[]> NoTrade = new List<string[]>();
+        public SortedDictionary<string, string[]> EasyToBorrow = new SortedDictionary<string, string[]>();
 
         public static ServerData Load(string sFile)
         {
@@ -114,6 +118,16 @@ namespace stubs.server
                 case "account":
                     Accounts.Add(new Account { Id = a[1], Name = a[2], FcmId = a[3], IbId = a[4], User = a[5], Cash = a.Length > 6 ? a[6] : "0" });
                     break;
+                case "risk":
+                    if (FindAccount(a[1]) == null && !IbRisk.ContainsKey(a[1]))
+                    {
+                        IbRisk[a[1]] = new SortedDictionary<int, string>();
+                    }
+                    for (int i = 2; i < a.Length; i++)
+                    {
+                        (FindAccount(a[1]) == null ? IbRisk[a[1]] : FindAccount(a[1]).Risk)[Int32.Parse(a[i].Split('=')[0])] = a[i].Split('=')[1];
+                    }
+                    break;
                 case "route":
                     Routes.Add(new Route { Exchange = a[1], Code = a[2], FcmId = a[3], IbId = a[4], Primary = a[5] });
                     break;
@@ -129,6 +143,12 @@ namespace stubs.server
                     }
                     Symbols.Add(oSym);
                     Prices[oSym.Key] = Double.Parse(a[5], System.Globalization.CultureInfo.InvariantCulture);
+                    break;
+                case "notrade":
+                    NoTrade.Add(new string[] { a[1], a[2], a[3], a[4], a[5], a[6] });
+                    break;
+                case "etb":
+                    EasyToBorrow[a[1]] = new string[] { a[1], a[2], a[3] };
                     break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });

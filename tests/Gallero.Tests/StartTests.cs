@@ -42,7 +42,7 @@ namespace Gallero.Tests
             Dictionary<string, string> oResults = RunOnce(sArgs, iSeconds, oDone);
             string sComplete;
             if (sArgs.StartsWith("GalleroLauncher.exe") && !sArgs.StartsWith("GalleroLauncher.exe checks")
-                && (!oResults.TryGetValue("complete", out sComplete) || sComplete == "timed out"))
+                && oResults.TryGetValue("complete", out sComplete) && sComplete == "timed out")
                 oResults = RunOnce(sArgs, iSeconds, oDone);
             return oResults;
         }
@@ -83,7 +83,9 @@ namespace Gallero.Tests
                 }
                 if (!oProcess.HasExited)
                     oProcess.Kill();
-                oProcess.WaitForExit(5000);
+                // only the untimed wait waits for the output read to end too
+                if (oProcess.WaitForExit(5000))
+                    oProcess.WaitForExit();
             }
             return oResults;
         }
