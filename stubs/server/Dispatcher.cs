@@ -93,7 +93,7 @@ namespace stubs.server
             Add(CopyChange, "omd_set_order_copy_leader_account", "omd_set_order_copy_follower_account", "omd_enable_order_copy_leader_account",
                 "omd_disable_order_copy_leader_account", "omd_enable_order_copy_follower_account", "omd_disable_order_copy_follower_account",
                 "omd_remove_order_copy_leader_account", "omd_remove_order_copy_follower_account");
-            Add(Underlying, "mrv_underlying_wpc");
+            Add(Underlying, "mrv_underlying_wpc", "mrv_underlying");
             Add(OptionImage, "ouxs_wpc", "ouxs");
         }
 

@@ -51,5 +51,20 @@ namespace Gallero.Tests
             Assert.Single(oOrders);
             Assert.Equal("A1001 AAPL261218C225 B 2", string.Join(" ", oOrders[0].Account.Id, oOrders[0].Symbol.Name, oOrders[0].Side, oOrders[0].Qty));
         }
+
+        /// <summary>
+        /// User Defined Strategies loads the underlying AAPL (its expiries and route from the
+        /// server) and refuses to create a strategy without legs.
+        /// </summary>
+        [Fact]
+        public void StrategiesRefusesAStrategyWithoutLegs()
+        {
+            const string ST = "Strategies:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuCustomStrategiesClick:Strategies " +
+                "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ call:" + ST + "ProcessToken:AAPL.NASDAQ " +
+                "tabs:" + ST + "PRI_oTbExpiry post:" + ST + "CreateCustomStrategy answer", 300);
+            Assert.StartsWith("18-Dec-26", oResults["tabs:" + ST + "PRI_oTbExpiry"]);
+            Assert.Equal("No legs configured", oResults["answer"]);
+        }
     }
 }

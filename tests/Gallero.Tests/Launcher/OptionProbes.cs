@@ -10,10 +10,10 @@ namespace Gallero.Tests
     /// <summary>
     /// Test-only probes of the options and strategy windows, run in the program's domain on its UI
     /// thread (launcher mode "options", user demo); a probe answers null to be asked again.
-    ///   complete                     - answers once the login is complete
     ///   open:HANDLER:FORM            - runs the main window's menu handler unless FORM is open, answers FORM
     ///   call:FORM:METHOD[:ARG...]    - calls the form's method with the string args, answers what it returns
     ///   field:FORM:FIELD             - the form's field (a collection's count)
+    ///   post:FORM:METHOD[:ARG...]    - as call, not waited for (the method may show a message box)
     ///   set:FORM:FIELD:PROP:VALUE    - sets a property of the form's field
     ///   cellcall:FORM:GRID:ROW:COL:METHOD[:ARG...] - call (not waited for) with the tag of the grid's
     ///                                  cell as first arg; answers the tag
@@ -48,8 +48,6 @@ namespace Gallero.Tests
         {
             switch (sArgs[0])
             {
-                case "complete":
-                    return AppMain.PUB_bLoginComplete ? "yes" : null;
                 case "open":
                     if (Find(sArgs[2]) == null)
                         typeof(MainFrame).GetMethod(sArgs[1], ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
@@ -63,6 +61,9 @@ namespace Gallero.Tests
                 case "field":
                     object oValue = Field(Find(sArgs[1]), sArgs[2]);
                     return oValue is System.Collections.ICollection ? ((System.Collections.ICollection)oValue).Count.ToString() : Convert.ToString(oValue);
+                case "post":
+                    oMain.BeginInvoke(new Action(() => Run(oMain, new[] { "call" }.Concat(sArgs.Skip(1)).ToArray())));
+                    return string.Empty;
                 case "set":
                     object oCtl = Field(Find(sArgs[1]), sArgs[2]);
                     PropertyInfo oProp = oCtl.GetType().GetProperty(sArgs[3]);
