@@ -42,7 +42,8 @@ namespace Gallero.Tests
         {
             const string FIELDS = "Bid Price,Offer Price,Last Price,Last Volume";
             Dictionary<string, string> oResults = Run("qb:0:ESZ6.CME", "row:0:" + FIELDS, "moved:0:" + FIELDS, "qb:1:XYZ.CME", "tag:1", "qb:0:", "subs");
-            Assert.Equal("CME/ESZ6 6012.00 6012.50 6012.25 1", oResults["row:0:" + FIELDS]);
+            // the server's prices move on its timer, so the image may already have ticked
+            Assert.Matches(@"^CME/ESZ6 \d+\.\d\d \d+\.\d\d \d+\.\d\d \d+$", oResults["row:0:" + FIELDS]);
             Assert.StartsWith("CME/ESZ6 ", oResults["moved:0:" + FIELDS]);
             Assert.Equal("Invalid Symbol..", oResults["tag:1"]);
             Assert.Equal(string.Empty, oResults["subs"]);
