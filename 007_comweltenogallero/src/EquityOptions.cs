@@ -329,6 +329,8 @@ namespace com.welteno.gallero
 
 				PRI_oTSwitch.Select();
 				PRI_oTSwitch.Focus();
+				// Windows' Form.Select creates the switch's handle, which the watchers send to; Mono's does not
+				GC.KeepAlive(PRI_oTSwitch.Handle);
 
 				PRI_oOptWatcher = new OptWatcher(PRI_oTSwitch, true);
 				// The grid panel is cut to end at the exchange combo's bottom edge.

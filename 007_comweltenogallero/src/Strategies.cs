@@ -226,6 +226,8 @@ namespace com.welteno.gallero
                 PRI_oTSwitch = new TSwitch(this);
                 PRI_oTSwitch.Select();
                 PRI_oTSwitch.Focus();
+                // Windows' Form.Select creates the switch's handle, which the watchers send to; Mono's does not
+                GC.KeepAlive(PRI_oTSwitch.Handle);
                 // The watcher is bound to the switch created just before it, so the switch must
                 // exist first.
                 PRI_oOptWatcher = new OptWatcher(PRI_oTSwitch, true);

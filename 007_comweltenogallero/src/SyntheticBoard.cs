@@ -218,6 +218,8 @@ namespace com.welteno.gallero
 				this.PRI_oTSwitch = new TSwitch(this);
 				this.PRI_oTSwitch.Select();
 				this.PRI_oTSwitch.Focus();
+				// Windows' Form.Select creates the switch's handle, which the watchers send to; Mono's does not
+				GC.KeepAlive(this.PRI_oTSwitch.Handle);
 			}
 			catch(Exception oEx)
 			{

@@ -112,6 +112,8 @@ namespace stubs.server
             Add(CopyChange, "omd_set_order_copy_leader_account", "omd_set_order_copy_follower_account", "omd_enable_order_copy_leader_account",
                 "omd_disable_order_copy_leader_account", "omd_enable_order_copy_follower_account", "omd_disable_order_copy_follower_account",
                 "omd_remove_order_copy_leader_account", "omd_remove_order_copy_follower_account");
+            Add(Underlying, "mrv_underlying_wpc", "mrv_underlying");
+            Add(OptionImage, "ouxs_wpc", "ouxs");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -151,6 +153,44 @@ namespace stubs.server
                 PRI_oServer.Log(oSession.Link + ": " + sName + " (empty answer)");
                 End(oSession, oRq);
             }
+        }
+
+        /// <summary>
+        /// The option exchanges (10101) of an underlying (1026), or with 10101 its expiries (67), a record each.
+        /// </summary>
+        private void Underlying(Session s, OMNM rq)
+        {
+            string sExch = rq.OMgetDataString(10101, 0);
+            List<OMNM> oRecs = new List<OMNM>();
+            HashSet<string> oSeen = new HashSet<string>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                if (o.Underlying == rq.OMgetDataString(1026, 0) && (String.IsNullOrEmpty(sExch) ? oSeen.Add(o.Exchange) : o.Exchange == sExch && oSeen.Add(o.Expiry)))
+                {
+                    oRecs.Add(Record("1026", o.Underlying, "10101", o.Exchange, "67", String.IsNullOrEmpty(sExch) ? null : o.Expiry));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The image of the options of an underlying (1026), on an exchange (10101) and expiry (67) when given, a record each.
+        /// </summary>
+        private void OptionImage(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                if (o.Underlying != null && o.Underlying == rq.OMgetDataString(1026, 0) && (rq.OMgetFieldCount(10101) == 0 || o.Exchange == rq.OMgetDataString(10101, 0))
+                    && (rq.OMgetFieldCount(67) == 0 || o.Expiry == rq.OMgetDataString(67, 0)))
+                {
+                    lock (PRI_oServer.Market)
+                    {
+                        oRecs.Add(PRI_oServer.Market.Fields(PRI_oServer.Market.Get(o)));
+                    }
+                }
+            }
+            Records(s, rq, oRecs);
         }
 
         /// <summary>

@@ -281,6 +281,8 @@ namespace com.prideren.omne.om
                 {
                     PRO_oCurRp.PRO_oRpMsgs.Clear();
                 }
+                // the channel reads every message into one OMNM: a reply keeps a copy
+                oNm = oNm.OMcopy();
                 PRO_oCurRp.PRO_oRpMsgs.Add(oNm);
 
                 if (oNm.OMgetFieldCount(OMFieldIds.MNM_RESPONSE_CODE) > 0)

@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.welteno.gallero;
+using Xceed.Grid;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// Test-only probes of the options and strategy windows, run in the program's domain on its UI
+    /// thread (launcher mode "options", user demo); a probe answers null to be asked again.
+    ///   open:HANDLER:FORM            - runs the main window's menu handler unless FORM is open, answers FORM
+    ///   call:FORM:METHOD[:ARG...]    - calls the form's method with the string args, answers what it returns
+    ///   field:FORM:FIELD             - the form's field (a collection's count)
+    ///   post:FORM:METHOD[:ARG...]    - as call, not waited for (the method may show a message box)
+    ///   set:FORM:FIELD:PROP:VALUE    - sets a property of the form's field
+    ///   cellcall:FORM:GRID:ROW:COL:METHOD[:ARG...] - call (not waited for) with the tag of the grid's
+    ///                                  cell as first arg; answers the tag
+    ///   tabs:FORM:CONTROL[:INDEX]    - the tab control's captions once it has some (then selects INDEX)
+    ///   rows:FORM:GRID:COLS[:TEXT]   - the grid's rows (the COLS cells, ',' between columns, ';' between
+    ///                                  rows) once it has some (that contain TEXT); '_' in COLS is a space
+    ///   orders                       - the count of the order store once it holds an order
+    ///   answer                       - closes the open message box with OK, answers its text
+    /// </summary>
+    public static class OptionProbes
+    {
+        private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        public static void Probe()
+        {
+            string[] sArgs = ((string[])AppDomain.CurrentDomain.GetData("args"))[0].Split(':');
+            MainFrame oMain = AppMain.PUB_oMainFrame;
+            AppDomain.CurrentDomain.SetData("answer", (string)oMain.Invoke(new Func<string>(() => Run(oMain, sArgs))));
+        }
+
+        private static Form Find(string sType)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == sType);
+        }
+
+        private static object Field(object oObj, string sName)
+        {
+            return oObj.GetType().GetField(sName, ALL).GetValue(oObj);
+        }
+
+        private static string Run(MainFrame oMain, string[] sArgs)
+        {
+            switch (sArgs[0])
+            {
+                case "open":
+                    if (Find(sArgs[2]) == null)
+                        typeof(MainFrame).GetMethod(sArgs[1], ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
+                    return Find(sArgs[2]) == null ? null : sArgs[2];
+                case "call":
+                    Form oForm = Find(sArgs[1]);
+                    MethodInfo oMethod = oForm.GetType().GetMethods(ALL).First(m => m.Name == sArgs[2] && m.GetParameters().Length >= sArgs.Length - 3);
+                    object[] oArgs = oMethod.GetParameters().Select((p, i) => i + 3 < sArgs.Length ? Convert.ChangeType(sArgs[i + 3], p.ParameterType)
+                        : p.HasDefaultValue ? p.DefaultValue : p.ParameterType == typeof(EventArgs) ? EventArgs.Empty : null).ToArray();
+                    return Convert.ToString(oMethod.Invoke(oForm, oArgs));
+                case "field":
+                    object oValue = Field(Find(sArgs[1]), sArgs[2]);
+                    return oValue is System.Collections.ICollection ? ((System.Collections.ICollection)oValue).Count.ToString() : Convert.ToString(oValue);
+                case "post":
+                    oMain.BeginInvoke(new Action(() => Run(oMain, new[] { "call" }.Concat(sArgs.Skip(1)).ToArray())));
+                    return string.Empty;
+                case "set":
+                    object oCtl = Field(Find(sArgs[1]), sArgs[2]);
+                    PropertyInfo oProp = oCtl.GetType().GetProperty(sArgs[3]);
+                    oProp.SetValue(oCtl, Convert.ChangeType(sArgs[4], oProp.PropertyType));
+                    return string.Empty;
+                case "cellcall":
+                    DataRow oRow = ((GridControl)Field(Find(sArgs[1]), sArgs[2])).DataRows[int.Parse(sArgs[3])];
+                    string[] sCall = new[] { "call", sArgs[1], sArgs[5], (string)oRow.Cells[sArgs[4].Replace('_', ' ')].Tag }.Concat(sArgs.Skip(6)).ToArray();
+                    oMain.BeginInvoke(new Action(() => Run(oMain, sCall)));
+                    return sCall[3];
+                case "tabs":
+                    TabControl oTabs = (TabControl)Field(Find(sArgs[1]), sArgs[2]);
+                    if (oTabs.TabPages.Count == 0)
+                        return null;
+                    if (sArgs.Length > 3)
+                        oTabs.SelectedIndex = int.Parse(sArgs[3]);
+                    return string.Join(",", oTabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+                case "rows":
+                    GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
+                    string sRows = string.Join(";", oGrid.DataRows.Cast<DataRow>().Select(r => string.Join(",", sArgs[3].Replace('_', ' ').Split(',').Select(c => r.Cells[c].Value))));
+                    return sRows.Length == 0 || (sArgs.Length > 4 && !sRows.Contains(sArgs[4])) ? null : sRows;
+                case "orders":
+                    return AppMain.PUB_oOrderStore.GetCount() == 0 ? null : AppMain.PUB_oOrderStore.GetCount().ToString();
+                case "answer":
+                    Form oBox = Find("MessageBoxForm");
+                    if (oBox == null)
+                        return null;
+                    oBox.DialogResult = DialogResult.OK;
+                    return (string)oBox.GetType().GetField("msgbox_text", ALL).GetValue(oBox);
+            }
+            return "unknown probe";
+        }
+    }
+}
