@@ -83,8 +83,8 @@ namespace Gallero.Tests
         public void FutureOptionsShowsTheChainOfAnExpiry()
         {
             const string FIELDS = "chain:Symbol,Symbol ,Bid,Bid ";
-            Dictionary<string, string> oResults = Run("opt", "optprod:ES", "optexp", FIELDS);
-            Assert.Equal("CME", oResults["opt"]);
+            Dictionary<string, string> oResults = Run("opt:CME", "optprod:ES", "optexp", FIELDS);
+            Assert.Equal("CME", oResults["opt:CME"]);
             Assert.Equal("18-Dec-26", oResults["optexp"]);
             Assert.Matches(@"^ESZ6C6000 ESZ6P6000 \d+\.\d\d \d+\.\d\d / ESZ6C6050 ESZ6P6050 \d+\.\d\d \d+\.\d\d$", oResults[FIELDS]);
         }

@@ -123,8 +123,14 @@ namespace Gallero.Tests
                 case "opt":
                     if (Find<OptionsBoard>() == null)
                         new OptionsBoard().Show();
-                    string sExchange = ((ComboBox)Field(Find<OptionsBoard>(), "PRI_oCbExchange")).Text;
-                    return sExchange.Length == 0 ? null : sExchange;
+                    ComboBox oExchanges = (ComboBox)Field(Find<OptionsBoard>(), "PRI_oCbExchange");
+                    // with several exchanges listing options the user picks one
+                    if (oExchanges.Text.Length == 0 && oExchanges.Items.Contains(sArgs[1]))
+                    {
+                        oExchanges.SelectedItem = sArgs[1];
+                        Call(Find<OptionsBoard>(), "GetInformation", oExchanges);
+                    }
+                    return oExchanges.Text.Length == 0 ? null : oExchanges.Text;
                 case "optprod":
                     ComboBoxInc oProducts = (ComboBoxInc)Field(Find<OptionsBoard>(), "PRI_oCbProduct");
                     if (oProducts.Items.Count == 0)
