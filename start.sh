@@ -13,6 +13,9 @@ export MONO_WINFORMS_XIM_STYLE=disabled
 mkdir -p stubs/textlock/bin
 if gcc -shared -fPIC -O2 -o stubs/textlock/bin/libtextlock.so stubs/textlock/textlock.c -ldl -lpthread; then
   export LD_PRELOAD="$PWD/stubs/textlock/bin/libtextlock.so"
+  # it also holds the XIfEvent that Mono's X11 scrolling is mapped to (see textlock.c)
+  d=stubs/textlock/bin/cfg; rm -rf $d; mkdir -p $d; cp -rs /etc/mono $d/ && mkdir -p $d/mono/assemblies/System.Windows.Forms \
+    && cp --remove-destination stubs/textlock/System.Windows.Forms.config $d/mono/assemblies/System.Windows.Forms/ && export MONO_CFG_DIR="$PWD/$d"
 fi
 pids=""
 trap 'kill $pids 2>/dev/null' EXIT

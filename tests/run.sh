@@ -29,6 +29,9 @@ fi
 mkdir -p stubs/textlock/bin
 if gcc -shared -fPIC -O2 -o stubs/textlock/bin/libtextlock.so stubs/textlock/textlock.c -ldl -lpthread; then
   export LD_PRELOAD="$PWD/stubs/textlock/bin/libtextlock.so"
+  # it also holds the XIfEvent that Mono's X11 scrolling is mapped to (see textlock.c)
+  d=stubs/textlock/bin/cfg; rm -rf $d; mkdir -p $d; cp -rs /etc/mono $d/ && mkdir -p $d/mono/assemblies/System.Windows.Forms \
+    && cp --remove-destination stubs/textlock/System.Windows.Forms.config $d/mono/assemblies/System.Windows.Forms/ && export MONO_CFG_DIR="$PWD/$d"
 fi
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe 2>/dev/null | head -1)
 passed=0; failed=0

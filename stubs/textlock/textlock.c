@@ -8,6 +8,7 @@
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <pthread.h>
+#include <unistd.h>
 
 typedef void *P;
 
@@ -48,3 +49,28 @@ V1(FcDefaultSubstitute, P)
 R3(int, FcConfigSubstitute, P, P, int)
 R3(P, FcFontMatch, P, P, P)
 R3(P, FcFontList, P, P, P)
+
+/* Mono's XplatUIX11.ScrollWindow copies the window's pixels and then waits in XIfEvent for the
+ * GraphicsExpose/NoExpose events of the copy. When another thread's message loop (the alert
+ * windows' own loops) has already read those events from the display, XIfEvent waits forever and
+ * the UI thread hangs. System.Windows.Forms.config here (put in MONO_CFG_DIR by start.sh and
+ * tests/run.sh) maps Mono's XIfEvent to this one, which waits half a second for the event and then
+ * answers NoExpose, ending Mono's wait. */
+typedef int (*Predicate)(P, P, P);
+
+void textlock_XIfEvent(P display, long *event, Predicate predicate, P arg)
+{
+    static int (*check)(P, P, Predicate, P);
+    int i;
+    if (!check)
+        check = (int (*)(P, P, Predicate, P))dlsym(RTLD_DEFAULT, "XCheckIfEvent");
+    for (i = 0; i < 500; i++)
+    {
+        if (check(display, event, predicate, arg))
+            return;
+        usleep(1000);
+    }
+    for (i = 0; i < 24; i++)
+        event[i] = 0;
+    event[0] = 14; /* NoExpose */
+}

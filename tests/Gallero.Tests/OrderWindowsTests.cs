@@ -178,7 +178,7 @@ namespace Gallero.Tests
         /// the server answers its id; the server then places its market orders of 1 each second
         /// up to the total, and the drip order comes back complete.
         /// </summary>
-        [Fact(Skip = "hangs now and then under Mono: choosing the account scrolls the combo's text, and Mono's X11 ScrollWindow waits for an expose event another thread's message loop (the alert windows') can read first")]
+        [Fact]
         public void DripOrderPlacesItsOrdersUpToTheTotal()
         {
             List<Order> oOrders = new List<Order>();
