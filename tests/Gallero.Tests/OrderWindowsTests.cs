@@ -35,17 +35,17 @@ namespace Gallero.Tests
         /// </summary>
         private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, params string[] asTypes)
         {
+            // the orders are placed once the program's login is complete, its orders loaded
+            ManualResetEvent oComplete = new ManualResetEvent(false);
             Thread oPlacer = new Thread(() =>
             {
-                for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.ORDER && s.User != null); i++)
-                    Thread.Sleep(100);
-                Thread.Sleep(5000);
+                oComplete.WaitOne(120000);
                 foreach (string sType in asTypes)
                     oOrders.Add(Place("A1001", "ESZ6", sType, sType == "L" ? "5000.00" : null));
             });
             oPlacer.IsBackground = true;
             oPlacer.Start();
-            return StartTests.Run("GalleroLauncher.exe " + sMode, 240);
+            return StartTests.Run("GalleroLauncher.exe " + sMode, 240, r => r.ContainsKey("complete") && oComplete.Set() && false);
         }
 
         private Order Place(string sAccount, string sSymbol, string sType, string sPrice)

@@ -39,7 +39,7 @@ namespace Gallero.Tests
         /// alert windows' message loops beside the main one) is run once more; relogin's ends with
         /// the program's own exit.
         /// </summary>
-        internal static Dictionary<string, string> Run(string sArgs, int iSeconds, Func<bool> oDone = null)
+        internal static Dictionary<string, string> Run(string sArgs, int iSeconds, Func<Dictionary<string, string>, bool> oDone = null)
         {
             Dictionary<string, string> oResults = RunOnce(sArgs, iSeconds, oDone);
             if (sArgs.StartsWith("GalleroLauncher.exe") && !sArgs.StartsWith("GalleroLauncher.exe checks")
@@ -52,7 +52,7 @@ namespace Gallero.Tests
         /// Runs mono on the arguments in the test output folder until it ends or the time is up,
         /// then kills it; returns the "RESULT what: answer" lines it printed.
         /// </summary>
-        private static Dictionary<string, string> RunOnce(string sArgs, int iSeconds, Func<bool> oDone = null)
+        private static Dictionary<string, string> RunOnce(string sArgs, int iSeconds, Func<Dictionary<string, string>, bool> oDone = null)
         {
             Dictionary<string, string> oResults = new Dictionary<string, string>();
             ProcessStartInfo oInfo = new ProcessStartInfo("mono", sArgs);
@@ -79,8 +79,9 @@ namespace Gallero.Tests
                 Stopwatch oWatch = Stopwatch.StartNew();
                 while (!oProcess.WaitForExit(250) && oWatch.Elapsed.TotalSeconds < iSeconds)
                 {
-                    if (oDone != null && oDone())
-                        break;
+                    lock (oResults)
+                        if (oDone != null && oDone(oResults))
+                            break;
                 }
                 if (!oProcess.HasExited)
                     oProcess.Kill();
@@ -131,7 +132,7 @@ namespace Gallero.Tests
             string sTrace = Path.Combine(Path.GetTempPath(), "gallero-test-" + Guid.NewGuid().ToString("N"));
             string sText = string.Empty;
             bool bExited = true;
-            Run("\"Welteno Trader Pro.exe\" /usr=demo /pwd=demo /sys=Local /gwy=local-no-ssl /log=" + sTrace, 60, () =>
+            Run("\"Welteno Trader Pro.exe\" /usr=demo /pwd=demo /sys=Local /gwy=local-no-ssl /log=" + sTrace, 60, r =>
             {
                 try
                 {
