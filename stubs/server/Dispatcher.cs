@@ -23,6 +23,7 @@ namespace stubs.server
         public const string END = "";
         public const string REFUSED = "1";
         public const string NODATA = "7";
+        public const string SYNTHETIC = "SYNTHETIC";
 
         private readonly Server PRI_oServer;
         private readonly Dictionary<string, Action<Session, OMNM>> PRI_oHandlers = new Dictionary<string, Action<Session, OMNM>>();
@@ -114,6 +115,10 @@ namespace stubs.server
                 "omd_remove_order_copy_leader_account", "omd_remove_order_copy_follower_account");
             Add(Underlying, "mrv_underlying_wpc", "mrv_underlying");
             Add(OptionImage, "ouxs_wpc", "ouxs");
+            Add(CreateSpread, "om_process_create_user_defined_spread");
+            Add((s, rq) => Legs(s, rq, Find(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0), null)), "mrv_strategy_show_tree_koi");
+            Add(Synthetic, "mrv_synthetic_set_info");
+            Add((s, rq) => Legs(s, rq, Find(null, rq.OMgetDataString(54300, 0), SYNTHETIC)), "mrv_synthetic_show_tree_koi");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -189,6 +194,125 @@ namespace stubs.server
                         oRecs.Add(PRI_oServer.Market.Fields(PRI_oServer.Market.Get(o)));
                     }
                 }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// A user defined spread of the legs 54326 on exchange 12021 with their signed ratios 54156:
+        /// the symbol (10100) of the spread of these legs, kept as a symbol priced from its legs when
+        /// there is none; one of the legs with their sides the other way round comes with a text (20008).
+        /// </summary>
+        private void CreateSpread(Session s, OMNM rq)
+        {
+            string sExch = rq.OMgetDataString(12021, 0);
+            List<string[]> oLegs = new List<string[]>();
+            SortedSet<string> oKey = new SortedSet<string>(), oReverse = new SortedSet<string>();
+            for (int i = 0; i < rq.OMgetFieldCount(54326); i++)
+            {
+                Symbol oLeg = PRI_oServer.Data.FindSymbol(sExch, rq.OMgetDataString(54326, i));
+                double dRatio = Market.Parse(rq.OMgetDataString(54156, i));
+                if (oLeg == null)
+                {
+                    Refuse(s, rq, "Unknown leg " + rq.OMgetDataString(54326, i));
+                    return;
+                }
+                oLegs.Add(new[] { sExch, oLeg.Name, dRatio.ToString(System.Globalization.CultureInfo.InvariantCulture) });
+                oKey.Add(oLeg.Name + " " + dRatio);
+                oReverse.Add(oLeg.Name + " " + -dRatio);
+            }
+            Symbol oSym;
+            bool bReverse = false;
+            lock (PRI_oServer.Data.Symbols)
+            {
+                oSym = PRI_oServer.Data.Symbols.Find(x => x.Legs != null && x.Exchange == sExch && (oKey.SetEquals(x.Legs.ConvertAll(a => a[1] + " " + Market.Parse(a[2])))
+                    || (bReverse = oReverse.SetEquals(x.Legs.ConvertAll(a => a[1] + " " + Market.Parse(a[2]))))));
+                if (oSym == null && oLegs.Count > 0)
+                {
+                    Symbol oFirst = PRI_oServer.Data.FindSymbol(sExch, oLegs[0][1]);
+                    Symbol oUnder = PRI_oServer.Data.Symbols.Find(x => x.Name == oFirst.Underlying);
+                    oSym = new Symbol { Exchange = sExch, Name = (oFirst.Underlying ?? oFirst.Name) + "-UDS" + (PRI_oServer.Data.Symbols.FindAll(x => x.Legs != null).Count + 1),
+                        Product = oFirst.Product, Description = "User defined spread " + String.Join(" ", oKey), TickSize = oFirst.TickSize, PointValue = oFirst.PointValue,
+                        Type = oUnder != null && oUnder.Type == "equity" ? "EQUITY STRATEGY" : "FUTURE STRATEGY", Legs = oLegs };
+                    PRI_oServer.Market.Add(oSym);
+                    PRI_oServer.Data.Symbols.Add(oSym);
+                }
+            }
+            if (oSym == null)
+            {
+                Refuse(s, rq, "No legs");
+                return;
+            }
+            OMNM oNm = Reply(rq);
+            oNm.OMaddData(10100, oSym.Name);
+            oNm.OMaddData(10101, oSym.Exchange);
+            if (bReverse)
+            {
+                oNm.OMaddData(OMFieldIds.MNM_TEXT, "A spread of these legs exists");
+            }
+            oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, END);
+            s.Send(oNm);
+        }
+
+        /// <summary>
+        /// A synthetic symbol 54300: one with legs (54326 on exchange 54546, weight 10027, price
+        /// multiplier 54100) is kept on exchange 12000 with description 3, priced from its legs; the
+        /// answer is its record.
+        /// </summary>
+        private void Synthetic(Session s, OMNM rq)
+        {
+            Symbol oSym = Find(null, rq.OMgetDataString(54300, 0), SYNTHETIC);
+            if (rq.OMgetFieldCount(54326) > 0)
+            {
+                List<string[]> oLegs = new List<string[]>();
+                for (int i = 0; i < rq.OMgetFieldCount(54326); i++)
+                {
+                    Symbol oLeg = PRI_oServer.Data.FindSymbol(rq.OMgetDataString(54546, i), rq.OMgetDataString(54326, i));
+                    if (oLeg == null)
+                    {
+                        Refuse(s, rq, "Unknown leg " + rq.OMgetDataString(54326, i));
+                        return;
+                    }
+                    oLegs.Add(new[] { oLeg.Exchange, oLeg.Name, rq.OMgetDataString(10027, i), rq.OMgetDataString(54100, i) ?? "" });
+                }
+                lock (PRI_oServer.Data.Symbols)
+                {
+                    if (oSym == null)
+                    {
+                        oSym = new Symbol { Name = rq.OMgetDataString(54300, 0), Product = rq.OMgetDataString(54300, 0), Type = SYNTHETIC, TickSize = 0.01, PointValue = 1 };
+                        PRI_oServer.Data.Symbols.Add(oSym);
+                    }
+                    oSym.Exchange = rq.OMgetDataString(12000, 0);
+                    oSym.Description = rq.OMgetDataString(3, 0);
+                    oSym.Legs = oLegs;
+                    PRI_oServer.Market.Add(oSym);
+                }
+            }
+            Records(s, rq, oSym == null ? new OMNM[0] : new[] { Record("54300", oSym.Name, "12000", oSym.Exchange, "3", oSym.Description) });
+        }
+
+        /// <summary>
+        /// A kept strategy or synthetic of that exchange (any when null), name and type (a strategy when null).
+        /// </summary>
+        private Symbol Find(string sExch, string sName, string sType)
+        {
+            lock (PRI_oServer.Data.Symbols)
+            {
+                return PRI_oServer.Data.Symbols.Find(x => x.Legs != null && (sExch == null || x.Exchange == sExch) && x.Name == sName && (x.Type == SYNTHETIC) == (sType == SYNTHETIC));
+            }
+        }
+
+        /// <summary>
+        /// The legs of a strategy (exchange 10101, symbol 54461, ratio 54156) or synthetic (symbol
+        /// 54326, exchange 54546, weight 10027, price multiplier 54100), a record each.
+        /// </summary>
+        private void Legs(Session s, OMNM rq, Symbol oSym)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (string[] a in oSym == null ? new List<string[]>() : oSym.Legs)
+            {
+                oRecs.Add(oSym.Type == SYNTHETIC ? Record("54300", oSym.Name, "54326", a[1], "54546", a[0], "10027", a[2], "54100", a[3])
+                    : Record("10101", a[0], "54461", a[1], "54156", a[2]));
             }
             Records(s, rq, oRecs);
         }

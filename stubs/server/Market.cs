@@ -63,6 +63,37 @@ namespace stubs.server
         }
 
         /// <summary>
+        /// Adds (or prices again) the quote of a strategy or synthetic from its legs.
+        /// </summary>
+        public void Add(Symbol oSym)
+        {
+            lock (this)
+            {
+                Quote q = new Quote { Symbol = oSym, BidSize = 10, AskSize = 10, TradeSize = 1 };
+                Compose(q);
+                q.Open = q.High = q.Low = q.Close = q.Last;
+                PRI_oQuotes[oSym.Key] = q;
+            }
+        }
+
+        /// <summary>
+        /// Prices a quote from its legs' quotes: a leg bought (ratio times multiplier above 0) at its
+        /// bid for the bid and its ask for the ask, a leg sold the other way round.
+        /// </summary>
+        private void Compose(Quote q)
+        {
+            q.Last = q.Bid = q.Ask = 0;
+            foreach (string[] a in q.Symbol.Legs)
+            {
+                Quote l = PRI_oQuotes[a[0] + "|" + a[1]];
+                double r = Parse(a[2]) * (a.Length > 3 && a[3].Length > 0 ? Parse(a[3]) : 1);
+                q.Last += r * l.Last;
+                q.Bid += r * (r > 0 ? l.Bid : l.Ask);
+                q.Ask += r * (r > 0 ? l.Ask : l.Bid);
+            }
+        }
+
+        /// <summary>
         /// Moves the subscribed symbols, sends their updates and fills what became marketable.
         /// </summary>
         public void Tick()
@@ -86,10 +117,17 @@ namespace stubs.server
                 OMNM oNm;
                 lock (this)
                 {
-                    double dTick = q.Symbol.TickSize;
-                    q.Last = Math.Max(dTick, Math.Round((q.Last + dTick * PRI_oRandom.Next(-2, 3)) / dTick) * dTick);
-                    q.Bid = q.Last - dTick;
-                    q.Ask = q.Last + dTick;
+                    if (q.Symbol.Legs != null)
+                    {
+                        Compose(q);
+                    }
+                    else
+                    {
+                        double dTick = q.Symbol.TickSize;
+                        q.Last = Math.Max(dTick, Math.Round((q.Last + dTick * PRI_oRandom.Next(-2, 3)) / dTick) * dTick);
+                        q.Bid = q.Last - dTick;
+                        q.Ask = q.Last + dTick;
+                    }
                     q.BidSize = PRI_oRandom.Next(1, 50);
                     q.AskSize = PRI_oRandom.Next(1, 50);
                     q.TradeSize = PRI_oRandom.Next(1, 10);

@@ -29,6 +29,8 @@ namespace stubs.server
         public double TickSize, PointValue;
         // an option's underlying symbol, expiry (yyyyMMdd), strike and side (Call or Put)
         public string Underlying, Expiry, Strike, PutCall;
+        // a strategy's or synthetic's legs (exchange, symbol, signed ratio or weight, price multiplier)
+        public List<string[]> Legs;
 
         public string Key
         {

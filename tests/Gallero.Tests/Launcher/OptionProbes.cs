@@ -17,15 +17,19 @@ namespace Gallero.Tests
     ///   set:FORM:FIELD:PROP:VALUE    - sets a property of the form's field
     ///   cellcall:FORM:GRID:ROW:COL:METHOD[:ARG...] - call (not waited for) with the tag of the grid's
     ///                                  cell as first arg; answers the tag
+    ///   rowcall:FORM:GRID:ROW:METHOD[:ARG...] - call (not waited for) with the grid's row as first arg
     ///   tabs:FORM:CONTROL[:INDEX]    - the tab control's captions once it has some (then selects INDEX)
     ///   rows:FORM:GRID:COLS[:TEXT]   - the grid's rows (the COLS cells, ',' between columns, ';' between
     ///                                  rows) once it has some (that contain TEXT); '_' in COLS is a space
+    ///   lrows:FORM:GRID:COLS[:TEXT]  - as rows, of the grid's header and footer rows (a strategy's legs, total)
+    ///   lset:FORM:GRID:ROW:COL:VALUE - sets the cell of the grid's header row (a strategy's leg)
     ///   orders                       - the count of the order store once it holds an order
     ///   answer                       - closes the open message box with OK, answers its text
     /// </summary>
     public static class OptionProbes
     {
         private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private static DataRow PRI_oRow;
 
         public static void Probe()
         {
@@ -55,7 +59,8 @@ namespace Gallero.Tests
                 case "call":
                     Form oForm = Find(sArgs[1]);
                     MethodInfo oMethod = oForm.GetType().GetMethods(ALL).First(m => m.Name == sArgs[2] && m.GetParameters().Length >= sArgs.Length - 3);
-                    object[] oArgs = oMethod.GetParameters().Select((p, i) => i + 3 < sArgs.Length ? Convert.ChangeType(sArgs[i + 3], p.ParameterType)
+                    object[] oArgs = oMethod.GetParameters().Select((p, i) => i + 3 < sArgs.Length ? (p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, sArgs[i + 3])
+                        : typeof(CellRow).IsAssignableFrom(p.ParameterType) ? PRI_oRow : Convert.ChangeType(sArgs[i + 3], p.ParameterType))
                         : p.HasDefaultValue ? p.DefaultValue : p.ParameterType == typeof(EventArgs) ? EventArgs.Empty : null).ToArray();
                     return Convert.ToString(oMethod.Invoke(oForm, oArgs));
                 case "field":
@@ -74,6 +79,17 @@ namespace Gallero.Tests
                     string[] sCall = new[] { "call", sArgs[1], sArgs[5], (string)oRow.Cells[sArgs[4].Replace('_', ' ')].Tag }.Concat(sArgs.Skip(6)).ToArray();
                     oMain.BeginInvoke(new Action(() => Run(oMain, sCall)));
                     return sCall[3];
+                case "rowcall":
+                    PRI_oRow = ((GridControl)Field(Find(sArgs[1]), sArgs[2])).DataRows[int.Parse(sArgs[3])];
+                    return Run(oMain, new[] { "post", sArgs[1], sArgs[4], "" }.Concat(sArgs.Skip(5)).ToArray());
+                case "lrows":
+                    GridControl oLegs = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
+                    string sLegs = string.Join(";", oLegs.HeaderRows.Cast<object>().Concat(oLegs.FooterRows.Cast<object>()).OfType<CellRow>()
+                        .Select(r => string.Join(",", sArgs[3].Replace('_', ' ').Split(',').Select(c => r.Cells[c].Value))));
+                    return sArgs.Length > 4 && !sLegs.Contains(sArgs[4]) ? null : sLegs;
+                case "lset":
+                    ((CellRow)((GridControl)Field(Find(sArgs[1]), sArgs[2])).HeaderRows[int.Parse(sArgs[3])]).Cells[sArgs[4]].Value = sArgs[5];
+                    return string.Empty;
                 case "tabs":
                     TabControl oTabs = (TabControl)Field(Find(sArgs[1]), sArgs[2]);
                     if (oTabs.TabPages.Count == 0)
