@@ -19,6 +19,8 @@ namespace Gallero.Tests
         {
             PRI_oServer = new Server(ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(OptionsTests).Assembly.Location), "server.tbl")));
             PRI_oServer.Quiet = true;
+            // prices stay put, so a strategy's price is its legs' as they were
+            PRI_oServer.Data.TickMs = 3600000;
             PRI_oServer.Start();
         }
 
@@ -65,6 +67,31 @@ namespace Gallero.Tests
                 "tabs:" + ST + "PRI_oTbExpiry post:" + ST + "CreateCustomStrategy answer", 300);
             Assert.StartsWith("18-Dec-26", oResults["tabs:" + ST + "PRI_oTbExpiry"]);
             Assert.Equal("No legs configured", oResults["answer"]);
+        }
+
+        /// <summary>
+        /// User Defined Strategies builds a call spread from two rows of AAPL's chain (buy the 225
+        /// call at its ask, sell the 235 at its bid); the code refuses to create it while a leg has
+        /// no ratio; created, the server keeps it and prices it from its legs; its link opens it in
+        /// Future Strategies and Equity Option Strategies opens it by name, each with its legs.
+        /// </summary>
+        [Fact]
+        public void StrategiesBuildsPricesAndSavesASpreadWhichTheStrategyBoardsOpen()
+        {
+            const string ST = "Strategies:", EQS = "EquityStrategies:", LEGS = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Qty,Bid,Ask";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuCustomStrategiesClick:Strategies " +
+                "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ call:" + ST + "ProcessToken:AAPL.NASDAQ " +
+                "tabs:" + ST + "PRI_oTbExpiry:0 rows:" + ST + "PRI_oGrid:Symbol,Symbol_ rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Ask rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Bid " +
+                LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio: post:" + ST + "CreateCustomStrategy lset:" + ST + "PRI_oGdO:1:Ratio:-1 post:" + ST + "CreateCustomStrategy " +
+                LEGS + ":5.60 post:" + ST + "LblStrategyLinkClicked rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235 " +
+                "open:MnuEquityStrategyClick:EquityStrategies call:" + EQS + "ProcessSymbolDotExchange:AAPL-UDS1.NASDAQ rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235", 300);
+            Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,,", oResults[LEGS + ":235"]);
+            Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,5.60,5.80", oResults[LEGS + ":5.60"]);
+            Assert.Equal("AAPL-UDS1,,5.60,5.80;AAPL261218C225,1,9.75,9.85;AAPL261218C235,-1,4.05,4.15", oResults["rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235"]);
+            Assert.Equal("AAPL-UDS1,;AAPL261218C225,1;AAPL261218C235,-1", oResults["rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235"]);
+            Symbol oSpread = PRI_oServer.Data.Symbols.Find(o => o.Legs != null);
+            Assert.Equal("AAPL-UDS1 EQUITY STRATEGY NASDAQ AAPL261218C225 1 NASDAQ AAPL261218C235 -1", string.Join(" ", oSpread.Name, oSpread.Type, string.Join(" ", oSpread.Legs.ConvertAll(a => string.Join(" ", a)))));
+            Assert.Single(PRI_oServer.Data.Symbols.FindAll(o => o.Legs != null));
         }
     }
 }
