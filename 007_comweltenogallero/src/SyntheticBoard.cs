@@ -3316,7 +3316,7 @@ namespace com.welteno.gallero
 						// need a token.
 						if(sItem == SyntheticBoard.EMPTY)
 						{
-							oDu.Items.Clear();
+							DomainUpDownEx.ClearItems(oDu);
 							oDu.Items.Add(string.Empty);
 							oDu.SelectedIndex = 0;
 						}
@@ -3349,7 +3349,7 @@ namespace com.welteno.gallero
 				}
 				else if(sItem == SyntheticBoard.EMPTY)
 				{
-					oDu.Items.Clear();
+					DomainUpDownEx.ClearItems(oDu);
 					oDu.Items.Add(string.Empty);
 					oDu.SelectedIndex = 0;
 				}
@@ -3369,7 +3369,7 @@ namespace com.welteno.gallero
 			try
 			{
 				oUpDown.SelectedItem = SyntheticBoard.EMPTY;
-				oUpDown.Items.Clear();
+				DomainUpDownEx.ClearItems(oUpDown);
 				oUpDown.Items.Add(SyntheticBoard.FIRST);
 				oUpDown.Items.Add(sPrice);
 				oUpDown.Items.Add(SyntheticBoard.LAST);

@@ -87,6 +87,7 @@ namespace stubs.server
             Add(OrderHistorySummary, "show_order_history_summary");
             Add(Positions, "show_positions");
             Add(PlaceOrder, "place_order", "submit_bracket_order");
+            Add(PlaceOrders, "submit_oco_order");
             Add(ModifyOrder, "modify_order");
             Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
@@ -1141,6 +1142,56 @@ namespace stubs.server
             string sError;
             Order o = PRI_oServer.Book.Place(s.User, rq, out sError);
             OrderAnswer(s, rq, o, sError);
+        }
+
+        /// <summary>
+        /// Orders sent together (a synthetic's legs): each one's fields follow its id 32760, after the
+        /// account (54008) they share; each is placed as place_order places one (none when a symbol is unknown),
+        /// up to the first refused.
+        /// </summary>
+        private void PlaceOrders(Session s, OMNM rq)
+        {
+            List<OMNM> oOrders = new List<OMNM>();
+            Dictionary<int, int> oSeen = new Dictionary<int, int>();
+            for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
+            {
+                int iId = f.OMgetFieldId(), i;
+                oSeen[iId] = i = oSeen.ContainsKey(iId) ? oSeen[iId] + 1 : 0;
+                if (iId == OMFieldIds.MNM_USER_MSG)
+                {
+                    oOrders.Add(new OMNM());
+                    rq.OMcopyField(oOrders[oOrders.Count - 1], 54008);
+                }
+                if (oOrders.Count > 0)
+                {
+                    oOrders[oOrders.Count - 1].OMaddData(iId, rq.OMgetDataString(iId, i));
+                }
+            }
+            oOrders.RemoveAll(o => o.OMgetFieldCount(10100) == 0);
+            string sError = oOrders.Count == 0 ? "No orders" : null;
+            foreach (OMNM o in oOrders)
+            {
+                if (sError == null && PRI_oServer.Data.FindSymbol(o.OMgetDataString(10101, 0), o.OMgetDataString(10100, 0)) == null)
+                {
+                    sError = "Unknown symbol " + o.OMgetDataString(10100, 0);
+                }
+            }
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (OMNM o in sError == null ? oOrders : new List<OMNM>())
+            {
+                Order oOrder = PRI_oServer.Book.Place(s.User, o, out sError);
+                if (oOrder == null)
+                {
+                    break;
+                }
+                oRecs.Add(Record("10300", oOrder.Id, "54008", oOrder.Account.Id));
+            }
+            if (sError != null)
+            {
+                Refuse(s, rq, sError);
+                return;
+            }
+            Records(s, rq, oRecs);
         }
 
         private void ModifyOrder(Session s, OMNM rq)

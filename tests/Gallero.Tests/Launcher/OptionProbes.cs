@@ -17,10 +17,13 @@ namespace Gallero.Tests
     ///   set:FORM:FIELD:PROP:VALUE    - sets a property of the form's field
     ///   cellcall:FORM:GRID:ROW:COL:METHOD[:ARG...] - call (not waited for) with the tag of the grid's
     ///                                  cell as first arg; answers the tag
-    ///   rowcall:FORM:GRID:ROW:METHOD[:ARG...] - call (not waited for) with the grid's row as first arg
+    ///   rowcall:FORM:GRID:ROW:METHOD[:ARG...] - makes the grid's row current, then call (not waited
+    ///                                  for) with it as the first arg a row takes
     ///   tabs:FORM:CONTROL[:INDEX]    - the tab control's captions once it has some (then selects INDEX)
-    ///   rows:FORM:GRID:COLS[:TEXT]   - the grid's rows (the COLS cells, ',' between columns, ';' between
-    ///                                  rows) once it has some (that contain TEXT); '_' in COLS is a space
+    ///   rows:FORM:GRID[/ROW]:COLS[:TEXT] - the grid's rows (of the detail grid of its row ROW) (the COLS
+    ///                                  cells, ',' between columns, ';' between rows) once it has some
+    ///                                  (that contain TEXT); '_' in COLS is a space
+    ///   addrow:FORM:GRIDVIEW:VALUES  - adds a row of the ',' separated values to the form's DataGridView
     ///   lrows:FORM:GRID:COLS[:TEXT]  - as rows, of the grid's header and footer rows (a strategy's legs, total)
     ///   lset:FORM:GRID:ROW:COL:VALUE - sets the cell of the grid's header row (a strategy's leg)
     ///   orders                       - the count of the order store once it holds an order
@@ -80,7 +83,9 @@ namespace Gallero.Tests
                     oMain.BeginInvoke(new Action(() => Run(oMain, sCall)));
                     return sCall[3];
                 case "rowcall":
-                    PRI_oRow = ((GridControl)Field(Find(sArgs[1]), sArgs[2])).DataRows[int.Parse(sArgs[3])];
+                    GridControl oRowGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
+                    PRI_oRow = oRowGrid.DataRows[int.Parse(sArgs[3])];
+                    oMain.BeginInvoke(new Action(() => oRowGrid.CurrentRow = PRI_oRow));
                     return Run(oMain, new[] { "post", sArgs[1], sArgs[4], "" }.Concat(sArgs.Skip(5)).ToArray());
                 case "lrows":
                     GridControl oLegs = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
@@ -90,6 +95,9 @@ namespace Gallero.Tests
                 case "lset":
                     ((CellRow)((GridControl)Field(Find(sArgs[1]), sArgs[2])).HeaderRows[int.Parse(sArgs[3])]).Cells[sArgs[4]].Value = sArgs[5];
                     return string.Empty;
+                case "addrow":
+                    ((DataGridView)Field(Find(sArgs[1]), sArgs[2])).Rows.Add(sArgs[3].Split(','));
+                    return string.Empty;
                 case "tabs":
                     TabControl oTabs = (TabControl)Field(Find(sArgs[1]), sArgs[2]);
                     if (oTabs.TabPages.Count == 0)
@@ -98,8 +106,9 @@ namespace Gallero.Tests
                         oTabs.SelectedIndex = int.Parse(sArgs[3]);
                     return string.Join(",", oTabs.TabPages.Cast<TabPage>().Select(t => t.Text));
                 case "rows":
-                    GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
-                    string sRows = string.Join(";", oGrid.DataRows.Cast<DataRow>().Select(r => string.Join(",", sArgs[3].Replace('_', ' ').Split(',').Select(c => r.Cells[c].Value))));
+                    string[] sGrid = sArgs[2].Split('/');
+                    GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sGrid[0]);
+                    string sRows = string.Join(";", (sGrid.Length > 1 ? oGrid.DataRows[int.Parse(sGrid[1])].DetailGrids[0].DataRows : oGrid.DataRows).Cast<DataRow>().Select(r => string.Join(",", sArgs[3].Replace('_', ' ').Split(',').Select(c => r.Cells[c].Value))));
                     return sRows.Length == 0 || (sArgs.Length > 4 && !sRows.Contains(sArgs[4])) ? null : sRows;
                 case "orders":
                     return AppMain.PUB_oOrderStore.GetCount() == 0 ? null : AppMain.PUB_oOrderStore.GetCount().ToString();
