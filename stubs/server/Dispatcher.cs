@@ -1145,29 +1145,34 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Orders sent together (a synthetic's legs): each one's fields follow its id 32760, after the
-        /// account (54008) they share; each is placed as place_order places one (none when a symbol is unknown),
-        /// up to the first refused.
+        /// Orders sent together (a synthetic's legs): a field given once a order (as 10100 is) holds
+        /// each order's value in turn, one given once (the account 54008) is theirs all; each is placed
+        /// as place_order places one (none when a symbol is unknown), up to the first refused.
         /// </summary>
         private void PlaceOrders(Session s, OMNM rq)
         {
-            List<OMNM> oOrders = new List<OMNM>();
-            Dictionary<int, int> oSeen = new Dictionary<int, int>();
+            List<int> oIds = new List<int>();
             for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
             {
-                int iId = f.OMgetFieldId(), i;
-                oSeen[iId] = i = oSeen.ContainsKey(iId) ? oSeen[iId] + 1 : 0;
-                if (iId == OMFieldIds.MNM_USER_MSG)
+                if (!oIds.Contains(f.OMgetFieldId()))
                 {
-                    oOrders.Add(new OMNM());
-                    rq.OMcopyField(oOrders[oOrders.Count - 1], 54008);
-                }
-                if (oOrders.Count > 0)
-                {
-                    oOrders[oOrders.Count - 1].OMaddData(iId, rq.OMgetDataString(iId, i));
+                    oIds.Add(f.OMgetFieldId());
                 }
             }
-            oOrders.RemoveAll(o => o.OMgetFieldCount(10100) == 0);
+            List<OMNM> oOrders = new List<OMNM>();
+            for (int i = 0; i < rq.OMgetFieldCount(10100); i++)
+            {
+                OMNM o = new OMNM();
+                foreach (int iId in oIds)
+                {
+                    int iCount = rq.OMgetFieldCount(iId);
+                    if (iCount == 1 || iCount == rq.OMgetFieldCount(10100))
+                    {
+                        o.OMaddData(iId, rq.OMgetDataString(iId, iCount == 1 ? 0 : i));
+                    }
+                }
+                oOrders.Add(o);
+            }
             string sError = oOrders.Count == 0 ? "No orders" : null;
             foreach (OMNM o in oOrders)
             {

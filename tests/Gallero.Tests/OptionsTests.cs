@@ -93,5 +93,28 @@ namespace Gallero.Tests
             Assert.Equal("AAPL-UDS1 EQUITY STRATEGY NASDAQ AAPL261218C225 1 NASDAQ AAPL261218C235 -1", string.Join(" ", oSpread.Name, oSpread.Type, string.Join(" ", oSpread.Legs.ConvertAll(a => string.Join(" ", a)))));
             Assert.Single(PRI_oServer.Data.Symbols.FindAll(o => o.Legs != null));
         }
+
+        /// <summary>
+        /// Synthetic Board: a synthetic made in its Create Synthetic Symbol window (4 ESZ6 less 1 NQZ6)
+        /// is kept by the server, which prices it from its legs; typed in, the board shows it with its
+        /// legs; Buy Market is refused while the order size is zero, then places each leg's order.
+        /// </summary>
+        [Fact]
+        public void SyntheticBoardShowsASyntheticItCreatedWithItsLegsAndBuysItsLegs()
+        {
+            const string SB = "SyntheticBoard:", CS = "CreateSymbol:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuSyntheticBoardClick:SyntheticBoard post:" + SB + "LblCreateSymbolClick " +
+                "set:" + CS + "PRI_oTxtSymbol:Text:ESNQ set:" + CS + "PRI_oTxtExchange:Text:CME set:" + CS + "PRI_oTxtDesc:Text:ESvsNQ addrow:" + CS + "PRI_oGdLegs:ESZ6,CME,4,1 " +
+                "addrow:" + CS + "PRI_oGdLegs:NQZ6,CME,-1,1 call:" + CS + "BnCreateClick set:" + SB + "PRI_oTxtSymbol:Text:ESNQ call:" + SB + "ProcessToken:ESNQ:False " +
+                "rows:" + SB + "PRI_oGrid:Symbol,Description,Bid,Ask rows:" + SB + "PRI_oGrid/0:Symbol,Exchange,Weight,Price_Multiplier,Bid,Ask:NQZ6 " +
+                "set:" + SB + "PRI_oCbAccounts:SelectedIndex:0 call:" + SB + "CbAccountCommitted set:" + SB + "PRI_oChkOrderConfirm:Checked:False " +
+                "rowcall:" + SB + "PRI_oGrid:0:BnBuyMarketClick answer set:" + SB + "PRI_oNmQty:Value:2 post:" + SB + "BnBuyMarketClick orders", 300);
+            Assert.Equal("ESNQ,ESvsNQ,2567.25,2569.75", oResults["rows:" + SB + "PRI_oGrid:Symbol,Description,Bid,Ask"]);
+            Assert.Equal("ESZ6,CME,4,1,6012.00,6012.50;NQZ6,CME,-1,1,21480.25,21480.75", oResults["rows:" + SB + "PRI_oGrid/0:Symbol,Exchange,Weight,Price_Multiplier,Bid,Ask:NQZ6"]);
+            Assert.Equal("Ensure that the Order Size is greater than zero", oResults["answer"]);
+            Assert.Equal("2", oResults["orders"]);
+            List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+            Assert.Equal("ESZ6 B 8;NQZ6 S 2", string.Join(";", oOrders.ConvertAll(o => string.Join(" ", o.Symbol.Name, o.Side, o.Qty))));
+        }
     }
 }
