@@ -117,6 +117,8 @@ namespace stubs.server
             Add(Underlying, "mrv_underlying_wpc", "mrv_underlying");
             Add(OptionImage, "ouxs_wpc", "ouxs");
             Add(CreateSpread, "om_process_create_user_defined_spread");
+            Add(BinaryKeys, "mrv_binary_contract");
+            Add(BinaryChain, "mrv_binary_contract_show_tree_koi");
             Add((s, rq) => Legs(s, rq, Find(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0), null)), "mrv_strategy_show_tree_koi");
             Add(Synthetic, "mrv_synthetic_set_info");
             Add((s, rq) => Legs(s, rq, Find(null, rq.OMgetDataString(54300, 0), SYNTHETIC)), "mrv_synthetic_show_tree_koi");
@@ -253,6 +255,65 @@ namespace stubs.server
             }
             oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, END);
             s.Send(oNm);
+        }
+
+        /// <summary>
+        /// The exchanges (10101) that list binary contracts, an exchange's products (749), a
+        /// product's contract types (54827), a type's periods (54813) or a period's expiries (54373,
+        /// seconds since 1970), as many values in one record with the keys given.
+        /// </summary>
+        private void BinaryKeys(Session s, OMNM rq)
+        {
+            int[] aKeys = { 10101, 749, 54827, 54813, 54373 };
+            int iLevel = 0;
+            while (iLevel < 4 && rq.OMgetFieldCount(aKeys[iLevel]) > 0)
+            {
+                iLevel++;
+            }
+            SortedSet<string> oValues = new SortedSet<string>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                string[] aValues = o.Binary == null ? null : new[] { o.Exchange, o.Product, o.Binary[3], o.Binary[4], Expiry(o.Binary[1]) };
+                if (aValues != null && Array.TrueForAll(new[] { 0, 1, 2, 3 }, i => i >= iLevel || aValues[i] == rq.OMgetDataString(aKeys[i], 0)))
+                {
+                    oValues.Add(aValues[iLevel]);
+                }
+            }
+            OMNM oRec = new OMNM();
+            for (int i = 0; i < iLevel; i++)
+            {
+                oRec.OMaddData(aKeys[i], rq.OMgetDataString(aKeys[i], 0));
+            }
+            foreach (string sValue in oValues)
+            {
+                oRec.OMaddData(aKeys[iLevel], sValue);
+            }
+            Records(s, rq, oValues.Count == 0 ? new OMNM[0] : new[] { oRec });
+        }
+
+        /// <summary>
+        /// The binary contracts of an exchange, product, type, period and expiry: symbol 10100,
+        /// strike 66, contract type 109, expiry 54373 and underlying 1026 on its exchange 54080.
+        /// </summary>
+        private void BinaryChain(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            foreach (Symbol o in PRI_oServer.Data.Symbols)
+            {
+                if (o.Binary != null && o.Exchange == rq.OMgetDataString(10101, 0) && o.Product == rq.OMgetDataString(749, 0) && o.Binary[3] == rq.OMgetDataString(54827, 0)
+                    && o.Binary[4] == rq.OMgetDataString(54813, 0) && Expiry(o.Binary[1]) == rq.OMgetDataString(54373, 0))
+                {
+                    Symbol oUnder = PRI_oServer.Data.Symbols.Find(x => x.Name == o.Binary[0]);
+                    oRecs.Add(Record("10100", o.Name, "10101", o.Exchange, "66", o.Binary[2], "109", o.Binary[3], "54373", Expiry(o.Binary[1]),
+                        "1026", o.Binary[0], "54080", oUnder == null ? null : oUnder.Exchange));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        private static string Expiry(string sDate)
+        {
+            return Market.Seconds(DateTime.ParseExact(sDate, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)).ToString();
         }
 
         /// <summary>

@@ -29,6 +29,8 @@ namespace stubs.server
         public double TickSize, PointValue;
         // an option's underlying symbol, expiry (yyyyMMdd), strike and side (Call or Put)
         public string Underlying, Expiry, Strike, PutCall;
+        // a binary contract's underlying, expiry (yyyyMMdd), strike, contract type and period
+        public string[] Binary;
         // a strategy's or synthetic's legs (exchange, symbol, signed ratio or weight, price multiplier)
         public List<string[]> Legs;
 
@@ -145,6 +147,10 @@ namespace stubs.server
                     }
                     Symbols.Add(oSym);
                     Prices[oSym.Key] = Double.Parse(a[5], System.Globalization.CultureInfo.InvariantCulture);
+                    break;
+                case "binary":
+                    Add(new[] { "symbol", a[1], a[2], a[3], a[4], a[5], a[6], "binary", a[7] });
+                    Symbols[Symbols.Count - 1].Binary = new[] { a[8], a[9], a[10], a[11], a[12] };
                     break;
                 case "notrade":
                     NoTrade.Add(new string[] { a[1], a[2], a[3], a[4], a[5], a[6] });

@@ -116,5 +116,26 @@ namespace Gallero.Tests
             List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
             Assert.Equal("ESZ6 B 8;NQZ6 S 2", string.Join(";", oOrders.ConvertAll(o => string.Join(" ", o.Symbol.Name, o.Side, o.Qty))));
         }
+
+        /// <summary>
+        /// Binary Contracts walks the server's binary contracts (CME, its one product picked, the one
+        /// type and period taken by the code) to the expiries and lists the first's contracts with their
+        /// quotes; a click on a row's Ask is refused while the order size is zero, then buys it.
+        /// </summary>
+        [Fact]
+        public void BinaryContractsListsAnExpirysContractsAndBuysOneFromARow()
+        {
+            const string BC = "BinaryContracts:", CLICK = "cellclick:" + BC + "PRI_oGdOptions:0:Ask:oOptCell_MouseDown";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuBinaryContractsClick:BinaryContracts " +
+                "set:" + BC + "PRI_oCbProduct:SelectedIndex:0 call:" + BC + "GetInformation:PRI_oCbProduct tabs:" + BC + "PRI_oTbExpiry:0 rows:" + BC + "PRI_oGdOptions:Strike,Symbol,Bid,Ask " +
+                "set:" + BC + "PRI_oCbAccounts:SelectedIndex:0 call:" + BC + "CbAccountCommitted set:" + BC + "PRI_oChkOrderConfirm:Checked:False " +
+                "set:" + BC + "PRI_oNmQty:Value:0 " + CLICK + " answer set:" + BC + "PRI_oNmQty:Value:3 " + CLICK + " orders", 300);
+            Assert.StartsWith("18-Dec-26", oResults["tabs:" + BC + "PRI_oTbExpiry:0"]);
+            Assert.Equal("6050.00,ESB1218A6050,29.75,30.25;6000.00,ESB1218A6000,54.75,55.25", oResults["rows:" + BC + "PRI_oGdOptions:Strike,Symbol,Bid,Ask"]);
+            Assert.Equal("Ensure that the Order Size is greater than zero", oResults["answer"]);
+            Assert.Equal("1", oResults["orders"]);
+            List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+            Assert.Equal("ESB1218A6050 B 3", string.Join(";", oOrders.ConvertAll(o => string.Join(" ", o.Symbol.Name, o.Side, o.Qty))));
+        }
     }
 }

@@ -11,12 +11,15 @@ namespace Gallero.Tests
     /// Test-only probes of the options and strategy windows, run in the program's domain on its UI
     /// thread (launcher mode "options", user demo); a probe answers null to be asked again.
     ///   open:HANDLER:FORM            - runs the main window's menu handler unless FORM is open, answers FORM
-    ///   call:FORM:METHOD[:ARG...]    - calls the form's method with the string args, answers what it returns
+    ///   call:FORM:METHOD[:ARG...]    - calls the form's method with the string args (a control arg: the
+    ///                                  form's field of that name), answers what it returns
     ///   field:FORM:FIELD             - the form's field (a collection's count)
     ///   post:FORM:METHOD[:ARG...]    - as call, not waited for (the method may show a message box)
     ///   set:FORM:FIELD:PROP:VALUE    - sets a property of the form's field
     ///   cellcall:FORM:GRID:ROW:COL:METHOD[:ARG...] - call (not waited for) with the tag of the grid's
     ///                                  cell as first arg; answers the tag
+    ///   cellclick:FORM:GRID:ROW:COL:HANDLER - runs (not waited for) the form's mouse down handler for a
+    ///                                  left click on the grid's cell
     ///   rowcall:FORM:GRID:ROW:METHOD[:ARG...] - makes the grid's row current, then call (not waited
     ///                                  for) with it as the first arg a row takes
     ///   tabs:FORM:CONTROL[:INDEX]    - the tab control's captions once it has some (then selects INDEX)
@@ -63,7 +66,7 @@ namespace Gallero.Tests
                     Form oForm = Find(sArgs[1]);
                     MethodInfo oMethod = oForm.GetType().GetMethods(ALL).First(m => m.Name == sArgs[2] && m.GetParameters().Length >= sArgs.Length - 3);
                     object[] oArgs = oMethod.GetParameters().Select((p, i) => i + 3 < sArgs.Length ? (p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, sArgs[i + 3])
-                        : typeof(CellRow).IsAssignableFrom(p.ParameterType) ? PRI_oRow : Convert.ChangeType(sArgs[i + 3], p.ParameterType))
+                        : typeof(CellRow).IsAssignableFrom(p.ParameterType) ? PRI_oRow : typeof(Control).IsAssignableFrom(p.ParameterType) ? Field(oForm, sArgs[i + 3]) : Convert.ChangeType(sArgs[i + 3], p.ParameterType))
                         : p.HasDefaultValue ? p.DefaultValue : p.ParameterType == typeof(EventArgs) ? EventArgs.Empty : null).ToArray();
                     return Convert.ToString(oMethod.Invoke(oForm, oArgs));
                 case "field":
@@ -82,6 +85,12 @@ namespace Gallero.Tests
                     string[] sCall = new[] { "call", sArgs[1], sArgs[5], (string)oRow.Cells[sArgs[4].Replace('_', ' ')].Tag }.Concat(sArgs.Skip(6)).ToArray();
                     oMain.BeginInvoke(new Action(() => Run(oMain, sCall)));
                     return sCall[3];
+                case "cellclick":
+                    Form oClicked = Find(sArgs[1]);
+                    Cell oCell = ((GridControl)Field(oClicked, sArgs[2])).DataRows[int.Parse(sArgs[3])].Cells[sArgs[4]];
+                    MethodInfo oHandler = oClicked.GetType().GetMethod(sArgs[5], ALL);
+                    oMain.BeginInvoke(new Action(() => oHandler.Invoke(oClicked, new object[] { oCell, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) })));
+                    return string.Empty;
                 case "rowcall":
                     GridControl oRowGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
                     PRI_oRow = oRowGrid.DataRows[int.Parse(sArgs[3])];
