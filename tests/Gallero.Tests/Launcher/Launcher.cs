@@ -290,7 +290,7 @@ namespace Gallero.Tests
             Answer((string)oMain.Invoke(new Func<string>(() =>
             {
                 List<Form> oNew = Application.OpenForms.Cast<Form>().Where(f => !PRI_oBefore.Contains(f)).ToList();
-                string sAnswer = string.Join(",", oNew.Select(f => f.GetType().Name == "MessageBoxForm" ? "MessageBox " + f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f) : f.GetType().Name)) + " errors " + (CommonImpls.PUB_iErrorCount - PRI_iErrors);
+                string sAnswer = string.Join(",", oNew.Select(f => f.GetType().Name == "MessageBoxForm" ? "MessageBox " + ((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f)).Replace("\n", " / ") : f.GetType().Name)) + " errors " + (CommonImpls.PUB_iErrorCount - PRI_iErrors);
                 if (bClose)
                     foreach (Form oForm in oNew)
                         oForm.Close();
