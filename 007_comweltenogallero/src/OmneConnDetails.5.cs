@@ -378,6 +378,21 @@ namespace com.welteno.gallero {
             }
         }
 
+        /// <summary>
+        /// The meters of every message on the price connection.
+        /// </summary>
+        public int SubscribeToMeters(out ElseCounter oEc) {
+            oEc = null;
+            try {
+                oEc = PRI_oBrdOStreamEngine.addElseCounter();
+                return 1;
+            }
+            catch (OMException oEx) {
+                AppMain.PUB_oCommonFuns.addToLog(oEx);
+                return 0;
+            }
+        }
+
         public int UnsubscribeToMeters(ElseCounter oEc) {
             try {
                 PRI_oBrdOStreamEngine.removeElseCounter(oEc);

@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using Microsoft.VisualBasic.Devices;
+using com.prideren.omne.ose;
 
 namespace com.welteno.gallero
 {
     /// <summary>
-    /// Samples the machine and connection meters once a minute while logged in. The samples are
-    /// kept in PUB_oMeters (the Connection Stats window lists them) and announced by OnMetered.
+    /// Samples the machine and connection meters once a minute while logged in: the price
+    /// connection's messages, bytes and latency since the last sample (an else counter over all its
+    /// messages), its data rates and queue. The samples are kept in PUB_oMeters (the Connection
+    /// Stats window lists them) and announced by OnMetered.
     /// </summary>
     public static class Telemetry
     {
@@ -43,6 +46,7 @@ namespace com.welteno.gallero
         private static int PRI_iYellowCount;
         private static TimeSpan PRI_oLastProcTime;
         private static DateTime PRI_oLastSample;
+        private static ElseCounter PRI_oCounter;
 
         public static void Start()
         {
@@ -53,6 +57,7 @@ namespace com.welteno.gallero
                 Process oProc = Process.GetCurrentProcess();
                 PRI_oLastProcTime = oProc.TotalProcessorTime;
                 PRI_oLastSample = DateTime.UtcNow;
+                AppMain.PUB_oOmneConn.SubscribeToMeters(out PRI_oCounter);
                 PRI_oTimer = new Timer(Sample, null, INTERVAL_MS, INTERVAL_MS);
             }
             catch (Exception e)
@@ -67,6 +72,10 @@ namespace com.welteno.gallero
             PRI_oTimer = null;
             if (oTimer != null)
                 oTimer.Dispose();
+            ElseCounter oCounter = PRI_oCounter;
+            PRI_oCounter = null;
+            if (oCounter != null)
+                AppMain.PUB_oOmneConn.UnsubscribeToMeters(oCounter);
         }
 
         /// <summary>
@@ -105,8 +114,26 @@ namespace com.welteno.gallero
                 oMeters.sMaxLatency = oMeters.sMinLatency = oMeters.sLatency = "0";
                 oMeters.sOffset = OmneConnDetails.CanGetOffset() ? OmneConnDetails.GetOffset().ToString() : "0";
                 oMeters.sLatencyMsgs = oMeters.sMsgRate = oMeters.sBytes = oMeters.sByteRate = "0";
+                ElseCounter oCounter = PRI_oCounter;
+                if (oCounter != null)
+                {
+                    // latencies are in seconds, shown in µs; without samples the meter holds its starting values
+                    if (oCounter.latencyMsgs() > 0)
+                    {
+                        oMeters.sMaxLatency = (oCounter.maxLatency() * 1000000).ToString();
+                        oMeters.sMinLatency = (oCounter.minLatency() * 1000000).ToString();
+                        oMeters.sLatency = (oCounter.latency() * 1000000).ToString();
+                    }
+                    oMeters.sLatencyMsgs = oCounter.latencyMsgs().ToString();
+                    oMeters.sMsgRate = oCounter.msgRate().ToString();
+                    oMeters.sBytes = oCounter.bytes().ToString();
+                    oMeters.sByteRate = oCounter.byteRate().ToString();
+                    oCounter.reset();
+                }
                 oMeters.sYCount = Interlocked.Exchange(ref PRI_iYellowCount, 0).ToString();
-                oMeters.sYBuffered = "0";
+                oMeters.sYBuffered = OmneConnDetails.GetBRDQueue() ?? "0";
+                oMeters.sYRates = DataRates.GetLastRates();
+                oMeters.sYSecs = DataRates.GetLastPeriods();
 
                 lock (PUB_oMeters)
                 {

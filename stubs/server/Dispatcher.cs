@@ -7,7 +7,8 @@
 // flag 46003 "1", then a closing message whose response code 32766 is empty: 003's OMRequest reads
 // an empty code as 0 (no error) and 007's doInitialCheck takes a 32766 other than "0" or "7" as the
 // end of the answer (-1); the records, without 32766, are data (1). A refusal carries a non-zero
-// code and its text in 32766. Updates (orders, fills, positions, prices) carry neither 0 nor 32767,
+// code and its text in 32766. The login info and heartbeat replies carry the code "0" (data to
+// doInitialCheck; the console prints a reply's code message). Updates (orders, fills, positions, prices) carry neither 0 nor 32767,
 // so the client's watches match them by their fields.
 using System;
 using System.Collections.Generic;
@@ -292,6 +293,7 @@ namespace stubs.server
             oNm.OMaddData(54014, u.IbId);
             oNm.OMaddData(54216, u.FirstName);
             oNm.OMaddData(54217, u.LastName);
+            oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, "0");
             s.Send(oNm);
         }
 
@@ -1406,6 +1408,7 @@ namespace stubs.server
             OMNM oNm = Reply(rq);
             rq.OMcopyField(oNm, 32752);
             Market.AddTime(oNm, DateTime.UtcNow);
+            oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, "0");
             s.Send(oNm);
         }
     }

@@ -64,19 +64,26 @@ namespace Gallero.Tests
 
         /// <summary>
         /// A wrong pass entry leaves the console tools shut; once authorised, the request log opens,
-        /// channel info lists the links and their state and connection stats opens. (The
-        /// console itself runs on a UI thread of its own, which Mono's X11 driver now and then
-        /// crashes or stalls on: the "console" probe tries it by hand.)
+        /// channel info lists the links and their state, the console runs an admin page locally and
+        /// one on the order link and shows their replies, connection stats shows the price link's
+        /// messages and bytes of a sample, and settings saved to the network say so.
         /// </summary>
         [Fact]
         public void ConsoleToolsOpenBehindTheirPassEntry()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe settings demo complete pentry:MnuConsoleClick:wrong grant menu:MnuLogClick " +
-                "menu:MnuChannelInfoClick items:ChannelInfo:PRI_oLv menu:MnuConnStatsClick", 180);
+                "menu:MnuChannelInfoClick items:ChannelInfo:PRI_oLv menu:MnuConsoleClick console:Local:0~1~display_channel_info console:Order:0~1~are_you_there " +
+                "menu:MnuConnStatsClick market:qb:0:ESZ6.CME idle:3 sample cells:ConnectionStats:PRI_oGrid:Total~Msgs cells:ConnectionStats:PRI_oGrid:Total~Bytes " +
+                "menu:MnuSaveSettingsToNetworkClick status:Settings~saved.", 180);
             Assert.Equal("authorised False", oResults["pentry:MnuConsoleClick:wrong"]);
             Assert.EndsWith("Log errors 0", oResults["menu:MnuLogClick"]);
             Assert.Equal("Order 127.0.0.1:7105 Connected,RMS 127.0.0.1:7107 Connected,Price 127.0.0.1:7106 Connected,History 127.0.0.1:7108 Connected", oResults["items:ChannelInfo:PRI_oLv"]);
-            Assert.EndsWith("ConnectionStats errors 0", oResults["menu:MnuConnStatsClick"]);
+            Assert.StartsWith("Local> 0 1 display_channel_info|Local<|Channel name : ", oResults["console:Local:0~1~display_channel_info"]);
+            Assert.Contains("|Order< 32767 1 are_you_there ", oResults["console:Order:0~1~are_you_there"]);
+            Assert.Contains("ConnectionStats", oResults["menu:MnuConnStatsClick"]);
+            Assert.NotEqual("0", oResults["cells:ConnectionStats:PRI_oGrid:Total~Msgs"]);
+            Assert.NotEqual("0", oResults["cells:ConnectionStats:PRI_oGrid:Total~Bytes"]);
+            Assert.Equal("Settings saved.", oResults["status:Settings~saved."]);
         }
     }
 }

@@ -23,11 +23,14 @@ namespace Gallero.Tests
     ///                              opened; answers whether the console tools are now authorised
     ///   grant                    - authorises the console tools as a right pass entry would
     ///   console:DOMAIN:REQUEST   - sends REQUEST ('~' for a space) from the open console to DOMAIN
-    ///                              (Order, Local...) as its Enter key does; answers its lines once replied
+    ///                              (Order, Local...) as its Enter key does; answers its new lines once replied
     ///   text:FORM:FIELD          - the text of the form's control once it has some
     ///   items:FORM:FIELD         - the rows of the form's list view once it has some
     ///   idle:SECONDS             - answers once the seconds have passed (a reply under way arrives)
     ///   options                  - the buy colour, grid font size and pull order confirmation in force
+    ///   market:PROBE             - MarketProbes' PROBE (e.g. qb:0:ESZ6.CME, a Quote Board row of a contract)
+    ///   sample                   - takes a telemetry sample now (its timer's minute cut short)
+    ///   status:TEXT              - answers once the main window's status bar shows TEXT ('~' for a space)
     /// </summary>
     public static class SettingsProbes
     {
@@ -51,6 +54,8 @@ namespace Gallero.Tests
         }
 
         private static System.Diagnostics.Stopwatch PRI_oIdle;
+        private static string PRI_sSent;
+        private static int PRI_iFrom;
 
         private static string Options()
         {
@@ -100,13 +105,16 @@ namespace Gallero.Tests
                     return (string)oConsole.Invoke(new Func<string>(() =>
                     {
                         RichTextBox oText = (RichTextBox)Field(oConsole, "PRI_oTxtResponse");
-                        if (oText.Text.Length == 0)
+                        if (PRI_sSent != string.Join(":", sArgs))
                         {
+                            PRI_sSent = string.Join(":", sArgs);
+                            PRI_iFrom = oText.Text.Length;
                             ((Control)Field(oConsole, "PRI_oBnDomain")).Text = sArgs[1] + ">";
                             ((Control)Field(oConsole, "PRI_oCbRequest")).Text = sArgs[2].Replace('~', ' ');
                             oConsole.GetType().GetMethod("CbRequestKeyPress", ALL).Invoke(oConsole, new object[] { null, new KeyPressEventArgs('\r') });
                         }
-                        return oText.Text.Contains("<") ? string.Join("|", oText.Lines.Select(l => l.Trim()).Where(l => l.Length > 0)) : null;
+                        string sOut = oText.Text.Substring(PRI_iFrom);
+                        return sOut.Contains("<") ? string.Join("|", sOut.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0)) : null;
                     }));
                 case "text":
                     Control oControl = Find(sArgs[1]) == null ? null : (Control)Field(Find(sArgs[1]), sArgs[2]);
@@ -122,6 +130,16 @@ namespace Gallero.Tests
                     return PRI_oIdle.Elapsed.TotalSeconds < double.Parse(sArgs[1]) ? null : "done";
                 case "options":
                     return Options();
+                case "market":
+                    AppDomain.CurrentDomain.SetData("args", new[] { string.Join(":", sArgs.Skip(1)) });
+                    MarketProbes.Probe();
+                    return (string)AppDomain.CurrentDomain.GetData("answer");
+                case "sample":
+                    typeof(Telemetry).GetMethod("Sample", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { null });
+                    return "done";
+                case "status":
+                    string sStatus = ((StatusBarPanel)Field(oMain, "PRI_oSbpText")).Text;
+                    return sStatus == sArgs[1].Replace('~', ' ') ? sStatus : null;
             }
             return "unknown probe";
         }
