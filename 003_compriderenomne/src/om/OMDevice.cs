@@ -123,8 +123,21 @@ namespace com.prideren.omne.om
         {
         }
 
+        /// <summary>
+        /// Wakes the device thread and marks the device closed.
+        /// </summary>
         protected virtual void doClose()
         {
+            lock (this)
+            {
+                Monitor.PulseAll(this);
+            }
+
+            if (PRO_oDeviceInfo != null)
+            {
+                PRO_oDeviceInfo.OMsetState(OMStatus.DEVICE_CLOSED);
+                PRO_oDeviceInfo.OMincCloseCount();
+            }
         }
 
         protected virtual void doSignal()

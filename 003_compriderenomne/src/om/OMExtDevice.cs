@@ -72,20 +72,6 @@ namespace com.prideren.omne.om
             }
         }
 
-        protected override void doClose()
-        {
-            lock (this)
-            {
-                Monitor.PulseAll(this);
-            }
-
-            if (PRO_oDeviceInfo != null)
-            {
-                PRO_oDeviceInfo.OMsetState(OMStatus.DEVICE_CLOSED);
-                PRO_oDeviceInfo.OMincCloseCount();
-            }
-        }
-
         public override void OMrun()
         {
             lock (this)

@@ -54,20 +54,6 @@ namespace com.prideren.omne.om
             }
         }
 
-        protected override void doClose()
-        {
-            lock (this)
-            {
-                Monitor.PulseAll(this);
-            }
-
-            if (PRO_oDeviceInfo != null)
-            {
-                PRO_oDeviceInfo.OMsetState(OMStatus.DEVICE_CLOSED);
-                PRO_oDeviceInfo.OMincCloseCount();
-            }
-        }
-
         public override void OMrun()
         {
             lock (this)
