@@ -8,8 +8,8 @@
 // an empty code as 0 (no error) and 007's doInitialCheck takes a 32766 other than "0" or "7" as the
 // end of the answer (-1); the records, without 32766, are data (1). A refusal carries a non-zero
 // code and its text in 32766. The login info and heartbeat replies carry the code "0" (data to
-// doInitialCheck; the console prints a reply's code message). Updates (orders, fills, positions, prices) carry neither 0 nor 32767,
-// so the client's watches match them by their fields.
+// doInitialCheck; the console prints a reply's code message). Updates (orders, fills, positions,
+// prices) carry neither 0 nor 32767, so the client's watches match them by their fields.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
