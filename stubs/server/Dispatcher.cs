@@ -95,6 +95,7 @@ namespace stubs.server
             Add((s, rq) => Subscribe(s, rq, true), "subscribe");
             Add((s, rq) => Subscribe(s, rq, false), "unsubscribe");
             Add(TradeList, "roth_trade", "get_single_ticks");
+            Add(OrderBook, "get_order_book");
             Add(OptionKeys, "mrv_option_expiration_date");
             Add(OptionChain, "mrv_option_expiration_date_show_tree_koi");
             Add(Bars, "get_time_bars", "get_sec_bars", "get_daily_bars", "get_weekly_bars", "get_aggregated_time_bars", "get_aggregated_sec_bars");
@@ -1141,6 +1142,25 @@ namespace stubs.server
                 {
                     s.Subscriptions.Remove(sExch + "|" + sSym);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The order book of a symbol: its quote's bid (54331, size 54332) and ask (54333, 54334) levels.
+        /// </summary>
+        private void OrderBook(Session s, OMNM rq)
+        {
+            Symbol oSym = PRI_oServer.Data.FindSymbol(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0));
+            if (oSym == null)
+            {
+                Refuse(s, rq, "Unknown symbol");
+                return;
+            }
+            Quote q = PRI_oServer.Market.Get(oSym);
+            lock (PRI_oServer.Market)
+            {
+                Records(s, rq, new[] { Record("10100", oSym.Name, "10101", oSym.Exchange, "54331", Market.Price(oSym, q.Bid), "54332", q.BidSize.ToString(),
+                    "54333", Market.Price(oSym, q.Ask), "54334", q.AskSize.ToString()) });
             }
         }
 

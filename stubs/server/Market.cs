@@ -83,10 +83,10 @@ namespace stubs.server
                 {
                     continue;
                 }
-                OMNM oNm;
+                OMNM oNm, oLeft = null;
                 lock (this)
                 {
-                    double dTick = q.Symbol.TickSize;
+                    double dTick = q.Symbol.TickSize, dBid = q.Bid, dAsk = q.Ask;
                     q.Last = Math.Max(dTick, Math.Round((q.Last + dTick * PRI_oRandom.Next(-2, 3)) / dTick) * dTick);
                     q.Bid = q.Last - dTick;
                     q.Ask = q.Last + dTick;
@@ -98,6 +98,22 @@ namespace stubs.server
                     q.Low = Math.Min(q.Low, q.Last);
                     oNm = Fields(q);
                     q.Trades.Add(oNm);
+                    // the book's levels: the new bid (54282, size 54283) and ask (54284, 54285),
+                    // and before them the levels the quote left, emptied
+                    oNm.OMaddData(54282, Price(q.Symbol, q.Bid));
+                    oNm.OMaddData(54283, q.BidSize.ToString());
+                    oNm.OMaddData(54284, Price(q.Symbol, q.Ask));
+                    oNm.OMaddData(54285, q.AskSize.ToString());
+                    if (dBid != q.Bid)
+                    {
+                        oLeft = new OMNM();
+                        oLeft.OMaddData(10100, q.Symbol.Name);
+                        oLeft.OMaddData(10101, q.Symbol.Exchange);
+                        oLeft.OMaddData(54282, Price(q.Symbol, dBid));
+                        oLeft.OMaddData(54283, "0");
+                        oLeft.OMaddData(54284, Price(q.Symbol, dAsk));
+                        oLeft.OMaddData(54285, "0");
+                    }
                     if (q.Trades.Count > 1000)
                     {
                         q.Trades.RemoveAt(0);
@@ -112,6 +128,10 @@ namespace stubs.server
                     }
                     if (bSub)
                     {
+                        if (oLeft != null)
+                        {
+                            oSession.Send(oLeft);
+                        }
                         oSession.Send(oNm);
                     }
                 }
