@@ -287,9 +287,10 @@ namespace Server.Tests
                 oSub.OMaddData(10101, "CME");
                 oSub.OMaddData(0, "subscribe");
                 oPrices.Send(oSub);
-                OMNM oTick = oPrices.WaitFor(x => x.OMgetDataString(10100, 0) == "ESZ6");
+                // a tick (6) comes after the emptied book levels (54282) the quote left
+                OMNM oTick = oPrices.WaitFor(x => x.OMgetDataString(10100, 0) == "ESZ6" && x.OMgetFieldCount(6) > 0);
                 Assert.Equal(0, oTick.OMgetFieldCount(32767));
-                Assert.True(oTick.OMgetFieldCount(6) > 0 && oTick.OMgetFieldCount(22) > 0);
+                Assert.True(oTick.OMgetFieldCount(22) > 0 && oTick.OMgetFieldCount(54282) > 0);
             }
         }
 
