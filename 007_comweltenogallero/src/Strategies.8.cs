@@ -56,7 +56,7 @@ namespace com.welteno.gallero
                 if (iIndex >= 0 && iIndex < PRI_dStrikes.Length)
                 {
                     var oRow = PRI_oGrid.DataRows[iIndex] as CellRow;
-                    CustomValueCell oCell = oRow.Cells["Strike"] as CustomValueCell;
+                    Cell oCell = oRow.Cells["Strike"];
                     oCell.Invalidate();
                 }
             }
@@ -83,7 +83,7 @@ namespace com.welteno.gallero
                 if (iTempIndex >= 0 && iTempIndex < PRI_dStrikes.Length)
                 {
                     var oRow = PRI_oGrid.DataRows[iTempIndex] as CellRow;
-                    CustomValueCell oCell = oRow.Cells["Strike"] as CustomValueCell;
+                    Cell oCell = oRow.Cells["Strike"];
                     oCell.Invalidate();
                 }
             }
@@ -105,7 +105,7 @@ namespace com.welteno.gallero
                 if (iTempIndex >= 0 && iTempIndex < PRI_dStrikes.Length)
                 {
                     var oRow = PRI_oGrid.DataRows[iTempIndex] as CellRow;
-                    CustomValueCell oCell = oRow.Cells["Strike"] as CustomValueCell;
+                    Cell oCell = oRow.Cells["Strike"];
                     oCell.Invalidate();
                 }
             }

@@ -72,23 +72,34 @@ namespace Gallero.Tests
         /// <summary>
         /// User Defined Strategies builds a call spread from two rows of AAPL's chain (buy the 225
         /// call at its ask, sell the 235 at its bid); the code refuses to create it while a leg has
-        /// no ratio; created, the server keeps it and prices it from its legs; its link opens it in
-        /// Future Strategies and Equity Option Strategies opens it by name, each with its legs.
+        /// no ratio (its error box); created, the server keeps it and prices it from its legs; its link opens it in
+        /// Future Strategies and Equity Option Strategies opens it by name, each with its legs; it is
+        /// bought at market through the order ticket; the same legs with the sides the other way
+        /// round are found as the kept spread, whose sides the user takes.
         /// </summary>
         [Fact]
         public void StrategiesBuildsPricesAndSavesASpreadWhichTheStrategyBoardsOpen()
         {
-            const string ST = "Strategies:", EQS = "EquityStrategies:", LEGS = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Qty,Bid,Ask";
+            const string ST = "Strategies:", EQS = "EquityStrategies:", LEGS = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Qty,Bid,Ask", SIDES = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Bid,Ask";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuCustomStrategiesClick:Strategies " +
                 "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ call:" + ST + "ProcessToken:AAPL.NASDAQ " +
                 "tabs:" + ST + "PRI_oTbExpiry:0 rows:" + ST + "PRI_oGrid:Symbol,Symbol_ rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Ask rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Bid " +
-                LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio: post:" + ST + "CreateCustomStrategy lset:" + ST + "PRI_oGdO:1:Ratio:-1 post:" + ST + "CreateCustomStrategy " +
+                LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio: post:" + ST + "CreateCustomStrategy answer:ratio lset:" + ST + "PRI_oGdO:1:Ratio:-1 post:" + ST + "CreateCustomStrategy " +
                 LEGS + ":5.60 post:" + ST + "LblStrategyLinkClicked rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235 " +
-                "open:MnuEquityStrategyClick:EquityStrategies call:" + EQS + "ProcessSymbolDotExchange:AAPL-UDS1.NASDAQ rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235", 300);
+                "open:MnuEquityStrategyClick:EquityStrategies call:" + EQS + "ProcessSymbolDotExchange:AAPL-UDS1.NASDAQ rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235 " +
+                "set:" + ST + "PRI_oRdMarket:Checked:True post:" + ST + "BnPlaceOrderClick post:EZPlaceOrder:BnPlaceOrderClick orders post:" + ST + "BnClearClick " +
+                "rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Bid rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Ask " + SIDES + ":-1 post:" + ST + "CreateCustomStrategy answer " + SIDES + ":5.60", 300);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,,", oResults[LEGS + ":235"]);
+            Assert.Equal("Input string was not in a correct format.", oResults["answer:ratio"]);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,5.60,5.80", oResults[LEGS + ":5.60"]);
             Assert.Equal("AAPL-UDS1,,5.60,5.80;AAPL261218C225,1,9.75,9.85;AAPL261218C235,-1,4.05,4.15", oResults["rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235"]);
             Assert.Equal("AAPL-UDS1,;AAPL261218C225,1;AAPL261218C235,-1", oResults["rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235"]);
+            Assert.Equal("1", oResults["orders"]);
+            Assert.Equal("225.00,-1,9.75,9.85;235.00,1,4.05,4.15;,,,", oResults[SIDES + ":-1"]);
+            Assert.Equal("A spread already exists with opposite sides.", oResults["answer"]);
+            Assert.Equal("225.00,1,9.75,9.85;235.00,-1,4.05,4.15;,,5.60,5.80", oResults[SIDES + ":5.60"]);
+            List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+            Assert.Equal("AAPL-UDS1 B 1", string.Join(";", oOrders.ConvertAll(o => string.Join(" ", o.Symbol.Name, o.Side, o.Qty))));
             Symbol oSpread = PRI_oServer.Data.Symbols.Find(o => o.Legs != null);
             Assert.Equal("AAPL-UDS1 EQUITY STRATEGY NASDAQ AAPL261218C225 1 NASDAQ AAPL261218C235 -1", string.Join(" ", oSpread.Name, oSpread.Type, string.Join(" ", oSpread.Legs.ConvertAll(a => string.Join(" ", a)))));
             Assert.Single(PRI_oServer.Data.Symbols.FindAll(o => o.Legs != null));

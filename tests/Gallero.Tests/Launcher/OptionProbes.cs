@@ -30,7 +30,7 @@ namespace Gallero.Tests
     ///   lrows:FORM:GRID:COLS[:TEXT]  - as rows, of the grid's header and footer rows (a strategy's legs, total)
     ///   lset:FORM:GRID:ROW:COL:VALUE - sets the cell of the grid's header row (a strategy's leg)
     ///   orders                       - the count of the order store once it holds an order
-    ///   answer                       - closes the open message box with OK, answers its text
+    ///   answer[:WHY]                 - closes the open message box with OK, answers its text
     /// </summary>
     public static class OptionProbes
     {
