@@ -454,7 +454,7 @@ namespace com.welteno.gallero
         /// These column handles are static, so every order book window sees the same values, and
         /// assigning them in one window changes them for all.
         /// </summary>
-        private static int GDHASKSPLIT;
+        private static int GDHASKSPLIT = -1;
         private static int GDHBIDSPLIT;
         private static int GDHTOTSPLIT;
         private static int GDHMP;

@@ -119,24 +119,57 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Trade Copier: a leader (Copy From) and its follower (Copy To) are set, both come back
-        /// disabled, are enabled, and a leader's market order filled from EZ Place Order is copied
-        /// to a follower's order, which fills too.
+        /// Order Book: Order Defaults set in one book and saved as the default template (its
+        /// container's menu) open the next book with them; in that book price alerts a row above and
+        /// below the last trade fire a pop-up once the market crosses one.
         /// </summary>
         [Fact]
-        public void TradeCopierCopiesALeadersFillToItsFollower()
+        public void OrderBookOpensWithTheDefaultsSavedAndItsPriceAlertFires()
+        {
+            const string OB = "NewNewOrderBook:", DEF = "NewNewOrderBook:Def.PRI_o";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry menu:MnuOrderBookClick open:NewNewOrderBook set:" + DEF + "ChkOrderConfirm:True set:" + DEF + "RdStopLimit:True " +
+                "set:" + DEF + "ChkTrBuy:True set:" + DEF + "NmTrTicksBuy:7 click:TabContainer:MnuSetAsDefaultTemplateClick box:OK menu:MnuOrderBookClick open:NewNewOrderBook " +
+                "state:" + DEF + "ChkOrderConfirm state:" + DEF + "RdStopLimit state:" + DEF + "ChkTrBuy state:" + DEF + "NmTrTicksBuy " +
+                "set:" + OB + "PRI_oTxtSymbol:ESZ6.CME click:" + OB + "TxtSym_Validated last:-1 click:" + OB + "MnuSetPriceAlertClick last:1 click:" + OB + "MnuSetPriceAlertClick alert", 240);
+            Assert.StartsWith("NewNewOrderBook errors", oResults["open:NewNewOrderBook"]);
+            Assert.Equal("Saved as the default for new windows of this type.", oResults["box:OK"]);
+            Assert.Equal("True True True 7", string.Join(" ", new[] { "ChkOrderConfirm", "RdStopLimit", "ChkTrBuy", "NmTrTicksBuy" }.Select(s => oResults["state:" + DEF + s])));
+            Assert.Matches("^(High|Low) price [0-9.]+ reached for ESZ6\\.CME$", oResults["alert"]);
+        }
+
+        /// <summary>
+        /// Trade Copier: a leader (Copy From) and its follower (Copy To) are set, both come back
+        /// disabled; the follower's convert-to-market delay is set and comes back; both are enabled,
+        /// and a leader's market order filled from EZ Place Order is copied to a follower's order,
+        /// which fills too; the follower is then removed at the server and from the window.
+        /// </summary>
+        [Fact]
+        public void TradeCopierCopiesALeadersFillToItsFollowerUntilItIsRemoved()
         {
             const string TC = "TradeCopier:", EZ = "set:EZPlaceOrder:";
+            string sMktAfter = null;
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry menu:MnuTradeCopierClick open:TradeCopier click:" + TC + "BnDisclaimerOkClick click:" + TC + "BnAddCopyFromClick " +
-                "set:TradeCopyAdd2:PRI_oCbCopyFrom:A1001 click:TradeCopyAdd2:BnSetClick copies:A1001 click:" + TC + "MnuCopyToClick select:TradeCopyTo:PRI_oGrid:A1002 click:TradeCopyTo:BnSetClick copies:A1002 " +
+                "set:TradeCopyAdd2:PRI_oCbCopyFrom:A1001 click:TradeCopyAdd2:BnSetClick copies:A1001 click:" + TC + "MnuCopyToClick select:TradeCopyTo:PRI_oGrid:A1002 click:TradeCopyTo:BnSetClick copies:A1002 edit:A1002:Convert:5 copies:5:Convert " +
                 "click:" + TC + "MnuEnAllClick copies:A1002_Enabled select:" + TC + "PRI_oGrid:A1001 click:" + TC + "LblEnableClick copies:A1001_Enabled " +
                 Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + " " + EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract " +
-                EZ + "PRI_oCbOrderType:Market " + EZ + "PRI_oNuOrderSize:2 click:EZPlaceOrder:BnPlaceOrderClick order:ESZ6:F order:ESZ6", 240);
+                EZ + "PRI_oCbOrderType:Market " + EZ + "PRI_oNuOrderSize:2 click:EZPlaceOrder:BnPlaceOrderClick order:ESZ6:F order:ESZ6 " +
+                "select:" + TC + "PRI_oGrid:A1002 click:" + TC + "LblRemoveClick box:OK copies:=A1001_Enabled", 240, r =>
+                {
+                    // the server's follower link as it goes
+                    OMNM oLink = PRI_oServer.Copier.Links("A1001").FirstOrDefault(n => n.OMgetDataString(58205, 0) != null);
+                    sMktAfter = oLink == null ? sMktAfter : oLink.OMgetDataString(57128, 0);
+                    return false;
+                });
             Assert.StartsWith("TradeCopier", oResults["open:TradeCopier"]);
             Assert.Equal("A1001 Disabled A1002 Disabled", oResults["copies:A1002"]);
+            Assert.Equal("A1001 Disabled A1002 Disabled 5", oResults["copies:5:Convert"]);
+            Assert.Equal("5", sMktAfter);
             Assert.Equal("A1001 Enabled A1002 Enabled", oResults["copies:A1001_Enabled"]);
             List<Order> oOrders = Orders();
             Assert.Equal("A1001 M 2 F,A1002 M 2 F", string.Join(",", oOrders.Select(o => string.Join(" ", o.Account.Id, o.Type, o.Filled, o.Completion))));
+            Assert.Equal("Remove Copy To Account A1002?", oResults["box:OK"]);
+            Assert.Equal("A1001 Enabled", oResults["copies:=A1001_Enabled"]);
+            Assert.Null(PRI_oServer.Copier.Links("A1001").Single().OMgetDataString(58205, 0));
         }
     }
 }

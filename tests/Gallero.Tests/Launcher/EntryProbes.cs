@@ -11,24 +11,32 @@ namespace Gallero.Tests
     /// (launcher mode "entry"); a probe answers null to be asked again. Actions that may open a
     /// modal box run with BeginInvoke; "box" then answers the box.
     ///   menu:HANDLER              - runs the main window's menu handler (BeginInvoke)
-    ///   open:FORM                 - once FORM is open: its type and the errors logged since the menu
+    ///   open:FORM                 - once a FORM opened since the menu: its type and the errors logged since
+    ///                               (FORM is the newest form of the type; FIELD may be a path: Def.PRI_oCbRoute)
     ///   set:FORM:FIELD:VALUE      - sets a control of the form as a user would (combo item or text,
     ///                               number, price list, radio/check box, text; _ for space); answers its text
     ///   text:FORM:FIELD[:LABEL]   - the text of the form's control once it has one (LABEL tells runs apart)
+    ///   state:FORM:FIELD          - a check/radio box's Checked, a number's value, else the text
     ///   items:FORM:FIELD          - the items of the form's combo once one is selected
     ///   click:FORM:HANDLER        - runs the form's handler (BeginInvoke)
     ///   box[:BUTTON[:LABEL]]      - the open message box's text, answered with BUTTON (OK)
     ///   order:SYMBOL[:STATUS]     - the status texts and codes of the order store's orders in SYMBOL
     ///                               once one has STATUS (once there is one)
     ///   market                    - the market store's tokens, once it has any
-    ///   select:FORM:GRID:ACCOUNT  - selects the grid's row of the account (and makes it current)
-    ///   copies[:TEXT]             - Trade Copier's leaders and followers with their status, once
-    ///                               they read TEXT (_ for space)
+    ///   select:FORM:GRID:ACCOUNT  - selects the grid's (or a detail grid's) row of the account (and makes it current)
+    ///   edit:ACCOUNT:COLUMN:VALUE - edits Trade Copier's cell of the follower row in the column
+    ///                               named starting with COLUMN (_ for space) as a user does
+    ///   copies[:TEXT[:COLUMN]]    - Trade Copier's leaders and followers with their status (and the
+    ///                               followers' COLUMN), once they read TEXT (_ for space; =TEXT: nothing else)
+    ///   last:OFFSET               - once the Order Book has a last trade: makes the row OFFSET rows
+    ///                               from it current and answers its price
+    ///   alert                     - the text of the price alert pop-up once one is up
     /// </summary>
     public static class EntryProbes
     {
         private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         private static int PRI_iErrors;
+        private static Form[] PRI_oBefore;
 
         public static void Probe()
         {
@@ -39,11 +47,13 @@ namespace Gallero.Tests
 
         private static Form Find(string sType)
         {
-            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == sType);
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == sType);
         }
 
         private static object Field(object oObj, string sName)
         {
+            if (sName.Contains('.'))
+                return sName.Split('.').Aggregate(oObj, Field);
             for (Type t = oObj.GetType(); t != null; t = t.BaseType)
             {
                 FieldInfo oField = t.GetField(sName, ALL | BindingFlags.DeclaredOnly);
@@ -112,10 +122,11 @@ namespace Gallero.Tests
             {
                 case "menu":
                     PRI_iErrors = CommonImpls.PUB_iErrorCount;
+                    PRI_oBefore = Application.OpenForms.Cast<Form>().ToArray();
                     oMain.BeginInvoke(new Action(() => Handler(oMain, sArgs[1])));
                     return string.Empty;
                 case "open":
-                    return Find(sArgs[1]) == null ? null : sArgs[1] + " errors " + (CommonImpls.PUB_iErrorCount - PRI_iErrors);
+                    return Find(sArgs[1]) == null || PRI_oBefore.Contains(Find(sArgs[1])) ? null : sArgs[1] + " errors " + (CommonImpls.PUB_iErrorCount - PRI_iErrors);
                 case "set":
                     return Set(Field(Find(sArgs[1]), sArgs[2]), string.Join(":", sArgs.Skip(3)).Replace('_', ' '));
                 case "text":
@@ -123,6 +134,10 @@ namespace Gallero.Tests
                         return "closed";
                     string sText = ((Control)Field(Find(sArgs[1]), sArgs[2])).Text;
                     return sText.Length == 0 ? null : sText;
+                case "state":
+                    object oCtl = Field(Find(sArgs[1]), sArgs[2]);
+                    PropertyInfo oState = oCtl.GetType().GetProperty(oCtl is Numeric ? "Value" : oCtl is ButtonBase ? "Checked" : "Text");
+                    return oState.GetValue(oCtl, null).ToString();
                 case "items":
                     ComboBox oBox2 = (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
                     return oBox2.SelectedIndex == -1 ? null : string.Join(",", oBox2.Items.Cast<object>()) + " selected " + oBox2.SelectedItem;
@@ -142,23 +157,52 @@ namespace Gallero.Tests
                     return sStates.Any(t => sArgs.Length < 3 || t.Split(' ').Contains(sArgs[2])) ? string.Join(",", sStates.OrderBy(s => s)) : null;
                 case "select":
                     Xceed.Grid.GridControl oList = (Xceed.Grid.GridControl)Field(Find(sArgs[1]), sArgs[2]);
-                    Xceed.Grid.DataRow oPick = oList.DataRows.Cast<Xceed.Grid.DataRow>().FirstOrDefault(r => (r.Cells["Account"].Value as string) == sArgs[3]);
+                    Xceed.Grid.DataRow oPick = Rows(oList).FirstOrDefault(r => (r.Cells["Account"].Value as string) == sArgs[3]);
                     if (oPick == null)
                         return null;
                     oList.SelectedRows.Clear();
                     oList.SelectedRows.Add(oPick);
                     oList.CurrentRow = oPick;
                     return sArgs[3];
+                case "edit":
+                    Xceed.Grid.DataRow oFollower = Rows((Xceed.Grid.GridControl)Field(Find("TradeCopier"), "PRI_oGrid")).First(r => r.ParentGrid is Xceed.Grid.DetailGrid && (r.Cells["Account"].Value as string) == sArgs[1]);
+                    Xceed.Grid.Cell oCell = Column(oFollower, sArgs[2]);
+                    oCell.EnterEdit();
+                    Set(oCell.CellEditor.Control, sArgs[3]);
+                    oCell.LeaveEdit(true);
+                    return oCell.Value as string;
                 case "copies":
                     Xceed.Grid.GridControl oGrid = (Xceed.Grid.GridControl)Field(Find("TradeCopier"), "PRI_oGrid");
                     string sCopies = string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Where(r => r.Cells["Account"].Value != null).Select(r => r.Cells["Account"].Value + " " + r.Cells["Status"].Value +
-                        string.Concat(r.DetailGrids[0].DataRows.Cast<Xceed.Grid.DataRow>().Where(d => d.Cells["Account"].Value != null).Select(d => " " + d.Cells["Account"].Value + " " + d.Cells["Status"].Value))));
-                    return sCopies.Contains(sArgs.Length > 1 ? sArgs[1].Replace('_', ' ') : " ") ? sCopies : null;
+                        string.Concat(r.DetailGrids[0].DataRows.Cast<Xceed.Grid.DataRow>().Where(d => d.Cells["Account"].Value != null).Select(d => " " + d.Cells["Account"].Value + " " + d.Cells["Status"].Value + (sArgs.Length > 2 ? " " + Column(d, sArgs[2]).Value : "")))));
+                    string sWant = sArgs.Length > 1 ? sArgs[1].Replace('_', ' ') : " ";
+                    return (sWant.StartsWith("=") ? sCopies == sWant.Substring(1) : sCopies.Contains(sWant)) ? sCopies : null;
+                case "last":
+                    Form oBook = Find("NewNewOrderBook");
+                    int iLast = (int)Field(oBook, "PRI_iLast");
+                    Xceed.Grid.GridControl oRows = (Xceed.Grid.GridControl)Field(oBook, "PRI_oGrid");
+                    if (iLast < 0 || iLast >= oRows.DataRows.Count)
+                        return null;
+                    oRows.CurrentRow = oRows.DataRows[iLast + int.Parse(sArgs[1])];
+                    return ((Xceed.Grid.DataRow)oRows.CurrentRow).Cells["Price"].Value as string;
+                case "alert":
+                    Form oAlert = Find("PriceAlert");
+                    return oAlert == null ? null : (string)oAlert.GetType().GetProperty("Message").GetValue(oAlert, null);
                 case "market":
                     string[] sKeys = AppMain.PUB_oMarketStore.GetKeys();
                     return sKeys.Length == 0 ? null : string.Join(",", sKeys.OrderBy(s => s));
             }
             return "unknown probe";
+        }
+
+        private static System.Collections.Generic.IEnumerable<Xceed.Grid.DataRow> Rows(Xceed.Grid.GridControl oGrid)
+        {
+            return oGrid.DataRows.Cast<Xceed.Grid.DataRow>().SelectMany(r => new[] { r }.Concat(r.DetailGrids.Cast<Xceed.Grid.DetailGrid>().SelectMany(d => d.DataRows.Cast<Xceed.Grid.DataRow>())));
+        }
+
+        private static Xceed.Grid.Cell Column(Xceed.Grid.DataRow oRow, string sColumn)
+        {
+            return oRow.Cells.Cast<Xceed.Grid.Cell>().First(c => c.FieldName.StartsWith(sColumn.Replace('_', ' ')));
         }
     }
 }
