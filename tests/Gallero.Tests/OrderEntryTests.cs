@@ -119,21 +119,30 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Order Book: Order Defaults set in one book and saved as the default template (its
-        /// container's menu) open the next book with them; in that book price alerts a row above and
-        /// below the last trade fire a pop-up once the market crosses one.
+        /// Order Book: Order Defaults set in one book (duration, confirm, trailing) and saved as the
+        /// default template (its container's menu) open the next book with them; its Buy Market then
+        /// opens the order window with them, whose order reaches the server with that duration and
+        /// fills. In that book price alerts a row above and below the last trade fire a pop-up once
+        /// the market crosses one.
         /// </summary>
         [Fact]
         public void OrderBookOpensWithTheDefaultsSavedAndItsPriceAlertFires()
         {
-            const string OB = "NewNewOrderBook:", DEF = "NewNewOrderBook:Def.PRI_o";
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry menu:MnuOrderBookClick open:NewNewOrderBook set:" + DEF + "ChkOrderConfirm:True set:" + DEF + "RdStopLimit:True " +
-                "set:" + DEF + "ChkTrBuy:True set:" + DEF + "NmTrTicksBuy:7 click:TabContainer:MnuSetAsDefaultTemplateClick box:OK menu:MnuOrderBookClick open:NewNewOrderBook " +
-                "state:" + DEF + "ChkOrderConfirm state:" + DEF + "RdStopLimit state:" + DEF + "ChkTrBuy state:" + DEF + "NmTrTicksBuy " +
-                "set:" + OB + "PRI_oTxtSymbol:ESZ6.CME click:" + OB + "TxtSym_Validated last:-1 click:" + OB + "MnuSetPriceAlertClick last:1 click:" + OB + "MnuSetPriceAlertClick alert", 240);
+            const string OB = "NewNewOrderBook:", EZ = "EZPlaceOrder:";
+            string[] sDefaults = { "CbDuration", "ChkOrderConfirm", "ChkTrBuy", "NmTrTicksBuy" };
+            string sSymbol = " set:" + OB + "PRI_oTxtSymbol:ESZ6.CME click:" + OB + "TxtSym_Validated last:0";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry menu:MnuOrderBookClick open:NewNewOrderBook" + sSymbol +
+                string.Concat(sDefaults.Zip(new[] { "GTC", "True", "True", "7" }, (d, v) => " set:" + OB + "Def.PRI_o" + d + ":" + v)) +
+                " click:TabContainer:MnuSetAsDefaultTemplateClick box:OK menu:MnuOrderBookClick open:NewNewOrderBook" + sSymbol +
+                string.Concat(sDefaults.Select(d => " state:" + OB + "Def.PRI_o" + d)) + " set:" + OB + "PRI_oCbAccounts:A1001 set:" + OB + "PRI_oNuQty:2 " +
+                "click:" + OB + "BnBuyMarketClick open:EZPlaceOrder state:" + EZ + "PRI_oCbOrderDuration state:" + EZ + "PRI_oCbOrderType click:" + EZ + "BnPlaceOrderClick order:ESZ6:F " +
+                "last:-1 click:" + OB + "MnuSetPriceAlertClick last:1 click:" + OB + "MnuSetPriceAlertClick alert", 240);
             Assert.StartsWith("NewNewOrderBook errors", oResults["open:NewNewOrderBook"]);
             Assert.Equal("Saved as the default for new windows of this type.", oResults["box:OK"]);
-            Assert.Equal("True True True 7", string.Join(" ", new[] { "ChkOrderConfirm", "RdStopLimit", "ChkTrBuy", "NmTrTicksBuy" }.Select(s => oResults["state:" + DEF + s])));
+            Assert.Equal("GTC True True 7", string.Join(" ", sDefaults.Select(d => oResults["state:" + OB + "Def.PRI_o" + d])));
+            Assert.Equal("GTC Market", oResults["state:" + EZ + "PRI_oCbOrderDuration"] + " " + oResults["state:" + EZ + "PRI_oCbOrderType"]);
+            Order oOrder = Orders().Single();
+            Assert.Equal("A1001 B M 2 GTC 2", string.Join(" ", oOrder.Account.Id, oOrder.Side, oOrder.Type, oOrder.Qty, oOrder.Duration, oOrder.Filled));
             Assert.Matches("^(High|Low) price [0-9.]+ reached for ESZ6\\.CME$", oResults["alert"]);
         }
 

@@ -106,7 +106,8 @@ namespace Gallero.Tests
                 {
                     // a user's pick commits the selection (posted: it may open a box)
                     oCombo.SelectedItem = oItem;
-                    oCombo.BeginInvoke(new Action(() => typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", ALL).Invoke(oCombo, new object[] { EventArgs.Empty })));
+                    // (on the main window where the combo is not shown yet)
+                    (oCombo.IsHandleCreated ? oCombo : (Control)AppMain.PUB_oMainFrame).BeginInvoke(new Action(() => typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", ALL).Invoke(oCombo, new object[] { EventArgs.Empty })));
                 }
                 else
                     oCombo.Text = sValue;
