@@ -73,7 +73,8 @@ namespace Gallero.Tests
         /// User Defined Strategies builds a call spread from two rows of AAPL's chain (buy the 225
         /// call at its ask, sell the 235 at its bid); the code refuses to create it while a leg has
         /// no ratio (its error box); created, the server keeps it and prices it from its legs; its link opens it in
-        /// Future Strategies and Equity Option Strategies opens it by name, each with its legs; it is
+        /// Future Strategies and Equity Option Strategies opens it by name, each with its legs (a double
+        /// click on one opens the order ticket for it); it is
         /// bought at market through the order ticket; the same legs with the sides the other way
         /// round are found as the kept spread, whose sides the user takes.
         /// </summary>
@@ -88,12 +89,13 @@ namespace Gallero.Tests
                 LEGS + ":5.60 post:" + ST + "LblStrategyLinkClicked rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235 " +
                 "open:MnuEquityStrategyClick:EquityStrategies call:" + EQS + "ProcessSymbolDotExchange:AAPL-UDS1.NASDAQ rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235 " +
                 "set:" + ST + "PRI_oRdMarket:Checked:True post:" + ST + "BnPlaceOrderClick post:EZPlaceOrder:BnPlaceOrderClick orders post:" + ST + "BnClearClick " +
-                "rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Bid rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Ask " + SIDES + ":-1 post:" + ST + "CreateCustomStrategy answer " + SIDES + ":5.60", 300);
+                "rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Bid rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Ask " + SIDES + ":-1 post:" + ST + "CreateCustomStrategy answer " + SIDES + ":5.60 rowcall:StrategyBoard:PRI_oGrid:2:GdDoubleClick field:EZPlaceOrder:PRI_sToken", 300);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,,", oResults[LEGS + ":235"]);
             Assert.Equal("Input string was not in a correct format.", oResults["answer:ratio"]);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,5.60,5.80", oResults[LEGS + ":5.60"]);
             Assert.Equal("AAPL-UDS1,,5.60,5.80;AAPL261218C225,1,9.75,9.85;AAPL261218C235,-1,4.05,4.15", oResults["rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235"]);
             Assert.Equal("AAPL-UDS1,;AAPL261218C225,1;AAPL261218C235,-1", oResults["rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235"]);
+            Assert.Equal("NASDAQ\u001EAAPL261218C235", oResults["field:EZPlaceOrder:PRI_sToken"]);
             Assert.Equal("1", oResults["orders"]);
             Assert.Equal("225.00,-1,9.75,9.85;235.00,1,4.05,4.15;,,,", oResults[SIDES + ":-1"]);
             Assert.Equal("A spread already exists with opposite sides.", oResults["answer"]);
