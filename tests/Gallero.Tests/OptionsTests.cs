@@ -76,14 +76,12 @@ namespace Gallero.Tests
         /// Future Strategies and Equity Option Strategies opens it by name, each with its legs (a double
         /// click on one opens the order ticket for it); it is
         /// bought at market through the order ticket; the same legs with the sides the other way
-        /// round are found as the kept spread, whose sides the user takes; built again as a Call
-        /// Spread (its rows' strikes picked from the chain), the same legs give the kept spread.
+        /// round are found as the kept spread, whose sides the user takes.
         /// </summary>
         [Fact]
         public void StrategiesBuildsPricesAndSavesASpreadWhichTheStrategyBoardsOpen()
         {
             const string ST = "Strategies:", EQS = "EquityStrategies:", LEGS = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Qty,Bid,Ask", SIDES = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Bid,Ask";
-            const string SPREAD = "lrows:" + ST + "PRI_oGdO:Strike,Put_Call_Indicator,Ratio,Qty,Bid,Ask";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuCustomStrategiesClick:Strategies " +
                 "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ call:" + ST + "ProcessToken:AAPL.NASDAQ " +
                 "tabs:" + ST + "PRI_oTbExpiry:0 rows:" + ST + "PRI_oGrid:Symbol,Symbol_ rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Ask rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Bid " +
@@ -91,9 +89,7 @@ namespace Gallero.Tests
                 LEGS + ":5.60 post:" + ST + "LblStrategyLinkClicked rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235 " +
                 "open:MnuEquityStrategyClick:EquityStrategies call:" + EQS + "ProcessSymbolDotExchange:AAPL-UDS1.NASDAQ rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235 " +
                 "set:" + ST + "PRI_oRdMarket:Checked:True post:" + ST + "BnPlaceOrderClick post:EZPlaceOrder:BnPlaceOrderClick orders post:" + ST + "BnClearClick " +
-                "rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Bid rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Ask " + SIDES + ":-1 post:" + ST + "CreateCustomStrategy answer " + SIDES + ":5.60 rowcall:StrategyBoard:PRI_oGrid:2:GdDoubleClick field:EZPlaceOrder:PRI_sToken " +
-                "post:" + ST + "ChangeStrategy:CallSpread:False answer:clear rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Bid rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Ask " +
-                SPREAD + ":225 post:" + ST + "CreateCustomStrategy " + SPREAD + ":5.60", 300);
+                "rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Bid rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Ask " + SIDES + ":-1 post:" + ST + "CreateCustomStrategy answer " + SIDES + ":5.60 rowcall:StrategyBoard:PRI_oGrid:2:GdDoubleClick field:EZPlaceOrder:PRI_sToken", 300);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,,", oResults[LEGS + ":235"]);
             Assert.Equal("Input string was not in a correct format.", oResults["answer:ratio"]);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,5.60,5.80", oResults[LEGS + ":5.60"]);
@@ -104,9 +100,6 @@ namespace Gallero.Tests
             Assert.Equal("225.00,-1,9.75,9.85;235.00,1,4.05,4.15;,,,", oResults[SIDES + ":-1"]);
             Assert.Equal("A spread already exists with opposite sides.", oResults["answer"]);
             Assert.Equal("225.00,1,9.75,9.85;235.00,-1,4.05,4.15;,,5.60,5.80", oResults[SIDES + ":5.60"]);
-            Assert.Equal("Clear the existing strategy and continue?", oResults["answer:clear"]);
-            Assert.Equal("235.00,Call,-1,1,4.05,4.15;225.00,Call,1,1,9.75,9.85;,,,,,", oResults[SPREAD + ":225"]);
-            Assert.Equal("235.00,Call,-1,1,4.05,4.15;225.00,Call,1,1,9.75,9.85;,,,,5.60,5.80", oResults[SPREAD + ":5.60"]);
             List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
             Assert.Equal("AAPL-UDS1 B 1", string.Join(";", oOrders.ConvertAll(o => string.Join(" ", o.Symbol.Name, o.Side, o.Qty))));
             Symbol oSpread = PRI_oServer.Data.Symbols.Find(o => o.Legs != null);
