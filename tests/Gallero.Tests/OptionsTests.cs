@@ -29,6 +29,18 @@ namespace Gallero.Tests
             PRI_oServer.Stop();
         }
 
+        /// <summary>
+        /// The demo user's orders in the server's book once it holds iCount (the server may still be
+        /// placing them when the program is done), or after 5 s.
+        /// </summary>
+        private List<Order> Orders(int iCount)
+        {
+            List<Order> oOrders;
+            for (int i = 0; (oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false)).Count < iCount && i < 50; i++)
+                System.Threading.Thread.Sleep(100);
+            return oOrders;
+        }
+
         private const string EQ = "EquityOptions:";
         private const string ROWS = "rows:" + EQ + "PRI_oGrid:Strike,Symbol,Symbol_,Bid,Ask";
         private const string ORDER = "cellcall:" + EQ + "PRI_oGrid:0:Symbol:ShowPlaceOrder:False:True";
@@ -49,7 +61,7 @@ namespace Gallero.Tests
             Assert.Matches(@"^225\.00,AAPL261218C225,AAPL261218P225,\d+\.\d\d,\d+\.\d\d;235\.00,AAPL261218C235,AAPL261218P235,\d+\.\d\d,\d+\.\d\d$", oResults[ROWS]);
             Assert.Equal("Ensure that the Order Size is greater than zero", oResults["answer"]);
             Assert.Equal("1", oResults["orders"]);
-            List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+            List<Order> oOrders = Orders(1);
             Assert.Single(oOrders);
             Assert.Equal("A1001 AAPL261218C225 B 2", string.Join(" ", oOrders[0].Account.Id, oOrders[0].Symbol.Name, oOrders[0].Side, oOrders[0].Qty));
         }
@@ -100,7 +112,7 @@ namespace Gallero.Tests
             Assert.Equal("225.00,-1,9.75,9.85;235.00,1,4.05,4.15;,,,", oResults[SIDES + ":-1"]);
             Assert.Equal("A spread already exists with opposite sides.", oResults["answer"]);
             Assert.Equal("225.00,1,9.75,9.85;235.00,-1,4.05,4.15;,,5.60,5.80", oResults[SIDES + ":5.60"]);
-            List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+            List<Order> oOrders = Orders(1);
             Assert.Equal("AAPL-UDS1 B 1", string.Join(";", oOrders.ConvertAll(o => string.Join(" ", o.Symbol.Name, o.Side, o.Qty))));
             Symbol oSpread = PRI_oServer.Data.Symbols.Find(o => o.Legs != null);
             Assert.Equal("AAPL-UDS1 EQUITY STRATEGY NASDAQ AAPL261218C225 1 NASDAQ AAPL261218C235 -1", string.Join(" ", oSpread.Name, oSpread.Type, string.Join(" ", oSpread.Legs.ConvertAll(a => string.Join(" ", a)))));
@@ -119,14 +131,14 @@ namespace Gallero.Tests
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuSyntheticBoardClick:SyntheticBoard post:" + SB + "LblCreateSymbolClick " +
                 "set:" + CS + "PRI_oTxtSymbol:Text:ESNQ set:" + CS + "PRI_oTxtExchange:Text:CME set:" + CS + "PRI_oTxtDesc:Text:ESvsNQ addrow:" + CS + "PRI_oGdLegs:ESZ6,CME,4,1 " +
                 "addrow:" + CS + "PRI_oGdLegs:NQZ6,CME,-1,1 call:" + CS + "BnCreateClick set:" + SB + "PRI_oTxtSymbol:Text:ESNQ call:" + SB + "ProcessToken:ESNQ:False " +
-                "rows:" + SB + "PRI_oGrid:Symbol,Description,Bid,Ask rows:" + SB + "PRI_oGrid/0:Symbol,Exchange,Weight,Price_Multiplier,Bid,Ask:NQZ6 " +
+                "rows:" + SB + "PRI_oGrid:Symbol,Description,Bid,Ask:2569.75 rows:" + SB + "PRI_oGrid/0:Symbol,Exchange,Weight,Price_Multiplier,Bid,Ask:21480.75 " +
                 "set:" + SB + "PRI_oCbAccounts:SelectedIndex:0 call:" + SB + "CbAccountCommitted set:" + SB + "PRI_oChkOrderConfirm:Checked:False " +
                 "rowcall:" + SB + "PRI_oGrid:0:BnBuyMarketClick answer set:" + SB + "PRI_oNmQty:Value:2 post:" + SB + "BnBuyMarketClick orders", 300);
-            Assert.Equal("ESNQ,ESvsNQ,2567.25,2569.75", oResults["rows:" + SB + "PRI_oGrid:Symbol,Description,Bid,Ask"]);
-            Assert.Equal("ESZ6,CME,4,1,6012.00,6012.50;NQZ6,CME,-1,1,21480.25,21480.75", oResults["rows:" + SB + "PRI_oGrid/0:Symbol,Exchange,Weight,Price_Multiplier,Bid,Ask:NQZ6"]);
+            Assert.Equal("ESNQ,ESvsNQ,2567.25,2569.75", oResults["rows:" + SB + "PRI_oGrid:Symbol,Description,Bid,Ask:2569.75"]);
+            Assert.Equal("ESZ6,CME,4,1,6012.00,6012.50;NQZ6,CME,-1,1,21480.25,21480.75", oResults["rows:" + SB + "PRI_oGrid/0:Symbol,Exchange,Weight,Price_Multiplier,Bid,Ask:21480.75"]);
             Assert.Equal("Ensure that the Order Size is greater than zero", oResults["answer"]);
             Assert.Equal("2", oResults["orders"]);
-            List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+            List<Order> oOrders = Orders(2);
             Assert.Equal("ESZ6 B 8;NQZ6 S 2", string.Join(";", oOrders.ConvertAll(o => string.Join(" ", o.Symbol.Name, o.Side, o.Qty))));
         }
 
@@ -140,14 +152,14 @@ namespace Gallero.Tests
         {
             const string BC = "BinaryContracts:", CLICK = "cellclick:" + BC + "PRI_oGdOptions:0:Ask:oOptCell_MouseDown";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuBinaryContractsClick:BinaryContracts " +
-                "set:" + BC + "PRI_oCbProduct:SelectedIndex:0 call:" + BC + "GetInformation:PRI_oCbProduct tabs:" + BC + "PRI_oTbExpiry:0 rows:" + BC + "PRI_oGdOptions:Strike,Symbol,Bid,Ask " +
+                "set:" + BC + "PRI_oCbProduct:SelectedIndex:0 call:" + BC + "GetInformation:PRI_oCbProduct tabs:" + BC + "PRI_oTbExpiry:0 rows:" + BC + "PRI_oGdOptions:Strike,Symbol,Bid,Ask:55.25 " +
                 "set:" + BC + "PRI_oCbAccounts:SelectedIndex:0 call:" + BC + "CbAccountCommitted set:" + BC + "PRI_oChkOrderConfirm:Checked:False " +
                 "set:" + BC + "PRI_oNmQty:Value:0 " + CLICK + " answer set:" + BC + "PRI_oNmQty:Value:3 " + CLICK + " orders", 300);
             Assert.StartsWith("18-Dec-26", oResults["tabs:" + BC + "PRI_oTbExpiry:0"]);
-            Assert.Equal("6050.00,ESB1218A6050,29.75,30.25;6000.00,ESB1218A6000,54.75,55.25", oResults["rows:" + BC + "PRI_oGdOptions:Strike,Symbol,Bid,Ask"]);
+            Assert.Equal("6050.00,ESB1218A6050,29.75,30.25;6000.00,ESB1218A6000,54.75,55.25", oResults["rows:" + BC + "PRI_oGdOptions:Strike,Symbol,Bid,Ask:55.25"]);
             Assert.Equal("Ensure that the Order Size is greater than zero", oResults["answer"]);
             Assert.Equal("1", oResults["orders"]);
-            List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+            List<Order> oOrders = Orders(1);
             Assert.Equal("ESB1218A6050 B 3", string.Join(";", oOrders.ConvertAll(o => string.Join(" ", o.Symbol.Name, o.Side, o.Qty))));
         }
     }
