@@ -215,6 +215,13 @@ namespace com.welteno.gallero {
 
 		private void doUpdateLog(OMNM oMnm, bool bRequest) {
 			try {
+				// Requests and replies are logged from the engines' threads too: the text box is
+				// written on its own thread (Mono's caret timer breaks otherwise), with a copy of a
+				// message the channel reads the next one into.
+				if (InvokeRequired) {
+					BeginInvoke(new Action<OMNM, bool>(doUpdateLog), oMnm.OMcopy(), bRequest);
+					return;
+				}
 				PRI_oTxtLog.SelectionStart = PRI_oTxtLog.Text.Length;
 				PRI_oTxtLog.SelectionLength = 0;
 

@@ -66,7 +66,8 @@ namespace Gallero.Tests
         /// A wrong pass entry leaves the console tools shut; once authorised, the request log opens,
         /// channel info lists the links and their state, the console runs an admin page locally and
         /// one on the order link and shows their replies, connection stats shows the price link's
-        /// messages and bytes of a sample, and settings saved to the network say so.
+        /// messages and bytes of a sample, and settings saved to the network (twice) say so while
+        /// the log lists the requests and replies (written from the engines' threads too).
         /// </summary>
         [Fact]
         public void ConsoleToolsOpenBehindTheirPassEntry()
@@ -74,7 +75,7 @@ namespace Gallero.Tests
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe settings demo complete pentry:MnuConsoleClick:wrong grant menu:MnuLogClick " +
                 "menu:MnuChannelInfoClick items:ChannelInfo:PRI_oLv menu:MnuConsoleClick console:Local:0~1~display_channel_info console:Order:0~1~are_you_there " +
                 "menu:MnuConnStatsClick market:qb:0:ESZ6.CME idle:3 sample cells:ConnectionStats:PRI_oGrid:Total~Msgs cells:ConnectionStats:PRI_oGrid:Total~Bytes " +
-                "menu:MnuSaveSettingsToNetworkClick status:Settings~saved.", 180);
+                "menu:MnuSaveSettingsToNetworkClick status:Settings~saved. status: menu:MnuSaveSettingsToNetworkClick status:Settings~saved. text:Log:PRI_oTxtLog", 180);
             Assert.Equal("authorised False", oResults["pentry:MnuConsoleClick:wrong"]);
             Assert.EndsWith("Log errors 0", oResults["menu:MnuLogClick"]);
             Assert.Equal("Order 127.0.0.1:7105 Connected,RMS 127.0.0.1:7107 Connected,Price 127.0.0.1:7106 Connected,History 127.0.0.1:7108 Connected", oResults["items:ChannelInfo:PRI_oLv"]);
@@ -84,6 +85,7 @@ namespace Gallero.Tests
             Assert.NotEqual("0", oResults["cells:ConnectionStats:PRI_oGrid:Total~Msgs"]);
             Assert.NotEqual("0", oResults["cells:ConnectionStats:PRI_oGrid:Total~Bytes"]);
             Assert.Equal("Settings saved.", oResults["status:Settings~saved."]);
+            Assert.Contains("Request> 0 1 mrv_settings_set_info ", oResults["text:Log:PRI_oTxtLog"]);
         }
     }
 }

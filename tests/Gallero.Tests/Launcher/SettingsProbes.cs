@@ -24,7 +24,7 @@ namespace Gallero.Tests
     ///   grant                    - authorises the console tools as a right pass entry would
     ///   console:DOMAIN:REQUEST   - sends REQUEST ('~' for a space) from the open console to DOMAIN
     ///                              (Order, Local...) as its Enter key does; answers its new lines once replied
-    ///   text:FORM:FIELD          - the text of the form's control once it has some
+    ///   text:FORM:FIELD          - the text of the form's control once it has some ('|' for a new line)
     ///   items:FORM:FIELD         - the rows of the form's list view once it has some
     ///   idle:SECONDS             - answers once the seconds have passed (a reply under way arrives)
     ///   options                  - the buy colour, grid font size and pull order confirmation in force
@@ -118,7 +118,7 @@ namespace Gallero.Tests
                     }));
                 case "text":
                     Control oControl = Find(sArgs[1]) == null ? null : (Control)Field(Find(sArgs[1]), sArgs[2]);
-                    return oControl == null || oControl.Text.Length == 0 ? null : oControl.Text;
+                    return oControl == null || oControl.Text.Length == 0 ? null : oControl.Text.Replace('\n', '|');
                 case "items":
                     ListView oList = Find(sArgs[1]) == null ? null : (ListView)Field(Find(sArgs[1]), sArgs[2]);
                     if (oList == null || oList.Items.Count == 0)
