@@ -120,7 +120,9 @@ namespace Gallero.Tests
 
         /// <summary>
         /// Order Book: Order Defaults set in one book (duration, confirm, trailing) and saved as the
-        /// default template (its container's menu) open the next book with them; its Buy Market then
+        /// default template (its container's menu) open the next book with them; picking its account
+        /// shows the server's account balance (without an error), and a click on the label turns it
+        /// off; its Buy Market then
         /// opens the order window with them, whose order reaches the server with that duration and
         /// fills. In that book price alerts a row above and below the last trade fire a pop-up once
         /// the market crosses one.
@@ -134,12 +136,15 @@ namespace Gallero.Tests
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry menu:MnuOrderBookClick open:NewNewOrderBook" + sSymbol +
                 string.Concat(sDefaults.Zip(new[] { "GTC", "True", "True", "7" }, (d, v) => " set:" + OB + "Def.PRI_o" + d + ":" + v)) +
                 " click:TabContainer:MnuSetAsDefaultTemplateClick box:OK menu:MnuOrderBookClick open:NewNewOrderBook" + sSymbol +
-                string.Concat(sDefaults.Select(d => " state:" + OB + "Def.PRI_o" + d)) + " set:" + OB + "PRI_oCbAccounts:A1001 set:" + OB + "PRI_oNuQty:2 " +
+                string.Concat(sDefaults.Select(d => " state:" + OB + "Def.PRI_o" + d)) + " errors:open set:" + OB + "PRI_oCbAccounts:A1001 text:" + OB + "PRI_oLblBuyingPower text:" + OB + "PRI_oLblBalance errors:account click:" + OB + "LblBalanceClick text:" + OB + "PRI_oLblBalance:off state:" + OB + "PRI_oLblBuyingPower set:" + OB + "PRI_oNuQty:2 " +
                 "click:" + OB + "BnBuyMarketClick open:EZPlaceOrder state:" + EZ + "PRI_oCbOrderDuration state:" + EZ + "PRI_oCbOrderType click:" + EZ + "BnPlaceOrderClick order:ESZ6:F " +
                 "last:-1 click:" + OB + "MnuSetPriceAlertClick last:1 click:" + OB + "MnuSetPriceAlertClick alert", 240);
             Assert.StartsWith("NewNewOrderBook errors", oResults["open:NewNewOrderBook"]);
             Assert.Equal("Saved as the default for new windows of this type.", oResults["box:OK"]);
             Assert.Equal("GTC True True 7", string.Join(" ", sDefaults.Select(d => oResults["state:" + OB + "Def.PRI_o" + d])));
+            Assert.Equal("Account Balance 250000.00", oResults["text:" + OB + "PRI_oLblBalance"] + " " + oResults["text:" + OB + "PRI_oLblBuyingPower"]);
+            Assert.Equal("0", oResults["errors:account"]);
+            Assert.Equal("Account Balance (Off) ", oResults["text:" + OB + "PRI_oLblBalance:off"] + " " + oResults["state:" + OB + "PRI_oLblBuyingPower"]);
             Assert.Equal("GTC Market", oResults["state:" + EZ + "PRI_oCbOrderDuration"] + " " + oResults["state:" + EZ + "PRI_oCbOrderType"]);
             Order oOrder = Orders().Single();
             Assert.Equal("A1001 B M 2 GTC 2", string.Join(" ", oOrder.Account.Id, oOrder.Side, oOrder.Type, oOrder.Qty, oOrder.Duration, oOrder.Filled));

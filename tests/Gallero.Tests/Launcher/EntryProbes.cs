@@ -31,6 +31,7 @@ namespace Gallero.Tests
     ///   last:OFFSET               - once the Order Book has a last trade: makes the row OFFSET rows
     ///                               from it current and answers its price
     ///   alert                     - the text of the price alert pop-up once one is up
+    ///   errors[:LABEL]            - the errors logged since the menu or the last errors probe
     /// </summary>
     public static class EntryProbes
     {
@@ -189,6 +190,10 @@ namespace Gallero.Tests
                 case "alert":
                     Form oAlert = Find("PriceAlert");
                     return oAlert == null ? null : (string)oAlert.GetType().GetProperty("Message").GetValue(oAlert, null);
+                case "errors":
+                    int iSince = CommonImpls.PUB_iErrorCount - PRI_iErrors;
+                    PRI_iErrors = CommonImpls.PUB_iErrorCount;
+                    return iSince.ToString();
                 case "market":
                     string[] sKeys = AppMain.PUB_oMarketStore.GetKeys();
                     return sKeys.Length == 0 ? null : string.Join(",", sKeys.OrderBy(s => s));
