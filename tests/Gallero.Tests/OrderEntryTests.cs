@@ -122,9 +122,8 @@ namespace Gallero.Tests
         /// Order Book: Order Defaults set in one book (duration, confirm, trailing) and saved as the
         /// default template (its container's menu) open the next book with them; picking its account
         /// shows the server's account balance (without an error), and a click on the label turns it
-        /// off; its Buy Market then
-        /// opens the order window with them, whose order reaches the server with that duration and
-        /// fills. In that book price alerts a row above and below the last trade fire a pop-up once
+        /// off; its Buy Market then opens the order window with them, whose order reaches the server
+        /// with that duration and fills. In that book price alerts a row above and below the last trade fire a pop-up once
         /// the market crosses one.
         /// </summary>
         [Fact]
