@@ -29,12 +29,14 @@ namespace Gallero.Tests
         /// A chart opened from the main menu loads a day of minute bars for the symbol typed into
         /// it, keeps those of the session hours it filters to, and draws them as up and down candles;
         /// a moving average added from its indicator menu averages the last closes; a free-hand
-        /// drawing started from its menu ends when the mouse is dragged over the chart.
+        /// drawing started from its menu ends when the mouse is dragged over the chart. With its
+        /// session filter off, the server's trades open a live bar after the history's last one
+        /// and then move that bar (its scroll bar following without a hang).
         /// </summary>
         [Fact]
         public void ChartOpensFromTheMenuLoadsAndDrawsHistoryBarsAddsAStudyAndADrawing()
         {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME \"study:Simple Moving Average\" draw:MnuFreeHandClick errors", 180);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME \"study:Simple Moving Average\" draw:MnuFreeHandClick live live:again errors", 180);
             string[] sChart = oResults["chart:ESZ6:CME"].Split(' ');
             Assert.InRange(int.Parse(sChart[0]), 300, 400);
             Assert.InRange(double.Parse(sChart[1], System.Globalization.CultureInfo.InvariantCulture), 5000, 7000);
@@ -42,6 +44,9 @@ namespace Gallero.Tests
             string[] sStudy = oResults["study:Simple Moving Average"].Split(' ');
             Assert.Equal(sStudy[2], sStudy[1]);
             Assert.Equal("True False", oResults["draw:MnuFreeHandClick"]);
+            string[] sNew = oResults["live"].Split('/'), sMoved = oResults["live:again"].Split('/');
+            Assert.Equal(int.Parse(sNew[0].Split(' ')[0]) + 1, int.Parse(sNew[1].Trim().Split(' ')[0]));
+            Assert.Equal(sNew[1].Trim().Split(' ')[0], sMoved[1].Trim().Split(' ')[0]);
             Assert.Equal(string.Empty, oResults["errors"]);
         }
     }

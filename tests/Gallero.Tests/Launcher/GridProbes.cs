@@ -17,6 +17,10 @@ namespace Gallero.Tests
     ///   complete             - answers once the login is complete
     ///   chart:SYMBOL:EXCH    - opens a chart from the main menu, enters the symbol as typed with
     ///                          Return; answers its records, the last close and the up/down bar pixels drawn
+    ///   live                 - turns the chart's session time filter off as its filter box does, answers
+    ///                          the records and last bar (open high low close) then and once the
+    ///                          server's trades have moved them: "before / after" (live:again: the
+    ///                          last answer and the next change)
     ///   study:NAME           - adds the named indicator to the open chart as its indicator menu does;
     ///                          answers the panels, the study's last value and the last 14 closes' mean
     ///   draw:HANDLER         - runs the chart's drawing menu handler, drags the mouse over the chart;
@@ -31,6 +35,7 @@ namespace Gallero.Tests
     public static class GridProbes
     {
         private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private static string PRI_sLive;
 
         public static void Probe()
         {
@@ -91,6 +96,23 @@ namespace Gallero.Tests
                         XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
                         return string.Join("|", XDocument.Load(sFile).Root.Elements(ss + "Worksheet").Select(w => w.Attribute(ss + "Name").Value + ": " +
                             string.Join(";", w.Descendants(ss + "Row").Take(6).Select(r => string.Join(",", r.Elements(ss + "Cell").Select(c => c.Value))))));
+                    }
+                case "live":
+                    {
+                        AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(Find("TimeBars"), "PRI_oChart");
+                        if (PRI_sLive == null)
+                        {
+                            ((CheckBox)Field(Field(Find("TimeBars"), "PRI_oTmFilter"), "PRI_oChkFilter")).Checked = false;
+                            Call(Find("TimeBars"), "BnUpdateFilterClick", null, EventArgs.Empty);
+                        }
+                        string sBar = oAx.RecordCount + " " + string.Join(" ", new[] { TimeBars.OPEN, TimeBars.HIGH, TimeBars.LOW, TimeBars.CLOSE }.Select(n => oAx.GetValue(n, oAx.RecordCount)));
+                        if (PRI_sLive == null)
+                            PRI_sLive = sBar;
+                        if (sBar == PRI_sLive)
+                            return null;
+                        string sBefore = PRI_sLive;
+                        PRI_sLive = sBar;
+                        return sBefore + " / " + sBar;
                     }
                 case "study":
                     {
