@@ -1,7 +1,7 @@
 // Stands in for the trading back end's price feed: a quote per symbol of the data file, moved by a
 // tick or two on a timer for the symbols some connection subscribed to. Each move goes out as an
 // update on the price link and lets the order book fill the orders it makes marketable. Images,
-// updates and history bars carry the fields 007's BrdcastWatcher, MarketDataStore and TimeBars read.
+// updates and history bars carry the fields 007's BrdcastWatcher, MarketDataStore, TimeBars and Indexes read.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,6 +16,9 @@ namespace stubs.server
         public double Last, Bid, Ask, Open, High, Low, Close;
         public int BidSize, AskSize, TradeSize;
         public long Volume;
+        // trades so far by where they met the quote (fields 10050-10058: invalid bids, offers and
+        // trades, then below the bid, at it, inside, at the offer, above it, undefined)
+        public readonly int[] Counts = new int[9];
         // the trades made so far, as their updates went out (the last 1000)
         public readonly List<OMNM> Trades = new List<OMNM>();
     }
@@ -86,8 +89,9 @@ namespace stubs.server
                 OMNM oNm;
                 lock (this)
                 {
-                    double dTick = q.Symbol.TickSize;
+                    double dTick = q.Symbol.TickSize, dBid = q.Bid, dAsk = q.Ask;
                     q.Last = Math.Max(dTick, Math.Round((q.Last + dTick * PRI_oRandom.Next(-2, 3)) / dTick) * dTick);
+                    q.Counts[q.Last < dBid - dTick / 2 ? 3 : q.Last < dBid + dTick / 2 ? 4 : q.Last < dAsk - dTick / 2 ? 5 : q.Last < dAsk + dTick / 2 ? 6 : 7]++;
                     q.Bid = q.Last - dTick;
                     q.Ask = q.Last + dTick;
                     q.BidSize = PRI_oRandom.Next(1, 50);
@@ -142,6 +146,10 @@ namespace stubs.server
             oNm.OMaddData(13, Price(q.Symbol, q.Low));
             oNm.OMaddData(21, Price(q.Symbol, q.Close));
             oNm.OMaddData(11, Price(q.Symbol, q.Last - q.Close));
+            for (int i = 0; i < q.Counts.Length; i++)
+            {
+                oNm.OMaddData(10050 + i, q.Counts[i].ToString());
+            }
             // reference data: prices go out as shown (factors 1), the tick size and the point value
             oNm.OMaddData(54384, "1");
             oNm.OMaddData(54385, "1");

@@ -26,6 +26,11 @@ namespace Gallero.Tests
     ///   optprod:PRODUCT          - picks the board's product once listed
     ///   optexp                   - picks the first expiry tab once listed, answers its text
     ///   chain:FIELD,...          - the board's rows' FIELD cells once all are filled
+    ///   idx:INDEX:TRADABLE       - opens Indexes from the menu, enters the index and tradable
+    ///                              contracts; answers their descriptions, the trades at the bid,
+    ///                              inside and at the offer and the arbitrage bars, once all are shown
+    ///   dash:FIELD,...           - opens an attached Symbol Dash (as the IB dashboard does) on the account
+    ///                              with positions; answers its rows' FIELD cells once listed
     ///   store                    - the contracts in the program's market data store
     ///   subs                     - the symbols the program holds market data watches for
     /// </summary>
@@ -152,6 +157,36 @@ namespace Gallero.Tests
                     if (oChain.DataRows.Cast<Xceed.Grid.DataRow>().Any(r => sCols.Any(f => string.IsNullOrEmpty(Convert.ToString(r.Cells[f].Value)))))
                         return null;
                     return string.Join(" / ", oChain.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => string.Join(" ", sCols.Select(f => r.Cells[f].Value))));
+                case "idx":
+                    {
+                        if (Find<Indexes>() == null)
+                        {
+                            Call(oMain, "MnuIndexesClick", null, EventArgs.Empty);
+                            Call(Field(Find<Indexes>(), "PRI_oMain"), "ProcessSymbolDotExchange", sArgs[1]);
+                            Call(Field(Find<Indexes>(), "PRI_oSub"), "ProcessSymbolDotExchange", sArgs[2]);
+                        }
+                        Cig oPlot = (Cig)Field(Find<Indexes>(), "PRI_oPlot");
+                        BarChart oBars = (BarChart)Field(Find<Indexes>(), "PRI_oBarChart");
+                        if (oPlot.PRI_s1 == null || oBars.Bars.All(b => b.Value == 0))
+                            return null;
+                        return ((Label)Field(Find<Indexes>(), "PRI_oLblDesc")).Text + "|" + ((Label)Field(Find<Indexes>(), "PRI_oLblDesc2")).Text + "|"
+                            + string.Join(" ", oPlot.PRI_s1, oPlot.PRI_s2, oPlot.PRI_s3) + "|" + string.Join(" ", oBars.Bars.Select(b => Math.Round(b.Value, 2)));
+                    }
+                case "dash":
+                    {
+                        if (Find<SymbolDash>() == null)
+                        {
+                            System.Collections.Generic.SortedList<string, string> oAccs = new System.Collections.Generic.SortedList<string, string>();
+                            AccountRecord oAcc;
+                            foreach (string sKey in AppMain.PUB_oAccountStore.GetKeys())
+                                oAccs[sKey] = AppMain.PUB_oAccountStore.Contains(sKey, out oAcc) ? oAcc.Get(AccountRecord.IConstants.NICKNAME) : sKey;
+                            new SymbolDash(oAccs, oAccs.Keys.First(k => AppMain.PUB_oAccountStore.Contains(k, out oAcc) && oAcc.PUB_oPositions.Count > 0), null, true).Show();
+                        }
+                        GridControl oDash = (GridControl)Field(Find<SymbolDash>(), "PRI_oGrid");
+                        if (oDash.DataRows.Count == 0)
+                            return null;
+                        return string.Join(" / ", oDash.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => string.Join(" ", sArgs[1].Split(',').Select(f => r.Cells[f].Value))));
+                    }
                 case "store":
                     return string.Join(",", AppMain.PUB_oMarketStore.GetKeys().Select(Text).OrderBy(k => k));
                 case "subs":
