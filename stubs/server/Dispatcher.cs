@@ -116,6 +116,7 @@ namespace stubs.server
                 "omd_remove_order_copy_leader_account", "omd_remove_order_copy_follower_account");
             Add(Underlying, "mrv_underlying_wpc", "mrv_underlying");
             Add(OptionImage, "ouxs_wpc", "ouxs");
+            Add(TickTable, "tick_table_request");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -170,6 +171,24 @@ namespace stubs.server
                 if (o.Underlying == rq.OMgetDataString(1026, 0) && (String.IsNullOrEmpty(sExch) ? oSeen.Add(o.Exchange) : o.Exchange == sExch && oSeen.Add(o.Expiry)))
                 {
                     oRecs.Add(Record("1026", o.Underlying, "10101", o.Exchange, "67", String.IsNullOrEmpty(sExch) ? null : o.Expiry));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The bands of tick table 54167, a record each: price from (54168) and to (54169), their
+        /// operators (54170, 54171) and the tick increment (54387).
+        /// </summary>
+        private void TickTable(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            List<string[]> oBands;
+            if (PRI_oServer.Data.TickTables.TryGetValue(rq.OMgetDataString(54167, 0) ?? "", out oBands))
+            {
+                foreach (string[] a in oBands)
+                {
+                    oRecs.Add(Record("54167", rq.OMgetDataString(54167, 0), "54168", a[0], "54170", a[1], "54169", a[2], "54171", a[3], "54387", a[4]));
                 }
             }
             Records(s, rq, oRecs);

@@ -173,8 +173,13 @@ namespace stubs.server
             // reference data: prices go out as shown (factors 1), the tick size and the point value
             oNm.OMaddData(54384, "1");
             oNm.OMaddData(54385, "1");
-            oNm.OMaddData(54386, Price(q.Symbol, q.Symbol.TickSize));
-            oNm.OMaddData(54387, Price(q.Symbol, q.Symbol.TickSize));
+            // a symbol priced by a tick table names it (54167) and has no single tick size
+            oNm.OMaddData(54386, q.Symbol.TickTable == null ? Price(q.Symbol, q.Symbol.TickSize) : "");
+            oNm.OMaddData(54387, q.Symbol.TickTable == null ? Price(q.Symbol, q.Symbol.TickSize) : "");
+            if (q.Symbol.TickTable != null)
+            {
+                oNm.OMaddData(54167, q.Symbol.TickTable);
+            }
             oNm.OMaddData(54389, q.Symbol.PointValue.ToString(CultureInfo.InvariantCulture));
             if (q.Symbol.Expiry != null)
             {

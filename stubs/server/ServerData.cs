@@ -29,6 +29,8 @@ namespace stubs.server
         public double TickSize, PointValue;
         // an option's underlying symbol, expiry (yyyyMMdd), strike and side (Call or Put)
         public string Underlying, Expiry, Strike, PutCall;
+        // the tick table its prices step by, when they step by price band rather than one tick size
+        public string TickTable;
 
         public string Key
         {
@@ -61,6 +63,8 @@ namespace stubs.server
         public List<Symbol> Symbols = new List<Symbol>();
         public Dictionary<string, double> Prices = new Dictionary<string, double>();
         public List<Agreement> Agreements = new List<Agreement>();
+        // tick tables by name: their bands (price from, operator, price to, operator, tick increment)
+        public Dictionary<string, List<string[]>> TickTables = new Dictionary<string, List<string[]>>();
         public List<string[]> NoTrade = new List<string[]>();
         public SortedDictionary<string, string[]> EasyToBorrow = new SortedDictionary<string, string[]>();
 
@@ -143,6 +147,16 @@ namespace stubs.server
                     }
                     Symbols.Add(oSym);
                     Prices[oSym.Key] = Double.Parse(a[5], System.Globalization.CultureInfo.InvariantCulture);
+                    break;
+                case "ticktable":
+                    if (!TickTables.ContainsKey(a[1]))
+                    {
+                        TickTables[a[1]] = new List<string[]>();
+                    }
+                    TickTables[a[1]].Add(new string[] { a[2], a[3], a[4], a[5], a[6] });
+                    break;
+                case "ticks":
+                    FindSymbol(a[1], a[2]).TickTable = a[3];
                     break;
                 case "notrade":
                     NoTrade.Add(new string[] { a[1], a[2], a[3], a[4], a[5], a[6] });

@@ -31,6 +31,8 @@ namespace Gallero.Tests
     ///                              inside and at the offer and the arbitrage bars, once all are shown
     ///   dash:FIELD,...           - opens an attached Symbol Dash (as the IB dashboard does) on the account
     ///                              with positions; answers its rows' FIELD cells once listed
+    ///   fmt:CONTRACT:PRICE,...   - once the contract's tick table has arrived, the prices in the
+    ///                              contract's tick format
     ///   store                    - the contracts in the program's market data store
     ///   subs                     - the symbols the program holds market data watches for
     /// </summary>
@@ -186,6 +188,15 @@ namespace Gallero.Tests
                         if (oDash.DataRows.Count == 0)
                             return null;
                         return string.Join(" / ", oDash.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => string.Join(" ", sArgs[1].Split(',').Select(f => r.Cells[f].Value))));
+                    }
+                case "fmt":
+                    {
+                        MarketRecord oRec;
+                        string[] sParts = MainFrame.Split(sArgs[1]);
+                        string sToken = AppMain.generateToken(sParts[1], sParts[0]);
+                        if (!AppMain.PUB_oMarketStore.Contains(sToken, out oRec) || !CalTick.PUB_oTickInc.ContainsKey(oRec.Get(MarketDataPositions.TICK_TYPE)))
+                            return null;
+                        return string.Join(" ", sArgs[2].Split(',').Select(p => CalTick.GetInTickFormat(sToken, p)));
                     }
                 case "store":
                     return string.Join(",", AppMain.PUB_oMarketStore.GetKeys().Select(Text).OrderBy(k => k));
