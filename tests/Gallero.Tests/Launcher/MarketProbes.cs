@@ -33,6 +33,8 @@ namespace Gallero.Tests
     ///                              with positions; answers its rows' FIELD cells once listed
     ///   fmt:CONTRACT:PRICE,...   - once the contract's tick table has arrived, the prices in the
     ///                              contract's tick format
+    ///   cmd                      - opens Compare Market Data from the menu; answers whether its zombo
+    ///                              hub started and takes a connection on port 3114
     ///   store                    - the contracts in the program's market data store
     ///   subs                     - the symbols the program holds market data watches for
     /// </summary>
@@ -197,6 +199,13 @@ namespace Gallero.Tests
                         if (!AppMain.PUB_oMarketStore.Contains(sToken, out oRec) || !CalTick.PUB_oTickInc.ContainsKey(oRec.Get(MarketDataPositions.TICK_TYPE)))
                             return null;
                         return string.Join(" ", sArgs[2].Split(',').Select(p => CalTick.GetInTickFormat(sToken, p)));
+                    }
+                case "cmd":
+                    Call(oMain, "MnuCompareMDClick", null, EventArgs.Empty);
+                    using (System.Net.Sockets.TcpClient oClient = new System.Net.Sockets.TcpClient())
+                    {
+                        oClient.Connect("127.0.0.1", 3114);
+                        return (typeof(CompareMD).GetField("PRI_oZHub", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) != null) + " " + oClient.Connected;
                     }
                 case "store":
                     return string.Join(",", AppMain.PUB_oMarketStore.GetKeys().Select(Text).OrderBy(k => k));
