@@ -509,7 +509,7 @@ namespace com.welteno.gallero
 					if (WindowState == FormWindowState.Maximized)
 						WindowState = FormWindowState.Normal;
 
-					MdiParent = null;
+					TabContainer.LeaveMdiParent(this);
 					
 					Attached = false;
 					CenterToScreen();

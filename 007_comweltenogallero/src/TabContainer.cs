@@ -682,7 +682,7 @@ namespace com.welteno.gallero
         /// Mono leaves the MDI window manager of a form hooked to its size, location, text, visible and
         /// close events, where it throws once the form has no MDI parent: its handlers go first.
         /// </summary>
-        private static void LeaveMdiParent(Form oForm)
+        internal static void LeaveMdiParent(Form oForm)
         {
             object oWm = typeof(Form).GetField("window_manager", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(oForm);
             if (oWm != null && oWm.GetType().Name == "MdiWindowManager")

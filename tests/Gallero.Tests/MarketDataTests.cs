@@ -115,7 +115,7 @@ namespace Gallero.Tests
         /// Indexes shows the index and tradable contracts the user enters, the index's trades at
         /// the bid, inside and at the offer as the server counted them, and the arbitrage bars
         /// from their prices (index ask and bid less its last, tradable less index last); Symbol
-        /// Dash lists the positions of the account it is opened on. A contract priced by a tick
+        /// Dash, opened released, lists the positions of the account it is opened on. A contract priced by a tick
         /// table (54167) shows its prices in the format of their band once the table has arrived.
         /// Compare Market Data, opened in the first process, starts its zombo hub on port 3114.
         /// </summary>

@@ -29,7 +29,7 @@ namespace Gallero.Tests
     ///   idx:INDEX:TRADABLE       - opens Indexes from the menu, enters the index and tradable
     ///                              contracts; answers their descriptions, the trades at the bid,
     ///                              inside and at the offer and the arbitrage bars, once all are shown
-    ///   dash:FIELD,...           - opens an attached Symbol Dash (as the IB dashboard does) on the account
+    ///   dash:FIELD,...           - opens a released Symbol Dash (as a released IB dashboard does) on the account
     ///                              with positions; answers its rows' FIELD cells once listed
     ///   fmt:CONTRACT:PRICE,...   - once the contract's tick table has arrived, the prices in the
     ///                              contract's tick format
@@ -184,7 +184,7 @@ namespace Gallero.Tests
                             AccountRecord oAcc;
                             foreach (string sKey in AppMain.PUB_oAccountStore.GetKeys())
                                 oAccs[sKey] = AppMain.PUB_oAccountStore.Contains(sKey, out oAcc) ? oAcc.Get(AccountRecord.IConstants.NICKNAME) : sKey;
-                            new SymbolDash(oAccs, oAccs.Keys.First(k => AppMain.PUB_oAccountStore.Contains(k, out oAcc) && oAcc.PUB_oPositions.Count > 0), null, true).Show();
+                            new SymbolDash(oAccs, oAccs.Keys.First(k => AppMain.PUB_oAccountStore.Contains(k, out oAcc) && oAcc.PUB_oPositions.Count > 0), null, false).Show();
                         }
                         GridControl oDash = (GridControl)Field(Find<SymbolDash>(), "PRI_oGrid");
                         if (oDash.DataRows.Count == 0)
