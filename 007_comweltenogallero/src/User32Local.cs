@@ -54,10 +54,18 @@ namespace com.welteno.gallero
                 return SendMessageW32(hWnd, Msg, wParam, lParam);
             object[] oArgs = { System.Windows.Forms.Message.Create(hWnd, Msg, wParam, lParam) };
             Action oSend = () => typeof(System.Windows.Forms.Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(oCtl, oArgs);
-            if (oCtl.InvokeRequired)
-                oCtl.Invoke(oSend);
-            else
+            if (!oCtl.InvokeRequired)
                 oSend();
+            else
+            {
+                // Windows handles a message sent to a thread that waits for a lock inside that wait;
+                // Mono does not, so a sender holding the lock (a watch's notify) would wait forever:
+                // after a second the message is left queued for the window's thread.
+                IAsyncResult oResult = oCtl.BeginInvoke(oSend);
+                if (!oResult.AsyncWaitHandle.WaitOne(1000))
+                    return IntPtr.Zero;
+                oCtl.EndInvoke(oResult);
+            }
             return ((System.Windows.Forms.Message)oArgs[0]).Result;
         }
 
