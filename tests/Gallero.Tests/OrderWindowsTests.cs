@@ -149,13 +149,36 @@ namespace Gallero.Tests
 
         /// <summary>
         /// The Order Book opens inside a tab container: it leaves the main window's MDI area for
-        /// the container's panel without an error box. Drip Orders refuses a drip without a symbol.
+        /// the container's panel without an error box. Its ladder shows the server's order book,
+        /// then the levels a move of the market brings (the old ones emptied); a click on the bid
+        /// size places a limit buy at that price, which the server works and the ladder shows.
+        /// Drip Orders refuses a drip without a symbol.
         /// </summary>
         [Fact]
-        public void OrderBookOpensInItsTabContainerAndDripOrdersWantsASymbol()
+        public void OrderBookShowsTheServersDepthAndPlacesAnOrderByAClickOnAPrice()
         {
-            Dictionary<string, string> oResults = RunWithOrders("order open:MnuOrderBookClick book drip", new List<Order>());
+            PRI_oServer.Market.Stop();
+            Symbol oSym = PRI_oServer.Data.FindSymbol("CME", "ESZ6");
+            Quote q = PRI_oServer.Market.Get(oSym);
+            Func<string> oLevels = () => Market.Price(oSym, q.Ask) + " /" + q.AskSize + "|" + Market.Price(oSym, q.Bid) + " " + q.BidSize + "/";
+            string sImage = oLevels(), sMoved = null;
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order open:MnuOrderBookClick book dom:ESZ6.CME domnew domclick:Bid_Volume:2 domorders drip", 240, r =>
+            {
+                if (sMoved == null && r.ContainsKey("dom:ESZ6.CME"))
+                {
+                    PRI_oServer.Market.Tick();
+                    sMoved = oLevels();
+                }
+                return false;
+            });
             Assert.Equal("TabContainer True False False", oResults["book"]);
+            Assert.Equal(sImage, oResults["dom:ESZ6.CME"]);
+            Assert.Equal(sMoved, oResults["domnew"]);
+            string sBid = Market.Price(oSym, q.Bid);
+            Assert.Equal(sBid, oResults["domclick:Bid_Volume:2"]);
+            Assert.Equal(sBid + " b2", oResults["domorders"]);
+            Order o = Assert.Single(PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false));
+            Assert.Equal("L B 2 " + sBid + " True", o.Type + " " + o.Side + " " + o.Qty + " " + Market.Price(oSym, o.Price) + " " + o.Working);
             Assert.Equal("Invalid Symbol..", oResults["drip"]);
         }
 

@@ -33,6 +33,11 @@ namespace Gallero.Tests
     ///   accounts[:ACCOUNT]     - Recent Orders' account box set to Filtered with the accounts named
     ///                            ACCOUNT ticked (without: to ALL); answers how many are ticked and
     ///                            its working|completed orders
+    ///   dom:SYMBOL / domnew    - in the open Order Book: enters SYMBOL; answers the ladder's rows
+    ///                            with a size (PRICE BID/ASK) once they differ from the last answer
+    ///   domclick:FIELD:QTY     - picks the first account and QTY and clicks the FIELD cell
+    ///                            (Bid_Volume/Ask_Volume) of the row with a size there; answers its price
+    ///   domorders              - the ladder's rows with working orders: PRICE ORDERS
     ///   history                - in Order History once it has its dates: ticks every account in
     ///                            the account filter and applies it, sets the date range to today
     ///                            through the date drop-down and presses Search
@@ -176,6 +181,48 @@ namespace Gallero.Tests
             return sAnswer;
         }
 
+        private static string PRI_sDom;
+
+        /// <summary>
+        /// In the open Order Book: enters the symbol (null: none), then answers its ladder's rows
+        /// with a bid or ask size as PRICE BID/ASK once there are two and they differ from the
+        /// last answer.
+        /// </summary>
+        private static string Dom(string sToken)
+        {
+            Form oBook = Find("NewNewOrderBook");
+            if (sToken != null && Field(oBook, "PRI_sToken") == null)
+            {
+                oBook.GetType().GetMethod("ProcessToken", ALL).Invoke(oBook, new object[] { sToken, false });
+                return null;
+            }
+            GridControl oGrid = (GridControl)Field(oBook, "PRI_oGrid");
+            var oRows = oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Where(r => !string.IsNullOrEmpty(r.Cells["Bid Volume"].Value as string) || !string.IsNullOrEmpty(r.Cells["Ask Volume"].Value as string));
+            string sRows = string.Join("|", oRows.Select(r => r.Cells["Price"].Value + " " + r.Cells["Bid Volume"].Value + "/" + r.Cells["Ask Volume"].Value));
+            return oRows.Count() < 2 || sRows == PRI_sDom ? null : (PRI_sDom = sRows);
+        }
+
+        /// <summary>
+        /// In the open Order Book: picks the first account and the quantity, then clicks the
+        /// FIELD cell (Bid Volume / Ask Volume) of the row showing a size in it; answers the
+        /// price clicked and the message box's text, if any.
+        /// </summary>
+        private static string DomClick(string sField, string sQty)
+        {
+            Form oBook = Find("NewNewOrderBook");
+            ComboBox oAccounts = (ComboBox)Field(oBook, "PRI_oCbAccounts");
+            GridControl oGrid = (GridControl)Field(oBook, "PRI_oGrid");
+            Xceed.Grid.DataRow oRow = oGrid.DataRows.Cast<Xceed.Grid.DataRow>().First(r => !string.IsNullOrEmpty(r.Cells[sField.Replace('_', ' ')].Value as string));
+            oBook.BeginInvoke(new Action(() =>
+            {
+                oAccounts.SelectedIndex = 0;
+                Call(oBook, "CbAccountCommitted", oAccounts, EventArgs.Empty);
+                ((Numeric)Field(oBook, "PRI_oNuQty")).Value = decimal.Parse(sQty);
+                Call(oBook, "oCell_MouseDown", oRow.Cells[sField.Replace('_', ' ')], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            }));
+            return (string)oRow.Cells["Price"].Value;
+        }
+
         private static string Run(MainFrame oMain, string[] sArgs)
         {
             switch (sArgs[0])
@@ -220,6 +267,16 @@ namespace Gallero.Tests
                     return Accounts(sArgs.Length > 1 ? "Filtered" : " ALL", sArgs.Length > 1 ? sArgs[1] : null);
                 case "history":
                     return History();
+                case "domclick":
+                    return DomClick(sArgs[1], sArgs[2]);
+                case "domorders":
+                    GridControl oLadder = (GridControl)Field(Find("NewNewOrderBook"), "PRI_oGrid");
+                    string sOrders = string.Join("|", oLadder.DataRows.Cast<Xceed.Grid.DataRow>().Where(r => !string.IsNullOrEmpty(r.Cells["Orders"].Value as string)).Select(r => r.Cells["Price"].Value + " " + r.Cells["Orders"].Value));
+                    return sOrders.Length == 0 ? null : sOrders;
+                case "dom":
+                    return Dom(sArgs[1]);
+                case "domnew":
+                    return Dom(null);
             }
             return "unknown probe";
         }
