@@ -88,6 +88,7 @@ namespace stubs.server
             Add(Positions, "show_positions");
             Add(PlaceOrder, "place_order", "submit_bracket_order");
             Add(ModifyOrder, "modify_order");
+            Add(LinkOrders, "om_process_link_orders");
             Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
             Add(ExitPositions, "exit_position", "exit_positions");
@@ -1027,6 +1028,19 @@ namespace stubs.server
             string sError;
             Order o = PRI_oServer.Book.Modify(s.User, rq, out sError);
             OrderAnswer(s, rq, o, sError);
+        }
+
+        private void LinkOrders(Session s, OMNM rq)
+        {
+            string sError;
+            if (PRI_oServer.Book.Link(s.User, rq, out sError))
+            {
+                End(s, rq);
+            }
+            else
+            {
+                Refuse(s, rq, sError);
+            }
         }
 
         private void PullOrder(Session s, OMNM rq)

@@ -13,7 +13,7 @@ namespace stubs.server
 {
     public class Order
     {
-        public string Id, OrigId, Window, User, Side, Type, Duration, Route;
+        public string Id, OrigId, Window, User, Side, Type, Duration, Route, Tag, Oco;
         public Account Account;
         public Symbol Symbol;
         public double Price, Trigger, AvgPrice;
@@ -111,7 +111,7 @@ namespace stubs.server
                 Type = oRq.OMgetDataString(12008, 0) ?? "L", Duration = oRq.OMgetDataString(12005, 0) ?? "DAY",
                 Route = oRq.OMgetDataString(12016, 0) ?? "electronic", Price = Market.Parse(oRq.OMgetDataString(10306, 0)),
                 Trigger = Market.Parse(oRq.OMgetDataString(49247, 0)), OrigId = oRq.OMgetDataString(54120, 0),
-                Window = oRq.OMgetDataString(54629, 0), Created = DateTime.UtcNow
+                Window = oRq.OMgetDataString(54629, 0), Tag = oRq.OMgetDataString(54119, 0), Created = DateTime.UtcNow
             };
             if (o.Type != "M" && o.Type != "STP" && o.Type != "MIT" && o.Price <= 0)
             {
@@ -168,6 +168,10 @@ namespace stubs.server
                 {
                     o.Duration = s;
                 }
+                if (oRq.OMgetFieldCount(54119) > 0)
+                {
+                    o.Tag = oRq.OMgetDataString(54119, 0);
+                }
             }
             Report(o, "Modify received from client");
             Report(o, "open");
@@ -190,6 +194,35 @@ namespace stubs.server
             Report(o, "Cancel received from client");
             Report(o, "complete");
             return o;
+        }
+
+        /// <summary>
+        /// Links the working orders of the request (10300 each) as one cancels other: the group
+        /// is named after the first; none may be in a group already.
+        /// </summary>
+        public bool Link(User oUser, OMNM oRq, out string sError)
+        {
+            List<Order> oLinked = new List<Order>();
+            for (int i = 0; i < oRq.OMgetFieldCount(10300); i++)
+            {
+                Order o = Find(oUser, oRq.OMgetDataString(10300, i), out sError);
+                if (o == null || o.Oco != null)
+                {
+                    sError = sError ?? "Order " + o.Id + " is part of another OCO";
+                    return false;
+                }
+                oLinked.Add(o);
+            }
+            sError = oLinked.Count < 2 ? "Select at least 2 orders" : null;
+            foreach (Order o in sError == null ? oLinked : new List<Order>())
+            {
+                lock (this)
+                {
+                    o.Oco = oLinked[0].Id;
+                }
+                Report(o, "open");
+            }
+            return sError == null;
         }
 
         /// <summary>
@@ -394,6 +427,14 @@ namespace stubs.server
             }
             PRI_oServer.SendToAccount(Server.ORDER, o.Account, FillFields(f));
             Report(o, "complete");
+            // the other orders of its one-cancels-other group are cancelled
+            List<Order> oOthers;
+            lock (this)
+            {
+                oOthers = o.Oco == null ? new List<Order>() : PRI_oOrders.FindAll(x => x.Oco == o.Oco && x.Working);
+                oOthers.ForEach(x => { x.Status = "complete"; x.Completion = "C"; });
+            }
+            oOthers.ForEach(x => Report(x, "complete"));
             PRI_oServer.SendToAccount(Server.RMS, o.Account, AccountPnl(o.Account));
             List<Fill> oFills;
             lock (this)
@@ -520,6 +561,14 @@ namespace stubs.server
                 if (o.Window != null)
                 {
                     oNm.OMaddData(54629, o.Window);
+                }
+                if (o.Tag != null)
+                {
+                    oNm.OMaddData(54119, o.Tag);
+                }
+                if (o.Oco != null)
+                {
+                    oNm.OMaddData(10358, o.Oco);
                 }
             }
             Market.AddTime(oNm, DateTime.UtcNow);

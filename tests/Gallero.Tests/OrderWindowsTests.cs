@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using com.prideren.omne.om;
 using stubs.server;
@@ -35,6 +36,11 @@ namespace Gallero.Tests
         /// </summary>
         private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, params string[] asTypes)
         {
+            return RunWithOrders(sMode, oOrders, r => false, asTypes);
+        }
+
+        private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, Func<Dictionary<string, string>, bool> oDone, params string[] asTypes)
+        {
             // the orders are placed once the program's login is complete, its orders loaded
             ManualResetEvent oComplete = new ManualResetEvent(false);
             Thread oPlacer = new Thread(() =>
@@ -45,7 +51,7 @@ namespace Gallero.Tests
             });
             oPlacer.IsBackground = true;
             oPlacer.Start();
-            return StartTests.Run("GalleroLauncher.exe " + sMode, 240, r => r.ContainsKey("complete") && oComplete.Set() && false);
+            return StartTests.Run("GalleroLauncher.exe " + sMode, 240, r => (r.ContainsKey("complete") && oComplete.Set() && false) || oDone(r));
         }
 
         private Order Place(string sAccount, string sSymbol, string sType, string sPrice)
@@ -107,6 +113,38 @@ namespace Gallero.Tests
             Assert.Equal("|" + oOrders[0].Id + " Cancelled", oResults["cancel"]);
         }
     
+        /// <summary>
+        /// Set User Tag on a working order opens the user tag window; its OK sends modify_order
+        /// with the tag, which comes back to Recent Orders. Create OCO links the two working
+        /// orders at the server (om_process_link_orders); once one fills, the server cancels the
+        /// other and both leave the working orders.
+        /// </summary>
+        [Fact]
+        public void RecentOrdersSetsAUserTagAndLinksOrdersAsOco()
+        {
+            List<Order> oOrders = new List<Order>();
+            OMNM oFill = new OMNM();
+            oFill.OMaddData(10300, "SO2");
+            oFill.OMaddData(10306, "7000.00");
+            string sError;
+            bool bFilled = false;
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuActualOrdersClick rows:ActualOrders:PRI_oGdWO:Order_Number usertag usertag:T1 rows:ActualOrders:PRI_oGdWO:Order_Tag:T1, oco "
+                + "rows:ActualOrders:PRI_oGdWO:Linked_OCO_Orders:SO1,SO1 rows:ActualOrders:PRI_oGdCO:Order_Number:SO2,SO1", oOrders,
+                r =>
+                {
+                    // once linked, SO2 is moved above the market and fills
+                    if (!bFilled && r.ContainsKey("rows:ActualOrders:PRI_oGdWO:Linked_OCO_Orders:SO1,SO1"))
+                        bFilled = PRI_oServer.Book.Modify(PRI_oServer.Data.FindUser("demo"), oFill, out sError) != null;
+                    return false;
+                }, "L", "L");
+            Assert.Equal("SO1,SO2", oResults["rows:ActualOrders:PRI_oGdWO:Order_Number"]);
+            Assert.Equal("", oResults["usertag:T1"]);
+            Assert.Equal("T1,", oResults["rows:ActualOrders:PRI_oGdWO:Order_Tag:T1,"]);
+            Assert.Equal("SO1,SO1", oResults["rows:ActualOrders:PRI_oGdWO:Linked_OCO_Orders:SO1,SO1"]);
+            Assert.Equal("SO2,SO1", oResults["rows:ActualOrders:PRI_oGdCO:Order_Number:SO2,SO1"]);
+            Assert.Equal("T1 C F", oOrders[0].Tag + " " + oOrders[0].Completion + " " + oOrders[1].Completion);
+        }
+
         /// <summary>
         /// Fill History lists the fill of the market order the server filled.
         /// </summary>

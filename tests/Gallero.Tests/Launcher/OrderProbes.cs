@@ -33,6 +33,10 @@ namespace Gallero.Tests
     ///   accounts[:ACCOUNT]     - Recent Orders' account box set to Filtered with the accounts named
     ///                            ACCOUNT ticked (without: to ALL); answers how many are ticked and
     ///                            its working|completed orders
+    ///   usertag[:TEXT]         - queues Set User Tag on Recent Orders' first working order; with
+    ///                            TEXT enters it in the window once up and presses OK; answers the
+    ///                            tag the window showed
+    ///   oco                    - selects every working order of Recent Orders and queues Create OCO
     ///   dom:SYMBOL / domnew    - in the open Order Book: enters SYMBOL; answers the ladder's rows
     ///                            with a size (PRICE BID/ASK) once they differ from the last answer
     ///   domclick:FIELD:QTY     - picks the first account and QTY and clicks the FIELD cell
@@ -223,6 +227,37 @@ namespace Gallero.Tests
             return (string)oRow.Cells["Price"].Value;
         }
 
+        /// <summary>
+        /// Without TEXT: selects Recent Orders' first working order and queues its Set User Tag
+        /// item. With TEXT: once the user tag window is up, enters TEXT and presses OK; answers
+        /// the tag it showed.
+        /// </summary>
+        private static string UserTag(MainFrame oMain, string sText)
+        {
+            Form oWnd = Find("ActualOrders");
+            GridControl oWO = (GridControl)Field(oWnd, "PRI_oGdWO");
+            Form oTag = Find("ModifyOrderExtra");
+            if (sText == null)
+            {
+                // the item works on the grid that has the focus (it comes back from X a while later)
+                oWO.CurrentCell = oWO.DataRows[0].Cells[0];
+                if (!oWO.Focused)
+                {
+                    oWO.Focus();
+                    return null;
+                }
+                oMain.BeginInvoke(new Action(() => Call(oWnd, "MnuModifyExtraClick", oWnd, EventArgs.Empty)));
+                return string.Empty;
+            }
+            if (oTag == null)
+                return null;
+            TextBox oText = (TextBox)Field(oTag, "PRI_oTxtUserTag");
+            string sOld = oText.Text;
+            oText.Text = sText;
+            oMain.BeginInvoke(new Action(() => Call(oTag, "BnOKClick", oTag, EventArgs.Empty)));
+            return sOld;
+        }
+
         private static string Run(MainFrame oMain, string[] sArgs)
         {
             switch (sArgs[0])
@@ -267,6 +302,17 @@ namespace Gallero.Tests
                     return Accounts(sArgs.Length > 1 ? "Filtered" : " ALL", sArgs.Length > 1 ? sArgs[1] : null);
                 case "history":
                     return History();
+                case "usertag":
+                    return UserTag(oMain, sArgs.Length > 1 ? sArgs[1] : null);
+                case "oco":
+                    Form oOrders = Find("ActualOrders");
+                    GridControl oWorking = (GridControl)Field(oOrders, "PRI_oGdWO");
+                    oWorking.SelectedRows.Clear();
+                    foreach (Xceed.Grid.DataRow r in oWorking.DataRows)
+                        oWorking.SelectedRows.Add(r);
+                    AppMain.PUB_oGlobalOptions.ConfirmOrderConfirmation = false;
+                    oMain.BeginInvoke(new Action(() => Call(oOrders, "MnuCreateOCOClick", oOrders, EventArgs.Empty)));
+                    return oWorking.SelectedRows.Count.ToString();
                 case "domclick":
                     return DomClick(sArgs[1], sArgs[2]);
                 case "domorders":
