@@ -20,6 +20,9 @@ namespace stubs.server
         public int Qty, Filled;
         public string Status = "open", Completion;
         public DateTime Created;
+        // a bracket order's request: the target (54456 ticks, 54457 qty) and stop (54458, 54459)
+        // exits it places once filled
+        public OMNM Bracket;
 
         public bool Working
         {
@@ -111,7 +114,8 @@ namespace stubs.server
                 Type = oRq.OMgetDataString(12008, 0) ?? "L", Duration = oRq.OMgetDataString(12005, 0) ?? "DAY",
                 Route = oRq.OMgetDataString(12016, 0) ?? "electronic", Price = Market.Parse(oRq.OMgetDataString(10306, 0)),
                 Trigger = Market.Parse(oRq.OMgetDataString(49247, 0)), OrigId = oRq.OMgetDataString(54120, 0),
-                Window = oRq.OMgetDataString(54629, 0), Tag = oRq.OMgetDataString(54119, 0), Created = DateTime.UtcNow
+                Window = oRq.OMgetDataString(54629, 0), Tag = oRq.OMgetDataString(54119, 0), Created = DateTime.UtcNow,
+                Bracket = oRq.OMgetFieldCount(54456) + oRq.OMgetFieldCount(54458) > 0 ? oRq : null
             };
             if (o.Type != "M" && o.Type != "STP" && o.Type != "MIT" && o.Price <= 0)
             {
@@ -435,6 +439,10 @@ namespace stubs.server
                 oOthers.ForEach(x => { x.Status = "complete"; x.Completion = "C"; });
             }
             oOthers.ForEach(x => Report(x, "complete"));
+            if (o.Bracket != null)
+            {
+                PlaceExits(o, dPrice);
+            }
             PRI_oServer.SendToAccount(Server.RMS, o.Account, AccountPnl(o.Account));
             List<Fill> oFills;
             lock (this)
@@ -448,6 +456,35 @@ namespace stubs.server
             }
             PRI_oServer.Copier.Copy(f);
             PRI_oServer.SendToAccount(Server.RMS, o.Account, IbExposure(o.Account));
+        }
+
+        /// <summary>
+        /// The exits of a filled bracket order, on the other side, one cancels other: limits the
+        /// target ticks beyond the fill price, stops the stop ticks behind it.
+        /// </summary>
+        private void PlaceExits(Order o, double dPrice)
+        {
+            List<Order> oExits = new List<Order>();
+            double dTicks = o.Buy ? o.Symbol.TickSize : -o.Symbol.TickSize;
+            string sError;
+            foreach (int iTicks in new[] { 54456, 54458 })
+            {
+                for (int i = 0; i < o.Bracket.OMgetFieldCount(iTicks); i++)
+                {
+                    bool bTarget = iTicks == 54456;
+                    double dAt = dPrice + (bTarget ? 1 : -1) * dTicks * Market.Parse(o.Bracket.OMgetDataString(iTicks, i));
+                    OMNM oRq = Dispatcher.Record("54008", o.Account.Id, "10101", o.Symbol.Exchange, "10100", o.Symbol.Name, "12003", o.Buy ? "S" : "B",
+                        "12004", o.Bracket.OMgetDataString(iTicks + 1, i), "12008", bTarget ? "L" : "STP", bTarget ? "10306" : "49247", Market.Price(o.Symbol, dAt), "54629", o.Window);
+                    Order x = Place(PRI_oServer.Data.FindUser(o.User), oRq, out sError);
+                    if (x != null)
+                    {
+                        oExits.Add(x);
+                    }
+                }
+            }
+            OMNM oLink = new OMNM();
+            oExits.ForEach(x => oLink.OMaddData(10300, x.Id));
+            Link(PRI_oServer.Data.FindUser(o.User), oLink, out sError);
         }
 
         /// <summary>

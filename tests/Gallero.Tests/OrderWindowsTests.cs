@@ -235,6 +235,36 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// With a saved bracket template enabled in the Order Book, a click on the ask size sends
+        /// submit_bracket_order (a sell at the ask) with the template's levels; once it fills, the
+        /// server works its target (a buy limit 8 ticks down) and its stop (8 ticks up), one
+        /// cancelling the other, and the ladder shows the target.
+        /// </summary>
+        [Fact]
+        public void OrderBookPlacesABracketOrder()
+        {
+            PRI_oServer.Market.Stop();
+            OMNM oFill = new OMNM();
+            oFill.OMaddData(10300, "SO1");
+            oFill.OMaddData(10306, "5000.00");
+            string sError;
+            bool bFilled = false;
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order bracket:B2:8 brackets open:MnuOrderBookClick book dom:ESZ6.CME dombracket:B2 domclick:Ask_Volume:1 orders:3 domorders", 240, r =>
+            {
+                // once placed, the sell is moved below the market and fills at the bid
+                if (!bFilled && r.ContainsKey("domclick:Ask_Volume:1"))
+                    bFilled = PRI_oServer.Book.Modify(PRI_oServer.Data.FindUser("demo"), oFill, out sError) != null;
+                return false;
+            });
+            Assert.Equal("True", oResults["dombracket:B2"]);
+            Assert.Equal("6012.50", oResults["domclick:Ask_Volume:1"]);
+            Assert.Equal("6010.00 b1", oResults["domorders"]);
+            List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+            Assert.Equal("SO1 L S 1 6012 F|SO3 L B 1 6010 SO3|SO4 STP B 1 6014 SO3", string.Join("|", oOrders.Select(o => o.Id + " " + o.Type + " " + o.Side + " " + o.Qty + " "
+                + (o.Completion == "F" ? o.AvgPrice + " F" : (o.Type == "L" ? o.Price : o.Trigger) + " " + o.Oco))));
+        }
+
+        /// <summary>
         /// A drip order sent from Drip Orders (omd_submit_drip_order) is enabled by the program once
         /// the server answers its id; the server then places its market orders of 1 each second
         /// up to the total, and the drip order comes back complete.

@@ -41,6 +41,8 @@ namespace Gallero.Tests
     ///                            with a size (PRICE BID/ASK) once they differ from the last answer
     ///   domclick:FIELD:QTY     - picks the first account and QTY and clicks the FIELD cell
     ///                            (Bid_Volume/Ask_Volume) of the row with a size there; answers its price
+    ///   dombracket:NAME        - picks the bracket template NAME in the open Order Book and enables
+    ///                            brackets; answers whether they are enabled
     ///   domorders              - the ladder's rows with working orders: PRICE ORDERS
     ///   history                - in Order History once it has its dates: ticks every account in
     ///                            the account filter and applies it, sets the date range to today
@@ -313,6 +315,11 @@ namespace Gallero.Tests
                     AppMain.PUB_oGlobalOptions.ConfirmOrderConfirmation = false;
                     oMain.BeginInvoke(new Action(() => Call(oOrders, "MnuCreateOCOClick", oOrders, EventArgs.Empty)));
                     return oWorking.SelectedRows.Count.ToString();
+                case "dombracket":
+                    Form oDom = Find("NewNewOrderBook");
+                    ((ComboBox)Field(oDom, "PRI_oCbBracket")).SelectedItem = sArgs[1];
+                    Call(oDom, "BnBracketClick", oDom, EventArgs.Empty);
+                    return Field(oDom, "PRI_bBracket").ToString();
                 case "domclick":
                     return DomClick(sArgs[1], sArgs[2]);
                 case "domorders":
