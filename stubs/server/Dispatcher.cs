@@ -89,6 +89,7 @@ namespace stubs.server
             Add(PlaceOrder, "place_order", "submit_bracket_order");
             Add(ModifyOrder, "modify_order");
             Add(LinkOrders, "om_process_link_orders");
+            Add(SubmitOco, "submit_oco_order");
             Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
             Add(ExitPositions, "exit_position", "exit_positions");
@@ -1060,6 +1061,45 @@ namespace stubs.server
             {
                 Refuse(s, rq, sError);
             }
+        }
+
+        /// <summary>
+        /// A one-cancels-other order: its orders' fields hold a value for each order (10100 counts
+        /// them), the account's fields one for all. Each is placed, then they are linked.
+        /// </summary>
+        private void SubmitOco(Session s, OMNM rq)
+        {
+            List<OMNM> oGroups = new List<OMNM>();
+            int iOrders = rq.OMgetFieldCount(10100);
+            for (int i = 0; i < iOrders; i++)
+            {
+                OMNM g = new OMNM();
+                HashSet<int> oIds = new HashSet<int> { OMFieldIds.MNM_USER_MSG };
+                for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
+                {
+                    if (oIds.Add(f.OMgetFieldId()))
+                    {
+                        g.OMaddData(f.OMgetFieldId(), rq.OMgetDataString(f.OMgetFieldId(), rq.OMgetFieldCount(f.OMgetFieldId()) == iOrders ? i : 0));
+                    }
+                }
+                oGroups.Add(g);
+            }
+            List<Order> oOrders = new List<Order>();
+            string sError = null;
+            foreach (OMNM g in oGroups)
+            {
+                Order o = PRI_oServer.Book.Place(s.User, g, out sError);
+                if (o == null)
+                {
+                    Refuse(s, rq, sError);
+                    return;
+                }
+                oOrders.Add(o);
+            }
+            OMNM oLink = new OMNM();
+            oOrders.ForEach(o => oLink.OMaddData(10300, o.Id));
+            PRI_oServer.Book.Link(s.User, oLink, out sError);
+            Records(s, rq, oOrders.ConvertAll(o => Record("10300", o.Id, "54120", o.OrigId, "54008", o.Account.Id)));
         }
 
         private void PullOrder(Session s, OMNM rq)

@@ -265,6 +265,21 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// With OCO enabled in the Order Book, clicks on the bid and the ask sizes collect a buy and
+        /// a sell; Submit OCO sends them in one submit_oco_order, and the server works both linked.
+        /// </summary>
+        [Fact]
+        public void OrderBookSubmitsAnOcoOrder()
+        {
+            PRI_oServer.Market.Stop();
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order open:MnuOrderBookClick book dom:ESZ6.CME domoco domclick:Bid_Volume:1 domclick:Ask_Volume:1 domsubmit domorders:6012.50_s1|6012.00_b1", 240);
+            Assert.Equal("True", oResults["domoco"]);
+            Assert.Equal("6012.50 s1|6012.00 b1", oResults["domorders:6012.50_s1|6012.00_b1"]);
+            List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+            Assert.Equal("L B 1 6012.00 SO1 True|L S 1 6012.50 SO1 True", string.Join("|", oOrders.Select(o => o.Type + " " + o.Side + " " + o.Qty + " " + Market.Price(o.Symbol, o.Price) + " " + o.Oco + " " + o.Working)));
+        }
+
+        /// <summary>
         /// A drip order sent from Drip Orders (omd_submit_drip_order) is enabled by the program once
         /// the server answers its id; the server then places its market orders of 1 each second
         /// up to the total, and the drip order comes back complete.

@@ -43,7 +43,9 @@ namespace Gallero.Tests
     ///                            (Bid_Volume/Ask_Volume) of the row with a size there; answers its price
     ///   dombracket:NAME        - picks the bracket template NAME in the open Order Book and enables
     ///                            brackets; answers whether they are enabled
-    ///   domorders              - the ladder's rows with working orders: PRICE ORDERS
+    ///   domoco / domsubmit     - in the open Order Book: picks the first account and 1, enables
+    ///                            OCO (answers whether it is); queues Submit OCO
+    ///   domorders[:ORDERS]     - the ladder's rows with orders: PRICE ORDERS (once they read ORDERS)
     ///   history                - in Order History once it has its dates: ticks every account in
     ///                            the account filter and applies it, sets the date range to today
     ///                            through the date drop-down and presses Search
@@ -315,6 +317,18 @@ namespace Gallero.Tests
                     AppMain.PUB_oGlobalOptions.ConfirmOrderConfirmation = false;
                     oMain.BeginInvoke(new Action(() => Call(oOrders, "MnuCreateOCOClick", oOrders, EventArgs.Empty)));
                     return oWorking.SelectedRows.Count.ToString();
+                case "domoco":
+                    Form oOcoBook = Find("NewNewOrderBook");
+                    ComboBox oOcoAccounts = (ComboBox)Field(oOcoBook, "PRI_oCbAccounts");
+                    oOcoAccounts.SelectedIndex = 0;
+                    Call(oOcoBook, "CbAccountCommitted", oOcoAccounts, EventArgs.Empty);
+                    ((Numeric)Field(oOcoBook, "PRI_oNuQty")).Value = 1;
+                    Call(oOcoBook, "BnOCOClick", oOcoBook, EventArgs.Empty);
+                    return Field(oOcoBook, "PRI_bOCO").ToString();
+                case "domsubmit":
+                    Form oSubmit = Find("NewNewOrderBook");
+                    oMain.BeginInvoke(new Action(() => Call(oSubmit, "BnSubmitOCOClick", oSubmit, EventArgs.Empty)));
+                    return string.Empty;
                 case "dombracket":
                     Form oDom = Find("NewNewOrderBook");
                     ((ComboBox)Field(oDom, "PRI_oCbBracket")).SelectedItem = sArgs[1];
@@ -325,7 +339,7 @@ namespace Gallero.Tests
                 case "domorders":
                     GridControl oLadder = (GridControl)Field(Find("NewNewOrderBook"), "PRI_oGrid");
                     string sOrders = string.Join("|", oLadder.DataRows.Cast<Xceed.Grid.DataRow>().Where(r => !string.IsNullOrEmpty(r.Cells["Orders"].Value as string)).Select(r => r.Cells["Price"].Value + " " + r.Cells["Orders"].Value));
-                    return sOrders.Length == 0 ? null : sOrders;
+                    return sOrders.Length == 0 || (sArgs.Length > 1 && sOrders != sArgs[1].Replace('_', ' ')) ? null : sOrders;
                 case "dom":
                     return Dom(sArgs[1]);
                 case "domnew":
