@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using com.prideren.omne.om;
 using stubs.server;
@@ -35,6 +36,11 @@ namespace Gallero.Tests
         /// </summary>
         private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, params string[] asTypes)
         {
+            return RunWithOrders(sMode, oOrders, r => false, asTypes);
+        }
+
+        private Dictionary<string, string> RunWithOrders(string sMode, List<Order> oOrders, Func<Dictionary<string, string>, bool> oDone, params string[] asTypes)
+        {
             // the orders are placed once the program's login is complete, its orders loaded
             ManualResetEvent oComplete = new ManualResetEvent(false);
             Thread oPlacer = new Thread(() =>
@@ -45,7 +51,7 @@ namespace Gallero.Tests
             });
             oPlacer.IsBackground = true;
             oPlacer.Start();
-            return StartTests.Run("GalleroLauncher.exe " + sMode, 240, r => r.ContainsKey("complete") && oComplete.Set() && false);
+            return StartTests.Run("GalleroLauncher.exe " + sMode, 240, r => (r.ContainsKey("complete") && oComplete.Set() && false) || oDone(r));
         }
 
         private Order Place(string sAccount, string sSymbol, string sType, string sPrice)
@@ -108,6 +114,38 @@ namespace Gallero.Tests
         }
     
         /// <summary>
+        /// Set User Tag on a working order opens the user tag window; its OK sends modify_order
+        /// with the tag, which comes back to Recent Orders. Create OCO links the two working
+        /// orders at the server (om_process_link_orders); once one fills, the server cancels the
+        /// other and both leave the working orders.
+        /// </summary>
+        [Fact]
+        public void RecentOrdersSetsAUserTagAndLinksOrdersAsOco()
+        {
+            List<Order> oOrders = new List<Order>();
+            OMNM oFill = new OMNM();
+            oFill.OMaddData(10300, "SO2");
+            oFill.OMaddData(10306, "7000.00");
+            string sError;
+            bool bFilled = false;
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuActualOrdersClick rows:ActualOrders:PRI_oGdWO:Order_Number usertag usertag:T1 rows:ActualOrders:PRI_oGdWO:Order_Tag:T1, oco "
+                + "rows:ActualOrders:PRI_oGdWO:Linked_OCO_Orders:SO1,SO1 rows:ActualOrders:PRI_oGdCO:Order_Number:SO2,SO1", oOrders,
+                r =>
+                {
+                    // once linked, SO2 is moved above the market and fills
+                    if (!bFilled && r.ContainsKey("rows:ActualOrders:PRI_oGdWO:Linked_OCO_Orders:SO1,SO1"))
+                        bFilled = PRI_oServer.Book.Modify(PRI_oServer.Data.FindUser("demo"), oFill, out sError) != null;
+                    return false;
+                }, "L", "L");
+            Assert.Equal("SO1,SO2", oResults["rows:ActualOrders:PRI_oGdWO:Order_Number"]);
+            Assert.Equal("", oResults["usertag:T1"]);
+            Assert.Equal("T1,", oResults["rows:ActualOrders:PRI_oGdWO:Order_Tag:T1,"]);
+            Assert.Equal("SO1,SO1", oResults["rows:ActualOrders:PRI_oGdWO:Linked_OCO_Orders:SO1,SO1"]);
+            Assert.Equal("SO2,SO1", oResults["rows:ActualOrders:PRI_oGdCO:Order_Number:SO2,SO1"]);
+            Assert.Equal("T1 C F", oOrders[0].Tag + " " + oOrders[0].Completion + " " + oOrders[1].Completion);
+        }
+
+        /// <summary>
         /// Fill History lists the fill of the market order the server filled.
         /// </summary>
         [Fact]
@@ -149,13 +187,36 @@ namespace Gallero.Tests
 
         /// <summary>
         /// The Order Book opens inside a tab container: it leaves the main window's MDI area for
-        /// the container's panel without an error box. Drip Orders refuses a drip without a symbol.
+        /// the container's panel without an error box. Its ladder shows the server's order book,
+        /// then the levels a move of the market brings (the old ones emptied); a click on the bid
+        /// size places a limit buy at that price, which the server works and the ladder shows.
+        /// Drip Orders refuses a drip without a symbol.
         /// </summary>
         [Fact]
-        public void OrderBookOpensInItsTabContainerAndDripOrdersWantsASymbol()
+        public void OrderBookShowsTheServersDepthAndPlacesAnOrderByAClickOnAPrice()
         {
-            Dictionary<string, string> oResults = RunWithOrders("order open:MnuOrderBookClick book drip", new List<Order>());
+            PRI_oServer.Market.Stop();
+            Symbol oSym = PRI_oServer.Data.FindSymbol("CME", "ESZ6");
+            Quote q = PRI_oServer.Market.Get(oSym);
+            Func<string> oLevels = () => Market.Price(oSym, q.Ask) + " /" + q.AskSize + "|" + Market.Price(oSym, q.Bid) + " " + q.BidSize + "/";
+            string sImage = oLevels(), sMoved = null;
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order open:MnuOrderBookClick book dom:ESZ6.CME domnew domclick:Bid_Volume:2 domorders drip", 240, r =>
+            {
+                if (sMoved == null && r.ContainsKey("dom:ESZ6.CME"))
+                {
+                    PRI_oServer.Market.Tick();
+                    sMoved = oLevels();
+                }
+                return false;
+            });
             Assert.Equal("TabContainer True False False", oResults["book"]);
+            Assert.Equal(sImage, oResults["dom:ESZ6.CME"]);
+            Assert.Equal(sMoved, oResults["domnew"]);
+            string sBid = Market.Price(oSym, q.Bid);
+            Assert.Equal(sBid, oResults["domclick:Bid_Volume:2"]);
+            Assert.Equal(sBid + " b2", oResults["domorders"]);
+            Order o = Assert.Single(PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false));
+            Assert.Equal("L B 2 " + sBid + " True", o.Type + " " + o.Side + " " + o.Qty + " " + Market.Price(oSym, o.Price) + " " + o.Working);
             Assert.Equal("Invalid Symbol..", oResults["drip"]);
         }
 
@@ -171,6 +232,51 @@ namespace Gallero.Tests
             Assert.Equal("B2 8-8", oResults["brackets"]);
             oResults = StartTests.Run("GalleroLauncher.exe order brackets", 120);
             Assert.Equal("B2 8-8", oResults["brackets"]);
+        }
+
+        /// <summary>
+        /// With a saved bracket template enabled in the Order Book, a click on the ask size sends
+        /// submit_bracket_order (a sell at the ask) with the template's levels; once it fills, the
+        /// server works its target (a buy limit 8 ticks down) and its stop (8 ticks up), one
+        /// cancelling the other, and the ladder shows the target.
+        /// </summary>
+        [Fact]
+        public void OrderBookPlacesABracketOrder()
+        {
+            PRI_oServer.Market.Stop();
+            OMNM oFill = new OMNM();
+            oFill.OMaddData(10300, "SO1");
+            oFill.OMaddData(10306, "5000.00");
+            string sError;
+            bool bFilled = false;
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order bracket:B2:8 brackets open:MnuOrderBookClick book dom:ESZ6.CME dombracket:B2 domclick:Ask_Volume:1 orders:3 domorders", 240, r =>
+            {
+                // once placed, the sell is moved below the market and fills at the bid
+                if (!bFilled && r.ContainsKey("domclick:Ask_Volume:1"))
+                    bFilled = PRI_oServer.Book.Modify(PRI_oServer.Data.FindUser("demo"), oFill, out sError) != null;
+                return false;
+            });
+            Assert.Equal("True", oResults["dombracket:B2"]);
+            Assert.Equal("6012.50", oResults["domclick:Ask_Volume:1"]);
+            Assert.Equal("6010.00 b1", oResults["domorders"]);
+            List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+            Assert.Equal("SO1 L S 1 6012 F|SO3 L B 1 6010 SO3|SO4 STP B 1 6014 SO3", string.Join("|", oOrders.Select(o => o.Id + " " + o.Type + " " + o.Side + " " + o.Qty + " "
+                + (o.Completion == "F" ? o.AvgPrice + " F" : (o.Type == "L" ? o.Price : o.Trigger) + " " + o.Oco))));
+        }
+
+        /// <summary>
+        /// With OCO enabled in the Order Book, clicks on the bid and the ask sizes collect a buy and
+        /// a sell; Submit OCO sends them in one submit_oco_order, and the server works both linked.
+        /// </summary>
+        [Fact]
+        public void OrderBookSubmitsAnOcoOrder()
+        {
+            PRI_oServer.Market.Stop();
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order open:MnuOrderBookClick book dom:ESZ6.CME domoco domclick:Bid_Volume:1 domclick:Ask_Volume:1 domsubmit domorders:6012.50_s1|6012.00_b1", 240);
+            Assert.Equal("True", oResults["domoco"]);
+            Assert.Equal("6012.50 s1|6012.00 b1", oResults["domorders:6012.50_s1|6012.00_b1"]);
+            List<Order> oOrders = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false);
+            Assert.Equal("L B 1 6012.00 SO1 True|L S 1 6012.50 SO1 True", string.Join("|", oOrders.Select(o => o.Type + " " + o.Side + " " + o.Qty + " " + Market.Price(o.Symbol, o.Price) + " " + o.Oco + " " + o.Working)));
         }
 
         /// <summary>

@@ -33,6 +33,19 @@ namespace Gallero.Tests
     ///   accounts[:ACCOUNT]     - Recent Orders' account box set to Filtered with the accounts named
     ///                            ACCOUNT ticked (without: to ALL); answers how many are ticked and
     ///                            its working|completed orders
+    ///   usertag[:TEXT]         - queues Set User Tag on Recent Orders' first working order; with
+    ///                            TEXT enters it in the window once up and presses OK; answers the
+    ///                            tag the window showed
+    ///   oco                    - selects every working order of Recent Orders and queues Create OCO
+    ///   dom:SYMBOL / domnew    - in the open Order Book: enters SYMBOL; answers the ladder's rows
+    ///                            with a size (PRICE BID/ASK) once they differ from the last answer
+    ///   domclick:FIELD:QTY     - picks the first account and QTY and clicks the FIELD cell
+    ///                            (Bid_Volume/Ask_Volume) of the row with a size there; answers its price
+    ///   dombracket:NAME        - picks the bracket template NAME in the open Order Book and enables
+    ///                            brackets; answers whether they are enabled
+    ///   domoco / domsubmit     - in the open Order Book: picks the first account and 1, enables
+    ///                            OCO (answers whether it is); queues Submit OCO
+    ///   domorders[:ORDERS]     - the ladder's rows with orders: PRICE ORDERS (once they read ORDERS)
     ///   history                - in Order History once it has its dates: ticks every account in
     ///                            the account filter and applies it, sets the date range to today
     ///                            through the date drop-down and presses Search
@@ -176,6 +189,79 @@ namespace Gallero.Tests
             return sAnswer;
         }
 
+        private static string PRI_sDom;
+
+        /// <summary>
+        /// In the open Order Book: enters the symbol (null: none), then answers its ladder's rows
+        /// with a bid or ask size as PRICE BID/ASK once there are two and they differ from the
+        /// last answer.
+        /// </summary>
+        private static string Dom(string sToken)
+        {
+            Form oBook = Find("NewNewOrderBook");
+            if (sToken != null && Field(oBook, "PRI_sToken") == null)
+            {
+                oBook.GetType().GetMethod("ProcessToken", ALL).Invoke(oBook, new object[] { sToken, false });
+                return null;
+            }
+            GridControl oGrid = (GridControl)Field(oBook, "PRI_oGrid");
+            var oRows = oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Where(r => !string.IsNullOrEmpty(r.Cells["Bid Volume"].Value as string) || !string.IsNullOrEmpty(r.Cells["Ask Volume"].Value as string));
+            string sRows = string.Join("|", oRows.Select(r => r.Cells["Price"].Value + " " + r.Cells["Bid Volume"].Value + "/" + r.Cells["Ask Volume"].Value));
+            return oRows.Count() < 2 || sRows == PRI_sDom ? null : (PRI_sDom = sRows);
+        }
+
+        /// <summary>
+        /// In the open Order Book: picks the first account and the quantity, then clicks the
+        /// FIELD cell (Bid Volume / Ask Volume) of the row showing a size in it; answers the
+        /// price clicked and the message box's text, if any.
+        /// </summary>
+        private static string DomClick(string sField, string sQty)
+        {
+            Form oBook = Find("NewNewOrderBook");
+            ComboBox oAccounts = (ComboBox)Field(oBook, "PRI_oCbAccounts");
+            GridControl oGrid = (GridControl)Field(oBook, "PRI_oGrid");
+            Xceed.Grid.DataRow oRow = oGrid.DataRows.Cast<Xceed.Grid.DataRow>().First(r => !string.IsNullOrEmpty(r.Cells[sField.Replace('_', ' ')].Value as string));
+            oBook.BeginInvoke(new Action(() =>
+            {
+                oAccounts.SelectedIndex = 0;
+                Call(oBook, "CbAccountCommitted", oAccounts, EventArgs.Empty);
+                ((Numeric)Field(oBook, "PRI_oNuQty")).Value = decimal.Parse(sQty);
+                Call(oBook, "oCell_MouseDown", oRow.Cells[sField.Replace('_', ' ')], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            }));
+            return (string)oRow.Cells["Price"].Value;
+        }
+
+        /// <summary>
+        /// Without TEXT: selects Recent Orders' first working order and queues its Set User Tag
+        /// item. With TEXT: once the user tag window is up, enters TEXT and presses OK; answers
+        /// the tag it showed.
+        /// </summary>
+        private static string UserTag(MainFrame oMain, string sText)
+        {
+            Form oWnd = Find("ActualOrders");
+            GridControl oWO = (GridControl)Field(oWnd, "PRI_oGdWO");
+            Form oTag = Find("ModifyOrderExtra");
+            if (sText == null)
+            {
+                // the item works on the grid that has the focus (it comes back from X a while later)
+                oWO.CurrentCell = oWO.DataRows[0].Cells[0];
+                if (!oWO.Focused)
+                {
+                    oWO.Focus();
+                    return null;
+                }
+                oMain.BeginInvoke(new Action(() => Call(oWnd, "MnuModifyExtraClick", oWnd, EventArgs.Empty)));
+                return string.Empty;
+            }
+            if (oTag == null)
+                return null;
+            TextBox oText = (TextBox)Field(oTag, "PRI_oTxtUserTag");
+            string sOld = oText.Text;
+            oText.Text = sText;
+            oMain.BeginInvoke(new Action(() => Call(oTag, "BnOKClick", oTag, EventArgs.Empty)));
+            return sOld;
+        }
+
         private static string Run(MainFrame oMain, string[] sArgs)
         {
             switch (sArgs[0])
@@ -220,6 +306,44 @@ namespace Gallero.Tests
                     return Accounts(sArgs.Length > 1 ? "Filtered" : " ALL", sArgs.Length > 1 ? sArgs[1] : null);
                 case "history":
                     return History();
+                case "usertag":
+                    return UserTag(oMain, sArgs.Length > 1 ? sArgs[1] : null);
+                case "oco":
+                    Form oOrders = Find("ActualOrders");
+                    GridControl oWorking = (GridControl)Field(oOrders, "PRI_oGdWO");
+                    oWorking.SelectedRows.Clear();
+                    foreach (Xceed.Grid.DataRow r in oWorking.DataRows)
+                        oWorking.SelectedRows.Add(r);
+                    AppMain.PUB_oGlobalOptions.ConfirmOrderConfirmation = false;
+                    oMain.BeginInvoke(new Action(() => Call(oOrders, "MnuCreateOCOClick", oOrders, EventArgs.Empty)));
+                    return oWorking.SelectedRows.Count.ToString();
+                case "domoco":
+                    Form oOcoBook = Find("NewNewOrderBook");
+                    ComboBox oOcoAccounts = (ComboBox)Field(oOcoBook, "PRI_oCbAccounts");
+                    oOcoAccounts.SelectedIndex = 0;
+                    Call(oOcoBook, "CbAccountCommitted", oOcoAccounts, EventArgs.Empty);
+                    ((Numeric)Field(oOcoBook, "PRI_oNuQty")).Value = 1;
+                    Call(oOcoBook, "BnOCOClick", oOcoBook, EventArgs.Empty);
+                    return Field(oOcoBook, "PRI_bOCO").ToString();
+                case "domsubmit":
+                    Form oSubmit = Find("NewNewOrderBook");
+                    oMain.BeginInvoke(new Action(() => Call(oSubmit, "BnSubmitOCOClick", oSubmit, EventArgs.Empty)));
+                    return string.Empty;
+                case "dombracket":
+                    Form oDom = Find("NewNewOrderBook");
+                    ((ComboBox)Field(oDom, "PRI_oCbBracket")).SelectedItem = sArgs[1];
+                    Call(oDom, "BnBracketClick", oDom, EventArgs.Empty);
+                    return Field(oDom, "PRI_bBracket").ToString();
+                case "domclick":
+                    return DomClick(sArgs[1], sArgs[2]);
+                case "domorders":
+                    GridControl oLadder = (GridControl)Field(Find("NewNewOrderBook"), "PRI_oGrid");
+                    string sOrders = string.Join("|", oLadder.DataRows.Cast<Xceed.Grid.DataRow>().Where(r => !string.IsNullOrEmpty(r.Cells["Orders"].Value as string)).Select(r => r.Cells["Price"].Value + " " + r.Cells["Orders"].Value));
+                    return sOrders.Length == 0 || (sArgs.Length > 1 && sOrders != sArgs[1].Replace('_', ' ')) ? null : sOrders;
+                case "dom":
+                    return Dom(sArgs[1]);
+                case "domnew":
+                    return Dom(null);
             }
             return "unknown probe";
         }
