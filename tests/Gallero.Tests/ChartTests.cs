@@ -30,8 +30,8 @@ namespace Gallero.Tests
         /// it, keeps those of the session hours it filters to, and draws them as up and down candles;
         /// a moving average added from its indicator menu averages the last closes; a free-hand
         /// drawing started from its menu ends when the mouse is dragged over the chart. With its
-        /// session filter off, the server's trades open a live bar after the history's last one
-        /// and then move that bar (its scroll bar following without a hang).
+        /// session filter off, the server's trades open a live bar after the history's last one (or
+        /// move that one while its interval lasts) and then move that bar (its scroll bar following without a hang).
         /// </summary>
         [Fact]
         public void ChartOpensFromTheMenuLoadsAndDrawsHistoryBarsAddsAStudyAndADrawing()
@@ -45,7 +45,8 @@ namespace Gallero.Tests
             Assert.Equal(sStudy[2], sStudy[1]);
             Assert.Equal("True False", oResults["draw:MnuFreeHandClick"]);
             string[] sNew = oResults["live"].Split('/'), sMoved = oResults["live:again"].Split('/');
-            Assert.Equal(int.Parse(sNew[0].Split(' ')[0]) + 1, int.Parse(sNew[1].Trim().Split(' ')[0]));
+            // a trade opens a bar after the history's last one, or moves that one when it falls in its interval
+            Assert.InRange(int.Parse(sNew[1].Trim().Split(' ')[0]) - int.Parse(sNew[0].Split(' ')[0]), 0, 1);
             Assert.Equal(sNew[1].Trim().Split(' ')[0], sMoved[1].Trim().Split(' ')[0]);
             Assert.Equal(string.Empty, oResults["errors"]);
         }
