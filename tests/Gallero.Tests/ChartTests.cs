@@ -28,7 +28,8 @@ namespace Gallero.Tests
         /// <summary>
         /// A chart opened from the main menu loads a day of minute bars for the symbol typed into
         /// it, keeps those of the session hours it filters to, and draws them as up and down candles;
-        /// a moving average added from its indicator menu averages the last closes; a free-hand
+        /// a moving average added from its indicator menu averages the last closes, and its line's
+        /// right-click menu deletes it; a free-hand
         /// drawing started from its menu ends when the mouse is dragged over the chart. With its
         /// session filter off, the server's trades open a live bar after the history's last one
         /// and then move that bar (its scroll bar following without a hang).
@@ -36,13 +37,14 @@ namespace Gallero.Tests
         [Fact]
         public void ChartOpensFromTheMenuLoadsAndDrawsHistoryBarsAddsAStudyAndADrawing()
         {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME \"study:Simple Moving Average\" draw:MnuFreeHandClick live live:again errors", 180);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME \"study:Simple Moving Average\" \"unstudy:Simple Moving Average\" draw:MnuFreeHandClick live live:again errors", 180);
             string[] sChart = oResults["chart:ESZ6:CME"].Split(' ');
             Assert.InRange(int.Parse(sChart[0]), 300, 400);
             Assert.InRange(double.Parse(sChart[1], System.Globalization.CultureInfo.InvariantCulture), 5000, 7000);
             Assert.Equal("True True", sChart[2] + " " + sChart[3]);
             string[] sStudy = oResults["study:Simple Moving Average"].Split(' ');
             Assert.Equal(sStudy[2], sStudy[1]);
+            Assert.Equal("True Delete 'Simple Moving Average' -1", oResults["unstudy:Simple Moving Average"]);
             Assert.Equal("True False", oResults["draw:MnuFreeHandClick"]);
             string[] sNew = oResults["live"].Split('/'), sMoved = oResults["live:again"].Split('/');
             Assert.Equal(int.Parse(sNew[0].Split(' ')[0]) + 1, int.Parse(sNew[1].Trim().Split(' ')[0]));

@@ -23,6 +23,8 @@ namespace Gallero.Tests
     ///                          last answer and the next change)
     ///   study:NAME           - adds the named indicator to the open chart as its indicator menu does;
     ///                          answers the panels, the study's last value and the last 14 closes' mean
+    ///   unstudy:NAME         - right-clicks the study's line on the chart and clicks its context menu's
+    ///                          delete item; answers that item's text and whether the series is left
     ///   draw:HANDLER         - runs the chart's drawing menu handler, drags the mouse over the chart;
     ///                          answers whether the chart was drawing before and after
     ///   errors               - the exceptions the program logged (its exception window's text)
@@ -120,6 +122,22 @@ namespace Gallero.Tests
                         Call(oChartForm, "oMenuClick", new ToolStripMenuItem(sArgs[1]), EventArgs.Empty);
                         AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(oChartForm, "PRI_oChart");
                         return oAx.PanelCount + " " + Math.Round(oAx.GetValue(sArgs[1], oAx.RecordCount), 2) + " " + Math.Round(Enumerable.Range(oAx.RecordCount - 13, 14).Average(i => oAx.GetValue(TimeBars.CLOSE, i)), 2);
+                    }
+                case "unstudy":
+                    {
+                        TimeBars oChartForm = (TimeBars)Find("TimeBars");
+                        AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(oChartForm, "PRI_oChart");
+                        int iPanel = oAx.GetPanelBySeriesName(sArgs[1]);
+                        Point oAt = Enumerable.Range(oAx.FirstVisibleRecord, oAx.LastVisibleRecord - oAx.FirstVisibleRecord + 1)
+                            .Select(i => new Point(oAx.GetXPixel(i), oAx.GetYPixel(iPanel, oAx.GetValue(sArgs[1], i))))
+                            .First(p => { object[] oHit = { p, null, null }; return (bool)Call(oAx, "HitTest", oHit) && (string)oHit[1] == sArgs[1]; });
+                        Call(oAx, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, oAt.X, oAt.Y, 0));
+                        ContextMenuStrip oMenu = (ContextMenuStrip)Field(oChartForm, "PRI_oCxtChart2");
+                        ToolStripMenuItem oDelete = (ToolStripMenuItem)Field(oChartForm, "PRI_oMnuDeleteSelected");
+                        string sItem = oMenu.Visible + " " + oDelete.Text;
+                        oDelete.PerformClick();
+                        oMenu.Close();
+                        return sItem + " " + oAx.GetPanelBySeriesName(sArgs[1]);
                     }
                 case "draw":
                     {
