@@ -117,7 +117,8 @@ namespace Gallero.Tests
         /// from their prices (index ask and bid less its last, tradable less index last); Symbol
         /// Dash, opened released, lists the positions of the account it is opened on. A contract priced by a tick
         /// table (54167) shows its prices in the format of their band once the table has arrived.
-        /// Compare Market Data, opened in the first process, starts its zombo hub on port 3114.
+        /// Compare Market Data, opened in the first process, starts its zombo hub on port 3114; a
+        /// second process's client joining it is listed and sent the symbol the hub compares.
         /// </summary>
         [Fact]
         public void IndexesSymbolDashTickTablePricesAndTheCompareMarketDataHub()
@@ -127,7 +128,7 @@ namespace Gallero.Tests
                 oRq.OMaddData(int.Parse(a[0]), a[1]);
             string sError;
             Assert.NotNull(PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError));
-            Dictionary<string, string> oResults = Run("idx:ESZ6.CME:NQZ6.CME", "dash:Symbol,Net Position,Fill Buy Qty", "qb:0:SIRI.NASDAQ", "row:0:Last Price", "fmt:SIRI.NASDAQ:0.98,1.5", "cmd");
+            Dictionary<string, string> oResults = Run("idx:ESZ6.CME:NQZ6.CME", "dash:Symbol,Net Position,Fill Buy Qty", "qb:0:SIRI.NASDAQ", "row:0:Last Price", "fmt:SIRI.NASDAQ:0.98,1.5", "cmd", "join");
             string[] sIdx = oResults["idx:ESZ6.CME:NQZ6.CME"].Split('|');
             Assert.Equal("E-mini S&P 500 Dec 2026|E-mini Nasdaq-100 Dec 2026", sIdx[0] + "|" + sIdx[1]);
             Assert.True(sIdx[2].Split(' ').Sum(int.Parse) > 0, sIdx[2]);
@@ -138,6 +139,7 @@ namespace Gallero.Tests
             Assert.Matches(@"^NASDAQ/SIRI 0\.\d{4}$", oResults["row:0:Last Price"]);
             Assert.Equal("0.9800 1.50", oResults["fmt:SIRI.NASDAQ:0.98,1.5"]);
             Assert.Equal("True True", oResults["cmd"]);
+            Assert.Equal("add_symbol ES CME True True", oResults["join"]);
         }
     }
 }

@@ -35,6 +35,10 @@ namespace Gallero.Tests
     ///                              contract's tick format
     ///   cmd                      - opens Compare Market Data from the menu; answers whether its zombo
     ///                              hub started and takes a connection on port 3114
+    ///   join                     - a second Compare Market Data joins the hub on port 3114 as a later
+    ///                              process's does (a ZomboCom named by its pid asking get_symbols);
+    ///                              answers the first request the hub sends it (request symbol exchange,
+    ///                              whether it names the hub's pid) and whether the hub listed its pid
     ///   store                    - the contracts in the program's market data store
     ///   subs                     - the symbols the program holds market data watches for
     /// </summary>
@@ -42,6 +46,20 @@ namespace Gallero.Tests
     {
         private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         private static string PRI_sFound, PRI_sSeen;
+        private static Joiner PRI_oJoiner;
+
+        private class Joiner : zombo.ZomboCb
+        {
+            public string Seen;
+
+            public void call(string sDv, com.prideren.omne.om.OMNM oNm)
+            {
+                if (Seen == null)
+                    Seen = oNm.OMgetDataString(0, 0) + " " + oNm.OMgetDataString(10100, 0) + " " + oNm.OMgetDataString(10101, 0) + " " + (oNm.OMgetDataString(31002, 0) == System.Diagnostics.Process.GetCurrentProcess().Id.ToString());
+            }
+
+            public void call(string sDv, byte[] ayArr) { }
+        }
 
         public static void Probe()
         {
@@ -207,6 +225,18 @@ namespace Gallero.Tests
                         oClient.Connect("127.0.0.1", 3114);
                         return (typeof(CompareMD).GetField("PRI_oZHub", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) != null) + " " + oClient.Connected;
                     }
+                case "join":
+                    if (PRI_oJoiner == null)
+                    {
+                        PRI_oJoiner = new Joiner();
+                        zombo.ZomboCom oCom = new zombo.ZomboCom(System.Diagnostics.Process.GetCurrentProcess().Id.ToString(), "4242", 3114, PRI_oJoiner);
+                        com.prideren.omne.om.OMNM oRq = new com.prideren.omne.om.OMNM();
+                        oRq.OMaddData(31002, "4242");
+                        oRq.OMaddData(0, "get_symbols");
+                        oCom.send(oRq);
+                        return null;
+                    }
+                    return PRI_oJoiner.Seen == null ? null : PRI_oJoiner.Seen + " " + ((System.Collections.IDictionary)typeof(CompareMD).GetField("PRI_oPids", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Contains(4242);
                 case "store":
                     return string.Join(",", AppMain.PUB_oMarketStore.GetKeys().Select(Text).OrderBy(k => k));
                 case "subs":
