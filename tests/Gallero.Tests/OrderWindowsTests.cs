@@ -146,6 +146,17 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// A column hidden through Recent Orders' column settings stays hidden in the window
+        /// reopened from the data saved at logout.
+        /// </summary>
+        [Fact]
+        public void RecentOrdersKeepsAHiddenColumnWhenReopened()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order open:MnuActualOrdersClick hide:Status", 120);
+            Assert.Equal("True False False", oResults["hide:Status"]);
+        }
+
+        /// <summary>
         /// Fill History lists the fill of the market order the server filled.
         /// </summary>
         [Fact]
