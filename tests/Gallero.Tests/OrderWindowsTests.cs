@@ -146,14 +146,15 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// A column hidden through Recent Orders' column settings stays hidden in the window
-        /// reopened from the data saved at logout.
+        /// A column hidden through the column settings of Recent Orders' working grid and of the
+        /// Order Book's ladder stays hidden in the window reopened from the data saved at logout.
         /// </summary>
         [Fact]
-        public void RecentOrdersKeepsAHiddenColumnWhenReopened()
+        public void OrderWindowsKeepAHiddenColumnWhenReopened()
         {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order open:MnuActualOrdersClick hide:Status", 120);
-            Assert.Equal("True False False", oResults["hide:Status"]);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order open:MnuActualOrdersClick hide:ActualOrders:PRI_oGdWO:Status open:MnuOrderBookClick book hide:NewNewOrderBook:PRI_oGrid:Orders", 120);
+            Assert.Equal("True False False", oResults["hide:ActualOrders:PRI_oGdWO:Status"]);
+            Assert.Equal("True False False", oResults["hide:NewNewOrderBook:PRI_oGrid:Orders"]);
         }
 
         /// <summary>

@@ -49,9 +49,9 @@ namespace Gallero.Tests
     ///   history                - in Order History once it has its dates: ticks every account in
     ///                            the account filter and applies it, sets the date range to today
     ///                            through the date drop-down and presses Search
-    ///   hide:FIELD             - unticks FIELD (_ for a space) in the column settings of Recent Orders'
-    ///                            working grid, saves the window as logout does and opens one from
-    ///                            the saved data; answers FIELD's visibility before, after and reopened
+    ///   hide:FORM:GRID:FIELD   - unticks FIELD (_ for a space) in the grid's column settings, saves
+    ///                            the form as logout does and opens one from the saved data;
+    ///                            answers FIELD's visibility before, after and reopened
     /// </summary>
     public static class OrderProbes
     {
@@ -266,20 +266,20 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Unticks the column in the working grid's Add/Remove Columns window and presses OK; saves
-        /// Recent Orders as logout does (serialised), closes it and opens one from the saved data.
+        /// Unticks the column in the grid's Add/Remove Columns window and presses OK; saves the
+        /// form as logout does (serialised), closes it and opens one from the saved data.
         /// </summary>
-        private static string Hide(string sField)
+        private static string Hide(string sForm, string sGrid, string sField)
         {
-            Form oWnd = Find("ActualOrders");
+            Form oWnd = Find(sForm);
             if (oWnd == null)
                 return null;
-            GridEx oWO = (GridEx)Field(oWnd, "PRI_oGdWO");
+            GridEx oWO = (GridEx)Field(oWnd, sGrid);
             string sOld = oWO.Columns[sField].Visible.ToString();
             Call(oWO, "MnuAddRemoveColumns", oWO, EventArgs.Empty);
             Form oSettings = Find("GridColumnSettings");
             ListView oList = (ListView)Field(oSettings, "PRI_oLvColList");
-            oList.Items.Cast<ListViewItem>().First(i => i.Text == sField).Checked = false;
+            oList.Items.Cast<ListViewItem>().First(i => Equals(i.Tag, oWO.Columns[sField].Index)).Checked = false;
             Call(oSettings, "BnOkClick", oSettings, EventArgs.Empty);
             sOld += " " + oWO.Columns[sField].Visible;
             System.IO.MemoryStream oStream = new System.IO.MemoryStream();
@@ -287,9 +287,9 @@ namespace Gallero.Tests
             oFormatter.Serialize(oStream, MainFrame.GetSvWindowData(oWnd));
             oWnd.Close();
             oStream.Position = 0;
-            Form oNew = new ActualOrders((SvWindowData)oFormatter.Deserialize(oStream));
+            Form oNew = (Form)Activator.CreateInstance(oWnd.GetType(), new object[] { oFormatter.Deserialize(oStream) });
             oNew.Show();
-            return sOld + " " + ((GridEx)Field(oNew, "PRI_oGdWO")).Columns[sField].Visible;
+            return sOld + " " + ((GridEx)Field(oNew, sGrid)).Columns[sField].Visible;
         }
 
         private static string Run(MainFrame oMain, string[] sArgs)
@@ -371,7 +371,7 @@ namespace Gallero.Tests
                     string sOrders = string.Join("|", oLadder.DataRows.Cast<Xceed.Grid.DataRow>().Where(r => !string.IsNullOrEmpty(r.Cells["Orders"].Value as string)).Select(r => r.Cells["Price"].Value + " " + r.Cells["Orders"].Value));
                     return sOrders.Length == 0 || (sArgs.Length > 1 && sOrders != sArgs[1].Replace('_', ' ')) ? null : sOrders;
                 case "hide":
-                    return Hide(sArgs[1].Replace('_', ' '));
+                    return Hide(sArgs[1], sArgs[2], sArgs[3].Replace('_', ' '));
                 case "dom":
                     return Dom(sArgs[1]);
                 case "domnew":
