@@ -509,6 +509,11 @@ namespace com.welteno.gallero
 					if (WindowState == FormWindowState.Maximized)
 						WindowState = FormWindowState.Normal;
 
+					// Mono's MDI window manager leaves its LocationChanged handler on a form that
+					// leaves its parent, and that handler throws on the form's next move.
+					object oMdiManager = typeof(Form).GetField("window_manager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(this);
+					if (oMdiManager != null && oMdiManager.GetType().Name == "MdiWindowManager")
+						LocationChanged -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), oMdiManager, "FormLocationChangedHandler");
 					MdiParent = null;
 					
 					Attached = false;

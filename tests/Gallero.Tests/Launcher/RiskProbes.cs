@@ -19,7 +19,7 @@ namespace Gallero.Tests
     ///   pwd                      - Change Password's message once it has one (the server's answer)
     ///   value:FORM:GRID:KEY:FIELD[:OLD] - the FIELD cell of the grid row holding KEY once it is
     ///                              neither empty nor OLD (the grid's first header row when KEY is empty)
-    ///   select:FORM:GRID:KEY:HANDLER - selects the row holding KEY, runs the form's HANDLER, answers the open forms
+    ///   select:FORM:GRID:KEY[:HANDLER] - selects the row holding KEY, runs the form's HANDLER, answers the open forms
     ///   edit:FORM:GRID:KEY:FIELD:TEXT - (FIELD may hold ':') types TEXT into the FIELD cell of the row as value finds it,
     ///                              answers "kept" or "refused" (the form's checks kept it in edit) and the cell's value
     ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT
@@ -28,6 +28,8 @@ namespace Gallero.Tests
     ///   text:FORM:CONTROL        - the text of the form's control once it has one
     ///   close:FORM               - closes the form
     ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click) next on the UI thread
+    ///   file:TYPE:FIELD:PATH     - answers the open file dialog kept in TYPE's static FIELD with PATH
+    ///   static:TYPE:METHOD       - runs TYPE's static METHOD, shows the form it returns, answers the open forms
     /// </summary>
     public static class RiskProbes
     {
@@ -80,7 +82,7 @@ namespace Gallero.Tests
                         return null;
                     ((GridControl)Field(Find(sArgs[1]), sArgs[2])).SelectedRows.Clear();
                     ((GridControl)Field(Find(sArgs[1]), sArgs[2])).SelectedRows.Add(oRow);
-                    return Handler(Find(sArgs[1]), sArgs[4]);
+                    return sArgs.Length == 4 ? "selected" : Handler(Find(sArgs[1]), sArgs[4]);
                 case "edit":
                     oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
                     if (oRow == null || string.IsNullOrEmpty(oRow.Cells[0].Value as string))
@@ -101,7 +103,7 @@ namespace Gallero.Tests
                 case "type":
                     if (Find(sArgs[1]) == null)
                         return null;
-                    ((TextBox)Field(Find(sArgs[1]), sArgs[2])).Text = sArgs[3];
+                    ((Control)Field(Find(sArgs[1]), sArgs[2])).Text = sArgs[3];
                     return "typed";
                 case "pick":
                     ComboBox oCombo = Find(sArgs[1]) == null ? null : (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
@@ -120,6 +122,19 @@ namespace Gallero.Tests
                     // later, so that a message box it opens does not hold this probe
                     Find(sArgs[1]).BeginInvoke(new Func<Form, string, string>(Handler), Find(sArgs[1]), sArgs[2]);
                     return "clicked";
+                case "file":
+                    FileDialog oDialog = (FileDialog)typeof(MainFrame).Assembly.GetType("com.welteno.gallero." + sArgs[1]).GetField(sArgs[2], BindingFlags.Static | ALL).GetValue(null);
+                    Form oDialogForm = (Form)typeof(CommonDialog).GetFields(ALL).First(f => typeof(Form).IsAssignableFrom(f.FieldType)).GetValue(oDialog);
+                    if (!oDialogForm.Visible)
+                        return null;
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", ALL).GetValue(oDialog)).Text = sArgs[3];
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", ALL).Invoke(oDialog, new object[] { null, EventArgs.Empty });
+                    return oDialogForm.GetType().Name;
+                case "static":
+                    Form oShown = typeof(MainFrame).Assembly.GetType("com.welteno.gallero." + sArgs[1]).GetMethod(sArgs[2], BindingFlags.Static | ALL).Invoke(null, null) as Form;
+                    if (oShown != null)
+                        oShown.Show();
+                    return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name));
                 case "complete":
                     return AppMain.PUB_bLoginComplete ? "yes" : null;
                 case "answer":
