@@ -31,6 +31,7 @@ namespace stubs.server
         private readonly Dictionary<string, Dictionary<int, string>> PRI_oRisk = new Dictionary<string, Dictionary<int, string>>();
         private readonly Dictionary<string, Dictionary<string, string>> PRI_oAccepted = new Dictionary<string, Dictionary<string, string>>();
         private readonly SortedDictionary<string, OMNM> PRI_oBrackets = new SortedDictionary<string, OMNM>();
+        private readonly SortedDictionary<string, OMNM> PRI_oAllocations = new SortedDictionary<string, OMNM>();
         private readonly Dictionary<string, Drip> PRI_oDrips = new Dictionary<string, Drip>();
         private int PRI_iNextDrip = 1;
 
@@ -65,13 +66,31 @@ namespace stubs.server
             Add(SetCash, "set_cash_on_hand");
             Add(ClearingLimits, "get_clearing_limits", "show_clearing_limits");
             Add(SetSmac, "set_smac_fcm_product", "set_smac_ib_product", "set_smac_account_product");
-            Add(SaveBracket, "mrv_bracket_templates_set_info", "mrv_bracket_templates_delete_recursively");
+            Add((s, rq) => SaveBracket(s, rq, PRI_oBrackets), "mrv_bracket_templates_set_info", "mrv_bracket_templates_delete_recursively");
+            Add((s, rq) => SaveBracket(s, rq, PRI_oAllocations), "mrv_account_allocation_templates_set_info", "mrv_account_allocation_templates_delete_recursively");
+            Add((s, rq) => Brackets(s, rq, PRI_oAllocations), "mrv_account_allocation_templates_show_tree_koi");
+            foreach (string[] a in oServer.Data.Allocations)
+            {
+                Account oAcc = oServer.Data.FindAccount(a[2]);
+                string sLevel = new List<string>(PRI_oAllocations.Keys).FindAll(k => k.StartsWith(a[0] + "\n" + a[1] + "\n")).Count.ToString();
+                PRI_oAllocations[a[0] + "\n" + a[1] + "\n" + sLevel] = Record("54036", oServer.Data.FindUser(a[0]).Type, "54467", a[1], "54244", sLevel,
+                    "54008", oAcc.Id, "54013", oAcc.FcmId, "54014", oAcc.IbId, "12004", a[3]);
+            }
+            Add(MarginRates, "get_firm_margin_rates");
+            Add(SetMarginRates, "set_firm_margin_rates");
             Add(SubmitDrip, "omd_submit_drip_order");
             Add(DripState, "omd_enable_drip_order", "omd_disable_drip_order", "omd_remove_drip_order");
             Add(DripList, "get_drip_orders_account");
-            Add(Brackets, "mrv_bracket_templates_show_tree_koi");
+            Add((s, rq) => Brackets(s, rq, PRI_oBrackets), "mrv_bracket_templates_show_tree_koi");
             Add((sn, rq) => SetAccountValue(sn, rq, 31040), "reset_auto_liquidate_threshold_value");
             Add((sn, rq) => SetAccountValue(sn, rq, 53545), "reset_ib_auto_liquidate_threshold_value");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53537), "reset_auto_liquidate_eod_threshold_value");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53558), "reset_ib_auto_liquidate_eod_threshold_value");
+            Add((sn, rq) => SetAccountValue(sn, rq, 31049), "set_peak_account_balance");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53590), "reset_fcm_auto_liquidate_soft_limit_balance");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53591), "reset_ib_auto_liquidate_soft_limit_balance");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53592), "reset_user_auto_liquidate_soft_limit_balance");
+            Add(SetTBill, "set_tbill_balance");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
@@ -406,16 +425,16 @@ namespace stubs.server
         /// A user's bracket template level (name 54467, level 54244) with the fields it was set
         /// with; a deletion drops every level of the name.
         /// </summary>
-        private void SaveBracket(Session s, OMNM rq)
+        private void SaveBracket(Session s, OMNM rq, SortedDictionary<string, OMNM> oTemplates)
         {
             string sKey = s.User.Name + "\n" + rq.OMgetDataString(54467, 0) + "\n";
-            lock (PRI_oBrackets)
+            lock (oTemplates)
             {
-                foreach (string sOld in new List<string>(PRI_oBrackets.Keys))
+                foreach (string sOld in new List<string>(oTemplates.Keys))
                 {
                     if (sOld.StartsWith(sKey) && rq.OMgetDataString(0, 0).Contains("delete"))
                     {
-                        PRI_oBrackets.Remove(sOld);
+                        oTemplates.Remove(sOld);
                     }
                 }
                 if (!rq.OMgetDataString(0, 0).Contains("delete"))
@@ -428,18 +447,18 @@ namespace stubs.server
                             oRec.OMaddData(oFld);
                         }
                     }
-                    PRI_oBrackets[sKey + rq.OMgetDataString(54244, 0)] = oRec;
+                    oTemplates[sKey + rq.OMgetDataString(54244, 0)] = oRec;
                 }
             }
             End(s, rq);
         }
 
-        private void Brackets(Session s, OMNM rq)
+        private void Brackets(Session s, OMNM rq, SortedDictionary<string, OMNM> oTemplates)
         {
             List<OMNM> oRecs = new List<OMNM>();
-            lock (PRI_oBrackets)
+            lock (oTemplates)
             {
-                foreach (KeyValuePair<string, OMNM> o in PRI_oBrackets)
+                foreach (KeyValuePair<string, OMNM> o in oTemplates)
                 {
                     if (o.Key.StartsWith(s.User.Name + "\n"))
                     {
@@ -633,6 +652,68 @@ namespace stubs.server
             }
             End(s, rq);
             PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, iField.ToString(), rq.OMgetDataString(24000, 0)));
+        }
+
+        /// <summary>
+        /// Adds, subtracts or sets (24000 "add", "subtract", "set") the amount 57400 to an account's
+        /// TBill balance; the new balance goes out to the account on the order link, then its P&L on
+        /// the RMS link (the dashboards show an account's balances as its P&L comes).
+        /// </summary>
+        private void SetTBill(Session s, OMNM rq)
+        {
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
+            string sOp = rq.OMgetDataString(24000, 0), sBalance;
+            if (a == null || (sOp != "add" && sOp != "subtract" && sOp != "set"))
+            {
+                Refuse(s, rq, "Unknown account or operation");
+                return;
+            }
+            lock (a.Risk)
+            {
+                double dOld = a.Risk.TryGetValue(57400, out sBalance) ? Market.Parse(sBalance) : 0, dAmount = Market.Parse(rq.OMgetDataString(57400, 0));
+                sBalance = a.Risk[57400] = (sOp == "set" ? dAmount : sOp == "add" ? dOld + dAmount : dOld - dAmount).ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
+            }
+            End(s, rq);
+            PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, "57400", sBalance));
+            PRI_oServer.SendToAccount(Server.RMS, a, PRI_oServer.Book.AccountPnl(a));
+        }
+
+        /// <summary>
+        /// The firm's margin rates: exchange 10101, product 749, buy long 57003 and sell short 57004, a record each.
+        /// </summary>
+        private void MarginRates(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oServer.Data.Margins)
+            {
+                foreach (string[] a in PRI_oServer.Data.Margins.FindAll(x => x[0] == s.User.FcmId))
+                {
+                    oRecs.Add(Record("54013", a[0], "10101", a[1], "749", a[2], "57003", a[3], "57004", a[4]));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// Keeps a product's new margin rates; the change goes out to the firm's users with 54288
+        /// naming the request, as the Margin Rates window watches for.
+        /// </summary>
+        private void SetMarginRates(Session s, OMNM rq)
+        {
+            string[] oNew = { s.User.FcmId, rq.OMgetDataString(10101, 0), rq.OMgetDataString(749, 0), rq.OMgetDataString(57003, 0), rq.OMgetDataString(57004, 0) };
+            lock (PRI_oServer.Data.Margins)
+            {
+                PRI_oServer.Data.Margins.RemoveAll(a => a[0] == oNew[0] && a[1] == oNew[1] && a[2] == oNew[2]);
+                PRI_oServer.Data.Margins.Add(oNew);
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
+                    o.Send(Record("54013", oNew[0], "54288", "set_firm_margin_rates", "10101", oNew[1], "749", oNew[2], "57003", oNew[3], "57004", oNew[4]));
+                }
+            }
         }
 
         /// <summary>

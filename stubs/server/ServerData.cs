@@ -63,6 +63,8 @@ namespace stubs.server
         public List<Agreement> Agreements = new List<Agreement>();
         public List<string[]> NoTrade = new List<string[]>();
         public SortedDictionary<string, string[]> EasyToBorrow = new SortedDictionary<string, string[]>();
+        public List<string[]> Margins = new List<string[]>();
+        public List<string[]> Allocations = new List<string[]>();
 
         public static ServerData Load(string sFile)
         {
@@ -149,6 +151,12 @@ namespace stubs.server
                     break;
                 case "etb":
                     EasyToBorrow[a[1]] = new string[] { a[1], a[2], a[3] };
+                    break;
+                case "margin":
+                    Margins.Add(new string[] { a[1], a[2], a[3], a[4], a[5] });
+                    break;
+                case "allocation":
+                    Allocations.Add(new string[] { a[1], a[2], a[3], a[4] });
                     break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });

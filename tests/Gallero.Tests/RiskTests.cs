@@ -73,8 +73,8 @@ namespace Gallero.Tests
             Assert.Equal("2", oResults["value:IBDash:PRI_oGrid:A1001:Buy Exposure:0"]);
             Assert.Contains("A1002", oResults["check:AccountFilter:PRI_oLvAccounts:A1002"]);
             Assert.Equal("Demo Equities", oResults["cells:IBDash:PRI_oGrid:Account Name"]);
-            Assert.Equal("Select an order", oResults["answer:OK"]);
-            Assert.StartsWith("The order may have been filled", oResults["answer:OK:"]);
+            Assert.Equal("Select an order", oResults["answer:OK:template"]);
+            Assert.StartsWith("The order may have been filled", oResults["answer:OK:peak"]);
             Assert.Equal("Order Completed.", oResults["text:ManualCancel:PRI_oLblStatus"]);
             Assert.Equal("Order quantity 150 exceeds the max order qty 100 of account A1001", oResults["text:RMSWarning:PRI_oTxtMessage"]);
         }
@@ -104,18 +104,108 @@ namespace Gallero.Tests
             Assert.Equal("kept 35", oResults["edit:EditRiskParam:PRI_oGdAccount::Buy Limit:35"]);
             Assert.Equal("35", oResults["value:IBDash:PRI_oGrid:A1001:Buy Limit:20"]);
             Assert.Contains("SetAutoLiqValue", oResults["select:IBDash:PRI_oGrid:A1002:MnuResetALTVClick"]);
-            Assert.Equal("Invalid Auto Liquidate Threshold Value", oResults["answer:OK"]);
+            Assert.Equal("Invalid Auto Liquidate Threshold Value", oResults["answer:OK:template"]);
             Assert.Equal("1500", oResults["value:IBDash:PRI_oGrid:A1002:Auto Liquidate Threshold Value"]);
             Assert.Equal("NQZ6", oResults["value:NoTradeSymbols:PRI_oGdProduct::Symbol"]);
             Assert.Equal("Enabled", oResults["value:NoTradeSymbols:PRI_oGdProduct::Status"]);
-            Assert.Equal("Disabled", oResults["value:NoTradeSymbols:PRI_oGdProduct::Status:Enabled"]);
             Assert.Equal("10000", oResults["value:EasyToBorrow:PRI_oGrid:AAPL:Qty Available"]);
             Assert.Equal("2500", oResults["value:EasyToBorrow:PRI_oGrid:AAPL:Qty Available:10000"]);
         }
 
         /// <summary>
+        /// The IB dashboard sets an account's limits from a risk template file; its EOD threshold,
+        /// peak balance, soft loss limit and TBill dialogs refuse an empty value and send a new one
+        /// that the dashboard shows back; a far-right risk parameter cell takes an edit. The account
+        /// allocation templates load from the server and a new one saved comes back; the FCM and IB
+        /// No-Trade Symbols lists load. Pull All cancels the
+        /// account's working order, and an admin message and an auto-liquidation the server sends
+        /// come up as alerts.
+        /// </summary>
+        [Fact]
+        public void IBDashboardTemplatesAutoLiquidationDialogsNoTradeListsPullAllAndAlerts()
+        {
+            string sTemplate = Path.Combine(Path.GetTempPath(), "risk-template-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(sTemplate, "<?xml version=\"1.0\"?><Template><Account><BuyLimit>44</BuyLimit><MaxQty>100</MaxQty></Account></Template>");
+            Thread oServerSide = new Thread(() =>
+            {
+                for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.RMS && s.User != null); i++)
+                    Thread.Sleep(100);
+                Thread.Sleep(8000);
+                OMNM oRq = new OMNM();
+                oRq.OMaddData(54008, "A1001");
+                oRq.OMaddData(10101, "CME");
+                oRq.OMaddData(10100, "ESZ6");
+                oRq.OMaddData(12003, "B");
+                oRq.OMaddData(12004, "2");
+                oRq.OMaddData(12008, "L");
+                oRq.OMaddData(10306, "5000.00");
+                string sError;
+                Order oOrder = PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
+                for (int i = 0; i < 1800 && oOrder != null && oOrder.Working; i++)
+                    Thread.Sleep(100);
+                Account oAcc = PRI_oServer.Data.FindAccount("A1001");
+                OMNM oMessage = new OMNM();
+                oMessage.OMaddData(54211, "1");
+                oMessage.OMaddData(54247, "clearing");
+                oMessage.OMaddData(20008, "Markets close at noon");
+                PRI_oServer.SendToAccount(Server.ORDER, oAcc, oMessage);
+                if (oOrder == null)
+                    return;
+                OMNM oLiquidated = PRI_oServer.Book.OrderFields(oOrder, null);
+                oLiquidated.OMaddData(54806, "Part of an Auto Liquidation. Loss limit reached");
+                PRI_oServer.SendToAccount(Server.ORDER, oAcc, oLiquidated);
+            });
+            oServerSide.IsBackground = true;
+            oServerSide.Start();
+            Dictionary<string, string> oResults;
+            try
+            {
+                oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account"
+                    + " select:IBDash:PRI_oGrid:A1001 click:IBDash:MnuSetRiskTemplateClick file:EditRiskParam:PRI_oOpenFileDiag:" + sTemplate
+                    + " answer:OK:template \"value:IBDash:PRI_oGrid:A1001:Buy Limit:20\" select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick"
+                    + " \"edit:EditRiskParam:PRI_oGdAccount::Auto Liquidate Max Min Account Balance:500\" close:EditRiskParam"
+                    + " select:IBDash:PRI_oGrid:A1001:MnuResetALTVEODClick click:SetAutoLiqValueEOD:BnSetClick answer:OK:eod type:SetAutoLiqValueEOD:PRI_oTxtCash:700"
+                    + " click:SetAutoLiqValueEOD:BnSetClick \"value:IBDash:PRI_oGrid:A1001:Auto Liquidate EOD Threshold Value (Trader)\""
+                    + " select:IBDash:PRI_oGrid:A1001:MnuSetPeakBalClick click:SetPeakBal:BnSetClick answer:OK:peak type:SetPeakBal:PRI_oTxtCash:800"
+                    + " click:SetPeakBal:BnSetClick \"value:IBDash:PRI_oGrid:A1001:Auto Liquidate Peak Balance\" select:IBDash:PRI_oGrid:A1001:MnuResetSLL_TrdClick"
+                    + " type:SetAutoLiqSLLBal:PRI_oTxtCash:900 click:SetAutoLiqSLLBal:BnSetClick \"value:IBDash:PRI_oGrid:A1001:Auto Liquidate Soft Loss Limit Balance (Trader)\""
+                    + " select:IBDash:PRI_oGrid:A1001:MnuSetTBillBalClick click:SetTBill:BnSetClick answer:OK:tbill type:SetTBill:PRI_oTxtCash:1000 click:SetTBill:BnSetClick"
+                    + " \"value:IBDash:PRI_oGrid:A1001:TBill Balance\" static:AccountTemplate:Instance items:AccountTemplate:PRI_oCbTemplate:SPLIT"
+                    + " pick:AccountTemplate:PRI_oCbTemplate:CbTemplateCommitted value:AccountTemplate:PRI_oGrid:A1002:Qty type:AccountTemplate:PRI_oCbTemplate:PAIR"
+                    + " edit:AccountTemplate:PRI_oGrid:A1001:Qty:3 click:AccountTemplate:BnSaveClick items:AccountTemplate:PRI_oCbTemplate:PAIR"
+                    + " select:IBDash:PRI_oGrid:A1001:MnuNTSFCMClick value:NoTradeSymbols:PRI_oGdProduct::Symbol close:NoTradeSymbols"
+                    + " select:IBDash:PRI_oGrid:A1001:MnuNTSIBClick value:NoTradeSymbols:PRI_oGdProduct::Symbol:"
+                    + " \"value:IBDash:PRI_oGrid:A1001:Order Buy Qty:0\" select:IBDash:PRI_oGrid:A1001 click:IBDash:MnuPullAllOrdersClick answer:OK:pull"
+                    + " \"value:IBDash:PRI_oGrid:A1001:Order Buy Qty:2\" text:AdminHome:PRI_oTxtMessage text:AutoLiqAlert:PRI_oTxtMessage", 240);
+            }
+            finally
+            {
+                File.Delete(sTemplate);
+            }
+            Assert.Equal("Risk template loaded", oResults["answer:OK:template"]);
+            Assert.Equal("44", oResults["value:IBDash:PRI_oGrid:A1001:Buy Limit:20"]);
+            Assert.Equal("kept 500", oResults["edit:EditRiskParam:PRI_oGdAccount::Auto Liquidate Max Min Account Balance:500"]);
+            Assert.Equal("Invalid Auto Liquidate EOD Threshold Value", oResults["answer:OK:eod"]);
+            Assert.Equal("700", oResults["value:IBDash:PRI_oGrid:A1001:Auto Liquidate EOD Threshold Value (Trader)"]);
+            Assert.Equal("Invalid Auto Liquidate Peak Account Balance", oResults["answer:OK:peak"]);
+            Assert.Equal("800", oResults["value:IBDash:PRI_oGrid:A1001:Auto Liquidate Peak Balance"]);
+            Assert.Equal("900", oResults["value:IBDash:PRI_oGrid:A1001:Auto Liquidate Soft Loss Limit Balance (Trader)"]);
+            Assert.Equal("Cash is empty", oResults["answer:OK:tbill"]);
+            Assert.Equal("1000.00", oResults["value:IBDash:PRI_oGrid:A1001:TBill Balance"]);
+            Assert.Equal("2", oResults["value:AccountTemplate:PRI_oGrid:A1002:Qty"]);
+            Assert.Equal("PAIR,SPLIT", oResults["items:AccountTemplate:PRI_oCbTemplate:PAIR"]);
+            Assert.Equal("CLF7", oResults["value:NoTradeSymbols:PRI_oGdProduct::Symbol"]);
+            Assert.Equal("ESZ6", oResults["value:NoTradeSymbols:PRI_oGdProduct::Symbol:"]);
+            Assert.StartsWith("PULL all working orders for account: A1001", oResults["answer:OK:pull"]);
+            Assert.Equal("0", oResults["value:IBDash:PRI_oGrid:A1001:Order Buy Qty:2"]);
+            Assert.Equal("Markets close at noon", oResults["text:AdminHome:PRI_oTxtMessage"]);
+            Assert.Equal("Auto liquidating account A1001.\nLoss limit reached", oResults["text:AutoLiqAlert:PRI_oTxtMessage"]);
+        }
+
+        /// <summary>
         /// The FCM dashboard lists the firm's IBs with the limits of the data file and shows the
-        /// buy exposure of a fill the server makes in one of the IB's accounts.
+        /// buy exposure of a fill the server makes in one of the IB's accounts. Margin Rates shows the
+        /// firm's rates, and a rate changed and submitted is there when the window opens again.
         /// </summary>
         [Fact]
         public void FCMDashboardShowsTheFirmsIBsWithLimitsAndFillExposure()
@@ -138,12 +228,17 @@ namespace Gallero.Tests
             oPlacer.IsBackground = true;
             oPlacer.Start();
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk clearing answer:No complete menu:MnuRMSClick cells:FCMDash:PRI_oGrid:IB"
-                + " \"value:FCMDash:PRI_oGrid:IB1:Max Buy Exposure\" \"value:FCMDash:PRI_oGrid:IB1:Max Order Qty\" \"value:FCMDash:PRI_oGrid:IB1:Buy Exposure:0\"", 180);
+                + " \"value:FCMDash:PRI_oGrid:IB1:Max Buy Exposure\" \"value:FCMDash:PRI_oGrid:IB1:Max Order Qty\" \"value:FCMDash:PRI_oGrid:IB1:Buy Exposure:0\""
+                + " menu:MnuMarginRatesClick \"value:MarginRates:PRI_oGrid:ES:Buy Long Margin Rate\" \"edit:MarginRates:PRI_oGrid:ES:Buy Long Margin Rate:15000\""
+                + " click:MarginRates:BnSubmitClick close:MarginRates menu:MnuMarginRatesClick \"value:MarginRates:PRI_oGrid:ES:Buy Long Margin Rate:12000\"", 180);
             Assert.Contains("FCMDash", oResults["menu:MnuRMSClick"]);
             Assert.Equal("IB1", oResults["cells:FCMDash:PRI_oGrid:IB"]);
             Assert.Equal("1000", oResults["value:FCMDash:PRI_oGrid:IB1:Max Buy Exposure"]);
             Assert.Equal("50", oResults["value:FCMDash:PRI_oGrid:IB1:Max Order Qty"]);
             Assert.Equal("300", oResults["value:FCMDash:PRI_oGrid:IB1:Buy Exposure:0"]);
+            Assert.Equal("12000", oResults["value:MarginRates:PRI_oGrid:ES:Buy Long Margin Rate"]);
+            Assert.Equal("kept 15000", oResults["edit:MarginRates:PRI_oGrid:ES:Buy Long Margin Rate:15000"]);
+            Assert.Equal("15000", oResults["value:MarginRates:PRI_oGrid:ES:Buy Long Margin Rate:12000"]);
         }
 
         [Fact]

@@ -26,6 +26,7 @@ namespace Gallero.Tests
     ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box
     ///   pick:FORM:COMBO:HANDLER  - selects the first item of the form's combo box, runs HANDLER
     ///   text:FORM:CONTROL        - the text of the form's control once it has one
+    ///   items:FORM:COMBO:TEXT    - the items of the form's combo box once one of them is TEXT
     ///   close:FORM               - closes the form
     ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click) next on the UI thread
     ///   file:TYPE:FIELD:PATH     - answers the open file dialog kept in TYPE's static FIELD with PATH
@@ -49,7 +50,9 @@ namespace Gallero.Tests
 
         private static object Field(object oObj, string sName)
         {
-            FieldInfo oField = oObj.GetType().GetField(sName, ALL);
+            FieldInfo oField = null;
+            for (Type t = oObj.GetType(); oField == null && t != null; t = t.BaseType)
+                oField = t.GetField(sName, ALL);
             return oField != null ? oField.GetValue(oObj) : oObj.GetType().GetProperty(sName, ALL).GetValue(oObj);
         }
 
@@ -115,6 +118,9 @@ namespace Gallero.Tests
                 case "text":
                     string sText = Find(sArgs[1]) == null ? null : ((Control)Field(Find(sArgs[1]), sArgs[2])).Text;
                     return string.IsNullOrEmpty(sText) ? null : sText;
+                case "items":
+                    ComboBox oItems = Find(sArgs[1]) == null ? null : (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
+                    return oItems == null || !oItems.Items.Contains(sArgs[3]) ? null : string.Join(",", oItems.Items.Cast<object>());
                 case "close":
                     Find(sArgs[1]).Close();
                     return "closed";
