@@ -7,8 +7,9 @@
 // flag 46003 "1", then a closing message whose response code 32766 is empty: 003's OMRequest reads
 // an empty code as 0 (no error) and 007's doInitialCheck takes a 32766 other than "0" or "7" as the
 // end of the answer (-1); the records, without 32766, are data (1). A refusal carries a non-zero
-// code and its text in 32766. Updates (orders, fills, positions, prices) carry neither 0 nor 32767,
-// so the client's watches match them by their fields.
+// code and its text in 32766. The login info and heartbeat replies carry the code "0" (data to
+// doInitialCheck; the console prints a reply's code message). Updates (orders, fills, positions,
+// prices) carry neither 0 nor 32767, so the client's watches match them by their fields.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -114,6 +115,7 @@ namespace stubs.server
             Add((s, rq) => Subscribe(s, rq, true), "subscribe");
             Add((s, rq) => Subscribe(s, rq, false), "unsubscribe");
             Add(TradeList, "roth_trade", "get_single_ticks");
+            Add(OrderBook, "get_order_book");
             Add(OptionKeys, "mrv_option_expiration_date");
             Add(OptionChain, "mrv_option_expiration_date_show_tree_koi");
             Add(Bars, "get_time_bars", "get_sec_bars", "get_daily_bars", "get_weekly_bars", "get_aggregated_time_bars", "get_aggregated_sec_bars");
@@ -311,6 +313,7 @@ namespace stubs.server
             oNm.OMaddData(54014, u.IbId);
             oNm.OMaddData(54216, u.FirstName);
             oNm.OMaddData(54217, u.LastName);
+            oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, "0");
             s.Send(oNm);
         }
 
@@ -1226,6 +1229,25 @@ namespace stubs.server
         }
 
         /// <summary>
+        /// The order book of a symbol: its quote's bid (54331, size 54332) and ask (54333, 54334) levels.
+        /// </summary>
+        private void OrderBook(Session s, OMNM rq)
+        {
+            Symbol oSym = PRI_oServer.Data.FindSymbol(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0));
+            if (oSym == null)
+            {
+                Refuse(s, rq, "Unknown symbol");
+                return;
+            }
+            Quote q = PRI_oServer.Market.Get(oSym);
+            lock (PRI_oServer.Market)
+            {
+                Records(s, rq, new[] { Record("10100", oSym.Name, "10101", oSym.Exchange, "54331", Market.Price(oSym, q.Bid), "54332", q.BidSize.ToString(),
+                    "54333", Market.Price(oSym, q.Ask), "54334", q.AskSize.ToString()) });
+            }
+        }
+
+        /// <summary>
         /// Bars of period 19112 (seconds; a day for daily, a week for weekly bars) of a symbol: all
         /// from 53002 (seconds since 1970) when it is given, else the last 500.
         /// </summary>
@@ -1487,6 +1509,7 @@ namespace stubs.server
             OMNM oNm = Reply(rq);
             rq.OMcopyField(oNm, 32752);
             Market.AddTime(oNm, DateTime.UtcNow);
+            oNm.OMaddData(OMFieldIds.MNM_RESPONSE_CODE, "0");
             s.Send(oNm);
         }
     }
