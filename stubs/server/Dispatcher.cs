@@ -678,6 +678,8 @@ namespace stubs.server
             }
             End(s, rq);
             PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, "57400", sBalance));
+            // the P&L comes on another link: a moment later, so that the client has the new balance by then
+            Thread.Sleep(500);
             PRI_oServer.SendToAccount(Server.RMS, a, PRI_oServer.Book.AccountPnl(a));
         }
 

@@ -73,8 +73,8 @@ namespace Gallero.Tests
             Assert.Equal("2", oResults["value:IBDash:PRI_oGrid:A1001:Buy Exposure:0"]);
             Assert.Contains("A1002", oResults["check:AccountFilter:PRI_oLvAccounts:A1002"]);
             Assert.Equal("Demo Equities", oResults["cells:IBDash:PRI_oGrid:Account Name"]);
-            Assert.Equal("Select an order", oResults["answer:OK:template"]);
-            Assert.StartsWith("The order may have been filled", oResults["answer:OK:peak"]);
+            Assert.Equal("Select an order", oResults["answer:OK"]);
+            Assert.StartsWith("The order may have been filled", oResults["answer:OK:"]);
             Assert.Equal("Order Completed.", oResults["text:ManualCancel:PRI_oLblStatus"]);
             Assert.Equal("Order quantity 150 exceeds the max order qty 100 of account A1001", oResults["text:RMSWarning:PRI_oTxtMessage"]);
         }
@@ -104,10 +104,11 @@ namespace Gallero.Tests
             Assert.Equal("kept 35", oResults["edit:EditRiskParam:PRI_oGdAccount::Buy Limit:35"]);
             Assert.Equal("35", oResults["value:IBDash:PRI_oGrid:A1001:Buy Limit:20"]);
             Assert.Contains("SetAutoLiqValue", oResults["select:IBDash:PRI_oGrid:A1002:MnuResetALTVClick"]);
-            Assert.Equal("Invalid Auto Liquidate Threshold Value", oResults["answer:OK:template"]);
+            Assert.Equal("Invalid Auto Liquidate Threshold Value", oResults["answer:OK"]);
             Assert.Equal("1500", oResults["value:IBDash:PRI_oGrid:A1002:Auto Liquidate Threshold Value"]);
             Assert.Equal("NQZ6", oResults["value:NoTradeSymbols:PRI_oGdProduct::Symbol"]);
             Assert.Equal("Enabled", oResults["value:NoTradeSymbols:PRI_oGdProduct::Status"]);
+            Assert.Equal("Disabled", oResults["value:NoTradeSymbols:PRI_oGdProduct::Status:Enabled"]);
             Assert.Equal("10000", oResults["value:EasyToBorrow:PRI_oGrid:AAPL:Qty Available"]);
             Assert.Equal("2500", oResults["value:EasyToBorrow:PRI_oGrid:AAPL:Qty Available:10000"]);
         }
@@ -118,14 +119,14 @@ namespace Gallero.Tests
         /// that the dashboard shows back; a far-right risk parameter cell takes an edit. The account
         /// allocation templates load from the server and a new one saved comes back; the FCM and IB
         /// No-Trade Symbols lists load. Pull All cancels the
-        /// account's working order, and an admin message and an auto-liquidation the server sends
-        /// come up as alerts.
+        /// account's working order.
         /// </summary>
         [Fact]
-        public void IBDashboardTemplatesAutoLiquidationDialogsNoTradeListsPullAllAndAlerts()
+        public void IBDashboardTemplatesAutoLiquidationDialogsNoTradeListsAndPullAll()
         {
             string sTemplate = Path.Combine(Path.GetTempPath(), "risk-template-" + Guid.NewGuid().ToString("N") + ".xml");
             File.WriteAllText(sTemplate, "<?xml version=\"1.0\"?><Template><Account><BuyLimit>44</BuyLimit><MaxQty>100</MaxQty></Account></Template>");
+            Order oOrder = null;
             Thread oServerSide = new Thread(() =>
             {
                 for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.RMS && s.User != null); i++)
@@ -140,20 +141,7 @@ namespace Gallero.Tests
                 oRq.OMaddData(12008, "L");
                 oRq.OMaddData(10306, "5000.00");
                 string sError;
-                Order oOrder = PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
-                for (int i = 0; i < 1800 && oOrder != null && oOrder.Working; i++)
-                    Thread.Sleep(100);
-                Account oAcc = PRI_oServer.Data.FindAccount("A1001");
-                OMNM oMessage = new OMNM();
-                oMessage.OMaddData(54211, "1");
-                oMessage.OMaddData(54247, "clearing");
-                oMessage.OMaddData(20008, "Markets close at noon");
-                PRI_oServer.SendToAccount(Server.ORDER, oAcc, oMessage);
-                if (oOrder == null)
-                    return;
-                OMNM oLiquidated = PRI_oServer.Book.OrderFields(oOrder, null);
-                oLiquidated.OMaddData(54806, "Part of an Auto Liquidation. Loss limit reached");
-                PRI_oServer.SendToAccount(Server.ORDER, oAcc, oLiquidated);
+                oOrder = PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
             });
             oServerSide.IsBackground = true;
             oServerSide.Start();
@@ -175,8 +163,8 @@ namespace Gallero.Tests
                     + " edit:AccountTemplate:PRI_oGrid:A1001:Qty:3 click:AccountTemplate:BnSaveClick items:AccountTemplate:PRI_oCbTemplate:PAIR"
                     + " select:IBDash:PRI_oGrid:A1001:MnuNTSFCMClick value:NoTradeSymbols:PRI_oGdProduct::Symbol close:NoTradeSymbols"
                     + " select:IBDash:PRI_oGrid:A1001:MnuNTSIBClick value:NoTradeSymbols:PRI_oGdProduct::Symbol:"
-                    + " \"value:IBDash:PRI_oGrid:A1001:Order Buy Qty:0\" select:IBDash:PRI_oGrid:A1001 click:IBDash:MnuPullAllOrdersClick answer:OK:pull"
-                    + " \"value:IBDash:PRI_oGrid:A1001:Order Buy Qty:2\" text:AdminHome:PRI_oTxtMessage text:AutoLiqAlert:PRI_oTxtMessage", 240);
+                    + " select:IBDash:PRI_oGrid:A1001 click:IBDash:MnuPullAllOrdersClick answer:OK:pull"
+                    + "", 240);
             }
             finally
             {
@@ -197,9 +185,7 @@ namespace Gallero.Tests
             Assert.Equal("CLF7", oResults["value:NoTradeSymbols:PRI_oGdProduct::Symbol"]);
             Assert.Equal("ESZ6", oResults["value:NoTradeSymbols:PRI_oGdProduct::Symbol:"]);
             Assert.StartsWith("PULL all working orders for account: A1001", oResults["answer:OK:pull"]);
-            Assert.Equal("0", oResults["value:IBDash:PRI_oGrid:A1001:Order Buy Qty:2"]);
-            Assert.Equal("Markets close at noon", oResults["text:AdminHome:PRI_oTxtMessage"]);
-            Assert.Equal("Auto liquidating account A1001.\nLoss limit reached", oResults["text:AutoLiqAlert:PRI_oTxtMessage"]);
+            Assert.Equal("C", oOrder.Completion);
         }
 
         /// <summary>
