@@ -659,8 +659,7 @@ namespace stubs.server
 
         /// <summary>
         /// Adds, subtracts or sets (24000 "add", "subtract", "set") the amount 57400 to an account's
-        /// TBill balance; the new balance goes out to the account on the order link, then its P&L on
-        /// the RMS link (the dashboards show an account's balances as its P&L comes).
+        /// TBill balance; the new balance goes out to the account on the order link.
         /// </summary>
         private void SetTBill(Session s, OMNM rq)
         {
@@ -678,9 +677,6 @@ namespace stubs.server
             }
             End(s, rq);
             PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, "57400", sBalance));
-            // the P&L comes on another link: a moment later, so that the client has the new balance by then
-            Thread.Sleep(500);
-            PRI_oServer.SendToAccount(Server.RMS, a, PRI_oServer.Book.AccountPnl(a));
         }
 
         /// <summary>
@@ -858,7 +854,17 @@ namespace stubs.server
 
         private void GetCash(Session s, OMNM rq)
         {
-            Records(s, rq, new[] { Record("54013", rq.OMgetDataString(54013, 0), "54014", rq.OMgetDataString(54014, 0), "54008", rq.OMgetDataString(54008, 0), "56971", Cash(rq)) });
+            Account oAcc = PRI_oServer.Data.FindAccount(rq.OMgetDataString(54008, 0));
+            string sTBill = null;
+            if (oAcc != null)
+            {
+                lock (oAcc.Risk)
+                {
+                    oAcc.Risk.TryGetValue(57400, out sTBill);
+                }
+            }
+            Records(s, rq, new[] { Record("54013", rq.OMgetDataString(54013, 0), "54014", rq.OMgetDataString(54014, 0), "54008", rq.OMgetDataString(54008, 0), "56971", Cash(rq),
+                "57400", sTBill) });
         }
 
         /// <summary>

@@ -116,9 +116,9 @@ namespace Gallero.Tests
         /// <summary>
         /// The IB dashboard sets an account's limits from a risk template file; its EOD threshold,
         /// peak balance, soft loss limit and TBill dialogs refuse an empty value and send a new one
-        /// that the dashboard shows back; a far-right risk parameter cell takes an edit. The account
-        /// allocation templates load from the server and a new one saved comes back; the FCM and IB
-        /// No-Trade Symbols lists load. Pull All cancels the
+        /// that the dashboard (TBill: its dialog opened again) shows back; a far-right risk parameter
+        /// cell takes an edit. The account allocation templates load from the server and a new one
+        /// saved comes back; the FCM and IB No-Trade Symbols lists load. Pull All cancels the
         /// account's working order.
         /// </summary>
         [Fact]
@@ -131,7 +131,6 @@ namespace Gallero.Tests
             {
                 for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.RMS && s.User != null); i++)
                     Thread.Sleep(100);
-                Thread.Sleep(8000);
                 OMNM oRq = new OMNM();
                 oRq.OMaddData(54008, "A1001");
                 oRq.OMaddData(10101, "CME");
@@ -158,7 +157,7 @@ namespace Gallero.Tests
                     + " click:SetPeakBal:BnSetClick \"value:IBDash:PRI_oGrid:A1001:Auto Liquidate Peak Balance\" select:IBDash:PRI_oGrid:A1001:MnuResetSLL_TrdClick"
                     + " type:SetAutoLiqSLLBal:PRI_oTxtCash:900 click:SetAutoLiqSLLBal:BnSetClick \"value:IBDash:PRI_oGrid:A1001:Auto Liquidate Soft Loss Limit Balance (Trader)\""
                     + " select:IBDash:PRI_oGrid:A1001:MnuSetTBillBalClick click:SetTBill:BnSetClick answer:OK:tbill type:SetTBill:PRI_oTxtCash:1000 click:SetTBill:BnSetClick"
-                    + " \"value:IBDash:PRI_oGrid:A1001:TBill Balance\" static:AccountTemplate:Instance items:AccountTemplate:PRI_oCbTemplate:SPLIT"
+                    + " select:IBDash:PRI_oGrid:A1001:MnuSetTBillBalClick text:SetTBill:PRI_oTxtCashOnHand static:AccountTemplate:Instance items:AccountTemplate:PRI_oCbTemplate:SPLIT"
                     + " pick:AccountTemplate:PRI_oCbTemplate:CbTemplateCommitted value:AccountTemplate:PRI_oGrid:A1002:Qty type:AccountTemplate:PRI_oCbTemplate:PAIR"
                     + " edit:AccountTemplate:PRI_oGrid:A1001:Qty:3 click:AccountTemplate:BnSaveClick items:AccountTemplate:PRI_oCbTemplate:PAIR"
                     + " select:IBDash:PRI_oGrid:A1001:MnuNTSFCMClick value:NoTradeSymbols:PRI_oGdProduct::Symbol close:NoTradeSymbols"
@@ -170,6 +169,7 @@ namespace Gallero.Tests
             {
                 File.Delete(sTemplate);
             }
+            oServerSide.Join();
             Assert.Equal("Risk template loaded", oResults["answer:OK:template"]);
             Assert.Equal("44", oResults["value:IBDash:PRI_oGrid:A1001:Buy Limit:20"]);
             Assert.Equal("kept 500", oResults["edit:EditRiskParam:PRI_oGdAccount::Auto Liquidate Max Min Account Balance:500"]);
@@ -179,7 +179,7 @@ namespace Gallero.Tests
             Assert.Equal("800", oResults["value:IBDash:PRI_oGrid:A1001:Auto Liquidate Peak Balance"]);
             Assert.Equal("900", oResults["value:IBDash:PRI_oGrid:A1001:Auto Liquidate Soft Loss Limit Balance (Trader)"]);
             Assert.Equal("Cash is empty", oResults["answer:OK:tbill"]);
-            Assert.Equal("1000.00", oResults["value:IBDash:PRI_oGrid:A1001:TBill Balance"]);
+            Assert.Equal("1000.00", oResults["text:SetTBill:PRI_oTxtCashOnHand"]);
             Assert.Equal("2", oResults["value:AccountTemplate:PRI_oGrid:A1002:Qty"]);
             Assert.Equal("PAIR,SPLIT", oResults["items:AccountTemplate:PRI_oCbTemplate:PAIR"]);
             Assert.Equal("CLF7", oResults["value:NoTradeSymbols:PRI_oGdProduct::Symbol"]);
