@@ -107,6 +107,8 @@ namespace stubs.server
             Add(Positions, "show_positions");
             Add(PlaceOrder, "place_order", "submit_bracket_order");
             Add(ModifyOrder, "modify_order");
+            Add(LinkOrders, "om_process_link_orders");
+            Add(SubmitOco, "submit_oco_order");
             Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
             Add(ExitPositions, "exit_position", "exit_positions");
@@ -135,6 +137,7 @@ namespace stubs.server
                 "omd_remove_order_copy_leader_account", "omd_remove_order_copy_follower_account");
             Add(Underlying, "mrv_underlying_wpc", "mrv_underlying");
             Add(OptionImage, "ouxs_wpc", "ouxs");
+            Add(TickTable, "tick_table_request");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -189,6 +192,24 @@ namespace stubs.server
                 if (o.Underlying == rq.OMgetDataString(1026, 0) && (String.IsNullOrEmpty(sExch) ? oSeen.Add(o.Exchange) : o.Exchange == sExch && oSeen.Add(o.Expiry)))
                 {
                     oRecs.Add(Record("1026", o.Underlying, "10101", o.Exchange, "67", String.IsNullOrEmpty(sExch) ? null : o.Expiry));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The bands of tick table 54167, a record each: price from (54168) and to (54169), their
+        /// operators (54170, 54171) and the tick increment (54387).
+        /// </summary>
+        private void TickTable(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            List<string[]> oBands;
+            if (PRI_oServer.Data.TickTables.TryGetValue(rq.OMgetDataString(54167, 0) ?? "", out oBands))
+            {
+                foreach (string[] a in oBands)
+                {
+                    oRecs.Add(Record("54167", rq.OMgetDataString(54167, 0), "54168", a[0], "54170", a[1], "54169", a[2], "54171", a[3], "54387", a[4]));
                 }
             }
             Records(s, rq, oRecs);
@@ -1116,6 +1137,58 @@ namespace stubs.server
             string sError;
             Order o = PRI_oServer.Book.Modify(s.User, rq, out sError);
             OrderAnswer(s, rq, o, sError);
+        }
+
+        private void LinkOrders(Session s, OMNM rq)
+        {
+            string sError;
+            if (PRI_oServer.Book.Link(s.User, rq, out sError))
+            {
+                End(s, rq);
+            }
+            else
+            {
+                Refuse(s, rq, sError);
+            }
+        }
+
+        /// <summary>
+        /// A one-cancels-other order: its orders' fields hold a value for each order (10100 counts
+        /// them), the account's fields one for all. Each is placed, then they are linked.
+        /// </summary>
+        private void SubmitOco(Session s, OMNM rq)
+        {
+            List<OMNM> oGroups = new List<OMNM>();
+            int iOrders = rq.OMgetFieldCount(10100);
+            for (int i = 0; i < iOrders; i++)
+            {
+                OMNM g = new OMNM();
+                HashSet<int> oIds = new HashSet<int> { OMFieldIds.MNM_USER_MSG };
+                for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
+                {
+                    if (oIds.Add(f.OMgetFieldId()))
+                    {
+                        g.OMaddData(f.OMgetFieldId(), rq.OMgetDataString(f.OMgetFieldId(), rq.OMgetFieldCount(f.OMgetFieldId()) == iOrders ? i : 0));
+                    }
+                }
+                oGroups.Add(g);
+            }
+            List<Order> oOrders = new List<Order>();
+            string sError = null;
+            foreach (OMNM g in oGroups)
+            {
+                Order o = PRI_oServer.Book.Place(s.User, g, out sError);
+                if (o == null)
+                {
+                    Refuse(s, rq, sError);
+                    return;
+                }
+                oOrders.Add(o);
+            }
+            OMNM oLink = new OMNM();
+            oOrders.ForEach(o => oLink.OMaddData(10300, o.Id));
+            PRI_oServer.Book.Link(s.User, oLink, out sError);
+            Records(s, rq, oOrders.ConvertAll(o => Record("10300", o.Id, "54120", o.OrigId, "54008", o.Account.Id)));
         }
 
         private void PullOrder(Session s, OMNM rq)
