@@ -129,7 +129,7 @@ namespace Gallero.Tests
             Order oOrder = null;
             Thread oServerSide = new Thread(() =>
             {
-                for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.RMS && s.User != null); i++)
+                for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.ORDER && s.User != null); i++)
                     Thread.Sleep(100);
                 OMNM oRq = new OMNM();
                 oRq.OMaddData(54008, "A1001");
@@ -157,13 +157,12 @@ namespace Gallero.Tests
                     + " click:SetPeakBal:BnSetClick \"value:IBDash:PRI_oGrid:A1001:Auto Liquidate Peak Balance\" select:IBDash:PRI_oGrid:A1001:MnuResetSLL_TrdClick"
                     + " type:SetAutoLiqSLLBal:PRI_oTxtCash:900 click:SetAutoLiqSLLBal:BnSetClick \"value:IBDash:PRI_oGrid:A1001:Auto Liquidate Soft Loss Limit Balance (Trader)\""
                     + " select:IBDash:PRI_oGrid:A1001:MnuSetTBillBalClick click:SetTBill:BnSetClick answer:OK:tbill type:SetTBill:PRI_oTxtCash:1000 click:SetTBill:BnSetClick"
-                    + " select:IBDash:PRI_oGrid:A1001:MnuSetTBillBalClick text:SetTBill:PRI_oTxtCashOnHand static:AccountTemplate:Instance items:AccountTemplate:PRI_oCbTemplate:SPLIT"
+                    + " select:IBDash:PRI_oGrid:A1001:MnuSetTBillBalClick text:SetTBill:PRI_oTxtCashOnHand"
+                    + " select:IBDash:PRI_oGrid:A1001 click:IBDash:MnuPullAllOrdersClick answer:OK:pull static:AccountTemplate:Instance items:AccountTemplate:PRI_oCbTemplate:SPLIT"
                     + " pick:AccountTemplate:PRI_oCbTemplate:CbTemplateCommitted value:AccountTemplate:PRI_oGrid:A1002:Qty type:AccountTemplate:PRI_oCbTemplate:PAIR"
                     + " edit:AccountTemplate:PRI_oGrid:A1001:Qty:3 click:AccountTemplate:BnSaveClick items:AccountTemplate:PRI_oCbTemplate:PAIR"
                     + " select:IBDash:PRI_oGrid:A1001:MnuNTSFCMClick value:NoTradeSymbols:PRI_oGdProduct::Symbol close:NoTradeSymbols"
-                    + " select:IBDash:PRI_oGrid:A1001:MnuNTSIBClick value:NoTradeSymbols:PRI_oGdProduct::Symbol:"
-                    + " select:IBDash:PRI_oGrid:A1001 click:IBDash:MnuPullAllOrdersClick answer:OK:pull"
-                    + "", 240);
+                    + " select:IBDash:PRI_oGrid:A1001:MnuNTSIBClick value:NoTradeSymbols:PRI_oGdProduct::Symbol:", 240);
             }
             finally
             {
