@@ -67,6 +67,8 @@ namespace stubs.server
         public Dictionary<string, List<string[]>> TickTables = new Dictionary<string, List<string[]>>();
         public List<string[]> NoTrade = new List<string[]>();
         public SortedDictionary<string, string[]> EasyToBorrow = new SortedDictionary<string, string[]>();
+        public List<string[]> Margins = new List<string[]>();
+        public List<string[]> Allocations = new List<string[]>();
 
         public static ServerData Load(string sFile)
         {
@@ -163,6 +165,12 @@ namespace stubs.server
                     break;
                 case "etb":
                     EasyToBorrow[a[1]] = new string[] { a[1], a[2], a[3] };
+                    break;
+                case "margin":
+                    Margins.Add(new string[] { a[1], a[2], a[3], a[4], a[5] });
+                    break;
+                case "allocation":
+                    Allocations.Add(new string[] { a[1], a[2], a[3], a[4] });
                     break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });
