@@ -35,6 +35,7 @@ namespace stubs.server
         private readonly SortedDictionary<string, OMNM> PRI_oAllocations = new SortedDictionary<string, OMNM>();
         private readonly Dictionary<string, Drip> PRI_oDrips = new Dictionary<string, Drip>();
         private int PRI_iNextDrip = 1;
+        private int PRI_iNextMessage;
 
         /// <summary>
         /// A drip order: the order it places (its request's fields) with its drip id 57077 and
@@ -65,6 +66,7 @@ namespace stubs.server
             Add((s, rq) => GetRisk(s, rq, true), "get_product_risk_management");
             Add(GetCash, "get_cash_on_hand");
             Add(SetCash, "set_cash_on_hand");
+            Add(AdminBroadcast, "admin_broadcast");
             Add(ClearingLimits, "get_clearing_limits", "show_clearing_limits");
             Add(SetSmac, "set_smac_fcm_product", "set_smac_ib_product", "set_smac_account_product");
             Add((s, rq) => SaveBracket(s, rq, PRI_oBrackets), "mrv_bracket_templates_set_info", "mrv_bracket_templates_delete_recursively");
@@ -911,6 +913,26 @@ namespace stubs.server
                 OMNM oNm = PRI_oServer.Book.AccountPnl(oAcc);
                 oSet.OMcopyField(oNm, 56971);
                 PRI_oServer.SendToAccount(Server.RMS, oAcc, oNm);
+            }
+        }
+
+        /// <summary>
+        /// Send Message: the text 20008 from 54247 goes, with a message id 54211, to the order link
+        /// of the user 31003 asked, or of every user of the FCM 54013 (and IB 54014) given; each
+        /// copy is addressed to its user (44605 and 31003) as 007's user id watch reads.
+        /// </summary>
+        private void AdminBroadcast(Session s, OMNM rq)
+        {
+            string sUser = rq.OMgetDataString(31003, 0), sFcm = rq.OMgetDataString(54013, 0), sIb = rq.OMgetDataString(54014, 0);
+            string sId = (++PRI_iNextMessage).ToString();
+            End(s, rq);
+            foreach (Session oSession in PRI_oServer.Sessions())
+            {
+                User oUser = oSession.User;
+                if (oSession.Link == Server.ORDER && oUser != null && (sUser != null ? oUser.Name == sUser : oUser.FcmId == sFcm && (sIb == null || oUser.IbId == sIb)))
+                {
+                    oSession.Send(Record("44605", oUser.Name, "31003", oUser.Name, "54211", sId, "54247", rq.OMgetDataString(54247, 0), "20008", rq.OMgetDataString(20008, 0)));
+                }
             }
         }
 

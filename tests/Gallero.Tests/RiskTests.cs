@@ -226,6 +226,19 @@ namespace Gallero.Tests
             Assert.Equal("15000", oResults["value:MarginRates:PRI_oGrid:ES:Buy Long Margin Rate:12000"]);
         }
 
+        /// <summary>
+        /// Send Message from the IB to a user goes to the server, which broadcasts it to that user's
+        /// program: the admin alert pops up with the text.
+        /// </summary>
+        [Fact]
+        public void SendMessageBroadcastShowsTheAdminAlert()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuSendMessage type:SendMessage:PRI_oTxtUser:broker"
+                + " \"type:SendMessage:PRI_oTxtMessage:Margin call at noon\" click:SendMessage:BnSendClick text:AdminHome:PRI_oTxtMessage", 180);
+            Assert.Contains("SendMessage", oResults["menu:MnuSendMessage"]);
+            Assert.Equal("Margin call at noon", oResults["text:AdminHome:PRI_oTxtMessage"]);
+        }
+
         [Fact]
         public void ChangePasswordRefusesBadInputAndSendsAGoodOne()
         {
