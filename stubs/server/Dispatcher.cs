@@ -678,6 +678,19 @@ namespace stubs.server
             }
             End(s, rq);
             PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, iField.ToString(), rq.OMgetDataString(24000, 0)));
+            // an account whose balance (56970) and P&L are below its auto liquidate threshold value is
+            // liquidated: its positions are exited, the orders' updates saying why (54806)
+            string sBalance, sError;
+            lock (a.Risk)
+            {
+                a.Risk.TryGetValue(56970, out sBalance);
+            }
+            double dValue = Market.Parse(sBalance ?? a.Cash) + Market.Parse(PRI_oServer.Book.AccountPnl(a).OMgetDataString(54262, 0));
+            if (iField == 31040 && dValue < Market.Parse(rq.OMgetDataString(24000, 0)))
+            {
+                PRI_oServer.Book.Exit(s.User, Record("54008", a.Id, "54806", "Part of an Auto Liquidation. Account value "
+                    + dValue.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + " is below the threshold " + rq.OMgetDataString(24000, 0) + "."), out sError);
+            }
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace stubs.server
 {
     public class Order
     {
-        public string Id, OrigId, Window, User, Side, Type, Duration, Route, Tag, Oco;
+        public string Id, OrigId, Window, User, Side, Type, Duration, Route, Tag, Oco, Reason;
         public Account Account;
         public Symbol Symbol;
         public double Price, Trigger, AvgPrice;
@@ -114,7 +114,7 @@ namespace stubs.server
                 Type = oRq.OMgetDataString(12008, 0) ?? "L", Duration = oRq.OMgetDataString(12005, 0) ?? "DAY",
                 Route = oRq.OMgetDataString(12016, 0) ?? "electronic", Price = Market.Parse(oRq.OMgetDataString(10306, 0)),
                 Trigger = Market.Parse(oRq.OMgetDataString(49247, 0)), OrigId = oRq.OMgetDataString(54120, 0),
-                Window = oRq.OMgetDataString(54629, 0), Tag = oRq.OMgetDataString(54119, 0), Created = DateTime.UtcNow,
+                Window = oRq.OMgetDataString(54629, 0), Tag = oRq.OMgetDataString(54119, 0), Reason = oRq.OMgetDataString(54806, 0), Created = DateTime.UtcNow,
                 Bracket = oRq.OMgetFieldCount(54456) + oRq.OMgetFieldCount(54458) > 0 ? oRq : null
             };
             if (o.Type != "M" && o.Type != "STP" && o.Type != "MIT" && o.Price <= 0)
@@ -527,7 +527,7 @@ namespace stubs.server
                     continue;
                 }
                 OMNM oOrder = new OMNM();
-                foreach (int iFld in new[] { 54008, 54629 })
+                foreach (int iFld in new[] { 54008, 54629, 54806 })
                 {
                     oRq.OMcopyField(oOrder, iFld);
                 }
@@ -606,6 +606,10 @@ namespace stubs.server
                 if (o.Oco != null)
                 {
                     oNm.OMaddData(10358, o.Oco);
+                }
+                if (o.Reason != null)
+                {
+                    oNm.OMaddData(54806, o.Reason);
                 }
             }
             Market.AddTime(oNm, DateTime.UtcNow);

@@ -239,6 +239,31 @@ namespace Gallero.Tests
             Assert.Equal("Margin call at noon", oResults["text:AdminHome:PRI_oTxtMessage"]);
         }
 
+        /// <summary>
+        /// An auto liquidate threshold value set above the account's value makes the server exit
+        /// the account's position; with the auto-liquidation alert option on, its alert shows why.
+        /// </summary>
+        [Fact]
+        public void AutoLiquidationByTheServerShowsItsAlert()
+        {
+            Thread oPlacer = new Thread(() =>
+            {
+                for (int i = 0; i < 600 && !PRI_oServer.Sessions().Exists(s => s.Link == Server.ORDER && s.User != null); i++)
+                    Thread.Sleep(100);
+                OMNM oRq = new OMNM();
+                foreach (string[] f in new[] { new[] { "54008", "A1001" }, new[] { "10101", "CME" }, new[] { "10100", "ESZ6" }, new[] { "12003", "B" }, new[] { "12004", "2" }, new[] { "12008", "M" } })
+                    oRq.OMaddData(int.Parse(f[0]), f[1]);
+                string sError;
+                PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError);
+            });
+            oPlacer.IsBackground = true;
+            oPlacer.Start();
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete option:SuppressAutoLiqAlert:False menu:MnuRMSClick"
+                + " select:IBDash:PRI_oGrid:A1001:MnuResetALTVClick type:SetAutoLiqValue:PRI_oTxtCash:300000 click:SetAutoLiqValue:BnSetClick text:AutoLiqAlert:PRI_oTxtMessage", 180);
+            // the launcher prints the first line; the server's reason follows it
+            Assert.Equal("Auto liquidating account A1001.", oResults["text:AutoLiqAlert:PRI_oTxtMessage"]);
+        }
+
         [Fact]
         public void ChangePasswordRefusesBadInputAndSendsAGoodOne()
         {

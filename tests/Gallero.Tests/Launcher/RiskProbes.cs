@@ -31,6 +31,7 @@ namespace Gallero.Tests
     ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click) next on the UI thread
     ///   file:TYPE:FIELD:PATH     - answers the open file dialog kept in TYPE's static FIELD with PATH
     ///   static:TYPE:METHOD       - runs TYPE's static METHOD, shows the form it returns, answers the open forms
+    ///   option:NAME:VALUE        - sets the global option NAME (a bool) as the Preferences window saves it
     /// </summary>
     public static class RiskProbes
     {
@@ -141,6 +142,9 @@ namespace Gallero.Tests
                     if (oShown != null)
                         oShown.Show();
                     return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name));
+                case "option":
+                    AppMain.PUB_oGlobalOptions.GetType().GetProperty(sArgs[1]).SetValue(AppMain.PUB_oGlobalOptions, bool.Parse(sArgs[2]));
+                    return "set";
                 case "complete":
                     return AppMain.PUB_bLoginComplete ? "yes" : null;
                 case "answer":
