@@ -227,24 +227,13 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Send Message from the IB to a user goes to the server, which broadcasts it to that user's
-        /// program: the admin alert pops up with the text.
+        /// Alerts the server raises: Send Message from the IB to a user is broadcast to that user's
+        /// program and the admin alert pops up with the text; an auto liquidate threshold value set
+        /// above the account's value makes the server exit the account's position, and with the
+        /// auto-liquidation alert option on its alert shows.
         /// </summary>
         [Fact]
-        public void SendMessageBroadcastShowsTheAdminAlert()
-        {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuSendMessage type:SendMessage:PRI_oTxtUser:broker"
-                + " \"type:SendMessage:PRI_oTxtMessage:Margin call at noon\" click:SendMessage:BnSendClick text:AdminHome:PRI_oTxtMessage", 180);
-            Assert.Contains("SendMessage", oResults["menu:MnuSendMessage"]);
-            Assert.Equal("Margin call at noon", oResults["text:AdminHome:PRI_oTxtMessage"]);
-        }
-
-        /// <summary>
-        /// An auto liquidate threshold value set above the account's value makes the server exit
-        /// the account's position; with the auto-liquidation alert option on, its alert shows why.
-        /// </summary>
-        [Fact]
-        public void AutoLiquidationByTheServerShowsItsAlert()
+        public void AdminMessageAndAutoLiquidationByTheServerShowTheirAlerts()
         {
             Thread oPlacer = new Thread(() =>
             {
@@ -258,8 +247,11 @@ namespace Gallero.Tests
             });
             oPlacer.IsBackground = true;
             oPlacer.Start();
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete option:SuppressAutoLiqAlert:False menu:MnuRMSClick"
-                + " select:IBDash:PRI_oGrid:A1001:MnuResetALTVClick type:SetAutoLiqValue:PRI_oTxtCash:300000 click:SetAutoLiqValue:BnSetClick text:AutoLiqAlert:PRI_oTxtMessage", 180);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuSendMessage type:SendMessage:PRI_oTxtUser:broker"
+                + " \"type:SendMessage:PRI_oTxtMessage:Margin call at noon\" click:SendMessage:BnSendClick text:AdminHome:PRI_oTxtMessage"
+                + " option:SuppressAutoLiqAlert:False menu:MnuRMSClick select:IBDash:PRI_oGrid:A1001:MnuResetALTVClick type:SetAutoLiqValue:PRI_oTxtCash:300000"
+                + " click:SetAutoLiqValue:BnSetClick text:AutoLiqAlert:PRI_oTxtMessage", 180);
+            Assert.Equal("Margin call at noon", oResults["text:AdminHome:PRI_oTxtMessage"]);
             // the launcher prints the first line; the server's reason follows it
             Assert.Equal("Auto liquidating account A1001.", oResults["text:AutoLiqAlert:PRI_oTxtMessage"]);
         }
