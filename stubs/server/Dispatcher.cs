@@ -33,8 +33,10 @@ namespace stubs.server
         private readonly Dictionary<string, Dictionary<int, string>> PRI_oRisk = new Dictionary<string, Dictionary<int, string>>();
         private readonly Dictionary<string, Dictionary<string, string>> PRI_oAccepted = new Dictionary<string, Dictionary<string, string>>();
         private readonly SortedDictionary<string, OMNM> PRI_oBrackets = new SortedDictionary<string, OMNM>();
+        private readonly SortedDictionary<string, OMNM> PRI_oAllocations = new SortedDictionary<string, OMNM>();
         private readonly Dictionary<string, Drip> PRI_oDrips = new Dictionary<string, Drip>();
         private int PRI_iNextDrip = 1;
+        private int PRI_iNextMessage;
 
         /// <summary>
         /// A drip order: the order it places (its request's fields) with its drip id 57077 and
@@ -65,15 +67,34 @@ namespace stubs.server
             Add((s, rq) => GetRisk(s, rq, true), "get_product_risk_management");
             Add(GetCash, "get_cash_on_hand");
             Add(SetCash, "set_cash_on_hand");
+            Add(AdminBroadcast, "admin_broadcast");
             Add(ClearingLimits, "get_clearing_limits", "show_clearing_limits");
             Add(SetSmac, "set_smac_fcm_product", "set_smac_ib_product", "set_smac_account_product");
-            Add(SaveBracket, "mrv_bracket_templates_set_info", "mrv_bracket_templates_delete_recursively");
+            Add((s, rq) => SaveBracket(s, rq, PRI_oBrackets), "mrv_bracket_templates_set_info", "mrv_bracket_templates_delete_recursively");
+            Add((s, rq) => SaveBracket(s, rq, PRI_oAllocations), "mrv_account_allocation_templates_set_info", "mrv_account_allocation_templates_delete_recursively");
+            Add((s, rq) => Brackets(s, rq, PRI_oAllocations), "mrv_account_allocation_templates_show_tree_koi");
+            foreach (string[] a in oServer.Data.Allocations)
+            {
+                Account oAcc = oServer.Data.FindAccount(a[2]);
+                string sLevel = new List<string>(PRI_oAllocations.Keys).FindAll(k => k.StartsWith(a[0] + "\n" + a[1] + "\n")).Count.ToString();
+                PRI_oAllocations[a[0] + "\n" + a[1] + "\n" + sLevel] = Record("54036", oServer.Data.FindUser(a[0]).Type, "54467", a[1], "54244", sLevel,
+                    "54008", oAcc.Id, "54013", oAcc.FcmId, "54014", oAcc.IbId, "12004", a[3]);
+            }
+            Add(MarginRates, "get_firm_margin_rates");
+            Add(SetMarginRates, "set_firm_margin_rates");
             Add(SubmitDrip, "omd_submit_drip_order");
             Add(DripState, "omd_enable_drip_order", "omd_disable_drip_order", "omd_remove_drip_order");
             Add(DripList, "get_drip_orders_account");
-            Add(Brackets, "mrv_bracket_templates_show_tree_koi");
+            Add((s, rq) => Brackets(s, rq, PRI_oBrackets), "mrv_bracket_templates_show_tree_koi");
             Add((sn, rq) => SetAccountValue(sn, rq, 31040), "reset_auto_liquidate_threshold_value");
             Add((sn, rq) => SetAccountValue(sn, rq, 53545), "reset_ib_auto_liquidate_threshold_value");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53537), "reset_auto_liquidate_eod_threshold_value");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53558), "reset_ib_auto_liquidate_eod_threshold_value");
+            Add((sn, rq) => SetAccountValue(sn, rq, 31049), "set_peak_account_balance");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53590), "reset_fcm_auto_liquidate_soft_limit_balance");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53591), "reset_ib_auto_liquidate_soft_limit_balance");
+            Add((sn, rq) => SetAccountValue(sn, rq, 53592), "reset_user_auto_liquidate_soft_limit_balance");
+            Add(SetTBill, "set_tbill_balance");
             Add(FcmInfo, "get_fcm_info", "get_fcm");
             Add(IbInfo, "get_broker_info", "get_ib_info", "show_ib_info", "list_ibs", "get_ib");
             Add(Entitlements, "list_exchange_permissions", "list_firm_exchange_permissions");
@@ -88,8 +109,9 @@ namespace stubs.server
             Add(OrderHistorySummary, "show_order_history_summary");
             Add(Positions, "show_positions");
             Add(PlaceOrder, "place_order", "submit_bracket_order");
-            Add(PlaceOrders, "submit_oco_order");
             Add(ModifyOrder, "modify_order");
+            Add(LinkOrders, "om_process_link_orders");
+            Add(SubmitOco, "submit_oco_order");
             Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
             Add(ExitPositions, "exit_position", "exit_positions");
@@ -124,6 +146,7 @@ namespace stubs.server
             Add((s, rq) => Legs(s, rq, Find(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0), null)), "mrv_strategy_show_tree_koi");
             Add(Synthetic, "mrv_synthetic_set_info");
             Add((s, rq) => Legs(s, rq, Find(null, rq.OMgetDataString(54300, 0), SYNTHETIC)), "mrv_synthetic_show_tree_koi");
+            Add(TickTable, "tick_table_request");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -178,6 +201,24 @@ namespace stubs.server
                 if (o.Underlying == rq.OMgetDataString(1026, 0) && (String.IsNullOrEmpty(sExch) ? oSeen.Add(o.Exchange) : o.Exchange == sExch && oSeen.Add(o.Expiry)))
                 {
                     oRecs.Add(Record("1026", o.Underlying, "10101", o.Exchange, "67", String.IsNullOrEmpty(sExch) ? null : o.Expiry));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// The bands of tick table 54167, a record each: price from (54168) and to (54169), their
+        /// operators (54170, 54171) and the tick increment (54387).
+        /// </summary>
+        private void TickTable(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            List<string[]> oBands;
+            if (PRI_oServer.Data.TickTables.TryGetValue(rq.OMgetDataString(54167, 0) ?? "", out oBands))
+            {
+                foreach (string[] a in oBands)
+                {
+                    oRecs.Add(Record("54167", rq.OMgetDataString(54167, 0), "54168", a[0], "54170", a[1], "54169", a[2], "54171", a[3], "54387", a[4]));
                 }
             }
             Records(s, rq, oRecs);
@@ -595,16 +636,16 @@ namespace stubs.server
         /// A user's bracket template level (name 54467, level 54244) with the fields it was set
         /// with; a deletion drops every level of the name.
         /// </summary>
-        private void SaveBracket(Session s, OMNM rq)
+        private void SaveBracket(Session s, OMNM rq, SortedDictionary<string, OMNM> oTemplates)
         {
             string sKey = s.User.Name + "\n" + rq.OMgetDataString(54467, 0) + "\n";
-            lock (PRI_oBrackets)
+            lock (oTemplates)
             {
-                foreach (string sOld in new List<string>(PRI_oBrackets.Keys))
+                foreach (string sOld in new List<string>(oTemplates.Keys))
                 {
                     if (sOld.StartsWith(sKey) && rq.OMgetDataString(0, 0).Contains("delete"))
                     {
-                        PRI_oBrackets.Remove(sOld);
+                        oTemplates.Remove(sOld);
                     }
                 }
                 if (!rq.OMgetDataString(0, 0).Contains("delete"))
@@ -617,18 +658,18 @@ namespace stubs.server
                             oRec.OMaddData(oFld);
                         }
                     }
-                    PRI_oBrackets[sKey + rq.OMgetDataString(54244, 0)] = oRec;
+                    oTemplates[sKey + rq.OMgetDataString(54244, 0)] = oRec;
                 }
             }
             End(s, rq);
         }
 
-        private void Brackets(Session s, OMNM rq)
+        private void Brackets(Session s, OMNM rq, SortedDictionary<string, OMNM> oTemplates)
         {
             List<OMNM> oRecs = new List<OMNM>();
-            lock (PRI_oBrackets)
+            lock (oTemplates)
             {
-                foreach (KeyValuePair<string, OMNM> o in PRI_oBrackets)
+                foreach (KeyValuePair<string, OMNM> o in oTemplates)
                 {
                     if (o.Key.StartsWith(s.User.Name + "\n"))
                     {
@@ -822,6 +863,79 @@ namespace stubs.server
             }
             End(s, rq);
             PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, iField.ToString(), rq.OMgetDataString(24000, 0)));
+            // an account whose balance (56970) and P&L are below its auto liquidate threshold value is
+            // liquidated: its positions are exited, the orders' updates saying why (54806)
+            string sBalance, sError;
+            lock (a.Risk)
+            {
+                a.Risk.TryGetValue(56970, out sBalance);
+            }
+            double dValue = Market.Parse(sBalance ?? a.Cash) + Market.Parse(PRI_oServer.Book.AccountPnl(a).OMgetDataString(54262, 0));
+            if (iField == 31040 && dValue < Market.Parse(rq.OMgetDataString(24000, 0)))
+            {
+                PRI_oServer.Book.Exit(s.User, Record("54008", a.Id, "54806", "Part of an Auto Liquidation. Account value "
+                    + dValue.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + " is below the threshold " + rq.OMgetDataString(24000, 0) + "."), out sError);
+            }
+        }
+
+        /// <summary>
+        /// Adds, subtracts or sets (24000 "add", "subtract", "set") the amount 57400 to an account's
+        /// TBill balance; the new balance goes out to the account on the order link.
+        /// </summary>
+        private void SetTBill(Session s, OMNM rq)
+        {
+            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
+            string sOp = rq.OMgetDataString(24000, 0), sBalance;
+            if (a == null || (sOp != "add" && sOp != "subtract" && sOp != "set"))
+            {
+                Refuse(s, rq, "Unknown account or operation");
+                return;
+            }
+            lock (a.Risk)
+            {
+                double dOld = a.Risk.TryGetValue(57400, out sBalance) ? Market.Parse(sBalance) : 0, dAmount = Market.Parse(rq.OMgetDataString(57400, 0));
+                sBalance = a.Risk[57400] = (sOp == "set" ? dAmount : sOp == "add" ? dOld + dAmount : dOld - dAmount).ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
+            }
+            End(s, rq);
+            PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, "57400", sBalance));
+        }
+
+        /// <summary>
+        /// The firm's margin rates: exchange 10101, product 749, buy long 57003 and sell short 57004, a record each.
+        /// </summary>
+        private void MarginRates(Session s, OMNM rq)
+        {
+            List<OMNM> oRecs = new List<OMNM>();
+            lock (PRI_oServer.Data.Margins)
+            {
+                foreach (string[] a in PRI_oServer.Data.Margins.FindAll(x => x[0] == s.User.FcmId))
+                {
+                    oRecs.Add(Record("54013", a[0], "10101", a[1], "749", a[2], "57003", a[3], "57004", a[4]));
+                }
+            }
+            Records(s, rq, oRecs);
+        }
+
+        /// <summary>
+        /// Keeps a product's new margin rates; the change goes out to the firm's users with 54288
+        /// naming the request, as the Margin Rates window watches for.
+        /// </summary>
+        private void SetMarginRates(Session s, OMNM rq)
+        {
+            string[] oNew = { s.User.FcmId, rq.OMgetDataString(10101, 0), rq.OMgetDataString(749, 0), rq.OMgetDataString(57003, 0), rq.OMgetDataString(57004, 0) };
+            lock (PRI_oServer.Data.Margins)
+            {
+                PRI_oServer.Data.Margins.RemoveAll(a => a[0] == oNew[0] && a[1] == oNew[1] && a[2] == oNew[2]);
+                PRI_oServer.Data.Margins.Add(oNew);
+            }
+            End(s, rq);
+            foreach (Session o in PRI_oServer.Sessions())
+            {
+                if (o.Link == s.Link && o.User != null && o.User.FcmId == s.User.FcmId)
+                {
+                    o.Send(Record("54013", oNew[0], "54288", "set_firm_margin_rates", "10101", oNew[1], "749", oNew[2], "57003", oNew[3], "57004", oNew[4]));
+                }
+            }
         }
 
         /// <summary>
@@ -961,7 +1075,17 @@ namespace stubs.server
 
         private void GetCash(Session s, OMNM rq)
         {
-            Records(s, rq, new[] { Record("54013", rq.OMgetDataString(54013, 0), "54014", rq.OMgetDataString(54014, 0), "54008", rq.OMgetDataString(54008, 0), "56971", Cash(rq)) });
+            Account oAcc = PRI_oServer.Data.FindAccount(rq.OMgetDataString(54008, 0));
+            string sTBill = null;
+            if (oAcc != null)
+            {
+                lock (oAcc.Risk)
+                {
+                    oAcc.Risk.TryGetValue(57400, out sTBill);
+                }
+            }
+            Records(s, rq, new[] { Record("54013", rq.OMgetDataString(54013, 0), "54014", rq.OMgetDataString(54014, 0), "54008", rq.OMgetDataString(54008, 0), "56971", Cash(rq),
+                "57400", sTBill) });
         }
 
         /// <summary>
@@ -987,6 +1111,26 @@ namespace stubs.server
                 OMNM oNm = PRI_oServer.Book.AccountPnl(oAcc);
                 oSet.OMcopyField(oNm, 56971);
                 PRI_oServer.SendToAccount(Server.RMS, oAcc, oNm);
+            }
+        }
+
+        /// <summary>
+        /// Send Message: the text 20008 from 54247 goes, with a message id 54211, to the order link
+        /// of the user 31003 asked, or of every user of the FCM 54013 (and IB 54014) given; each
+        /// copy is addressed to its user (44605 and 31003) as 007's user id watch reads.
+        /// </summary>
+        private void AdminBroadcast(Session s, OMNM rq)
+        {
+            string sUser = rq.OMgetDataString(31003, 0), sFcm = rq.OMgetDataString(54013, 0), sIb = rq.OMgetDataString(54014, 0);
+            string sId = (++PRI_iNextMessage).ToString();
+            End(s, rq);
+            foreach (Session oSession in PRI_oServer.Sessions())
+            {
+                User oUser = oSession.User;
+                if (oSession.Link == Server.ORDER && oUser != null && (sUser != null ? oUser.Name == sUser : oUser.FcmId == sFcm && (sIb == null || oUser.IbId == sIb)))
+                {
+                    oSession.Send(Record("44605", oUser.Name, "31003", oUser.Name, "54211", sId, "54247", rq.OMgetDataString(54247, 0), "20008", rq.OMgetDataString(20008, 0)));
+                }
             }
         }
 
@@ -1208,66 +1352,63 @@ namespace stubs.server
             OrderAnswer(s, rq, o, sError);
         }
 
-        /// <summary>
-        /// Orders sent together (a synthetic's legs): a field given once a order (as 10100 is) holds
-        /// each order's value in turn, one given once (the account 54008) is theirs all; each is placed
-        /// as place_order places one (none when a symbol is unknown), up to the first refused.
-        /// </summary>
-        private void PlaceOrders(Session s, OMNM rq)
-        {
-            List<int> oIds = new List<int>();
-            for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
-            {
-                if (!oIds.Contains(f.OMgetFieldId()))
-                {
-                    oIds.Add(f.OMgetFieldId());
-                }
-            }
-            List<OMNM> oOrders = new List<OMNM>();
-            for (int i = 0; i < rq.OMgetFieldCount(10100); i++)
-            {
-                OMNM o = new OMNM();
-                foreach (int iId in oIds)
-                {
-                    int iCount = rq.OMgetFieldCount(iId);
-                    if (iCount == 1 || iCount == rq.OMgetFieldCount(10100))
-                    {
-                        o.OMaddData(iId, rq.OMgetDataString(iId, iCount == 1 ? 0 : i));
-                    }
-                }
-                oOrders.Add(o);
-            }
-            string sError = oOrders.Count == 0 ? "No orders" : null;
-            foreach (OMNM o in oOrders)
-            {
-                if (sError == null && PRI_oServer.Data.FindSymbol(o.OMgetDataString(10101, 0), o.OMgetDataString(10100, 0)) == null)
-                {
-                    sError = "Unknown symbol " + o.OMgetDataString(10100, 0);
-                }
-            }
-            List<OMNM> oRecs = new List<OMNM>();
-            foreach (OMNM o in sError == null ? oOrders : new List<OMNM>())
-            {
-                Order oOrder = PRI_oServer.Book.Place(s.User, o, out sError);
-                if (oOrder == null)
-                {
-                    break;
-                }
-                oRecs.Add(Record("10300", oOrder.Id, "54008", oOrder.Account.Id));
-            }
-            if (sError != null)
-            {
-                Refuse(s, rq, sError);
-                return;
-            }
-            Records(s, rq, oRecs);
-        }
-
         private void ModifyOrder(Session s, OMNM rq)
         {
             string sError;
             Order o = PRI_oServer.Book.Modify(s.User, rq, out sError);
             OrderAnswer(s, rq, o, sError);
+        }
+
+        private void LinkOrders(Session s, OMNM rq)
+        {
+            string sError;
+            if (PRI_oServer.Book.Link(s.User, rq, out sError))
+            {
+                End(s, rq);
+            }
+            else
+            {
+                Refuse(s, rq, sError);
+            }
+        }
+
+        /// <summary>
+        /// A one-cancels-other order: its orders' fields hold a value for each order (10100 counts
+        /// them), the account's fields one for all. Each is placed, then they are linked.
+        /// </summary>
+        private void SubmitOco(Session s, OMNM rq)
+        {
+            List<OMNM> oGroups = new List<OMNM>();
+            int iOrders = rq.OMgetFieldCount(10100);
+            for (int i = 0; i < iOrders; i++)
+            {
+                OMNM g = new OMNM();
+                HashSet<int> oIds = new HashSet<int> { OMFieldIds.MNM_USER_MSG };
+                for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
+                {
+                    if (oIds.Add(f.OMgetFieldId()))
+                    {
+                        g.OMaddData(f.OMgetFieldId(), rq.OMgetDataString(f.OMgetFieldId(), rq.OMgetFieldCount(f.OMgetFieldId()) == iOrders ? i : 0));
+                    }
+                }
+                oGroups.Add(g);
+            }
+            List<Order> oOrders = new List<Order>();
+            string sError = null;
+            foreach (OMNM g in oGroups)
+            {
+                Order o = PRI_oServer.Book.Place(s.User, g, out sError);
+                if (o == null)
+                {
+                    Refuse(s, rq, sError);
+                    return;
+                }
+                oOrders.Add(o);
+            }
+            OMNM oLink = new OMNM();
+            oOrders.ForEach(o => oLink.OMaddData(10300, o.Id));
+            PRI_oServer.Book.Link(s.User, oLink, out sError);
+            Records(s, rq, oOrders.ConvertAll(o => Record("10300", o.Id, "54120", o.OrigId, "54008", o.Account.Id)));
         }
 
         private void PullOrder(Session s, OMNM rq)

@@ -33,6 +33,8 @@ namespace stubs.server
         public string[] Binary;
         // a strategy's or synthetic's legs (exchange, symbol, signed ratio or weight, price multiplier)
         public List<string[]> Legs;
+        // the tick table its prices step by, when they step by price band rather than one tick size
+        public string TickTable;
 
         public string Key
         {
@@ -65,8 +67,12 @@ namespace stubs.server
         public List<Symbol> Symbols = new List<Symbol>();
         public Dictionary<string, double> Prices = new Dictionary<string, double>();
         public List<Agreement> Agreements = new List<Agreement>();
+        // tick tables by name: their bands (price from, operator, price to, operator, tick increment)
+        public Dictionary<string, List<string[]>> TickTables = new Dictionary<string, List<string[]>>();
         public List<string[]> NoTrade = new List<string[]>();
         public SortedDictionary<string, string[]> EasyToBorrow = new SortedDictionary<string, string[]>();
+        public List<string[]> Margins = new List<string[]>();
+        public List<string[]> Allocations = new List<string[]>();
 
         public static ServerData Load(string sFile)
         {
@@ -152,11 +158,27 @@ namespace stubs.server
                     Add(new[] { "symbol", a[1], a[2], a[3], a[4], a[5], a[6], "binary", a[7] });
                     Symbols[Symbols.Count - 1].Binary = new[] { a[8], a[9], a[10], a[11], a[12] };
                     break;
+                case "ticktable":
+                    if (!TickTables.ContainsKey(a[1]))
+                    {
+                        TickTables[a[1]] = new List<string[]>();
+                    }
+                    TickTables[a[1]].Add(new string[] { a[2], a[3], a[4], a[5], a[6] });
+                    break;
+                case "ticks":
+                    FindSymbol(a[1], a[2]).TickTable = a[3];
+                    break;
                 case "notrade":
                     NoTrade.Add(new string[] { a[1], a[2], a[3], a[4], a[5], a[6] });
                     break;
                 case "etb":
                     EasyToBorrow[a[1]] = new string[] { a[1], a[2], a[3] };
+                    break;
+                case "margin":
+                    Margins.Add(new string[] { a[1], a[2], a[3], a[4], a[5] });
+                    break;
+                case "allocation":
+                    Allocations.Add(new string[] { a[1], a[2], a[3], a[4] });
                     break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });

@@ -17,8 +17,14 @@ namespace Gallero.Tests
     ///   complete             - answers once the login is complete
     ///   chart:SYMBOL:EXCH    - opens a chart from the main menu, enters the symbol as typed with
     ///                          Return; answers its records, the last close and the up/down bar pixels drawn
+    ///   live                 - turns the chart's session time filter off as its filter box does, answers
+    ///                          the records and last bar (open high low close) then and once the
+    ///                          server's trades have moved them: "before / after" (live:again: the
+    ///                          last answer and the next change)
     ///   study:NAME           - adds the named indicator to the open chart as its indicator menu does;
     ///                          answers the panels, the study's last value and the last 14 closes' mean
+    ///   unstudy:NAME         - right-clicks the study's line on the chart and clicks its context menu's
+    ///                          delete item; answers that item's text and whether the series is left
     ///   draw:HANDLER         - runs the chart's drawing menu handler, drags the mouse over the chart;
     ///                          answers whether the chart was drawing before and after
     ///   errors               - the exceptions the program logged (its exception window's text)
@@ -31,6 +37,7 @@ namespace Gallero.Tests
     public static class GridProbes
     {
         private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private static string PRI_sLive;
 
         public static void Probe()
         {
@@ -92,12 +99,45 @@ namespace Gallero.Tests
                         return string.Join("|", XDocument.Load(sFile).Root.Elements(ss + "Worksheet").Select(w => w.Attribute(ss + "Name").Value + ": " +
                             string.Join(";", w.Descendants(ss + "Row").Take(6).Select(r => string.Join(",", r.Elements(ss + "Cell").Select(c => c.Value))))));
                     }
+                case "live":
+                    {
+                        AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(Find("TimeBars"), "PRI_oChart");
+                        if (PRI_sLive == null)
+                        {
+                            ((CheckBox)Field(Field(Find("TimeBars"), "PRI_oTmFilter"), "PRI_oChkFilter")).Checked = false;
+                            Call(Find("TimeBars"), "BnUpdateFilterClick", null, EventArgs.Empty);
+                        }
+                        string sBar = oAx.RecordCount + " " + string.Join(" ", new[] { TimeBars.OPEN, TimeBars.HIGH, TimeBars.LOW, TimeBars.CLOSE }.Select(n => oAx.GetValue(n, oAx.RecordCount)));
+                        if (PRI_sLive == null)
+                            PRI_sLive = sBar;
+                        if (sBar == PRI_sLive)
+                            return null;
+                        string sBefore = PRI_sLive;
+                        PRI_sLive = sBar;
+                        return sBefore + " / " + sBar;
+                    }
                 case "study":
                     {
                         TimeBars oChartForm = (TimeBars)Find("TimeBars");
                         Call(oChartForm, "oMenuClick", new ToolStripMenuItem(sArgs[1]), EventArgs.Empty);
                         AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(oChartForm, "PRI_oChart");
                         return oAx.PanelCount + " " + Math.Round(oAx.GetValue(sArgs[1], oAx.RecordCount), 2) + " " + Math.Round(Enumerable.Range(oAx.RecordCount - 13, 14).Average(i => oAx.GetValue(TimeBars.CLOSE, i)), 2);
+                    }
+                case "unstudy":
+                    {
+                        TimeBars oChartForm = (TimeBars)Find("TimeBars");
+                        AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(oChartForm, "PRI_oChart");
+                        int iPanel = oAx.GetPanelBySeriesName(sArgs[1]);
+                        Point oAt = Enumerable.Range(oAx.FirstVisibleRecord, oAx.LastVisibleRecord - oAx.FirstVisibleRecord + 1)
+                            .Select(i => new Point(oAx.GetXPixel(i), oAx.GetYPixel(iPanel, oAx.GetValue(sArgs[1], i))))
+                            .First(p => { object[] oHit = { p, null, null }; return (bool)Call(oAx, "HitTest", oHit) && (string)oHit[1] == sArgs[1]; });
+                        Call(oAx, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, oAt.X, oAt.Y, 0));
+                        ContextMenuStrip oMenu = (ContextMenuStrip)Field(oChartForm, "PRI_oCxtChart2");
+                        ToolStripMenuItem oDelete = (ToolStripMenuItem)Field(oChartForm, "PRI_oMnuDeleteSelected");
+                        string sItem = oMenu.Visible + " " + oDelete.Text;
+                        oDelete.PerformClick();
+                        oMenu.Close();
+                        return sItem + " " + oAx.GetPanelBySeriesName(sArgs[1]);
                     }
                 case "draw":
                     {

@@ -26,6 +26,19 @@ namespace Gallero.Tests
     ///   optprod:PRODUCT          - picks the board's product once listed
     ///   optexp                   - picks the first expiry tab once listed, answers its text
     ///   chain:FIELD,...          - the board's rows' FIELD cells once all are filled
+    ///   idx:INDEX:TRADABLE       - opens Indexes from the menu, enters the index and tradable
+    ///                              contracts; answers their descriptions, the trades at the bid,
+    ///                              inside and at the offer and the arbitrage bars, once all are shown
+    ///   dash:FIELD,...           - opens a released Symbol Dash (as a released IB dashboard does) on the account
+    ///                              with positions; answers its rows' FIELD cells once listed
+    ///   fmt:CONTRACT:PRICE,...   - once the contract's tick table has arrived, the prices in the
+    ///                              contract's tick format
+    ///   cmd                      - opens Compare Market Data from the menu; answers whether its zombo
+    ///                              hub started and takes a connection on port 3114
+    ///   join                     - a second Compare Market Data joins the hub on port 3114 as a later
+    ///                              process's does (a ZomboCom named by its pid asking get_symbols);
+    ///                              answers the first request the hub sends it (request symbol exchange,
+    ///                              whether it names the hub's pid) and whether the hub listed its pid
     ///   store                    - the contracts in the program's market data store
     ///   subs                     - the symbols the program holds market data watches for
     /// </summary>
@@ -33,6 +46,20 @@ namespace Gallero.Tests
     {
         private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         private static string PRI_sFound, PRI_sSeen;
+        private static Joiner PRI_oJoiner;
+
+        private class Joiner : zombo.ZomboCb
+        {
+            public string Seen;
+
+            public void call(string sDv, com.prideren.omne.om.OMNM oNm)
+            {
+                if (Seen == null)
+                    Seen = oNm.OMgetDataString(0, 0) + " " + oNm.OMgetDataString(10100, 0) + " " + oNm.OMgetDataString(10101, 0) + " " + (oNm.OMgetDataString(31002, 0) == System.Diagnostics.Process.GetCurrentProcess().Id.ToString());
+            }
+
+            public void call(string sDv, byte[] ayArr) { }
+        }
 
         public static void Probe()
         {
@@ -152,6 +179,64 @@ namespace Gallero.Tests
                     if (oChain.DataRows.Cast<Xceed.Grid.DataRow>().Any(r => sCols.Any(f => string.IsNullOrEmpty(Convert.ToString(r.Cells[f].Value)))))
                         return null;
                     return string.Join(" / ", oChain.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => string.Join(" ", sCols.Select(f => r.Cells[f].Value))));
+                case "idx":
+                    {
+                        if (Find<Indexes>() == null)
+                        {
+                            Call(oMain, "MnuIndexesClick", null, EventArgs.Empty);
+                            Call(Field(Find<Indexes>(), "PRI_oMain"), "ProcessSymbolDotExchange", sArgs[1]);
+                            Call(Field(Find<Indexes>(), "PRI_oSub"), "ProcessSymbolDotExchange", sArgs[2]);
+                        }
+                        Cig oPlot = (Cig)Field(Find<Indexes>(), "PRI_oPlot");
+                        BarChart oBars = (BarChart)Field(Find<Indexes>(), "PRI_oBarChart");
+                        if (oPlot.PRI_s1 == null || oBars.Bars.All(b => b.Value == 0))
+                            return null;
+                        return ((Label)Field(Find<Indexes>(), "PRI_oLblDesc")).Text + "|" + ((Label)Field(Find<Indexes>(), "PRI_oLblDesc2")).Text + "|"
+                            + string.Join(" ", oPlot.PRI_s1, oPlot.PRI_s2, oPlot.PRI_s3) + "|" + string.Join(" ", oBars.Bars.Select(b => Math.Round(b.Value, 2)));
+                    }
+                case "dash":
+                    {
+                        if (Find<SymbolDash>() == null)
+                        {
+                            System.Collections.Generic.SortedList<string, string> oAccs = new System.Collections.Generic.SortedList<string, string>();
+                            AccountRecord oAcc;
+                            foreach (string sKey in AppMain.PUB_oAccountStore.GetKeys())
+                                oAccs[sKey] = AppMain.PUB_oAccountStore.Contains(sKey, out oAcc) ? oAcc.Get(AccountRecord.IConstants.NICKNAME) : sKey;
+                            new SymbolDash(oAccs, oAccs.Keys.First(k => AppMain.PUB_oAccountStore.Contains(k, out oAcc) && oAcc.PUB_oPositions.Count > 0), null, false).Show();
+                        }
+                        GridControl oDash = (GridControl)Field(Find<SymbolDash>(), "PRI_oGrid");
+                        if (oDash.DataRows.Count == 0)
+                            return null;
+                        return string.Join(" / ", oDash.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => string.Join(" ", sArgs[1].Split(',').Select(f => r.Cells[f].Value))));
+                    }
+                case "fmt":
+                    {
+                        MarketRecord oRec;
+                        string[] sParts = MainFrame.Split(sArgs[1]);
+                        string sToken = AppMain.generateToken(sParts[1], sParts[0]);
+                        if (!AppMain.PUB_oMarketStore.Contains(sToken, out oRec) || !CalTick.PUB_oTickInc.ContainsKey(oRec.Get(MarketDataPositions.TICK_TYPE)))
+                            return null;
+                        return string.Join(" ", sArgs[2].Split(',').Select(p => CalTick.GetInTickFormat(sToken, p)));
+                    }
+                case "cmd":
+                    Call(oMain, "MnuCompareMDClick", null, EventArgs.Empty);
+                    using (System.Net.Sockets.TcpClient oClient = new System.Net.Sockets.TcpClient())
+                    {
+                        oClient.Connect("127.0.0.1", 3114);
+                        return (typeof(CompareMD).GetField("PRI_oZHub", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) != null) + " " + oClient.Connected;
+                    }
+                case "join":
+                    if (PRI_oJoiner == null)
+                    {
+                        PRI_oJoiner = new Joiner();
+                        zombo.ZomboCom oCom = new zombo.ZomboCom(System.Diagnostics.Process.GetCurrentProcess().Id.ToString(), "4242", 3114, PRI_oJoiner);
+                        com.prideren.omne.om.OMNM oRq = new com.prideren.omne.om.OMNM();
+                        oRq.OMaddData(31002, "4242");
+                        oRq.OMaddData(0, "get_symbols");
+                        oCom.send(oRq);
+                        return null;
+                    }
+                    return PRI_oJoiner.Seen == null ? null : PRI_oJoiner.Seen + " " + ((System.Collections.IDictionary)typeof(CompareMD).GetField("PRI_oPids", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Contains(4242);
                 case "store":
                     return string.Join(",", AppMain.PUB_oMarketStore.GetKeys().Select(Text).OrderBy(k => k));
                 case "subs":

@@ -19,15 +19,19 @@ namespace Gallero.Tests
     ///   pwd                      - Change Password's message once it has one (the server's answer)
     ///   value:FORM:GRID:KEY:FIELD[:OLD] - the FIELD cell of the grid row holding KEY once it is
     ///                              neither empty nor OLD (the grid's first header row when KEY is empty)
-    ///   select:FORM:GRID:KEY:HANDLER - selects the row holding KEY, runs the form's HANDLER, answers the open forms
+    ///   select:FORM:GRID:KEY[:HANDLER] - selects the row holding KEY, runs the form's HANDLER, answers the open forms
     ///   edit:FORM:GRID:KEY:FIELD:TEXT - (FIELD may hold ':') types TEXT into the FIELD cell of the row as value finds it,
     ///                              answers "kept" or "refused" (the form's checks kept it in edit) and the cell's value
     ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT
     ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box
     ///   pick:FORM:COMBO:HANDLER  - selects the first item of the form's combo box, runs HANDLER
     ///   text:FORM:CONTROL        - the text of the form's control once it has one
+    ///   items:FORM:COMBO:TEXT    - the items of the form's combo box once one of them is TEXT
     ///   close:FORM               - closes the form
     ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click) next on the UI thread
+    ///   file:TYPE:FIELD:PATH     - answers the open file dialog kept in TYPE's static FIELD with PATH
+    ///   static:TYPE:METHOD       - runs TYPE's static METHOD, shows the form it returns, answers the open forms
+    ///   option:NAME:VALUE        - sets the global option NAME (a bool) as the Preferences window saves it
     /// </summary>
     public static class RiskProbes
     {
@@ -47,7 +51,9 @@ namespace Gallero.Tests
 
         private static object Field(object oObj, string sName)
         {
-            FieldInfo oField = oObj.GetType().GetField(sName, ALL);
+            FieldInfo oField = null;
+            for (Type t = oObj.GetType(); oField == null && t != null; t = t.BaseType)
+                oField = t.GetField(sName, ALL);
             return oField != null ? oField.GetValue(oObj) : oObj.GetType().GetProperty(sName, ALL).GetValue(oObj);
         }
 
@@ -80,7 +86,7 @@ namespace Gallero.Tests
                         return null;
                     ((GridControl)Field(Find(sArgs[1]), sArgs[2])).SelectedRows.Clear();
                     ((GridControl)Field(Find(sArgs[1]), sArgs[2])).SelectedRows.Add(oRow);
-                    return Handler(Find(sArgs[1]), sArgs[4]);
+                    return sArgs.Length == 4 ? "selected" : Handler(Find(sArgs[1]), sArgs[4]);
                 case "edit":
                     oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
                     if (oRow == null || string.IsNullOrEmpty(oRow.Cells[0].Value as string))
@@ -101,7 +107,7 @@ namespace Gallero.Tests
                 case "type":
                     if (Find(sArgs[1]) == null)
                         return null;
-                    ((TextBox)Field(Find(sArgs[1]), sArgs[2])).Text = sArgs[3];
+                    ((Control)Field(Find(sArgs[1]), sArgs[2])).Text = sArgs[3];
                     return "typed";
                 case "pick":
                     ComboBox oCombo = Find(sArgs[1]) == null ? null : (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
@@ -113,6 +119,9 @@ namespace Gallero.Tests
                 case "text":
                     string sText = Find(sArgs[1]) == null ? null : ((Control)Field(Find(sArgs[1]), sArgs[2])).Text;
                     return string.IsNullOrEmpty(sText) ? null : sText;
+                case "items":
+                    ComboBox oItems = Find(sArgs[1]) == null ? null : (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
+                    return oItems == null || !oItems.Items.Contains(sArgs[3]) ? null : string.Join(",", oItems.Items.Cast<object>());
                 case "close":
                     Find(sArgs[1]).Close();
                     return "closed";
@@ -120,6 +129,22 @@ namespace Gallero.Tests
                     // later, so that a message box it opens does not hold this probe
                     Find(sArgs[1]).BeginInvoke(new Func<Form, string, string>(Handler), Find(sArgs[1]), sArgs[2]);
                     return "clicked";
+                case "file":
+                    FileDialog oDialog = (FileDialog)typeof(MainFrame).Assembly.GetType("com.welteno.gallero." + sArgs[1]).GetField(sArgs[2], BindingFlags.Static | ALL).GetValue(null);
+                    Form oDialogForm = (Form)typeof(CommonDialog).GetFields(ALL).First(f => typeof(Form).IsAssignableFrom(f.FieldType)).GetValue(oDialog);
+                    if (!oDialogForm.Visible)
+                        return null;
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", ALL).GetValue(oDialog)).Text = sArgs[3];
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", ALL).Invoke(oDialog, new object[] { null, EventArgs.Empty });
+                    return oDialogForm.GetType().Name;
+                case "static":
+                    Form oShown = typeof(MainFrame).Assembly.GetType("com.welteno.gallero." + sArgs[1]).GetMethod(sArgs[2], BindingFlags.Static | ALL).Invoke(null, null) as Form;
+                    if (oShown != null)
+                        oShown.Show();
+                    return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name));
+                case "option":
+                    AppMain.PUB_oGlobalOptions.GetType().GetProperty(sArgs[1]).SetValue(AppMain.PUB_oGlobalOptions, bool.Parse(sArgs[2]));
+                    return "set";
                 case "complete":
                     return AppMain.PUB_bLoginComplete ? "yes" : null;
                 case "answer":
