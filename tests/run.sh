@@ -33,13 +33,13 @@ if gcc -shared -fPIC -O2 -o stubs/textlock/bin/libtextlock.so stubs/textlock/tex
   d=stubs/textlock/bin/cfg; rm -rf $d; mkdir -p $d; cp -rs /etc/mono $d/ && mkdir -p $d/mono/assemblies/System.Windows.Forms \
     && cp --remove-destination stubs/textlock/System.Windows.Forms.config $d/mono/assemblies/System.Windows.Forms/ && export MONO_CFG_DIR="$PWD/$d"
 fi
-runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe 2>/dev/null | head -1)
 passed=0; failed=0
 for proj in tests/*/*.csproj; do
   name=$(basename "$proj" .csproj)
   if ! dotnet build "$proj" -nologo -v q -clp:ErrorsOnly; then
     echo "BUILD FAILED: $proj"; failed=$((failed+1)); continue
   fi
+  runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe 2>/dev/null | head -1)
   out=$(timeout 1200 mono "$runner" "tests/bin/$name/$name.dll" -noappdomain -parallel none 2>&1)
   rc=$?
   echo "$out" | grep -vE "^\s*$"
