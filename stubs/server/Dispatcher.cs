@@ -19,7 +19,7 @@ using com.prideren.omne.om;
 
 namespace stubs.server
 {
-    public class Dispatcher
+    public partial class Dispatcher
     {
         public const string END = "";
         public const string REFUSED = "1";
