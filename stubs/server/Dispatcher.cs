@@ -147,6 +147,15 @@ namespace stubs.server
             Add(Synthetic, "mrv_synthetic_set_info");
             Add((s, rq) => Legs(s, rq, Find(null, rq.OMgetDataString(54300, 0), SYNTHETIC)), "mrv_synthetic_show_tree_koi");
             Add(TickTable, "tick_table_request");
+            Add(ChangePassword, "change_password");
+            Add(SetUserStatus, "set_user_status");
+            Add(ForceLogOff, "force_log_off_user");
+            Add(SetAutoLiquidateUser, "set_fcm_autoliquidate_user", "set_ib_autoliquidate_user");
+            Add((s, rq) => SetLiqOnly(s, rq, 53076), "set_liq_only");
+            Add((s, rq) => SetLiqOnly(s, rq, 53557), "set_ib_liq_only");
+            Add((s, rq) => SetLiqOnly(s, rq, 53536), "set_user_liq_only");
+            Add(EditSod, "edit_sod");
+            Add(ReadPnl, "ojr_read_pnl");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -478,16 +487,17 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// The login image watch: user 31003, password 30004 as given or as the client's MD5 form.
+        /// The login image watch: user 31003, password 30004 as given or as the client's MD5 form;
+        /// a user set_user_status disabled is refused.
         /// </summary>
         private void Login(Session oSession, OMNM oRq)
         {
             User oUser = PRI_oServer.Data.FindUser(oRq.OMgetDataString(31003, 0));
             string sPwd = oRq.OMgetDataString(30004, 0);
 
-            if (oUser == null || (oUser.Password != "*" && sPwd != oUser.Password && sPwd != Md5(oUser.Password)))
+            if (oUser == null || (oUser.Password != "*" && sPwd != oUser.Password && sPwd != Md5(oUser.Password)) || oUser.Status == "disabled")
             {
-                Refuse(oSession, oRq, "Invalid user or password");
+                Refuse(oSession, oRq, oUser != null && oUser.Status == "disabled" ? "User is disabled" : "Invalid user or password");
                 return;
             }
             oSession.User = oUser;
@@ -864,7 +874,8 @@ namespace stubs.server
             End(s, rq);
             PRI_oServer.SendToAccount(Server.ORDER, a, Record("54008", a.Id, "54013", a.FcmId, "54014", a.IbId, iField.ToString(), rq.OMgetDataString(24000, 0)));
             // an account whose balance (56970) and P&L are below its auto liquidate threshold value is
-            // liquidated: its positions are exited, the orders' updates saying why (54806)
+            // liquidated (in its auto-liquidate user's name): its positions are exited, the orders'
+            // updates saying why (54806)
             string sBalance, sError;
             lock (a.Risk)
             {
@@ -873,7 +884,7 @@ namespace stubs.server
             double dValue = Market.Parse(sBalance ?? a.Cash) + Market.Parse(PRI_oServer.Book.AccountPnl(a).OMgetDataString(54262, 0));
             if (iField == 31040 && dValue < Market.Parse(rq.OMgetDataString(24000, 0)))
             {
-                PRI_oServer.Book.Exit(s.User, Record("54008", a.Id, "54806", "Part of an Auto Liquidation. Account value "
+                PRI_oServer.Book.Exit(Liquidator(a, s.User), Record("54008", a.Id, "54806", "Part of an Auto Liquidation. Account value "
                     + dValue.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + " is below the threshold " + rq.OMgetDataString(24000, 0) + "."), out sError);
             }
         }
@@ -1241,6 +1252,12 @@ namespace stubs.server
             foreach (Fill f in PRI_oServer.Book.Fills(s.User, rq))
             {
                 oRecs.Add(PRI_oServer.Book.FillFields(f));
+            }
+            // and the start-of-day positions, as sod fills
+            foreach (Position p in PRI_oServer.Book.Positions(s.User, rq).FindAll(p => p.SodQty != 0))
+            {
+                oRecs.Add(PRI_oServer.Book.SodFields(p));
+                oRecs[oRecs.Count - 1].OMaddData(20001, "sod");
             }
             Records(s, rq, oRecs);
         }

@@ -50,6 +50,9 @@ namespace stubs.server
         public Symbol Symbol;
         public int BuyQty, SellQty;
         public double BuyAmount, SellAmount;
+        // the start-of-day position: signed quantity and price
+        public int SodQty;
+        public double SodPrice;
     }
 
     public class OrderBook
@@ -63,6 +66,61 @@ namespace stubs.server
         public OrderBook(Server oServer)
         {
             PRI_oServer = oServer;
+            foreach (string[] a in oServer.Data.Sods)
+            {
+                Position p = PositionOf(oServer.Data.FindAccount(a[0]), oServer.Data.FindSymbol(a[1], a[2]));
+                p.SodQty = (int)Market.Parse(a[3]);
+                p.SodPrice = Market.Parse(a[4]);
+            }
+        }
+
+        /// <summary>
+        /// Sets the start-of-day position of the request's account (54008) and symbol (10101,
+        /// 10100): side 12003, quantity 10308, price 10307; its fill and position go out again.
+        /// </summary>
+        public string EditSod(User oUser, OMNM oRq)
+        {
+            Account oAcc = PRI_oServer.Data.AccountsOf(oUser).Find(a => a.Id == oRq.OMgetDataString(54008, 0));
+            Symbol oSym = PRI_oServer.Data.FindSymbol(oRq.OMgetDataString(10101, 0), oRq.OMgetDataString(10100, 0));
+            if (oAcc == null || oSym == null)
+            {
+                return "Unknown account or symbol";
+            }
+            Position p;
+            lock (this)
+            {
+                p = PositionOf(oAcc, oSym);
+                p.SodQty = (int)Market.Parse(oRq.OMgetDataString(10308, 0)) * (oRq.OMgetDataString(12003, 0) == "S" ? -1 : 1);
+                p.SodPrice = Market.Parse(oRq.OMgetDataString(10307, 0));
+            }
+            OMNM oFill = SodFields(p);
+            oFill.OMaddData(20001, "sod_modify");
+            PRI_oServer.SendToAccount(Server.ORDER, oAcc, oFill);
+            PRI_oServer.SendToAccount(Server.RMS, oAcc, PositionFields(p));
+            PRI_oServer.SendToAccount(Server.RMS, oAcc, AccountPnl(oAcc));
+            return null;
+        }
+
+        /// <summary>
+        /// A start-of-day position as the sod fill InsertSodFillDetails reads (no order id 10300).
+        /// </summary>
+        public OMNM SodFields(Position p)
+        {
+            OMNM oNm = new OMNM();
+            lock (this)
+            {
+                oNm.OMaddData(10311, "SOD-" + p.Account.Id + "-" + p.Symbol.Name);
+                AddAccount(oNm, p.Account);
+                oNm.OMaddData(31003, p.Account.User);
+                oNm.OMaddData(10101, p.Symbol.Exchange);
+                oNm.OMaddData(10100, p.Symbol.Name);
+                oNm.OMaddData(749, p.Symbol.Product);
+                oNm.OMaddData(12003, p.SodQty < 0 ? "S" : "B");
+                oNm.OMaddData(10308, Math.Abs(p.SodQty).ToString());
+                oNm.OMaddData(10307, Market.Price(p.Symbol, p.SodPrice));
+            }
+            Market.AddTime(oNm, DateTime.UtcNow.Date);
+            return oNm;
         }
 
         /// <summary>
@@ -521,7 +579,7 @@ namespace stubs.server
             sError = null;
             foreach (Position p in Positions(oUser, oRq))
             {
-                int iNet = p.BuyQty - p.SellQty;
+                int iNet = p.BuyQty - p.SellQty + p.SodQty;
                 if (iNet == 0 || !Is(oRq, 10101, p.Symbol.Exchange) || !Is(oRq, 10100, p.Symbol.Name))
                 {
                     continue;
@@ -554,8 +612,8 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// An order as its update carries it (OrderStore.PUB_iFieldMap): status text 10303, and
-        /// once complete the completion reason 49273.
+        /// An order as its update carries it (OrderStore.PUB_iFieldMap): status text 10303, the
+        /// originating user 54494, and once complete the completion reason 49273.
         /// </summary>
         public OMNM OrderFields(Order o, string sStatus)
         {
@@ -566,6 +624,7 @@ namespace stubs.server
                 oNm.OMaddData(10303, sStatus ?? o.Status);
                 AddAccount(oNm, o.Account);
                 oNm.OMaddData(31003, o.User);
+                oNm.OMaddData(54494, o.User);
                 oNm.OMaddData(10101, o.Symbol.Exchange);
                 oNm.OMaddData(10100, o.Symbol.Name);
                 oNm.OMaddData(12003, o.Side);
@@ -660,8 +719,8 @@ namespace stubs.server
             }
             lock (this)
             {
-                int iNet = p.BuyQty - p.SellQty;
-                double dPnl = p.SellAmount - p.BuyAmount + iNet * dLast;
+                int iNet = p.BuyQty - p.SellQty + p.SodQty;
+                double dPnl = p.SellAmount - p.BuyAmount + iNet * dLast - p.SodQty * p.SodPrice;
                 AddAccount(oNm, p.Account);
                 oNm.OMaddData(31003, p.Account.User);
                 oNm.OMaddData(10101, p.Symbol.Exchange);

@@ -10,6 +10,8 @@ namespace stubs.server
     public class User
     {
         public string Name, Password, Type, FcmId, IbId, FirstName, LastName;
+        // set_user_status: "disabled" refuses its login
+        public string Status;
     }
 
     public class Account
@@ -73,6 +75,8 @@ namespace stubs.server
         public SortedDictionary<string, string[]> EasyToBorrow = new SortedDictionary<string, string[]>();
         public List<string[]> Margins = new List<string[]>();
         public List<string[]> Allocations = new List<string[]>();
+        // start-of-day positions: account, exchange, symbol, signed quantity, price
+        public List<string[]> Sods = new List<string[]>();
 
         public static ServerData Load(string sFile)
         {
@@ -179,6 +183,9 @@ namespace stubs.server
                     break;
                 case "allocation":
                     Allocations.Add(new string[] { a[1], a[2], a[3], a[4] });
+                    break;
+                case "sod":
+                    Sods.Add(new string[] { a[1], a[2], a[3], a[4], a[5] });
                     break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });

@@ -10,7 +10,8 @@ namespace Gallero.Tests
 {
     /// <summary>
     /// Risk and account windows behind a test-granted licence (launcher mode "risk"): the
-    /// dashboard for the user's type and Change Password with its own checks.
+    /// dashboard for the user's type, Change Password with its own checks, and the account control
+    /// the server keeps for the next login.
     /// </summary>
     public class RiskTests : IDisposable
     {
@@ -265,6 +266,45 @@ namespace Gallero.Tests
             Assert.Equal("Passwords are not matching.", oResults["pwd:demo:secret1:secret2"]);
             Assert.Equal(string.Empty, oResults["pwd:demo:secret1:secret1"]);
             Assert.Equal("Password changed.", oResults["pwd"]);
+        }
+
+        /// <summary>
+        /// The broker changes its password, ticks Liquidate Only (IB) of an account (the server's
+        /// publish shows it ticked, so the next click unticks it), reads the account's P&amp;L
+        /// History of the day's fills and disables and disconnects the trader of a working order.
+        /// The next login refuses the trader and the broker's old password and takes the new one.
+        /// </summary>
+        [Fact]
+        public void PasswordLiquidateOnlyPnlHistoryAndDisabledUserAreKept()
+        {
+            User oDemo = PRI_oServer.Data.FindUser("demo");
+            string sError;
+            foreach (string sOrder in new[] { "LB", "MB", "MS" })
+            {
+                OMNM oRq = new OMNM();
+                foreach (string[] f in new[] { new[] { "54008", "A1001" }, new[] { "10101", "CME" }, new[] { "10100", "ESZ6" }, new[] { "12004", "1" },
+                    new[] { "12008", sOrder.Substring(0, 1) }, new[] { "12003", sOrder.Substring(1) }, new[] { "10306", "5000.00" } })
+                    oRq.OMaddData(int.Parse(f[0]), f[1]);
+                PRI_oServer.Book.Place(oDemo, oRq, out sError);
+            }
+            List<Fill> oFills = PRI_oServer.Book.Fills(oDemo, new OMNM());
+            string sPnl = ((oFills[1].Price - oFills[0].Price) * 50).ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete pwd:broker:secret1:secret1 pwd menu:MnuRMSClick"
+                + " select:IBDash:PRI_oGrid:A1001:MnuLiqOnlyIBClick \"value:IBDash:PRI_oGrid:A1001:Liquidating Only (IB Admin)\" select:IBDash:PRI_oGrid:A1001:MnuAccOpening"
+                + " select:IBDash:PRI_oGrid:A1001:MnuLiqOnlyIBClick \"value:IBDash:PRI_oGrid:A1001:Liquidating Only (IB Admin):Enabled\""
+                + " select:IBDash:PRI_oGrid:A1001:MnuJournalClick click:Journal:BnFetchClick cells:Journal:PRI_oGrid:57956"
+                + " menu:MnuActualOrdersClick focus:ActualOrders:PRI_oGdWO:SO1 click:ActualOrders:MnuDisableUserWOClick answer:OK answer:OK:", 240);
+            Assert.Equal("Password changed.", oResults["pwd"]);
+            Assert.Equal("Enabled", oResults["value:IBDash:PRI_oGrid:A1001:Liquidating Only (IB Admin)"]);
+            Assert.Equal("Disabled", oResults["value:IBDash:PRI_oGrid:A1001:Liquidating Only (IB Admin):Enabled"]);
+            // the day's P&L after the last fill, at it or (fills before the fetched window) at the window's start
+            Assert.Contains(sPnl, oResults["cells:Journal:PRI_oGrid:57956"].Split(','));
+            Assert.Equal("Disable and disconnect demo?", oResults["answer:OK"]);
+            Assert.Equal("Success! ", oResults["answer:OK:"]);
+
+            Assert.Equal("Login Failed.", StartTests.Run("GalleroLauncher.exe risk demo login", 120)["login"]);
+            Assert.Equal("Login Failed.", StartTests.Run("GalleroLauncher.exe risk broker login", 120)["login"]);
+            Assert.Equal("yes", StartTests.Run("GalleroLauncher.exe risk broker/secret1 answer:No complete", 180)["complete"]);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe licensed quoteboard - then opens a Quote Board and enters a contract
     ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
     ///                                     completed orders (cancel: after cancelling the working one)
-    ///   GalleroLauncher.exe AREA [USER] PROBE... - USER/USER (demo/demo, up to the completed login, unless AREA
+    ///   GalleroLauncher.exe AREA [USER[/PASSWORD]] PROBE... - USER/USER or USER/PASSWORD (demo/demo, up to the completed login, unless AREA
     ///                                     is risk, settings or grid) behind the licence, then each
     ///                                     probe of AREA's class (PRI_oProbes)
     /// </summary>
@@ -71,7 +71,8 @@ namespace Gallero.Tests
             else if (PRI_oProbes.ContainsKey(sArgs[0]))
             {
                 bool bUser = sArgs[0] == "risk" || sArgs[0] == "settings" || sArgs[0] == "grid";
-                Result("pressed", Wait(PressLogin, 10, bUser ? sArgs[1] : "demo", bUser ? sArgs[1] : "demo"));
+                string[] sLogin = (bUser ? sArgs[1] : "demo").Split('/');
+                Result("pressed", Wait(PressLogin, 10, sLogin[0], sLogin[sLogin.Length - 1]));
                 if (!bUser)
                     Result("complete", Wait(LoginComplete, 90));
                 for (int i = bUser ? 2 : 1; i < sArgs.Length; i++)

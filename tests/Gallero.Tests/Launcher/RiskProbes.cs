@@ -29,6 +29,8 @@ namespace Gallero.Tests
     ///   items:FORM:COMBO:TEXT    - the items of the form's combo box once one of them is TEXT
     ///   close:FORM               - closes the form
     ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click) next on the UI thread
+    ///   focus:FORM:GRID:KEY      - makes the row holding KEY the grid's current row and focuses the grid
+    ///   login                    - the login's refusal once it shows
     ///   file:TYPE:FIELD:PATH     - answers the open file dialog kept in TYPE's static FIELD with PATH
     ///   static:TYPE:METHOD       - runs TYPE's static METHOD, shows the form it returns, answers the open forms
     ///   option:NAME:VALUE        - sets the global option NAME (a bool) as the Preferences window saves it
@@ -67,7 +69,8 @@ namespace Gallero.Tests
 
         private static string Handler(Form oForm, string sHandler)
         {
-            oForm.GetType().GetMethod(sHandler, ALL).Invoke(oForm, new object[] { null, EventArgs.Empty });
+            MethodInfo oMethod = oForm.GetType().GetMethod(sHandler, ALL);
+            oMethod.Invoke(oForm, new object[] { null, Activator.CreateInstance(oMethod.GetParameters()[1].ParameterType) });
             return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name));
         }
 
@@ -87,6 +90,18 @@ namespace Gallero.Tests
                     ((GridControl)Field(Find(sArgs[1]), sArgs[2])).SelectedRows.Clear();
                     ((GridControl)Field(Find(sArgs[1]), sArgs[2])).SelectedRows.Add(oRow);
                     return sArgs.Length == 4 ? "selected" : Handler(Find(sArgs[1]), sArgs[4]);
+                case "focus":
+                    oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
+                    if (oRow == null)
+                        return null;
+                    ((GridControl)Field(Find(sArgs[1]), sArgs[2])).CurrentRow = oRow;
+                    ((GridControl)Field(Find(sArgs[1]), sArgs[2])).Focus();
+                    return oRow.GridControl.Focused ? "focused" : null;
+                case "login":
+                    // the order pane's or the market data pane's refusal
+                    Login[] oPanes = { AppMain.PUB_oLoginWindow, (Login)Field(AppMain.PUB_oLoginWindow, "PRI_oMktLogin") };
+                    Label oRefusal = oPanes.Where(l => l != null && l.Visible).Select(l => (Label)Field(l, "PRI_oLblFailed")).FirstOrDefault(l => l.Visible);
+                    return oRefusal != null ? oRefusal.Text : null;
                 case "edit":
                     oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
                     if (oRow == null || string.IsNullOrEmpty(oRow.Cells[0].Value as string))
