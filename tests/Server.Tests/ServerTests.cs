@@ -330,6 +330,28 @@ namespace Server.Tests
             }
         }
 
+        /// <summary>
+        /// edit_sod sets the account's start-of-day position: the position's net quantity takes
+        /// it, the sod fill goes out and show_fills lists it, and an exit flattens it.
+        /// </summary>
+        [Fact]
+        public void An_edited_start_of_day_position_changes_the_position_and_is_listed_as_a_sod_fill()
+        {
+            using (Client oOrders = Connect("order"))
+            using (Client oRms = Connect("rms"))
+            {
+                OMRequest oRq = oOrders.Ask("edit_sod", "54008", "A1001", "10101", "CME", "10100", "NQZ6", "12003", "S", "10308", "2", "10307", "21400.00");
+                Assert.Equal(0, oRq.OMgetRp(0).OMgetRpCode());
+                Assert.Equal("2", oOrders.WaitFor(x => x.OMgetDataString(20001, 0) == "sod_modify").OMgetDataString(10308, 0));
+                oRms.WaitFor(x => x.OMgetDataString(10100, 0) == "NQZ6" && x.OMgetDataString(56967, 0) == "-2");
+                oRq = oOrders.Ask("show_fills", "54008", "A1001");
+                OMNM oSod = Msg(oRq, 0);
+                Assert.Equal("sod S 2 21400.00", oSod.OMgetDataString(20001, 0) + " " + oSod.OMgetDataString(12003, 0) + " " + oSod.OMgetDataString(10308, 0) + " " + oSod.OMgetDataString(10307, 0));
+                oOrders.Ask("exit_position", "54008", "A1001", "10101", "CME", "10100", "NQZ6");
+                Assert.Equal("2", oRms.WaitFor(x => x.OMgetDataString(10100, 0) == "NQZ6" && x.OMgetDataString(56967, 0) == "0").OMgetDataString(54260, 0));
+            }
+        }
+
         [Fact]
         public void An_accepted_agreement_moves_to_the_accepted_list_with_its_time_and_is_sent_to_the_user()
         {
