@@ -124,6 +124,7 @@ namespace stubs.server
             Add(OptionKeys, "mrv_option_expiration_date");
             Add(OptionChain, "mrv_option_expiration_date_show_tree_koi");
             Add(Bars, "get_time_bars", "get_sec_bars", "get_daily_bars", "get_weekly_bars", "get_aggregated_time_bars", "get_aggregated_sec_bars");
+            AddBarHandlers();
             Add((s, rq) => AgreementList(s, rq, false), "list_unaccepted_agreements");
             Add((s, rq) => AgreementList(s, rq, true), "list_accepted_agreements");
             Add(AgreementText, "mrv_agreement");

@@ -1,6 +1,7 @@
 // Stands in for the trading back end's price feed: a quote per symbol of the data file, moved by a
 // tick or two on a timer for the symbols some connection subscribed to. Each move goes out as an
-// update on the price link and lets the order book fill the orders it makes marketable. Images,
+// update on the price link and lets the order book fill the orders it makes marketable (the bars
+// completed before it go out first, Dispatcher.PublishBars). Images,
 // updates and history bars carry the fields 007's BrdcastWatcher, MarketDataStore, TimeBars and Indexes read.
 using System;
 using System.Collections.Generic;
@@ -117,6 +118,8 @@ namespace stubs.server
                 {
                     continue;
                 }
+                // the bars that completed before this trade go out first
+                PRI_oServer.Dispatcher.PublishBars(q);
                 OMNM oNm, oLeft = null;
                 lock (this)
                 {

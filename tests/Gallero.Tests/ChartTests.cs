@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using stubs.server;
 using Xunit;
 
@@ -51,6 +53,52 @@ namespace Gallero.Tests
             Assert.InRange(int.Parse(sNew[1].Trim().Split(' ')[0]) - int.Parse(sNew[0].Split(' ')[0]), 0, 1);
             Assert.Equal(sNew[1].Trim().Split(' ')[0], sMoved[1].Trim().Split(' ')[0]);
             Assert.Equal(string.Empty, oResults["errors"]);
+        }
+
+        /// <summary>
+        /// A chart of 7-second bars: its live bar closes as its period passes and a new one opens,
+        /// each closed bar the server's trades of its period. A chart of 3-trade tick bars shows the
+        /// server's trades in threes, those of its history and those closed live after it.
+        /// </summary>
+        [Fact]
+        public void ChartBarsCloseAsTimePassesAndTickBarsGroupTheTrades()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME bars:sec bars:tick:3 errors", 240);
+            List<double[]> oTrades;
+            lock (PRI_oServer.Market)
+                oTrades = PRI_oServer.Market.Get(PRI_oServer.Data.FindSymbol("CME", "ESZ6")).Trades
+                    .Select(t => new[] { Parse(t.OMgetDataString(50100, 0)), Parse(t.OMgetDataString(6, 0)) }).ToList();
+            string sSec = oResults["bars:sec"], sTick = oResults["bars:tick:3"];
+            int iFrom = int.Parse(sSec.Split(' ')[0]);
+            List<double[]> oSec = Bars(sSec);
+            // the closed bars after the history that are the trades of their period, the last among them
+            List<double[]> oClosed = oSec.Skip(iFrom - 1).Where(b => b[0] % 7 == 0 && b.Skip(1).SequenceEqual(Ohlc(oTrades.Where(t => t[0] >= b[0] && t[0] < b[0] + 7)))).ToList();
+            Assert.True(oClosed.Count >= 2, sSec);
+            Assert.Same(oSec[oSec.Count - 1], oClosed[oClosed.Count - 1]);
+            // the trades in threes from the first: the history's bars, then 2 closed live after it
+            List<double[]> oTick = Bars(sTick);
+            Assert.True(int.Parse(sTick.Split(' ')[0]) >= 3, sTick);
+            Assert.Equal(Enumerable.Range(0, oTick.Count).Select(i => string.Join(" ", Ohlc(oTrades.Skip(i * 3).Take(3)))), oTick.Select(b => string.Join(" ", b.Skip(1))));
+            Assert.Equal(string.Empty, oResults["errors"]);
+        }
+
+        private static double Parse(string sValue)
+        {
+            return double.Parse(sValue, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The bars probe's answer as time, open, high, low, close each.
+        /// </summary>
+        private static List<double[]> Bars(string sAnswer)
+        {
+            return sAnswer.Substring(sAnswer.IndexOf(' ') + 1).Split(';').Select(b => b.Split(',').Select(Parse).ToArray()).ToList();
+        }
+
+        private static double[] Ohlc(IEnumerable<double[]> oTrades)
+        {
+            double[] ad = oTrades.Select(t => t[1]).ToArray();
+            return ad.Length == 0 ? new double[0] : new[] { ad[0], ad.Max(), ad.Min(), ad[ad.Length - 1] };
         }
     }
 }

@@ -27,6 +27,10 @@ namespace Gallero.Tests
     ///                          delete item; answers that item's text and whether the series is left
     ///   draw:HANDLER         - runs the chart's drawing menu handler, drags the mouse over the chart;
     ///                          answers whether the chart was drawing before and after
+    ///   bars:sec|tick[:N]    - turns the open chart's session filter off, then switches it to its second
+    ///                          bars (7 s) or to tick bars of N trades as its menu and tick box do; once
+    ///                          3 more bars than its history showed are drawn, answers the history's
+    ///                          count and each bar but the live last one as "time,open,high,low,close;..."
     ///   errors               - the exceptions the program logged (its exception window's text)
     ///   qbtype:SYMBOL:EXCH   - types a contract into a Quote Board's empty row (see QuoteBoardType)
     ///   qbrows:FIELD         - the board's rows once each contract typed is looked up (see QuoteBoardRows)
@@ -38,6 +42,7 @@ namespace Gallero.Tests
     {
         private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         private static string PRI_sLive;
+        private static int PRI_iBarsStage, PRI_iBarsFrom;
 
         public static void Probe()
         {
@@ -116,6 +121,8 @@ namespace Gallero.Tests
                         PRI_sLive = sBar;
                         return sBefore + " / " + sBar;
                     }
+                case "bars":
+                    return Bars(sArgs);
                 case "study":
                     {
                         TimeBars oChartForm = (TimeBars)Find("TimeBars");
@@ -179,6 +186,47 @@ namespace Gallero.Tests
                     return oChart.RecordCount + " " + oChart.GetValue(TimeBars.CLOSE, oChart.RecordCount) + " " + (iUp > 0) + " " + (iDown > 0);
             }
             return "unknown probe";
+        }
+
+        /// <summary>
+        /// The bars probe's steps, each once the chart before it loaded: filter off, bar type switched,
+        /// the tick count entered (tick bars), the history's count taken, then the answer.
+        /// </summary>
+        private static string Bars(string[] sArgs)
+        {
+            TimeBars oChartForm = (TimeBars)Find("TimeBars");
+            AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(oChartForm, "PRI_oChart");
+            bool bLoaded = (bool)Field(oChartForm, "PRI_bChartLoaded") && oAx.RecordCount > 0;
+            if (PRI_iBarsStage == 0)
+            {
+                ((CheckBox)Field(Field(oChartForm, "PRI_oTmFilter"), "PRI_oChkFilter")).Checked = false;
+                Call(oChartForm, "BnUpdateFilterClick", null, EventArgs.Empty);
+                PRI_iBarsStage = 1;
+            }
+            else if (PRI_iBarsStage == 1 && bLoaded)
+            {
+                Call(oChartForm, sArgs[1] == "sec" ? "MnuSecondBarClick" : "MnuChartStyleClick", Field(oChartForm, sArgs[1] == "sec" ? "PRI_oMnuSecondBars" : "PRI_oMnuTickBars"), EventArgs.Empty);
+                PRI_iBarsStage = sArgs[1] == "sec" ? 3 : 2;
+            }
+            else if (PRI_iBarsStage == 2 && bLoaded)
+            {
+                ((Numeric)Field(oChartForm, "PRI_oNmTicks")).Nm.Value = int.Parse(sArgs[2]);
+                Call(oChartForm, "NmTicksKeyDown", null, new KeyEventArgs(Keys.Return));
+                PRI_iBarsStage = 3;
+            }
+            else if (PRI_iBarsStage == 3 && bLoaded)
+            {
+                PRI_iBarsFrom = oAx.RecordCount;
+                PRI_iBarsStage = 4;
+            }
+            else if (PRI_iBarsStage == 4 && oAx.RecordCount >= PRI_iBarsFrom + 3)
+            {
+                PRI_iBarsStage = 0;
+                System.Collections.Generic.List<BarData> oData = (System.Collections.Generic.List<BarData>)Field(oChartForm, "PRI_oData");
+                return PRI_iBarsFrom + " " + string.Join(";", Enumerable.Range(1, oAx.RecordCount - 1).Select(i => TimeBars.GetSsboe(oData[i - 1].Dt) + "," +
+                    string.Join(",", new[] { TimeBars.OPEN, TimeBars.HIGH, TimeBars.LOW, TimeBars.CLOSE }.Select(n => oAx.GetValue(n, i)))));
+            }
+            return null;
         }
 
         /// <summary>
