@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -373,6 +374,37 @@ namespace Server.Tests
 
                 oOrders.Ask("set_smac_account_product", "54013", "FCM1", "54014", "IB1", "54008", "A1001", "749", "NQ", "10101", "CME", "53389", "enabled");
                 Assert.Equal("A1001", oOrders.WaitFor(x => x.OMgetDataString(53389, 0) == "enabled").OMgetDataString(54008, 0));
+            }
+        }
+
+        /// <summary>
+        /// Range bars close once their high and low are the range apart, volume bars once their
+        /// trades' sizes reach the volume (a trade is at most 9), each after the one before; a
+        /// published range bar goes out live as it closes.
+        /// </summary>
+        [Fact]
+        public void Range_and_volume_bars_group_the_trades_and_a_published_range_bar_goes_out_live()
+        {
+            using (Client oPrices = Connect("price"))
+            {
+                OMNM oSub = new OMNM();
+                oSub.OMaddData(10100, "ESZ6");
+                oSub.OMaddData(10101, "CME");
+                oSub.OMaddData(0, "subscribe");
+                oPrices.Send(oSub);
+                Thread.Sleep(3000);
+                Func<OMNM, int, double> Num = (b, i) => double.Parse(b.OMgetDataString(i < 4 ? 19201 : i, i < 4 ? i : 0), System.Globalization.CultureInfo.InvariantCulture);
+                Func<string, string, List<OMNM>> Bars = (sName, sField) => oPrices.Ask(sName, "10100", "ESZ6", "10101", "CME", sField, sField == "19206" ? "1.00" : "20")
+                    .OMgetRp(0).OMgetRpMsgs().Cast<OMNM>().Where(b => b.OMgetFieldCount(19202) > 0).ToList();
+                List<OMNM> oRange = Bars("get_range_bars", "19206"), oVolume = Bars("get_volume_bars", "19212");
+                Assert.True(oRange.Count > 1 && oVolume.Count > 1);
+                Assert.All(oRange, b => Assert.True(Num(b, 2) - Num(b, 3) >= 1));
+                Assert.All(oVolume, b => Assert.InRange(Num(b, 19205), 20, 28));
+                Assert.All(oVolume.GetRange(1, oVolume.Count - 1), b => Assert.True(Num(b, 19202) >= Num(oVolume[oVolume.IndexOf(b) - 1], 19202)));
+
+                oPrices.Ask("publish_range_bars", "10100", "ESZ6", "10101", "CME", "19206", "1.00");
+                OMNM oLive = oPrices.WaitFor(x => x.OMgetDataString(19206, 0) == "1.00");
+                Assert.True(Num(oLive, 2) - Num(oLive, 3) >= 1 && Num(oLive, 19202) >= Num(oRange[oRange.Count - 1], 19202));
             }
         }
 
