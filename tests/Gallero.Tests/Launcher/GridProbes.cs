@@ -29,7 +29,7 @@ namespace Gallero.Tests
     ///                          answers whether the chart was drawing before and after
     ///   bars:sec|tick[:N]    - turns the open chart's session filter off, then switches it to its second
     ///                          bars (7 s) or to tick bars of N trades as its menu and tick box do; once
-    ///                          3 more bars than its history showed are drawn, answers the history's
+    ///                          4 more bars than its history showed are drawn, answers the history's
     ///                          count and each bar but the live last one as "time,open,high,low,close;..."
     ///   errors               - the exceptions the program logged (its exception window's text)
     ///   qbtype:SYMBOL:EXCH   - types a contract into a Quote Board's empty row (see QuoteBoardType)
@@ -219,7 +219,7 @@ namespace Gallero.Tests
                 PRI_iBarsFrom = oAx.RecordCount;
                 PRI_iBarsStage = 4;
             }
-            else if (PRI_iBarsStage == 4 && oAx.RecordCount >= PRI_iBarsFrom + 3)
+            else if (PRI_iBarsStage == 4 && oAx.RecordCount >= PRI_iBarsFrom + 4)
             {
                 PRI_iBarsStage = 0;
                 System.Collections.Generic.List<BarData> oData = (System.Collections.Generic.List<BarData>)Field(oChartForm, "PRI_oData");
