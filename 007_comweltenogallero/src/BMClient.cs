@@ -863,7 +863,7 @@ namespace com.welteno.gallero
                 var psi = new ProcessStartInfo
                 {
                     FileName = JRE_LOCATION_WD + @"\java.exe",
-                    Arguments = $"-DforceWeltenoKeysPath={BM_LOCATION_KEYS} -jar {BM_LOCATION_WD}\\Bookmap.jar",
+                    Arguments = $"-DforceWeltenoKeysPath={BM_LOCATION_KEYS} -jar {BM_LOCATION_WD}\\Bookmap.jar".Replace('\\', Path.DirectorySeparatorChar),
                     WorkingDirectory = BM_LOCATION_WD,
                     RedirectStandardOutput = true,
                     RedirectStandardError = true,
@@ -1143,7 +1143,7 @@ namespace com.welteno.gallero
             {
                 using (var fonts = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts"))
                 {
-                    foreach (string fontName in fonts.GetValueNames())
+                    foreach (string fontName in fonts?.GetValueNames() ?? new string[0])
                     {
                         // The first registry font entry whose name contains the font name is used.
                         // Example: "Arial" also matches "Arial Black" if that entry comes first.

@@ -354,7 +354,7 @@ namespace com.welteno.gallero
 						sError = "User Id not matching";
 						return false;
 					}
-					if (oMnm.OMgetDataString(30004, 0) != AppMain.PUB_oLoginDetails.MKT.sPassword)
+					if (oMnm.OMgetDataString(30004, 0) != AppMain.PUB_oLoginDetails.MKT.sPassword && oMnm.OMgetDataString(30004, 0) != AppMain.PUB_oLoginDetails.MKT.sPwduEnc)
 					{
 						sError = "Password not matching";
 						return false;

@@ -141,5 +141,41 @@ namespace Gallero.Tests
             Assert.Equal("True True", oResults["cmd"]);
             Assert.Equal("add_symbol ES CME True True", oResults["join"]);
         }
+
+        /// <summary>
+        /// Order Flow on a Quote Board row: without Bookmap's key its window reports the key refusal. With the
+        /// test's key file where BMClient looks for it first, the test's vendor key and stubs/Bookmap where BMClient
+        /// finds its finished download, the window reaches its ready state: the stand-in logged in, its adapter
+        /// logged in to the plug-in host and watching the row's symbol there; closing the window drops that watch.
+        /// </summary>
+        [Fact]
+        public void OrderFlowRefusesWithoutBookmapsKeyAndRunsOnTheBookmapStandIn()
+        {
+            string sRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Welteno");
+            string sKey = Path.Combine(sRoot, "Bookmap/0.0.6/WeltenoData/Keys/welteno_ssl_cert_auth_params");
+            string sJava = Path.Combine(sRoot, "Java/0.0.2/jre-temurin-17/bin"), sJar = Path.Combine(sRoot, "Bookmap/0.0.6/bookmap-files");
+            string sHere = Path.GetDirectoryName(typeof(MarketDataTests).Assembly.Location);
+            File.Delete(sKey);
+            Assert.Equal("refused Key file not found", Run("qb:0:ESZ6.CME", "tag:0", "of:0")["of:0"]);
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(sKey));
+                File.WriteAllText(sKey, "test key");
+                Directory.CreateDirectory(sJava);
+                Directory.CreateDirectory(sJar);
+                File.Copy(Path.Combine(sHere, "Bookmap.exe"), Path.Combine(sJava, "java.exe"), true);
+                File.Copy(Path.Combine(sHere, "OmneVerse.dll"), Path.Combine(sJava, "OmneVerse.dll"), true);
+                File.Copy(Path.Combine(sHere, "Bookmap.exe"), Path.Combine(sJar, "Bookmap.jar"), true);
+                Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe market complete bmkey qb:0:ESZ6.CME tag:0 of:0 ofclose", 180);
+                Assert.Equal("ready True watching ESZ6 CME", oResults["of:0"]);
+                Assert.Equal("watching ", oResults["ofclose"]);
+            }
+            finally
+            {
+                File.Delete(sKey);
+                Directory.Delete(sJava, true);
+                Directory.Delete(sJar, true);
+            }
+        }
     }
 }

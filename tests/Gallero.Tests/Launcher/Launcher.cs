@@ -24,6 +24,27 @@ namespace Gallero.Tests
     }
 
     /// <summary>
+    /// Test-only: grants Bookmap's vendor key in the program's domain (BMClient signs its login with a key resource
+    /// that is not supplied): serves that missing resource as a test key in the program's own encrypted form.
+    /// </summary>
+    class TestBookmapKey : Assembly
+    {
+        internal static void Grant()
+        {
+            AppDomain.CurrentDomain.ResourceResolve += (s, e) => e.Name.EndsWith(".bookmap_welteno_key.bin") ? new TestBookmapKey() : null;
+        }
+
+        public override Stream GetManifestResourceStream(string sName)
+        {
+            string sFile = Path.GetTempFileName();
+            Utilities.EncryptToFile("{\"bm-key\":\"test key\"}", sFile);
+            MemoryStream oKey = new MemoryStream(File.ReadAllBytes(sFile));
+            File.Delete(sFile);
+            return oKey;
+        }
+    }
+
+    /// <summary>
     /// Test-only launcher: starts the program beside it (so it finds its data files) in a domain of
     /// its own, optionally behind a test-granted licence, works its login window on its UI thread and
     /// prints what it sees as "RESULT ..." lines. Every way out of the program kills the process, so

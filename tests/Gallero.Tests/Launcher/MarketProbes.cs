@@ -41,6 +41,12 @@ namespace Gallero.Tests
     ///                              whether it names the hub's pid) and whether the hub listed its pid
     ///   store                    - the contracts in the program's market data store
     ///   subs                     - the symbols the program holds market data watches for
+    ///   bmkey                    - grants Bookmap's key (TestBookmapKey)
+    ///   of:N                     - runs the Quote Board's Order Flow item on row N; answers "refused" and the
+    ///                              window's status once its client failed, or "ready", whether the client is
+    ///                              ready and the plug-in host's logged-in plug-ins' watches (see Plugins) once the
+    ///                              window's chart is embedded and loaded
+    ///   ofclose                  - closes the Order Flow window; answers the plug-in watches once they changed
     /// </summary>
     public static class MarketProbes
     {
@@ -241,8 +247,40 @@ namespace Gallero.Tests
                     return string.Join(",", AppMain.PUB_oMarketStore.GetKeys().Select(Text).OrderBy(k => k));
                 case "subs":
                     return string.Join(",", AppMain.PUB_oSubs.Keys.OrderBy(k => k));
+                case "bmkey":
+                    TestBookmapKey.Grant();
+                    return string.Empty;
+                case "of":
+                    {
+                        OrderFlow oFlow = Find<OrderFlow>();
+                        if (oFlow == null)
+                        {
+                            ((GridControl)Field(Find<QuoteBoard>(), "PRI_oGrid")).CurrentRow = Row(sArgs[1]);
+                            oMain.BeginInvoke(new Action(() => Call(Find<QuoteBoard>(), "MnuOrderFlowClick", null, EventArgs.Empty)));
+                            return null;
+                        }
+                        if (OrderFlow.PRI_oBMClient.PRI_dPercent == -1)
+                            return "refused " + ((Label)Field(oFlow, "PRI_oLblOF")).Text.Trim();
+                        if (!(bool)Field(oFlow, "PRI_bEmbedOn") || (double)Field(oFlow, "dCurrBMPc") != 100)
+                            return null;
+                        return "ready " + OrderFlow.PRI_oBMClient.PRI_bReady + " " + (PRI_sSeen = Plugins());
+                    }
+                case "ofclose":
+                    Find<OrderFlow>()?.Close();
+                    return Plugins() == PRI_sSeen ? null : Plugins();
             }
             return "unknown probe";
+        }
+
+        /// <summary>
+        /// The market plug-in host's logged-in plug-ins, each as "watching" and the fields of its watches.
+        /// </summary>
+        private static string Plugins()
+        {
+            object oHost = typeof(OmneConnDetails).GetField("PRI_oMktPlugin", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            return string.Join(",", ((System.Collections.IList)Field(oHost, "_oConns")).Cast<object>().SelectMany(c => ((System.Collections.IDictionary)Field(c, "_oDevices")).Values.Cast<object>())
+                .Where(d => (bool)Field(d, "_bPermitted")).Select(d => "watching " + string.Join("+", ((System.Collections.IList)Field(d, "_oSubs")).Cast<object>()
+                    .Select(w => string.Join(" ", ((com.prideren.omne.om.OMField[])Field(w, "_oFldArr")).Select(f => f.OMgetDataString()))))));
         }
 
         /// <summary>
