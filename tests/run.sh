@@ -7,7 +7,7 @@ export MONO_IOMAP=all
 # Mono's X11 input method filter crashes when several threads run message loops (the alert windows do): it is turned off.
 export MONO_WINFORMS_XIM_STYLE=disabled
 # Parts in CI's build: a part joins this list as soon as it compiles whole.
-GREEN="009_compriderenzenberixpriceformat/OmnePriceFormatLib.csproj 003_compriderenomne/OmneVerse.csproj 001_compriderenomneomnechannel/OmneChannel.csproj 002_zombo/ZomboCom.csproj 004_compriderenomnecache/OmneCache.csproj 008_compriderenzenderix/OmneBook.csproj 005_compriderenomneose/OmneStreamEngine.csproj 006_compriderenweltenoplugin/ElneVo.csproj stubs/Xceed/Xceed.csproj stubs/StockChartX/StockChartX.csproj stubs/Excel/Excel.csproj stubs/server/Server.csproj"
+GREEN="009_compriderenzenberixpriceformat/OmnePriceFormatLib.csproj 003_compriderenomne/OmneVerse.csproj 001_compriderenomneomnechannel/OmneChannel.csproj 002_zombo/ZomboCom.csproj 004_compriderenomnecache/OmneCache.csproj 008_compriderenzenderix/OmneBook.csproj 005_compriderenomneose/OmneStreamEngine.csproj 006_compriderenweltenoplugin/ElneVo.csproj stubs/Xceed/Xceed.csproj stubs/StockChartX/StockChartX.csproj stubs/Excel/Excel.csproj stubs/server/Server.csproj stubs/Bookmap/Bookmap.csproj"
 # 007 is built from the start (until its first green build only its error count was printed).
 GALLERO_GREEN=yes
 fail=0

@@ -862,7 +862,7 @@ namespace com.welteno.gallero
                 // BeginOutputReadLine the token and port would never be read.
                 var psi = new ProcessStartInfo
                 {
-                    FileName = JRE_LOCATION_WD + @"\java.exe",
+                    FileName = (JRE_LOCATION_WD + @"\java.exe").Replace('\\', Path.DirectorySeparatorChar),
                     Arguments = $"-DforceWeltenoKeysPath={BM_LOCATION_KEYS} -jar {BM_LOCATION_WD}\\Bookmap.jar".Replace('\\', Path.DirectorySeparatorChar),
                     WorkingDirectory = BM_LOCATION_WD,
                     RedirectStandardOutput = true,

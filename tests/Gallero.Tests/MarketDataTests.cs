@@ -156,7 +156,8 @@ namespace Gallero.Tests
             string sJava = Path.Combine(sRoot, "Java/0.0.2/jre-temurin-17/bin"), sJar = Path.Combine(sRoot, "Bookmap/0.0.6/bookmap-files");
             string sHere = Path.GetDirectoryName(typeof(MarketDataTests).Assembly.Location);
             File.Delete(sKey);
-            Assert.Equal("refused Key file not found", Run("qb:0:ESZ6.CME", "tag:0", "of:0")["of:0"]);
+            // the error box and the window's status
+            Assert.Equal("refused Key file not found / Key file not found", Run("qb:0:ESZ6.CME", "tag:0", "of:0")["of:0"]);
             try
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(sKey));

@@ -42,16 +42,17 @@ namespace Gallero.Tests
     ///   store                    - the contracts in the program's market data store
     ///   subs                     - the symbols the program holds market data watches for
     ///   bmkey                    - grants Bookmap's key (TestBookmapKey)
-    ///   of:N                     - runs the Quote Board's Order Flow item on row N; answers "refused" and the
-    ///                              window's status once its client failed, or "ready", whether the client is
-    ///                              ready and the plug-in host's logged-in plug-ins' watches (see Plugins) once the
+    ///   of:N                     - runs the Quote Board's Order Flow item on row N (answering its error boxes
+    ///                              OK); answers "refused", the boxes' first lines and the window's status once its
+    ///                              client failed, or "ready", whether the client is ready and the plug-in host's
+    ///                              logged-in plug-ins' watches (see Plugins), then any boxes shown, once the
     ///                              window's chart is embedded and loaded
     ///   ofclose                  - closes the Order Flow window; answers the plug-in watches once they changed
     /// </summary>
     public static class MarketProbes
     {
         private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-        private static string PRI_sFound, PRI_sSeen;
+        private static string PRI_sFound, PRI_sSeen, PRI_sBox;
         private static Joiner PRI_oJoiner;
 
         private class Joiner : zombo.ZomboCb
@@ -252,18 +253,28 @@ namespace Gallero.Tests
                     return string.Empty;
                 case "of":
                     {
-                        OrderFlow oFlow = Find<OrderFlow>();
-                        if (oFlow == null)
+                        if (PRI_sBox == null)
                         {
+                            PRI_sBox = string.Empty;
                             ((GridControl)Field(Find<QuoteBoard>(), "PRI_oGrid")).CurrentRow = Row(sArgs[1]);
                             oMain.BeginInvoke(new Action(() => Call(Find<QuoteBoard>(), "MnuOrderFlowClick", null, EventArgs.Empty)));
                             return null;
                         }
+                        // an error box is answered OK, as the user does; its first line is kept
+                        Form oBox = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                        if (oBox != null)
+                        {
+                            PRI_sBox += ((string)oBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oBox)).Split('\n')[0] + " / ";
+                            oBox.Close();
+                        }
+                        OrderFlow oFlow = Find<OrderFlow>();
+                        if (oFlow == null)
+                            return null;
                         if (OrderFlow.PRI_oBMClient.PRI_dPercent == -1)
-                            return "refused " + ((Label)Field(oFlow, "PRI_oLblOF")).Text.Trim();
+                            return "refused " + PRI_sBox + ((Label)Field(oFlow, "PRI_oLblOF")).Text.Trim();
                         if (!(bool)Field(oFlow, "PRI_bEmbedOn") || (double)Field(oFlow, "dCurrBMPc") != 100)
                             return null;
-                        return "ready " + OrderFlow.PRI_oBMClient.PRI_bReady + " " + (PRI_sSeen = Plugins());
+                        return "ready " + OrderFlow.PRI_oBMClient.PRI_bReady + " " + (PRI_sSeen = Plugins()) + (PRI_sBox.Length > 0 ? " after " + PRI_sBox : "");
                     }
                 case "ofclose":
                     Find<OrderFlow>()?.Close();
