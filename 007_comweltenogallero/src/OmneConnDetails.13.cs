@@ -174,7 +174,6 @@ namespace com.welteno.gallero
 						sError = "Mac address not found";
 						return false;
 					}
-					// a machine without network cards (PUB_oMacAddress empty) has no address to match
 					if (0 == AppMain.PUB_oMacAddress.Count)
 						return true;
 
