@@ -174,6 +174,8 @@ namespace com.welteno.gallero
 						sError = "Mac address not found";
 						return false;
 					}
+					if (0 == AppMain.PUB_oMacAddress.Count)
+						return true;
 
 					string sMac;
 					for (int i = 0; i < iCount; ++i)
@@ -354,7 +356,7 @@ namespace com.welteno.gallero
 						sError = "User Id not matching";
 						return false;
 					}
-					if (oMnm.OMgetDataString(30004, 0) != AppMain.PUB_oLoginDetails.MKT.sPassword)
+					if (oMnm.OMgetDataString(30004, 0) != AppMain.PUB_oLoginDetails.MKT.sPassword && oMnm.OMgetDataString(30004, 0) != AppMain.PUB_oLoginDetails.MKT.sPwduEnc)
 					{
 						sError = "Password not matching";
 						return false;
