@@ -84,7 +84,8 @@ namespace stubs.server
             Add(SetMarginRates, "set_firm_margin_rates");
             Add(SubmitDrip, "omd_submit_drip_order");
             Add(DripState, "omd_enable_drip_order", "omd_disable_drip_order", "omd_remove_drip_order");
-            Add(DripList, "get_drip_orders_account");
+            Add(DripList, "get_drip_orders_account", "get_drip_orders_fcm", "get_drip_orders_ib");
+            Add(ModifyDrip, "omd_modify_drip_order");
             Add((s, rq) => Brackets(s, rq, PRI_oBrackets), "mrv_bracket_templates_show_tree_koi");
             Add((sn, rq) => SetAccountValue(sn, rq, 31040), "reset_auto_liquidate_threshold_value");
             Add((sn, rq) => SetAccountValue(sn, rq, 53545), "reset_ib_auto_liquidate_threshold_value");
@@ -111,7 +112,9 @@ namespace stubs.server
             Add(PlaceOrder, "place_order", "submit_bracket_order");
             Add(ModifyOrder, "modify_order");
             Add(LinkOrders, "om_process_link_orders");
-            Add(SubmitOco, "submit_oco_order");
+            Add((s, rq) => SubmitList(s, rq, true), "submit_oco_order");
+            Add((s, rq) => SubmitList(s, rq, false), "om_process_submit_order_list");
+            Add(OrderHistoryDetail, "show_order_history_detail");
             Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
             Add(ExitPositions, "exit_position", "exit_positions");
@@ -747,7 +750,7 @@ namespace stubs.server
 
         private void DripTick(Drip d)
         {
-            string sError;
+            string sError = null;
             int iTotal = (int)Market.Parse(d.Fields.OMgetDataString(57074, 0)), iMax = (int)Market.Parse(d.Fields.OMgetDataString(57083, 0));
             lock (PRI_oDrips)
             {
@@ -755,7 +758,7 @@ namespace stubs.server
                 {
                     return;
                 }
-                if (PRI_oServer.Book.Place(d.User, d.Fields, out sError) != null)
+                if ((iTotal == 0 || d.Qty < iTotal) && (iMax == 0 || d.Orders < iMax) && PRI_oServer.Book.Place(d.User, d.Fields, out sError) != null)
                 {
                     d.Qty += (int)Market.Parse(d.Fields.OMgetDataString(12004, 0));
                     d.Orders++;
@@ -782,7 +785,8 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// The drip orders of the account asked (54008).
+        /// The drip orders of the account asked (54008; without: of every account the user sees,
+        /// an FCM's or IB's).
         /// </summary>
         private void DripList(Session s, OMNM rq)
         {
@@ -791,7 +795,7 @@ namespace stubs.server
             {
                 foreach (Drip d in PRI_oDrips.Values)
                 {
-                    if (d.Account.Id == rq.OMgetDataString(54008, 0) && PRI_oServer.Data.AccountsOf(s.User).Contains(d.Account))
+                    if ((rq.OMgetFieldCount(54008) == 0 || d.Account.Id == rq.OMgetDataString(54008, 0)) && PRI_oServer.Data.AccountsOf(s.User).Contains(d.Account))
                     {
                         oRecs.Add(d.Fields.OMcopy());
                     }
@@ -1370,45 +1374,6 @@ namespace stubs.server
             {
                 Refuse(s, rq, sError);
             }
-        }
-
-        /// <summary>
-        /// A one-cancels-other order: its orders' fields hold a value for each order (10100 counts
-        /// them), the account's fields one for all. Each is placed, then they are linked.
-        /// </summary>
-        private void SubmitOco(Session s, OMNM rq)
-        {
-            List<OMNM> oGroups = new List<OMNM>();
-            int iOrders = rq.OMgetFieldCount(10100);
-            for (int i = 0; i < iOrders; i++)
-            {
-                OMNM g = new OMNM();
-                HashSet<int> oIds = new HashSet<int> { OMFieldIds.MNM_USER_MSG };
-                for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
-                {
-                    if (oIds.Add(f.OMgetFieldId()))
-                    {
-                        g.OMaddData(f.OMgetFieldId(), rq.OMgetDataString(f.OMgetFieldId(), rq.OMgetFieldCount(f.OMgetFieldId()) == iOrders ? i : 0));
-                    }
-                }
-                oGroups.Add(g);
-            }
-            List<Order> oOrders = new List<Order>();
-            string sError = null;
-            foreach (OMNM g in oGroups)
-            {
-                Order o = PRI_oServer.Book.Place(s.User, g, out sError);
-                if (o == null)
-                {
-                    Refuse(s, rq, sError);
-                    return;
-                }
-                oOrders.Add(o);
-            }
-            OMNM oLink = new OMNM();
-            oOrders.ForEach(o => oLink.OMaddData(10300, o.Id));
-            PRI_oServer.Book.Link(s.User, oLink, out sError);
-            Records(s, rq, oOrders.ConvertAll(o => Record("10300", o.Id, "54120", o.OrigId, "54008", o.Account.Id)));
         }
 
         private void PullOrder(Session s, OMNM rq)

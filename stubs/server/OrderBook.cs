@@ -23,6 +23,8 @@ namespace stubs.server
         // a bracket order's request: the target (54456 ticks, 54457 qty) and stop (54458, 54459)
         // exits it places once filled
         public OMNM Bracket;
+        // the updates it went out with (its history)
+        public readonly List<OMNM> Updates = new List<OMNM>();
 
         public bool Working
         {
@@ -429,7 +431,7 @@ namespace stubs.server
                     p.SellAmount += dPrice * iQty;
                 }
             }
-            PRI_oServer.SendToAccount(Server.ORDER, o.Account, FillFields(f));
+            Send(o, FillFields(f));
             Report(o, "complete");
             // the other orders of its one-cancels-other group are cancelled
             List<Order> oOthers;
@@ -492,13 +494,33 @@ namespace stubs.server
         /// </summary>
         private void Report(Order o, string sStatus)
         {
-            PRI_oServer.SendToAccount(Server.ORDER, o.Account, OrderFields(o, sStatus));
+            Send(o, OrderFields(o, sStatus));
             Position p;
             lock (this)
             {
                 p = PositionOf(o.Account, o.Symbol);
             }
             PRI_oServer.SendToAccount(Server.RMS, o.Account, PositionFields(p));
+        }
+
+        /// <summary>
+        /// Sends an update of the order to its account's users and keeps it with the order.
+        /// </summary>
+        private void Send(Order o, OMNM oNm)
+        {
+            lock (this)
+            {
+                o.Updates.Add(oNm.OMcopy());
+            }
+            PRI_oServer.SendToAccount(Server.ORDER, o.Account, oNm);
+        }
+
+        public List<OMNM> Updates(Order o)
+        {
+            lock (this)
+            {
+                return o.Updates.ConvertAll(n => n.OMcopy());
+            }
         }
 
         private Position PositionOf(Account oAcc, Symbol oSym)

@@ -19,7 +19,10 @@ namespace Gallero.Tests
 
         public OrderEntryTests()
         {
-            PRI_oServer = new Server(ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(OrderEntryTests).Assembly.Location), "server.tbl")));
+            ServerData oData = ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(OrderEntryTests).Assembly.Location), "server.tbl"));
+            // the trader's account allocation template (the data file has the broker's)
+            oData.Allocations.AddRange(oData.Allocations.FindAll(a => a[0] == "broker").ConvertAll(a => new[] { "demo", a[1], a[2], a[3] }));
+            PRI_oServer = new Server(oData);
             PRI_oServer.Quiet = true;
             PRI_oServer.Start();
         }
@@ -67,6 +70,20 @@ namespace Gallero.Tests
             Assert.Equal("A1001 ESZ6 B L 2 6000 open", string.Join(" ", oOrders[0].Account.Id, oOrders[0].Symbol.Name, oOrders[0].Side, oOrders[0].Type, oOrders[0].Qty, oOrders[0].Price, oOrders[0].Status));
             Assert.Equal("M 1 F", string.Join(" ", oOrders[1].Type, oOrders[1].Filled, oOrders[1].Completion));
             Assert.Equal("complete F,open ", oResults["order:ESZ6:F"]);
+        }
+
+        /// <summary>
+        /// EZ Place Order with the account template SPLIT (A1001 1, A1002 2) sends a limit buy of 3
+        /// as one order list: the server places one order per account of the template.
+        /// </summary>
+        [Fact]
+        public void EZPlaceOrderWithAnAccountTemplatePlacesAnOrderPerAccount()
+        {
+            const string EZ = " set:EZPlaceOrder:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry " + Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract" +
+                EZ + "PRI_oCbOrderType:Limit" + EZ + "PRI_oDuOrderPrice:6000.00" + EZ + "PRI_oNuOrderSize:3" + EZ + "PRI_oCbAccTemplate:SPLIT" + EZ + "PRI_oChkAccTemplates:True click:EZPlaceOrder:BnPlaceOrderClick order:ESZ6:open", 240);
+            Assert.StartsWith("open", oResults["order:ESZ6:open"]);
+            Assert.Equal("A1001 B L 1 6000 open|A1002 B L 2 6000 open", string.Join("|", Orders().Select(o => string.Join(" ", o.Account.Id, o.Side, o.Type, o.Qty, o.Price, o.Status))));
         }
 
         /// <summary>
