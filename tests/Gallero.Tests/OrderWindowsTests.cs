@@ -185,16 +185,19 @@ namespace Gallero.Tests
 
         /// <summary>
         /// Order History asks the server for the days with orders; a search of today over every
-        /// account (show_order_history_summary) lists the working and the filled order.
+        /// account (show_order_history_summary) lists the working and the filled order; the filled
+        /// order's history (show_order_history_detail) shows its updates, the last first.
         /// </summary>
         [Fact]
         public void OrderHistorySearchListsTheOrdersOfTheDay()
         {
             List<Order> oOrders = new List<Order>();
-            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuOrderHistoryClick history rows:AOOH:PRI_oGdWO:Order_Number rows:AOOH:PRI_oGdCO:Order_Number", oOrders, "L", "M");
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuOrderHistoryClick history rows:AOOH:PRI_oGdWO:Order_Number rows:AOOH:PRI_oGdCO:Order_Number detail rows:OrderHistory:PRI_oGdOH:Status", oOrders, "L", "M");
             Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd") + " 2", oResults["history"]);
             Assert.Equal(oOrders[0].Id, oResults["rows:AOOH:PRI_oGdWO:Order_Number"]);
             Assert.Equal(oOrders[1].Id, oResults["rows:AOOH:PRI_oGdCO:Order_Number"]);
+            Assert.Equal("History for Order " + oOrders[1].Id + " on " + DateTime.Now.ToString("yyyy-MM-dd"), oResults["detail"]);
+            Assert.Equal("complete,fill,open,Order received from client", oResults["rows:OrderHistory:PRI_oGdOH:Status"]);
         }
 
         /// <summary>
@@ -306,6 +309,22 @@ namespace Gallero.Tests
             List<Order> oDripped = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false).FindAll(o => !oOrders.Contains(o));
             Assert.Equal(3, oDripped.Count);
             Assert.All(oDripped, o => Assert.Equal("ESZ6 M B 1 F", o.Symbol.Name + " " + o.Type + " " + o.Side + " " + o.Qty + " " + o.Completion));
+        }
+
+        /// <summary>
+        /// A trader's running drip order is listed in the broker's Drip Orders (get_drip_orders_ib
+        /// at login); the broker's edit of its End At Qty (omd_modify_drip_order) reaches the running
+        /// drip, which, past the new total, completes.
+        /// </summary>
+        [Fact]
+        public void BrokerSeesAndModifiesTheTradersDripOrder()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order drip dripsend:ESZ6.CME:1000 drips:enabled", 120);
+            Assert.Equal("enabled", oResults["drips:enabled"]);
+            oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuDripOrdersClick value:DripOrders:PRI_oGrid:SD1:Status"
+                + " \"edit:DripOrders:PRI_oGrid:SD1:End At Qty:2\" value:DripOrders:PRI_oGrid:SD1:Status:Enabled", 120);
+            Assert.Equal("Enabled", oResults["value:DripOrders:PRI_oGrid:SD1:Status"]);
+            Assert.Equal("complete", oResults["value:DripOrders:PRI_oGrid:SD1:Status:Enabled"]);
         }
     }
 }
