@@ -97,6 +97,7 @@ namespace com.welteno.gallero
                                 {
                                     MBOPrice oPrice;
                                     PRI_oBook.HandleMBORR(oWatch, out oPrice);
+                                    PRI_oBook.ProcessCachedMBOAndUpdate(oPrice);
                                 }
                             }
                             return;

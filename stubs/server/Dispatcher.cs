@@ -147,6 +147,13 @@ namespace stubs.server
             Add(Synthetic, "mrv_synthetic_set_info");
             Add((s, rq) => Legs(s, rq, Find(null, rq.OMgetDataString(54300, 0), SYNTHETIC)), "mrv_synthetic_show_tree_koi");
             Add(TickTable, "tick_table_request");
+            Add((s, rq) => BracketLevels(s, rq, false), "show_brackets");
+            Add((s, rq) => BracketLevels(s, rq, true), "show_bracket_stops");
+            Add((s, rq) => MoveBracket(s, rq, 54456), "update_target_bracket_level");
+            Add((s, rq) => MoveBracket(s, rq, 54458), "update_stop_bracket_level");
+            Add(VolumeAtPrice, "get_volume_at_price");
+            Add(MinBars, "get_min_bars");
+            Add(QueueInfo, "get_position_in_queue_info");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)

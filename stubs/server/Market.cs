@@ -219,6 +219,8 @@ namespace stubs.server
                 oNm.OMaddData(54167, q.Symbol.TickTable);
             }
             oNm.OMaddData(54389, q.Symbol.PointValue.ToString(CultureInfo.InvariantCulture));
+            // the queues of its prices are known (get_position_in_queue_info)
+            oNm.OMaddData(53614, "yes");
             if (q.Symbol.Expiry != null)
             {
                 // an option's expiry, strike, side and underlying

@@ -129,6 +129,7 @@ namespace stubs.server
             }
             Report(o, "Order received from client");
             Report(o, "open");
+            ReportBrackets(o);
             Match(PRI_oServer.Market.Get(oSym));
             return o;
         }
@@ -197,6 +198,7 @@ namespace stubs.server
             }
             Report(o, "Cancel received from client");
             Report(o, "complete");
+            ReportBrackets(o);
             return o;
         }
 
@@ -330,6 +332,88 @@ namespace stubs.server
             return oNm;
         }
 
+        /// <summary>
+        /// The fills of a symbol made at the market's prices (manual fills left out).
+        /// </summary>
+        public List<Fill> Fills(Symbol oSym)
+        {
+            lock (this)
+            {
+                return PRI_oFills.FindAll(f => f.Order.Symbol == oSym && f.Order.Type != "E");
+            }
+        }
+
+        /// <summary>
+        /// The queue of a price: the working orders of the symbol whose limit or trigger is there,
+        /// in the order they came.
+        /// </summary>
+        public List<Order> Queue(Symbol oSym, double dPrice)
+        {
+            lock (this)
+            {
+                return PRI_oOrders.FindAll(o => o.Working && o.Symbol == oSym && Math.Abs((o.Trigger > 0 && o.Type != "L" ? o.Trigger : o.Price) - dPrice) < 1e-9);
+            }
+        }
+
+        /// <summary>
+        /// A bracket order's target (54456 ticks, 54457 qty, 54460 released) or stop (54458, 54459,
+        /// 54466) levels as the Order Book and chart read them: released once the order is done
+        /// (its exits placed, or cancelled).
+        /// </summary>
+        public List<OMNM> BracketLevels(Order o, bool bStops)
+        {
+            List<OMNM> oLevels = new List<OMNM>();
+            int iTicks = bStops ? 54458 : 54456;
+            lock (this)
+            {
+                for (int i = 0; i < o.Bracket.OMgetFieldCount(iTicks); i++)
+                {
+                    string sQty = o.Bracket.OMgetDataString(iTicks + 1, i);
+                    OMNM oNm = Dispatcher.Record("10300", o.Id, iTicks.ToString(), o.Bracket.OMgetDataString(iTicks, i), (iTicks + 1).ToString(), sQty,
+                        bStops ? "54466" : "54460", o.Working ? "0" : sQty);
+                    AddAccount(oNm, o.Account);
+                    oLevels.Add(oNm);
+                }
+            }
+            return oLevels;
+        }
+
+        private void ReportBrackets(Order o)
+        {
+            foreach (OMNM oNm in o.Bracket == null ? new List<OMNM>() : BracketLevels(o, false).Concat(BracketLevels(o, true)))
+            {
+                PRI_oServer.SendToAccount(Server.ORDER, o.Account, oNm);
+            }
+        }
+
+        /// <summary>
+        /// Moves a working bracket order's target (54456) or stop (54458) level from sOld ticks to
+        /// sNew: the exit it places once filled takes the new level. The old level goes out
+        /// released (gone from the ladder), then the levels as they are now.
+        /// </summary>
+        public bool MoveBracket(Order o, int iTicks, string sOld, string sNew)
+        {
+            OMNM oGone = null;
+            lock (this)
+            {
+                for (int i = 0; i < o.Bracket.OMgetFieldCount(iTicks) && oGone == null && o.Working && Market.Parse(sNew) > 0; i++)
+                {
+                    if (o.Bracket.OMgetDataString(iTicks, i) == sOld)
+                    {
+                        oGone = BracketLevels(o, iTicks == 54458)[i];
+                        oGone.OMreplaceData(iTicks == 54458 ? 54466 : 54460, 0, new OMField(iTicks == 54458 ? 54466 : 54460, oGone.OMgetDataString(iTicks + 1, 0)));
+                        o.Bracket.OMreplaceData(iTicks, i, new OMField(iTicks, sNew));
+                    }
+                }
+            }
+            if (oGone != null)
+            {
+                PRI_oServer.SendToAccount(Server.ORDER, o.Account, oGone);
+                ReportBrackets(o);
+            }
+            return oGone != null;
+        }
+
         private static bool Is(OMNM oRq, int iField, string sValue)
         {
             string s = oRq.OMgetDataString(iField, 0);
@@ -442,6 +526,7 @@ namespace stubs.server
             if (o.Bracket != null)
             {
                 PlaceExits(o, dPrice);
+                ReportBrackets(o);
             }
             PRI_oServer.SendToAccount(Server.RMS, o.Account, AccountPnl(o.Account));
             List<Fill> oFills;
@@ -564,6 +649,8 @@ namespace stubs.server
             {
                 oNm.OMaddData(10300, o.Id);
                 oNm.OMaddData(10303, sStatus ?? o.Status);
+                // the exchange's order id, which its queue (get_position_in_queue_info) names
+                oNm.OMaddData(49238, "E" + o.Id);
                 AddAccount(oNm, o.Account);
                 oNm.OMaddData(31003, o.User);
                 oNm.OMaddData(10101, o.Symbol.Exchange);

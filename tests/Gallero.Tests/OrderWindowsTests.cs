@@ -277,6 +277,36 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// The Order Book's columns read what the server keeps: Trade Volume and the market profile
+        /// the volume filled at each price, QP the quantity queued ahead of the book's working sell at the ask (another
+        /// account's 3), and Orders the target of that sell, a bracket order, 8 ticks down; dragged
+        /// 4 ticks further the target moves on the server (update_target_bracket_level) and on the ladder.
+        /// </summary>
+        [Fact]
+        public void OrderBookShowsVolumeQueuePositionAndAMovedBracketTarget()
+        {
+            PRI_oServer.Market.Stop();
+            string sError;
+            foreach (string[] a in new[] { new[] { "B", "M", "2" }, new[] { "S", "M", "5" }, new[] { "S", "L", "3" } })
+            {
+                OMNM oRq = new OMNM();
+                foreach (var f in new Dictionary<int, string> { { 54008, "A1002" }, { 10101, "CME" }, { 10100, "ESZ6" }, { 12003, a[0] }, { 12008, a[1] }, { 12004, a[2] }, { 10306, "6012.50" } })
+                    oRq.OMaddData(f.Key, f.Value);
+                Assert.True(PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError) != null, sError);
+            }
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order bracket:B2:8 brackets open:MnuOrderBookClick book dom:ESZ6.CME dombracket:B2 domclick:Ask_Volume:1 " +
+                "domcol:Total_Volume domprofile domcol:QP domorders:6012.50_s1|6010.50_(b1) domdrag:6010.50:6009.50 domorders:6012.50_s1|6009.50_(b1)", 240);
+            Assert.Equal("6012.50 2|6012.00 5", oResults["domcol:Total_Volume"]);
+            Assert.Equal("6012.50 2|6012.00 5", oResults["domprofile"]);
+            Assert.Equal("6012.50 3", oResults["domcol:QP"]);
+            Assert.Equal("6012.50 s1|6010.50 (b1)", oResults["domorders:6012.50_s1|6010.50_(b1)"]);
+            Order o = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), true).Single(x => x.Bracket != null);
+            Assert.Equal(o.Id + "t8", oResults["domdrag:6010.50:6009.50"]);
+            Assert.Equal("6012.50 s1|6009.50 (b1)", oResults["domorders:6012.50_s1|6009.50_(b1)"]);
+            Assert.Equal("A1001 12", o.Account.Id + " " + o.Bracket.OMgetDataString(54456, 0));
+        }
+
+        /// <summary>
         /// With OCO enabled in the Order Book, clicks on the bid and the ask sizes collect a buy and
         /// a sell; Submit OCO sends them in one submit_oco_order, and the server works both linked.
         /// </summary>

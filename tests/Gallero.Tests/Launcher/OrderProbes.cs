@@ -46,6 +46,12 @@ namespace Gallero.Tests
     ///   domoco / domsubmit     - in the open Order Book: picks the first account and 1, enables
     ///                            OCO (answers whether it is); queues Submit OCO
     ///   domorders[:ORDERS]     - the ladder's rows with orders: PRICE ORDERS (once they read ORDERS)
+    ///   domcol:FIELD[:CELLS]   - the ladder's rows with a FIELD cell (_ for a space) that holds a
+    ///                            text or a volume: PRICE VALUE (once they read CELLS)
+    ///   domprofile             - turns the Order Book's market profile on; answers its rows with a
+    ///                            volume: PRICE VOLUME
+    ///   domdrag:FROM:TO        - drops the bracket targets shown at price FROM on price TO as a
+    ///                            drag on the ladder's Orders column does; answers their keys
     ///   history                - in Order History once it has its dates: ticks every account in
     ///                            the account filter and applies it, sets the date range to today
     ///                            through the date drop-down and presses Search
@@ -235,6 +241,21 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// Drops the bracket targets of the FROM row's Orders cell on the TO row as the Order
+        /// Book's drop handler does once it has found both rows; answers their keys.
+        /// </summary>
+        private static string DomDrag(string sFrom, string sTo)
+        {
+            Form oBook = Find("NewNewOrderBook");
+            var oRows = ((GridControl)Field(oBook, "PRI_oGrid")).DataRows.Cast<Xceed.Grid.DataRow>();
+            Xceed.Grid.DataRow oFrom = oRows.First(r => (string)r.Cells["Price"].Value == sFrom), oTo = oRows.First(r => (string)r.Cells["Price"].Value == sTo);
+            var oOrders = ((OrderCount)oFrom.Cells["Orders"].Tag).oOrders;
+            DragDropOrders oData = new DragDropOrders((string)Field(oBook, "PRI_sToken"), (string)Field(oBook, "PRI_sAccKey"), (string)oFrom.Tag, DragOrderType.Limit);
+            Call(oBook, "oCell_DragDrop2", oData, oOrders, oFrom, oTo, (string)oTo.Tag);
+            return string.Join(",", oOrders.Keys);
+        }
+
+        /// <summary>
         /// Without TEXT: selects Recent Orders' first working order and queues its Set User Tag
         /// item. With TEXT: once the user tag window is up, enters TEXT and presses OK; answers
         /// the tag it showed.
@@ -370,6 +391,20 @@ namespace Gallero.Tests
                     GridControl oLadder = (GridControl)Field(Find("NewNewOrderBook"), "PRI_oGrid");
                     string sOrders = string.Join("|", oLadder.DataRows.Cast<Xceed.Grid.DataRow>().Where(r => !string.IsNullOrEmpty(r.Cells["Orders"].Value as string)).Select(r => r.Cells["Price"].Value + " " + r.Cells["Orders"].Value));
                     return sOrders.Length == 0 || (sArgs.Length > 1 && sOrders != sArgs[1].Replace('_', ' ')) ? null : sOrders;
+                case "domcol":
+                    GridControl oCols = (GridControl)Field(Find("NewNewOrderBook"), "PRI_oGrid");
+                    string sCells = string.Join("|", oCols.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells[sArgs[1].Replace('_', ' ')])
+                        .Where(c => !string.IsNullOrEmpty(c.Value as string) || c.Tag is long).Select(c => c.ParentRow.Cells["Price"].Value + " " + (c.Tag is long ? c.Tag : c.Value)));
+                    return sCells.Length == 0 || (sArgs.Length > 2 && sCells != sArgs[2].Replace('_', ' ')) ? null : sCells;
+                case "domprofile":
+                    Form oMp = Find("NewNewOrderBook");
+                    if (!(bool)Field(oMp, "PRI_bMP"))
+                        Call(oMp, "EnDisMP", true);
+                    string sProfile = string.Join("|", ((GridControl)Field(oMp, "PRI_oGrid")).DataRows.Cast<Xceed.Grid.DataRow>().Where(r => r.Cells["Market Profile"].Tag != null)
+                        .Select(r => r.Cells["Price"].Value + " " + Field(r.Cells["Market Profile"].Tag, "dVol")));
+                    return sProfile.Length == 0 ? null : sProfile;
+                case "domdrag":
+                    return DomDrag(sArgs[1], sArgs[2]);
                 case "hide":
                     return Hide(sArgs[1], sArgs[2], sArgs[3].Replace('_', ' '));
                 case "dom":
