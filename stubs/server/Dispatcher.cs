@@ -64,7 +64,12 @@ namespace stubs.server
                 "mrv_user_window_settings_delete", "delete_ib_window_settings", "delete_fcm_window_settings");
             Add(SetRiskManagement, "set_account_risk_management", "set_product_risk_management");
             Add((s, rq) => GetRisk(s, rq, false), "get_account_risk_management");
-            Add((s, rq) => GetRisk(s, rq, true), "get_product_risk_management");
+            Add((s, rq) => GetRisk(s, rq, true), "get_product_risk_management", "get_product_code_rms_settings_all");
+            Add(SetRiskManagement, "set_user_account_risk_management", "set_user_product_risk_management", "set_user_auto_liquidate",
+                "set_user_auto_liquidate_product", "set_ib_auto_liquidate", "set_ib_auto_liquidate_product");
+            Add(GetCriteria, "get_fcm_multiple_liquidation_criteria", "get_ib_multiple_liquidation_criteria", "get_user_multiple_liquidation_criteria");
+            Add(SetCriteria, "set_fcm_multiple_liquidation_criteria", "set_ib_multiple_liquidation_criteria", "set_user_multiple_liquidation_criteria");
+            Add(CommissionTemplates, "get_commission_templates");
             Add(GetCash, "get_cash_on_hand");
             Add(SetCash, "set_cash_on_hand");
             Add(AdminBroadcast, "admin_broadcast");
@@ -808,7 +813,8 @@ namespace stubs.server
         private void SetRiskManagement(Session s, OMNM rq)
         {
             KeepRisk(rq);
-            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
+            // a product's limits (749) are kept at the product's level only, not as the account's
+            Account a = String.IsNullOrEmpty(rq.OMgetDataString(749, 0)) ? PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0)) : null;
             if (a != null)
             {
                 // any field but the keys and the request's own
@@ -1041,7 +1047,10 @@ namespace stubs.server
                         {
                             oRec.OMaddData(f.Key, f.Value);
                         }
-                        oRecs.Add(oRec);
+                        // an account's level also carries the account's other balances and limits
+                        // (a Trader tab's settings set only their own fields)
+                        Account oAcc = bProducts ? null : PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == asLevel[3]);
+                        oRecs.Add(oAcc == null ? oRec : RiskFields(oRec, oAcc, true));
                     }
                 }
             }
@@ -1213,13 +1222,16 @@ namespace stubs.server
             Records(s, rq, oRecs);
         }
 
-        private static OMNM RiskFields(OMNM oNm, Account a)
+        private static OMNM RiskFields(OMNM oNm, Account a, bool bMissing = false)
         {
             lock (a.Risk)
             {
                 foreach (KeyValuePair<int, string> o in a.Risk)
                 {
-                    oNm.OMaddData(o.Key, o.Value);
+                    if (!bMissing || oNm.OMgetFieldCount(o.Key) == 0)
+                    {
+                        oNm.OMaddData(o.Key, o.Value);
+                    }
                 }
             }
             return oNm;

@@ -73,6 +73,8 @@ namespace stubs.server
         public SortedDictionary<string, string[]> EasyToBorrow = new SortedDictionary<string, string[]>();
         public List<string[]> Margins = new List<string[]>();
         public List<string[]> Allocations = new List<string[]>();
+        // commission templates' fees and share levels, their records as the data file gives them
+        public List<string[]> Commissions = new List<string[]>();
 
         public static ServerData Load(string sFile)
         {
@@ -179,6 +181,10 @@ namespace stubs.server
                     break;
                 case "allocation":
                     Allocations.Add(new string[] { a[1], a[2], a[3], a[4] });
+                    break;
+                case "commission":
+                case "commissionlevel":
+                    Commissions.Add(a);
                     break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });

@@ -188,6 +188,25 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// Edit Risk Parameters keeps a product's limits: a product added to its product tab with a
+        /// buy limit and applied is there when the window opens again. Commission Structure lists
+        /// the firm's commission templates.
+        /// </summary>
+        [Fact]
+        public void EditRiskParametersKeepsProductLimitsAndCommissionStructureListsTemplates()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick"
+                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick edit:EditRiskParam:PRI_oGdProduct:+:Product:ES"
+                + " \"edit:EditRiskParam:PRI_oGdProduct:ES:Buy Limit:7\" click:EditRiskParam:BnApplyClick close:EditRiskParam"
+                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick \"value:EditRiskParam:PRI_oGdProduct:ES:Buy Limit\""
+                + " menu:MnuCommStClick items:Commissions:PRI_oCbName:STANDARD", 180);
+            Assert.Equal("kept ES", oResults["edit:EditRiskParam:PRI_oGdProduct:+:Product:ES"]);
+            Assert.Equal("kept 7", oResults["edit:EditRiskParam:PRI_oGdProduct:ES:Buy Limit:7"]);
+            Assert.Equal("7", oResults["value:EditRiskParam:PRI_oGdProduct:ES:Buy Limit"]);
+            Assert.Equal("ACTIVE,STANDARD", oResults["items:Commissions:PRI_oCbName:STANDARD"]);
+        }
+
+        /// <summary>
         /// The FCM dashboard lists the firm's IBs with the limits of the data file and shows the
         /// buy exposure of a fill the server makes in one of the IB's accounts. Margin Rates shows the
         /// firm's rates, and a rate changed and submitted is there when the window opens again.

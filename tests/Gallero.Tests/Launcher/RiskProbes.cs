@@ -17,8 +17,8 @@ namespace Gallero.Tests
     ///   cells:FORM:GRID:FIELD    - the FIELD cells of the form's grid once it has rows
     ///   pwd:OLD:NEW:CONFIRM      - types into Change Password, presses Save, answers its message
     ///   pwd                      - Change Password's message once it has one (the server's answer)
-    ///   value:FORM:GRID:KEY:FIELD[:OLD] - the FIELD cell of the grid row holding KEY once it is
-    ///                              neither empty nor OLD (the grid's first header row when KEY is empty)
+    ///   value:FORM:GRID:KEY:FIELD[:OLD] - the FIELD cell of the grid row (a data or header row) holding KEY once it is
+    ///                              neither empty nor OLD (the grid's first header row when KEY is empty, its last when "+")
     ///   select:FORM:GRID:KEY[:HANDLER] - selects the row holding KEY, runs the form's HANDLER, answers the open forms
     ///   edit:FORM:GRID:KEY:FIELD:TEXT - (FIELD may hold ':') types TEXT into the FIELD cell of the row as value finds it,
     ///                              answers "kept" or "refused" (the form's checks kept it in edit) and the cell's value
@@ -60,9 +60,9 @@ namespace Gallero.Tests
         private static CellRow Row(string[] sArgs)
         {
             GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
-            if (sArgs[3].Length == 0)
-                return oGrid.HeaderRows.Count == 0 ? null : oGrid.HeaderRows[0] as CellRow;
-            return oGrid.DataRows.Cast<Xceed.Grid.DataRow>().FirstOrDefault(r => r.Cells.Cast<Cell>().Any(c => sArgs[3].Equals(c.Value)));
+            if (sArgs[3].Length == 0 || sArgs[3] == "+")
+                return oGrid.HeaderRows.Count == 0 ? null : oGrid.HeaderRows[sArgs[3] == "+" ? oGrid.HeaderRows.Count - 1 : 0] as CellRow;
+            return oGrid.DataRows.Cast<CellRow>().Concat(oGrid.HeaderRows.OfType<CellRow>()).FirstOrDefault(r => r.Cells.Cast<Cell>().Any(c => sArgs[3].Equals(c.Value)));
         }
 
         private static string Handler(Form oForm, string sHandler)
@@ -89,13 +89,16 @@ namespace Gallero.Tests
                     return sArgs.Length == 4 ? "selected" : Handler(Find(sArgs[1]), sArgs[4]);
                 case "edit":
                     oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
-                    if (oRow == null || string.IsNullOrEmpty(oRow.Cells[0].Value as string))
+                    if (oRow == null || (sArgs[3] != "+" && string.IsNullOrEmpty(oRow.Cells[0].Value as string)))
                         return null;
                     Cell oCell = oRow.Cells[string.Join(":", sArgs, 4, sArgs.Length - 5)];
                     oCell.EnterEdit();
                     if (!oCell.IsBeingEdited)
                         return "not editable";
                     oCell.CellEditor.SetControlValue(sArgs[sArgs.Length - 1], oCell);
+                    // text typed into an up-down box is the user's edit (Mono's loses a first set text)
+                    foreach (UpDownBase oUpDown in oCell.CellEditor.Control.Controls.Cast<Control>().Concat(new[] { oCell.CellEditor.Control }).OfType<UpDownBase>())
+                        typeof(UpDownBase).GetProperty("UserEdit", ALL).SetValue(oUpDown, true);
                     oCell.LeaveEdit(true);
                     return (oCell.IsBeingEdited ? "refused " : "kept ") + oCell.Value;
                 case "check":
