@@ -188,21 +188,28 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Edit Risk Parameters keeps a product's limits: a product added to its product tab with a
-        /// buy limit and applied is there when the window opens again. Commission Structure lists
-        /// the firm's commission templates.
+        /// Edit Risk Parameters keeps a product's limits and the account's auto-liquidation
+        /// criteria: a product added to its product tab with a buy limit, and a criterion ticked
+        /// with its threshold in Set Auto Liquidate Criteria, are there when the window opens again.
+        /// Commission Structure lists the firm's commission templates.
         /// </summary>
         [Fact]
-        public void EditRiskParametersKeepsProductLimitsAndCommissionStructureListsTemplates()
+        public void EditRiskParametersKeepsProductLimitsAndCriteriaAndCommissionStructureListsTemplates()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick"
                 + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick edit:EditRiskParam:PRI_oGdProduct:+:Product:ES"
-                + " \"edit:EditRiskParam:PRI_oGdProduct:ES:Buy Limit:7\" click:EditRiskParam:BnApplyClick close:EditRiskParam"
-                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick \"value:EditRiskParam:PRI_oGdProduct:ES:Buy Limit\""
-                + " menu:MnuCommStClick items:Commissions:PRI_oCbName:STANDARD", 180);
+                + " \"edit:EditRiskParam:PRI_oGdProduct:ES:Buy Limit:7\" \"edit:EditRiskParam:PRI_oGdAccount::Auto Liquidate Criteria:Multiple Simultaneous Criteria\""
+                + " \"press:EditRiskParam:PRI_oGdAccount::Set Auto Liquidate Criteria\" \"press:ALCriteria:PRI_oGrid:Minimum Account Balance:Image\""
+                + " \"edit:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold:5000\" click:ALCriteria:BnSaveClick"
+                + " click:EditRiskParam:BnApplyClick close:EditRiskParam select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick"
+                + " \"value:EditRiskParam:PRI_oGdProduct:ES:Buy Limit\" \"value:EditRiskParam:PRI_oGdAccount::Auto Liquidate Criteria\""
+                + " \"press:EditRiskParam:PRI_oGdAccount::Set Auto Liquidate Criteria\""
+                + " \"value:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold\" menu:MnuCommStClick items:Commissions:PRI_oCbName:STANDARD", 180);
             Assert.Equal("kept ES", oResults["edit:EditRiskParam:PRI_oGdProduct:+:Product:ES"]);
             Assert.Equal("kept 7", oResults["edit:EditRiskParam:PRI_oGdProduct:ES:Buy Limit:7"]);
+            Assert.Equal("kept 5000", oResults["edit:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold:5000"]);
             Assert.Equal("7", oResults["value:EditRiskParam:PRI_oGdProduct:ES:Buy Limit"]);
+            Assert.Equal("5000", oResults["value:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold"]);
             Assert.Equal("ACTIVE,STANDARD", oResults["items:Commissions:PRI_oCbName:STANDARD"]);
         }
 

@@ -22,6 +22,7 @@ namespace Gallero.Tests
     ///   select:FORM:GRID:KEY[:HANDLER] - selects the row holding KEY, runs the form's HANDLER, answers the open forms
     ///   edit:FORM:GRID:KEY:FIELD:TEXT - (FIELD may hold ':') types TEXT into the FIELD cell of the row as value finds it,
     ///                              answers "kept" or "refused" (the form's checks kept it in edit) and the cell's value
+    ///   press:FORM:GRID:KEY:FIELD - clicks the FIELD cell of the row as value finds it, answers the open forms
     ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT
     ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box
     ///   pick:FORM:COMBO:HANDLER  - selects the first item of the form's combo box, runs HANDLER
@@ -89,7 +90,7 @@ namespace Gallero.Tests
                     return sArgs.Length == 4 ? "selected" : Handler(Find(sArgs[1]), sArgs[4]);
                 case "edit":
                     oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
-                    if (oRow == null || (sArgs[3] != "+" && string.IsNullOrEmpty(oRow.Cells[0].Value as string)))
+                    if (oRow == null || (sArgs[3].Length == 0 && string.IsNullOrEmpty(oRow.Cells[0].Value as string)))
                         return null;
                     Cell oCell = oRow.Cells[string.Join(":", sArgs, 4, sArgs.Length - 5)];
                     oCell.EnterEdit();
@@ -101,6 +102,15 @@ namespace Gallero.Tests
                         typeof(UpDownBase).GetProperty("UserEdit", ALL).SetValue(oUpDown, true);
                     oCell.LeaveEdit(true);
                     return (oCell.IsBeingEdited ? "refused " : "kept ") + oCell.Value;
+                case "press":
+                    oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
+                    if (oRow == null)
+                        return null;
+                    // as a mouse click on the cell raises them
+                    foreach (string sRaise in new[] { "RaiseMouseDown", "RaiseMouseUp" })
+                        typeof(Cell).GetMethod(sRaise, ALL).Invoke(oRow.Cells[sArgs[4]], new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                    typeof(Cell).GetMethod("RaiseClick", ALL).Invoke(oRow.Cells[sArgs[4]], null);
+                    return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name));
                 case "check":
                     ListViewItem oItem = Find(sArgs[1]) == null ? null : ((ListView)Field(Find(sArgs[1]), sArgs[2])).Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text.Contains(sArgs[3]));
                     if (oItem == null)
