@@ -191,13 +191,13 @@ namespace Gallero.Tests
         /// Edit Risk Parameters keeps a product's limits and the account's auto-liquidation
         /// criteria: a product added to its product tab with a buy limit, and a criterion ticked
         /// with its threshold in Set Auto Liquidate Criteria, are there when the window opens again.
-        /// Commission Structure lists the firm's commission templates.
+        /// Its commission combo and Commission Structure list the firm's commission templates.
         /// </summary>
         [Fact]
         public void EditRiskParametersKeepsProductLimitsAndCriteriaAndCommissionStructureListsTemplates()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick"
-                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick edit:EditRiskParam:PRI_oGdProduct:+:Product:ES"
+                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick items:EditRiskParam:PRI_oCbCommStr:STANDARD edit:EditRiskParam:PRI_oGdProduct:+:Product:ES"
                 + " \"edit:EditRiskParam:PRI_oGdProduct:ES:Buy Limit:7\" \"edit:EditRiskParam:PRI_oGdAccount::Auto Liquidate Criteria:Multiple Simultaneous Criteria\""
                 + " \"press:EditRiskParam:PRI_oGdAccount::Set Auto Liquidate Criteria\" \"press:ALCriteria:PRI_oGrid:Minimum Account Balance:Image\""
                 + " \"edit:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold:5000\" click:ALCriteria:BnSaveClick"
@@ -210,6 +210,7 @@ namespace Gallero.Tests
             Assert.Equal("kept 5000", oResults["edit:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold:5000"]);
             Assert.Equal("7", oResults["value:EditRiskParam:PRI_oGdProduct:ES:Buy Limit"]);
             Assert.Equal("5000", oResults["value:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold"]);
+            Assert.Equal("ACTIVE,STANDARD", oResults["items:EditRiskParam:PRI_oCbCommStr:STANDARD"]);
             Assert.Equal("ACTIVE,STANDARD", oResults["items:Commissions:PRI_oCbName:STANDARD"]);
         }
 

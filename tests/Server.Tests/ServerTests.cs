@@ -359,11 +359,13 @@ namespace Server.Tests
                 Assert.Equal("99750.00", oRms.WaitFor(x => x.OMgetFieldCount(56971) > 0 && x.OMgetFieldCount(54262) > 0).OMgetDataString(56971, 0));
                 Assert.NotEqual(0, oOrders.Ask("set_cash_on_hand", "54008", "A1001", "56971", "1", "24000", "double").OMgetRp(0).OMgetRpCode());
 
-                oOrders.Ask("set_product_risk_management", "54008", "A1001", "10101", "CME", "749", "ES", "57007", "5");
+                oOrders.Ask("set_product_risk_management", "54008", "A1001", "10101", "CME", "749", "ES", "57007", "5", "10105", "5");
                 oOrders.Ask("set_account_risk_management", "54008", "A1001", "57007", "20");
+                oOrders.Ask("set_user_account_risk_management", "54008", "A1001", "31045", "3600");
                 Assert.Equal("5", Msg(oOrders.Ask("get_product_risk_management", "54008", "A1001"), 0).OMgetDataString(57007, 0));
+                // the account's level: its settings, the Trader tab's and the data file's limits (not a product's)
                 OMNM oAcc = Msg(oOrders.Ask("get_account_risk_management", "54008", "A1001"), 0);
-                Assert.Equal("20 99750.00", oAcc.OMgetDataString(57007, 0) + " " + oAcc.OMgetDataString(56971, 0));
+                Assert.Equal("20 99750.00 3600 100", oAcc.OMgetDataString(57007, 0) + " " + oAcc.OMgetDataString(56971, 0) + " " + oAcc.OMgetDataString(31045, 0) + " " + oAcc.OMgetDataString(10105, 0));
                 Assert.Equal(1, oOrders.Ask("get_account_risk_management", "54008", "A1002").OMgetRp(0).OMgetRpMsgs().Count);
 
                 oOrders.Ask("set_account_risk_management", "54013", "FCM1", "57007", "900");
