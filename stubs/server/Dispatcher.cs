@@ -147,6 +147,11 @@ namespace stubs.server
             Add(Synthetic, "mrv_synthetic_set_info");
             Add((s, rq) => Legs(s, rq, Find(null, rq.OMgetDataString(54300, 0), SYNTHETIC)), "mrv_synthetic_show_tree_koi");
             Add(TickTable, "tick_table_request");
+            Add(SearchSymbols, "mrv_search_symbol_by_description");
+            Add(RefData, "mrv_refdata");
+            Add(TradingSchedule, "mrv_mtsmm_show_tree_koi");
+            Add(AccountIds, "omd_get_acct_ids");
+            Add(AccountInfo, "get_account_info");
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)
@@ -1201,14 +1206,14 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Account id 54008, name 54002, status 54003, FCM 54013, IB 54014, user 31003.
+        /// The accounts the user sees (AccountFields), a record each.
         /// </summary>
         private void Accounts(Session s, OMNM rq)
         {
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Account a in PRI_oServer.Data.AccountsOf(s.User))
             {
-                oRecs.Add(RiskFields(Record("54008", a.Id, "54002", a.Name, "54003", "active", "54013", a.FcmId, "54014", a.IbId, "31003", a.User), a));
+                oRecs.Add(AccountFields(a));
             }
             Records(s, rq, oRecs);
         }

@@ -192,6 +192,8 @@ namespace stubs.server
             oNm.OMaddData(3, q.Symbol.Description);
             oNm.OMaddData(749, q.Symbol.Product);
             oNm.OMaddData(10116, q.Symbol.Type);
+            // its session group: the exchange, whose trading schedule it follows
+            oNm.OMaddData(54050, q.Symbol.Exchange);
             oNm.OMaddData(22, Price(q.Symbol, q.Bid));
             oNm.OMaddData(30, q.BidSize.ToString());
             oNm.OMaddData(25, Price(q.Symbol, q.Ask));

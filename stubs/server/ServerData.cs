@@ -73,6 +73,8 @@ namespace stubs.server
         public SortedDictionary<string, string[]> EasyToBorrow = new SortedDictionary<string, string[]>();
         public List<string[]> Margins = new List<string[]>();
         public List<string[]> Allocations = new List<string[]>();
+        // an exchange's trading schedule: exchange, time of day (HH:mm UTC), market mode
+        public List<string[]> Schedules = new List<string[]>();
 
         public static ServerData Load(string sFile)
         {
@@ -179,6 +181,9 @@ namespace stubs.server
                     break;
                 case "allocation":
                     Allocations.Add(new string[] { a[1], a[2], a[3], a[4] });
+                    break;
+                case "schedule":
+                    Schedules.Add(new string[] { a[1], a[2], a[3] });
                     break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });

@@ -112,6 +112,21 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// A contract typed with the exchange '*' is looked up without its exchange (the reference
+        /// data names the exchanges listing it) and fills the Quote Board row; the row's Trading
+        /// Schedule lists its exchange's market modes for today and the next trade date; Search
+        /// Symbol lists the symbols whose description holds the text typed, in any case.
+        /// </summary>
+        [Fact]
+        public void QuoteBoardFindsASymbolOnAnyExchangeShowsItsTradingScheduleAndSearchSymbolFindsByDescription()
+        {
+            Dictionary<string, string> oResults = Run("qb:0:ESZ6.*", "tag:0", "sched", "search:dec 2026 call");
+            Assert.Equal("CME/ESZ6", oResults["tag:0"]);
+            Assert.Matches(@"^Trading Schedule for CME\|(\d{8} Open,\d{8} Pre-Open,\d{8} Closed,?){2}$", oResults["sched"]);
+            Assert.Equal("2 contract(s) found.|ESZ6C6000 CME E-mini S&P 500 Dec 2026 Call 6000,ESZ6C6050 CME E-mini S&P 500 Dec 2026 Call 6050", oResults["search:dec 2026 call"]);
+        }
+
+        /// <summary>
         /// Indexes shows the index and tradable contracts the user enters, the index's trades at
         /// the bid, inside and at the offer as the server counted them, and the arbitrage bars
         /// from their prices (index ask and bid less its last, tradable less index last); Symbol

@@ -39,6 +39,10 @@ namespace Gallero.Tests
     ///                              process's does (a ZomboCom named by its pid asking get_symbols);
     ///                              answers the first request the hub sends it (request symbol exchange,
     ///                              whether it names the hub's pid) and whether the hub listed its pid
+    ///   sched                    - opens the Trading Schedule of Quote Board row 0 from the board's menu;
+    ///                              answers its title and rows (trade date, market mode), newest first
+    ///   search:TEXT              - opens Search Symbol from the menu and searches TEXT; answers its
+    ///                              status and results (symbol exchange description) once it has found
     ///   store                    - the contracts in the program's market data store
     ///   subs                     - the symbols the program holds market data watches for
     /// </summary>
@@ -237,6 +241,25 @@ namespace Gallero.Tests
                         return null;
                     }
                     return PRI_oJoiner.Seen == null ? null : PRI_oJoiner.Seen + " " + ((System.Collections.IDictionary)typeof(CompareMD).GetField("PRI_oPids", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Contains(4242);
+                case "sched":
+                    if (Find<TradingSchedule>() == null)
+                    {
+                        ((GridControl)Field(Find<QuoteBoard>(), "PRI_oGrid")).CurrentRow = Row("0");
+                        Call(Find<QuoteBoard>(), "MnuTradingSchClick", null, EventArgs.Empty);
+                    }
+                    GridControl oSched = (GridControl)Field(Find<TradingSchedule>(), "PRI_oGrid");
+                    return oSched.DataRows.Count == 0 ? null : Find<TradingSchedule>().Text + "|" + string.Join(",",
+                        oSched.GetSortedDataRows(true).Cast<Xceed.Grid.DataRow>().Select(r => r.Cells["Trade Date"].Value + " " + r.Cells["Market Mode"].Value));
+                case "search":
+                    if (Find<AddContract>() == null)
+                    {
+                        Call(oMain, "MnuAddSymbolClick", null, EventArgs.Empty);
+                        ((TextBox)Field(Find<AddContract>(), "PRI_oTxtSearch")).Text = sArgs[1];
+                        Call(Find<AddContract>(), "Search");
+                    }
+                    string sStatus = ((Label)Field(Find<AddContract>(), "PRI_oLblStatus")).Text;
+                    return !sStatus.EndsWith("found.") ? null : sStatus + "|" + string.Join(",",
+                        ((ListView)Field(Find<AddContract>(), "PRI_oLvResults")).Items.Cast<ListViewItem>().Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text))));
                 case "store":
                     return string.Join(",", AppMain.PUB_oMarketStore.GetKeys().Select(Text).OrderBy(k => k));
                 case "subs":
