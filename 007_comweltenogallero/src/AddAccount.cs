@@ -333,7 +333,6 @@ namespace com.welteno.gallero
             try
             {
                 PRI_sIBId = sIBID;
-                this.PRI_oLvAccounts.Items.Clear();
                 this.PRI_oAccounts.Clear();
                 this.PRI_oLvAccounts.SelectedIndices.Clear();
                 PRI_oLvSelList.Clear();
@@ -874,7 +873,6 @@ namespace com.welteno.gallero
                 //Lv.Sorting may be null while populate gets called and sorting event is raised too.
                 PRI_oLvAccounts.AllowRowReorder = false;
 
-                this.PRI_oLvAccounts.Items.Clear();
                 this.PRI_oAccounts.Clear();
                 // Deselect all the items so that when sorting event is triggered all checked items will be retrieved
                 this.PRI_oLvAccounts.SelectedIndices.Clear();
@@ -1711,7 +1709,6 @@ namespace com.welteno.gallero
             try
             {
                 PUB_oAccountStoreRef.Clear();
-                this.PRI_oLvAccounts.Items.Clear();
                 this.PRI_oLvAccounts.SelectedIndices.Clear();
                 this.PRI_oLvSelList.Clear();
                 this.PRI_oAccounts.Clear();
@@ -1836,7 +1833,6 @@ namespace com.welteno.gallero
             try
             {
                 PUB_oAccountStoreRef.Clear();
-                this.PRI_oLvAccounts.Items.Clear();
                 this.PRI_oLvAccounts.SelectedIndices.Clear();
                 this.PRI_oLvSelList.Clear();
                 this.PRI_oAccounts.Clear();

@@ -80,6 +80,18 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// With selective load the IB dashboard adds accounts through Add Account, whose account
+        /// search lists the ids of the broker's accounts holding the text typed (A1001 does not).
+        /// </summary>
+        [Fact]
+        public void IBDashboardAddAccountSearchesAccountIds()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:Yes complete menu:MnuRMSClick click:IBDash:BnAddAccClick"
+                + " check:AddAccount:PRI_oRdAccount type:AddAccount:PRI_oTxtSearch:02 click:AddAccount:BnLoadUserAccClick item:AddAccount:PRI_oLvAccounts:A", 180);
+            Assert.Equal("A1002", oResults["item:AddAccount:PRI_oLvAccounts:A"]);
+        }
+
+        /// <summary>
         /// The IB dashboard lists the broker's accounts. Risk Parameters of an account sends a new
         /// buy limit, and Reset Auto Liquidate Threshold Value refuses an empty value and sends a
         /// new one: the server keeps both and the dashboard shows them back. The account's

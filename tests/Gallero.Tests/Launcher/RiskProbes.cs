@@ -22,7 +22,10 @@ namespace Gallero.Tests
     ///   select:FORM:GRID:KEY[:HANDLER] - selects the row holding KEY, runs the form's HANDLER, answers the open forms
     ///   edit:FORM:GRID:KEY:FIELD:TEXT - (FIELD may hold ':') types TEXT into the FIELD cell of the row as value finds it,
     ///                              answers "kept" or "refused" (the form's checks kept it in edit) and the cell's value
-    ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT
+    ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT (a radio
+    ///                              button named LIST: ticks it)
+    ///   item:FORM:LIST:TEXT      - selects the item of the form's list view (virtual too) whose text
+    ///                              holds TEXT once listed, answers the items' texts
     ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box
     ///   pick:FORM:COMBO:HANDLER  - selects the first item of the form's combo box, runs HANDLER
     ///   text:FORM:CONTROL        - the text of the form's control once it has one
@@ -99,11 +102,20 @@ namespace Gallero.Tests
                     oCell.LeaveEdit(true);
                     return (oCell.IsBeingEdited ? "refused " : "kept ") + oCell.Value;
                 case "check":
+                    if (Find(sArgs[1]) != null && Field(Find(sArgs[1]), sArgs[2]) is RadioButton)
+                        return (((RadioButton)Field(Find(sArgs[1]), sArgs[2])).Checked = true).ToString();
                     ListViewItem oItem = Find(sArgs[1]) == null ? null : ((ListView)Field(Find(sArgs[1]), sArgs[2])).Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text.Contains(sArgs[3]));
                     if (oItem == null)
                         return null;
                     oItem.Checked = true;
                     return oItem.Text;
+                case "item":
+                    ListView oLv = Find(sArgs[1]) == null ? null : (ListView)Field(Find(sArgs[1]), sArgs[2]);
+                    string[] sItems = oLv == null ? new string[0] : Enumerable.Range(0, oLv.Items.Count).Select(i => oLv.Items[i].Text).ToArray();
+                    if (!sItems.Any(t => t.Contains(sArgs[3])))
+                        return null;
+                    oLv.Items[Array.FindIndex(sItems, t => t.Contains(sArgs[3]))].Selected = true;
+                    return string.Join(",", sItems);
                 case "type":
                     if (Find(sArgs[1]) == null)
                         return null;
