@@ -377,6 +377,18 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void Account_info_carries_the_account_record_and_the_limits_kept_for_it()
+        {
+            using (Client oOrders = Connect("order"))
+            {
+                oOrders.Ask("set_account_risk_management", "54008", "A1001", "54009", "35");
+                OMNM oAcc = Msg(oOrders.Ask("get_account_info", "54008", "A1001", "54014", "IB1"), 0);
+                Assert.Equal("Demo Futures active 250000.00 35", string.Join(" ", Array.ConvertAll(new[] { 54002, 54003, 56970, 54009 }, i => oAcc.OMgetDataString(i, 0))));
+                Assert.NotEqual(0, oOrders.Ask("get_account_info", "54008", "A1001", "54014", "IB2").OMgetRp(0).OMgetRpCode());
+            }
+        }
+
+        [Fact]
         public void The_licence_server_answers_with_a_refusal()
         {
             string sSrvr = "127.0.0.1:" + PRI_oData.GetPort(ServerData.LICENCE);
