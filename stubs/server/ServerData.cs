@@ -75,6 +75,8 @@ namespace stubs.server
         public List<string[]> Allocations = new List<string[]>();
         // commission templates' fees and share levels, their records as the data file gives them
         public List<string[]> Commissions = new List<string[]>();
+        // an exchange's trading schedule: exchange, time of day (HH:mm UTC), market mode
+        public List<string[]> Schedules = new List<string[]>();
 
         public static ServerData Load(string sFile)
         {
@@ -185,6 +187,9 @@ namespace stubs.server
                 case "commission":
                 case "commissionlevel":
                     Commissions.Add(a);
+                    break;
+                case "schedule":
+                    Schedules.Add(new string[] { a[1], a[2], a[3] });
                     break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });
