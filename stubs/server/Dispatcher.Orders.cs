@@ -83,7 +83,8 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// The updates the order 10300 of the account 54008 went out with, as they went out.
+        /// The updates the order 10300 of the account 54008 went out with, as they went out (a live
+        /// order's history window and a historical one's both ask this).
         /// </summary>
         private void OrderHistoryDetail(Session s, OMNM rq)
         {

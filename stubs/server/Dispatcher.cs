@@ -107,7 +107,7 @@ namespace stubs.server
             Add((s, rq) => Records(s, rq, new List<OMNM> { Record("54013", s.User.FcmId, "53400", PRI_oServer.Data.Entitlements) }), "show_fcm_bd_entitlement_status");
             Add(Routes, "get_exchange_routes");
             Add(Accounts, "list_accounts_fcm", "list_accounts_ib", "list_accounts_for_user", "list_accounts_user", "get_accounts_ib_by_status", "get_accounts_fcm_by_status");
-            Add((s, rq) => OrderList(s, rq, false), "show_orders", "show_order_history");
+            Add((s, rq) => OrderList(s, rq, false), "show_orders");
             Add(Fills, "show_fills");
             Add(FillHistory, "show_fill_history");
             Add(PerformanceHistory, "show_performance_history");
@@ -119,7 +119,7 @@ namespace stubs.server
             Add(LinkOrders, "om_process_link_orders");
             Add((s, rq) => SubmitList(s, rq, true), "submit_oco_order");
             Add((s, rq) => SubmitList(s, rq, false), "om_process_submit_order_list");
-            Add(OrderHistoryDetail, "show_order_history_detail");
+            Add(OrderHistoryDetail, "show_order_history_detail", "show_order_history");
             Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
             Add(ExitPositions, "exit_position", "exit_positions");

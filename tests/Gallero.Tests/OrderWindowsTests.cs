@@ -201,6 +201,19 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// A double click on Recent Orders' working order opens its history (show_order_history):
+        /// the updates of that order only, the first first.
+        /// </summary>
+        [Fact]
+        public void RecentOrdersShowsTheHistoryOfAWorkingOrder()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuActualOrdersClick rows:ActualOrders:PRI_oGdWO:Order_Number detail:ActualOrders:PRI_oGdWO rows:OrderHistory:PRI_oGdOH:Status", oOrders, "L", "M");
+            Assert.Equal("History for Order " + oOrders[0].Id, oResults["detail:ActualOrders:PRI_oGdWO"]);
+            Assert.Equal("Order received from client,open", oResults["rows:OrderHistory:PRI_oGdOH:Status"]);
+        }
+
+        /// <summary>
         /// The Order Book opens inside a tab container: it leaves the main window's MDI area for
         /// the container's panel without an error box. Its ladder shows the server's order book,
         /// then the levels a move of the market brings (the old ones emptied); a click on the bid

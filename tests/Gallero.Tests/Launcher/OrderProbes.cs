@@ -55,8 +55,9 @@ namespace Gallero.Tests
     ///   history                - in Order History once it has its dates: ticks every account in
     ///                            the account filter and applies it, sets the date range to today
     ///                            through the date drop-down and presses Search
-    ///   detail                 - double-clicks Order History's first completed order; answers the
-    ///                            title of the order's history window it opens
+    ///   detail[:FORM:GRID]     - double-clicks Order History's first completed order (or GRID's
+    ///                            first row in FORM); answers the title of the order's history
+    ///                            window it opens
     ///   hide:FORM:GRID:FIELD   - unticks FIELD (_ for a space) in the grid's column settings, saves
     ///                            the form as logout does and opens one from the saved data;
     ///                            answers FIELD's visibility before, after and reopened
@@ -360,8 +361,8 @@ namespace Gallero.Tests
                 case "history":
                     return History();
                 case "detail":
-                    Form oSearch = Find("AOOH");
-                    GridControl oCompleted = (GridControl)Field(oSearch, "PRI_oGdCO");
+                    Form oSearch = Find(sArgs.Length > 1 ? sArgs[1] : "AOOH");
+                    GridControl oCompleted = (GridControl)Field(oSearch, sArgs.Length > 1 ? sArgs[2] : "PRI_oGdCO");
                     if (oCompleted.DataRows.Count == 0)
                         return null;
                     Call(oSearch, "oCell_MouseDown", oCompleted.DataRows[0].Cells[0], new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
