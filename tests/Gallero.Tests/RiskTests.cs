@@ -81,14 +81,25 @@ namespace Gallero.Tests
 
         /// <summary>
         /// With selective load the IB dashboard adds accounts through Add Account, whose account
-        /// search lists the ids of the broker's accounts holding the text typed (A1001 does not).
+        /// search lists the ids of the broker's accounts holding the text typed (A1001 does not);
+        /// the account applied is fetched (get_account_info): the dashboard shows the buy limit the
+        /// server gave it after the login.
         /// </summary>
         [Fact]
         public void IBDashboardAddAccountSearchesAccountIds()
         {
+            Account oAccount = PRI_oServer.Data.FindAccount("A1002");
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:Yes complete menu:MnuRMSClick click:IBDash:BnAddAccClick"
-                + " check:AddAccount:PRI_oRdAccount type:AddAccount:PRI_oTxtSearch:02 click:AddAccount:BnLoadUserAccClick item:AddAccount:PRI_oLvAccounts:A", 180);
+                + " check:AddAccount:PRI_oRdAccount type:AddAccount:PRI_oTxtSearch:02 click:AddAccount:BnLoadUserAccClick item:AddAccount:PRI_oLvAccounts:A"
+                + " click:AddAccount:BnApplyClick \"value:IBDash:PRI_oGrid:A1002:Buy Limit\"", 180, r =>
+                {
+                    if (r.ContainsKey("complete"))
+                        lock (oAccount.Risk)
+                            oAccount.Risk[54009] = "30";
+                    return false;
+                });
             Assert.Equal("A1002", oResults["item:AddAccount:PRI_oLvAccounts:A"]);
+            Assert.Equal("30", oResults["value:IBDash:PRI_oGrid:A1002:Buy Limit"]);
         }
 
         /// <summary>
