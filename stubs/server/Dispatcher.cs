@@ -64,7 +64,12 @@ namespace stubs.server
                 "mrv_user_window_settings_delete", "delete_ib_window_settings", "delete_fcm_window_settings");
             Add(SetRiskManagement, "set_account_risk_management", "set_product_risk_management");
             Add((s, rq) => GetRisk(s, rq, false), "get_account_risk_management");
-            Add((s, rq) => GetRisk(s, rq, true), "get_product_risk_management");
+            Add((s, rq) => GetRisk(s, rq, true), "get_product_risk_management", "get_product_code_rms_settings_all");
+            Add(SetRiskManagement, "set_user_account_risk_management", "set_user_product_risk_management", "set_user_auto_liquidate",
+                "set_user_auto_liquidate_product", "set_ib_auto_liquidate", "set_ib_auto_liquidate_product");
+            Add(GetCriteria, "get_fcm_multiple_liquidation_criteria", "get_ib_multiple_liquidation_criteria", "get_user_multiple_liquidation_criteria");
+            Add(SetCriteria, "set_fcm_multiple_liquidation_criteria", "set_ib_multiple_liquidation_criteria", "set_user_multiple_liquidation_criteria");
+            Add(CommissionTemplates, "get_commission_templates");
             Add(GetCash, "get_cash_on_hand");
             Add(SetCash, "set_cash_on_hand");
             Add(AdminBroadcast, "admin_broadcast");
@@ -84,7 +89,8 @@ namespace stubs.server
             Add(SetMarginRates, "set_firm_margin_rates");
             Add(SubmitDrip, "omd_submit_drip_order");
             Add(DripState, "omd_enable_drip_order", "omd_disable_drip_order", "omd_remove_drip_order");
-            Add(DripList, "get_drip_orders_account");
+            Add(DripList, "get_drip_orders_account", "get_drip_orders_fcm", "get_drip_orders_ib");
+            Add(ModifyDrip, "omd_modify_drip_order");
             Add((s, rq) => Brackets(s, rq, PRI_oBrackets), "mrv_bracket_templates_show_tree_koi");
             Add((sn, rq) => SetAccountValue(sn, rq, 31040), "reset_auto_liquidate_threshold_value");
             Add((sn, rq) => SetAccountValue(sn, rq, 53545), "reset_ib_auto_liquidate_threshold_value");
@@ -101,7 +107,7 @@ namespace stubs.server
             Add((s, rq) => Records(s, rq, new List<OMNM> { Record("54013", s.User.FcmId, "53400", PRI_oServer.Data.Entitlements) }), "show_fcm_bd_entitlement_status");
             Add(Routes, "get_exchange_routes");
             Add(Accounts, "list_accounts_fcm", "list_accounts_ib", "list_accounts_for_user", "list_accounts_user", "get_accounts_ib_by_status", "get_accounts_fcm_by_status");
-            Add((s, rq) => OrderList(s, rq, false), "show_orders", "show_order_history");
+            Add((s, rq) => OrderList(s, rq, false), "show_orders");
             Add(Fills, "show_fills");
             Add(FillHistory, "show_fill_history");
             Add(PerformanceHistory, "show_performance_history");
@@ -111,7 +117,9 @@ namespace stubs.server
             Add(PlaceOrder, "place_order", "submit_bracket_order");
             Add(ModifyOrder, "modify_order");
             Add(LinkOrders, "om_process_link_orders");
-            Add(SubmitOco, "submit_oco_order");
+            Add((s, rq) => SubmitList(s, rq, true), "submit_oco_order");
+            Add((s, rq) => SubmitList(s, rq, false), "om_process_submit_order_list");
+            Add(OrderHistoryDetail, "show_order_history_detail", "show_order_history");
             Add(PullOrder, "pull_order", "manual_cancel");
             Add(PullAllOrders, "pull_all_orders");
             Add(ExitPositions, "exit_position", "exit_positions");
@@ -124,6 +132,7 @@ namespace stubs.server
             Add(OptionKeys, "mrv_option_expiration_date");
             Add(OptionChain, "mrv_option_expiration_date_show_tree_koi");
             Add(Bars, "get_time_bars", "get_sec_bars", "get_daily_bars", "get_weekly_bars", "get_aggregated_time_bars", "get_aggregated_sec_bars");
+            AddBarHandlers();
             Add((s, rq) => AgreementList(s, rq, false), "list_unaccepted_agreements");
             Add((s, rq) => AgreementList(s, rq, true), "list_accepted_agreements");
             Add(AgreementText, "mrv_agreement");
@@ -147,6 +156,18 @@ namespace stubs.server
             Add(Synthetic, "mrv_synthetic_set_info");
             Add((s, rq) => Legs(s, rq, Find(null, rq.OMgetDataString(54300, 0), SYNTHETIC)), "mrv_synthetic_show_tree_koi");
             Add(TickTable, "tick_table_request");
+            Add((s, rq) => BracketLevels(s, rq, false), "show_brackets");
+            Add((s, rq) => BracketLevels(s, rq, true), "show_bracket_stops");
+            Add((s, rq) => MoveBracket(s, rq, 54456), "update_target_bracket_level");
+            Add((s, rq) => MoveBracket(s, rq, 54458), "update_stop_bracket_level");
+            Add(VolumeAtPrice, "get_volume_at_price");
+            Add(MinBars, "get_min_bars");
+            Add(QueueInfo, "get_position_in_queue_info");
+            Add(SearchSymbols, "mrv_search_symbol_by_description");
+            Add(RefData, "mrv_refdata");
+            Add(TradingSchedule, "mrv_mtsmm_show_tree_koi");
+            Add(AccountIds, "omd_get_acct_ids");
+            Add(AccountInfo, "get_account_info");
             Add(ChangePassword, "change_password");
             Add(SetUserStatus, "set_user_status");
             Add(ForceLogOff, "force_log_off_user");
@@ -757,7 +778,7 @@ namespace stubs.server
 
         private void DripTick(Drip d)
         {
-            string sError;
+            string sError = null;
             int iTotal = (int)Market.Parse(d.Fields.OMgetDataString(57074, 0)), iMax = (int)Market.Parse(d.Fields.OMgetDataString(57083, 0));
             lock (PRI_oDrips)
             {
@@ -765,7 +786,7 @@ namespace stubs.server
                 {
                     return;
                 }
-                if (PRI_oServer.Book.Place(d.User, d.Fields, out sError) != null)
+                if ((iTotal == 0 || d.Qty < iTotal) && (iMax == 0 || d.Orders < iMax) && PRI_oServer.Book.Place(d.User, d.Fields, out sError) != null)
                 {
                     d.Qty += (int)Market.Parse(d.Fields.OMgetDataString(12004, 0));
                     d.Orders++;
@@ -792,7 +813,8 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// The drip orders of the account asked (54008).
+        /// The drip orders of the account asked (54008; without: of every account the user sees,
+        /// an FCM's or IB's).
         /// </summary>
         private void DripList(Session s, OMNM rq)
         {
@@ -801,7 +823,7 @@ namespace stubs.server
             {
                 foreach (Drip d in PRI_oDrips.Values)
                 {
-                    if (d.Account.Id == rq.OMgetDataString(54008, 0) && PRI_oServer.Data.AccountsOf(s.User).Contains(d.Account))
+                    if ((rq.OMgetFieldCount(54008) == 0 || d.Account.Id == rq.OMgetDataString(54008, 0)) && PRI_oServer.Data.AccountsOf(s.User).Contains(d.Account))
                     {
                         oRecs.Add(d.Fields.OMcopy());
                     }
@@ -818,7 +840,8 @@ namespace stubs.server
         private void SetRiskManagement(Session s, OMNM rq)
         {
             KeepRisk(rq);
-            Account a = PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0));
+            // a product's limits (749) are kept at the product's level only, not as the account's
+            Account a = String.IsNullOrEmpty(rq.OMgetDataString(749, 0)) ? PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == rq.OMgetDataString(54008, 0)) : null;
             if (a != null)
             {
                 // any field but the keys and the request's own
@@ -1052,7 +1075,10 @@ namespace stubs.server
                         {
                             oRec.OMaddData(f.Key, f.Value);
                         }
-                        oRecs.Add(oRec);
+                        // an account's level also carries the account's other balances and limits
+                        // (a Trader tab's settings set only their own fields)
+                        Account oAcc = bProducts ? null : PRI_oServer.Data.AccountsOf(s.User).Find(x => x.Id == asLevel[3]);
+                        oRecs.Add(oAcc == null ? oRec : RiskFields(oRec, oAcc, true));
                     }
                 }
             }
@@ -1212,25 +1238,28 @@ namespace stubs.server
         }
 
         /// <summary>
-        /// Account id 54008, name 54002, status 54003, FCM 54013, IB 54014, user 31003.
+        /// The accounts the user sees (AccountFields), a record each.
         /// </summary>
         private void Accounts(Session s, OMNM rq)
         {
             List<OMNM> oRecs = new List<OMNM>();
             foreach (Account a in PRI_oServer.Data.AccountsOf(s.User))
             {
-                oRecs.Add(RiskFields(Record("54008", a.Id, "54002", a.Name, "54003", "active", "54013", a.FcmId, "54014", a.IbId, "31003", a.User), a));
+                oRecs.Add(AccountFields(a));
             }
             Records(s, rq, oRecs);
         }
 
-        private static OMNM RiskFields(OMNM oNm, Account a)
+        private static OMNM RiskFields(OMNM oNm, Account a, bool bMissing = false)
         {
             lock (a.Risk)
             {
                 foreach (KeyValuePair<int, string> o in a.Risk)
                 {
-                    oNm.OMaddData(o.Key, o.Value);
+                    if (!bMissing || oNm.OMgetFieldCount(o.Key) == 0)
+                    {
+                        oNm.OMaddData(o.Key, o.Value);
+                    }
                 }
             }
             return oNm;
@@ -1387,45 +1416,6 @@ namespace stubs.server
             {
                 Refuse(s, rq, sError);
             }
-        }
-
-        /// <summary>
-        /// A one-cancels-other order: its orders' fields hold a value for each order (10100 counts
-        /// them), the account's fields one for all. Each is placed, then they are linked.
-        /// </summary>
-        private void SubmitOco(Session s, OMNM rq)
-        {
-            List<OMNM> oGroups = new List<OMNM>();
-            int iOrders = rq.OMgetFieldCount(10100);
-            for (int i = 0; i < iOrders; i++)
-            {
-                OMNM g = new OMNM();
-                HashSet<int> oIds = new HashSet<int> { OMFieldIds.MNM_USER_MSG };
-                for (OMField f = rq.OMgetFirstField(); f != null; f = rq.OMgetNextField())
-                {
-                    if (oIds.Add(f.OMgetFieldId()))
-                    {
-                        g.OMaddData(f.OMgetFieldId(), rq.OMgetDataString(f.OMgetFieldId(), rq.OMgetFieldCount(f.OMgetFieldId()) == iOrders ? i : 0));
-                    }
-                }
-                oGroups.Add(g);
-            }
-            List<Order> oOrders = new List<Order>();
-            string sError = null;
-            foreach (OMNM g in oGroups)
-            {
-                Order o = PRI_oServer.Book.Place(s.User, g, out sError);
-                if (o == null)
-                {
-                    Refuse(s, rq, sError);
-                    return;
-                }
-                oOrders.Add(o);
-            }
-            OMNM oLink = new OMNM();
-            oOrders.ForEach(o => oLink.OMaddData(10300, o.Id));
-            PRI_oServer.Book.Link(s.User, oLink, out sError);
-            Records(s, rq, oOrders.ConvertAll(o => Record("10300", o.Id, "54120", o.OrigId, "54008", o.Account.Id)));
         }
 
         private void PullOrder(Session s, OMNM rq)

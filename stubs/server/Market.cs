@@ -1,6 +1,7 @@
 // Stands in for the trading back end's price feed: a quote per symbol of the data file, moved by a
 // tick or two on a timer for the symbols some connection subscribed to. Each move goes out as an
-// update on the price link and lets the order book fill the orders it makes marketable. Images,
+// update on the price link and lets the order book fill the orders it makes marketable (the bars
+// completed before it go out first, Dispatcher.PublishBars). Images,
 // updates and history bars carry the fields 007's BrdcastWatcher, MarketDataStore, TimeBars and Indexes read.
 using System;
 using System.Collections.Generic;
@@ -117,6 +118,8 @@ namespace stubs.server
                 {
                     continue;
                 }
+                // the bars that completed before this trade go out first
+                PRI_oServer.Dispatcher.PublishBars(q);
                 OMNM oNm, oLeft = null;
                 lock (this)
                 {
@@ -192,6 +195,8 @@ namespace stubs.server
             oNm.OMaddData(3, q.Symbol.Description);
             oNm.OMaddData(749, q.Symbol.Product);
             oNm.OMaddData(10116, q.Symbol.Type);
+            // its session group: the exchange, whose trading schedule it follows
+            oNm.OMaddData(54050, q.Symbol.Exchange);
             oNm.OMaddData(22, Price(q.Symbol, q.Bid));
             oNm.OMaddData(30, q.BidSize.ToString());
             oNm.OMaddData(25, Price(q.Symbol, q.Ask));
@@ -219,6 +224,8 @@ namespace stubs.server
                 oNm.OMaddData(54167, q.Symbol.TickTable);
             }
             oNm.OMaddData(54389, q.Symbol.PointValue.ToString(CultureInfo.InvariantCulture));
+            // the queues of its prices are known (get_position_in_queue_info)
+            oNm.OMaddData(53614, "yes");
             if (q.Symbol.Expiry != null)
             {
                 // an option's expiry, strike, side and underlying

@@ -75,6 +75,10 @@ namespace stubs.server
         public SortedDictionary<string, string[]> EasyToBorrow = new SortedDictionary<string, string[]>();
         public List<string[]> Margins = new List<string[]>();
         public List<string[]> Allocations = new List<string[]>();
+        // commission templates' fees and share levels, their records as the data file gives them
+        public List<string[]> Commissions = new List<string[]>();
+        // an exchange's trading schedule: exchange, time of day (HH:mm UTC), market mode
+        public List<string[]> Schedules = new List<string[]>();
         // start-of-day positions: account, exchange, symbol, signed quantity, price
         public List<string[]> Sods = new List<string[]>();
 
@@ -183,6 +187,13 @@ namespace stubs.server
                     break;
                 case "allocation":
                     Allocations.Add(new string[] { a[1], a[2], a[3], a[4] });
+                    break;
+                case "commission":
+                case "commissionlevel":
+                    Commissions.Add(a);
+                    break;
+                case "schedule":
+                    Schedules.Add(new string[] { a[1], a[2], a[3] });
                     break;
                 case "sod":
                     Sods.Add(new string[] { a[1], a[2], a[3], a[4], a[5] });

@@ -112,6 +112,21 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// A contract typed with the exchange '*' is looked up without its exchange (the reference
+        /// data names the exchanges listing it) and fills the Quote Board row; the row's Trading
+        /// Schedule lists its exchange's market modes for today and the next trade date; Search
+        /// Symbol lists the symbols whose description holds the text typed, in any case.
+        /// </summary>
+        [Fact]
+        public void QuoteBoardFindsASymbolOnAnyExchangeShowsItsTradingScheduleAndSearchSymbolFindsByDescription()
+        {
+            Dictionary<string, string> oResults = Run("qb:0:ESZ6.*", "tag:0", "sched", "search:dec 2026 call");
+            Assert.Equal("CME/ESZ6", oResults["tag:0"]);
+            Assert.Matches(@"^Trading Schedule for CME\|(\d{8} Open,\d{8} Pre-Open,\d{8} Closed,?){2}$", oResults["sched"]);
+            Assert.Equal("2 contract(s) found.|ESZ6C6000 CME E-mini S&P 500 Dec 2026 Call 6000,ESZ6C6050 CME E-mini S&P 500 Dec 2026 Call 6050", oResults["search:dec 2026 call"]);
+        }
+
+        /// <summary>
         /// Indexes shows the index and tradable contracts the user enters, the index's trades at
         /// the bid, inside and at the offer as the server counted them, and the arbitrage bars
         /// from their prices (index ask and bid less its last, tradable less index last); Symbol
@@ -140,6 +155,43 @@ namespace Gallero.Tests
             Assert.Equal("0.9800 1.50", oResults["fmt:SIRI.NASDAQ:0.98,1.5"]);
             Assert.Equal("True True", oResults["cmd"]);
             Assert.Equal("add_symbol ES CME True True", oResults["join"]);
+        }
+
+        /// <summary>
+        /// Order Flow on a Quote Board row: without Bookmap's key its window reports the key refusal. With the
+        /// test's key file where BMClient looks for it first, the test's vendor key and stubs/Bookmap where BMClient
+        /// finds its finished download, the window reaches its ready state: the stand-in logged in, its adapter
+        /// logged in to the plug-in host and watching the row's symbol there; closing the window drops that watch.
+        /// </summary>
+        [Fact]
+        public void OrderFlowRefusesWithoutBookmapsKeyAndRunsOnTheBookmapStandIn()
+        {
+            string sRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Welteno");
+            string sKey = Path.Combine(sRoot, "Bookmap/0.0.6/WeltenoData/Keys/welteno_ssl_cert_auth_params");
+            string sJava = Path.Combine(sRoot, "Java/0.0.2/jre-temurin-17/bin"), sJar = Path.Combine(sRoot, "Bookmap/0.0.6/bookmap-files");
+            string sHere = Path.GetDirectoryName(typeof(MarketDataTests).Assembly.Location);
+            File.Delete(sKey);
+            // the error box and the window's status
+            Assert.Equal("refused Key file not found / Key file not found", Run("qb:0:ESZ6.CME", "tag:0", "of:0")["of:0"]);
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(sKey));
+                File.WriteAllText(sKey, "test key");
+                Directory.CreateDirectory(sJava);
+                Directory.CreateDirectory(sJar);
+                File.Copy(Path.Combine(sHere, "Bookmap.exe"), Path.Combine(sJava, "java.exe"), true);
+                File.Copy(Path.Combine(sHere, "OmneVerse.dll"), Path.Combine(sJava, "OmneVerse.dll"), true);
+                File.Copy(Path.Combine(sHere, "Bookmap.exe"), Path.Combine(sJar, "Bookmap.jar"), true);
+                Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe market complete bmkey qb:0:ESZ6.CME tag:0 of:0 ofclose", 180);
+                Assert.Equal("ready True watching ESZ6 CME", oResults["of:0"]);
+                Assert.Equal("watching ", oResults["ofclose"]);
+            }
+            finally
+            {
+                File.Delete(sKey);
+                Directory.Delete(sJava, true);
+                Directory.Delete(sJar, true);
+            }
         }
     }
 }

@@ -185,16 +185,32 @@ namespace Gallero.Tests
 
         /// <summary>
         /// Order History asks the server for the days with orders; a search of today over every
-        /// account (show_order_history_summary) lists the working and the filled order.
+        /// account (show_order_history_summary) lists the working and the filled order; the filled
+        /// order's history (show_order_history_detail) shows its updates, the last first.
         /// </summary>
         [Fact]
         public void OrderHistorySearchListsTheOrdersOfTheDay()
         {
             List<Order> oOrders = new List<Order>();
-            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuOrderHistoryClick history rows:AOOH:PRI_oGdWO:Order_Number rows:AOOH:PRI_oGdCO:Order_Number", oOrders, "L", "M");
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuOrderHistoryClick history rows:AOOH:PRI_oGdWO:Order_Number rows:AOOH:PRI_oGdCO:Order_Number detail rows:OrderHistory:PRI_oGdOH:Status", oOrders, "L", "M");
             Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd") + " 2", oResults["history"]);
             Assert.Equal(oOrders[0].Id, oResults["rows:AOOH:PRI_oGdWO:Order_Number"]);
             Assert.Equal(oOrders[1].Id, oResults["rows:AOOH:PRI_oGdCO:Order_Number"]);
+            Assert.Equal("History for Order " + oOrders[1].Id + " on " + DateTime.Now.ToString("yyyy-MM-dd"), oResults["detail"]);
+            Assert.Equal("complete,fill,open,Order received from client", oResults["rows:OrderHistory:PRI_oGdOH:Status"]);
+        }
+
+        /// <summary>
+        /// A double click on Recent Orders' working order opens its history (show_order_history):
+        /// the updates of that order only, the first first.
+        /// </summary>
+        [Fact]
+        public void RecentOrdersShowsTheHistoryOfAWorkingOrder()
+        {
+            List<Order> oOrders = new List<Order>();
+            Dictionary<string, string> oResults = RunWithOrders("order orders:2 open:MnuActualOrdersClick rows:ActualOrders:PRI_oGdWO:Order_Number detail:ActualOrders:PRI_oGdWO rows:OrderHistory:PRI_oGdOH:Status", oOrders, "L", "M");
+            Assert.Equal("History for Order " + oOrders[0].Id, oResults["detail:ActualOrders:PRI_oGdWO"]);
+            Assert.Equal("Order received from client,open", oResults["rows:OrderHistory:PRI_oGdOH:Status"]);
         }
 
         /// <summary>
@@ -277,6 +293,36 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// The Order Book's columns read what the server keeps: Trade Volume and the market profile
+        /// the volume filled at each price, QP the quantity queued ahead of the book's working sell at the ask (another
+        /// account's 3), and Orders the target of that sell, a bracket order, 8 ticks down; dragged
+        /// 4 ticks further the target moves on the server (update_target_bracket_level) and on the ladder.
+        /// </summary>
+        [Fact]
+        public void OrderBookShowsVolumeQueuePositionAndAMovedBracketTarget()
+        {
+            PRI_oServer.Market.Stop();
+            string sError;
+            foreach (string[] a in new[] { new[] { "B", "M", "2" }, new[] { "S", "M", "5" }, new[] { "S", "L", "3" } })
+            {
+                OMNM oRq = new OMNM();
+                foreach (var f in new Dictionary<int, string> { { 54008, "A1002" }, { 10101, "CME" }, { 10100, "ESZ6" }, { 12003, a[0] }, { 12008, a[1] }, { 12004, a[2] }, { 10306, "6012.50" } })
+                    oRq.OMaddData(f.Key, f.Value);
+                Assert.True(PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError) != null, sError);
+            }
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order bracket:B2:8 brackets open:MnuOrderBookClick book dom:ESZ6.CME dombracket:B2 domclick:Ask_Volume:1 " +
+                "domcol:Total_Volume domprofile domcol:QP domorders:6012.50_s1|6010.50_(b1) domdrag:6010.50:6009.50 domorders:6012.50_s1|6009.50_(b1)", 240);
+            Assert.Equal("6012.50 2|6012.00 5", oResults["domcol:Total_Volume"]);
+            Assert.Equal("6012.50 2|6012.00 5", oResults["domprofile"]);
+            Assert.Equal("6012.50 3", oResults["domcol:QP"]);
+            Assert.Equal("6012.50 s1|6010.50 (b1)", oResults["domorders:6012.50_s1|6010.50_(b1)"]);
+            Order o = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), true).Single(x => x.Bracket != null);
+            Assert.Equal(o.Id + "t8", oResults["domdrag:6010.50:6009.50"]);
+            Assert.Equal("6012.50 s1|6009.50 (b1)", oResults["domorders:6012.50_s1|6009.50_(b1)"]);
+            Assert.Equal("A1001 12", o.Account.Id + " " + o.Bracket.OMgetDataString(54456, 0));
+        }
+
+        /// <summary>
         /// With OCO enabled in the Order Book, clicks on the bid and the ask sizes collect a buy and
         /// a sell; Submit OCO sends them in one submit_oco_order, and the server works both linked.
         /// </summary>
@@ -306,6 +352,22 @@ namespace Gallero.Tests
             List<Order> oDripped = PRI_oServer.Book.Select(PRI_oServer.Data.FindUser("demo"), new OMNM(), false).FindAll(o => !oOrders.Contains(o));
             Assert.Equal(3, oDripped.Count);
             Assert.All(oDripped, o => Assert.Equal("ESZ6 M B 1 F", o.Symbol.Name + " " + o.Type + " " + o.Side + " " + o.Qty + " " + o.Completion));
+        }
+
+        /// <summary>
+        /// A trader's running drip order is listed in the broker's Drip Orders (get_drip_orders_ib
+        /// at login); the broker's edit of its End At Qty (omd_modify_drip_order) reaches the running
+        /// drip, which, past the new total, completes.
+        /// </summary>
+        [Fact]
+        public void BrokerSeesAndModifiesTheTradersDripOrder()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order drip dripsend:ESZ6.CME:1000 drips:enabled", 120);
+            Assert.Equal("enabled", oResults["drips:enabled"]);
+            oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuDripOrdersClick value:DripOrders:PRI_oGrid:SD1:Status"
+                + " \"edit:DripOrders:PRI_oGrid:SD1:End At Qty:2\" value:DripOrders:PRI_oGrid:SD1:Status:Enabled", 120);
+            Assert.Equal("Enabled", oResults["value:DripOrders:PRI_oGrid:SD1:Status"]);
+            Assert.Equal("complete", oResults["value:DripOrders:PRI_oGrid:SD1:Status:Enabled"]);
         }
     }
 }

@@ -81,6 +81,29 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// With selective load the IB dashboard adds accounts through Add Account, whose account
+        /// search lists the ids of the broker's accounts holding the text typed (A1001 does not);
+        /// the account applied is fetched (get_account_info): the dashboard shows the buy limit the
+        /// server gave it after the login.
+        /// </summary>
+        [Fact]
+        public void IBDashboardAddAccountSearchesAccountIds()
+        {
+            Account oAccount = PRI_oServer.Data.FindAccount("A1002");
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:Yes complete menu:MnuRMSClick click:IBDash:BnAddAccClick"
+                + " check:AddAccount:PRI_oRdAccount type:AddAccount:PRI_oTxtSearch:02 click:AddAccount:BnLoadUserAccClick item:AddAccount:PRI_oLvAccounts:A"
+                + " click:AddAccount:BnApplyClick \"value:IBDash:PRI_oGrid:A1002:Buy Limit\"", 180, r =>
+                {
+                    if (r.ContainsKey("complete"))
+                        lock (oAccount.Risk)
+                            oAccount.Risk[54009] = "30";
+                    return false;
+                });
+            Assert.Equal("A1002", oResults["item:AddAccount:PRI_oLvAccounts:A"]);
+            Assert.Equal("30", oResults["value:IBDash:PRI_oGrid:A1002:Buy Limit"]);
+        }
+
+        /// <summary>
         /// The IB dashboard lists the broker's accounts. Risk Parameters of an account sends a new
         /// buy limit, and Reset Auto Liquidate Threshold Value refuses an empty value and sends a
         /// new one: the server keeps both and the dashboard shows them back. The account's
@@ -186,6 +209,33 @@ namespace Gallero.Tests
             Assert.Equal("ESZ6", oResults["value:NoTradeSymbols:PRI_oGdProduct::Symbol:"]);
             Assert.StartsWith("PULL all working orders for account: A1001", oResults["answer:OK:pull"]);
             Assert.Equal("C", oOrder.Completion);
+        }
+
+        /// <summary>
+        /// Edit Risk Parameters keeps a product's limits and the account's auto-liquidation
+        /// criteria: a product added to its product tab with a buy limit, and a criterion ticked
+        /// with its threshold in Set Auto Liquidate Criteria, are there when the window opens again.
+        /// Its commission combo and Commission Structure list the firm's commission templates.
+        /// </summary>
+        [Fact]
+        public void EditRiskParametersKeepsProductLimitsAndCriteriaAndCommissionStructureListsTemplates()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick"
+                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick items:EditRiskParam:PRI_oCbCommStr:STANDARD edit:EditRiskParam:PRI_oGdProduct:+:Product:ES"
+                + " \"edit:EditRiskParam:PRI_oGdProduct:ES:Buy Limit:7\" \"edit:EditRiskParam:PRI_oGdAccount::Auto Liquidate Criteria:Multiple Simultaneous Criteria\""
+                + " \"press:EditRiskParam:PRI_oGdAccount::Set Auto Liquidate Criteria\" \"press:ALCriteria:PRI_oGrid:Minimum Account Balance:Image\""
+                + " \"edit:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold:5000\" click:ALCriteria:BnSaveClick"
+                + " click:EditRiskParam:BnApplyClick close:EditRiskParam select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick"
+                + " \"value:EditRiskParam:PRI_oGdProduct:ES:Buy Limit\" \"value:EditRiskParam:PRI_oGdAccount::Auto Liquidate Criteria\""
+                + " \"press:EditRiskParam:PRI_oGdAccount::Set Auto Liquidate Criteria\""
+                + " \"value:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold\" menu:MnuCommStClick items:Commissions:PRI_oCbName:STANDARD", 180);
+            Assert.Equal("kept ES", oResults["edit:EditRiskParam:PRI_oGdProduct:+:Product:ES"]);
+            Assert.Equal("kept 7", oResults["edit:EditRiskParam:PRI_oGdProduct:ES:Buy Limit:7"]);
+            Assert.Equal("kept 5000", oResults["edit:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold:5000"]);
+            Assert.Equal("7", oResults["value:EditRiskParam:PRI_oGdProduct:ES:Buy Limit"]);
+            Assert.Equal("5000", oResults["value:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold"]);
+            Assert.Equal("ACTIVE,STANDARD", oResults["items:EditRiskParam:PRI_oCbCommStr:STANDARD"]);
+            Assert.Equal("ACTIVE,STANDARD", oResults["items:Commissions:PRI_oCbName:STANDARD"]);
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -381,11 +382,13 @@ namespace Server.Tests
                 Assert.Equal("99750.00", oRms.WaitFor(x => x.OMgetFieldCount(56971) > 0 && x.OMgetFieldCount(54262) > 0).OMgetDataString(56971, 0));
                 Assert.NotEqual(0, oOrders.Ask("set_cash_on_hand", "54008", "A1001", "56971", "1", "24000", "double").OMgetRp(0).OMgetRpCode());
 
-                oOrders.Ask("set_product_risk_management", "54008", "A1001", "10101", "CME", "749", "ES", "57007", "5");
+                oOrders.Ask("set_product_risk_management", "54008", "A1001", "10101", "CME", "749", "ES", "57007", "5", "10105", "5");
                 oOrders.Ask("set_account_risk_management", "54008", "A1001", "57007", "20");
+                oOrders.Ask("set_user_account_risk_management", "54008", "A1001", "31045", "3600");
                 Assert.Equal("5", Msg(oOrders.Ask("get_product_risk_management", "54008", "A1001"), 0).OMgetDataString(57007, 0));
+                // the account's level: its settings, the Trader tab's and the data file's limits (not a product's)
                 OMNM oAcc = Msg(oOrders.Ask("get_account_risk_management", "54008", "A1001"), 0);
-                Assert.Equal("20 99750.00", oAcc.OMgetDataString(57007, 0) + " " + oAcc.OMgetDataString(56971, 0));
+                Assert.Equal("20 99750.00 3600 100", oAcc.OMgetDataString(57007, 0) + " " + oAcc.OMgetDataString(56971, 0) + " " + oAcc.OMgetDataString(31045, 0) + " " + oAcc.OMgetDataString(10105, 0));
                 Assert.Equal(1, oOrders.Ask("get_account_risk_management", "54008", "A1002").OMgetRp(0).OMgetRpMsgs().Count);
 
                 oOrders.Ask("set_account_risk_management", "54013", "FCM1", "57007", "900");
@@ -395,6 +398,49 @@ namespace Server.Tests
 
                 oOrders.Ask("set_smac_account_product", "54013", "FCM1", "54014", "IB1", "54008", "A1001", "749", "NQ", "10101", "CME", "53389", "enabled");
                 Assert.Equal("A1001", oOrders.WaitFor(x => x.OMgetDataString(53389, 0) == "enabled").OMgetDataString(54008, 0));
+            }
+        }
+
+        /// <summary>
+        /// Range bars close once their high and low are the range apart, volume bars once their
+        /// trades' sizes reach the volume (a trade is at most 9), each after the one before; a
+        /// published range bar goes out live as it closes.
+        /// </summary>
+        [Fact]
+        public void Range_and_volume_bars_group_the_trades_and_a_published_range_bar_goes_out_live()
+        {
+            using (Client oPrices = Connect("price"))
+            {
+                OMNM oSub = new OMNM();
+                oSub.OMaddData(10100, "ESZ6");
+                oSub.OMaddData(10101, "CME");
+                oSub.OMaddData(0, "subscribe");
+                oPrices.Send(oSub);
+                Thread.Sleep(3000);
+                Func<OMNM, int, double> Num = (b, i) => double.Parse(b.OMgetDataString(i < 4 ? 19201 : i, i < 4 ? i : 0), System.Globalization.CultureInfo.InvariantCulture);
+                Func<string, string, List<OMNM>> Bars = (sName, sField) => oPrices.Ask(sName, "10100", "ESZ6", "10101", "CME", sField, sField == "19206" ? "1.00" : "20")
+                    .OMgetRp(0).OMgetRpMsgs().Cast<OMNM>().Where(b => b.OMgetFieldCount(19202) > 0).ToList();
+                List<OMNM> oRange = Bars("get_range_bars", "19206"), oVolume = Bars("get_volume_bars", "19212");
+                Assert.True(oRange.Count > 1 && oVolume.Count > 1);
+                Assert.All(oRange, b => Assert.True(Num(b, 2) - Num(b, 3) >= 1));
+                Assert.All(oVolume, b => Assert.InRange(Num(b, 19205), 20, 28));
+                Assert.All(oVolume.GetRange(1, oVolume.Count - 1), b => Assert.True(Num(b, 19202) >= Num(oVolume[oVolume.IndexOf(b) - 1], 19202)));
+
+                oPrices.Ask("publish_range_bars", "10100", "ESZ6", "10101", "CME", "19206", "1.00");
+                OMNM oLive = oPrices.WaitFor(x => x.OMgetDataString(19206, 0) == "1.00");
+                Assert.True(Num(oLive, 2) - Num(oLive, 3) >= 1 && Num(oLive, 19202) >= Num(oRange[oRange.Count - 1], 19202));
+            }
+        }
+
+        [Fact]
+        public void Account_info_carries_the_account_record_and_the_limits_kept_for_it()
+        {
+            using (Client oOrders = Connect("order"))
+            {
+                oOrders.Ask("set_account_risk_management", "54008", "A1001", "54009", "35");
+                OMNM oAcc = Msg(oOrders.Ask("get_account_info", "54008", "A1001", "54014", "IB1"), 0);
+                Assert.Equal("Demo Futures active 250000.00 35", string.Join(" ", Array.ConvertAll(new[] { 54002, 54003, 56970, 54009 }, i => oAcc.OMgetDataString(i, 0))));
+                Assert.NotEqual(0, oOrders.Ask("get_account_info", "54008", "A1001", "54014", "IB2").OMgetRp(0).OMgetRpCode());
             }
         }
 

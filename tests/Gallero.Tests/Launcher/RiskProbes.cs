@@ -17,12 +17,16 @@ namespace Gallero.Tests
     ///   cells:FORM:GRID:FIELD    - the FIELD cells of the form's grid once it has rows
     ///   pwd:OLD:NEW:CONFIRM      - types into Change Password, presses Save, answers its message
     ///   pwd                      - Change Password's message once it has one (the server's answer)
-    ///   value:FORM:GRID:KEY:FIELD[:OLD] - the FIELD cell of the grid row holding KEY once it is
-    ///                              neither empty nor OLD (the grid's first header row when KEY is empty)
+    ///   value:FORM:GRID:KEY:FIELD[:OLD] - the FIELD cell of the grid row (a data or header row) holding KEY once it is
+    ///                              neither empty nor OLD (the grid's first header row when KEY is empty, its last when "+")
     ///   select:FORM:GRID:KEY[:HANDLER] - selects the row holding KEY, runs the form's HANDLER, answers the open forms
     ///   edit:FORM:GRID:KEY:FIELD:TEXT - (FIELD may hold ':') types TEXT into the FIELD cell of the row as value finds it,
     ///                              answers "kept" or "refused" (the form's checks kept it in edit) and the cell's value
-    ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT
+    ///   press:FORM:GRID:KEY:FIELD - clicks the FIELD cell of the row as value finds it, answers the open forms
+    ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT (a radio
+    ///                              button named LIST: ticks it)
+    ///   item:FORM:LIST:TEXT      - selects the item of the form's list view (virtual too) whose text
+    ///                              holds TEXT once listed, answers the items' texts
     ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box
     ///   pick:FORM:COMBO:HANDLER  - selects the first item of the form's combo box, runs HANDLER
     ///   text:FORM:CONTROL        - the text of the form's control once it has one
@@ -62,9 +66,9 @@ namespace Gallero.Tests
         private static CellRow Row(string[] sArgs)
         {
             GridControl oGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
-            if (sArgs[3].Length == 0)
-                return oGrid.HeaderRows.Count == 0 ? null : oGrid.HeaderRows[0] as CellRow;
-            return oGrid.DataRows.Cast<Xceed.Grid.DataRow>().FirstOrDefault(r => r.Cells.Cast<Cell>().Any(c => sArgs[3].Equals(c.Value)));
+            if (sArgs[3].Length == 0 || sArgs[3] == "+")
+                return oGrid.HeaderRows.Count == 0 ? null : oGrid.HeaderRows[sArgs[3] == "+" ? oGrid.HeaderRows.Count - 1 : 0] as CellRow;
+            return oGrid.DataRows.Cast<CellRow>().Concat(oGrid.HeaderRows.OfType<CellRow>()).FirstOrDefault(r => r.Cells.Cast<Cell>().Any(c => sArgs[3].Equals(c.Value)));
         }
 
         private static string Handler(Form oForm, string sHandler)
@@ -104,21 +108,42 @@ namespace Gallero.Tests
                     return oRefusal != null ? oRefusal.Text : null;
                 case "edit":
                     oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
-                    if (oRow == null || string.IsNullOrEmpty(oRow.Cells[0].Value as string))
+                    if (oRow == null || (sArgs[3].Length == 0 && string.IsNullOrEmpty(oRow.Cells[0].Value as string)))
                         return null;
                     Cell oCell = oRow.Cells[string.Join(":", sArgs, 4, sArgs.Length - 5)];
                     oCell.EnterEdit();
                     if (!oCell.IsBeingEdited)
                         return "not editable";
                     oCell.CellEditor.SetControlValue(sArgs[sArgs.Length - 1], oCell);
+                    // text typed into an up-down box is the user's edit (Mono's loses a first set text)
+                    foreach (UpDownBase oUpDown in oCell.CellEditor.Control.Controls.Cast<Control>().Concat(new[] { oCell.CellEditor.Control }).OfType<UpDownBase>())
+                        typeof(UpDownBase).GetProperty("UserEdit", ALL).SetValue(oUpDown, true);
                     oCell.LeaveEdit(true);
                     return (oCell.IsBeingEdited ? "refused " : "kept ") + oCell.Value;
+                case "press":
+                    oRow = Find(sArgs[1]) == null ? null : Row(sArgs);
+                    if (oRow == null)
+                        return null;
+                    // as a mouse click on the cell raises them
+                    foreach (string sRaise in new[] { "RaiseMouseDown", "RaiseMouseUp" })
+                        typeof(Cell).GetMethod(sRaise, ALL).Invoke(oRow.Cells[sArgs[4]], new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                    typeof(Cell).GetMethod("RaiseClick", ALL).Invoke(oRow.Cells[sArgs[4]], null);
+                    return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name));
                 case "check":
+                    if (Find(sArgs[1]) != null && Field(Find(sArgs[1]), sArgs[2]) is RadioButton)
+                        return (((RadioButton)Field(Find(sArgs[1]), sArgs[2])).Checked = true).ToString();
                     ListViewItem oItem = Find(sArgs[1]) == null ? null : ((ListView)Field(Find(sArgs[1]), sArgs[2])).Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text.Contains(sArgs[3]));
                     if (oItem == null)
                         return null;
                     oItem.Checked = true;
                     return oItem.Text;
+                case "item":
+                    ListView oLv = Find(sArgs[1]) == null ? null : (ListView)Field(Find(sArgs[1]), sArgs[2]);
+                    string[] sItems = oLv == null ? new string[0] : Enumerable.Range(0, oLv.Items.Count).Select(i => oLv.Items[i].Text).ToArray();
+                    if (!sItems.Any(t => t.Contains(sArgs[3])))
+                        return null;
+                    oLv.Items[Array.FindIndex(sItems, t => t.Contains(sArgs[3]))].Selected = true;
+                    return string.Join(",", sItems);
                 case "type":
                     if (Find(sArgs[1]) == null)
                         return null;
