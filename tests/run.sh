@@ -33,6 +33,8 @@ if gcc -shared -fPIC -O2 -o stubs/textlock/bin/libtextlock.so stubs/textlock/tex
   d=stubs/textlock/bin/cfg; rm -rf $d; mkdir -p $d; cp -rs /etc/mono $d/ && mkdir -p $d/mono/assemblies/System.Windows.Forms \
     && cp --remove-destination stubs/textlock/System.Windows.Forms.config $d/mono/assemblies/System.Windows.Forms/ && export MONO_CFG_DIR="$PWD/$d"
 fi
+# the indicator link's TLS certificate, made for this run (sets XDG_CONFIG_HOME and STANDIN_CERTIFICATE)
+. stubs/server/makecert.sh
 passed=0; failed=0
 for proj in tests/*/*.csproj; do
   name=$(basename "$proj" .csproj)

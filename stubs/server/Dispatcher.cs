@@ -147,6 +147,7 @@ namespace stubs.server
             Add(Synthetic, "mrv_synthetic_set_info");
             Add((s, rq) => Legs(s, rq, Find(null, rq.OMgetDataString(54300, 0), SYNTHETIC)), "mrv_synthetic_show_tree_koi");
             Add(TickTable, "tick_table_request");
+            AddIndicators();
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)

@@ -231,6 +231,10 @@ namespace stubs.server
             return oNm;
         }
 
+        // the bars last served by symbol key and period ("exchange|symbol|seconds"), which the
+        // indicators are computed from
+        public readonly Dictionary<string, List<OMNM>> Served = new Dictionary<string, List<OMNM>>();
+
         /// <summary>
         /// Bars of the given period (seconds) back from now, ending at the current price; at most
         /// iMax, none before lStart (seconds since 1970) when it is given.
@@ -269,6 +273,10 @@ namespace stubs.server
                 oNm.OMaddData(19112, iPeriod.ToString());
                 oBars.Insert(0, oNm);
                 dClose = dOpen;
+            }
+            lock (Served)
+            {
+                Served[oSym.Key + "|" + iPeriod] = oBars;
             }
             return oBars;
         }

@@ -17,6 +17,7 @@ namespace stubs.server
         public const string RMS = "rms";
         public const string PRICE = "price";
         public const string HISTORY = "history";
+        public const string INDICATOR = "indicator";
 
         public readonly ServerData Data;
         public readonly Dispatcher Dispatcher;

@@ -73,6 +73,10 @@ namespace stubs.server
         public SortedDictionary<string, string[]> EasyToBorrow = new SortedDictionary<string, string[]>();
         public List<string[]> Margins = new List<string[]>();
         public List<string[]> Allocations = new List<string[]>();
+        public List<string[]> Sources = new List<string[]>();
+        public List<string[]> Indicators = new List<string[]>();
+        // the indicator link's certificate (PKCS#12, empty password), made for the run by makecert.sh
+        public string Certificate = Environment.GetEnvironmentVariable("STANDIN_CERTIFICATE");
 
         public static ServerData Load(string sFile)
         {
@@ -179,6 +183,12 @@ namespace stubs.server
                     break;
                 case "allocation":
                     Allocations.Add(new string[] { a[1], a[2], a[3], a[4] });
+                    break;
+                case "source":
+                    Sources.Add(new string[] { a[1], a[2], a[3], a[4] });
+                    break;
+                case "indicator":
+                    Indicators.Add(new string[] { a[1], a[2], a[3], a[4], a[5], a[6], a[7], a[8] });
                     break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });

@@ -40,6 +40,13 @@ namespace stubs.server
                 {
                     PRI_oStream = new OMServerStream(PRI_oSocket, sName, OMTags.OM_ENCODED_BIN);
                 }
+                else if (Link == Server.INDICATOR)
+                {
+                    // 007 always opens the indicator link with TLS and mode 2 (the deflated
+                    // encoding), and authenticates as on the other links
+                    PRI_oStream = new OMSslServerStream(PRI_oSocket, new string[] { "localhost:" + iPort, Server.Data.Address + ":" + iPort },
+                                                        sName, OMTags.OM_AUTH_MERGE, Server.Data.Certificate, OMTags.OM_ENCODE_PLAIN);
+                }
                 else
                 {
                     // the client authenticates with its connect point ("host:port"); MERGE adds this
