@@ -1863,6 +1863,8 @@ public class Login : Phoenix
                 PRI_oCbSystem.Focus();
                 return 0;
             }
+            else if (PRI_bIndLogin)
+                return 1;
             else if (!PRI_oSystems.Contains(PRI_oCbSystem.Text))
             {
                 SetMessage("Invalid System");
@@ -3582,7 +3584,7 @@ public class Login : Phoenix
         try
         {
             PRI_oCbGateway.Items.Clear();
-            if (!PRI_oSystems.Contains(PRI_oCbSystem.Text))
+            if (PRI_oSystems == null || !PRI_oSystems.Contains(PRI_oCbSystem.Text))
                 return;
             LoginSystem lSys = PRI_oSystems[PRI_oCbSystem.Text];
             System.Collections.Generic.List<String> lGateways = lSys.PUB_oGateways;

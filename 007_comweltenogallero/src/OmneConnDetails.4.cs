@@ -505,7 +505,7 @@ namespace com.welteno.gallero
 				}
 				else
 				{
-					PRI_oIndOStreamEngine = new OmneStreamEngine(PRI_oOVerse, INDICATOR, true,
+					PRI_oIndOStreamEngine = new OmneStreamEngine(PRI_oOVerse, INDICATOR, true, null, ConfiguationSettings.MKT.CERT_NAME, null,
 						ConfiguationSettings.MKT.CONNECTPOINTINDICATOR, ENV_MKT, 2, true);
 				}
 

@@ -5,10 +5,11 @@
 //   mono StandInServer.exe [--data <file>] [--address <ip>] [--port <link>=<number>]...
 //                          [--tick <ms>] [--seconds <n>] [--quiet]
 //
-// links: licence, order, rms, price, history, repository, eventtrade, sink. Defaults come from
-// server.tbl beside the program (data/server.tbl): 127.0.0.1, licence 7100, sinks 7101-7104,
-// order 7105, price 7106, rms 7107, history 7108, repository 7109, as 007's omneconfig.tbl and omneconfig.lsa name
-// them. It runs until stopped (Ctrl+C) or for the given seconds.
+// links: licence, order, rms, price, history, repository, eventtrade, indicator, sink. Defaults
+// come from server.tbl beside the program (data/server.tbl): 127.0.0.1, licence 7100, sinks
+// 7101-7104, order 7105, price 7106, rms 7107, history 7108, repository 7109, indicator 7110 (TLS
+// with the certificate STANDIN_CERTIFICATE names, see makecert.sh), as 007's omneconfig.tbl and
+// omneconfig.lsa name them. It runs until stopped (Ctrl+C) or for the given seconds.
 using System;
 using System.IO;
 using System.Threading;
