@@ -33,8 +33,8 @@ namespace stubs.server
 
         /// <summary>
         /// A record a source (10999, name 49500, leader-follower 53211 and type 53212), then a record
-        /// an indicator of it (57703, name 49500, symbol 57713 on 10100/10101, period 19112 and
-        /// look-back 19113).
+        /// an indicator of it (57703, name 49500, leader-follower as its source's 53211, symbol 57713
+        /// on 10100/10101, period 19112 and look-back 19113).
         /// </summary>
         private void SourceCatalog(Session s, OMNM rq)
         {
@@ -44,7 +44,7 @@ namespace stubs.server
                 oRecs.Add(Record("10999", a[0], "49500", a[1], "53211", a[2], "53212", a[3]));
                 foreach (string[] i in PRI_oServer.Data.Indicators.Where(i => i[0] == a[0]))
                 {
-                    oRecs.Add(Record("10999", i[0], "57703", i[1], "49500", i[2], "57713", i[3], "10100", i[3], "10101", i[4], "19112", i[5], "19113", i[6]));
+                    oRecs.Add(Record("10999", i[0], "57703", i[1], "49500", i[2], "53211", a[2], "57713", i[3], "10100", i[3], "10101", i[4], "19112", i[5], "19113", i[6]));
                 }
             }
             Records(s, rq, oRecs);

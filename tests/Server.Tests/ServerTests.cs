@@ -30,14 +30,16 @@ namespace Server.Tests
     /// </summary>
     class Client : IDisposable
     {
-        private readonly OMClientStream PRI_oStream;
+        private readonly OMStream PRI_oStream;
         private readonly BlockingCollection<OMNM> PRI_oIn = new BlockingCollection<OMNM>();
         private readonly List<OMNM> PRI_oUpdates = new List<OMNM>();
 
-        public Client(int iPort)
+        public Client(int iPort, bool bTls = false)
         {
-            PRI_oStream = new OMClientStream("127.0.0.1", iPort, null, 0, "test", "127.0.0.1:" + iPort,
-                                             OMTags.OM_PASS_NORMAL, OMTags.OM_ENCODED_BIN);
+            // the indicator link: TLS, mode 2 and the certificate named localhost, as 007 opens it
+            PRI_oStream = bTls ? (OMStream)new OMSslClientStream("127.0.0.1", iPort, null, 0, "test", "127.0.0.1:" + iPort,
+                                                               OMTags.OM_PASS_NORMAL, OMTags.OM_ENCODE_PLAIN, null, "localhost")
+                : new OMClientStream("127.0.0.1", iPort, null, 0, "test", "127.0.0.1:" + iPort, OMTags.OM_PASS_NORMAL, OMTags.OM_ENCODED_BIN);
             Thread oReader = new Thread(() =>
             {
                 try
@@ -82,12 +84,17 @@ namespace Server.Tests
             return oRq;
         }
 
-        public OMRequest Login(string sUser, string sPassword)
+        public OMRequest Login(string sUser, string sPassword, string sSource = null)
+        {
+            return sSource == null ? Ask("client_login", "31003", sUser, "30004", Md5(sPassword))
+                : Ask("client_login", "31003", sUser, "30004", Md5(sPassword), "10999", sSource);
+        }
+
+        public static string Md5(string sText)
         {
             using (MD5 oMd5 = MD5.Create())
             {
-                return Ask("client_login", "31003", sUser, "30004",
-                           BitConverter.ToString(oMd5.ComputeHash(Encoding.UTF8.GetBytes(sPassword))));
+                return BitConverter.ToString(oMd5.ComputeHash(Encoding.UTF8.GetBytes(sText)));
             }
         }
 
@@ -134,7 +141,7 @@ namespace Server.Tests
         {
             PRI_oData = ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(ServerTests).Assembly.Location), "server.tbl"));
             PRI_oData.Ports.Clear();
-            foreach (string sLink in new[] { ServerData.LICENCE, "order", "rms", "price" })
+            foreach (string sLink in new[] { ServerData.LICENCE, "order", "rms", "price", "indicator" })
             {
                 // a port just freed may come back from the next ask: each link gets its own
                 int iPort;
@@ -176,6 +183,27 @@ namespace Server.Tests
         private static OMNM Msg(OMRequest oRq, int i)
         {
             return (OMNM)oRq.OMgetRp(0).OMgetRpMsgs()[i];
+        }
+
+        /// <summary>
+        /// On the indicator link (TLS with the run's certificate, see makecert.sh) a source login
+        /// with a wrong password is refused; change_password sets the source's password for the
+        /// next login, which then refuses the old one.
+        /// </summary>
+        [Fact]
+        public void A_source_password_change_holds_for_the_next_source_login()
+        {
+            using (Client oInd = new Client(PRI_oData.GetPort("indicator"), true))
+            {
+                Assert.NotEqual(0, oInd.Login("demo", "wrong", "MRN").OMgetRp(0).OMgetRpCode());
+                Assert.Equal(0, oInd.Login("demo", "demo", "MRN").OMgetRp(0).OMgetRpCode());
+                Assert.Equal(0, oInd.Ask("change_password", "54023", Client.Md5("demo"), "54022", Client.Md5("secret"), "10999", "MRN").OMgetRp(0).OMgetRpCode());
+            }
+            using (Client oInd = new Client(PRI_oData.GetPort("indicator"), true))
+            {
+                Assert.NotEqual(0, oInd.Login("demo", "demo", "MRN").OMgetRp(0).OMgetRpCode());
+                Assert.Equal(0, oInd.Login("demo", "secret", "MRN").OMgetRp(0).OMgetRpCode());
+            }
         }
 
         [Fact]

@@ -49,6 +49,7 @@ namespace Gallero.Tests
             { "risk", RiskProbes.Probe }, { "settings", SettingsProbes.Probe }, { "market", MarketProbes.Probe },
             { "positions", PositionProbes.Probe }, { "order", OrderProbes.Probe }, { "entry", EntryProbes.Probe },
             { "grid", GridProbes.Probe }, { "options", OptionProbes.Probe },
+            { "indicators", IndicatorProbes.Probe },
         };
 
         public static int Main(string[] sArgs)

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.IO;
+using stubs.server;
+using Xunit;
+
+namespace Gallero.Tests
+{
+    /// <summary>
+    /// The third-party indicator sources (issue 26), behind a test-granted licence against
+    /// stubs/server, whose indicator link speaks TLS with the certificate tests/run.sh makes for
+    /// the run (stubs/server/makecert.sh).
+    /// </summary>
+    public class IndicatorTests : System.IDisposable
+    {
+        private readonly Server PRI_oServer;
+
+        public IndicatorTests()
+        {
+            PRI_oServer = new Server(ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(IndicatorTests).Assembly.Location), "server.tbl")));
+            PRI_oServer.Quiet = true;
+            PRI_oServer.Start();
+        }
+
+        public void Dispose()
+        {
+            PRI_oServer.Stop();
+        }
+
+        /// <summary>
+        /// The Third Party menu lists the server's sources; a source login with a wrong password is
+        /// refused and with the right one lists the source's indicators; the indicator opened on a
+        /// chart from its Third Party menu gives each bar its close less the one before; an account
+        /// set to follow a leader-follower source's indicator shows as following in Manage Indicators.
+        /// </summary>
+        [Fact]
+        public void SourcesLogInIndicatorFollowsTheBarsAndAnAccountFollows()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe indicators third login:MRN:demo:wrong login:MRN:demo:demo " +
+                "chart:ESZ6:CME indicator:MRN:TRIND errors", 240);
+            Assert.Equal("True Demo Leader-Follower,Demo News Indicators", oResults["third"]);
+            Assert.Equal("Login Failed. Please contact Administrator", oResults["login:MRN:demo:wrong"]);
+            Assert.Equal("News Average,News Trend,-,Sentiment Scanner,-,Change Password", oResults["login:MRN:demo:demo"]);
+            string[] sMatched = oResults["indicator:MRN:TRIND"].Split(' ');
+            Assert.InRange(int.Parse(sMatched[0]), System.Math.Max(1, int.Parse(sMatched[2]) - 1), int.Parse(sMatched[2]));
+            Assert.Equal(string.Empty, oResults["errors"]);
+            // a second source login on the open indicator link is refused by 005's addLoginWatch: a run of its own
+            oResults = StartTests.Run("GalleroLauncher.exe indicators login:LFX:demo:demo follow:LF1:A1001 " +
+                "\"value:ManageIndicators:PRI_oGrid:A1001 - Demo Futures:Status\" errors", 180);
+            Assert.Equal("Follower Indicators,-,Change Password", oResults["login:LFX:demo:demo"]);
+            Assert.Equal("sent", oResults["follow:LF1:A1001"]);
+            Assert.Equal("enabled", oResults["value:ManageIndicators:PRI_oGrid:A1001 - Demo Futures:Status"]);
+            Assert.Equal(string.Empty, oResults["errors"]);
+        }
+    }
+}
