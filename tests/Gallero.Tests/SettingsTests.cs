@@ -78,7 +78,7 @@ namespace Gallero.Tests
                 "menu:MnuSaveSettingsToNetworkClick status:Settings~saved. status: menu:MnuSaveSettingsToNetworkClick status:Settings~saved. text:Log:PRI_oTxtLog", 180);
             Assert.Equal("authorised False", oResults["pentry:MnuConsoleClick:wrong"]);
             Assert.EndsWith("Log errors 0", oResults["menu:MnuLogClick"]);
-            Assert.Equal("Order 127.0.0.1:7105 Connected,RMS 127.0.0.1:7107 Connected,Price 127.0.0.1:7106 Connected,History 127.0.0.1:7108 Connected", oResults["items:ChannelInfo:PRI_oLv"]);
+            Assert.Equal("Order 127.0.0.1:7105 Connected,RMS 127.0.0.1:7107 Connected,Price 127.0.0.1:7106 Connected,History 127.0.0.1:7108 Connected,Indicator 127.0.0.1:7110 Connecting (0)", oResults["items:ChannelInfo:PRI_oLv"]);
             Assert.StartsWith("Local> 0 1 display_channel_info|Local<|Channel name : ", oResults["console:Local:0~1~display_channel_info"]);
             Assert.Contains("|Order< 32767 1 are_you_there ", oResults["console:Order:0~1~are_you_there"]);
             Assert.Contains("ConnectionStats", oResults["menu:MnuConnStatsClick"]);
