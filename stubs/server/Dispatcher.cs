@@ -177,6 +177,7 @@ namespace stubs.server
             Add((s, rq) => SetLiqOnly(s, rq, 53536), "set_user_liq_only");
             Add(EditSod, "edit_sod");
             Add(ReadPnl, "ojr_read_pnl");
+            AddIndicators();
         }
 
         private void Add(Action<Session, OMNM> oHandler, params string[] asNames)

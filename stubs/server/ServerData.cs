@@ -81,6 +81,10 @@ namespace stubs.server
         public List<string[]> Schedules = new List<string[]>();
         // start-of-day positions: account, exchange, symbol, signed quantity, price
         public List<string[]> Sods = new List<string[]>();
+        public List<string[]> Sources = new List<string[]>();
+        public List<string[]> Indicators = new List<string[]>();
+        // the indicator link's certificate (PKCS#12, empty password), made for the run by makecert.sh
+        public string Certificate = Environment.GetEnvironmentVariable("STANDIN_CERTIFICATE");
 
         public static ServerData Load(string sFile)
         {
@@ -197,6 +201,12 @@ namespace stubs.server
                     break;
                 case "sod":
                     Sods.Add(new string[] { a[1], a[2], a[3], a[4], a[5] });
+                    break;
+                case "source":
+                    Sources.Add(new string[] { a[1], a[2], a[3], a[4] });
+                    break;
+                case "indicator":
+                    Indicators.Add(new string[] { a[1], a[2], a[3], a[4], a[5], a[6], a[7], a[8] });
                     break;
                 case "agreement":
                     Agreements.Add(new Agreement { Id = a[1], Title = a[2], Mandatory = a[3], Text = a[4] });
