@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using com.prideren.omne.om;
 
@@ -41,6 +42,11 @@ namespace stubs.server
         public void Start()
         {
             IPAddress oAddr = IPAddress.Parse(Data.Address);
+            // Mono sets up its certificate and TLS providers under two locks taken in either order: a
+            // client's SslStream in this process beside the indicator link's first certificate load
+            // deadlocked, so the certificate is loaded once here, before any link opens.
+            if (!String.IsNullOrEmpty(Data.Certificate))
+                new X509Certificate2(Data.Certificate, "").Dispose();
 
             foreach (KeyValuePair<string, int> oPort in Data.Ports)
             {
