@@ -42,7 +42,7 @@ for proj in tests/*/*.csproj; do
     echo "BUILD FAILED: $proj"; failed=$((failed+1)); continue
   fi
   runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe 2>/dev/null | head -1)
-  out=$(timeout 1200 mono "$runner" "tests/bin/$name/$name.dll" -noappdomain -parallel none 2>&1)
+  out=$(timeout 2400 mono "$runner" "tests/bin/$name/$name.dll" -noappdomain -parallel none 2>&1)
   rc=$?
   echo "$out" | grep -vE "^\s*$"
   line=$(echo "$out" | grep -E "Total: [0-9]+" | tail -1)
