@@ -214,7 +214,7 @@ namespace com.welteno.gallero
 				}
 				else if (sSelectedItem == "EMPTY")
 				{
-					oDd.Items.Clear();
+					DomainUpDownEx.ClearItems(oDd);
 					oDd.Items.Add(string.Empty);
 					oDd.SelectedIndex = 0;
 				}
