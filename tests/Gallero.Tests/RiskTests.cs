@@ -278,7 +278,8 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Alerts the server raises: Send Message from the IB to a user is broadcast to that user's
+        /// Alerts the server raises: Set Me As Auto-Liquidate User is kept and its success alert
+        /// shows; Send Message from the IB to a user is broadcast to that user's
         /// program and the admin alert pops up with the text; an auto liquidate threshold value set
         /// above the account's value makes the server exit the account's position, and with the
         /// auto-liquidation alert option on its alert shows.
@@ -298,10 +299,12 @@ namespace Gallero.Tests
             });
             oPlacer.IsBackground = true;
             oPlacer.Start();
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuSendMessage type:SendMessage:PRI_oTxtUser:broker"
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuSetAutoLiqClick text:AdminHome:PRI_oTxtMessage:Auto-Liquidate close:AdminHome"
+                + " menu:MnuSendMessage type:SendMessage:PRI_oTxtUser:broker"
                 + " \"type:SendMessage:PRI_oTxtMessage:Margin call at noon\" click:SendMessage:BnSendClick text:AdminHome:PRI_oTxtMessage"
                 + " option:SuppressAutoLiqAlert:False menu:MnuRMSClick select:IBDash:PRI_oGrid:A1001:MnuResetALTVClick type:SetAutoLiqValue:PRI_oTxtCash:300000"
                 + " click:SetAutoLiqValue:BnSetClick text:AutoLiqAlert:PRI_oTxtMessage", 180);
+            Assert.Equal("Auto-Liquidate user updated successfully.", oResults["text:AdminHome:PRI_oTxtMessage:Auto-Liquidate"]);
             Assert.Equal("Margin call at noon", oResults["text:AdminHome:PRI_oTxtMessage"]);
             // the launcher prints the first line; the server's reason follows it
             Assert.Equal("Auto liquidating account A1001.", oResults["text:AutoLiqAlert:PRI_oTxtMessage"]);
@@ -316,6 +319,32 @@ namespace Gallero.Tests
             Assert.Equal("Passwords are not matching.", oResults["pwd:demo:secret1:secret2"]);
             Assert.Equal(string.Empty, oResults["pwd:demo:secret1:secret1"]);
             Assert.Equal("Password changed.", oResults["pwd"]);
+        }
+
+        /// <summary>
+        /// The broker opens an account's positions from the IB dashboard, selects the position
+        /// with a start-of-day quantity (its fills load, the sod fill among them) and edits that
+        /// fill's size in Edit Sod: the server keeps the new start-of-day position and the
+        /// position's net quantity follows.
+        /// </summary>
+        [Fact]
+        public void EditSodChangesTheStartOfDayPosition()
+        {
+            User oBroker = PRI_oServer.Data.FindUser("broker");
+            OMNM oRq = new OMNM();
+            foreach (string[] f in new[] { new[] { "54008", "A1001" }, new[] { "10101", "CME" }, new[] { "10100", "NQZ6" }, new[] { "12003", "S" },
+                new[] { "10308", "2" }, new[] { "10307", "21000.00" } })
+                oRq.OMaddData(int.Parse(f[0]), f[1]);
+            Assert.Null(PRI_oServer.Book.EditSod(oBroker, oRq));
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick"
+                + " select:IBDash:PRI_oGrid:A1001:MnuViewPositionsClick \"value:PerformanceAnalysis:PRI_oGdPositions:NQZ6:Net Quantity\""
+                + " focus:PerformanceAnalysis:PRI_oGdPositions:NQZ6 select:PerformanceAnalysis:PRI_oGdPositions:NQZ6 focus:PerformanceAnalysis:PRI_oGdFills:SOD-A1001-NQZ6"
+                + " click:PerformanceAnalysis:MnuEditSodClick type:EditSod:PRI_oNmFillSize:5 click:EditSod:BnSaveClick"
+                + " \"value:PerformanceAnalysis:PRI_oGdPositions:NQZ6:Net Quantity:-2\"", 240);
+            Assert.Equal("-2", oResults["value:PerformanceAnalysis:PRI_oGdPositions:NQZ6:Net Quantity"]);
+            Assert.Equal("focused", oResults["focus:PerformanceAnalysis:PRI_oGdFills:SOD-A1001-NQZ6"]);
+            Assert.Equal("-5", oResults["value:PerformanceAnalysis:PRI_oGdPositions:NQZ6:Net Quantity:-2"]);
+            Assert.Equal(-5, PRI_oServer.Book.Positions(oBroker, new OMNM()).Find(p => p.Symbol.Name == "NQZ6").SodQty);
         }
 
         /// <summary>

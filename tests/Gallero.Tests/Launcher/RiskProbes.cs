@@ -27,9 +27,9 @@ namespace Gallero.Tests
     ///                              button named LIST: ticks it)
     ///   item:FORM:LIST:TEXT      - selects the item of the form's list view (virtual too) whose text
     ///                              holds TEXT once listed, answers the items' texts
-    ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box
+    ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box (the up-down box inside BOX, as typed)
     ///   pick:FORM:COMBO:HANDLER  - selects the first item of the form's combo box, runs HANDLER
-    ///   text:FORM:CONTROL        - the text of the form's control once it has one
+    ///   text:FORM:CONTROL[:TEXT] - the text of the form's control once it has one (that holds TEXT)
     ///   items:FORM:COMBO:TEXT    - the items of the form's combo box once one of them is TEXT
     ///   close:FORM               - closes the form
     ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click) next on the UI thread
@@ -147,7 +147,12 @@ namespace Gallero.Tests
                 case "type":
                     if (Find(sArgs[1]) == null)
                         return null;
-                    ((Control)Field(Find(sArgs[1]), sArgs[2])).Text = sArgs[3];
+                    Control oTyped = (Control)Field(Find(sArgs[1]), sArgs[2]);
+                    // a control of the program's made around an up-down box (Numeric) takes the text in that box, as typed
+                    UpDownBase oInner = oTyped.Controls.OfType<UpDownBase>().FirstOrDefault();
+                    (oInner ?? oTyped).Text = sArgs[3];
+                    if (oInner != null)
+                        typeof(UpDownBase).GetProperty("UserEdit", ALL).SetValue(oInner, true);
                     return "typed";
                 case "pick":
                     ComboBox oCombo = Find(sArgs[1]) == null ? null : (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
@@ -158,7 +163,7 @@ namespace Gallero.Tests
                     return oCombo.Text;
                 case "text":
                     string sText = Find(sArgs[1]) == null ? null : ((Control)Field(Find(sArgs[1]), sArgs[2])).Text;
-                    return string.IsNullOrEmpty(sText) ? null : sText;
+                    return string.IsNullOrEmpty(sText) || (sArgs.Length > 3 && !sText.Contains(sArgs[3])) ? null : sText;
                 case "items":
                     ComboBox oItems = Find(sArgs[1]) == null ? null : (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
                     return oItems == null || !oItems.Items.Contains(sArgs[3]) ? null : string.Join(",", oItems.Items.Cast<object>());
