@@ -86,7 +86,7 @@ namespace Gallero.Tests
             const string FIELDS = "chain:Symbol,Symbol ,Bid,Bid ";
             Dictionary<string, string> oResults = Run("opt:CME", "optprod:ES", "optexp", FIELDS);
             Assert.Equal("CME", oResults["opt:CME"]);
-            Assert.Equal("18-Dec-26", oResults["optexp"]);
+            Assert.Equal("18-Dec-37", oResults["optexp"]);
             Assert.Matches(@"^ESZ6C6000 ESZ6P6000 \d+\.\d\d \d+\.\d\d / ESZ6C6050 ESZ6P6050 \d+\.\d\d \d+\.\d\d$", oResults[FIELDS]);
         }
 
@@ -120,10 +120,10 @@ namespace Gallero.Tests
         [Fact]
         public void QuoteBoardFindsASymbolOnAnyExchangeShowsItsTradingScheduleAndSearchSymbolFindsByDescription()
         {
-            Dictionary<string, string> oResults = Run("qb:0:ESZ6.*", "tag:0", "sched", "search:dec 2026 call");
+            Dictionary<string, string> oResults = Run("qb:0:ESZ6.*", "tag:0", "sched", "search:dec 2037 call");
             Assert.Equal("CME/ESZ6", oResults["tag:0"]);
             Assert.Matches(@"^Trading Schedule for CME\|(\d{8} Open,\d{8} Pre-Open,\d{8} Closed,?){2}$", oResults["sched"]);
-            Assert.Equal("2 contract(s) found.|ESZ6C6000 CME E-mini S&P 500 Dec 2026 Call 6000,ESZ6C6050 CME E-mini S&P 500 Dec 2026 Call 6050", oResults["search:dec 2026 call"]);
+            Assert.Equal("2 contract(s) found.|ESZ6C6000 CME E-mini S&P 500 Dec 2037 Call 6000,ESZ6C6050 CME E-mini S&P 500 Dec 2037 Call 6050", oResults["search:dec 2037 call"]);
         }
 
         /// <summary>

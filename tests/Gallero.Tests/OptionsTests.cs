@@ -57,13 +57,13 @@ namespace Gallero.Tests
                 "set:" + EQ + "PRI_oTxtSymbol:Text:AAPL.NASDAQ call:" + EQ + "ProcessToken:AAPL.NASDAQ:True tabs:" + EQ + "PRI_oTbExpiry:0 " + ROWS +
                 " set:" + EQ + "PRI_oCbAccounts:SelectedIndex:0 call:" + EQ + "CbAccountCommitted set:" + EQ + "PRI_oChkOrderConfirm:Checked:False " +
                 "set:" + EQ + "PRI_oNmQty:Value:0 " + ORDER + " answer set:" + EQ + "PRI_oNmQty:Value:2 " + ORDER + " orders", 300);
-            Assert.Equal("18-Dec-26,15-Jan-27", oResults["tabs:" + EQ + "PRI_oTbExpiry:0"]);
-            Assert.Matches(@"^225\.00,AAPL261218C225,AAPL261218P225,\d+\.\d\d,\d+\.\d\d;235\.00,AAPL261218C235,AAPL261218P235,\d+\.\d\d,\d+\.\d\d$", oResults[ROWS]);
+            Assert.Equal("18-Dec-37,15-Jan-38", oResults["tabs:" + EQ + "PRI_oTbExpiry:0"]);
+            Assert.Matches(@"^225\.00,AAPL371218C225,AAPL371218P225,\d+\.\d\d,\d+\.\d\d;235\.00,AAPL371218C235,AAPL371218P235,\d+\.\d\d,\d+\.\d\d$", oResults[ROWS]);
             Assert.Equal("Ensure that the Order Size is greater than zero", oResults["answer"]);
             Assert.Equal("1", oResults["orders"]);
             List<Order> oOrders = Orders(1);
             Assert.Single(oOrders);
-            Assert.Equal("A1001 AAPL261218C225 B 2", string.Join(" ", oOrders[0].Account.Id, oOrders[0].Symbol.Name, oOrders[0].Side, oOrders[0].Qty));
+            Assert.Equal("A1001 AAPL371218C225 B 2", string.Join(" ", oOrders[0].Account.Id, oOrders[0].Symbol.Name, oOrders[0].Side, oOrders[0].Qty));
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace Gallero.Tests
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuCustomStrategiesClick:Strategies " +
                 "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ call:" + ST + "ProcessToken:AAPL.NASDAQ " +
                 "tabs:" + ST + "PRI_oTbExpiry post:" + ST + "CreateCustomStrategy answer", 300);
-            Assert.StartsWith("18-Dec-26", oResults["tabs:" + ST + "PRI_oTbExpiry"]);
+            Assert.StartsWith("18-Dec-37", oResults["tabs:" + ST + "PRI_oTbExpiry"]);
             Assert.Equal("No legs configured", oResults["answer"]);
         }
 
@@ -105,9 +105,9 @@ namespace Gallero.Tests
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,,", oResults[LEGS + ":235"]);
             Assert.Equal("Input string was not in a correct format.", oResults["answer:ratio"]);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,5.60,5.80", oResults[LEGS + ":5.60"]);
-            Assert.Equal("AAPL-UDS1,,5.60,5.80;AAPL261218C225,1,9.75,9.85;AAPL261218C235,-1,4.05,4.15", oResults["rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235"]);
-            Assert.Equal("AAPL-UDS1,;AAPL261218C225,1;AAPL261218C235,-1", oResults["rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235"]);
-            Assert.Equal("NASDAQ\u001EAAPL261218C235", oResults["field:EZPlaceOrder:PRI_sToken"]);
+            Assert.Equal("AAPL-UDS1,,5.60,5.80;AAPL371218C225,1,9.75,9.85;AAPL371218C235,-1,4.05,4.15", oResults["rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235"]);
+            Assert.Equal("AAPL-UDS1,;AAPL371218C225,1;AAPL371218C235,-1", oResults["rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235"]);
+            Assert.Equal("NASDAQ\u001EAAPL371218C235", oResults["field:EZPlaceOrder:PRI_sToken"]);
             Assert.Equal("1", oResults["orders"]);
             Assert.Equal("225.00,-1,9.75,9.85;235.00,1,4.05,4.15;,,,", oResults[SIDES + ":-1"]);
             Assert.Equal("A spread already exists with opposite sides.", oResults["answer"]);
@@ -115,7 +115,7 @@ namespace Gallero.Tests
             List<Order> oOrders = Orders(1);
             Assert.Equal("AAPL-UDS1 B 1", string.Join(";", oOrders.ConvertAll(o => string.Join(" ", o.Symbol.Name, o.Side, o.Qty))));
             Symbol oSpread = PRI_oServer.Data.Symbols.Find(o => o.Legs != null);
-            Assert.Equal("AAPL-UDS1 EQUITY STRATEGY NASDAQ AAPL261218C225 1 NASDAQ AAPL261218C235 -1", string.Join(" ", oSpread.Name, oSpread.Type, string.Join(" ", oSpread.Legs.ConvertAll(a => string.Join(" ", a)))));
+            Assert.Equal("AAPL-UDS1 EQUITY STRATEGY NASDAQ AAPL371218C225 1 NASDAQ AAPL371218C235 -1", string.Join(" ", oSpread.Name, oSpread.Type, string.Join(" ", oSpread.Legs.ConvertAll(a => string.Join(" ", a)))));
             Assert.Single(PRI_oServer.Data.Symbols.FindAll(o => o.Legs != null));
         }
 
@@ -155,7 +155,7 @@ namespace Gallero.Tests
                 "set:" + BC + "PRI_oCbProduct:SelectedIndex:0 call:" + BC + "GetInformation:PRI_oCbProduct tabs:" + BC + "PRI_oTbExpiry:0 rows:" + BC + "PRI_oGdOptions:Strike,Symbol,Bid,Ask:55.25 " +
                 "set:" + BC + "PRI_oCbAccounts:SelectedIndex:0 call:" + BC + "CbAccountCommitted set:" + BC + "PRI_oChkOrderConfirm:Checked:False " +
                 "set:" + BC + "PRI_oNmQty:Value:0 " + CLICK + " answer set:" + BC + "PRI_oNmQty:Value:3 " + CLICK + " orders", 300);
-            Assert.StartsWith("18-Dec-26", oResults["tabs:" + BC + "PRI_oTbExpiry:0"]);
+            Assert.StartsWith("18-Dec-37", oResults["tabs:" + BC + "PRI_oTbExpiry:0"]);
             Assert.Equal("6050.00,ESB1218A6050,29.75,30.25;6000.00,ESB1218A6000,54.75,55.25", oResults["rows:" + BC + "PRI_oGdOptions:Strike,Symbol,Bid,Ask:55.25"]);
             Assert.Equal("Ensure that the Order Size is greater than zero", oResults["answer"]);
             Assert.Equal("1", oResults["orders"]);
