@@ -687,6 +687,17 @@ namespace com.welteno.gallero
 
         private void OnNewsScannerClick(object oSender, EventArgs oArgs)
         {
+            try
+            {
+                // The scanner item holds no tag, so the source key is read from its parent menu
+                // item.
+                String sSource = ((oSender as MenuItem).Parent as MenuItem).Tag as String;
+                new NewsScanner(sSource, "TRIND", null, false).Show();
+            }
+            catch (Exception oException)
+            {
+                AppMain.PUB_oCommonFuns.addToLog(oException);
+            }
         }
 
         private void OnIndicatorClick(object oSender, EventArgs oArgs)
