@@ -1,7 +1,8 @@
 // Stands in for the trading back end's price feed: a quote per symbol of the data file, moved by a
 // tick or two on a timer for the symbols some connection subscribed to. Each move goes out as an
 // update on the price link and lets the order book fill the orders it makes marketable (the bars
-// completed before it go out first, Dispatcher.PublishBars). Images,
+// completed before it go out first, Dispatcher.PublishBars, then the indicators' values of the
+// minute bars completed, Dispatcher.PublishIndicators). Images,
 // updates and history bars carry the fields 007's BrdcastWatcher, MarketDataStore, TimeBars and Indexes read.
 using System;
 using System.Collections.Generic;
@@ -120,6 +121,7 @@ namespace stubs.server
                 }
                 // the bars that completed before this trade go out first
                 PRI_oServer.Dispatcher.PublishBars(q);
+                PRI_oServer.Dispatcher.PublishIndicators(q);
                 OMNM oNm, oLeft = null;
                 lock (this)
                 {

@@ -51,5 +51,27 @@ namespace Gallero.Tests
             Assert.Equal("enabled", oResults["value:ManageIndicators:PRI_oGrid:A1001 - Demo Futures:Status"]);
             Assert.Equal(string.Empty, oResults["errors"]);
         }
+
+        /// <summary>
+        /// After the source login, Sentiment Scanner opened from the main window's Third Party menu
+        /// lists the symbols, each with its News Sentiment: the close of its last minute bar less the
+        /// one before, from the bars the server keeps for it.
+        /// </summary>
+        [Fact]
+        public void SentimentScannerListsEachSymbolsNewsSentiment()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe indicators login:MRN:demo:demo scanner:MRN errors", 180);
+            string[] sScanner = oResults["scanner:MRN"].Split(new[] { ": " }, 2, System.StringSplitOptions.None);
+            Assert.Equal("Sentiment Scanner - MRN", sScanner[0]);
+            string[] sRows = sScanner[1].Split(',');
+            Assert.True(sRows.Length >= 2, oResults["scanner:MRN"]);
+            foreach (string[] sRow in System.Array.ConvertAll(sRows, r => r.Split('=')))
+            {
+                List<com.prideren.omne.om.OMNM> oBars = PRI_oServer.Market.Served[PRI_oServer.Data.Symbols.Find(o => o.Name == sRow[0]).Key + "|60"];
+                double[] dCloses = oBars.GetRange(oBars.Count - 2, 2).ConvertAll(b => Market.Parse(b.OMgetDataString(19101, 1))).ToArray();
+                Assert.Equal(dCloses[1] - dCloses[0], Market.Parse(sRow[1]), 6);
+            }
+            Assert.Equal(string.Empty, oResults["errors"]);
+        }
     }
 }

@@ -14,6 +14,9 @@ namespace Gallero.Tests
     ///   login:SOURCE:USER:PWD   - clicks the source's menu item, fills its login window and logs in;
     ///                             answers the source's menu items once it is validated, or the
     ///                             login window's message once it shows one
+    ///   scanner:SOURCE          - clicks the source's Sentiment Scanner menu item; answers the scanner's
+    ///                             title and its rows (symbol=News Sentiment, comma separated) once it
+    ///                             lists two or more
     ///   indicator:SOURCE:IND    - clicks the open chart's Third Party item of the indicator, ticks
     ///                             News Sentiment in the Add Indicator window and presses OK; answers
     ///                             how many of the line's values are its bar's close less the one
@@ -49,6 +52,11 @@ namespace Gallero.Tests
             return oObj.GetType().GetField(sName, ALL).GetValue(oObj);
         }
 
+        private static MenuItem Source(MainFrame oMain, string sSource)
+        {
+            return ((MenuItem)Field(oMain, "PRI_oMnuThirdParty")).MenuItems.Cast<MenuItem>().First(m => (string)m.Tag == sSource);
+        }
+
         private static string Run(MainFrame oMain, string[] sArgs)
         {
             switch (sArgs[0])
@@ -60,7 +68,7 @@ namespace Gallero.Tests
                     }
                 case "login":
                     {
-                        MenuItem oSource = ((MenuItem)Field(oMain, "PRI_oMnuThirdParty")).MenuItems.Cast<MenuItem>().First(m => (string)m.Tag == sArgs[1]);
+                        MenuItem oSource = Source(oMain, sArgs[1]);
                         if (SourceHandler.IsValidated(sArgs[1]) && oSource.MenuItems.Count > 0)
                         {
                             PRI_bSent = false;
@@ -88,6 +96,21 @@ namespace Gallero.Tests
                             PRI_bSent = true;
                         }
                         return null;
+                    }
+                case "scanner":
+                    {
+                        Form oScanner = Find("NewsScanner");
+                        if (oScanner == null && !PRI_bSent)
+                        {
+                            // later, so that the window it opens does not hold this probe
+                            oMain.BeginInvoke(new Action(Source(oMain, sArgs[1]).MenuItems.Cast<MenuItem>().First(m => m.Text == "Sentiment Scanner").PerformClick));
+                            PRI_bSent = true;
+                        }
+                        ListView oRows = oScanner == null ? null : (ListView)Field(oScanner, "PRI_oLvSymbols");
+                        if (oRows == null || oRows.Items.Count < 2)
+                            return null;
+                        PRI_bSent = false;
+                        return oScanner.Text + ": " + string.Join(",", oRows.Items.Cast<ListViewItem>().Select(r => r.Text + "=" + r.SubItems[1].Text));
                     }
                 case "indicator":
                     {
