@@ -80,7 +80,7 @@ namespace com.welteno.gallero
                 {
                     return;
                 }
-                BeginInvoke(new Action<OMNM>(ShowValues), oMnm);
+                BeginInvoke(new Action<OMNM>(ShowValues), oMnm.OMcopy());
             }
             catch (Exception oEx)
             {
