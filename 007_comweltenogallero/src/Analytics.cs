@@ -372,7 +372,7 @@ namespace com.welteno.gallero
             this.PRI_oRdSometimes = NewRadio(oBook, "When price leaves the view", 100, 30);
             this.PRI_oRdAlways.Checked = true;
             NewLabel(oBook, "Price Levels", 8, 56);
-            this.PRI_oNmPriceLvl = NewNumeric(oBook, 130, 56, 1, 1000, 20);
+            this.PRI_oNmPriceLvl = NewNumeric(oBook, 130, 56, 1, 1500, 20);
             NewLabel(oBook, "Book", 8, 84);
             this.PRI_oCbImpExp = new ComboBox();
             this.PRI_oCbImpExp.DropDownStyle = ComboBoxStyle.DropDownList;
