@@ -147,7 +147,7 @@ namespace Gallero.Tests
 
         /// <summary>
         /// A column hidden through the column settings of Recent Orders' working grid and of the
-        /// Order Book's ladder stays hidden in the window reopened from the data saved at logout.
+        /// Order Book's ladder stays hidden in the window's clone (made from the data it saves).
         /// </summary>
         [Fact]
         public void OrderWindowsKeepAHiddenColumnWhenReopened()

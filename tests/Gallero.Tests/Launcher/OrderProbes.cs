@@ -17,14 +17,15 @@ namespace Gallero.Tests
     ///                            has rows (and they read CELLS)
     ///   book                   - once the Order Book's tab container is up: its container, whether
     ///                            it is visible, top-level, and whether a message box is open
-    ///   bracket:NAME[:TICKS]   - names a template in the bracket window (with TICKS: one level of
-    ///                            TICKS target and stop ticks) and presses Save
+    ///   bracket:NAME[:TICKS]   - opens the bracket window from EZ Place Order's Config button, names
+    ///                            a template (with TICKS: edits its empty level rows to TICKS target
+    ///                            and stop ticks) and presses Save if enabled
     ///   brackets               - the bracket templates the program holds once it holds any:
     ///                            NAME TARGET-STOP ticks of each level
     ///   drip                   - opens Drip Orders from its menu item, presses Drip and answers its
     ///                            message
-    ///   dripsend:SYMBOL:TOTAL  - in Drip Orders: enters the symbol, then a market buy of 1 a second
-    ///                            for the first account up to TOTAL; presses Drip, answers its message
+    ///   dripsend:SYMBOL:TOTAL  - in Drip Orders: types the symbol, then picks the first account and
+    ///                            a market buy of 1 a second up to TOTAL; presses Drip, answers its message
     ///   drips:STATUS           - the statuses of the program's drip orders once one has STATUS
     ///   modify[:up]            - queues Recent Orders' Modify Order on its first working order;
     ///                            with up, once the modify window is up, queues a price step up and
@@ -37,7 +38,7 @@ namespace Gallero.Tests
     ///                            TEXT enters it in the window once up and presses OK; answers the
     ///                            tag the window showed
     ///   oco                    - selects every working order of Recent Orders and queues Create OCO
-    ///   dom:SYMBOL / domnew    - in the open Order Book: enters SYMBOL; answers the ladder's rows
+    ///   dom:SYMBOL / domnew    - in the open Order Book: types SYMBOL; answers the ladder's rows
     ///                            with a size (PRICE BID/ASK) once they differ from the last answer
     ///   domclick:FIELD:QTY     - picks the first account and QTY and clicks the FIELD cell
     ///                            (Bid_Volume/Ask_Volume) of the row with a size there; answers its price
@@ -48,19 +49,19 @@ namespace Gallero.Tests
     ///   domorders[:ORDERS]     - the ladder's rows with orders: PRICE ORDERS (once they read ORDERS)
     ///   domcol:FIELD[:CELLS]   - the ladder's rows with a FIELD cell (_ for a space) that holds a
     ///                            text or a volume: PRICE VALUE (once they read CELLS)
-    ///   domprofile             - turns the Order Book's market profile on; answers its rows with a
-    ///                            volume: PRICE VOLUME
-    ///   domdrag:FROM:TO        - drops the bracket targets shown at price FROM on price TO as a
-    ///                            drag on the ladder's Orders column does; answers their keys
+    ///   domprofile             - turns the Order Book's market profile on (the analytics' time filter
+    ///                            box); answers its rows with a volume: PRICE VOLUME
+    ///   domdrag:FROM:TO        - drops a drag of the Orders cell at price FROM (the bracket targets
+    ///                            there) on the Orders cell at price TO; answers their keys
     ///   history                - in Order History once it has its dates: ticks every account in
     ///                            the account filter and applies it, sets the date range to today
     ///                            through the date drop-down and presses Search
     ///   detail[:FORM:GRID]     - double-clicks Order History's first completed order (or GRID's
     ///                            first row in FORM); answers the title of the order's history
     ///                            window it opens
-    ///   hide:FORM:GRID:FIELD   - unticks FIELD (_ for a space) in the grid's column settings, saves
-    ///                            the form as logout does and opens one from the saved data;
-    ///                            answers FIELD's visibility before, after and reopened
+    ///   hide:FORM:GRID:FIELD   - unticks FIELD (_ for a space) in the grid's column settings and
+    ///                            clones the window; answers FIELD's visibility before, after and
+    ///                            in the clone
     /// </summary>
     public static class OrderProbes
     {
@@ -133,22 +134,77 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Shows the bracket templates window as the order windows do, names a template and, with
-        /// TICKS, inserts one level of TICKS target and stop ticks (quantity 1), then queues Save.
+        /// A user's click on a control (a check box toggles first).
+        /// </summary>
+        private static void Click(Control oControl)
+        {
+            typeof(Control).GetMethod("OnClick", ALL).Invoke(oControl, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// A user's pick of a combo's item: selects it and commits the selection.
+        /// </summary>
+        private static void Pick(ComboBox oBox, object oItem)
+        {
+            oBox.SelectedItem = oItem;
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", ALL).Invoke(oBox, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Types the symbol in the window's symbol box and leaves it (validated).
+        /// </summary>
+        private static void Type(Form oWnd, string sSymbol)
+        {
+            Control oText = (Control)Field(oWnd, "PRI_oTxtSymbol");
+            oText.Text = sSymbol;
+            typeof(Control).GetMethod("OnValidated", ALL).Invoke(oText, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Opens the bracket templates window with EZ Place Order's bracket Config button (the
+        /// ticket opened from its menu item, its more options shown, Bracket ticked) once no
+        /// message box is open (answered OK), types the template's name and, with TICKS, edits
+        /// the empty level row of both grids to TICKS ticks and quantity 1 through the cells'
+        /// editors as the entry probes do; then queues Save if it is enabled.
         /// </summary>
         private static string Bracket(MainFrame oMain, string sName, string sTicks)
         {
+            Form oBox = Find("MessageBoxForm"), oTicket = Find("EZPlaceOrder");
+            if (oBox != null)
+            {
+                oBox.DialogResult = DialogResult.OK;
+                return null;
+            }
+            if (oTicket == null)
+            {
+                Call(oMain, "MnuEZPlaceOrderClick", oMain, EventArgs.Empty);
+                return null;
+            }
+            if (!(bool)Field(oTicket, "PRI_bMoreVisible"))
+                Call(oTicket, "LblMoreMouseUp", oTicket, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            CheckBox oChk = (CheckBox)Field(oTicket, "PRI_oChkBracket");
+            if (!oChk.Checked)
+                Click(oChk);
+            ((Button)Field(oTicket, "PRI_oBnBracketConfig")).PerformClick();
             Bracket oWnd = AppMain.PUB_oBracket;
-            oWnd.Show();
             ((ComboBox)Field(oWnd, "PRI_oCbBracket")).Text = sName;
+            MethodInfo oSet = typeof(EntryProbes).GetMethod("Set", BindingFlags.Static | BindingFlags.NonPublic);
             foreach (string sGrid in sTicks == null ? new string[0] : new[] { "PRI_oGdTarget", "PRI_oGdStop" })
             {
-                CellRow oRow = (CellRow)oWnd.GetType().GetMethod("InsertARow", ALL).Invoke(oWnd, new object[] { Field(oWnd, sGrid), 0 });
-                oRow.Cells[0].Value = sTicks;
-                oRow.Cells[1].Value = "1";
+                GridControl oGrid = (GridControl)Field(oWnd, sGrid);
+                CellRow oRow = (CellRow)oGrid.HeaderRows[oGrid.HeaderRows.Count - 1];
+                foreach (string[] a in new[] { new[] { "0", sTicks }, new[] { "1", "1" } })
+                {
+                    Cell oCell = oRow.Cells[int.Parse(a[0])];
+                    oCell.EnterEdit();
+                    oSet.Invoke(null, new object[] { oCell.CellEditor.Control, a[1] });
+                    oCell.LeaveEdit(true);
+                }
             }
-            oMain.BeginInvoke(new Action(() => Call(oWnd, "BnSaveClick", oWnd, EventArgs.Empty)));
-            return string.Empty;
+            Button oSave = (Button)Field(oWnd, "PRI_oBnSave");
+            if (oSave.Enabled)
+                oMain.BeginInvoke(new Action(oSave.PerformClick));
+            return oSave.Enabled ? string.Empty : "Save disabled";
         }
 
         /// <summary>
@@ -160,12 +216,12 @@ namespace Gallero.Tests
             Form oDrip = Find("DripOrders");
             if (Field(oDrip, "PRI_sToken") == null)
             {
-                oDrip.GetType().GetMethod("ProcessToken", ALL).Invoke(oDrip, new object[] { sSymbol, false });
+                Type(oDrip, sSymbol);
                 return null;
             }
-            ((ComboBox)Field(oDrip, "PRI_oCbAccounts")).SelectedIndex = 0;
-            oDrip.GetType().GetMethod("doPopulateOnAccChange", ALL).Invoke(oDrip, null);
-            ((ComboBox)Field(oDrip, "PRI_oCbOrderType")).SelectedItem = "Market";
+            ComboBox oAccounts = (ComboBox)Field(oDrip, "PRI_oCbAccounts");
+            Pick(oAccounts, oAccounts.Items[0]);
+            Pick((ComboBox)Field(oDrip, "PRI_oCbOrderType"), "Market");
             ((Numeric)Field(oDrip, "PRI_oNuOrderSize")).Value = 1;
             ((Numeric)Field(oDrip, "PRI_oNmMaxQty")).Value = decimal.Parse(sTotal);
             ((Numeric)Field(oDrip, "PRI_oNmDpInterval")).Value = 1;
@@ -213,7 +269,7 @@ namespace Gallero.Tests
             Form oBook = Find("NewNewOrderBook");
             if (sToken != null && Field(oBook, "PRI_sToken") == null)
             {
-                oBook.GetType().GetMethod("ProcessToken", ALL).Invoke(oBook, new object[] { sToken, false });
+                Type(oBook, sToken);
                 return null;
             }
             GridControl oGrid = (GridControl)Field(oBook, "PRI_oGrid");
@@ -244,17 +300,20 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Drops the bracket targets of the FROM row's Orders cell on the TO row as the Order
-        /// Book's drop handler does once it has found both rows; answers their keys.
+        /// Drops the drag data of the FROM row's Orders cell (the bracket targets there, as a drag
+        /// from it carries them) on the TO row's Orders cell of the ladder; answers their keys.
         /// </summary>
         private static string DomDrag(string sFrom, string sTo)
         {
             Form oBook = Find("NewNewOrderBook");
-            var oRows = ((GridControl)Field(oBook, "PRI_oGrid")).DataRows.Cast<Xceed.Grid.DataRow>();
+            GridControl oGrid = (GridControl)Field(oBook, "PRI_oGrid");
+            var oRows = oGrid.DataRows.Cast<Xceed.Grid.DataRow>();
             Xceed.Grid.DataRow oFrom = oRows.First(r => (string)r.Cells["Price"].Value == sFrom), oTo = oRows.First(r => (string)r.Cells["Price"].Value == sTo);
             var oOrders = ((OrderCount)oFrom.Cells["Orders"].Tag).oOrders;
             DragDropOrders oData = new DragDropOrders((string)Field(oBook, "PRI_sToken"), (string)Field(oBook, "PRI_sAccKey"), (string)oFrom.Tag, DragOrderType.Limit);
-            Call(oBook, "oCell_DragDrop2", oData, oOrders, oFrom, oTo, (string)oTo.Tag);
+            System.Drawing.Rectangle oCell = oTo.Cells["Orders"].Bounds;
+            System.Drawing.Point oAt = oGrid.PointToScreen(new System.Drawing.Point(oCell.X + oCell.Width / 2, oCell.Y + oCell.Height / 2));
+            typeof(Control).GetMethod("OnDragDrop", ALL).Invoke(oGrid, new object[] { new DragEventArgs(new DataObject(oData), 0, oAt.X, oAt.Y, DragDropEffects.Move, DragDropEffects.Move) });
             return string.Join(",", oOrders.Keys);
         }
 
@@ -290,8 +349,8 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Unticks the column in the grid's Add/Remove Columns window and presses OK; saves the
-        /// form as logout does (serialised), closes it and opens one from the saved data.
+        /// Unticks the column in the grid's Add/Remove Columns window and presses OK; clones the
+        /// window (its Clone Window item, in a tab container the container's Clone tab).
         /// </summary>
         private static string Hide(string sForm, string sGrid, string sField)
         {
@@ -306,14 +365,16 @@ namespace Gallero.Tests
             oList.Items.Cast<ListViewItem>().First(i => Equals(i.Tag, oWO.Columns[sField].Index)).Checked = false;
             Call(oSettings, "BnOkClick", oSettings, EventArgs.Empty);
             sOld += " " + oWO.Columns[sField].Visible;
-            System.IO.MemoryStream oStream = new System.IO.MemoryStream();
-            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter oFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            oFormatter.Serialize(oStream, MainFrame.GetSvWindowData(oWnd));
-            oWnd.Close();
-            oStream.Position = 0;
-            Form oNew = (Form)Activator.CreateInstance(oWnd.GetType(), new object[] { oFormatter.Deserialize(oStream) });
-            oNew.Show();
-            return sOld + " " + ((GridEx)Field(oNew, sGrid)).Columns[sField].Visible;
+            TabContainer oTabs = ((SavableForm)oWnd).ContainerForm;
+            if (oTabs == null)
+                typeof(SavableForm).GetMethod("MnuCloneWindowClick", ALL).Invoke(oWnd, new object[] { oWnd, EventArgs.Empty });
+            else
+            {
+                Call(oTabs, "PnlTabMouseDown", oTabs, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+                Call(oTabs, "MnuDuplicateClick", oTabs, EventArgs.Empty);
+            }
+            Form oNew = Application.OpenForms.Cast<Form>().Last(f => f.GetType() == oWnd.GetType());
+            return oNew == oWnd ? "not cloned" : sOld + " " + ((GridEx)Field(oNew, sGrid)).Columns[sField].Visible;
         }
 
         private static string Run(MainFrame oMain, string[] sArgs)
@@ -392,7 +453,7 @@ namespace Gallero.Tests
                     return string.Empty;
                 case "dombracket":
                     Form oDom = Find("NewNewOrderBook");
-                    ((ComboBox)Field(oDom, "PRI_oCbBracket")).SelectedItem = sArgs[1];
+                    Pick((ComboBox)Field(oDom, "PRI_oCbBracket"), sArgs[1]);
                     Call(oDom, "BnBracketClick", oDom, EventArgs.Empty);
                     return Field(oDom, "PRI_bBracket").ToString();
                 case "domclick":
@@ -409,7 +470,13 @@ namespace Gallero.Tests
                 case "domprofile":
                     Form oMp = Find("NewNewOrderBook");
                     if (!(bool)Field(oMp, "PRI_bMP"))
-                        Call(oMp, "EnDisMP", true);
+                    {
+                        // the analytics window (its label), its time filter box, then a click away closes it
+                        ToolStripDropDown oAnalytics = (ToolStripDropDown)Field(oMp, "PRI_oStatisticsDp");
+                        Call(oMp, "LblStatisticsMouseUp", oMp, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                        Click((CheckBox)Field(Field(Field(oMp, "PRI_oAnalytics"), "PRI_oTmFilter"), "PRI_oChkFilter"));
+                        oAnalytics.Close();
+                    }
                     string sProfile = string.Join("|", ((GridControl)Field(oMp, "PRI_oGrid")).DataRows.Cast<Xceed.Grid.DataRow>().Where(r => r.Cells["Market Profile"].Tag != null)
                         .Select(r => r.Cells["Price"].Value + " " + Field(r.Cells["Market Profile"].Tag, "dVol")));
                     return sProfile.Length == 0 ? null : sProfile;
