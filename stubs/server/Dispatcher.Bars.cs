@@ -1,11 +1,13 @@
 // Stands in for the trading back end's bar service on the history link: range, tick and volume
 // bars (and their custom, session-filtered forms) built from the trades the market made, and the
 // live bars it publishes while a chart is open: completed range, tick and volume bars after
-// publish_*, completed time bars of a period after subscribe_aggregated_*_bars. The records carry
-// the fields 007's TimeBars reads (ProcessRRRData for range/tick/volume bars, ProcessData for time bars).
+// publish_*, completed time bars of a period after subscribe_aggregated_*_bars or while a history
+// connection watches them, and the end-of-bar markers it watches. The records carry the fields
+// 007's TimeBars reads (ProcessRRRData for range/tick/volume bars, ProcessData for time bars).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using com.prideren.omne.om;
 
 namespace stubs.server
@@ -15,6 +17,10 @@ namespace stubs.server
         // the field a bar request keys its bars by: range size 19206, trades 19211, volume 19212, time period 19112
         private static readonly int[] BAR_FIELDS = { 19206, 19211, 19212, 19112 };
         private readonly List<BarFeed> PRI_oFeeds = new List<BarFeed>();
+        // the end-of-bar watches of history connections: each connection's increments (19112, seconds)
+        private readonly List<KeyValuePair<Session, string>> PRI_oMarks = new List<KeyValuePair<Session, string>>();
+        private Timer PRI_oMarkTimer;
+        private long PRI_lMarked;
 
         /// <summary>
         /// A live bar publication of a history connection: the publish or subscribe request and the
@@ -70,7 +76,7 @@ namespace stubs.server
 
         /// <summary>
         /// Starts (or with bStart false stops) the connection's live bars of the request's symbol,
-        /// bar field and value and custom session; they start after the last bar complete now.
+        /// bar field and value and custom session.
         /// </summary>
         private void Publish(Session s, OMNM rq, bool bStart)
         {
@@ -81,6 +87,16 @@ namespace stubs.server
                 Refuse(s, rq, oSym == null ? "Unknown symbol" : "No bar size");
                 return;
             }
+            Feed(s, oSym, rq, iField, bStart);
+            End(s, rq);
+        }
+
+        /// <summary>
+        /// Starts (or stops) a live bar feed of the connection, one a symbol and key: its bars start
+        /// after the last bar complete now.
+        /// </summary>
+        private void Feed(Session s, Symbol oSym, OMNM rq, int iField, bool bStart)
+        {
             BarFeed oFeed = new BarFeed { Session = s, Symbol = oSym, Rq = rq, Field = iField };
             Quote q = PRI_oServer.Market.Get(oSym);
             lock (PRI_oFeeds)
@@ -96,7 +112,93 @@ namespace stubs.server
                     PRI_oFeeds.Add(oFeed);
                 }
             }
-            End(s, rq);
+        }
+
+        /// <summary>
+        /// A history connection's watch (subscribe, or with bOn false unsubscribe; 32762 names the
+        /// keys of any value): symbol 10100, exchange 10101 and period 19112 (seconds) with any 19100
+        /// watch the completed time bars, a feed like the aggregated one of the same period (one
+        /// feed serves both); increment 19112 with any 19100 and 19111 watches the end-of-bar markers.
+        /// </summary>
+        private void Watch(Session s, OMNM rq, bool bOn)
+        {
+            List<string> oAny = Enumerable.Range(0, rq.OMgetFieldCount(32762)).Select(i => rq.OMgetDataString(32762, i)).ToList();
+            string sPeriod = rq.OMgetDataString(19112, 0);
+            Symbol oSym = PRI_oServer.Data.FindSymbol(rq.OMgetDataString(10101, 0), rq.OMgetDataString(10100, 0));
+            if (Market.Parse(sPeriod) < 1 || !oAny.Contains("19100"))
+            {
+                return;
+            }
+            if (oAny.Contains("19111"))
+            {
+                lock (PRI_oFeeds)
+                {
+                    PRI_oMarks.RemoveAll(m => m.Key == s && m.Value == sPeriod);
+                    if (bOn)
+                    {
+                        PRI_oMarks.Add(new KeyValuePair<Session, string>(s, sPeriod));
+                    }
+                }
+            }
+            else if (oSym != null)
+            {
+                Feed(s, oSym, rq, 19112, bOn);
+            }
+        }
+
+        public void Start()
+        {
+            lock (PRI_oFeeds)
+            {
+                PRI_lMarked = Market.Seconds(DateTime.UtcNow);
+                PRI_oMarkTimer = new Timer(o => PublishMarkers(), null, 1000 - DateTime.UtcNow.Millisecond, Timeout.Infinite);
+            }
+        }
+
+        public void Stop()
+        {
+            lock (PRI_oFeeds)
+            {
+                if (PRI_oMarkTimer != null)
+                {
+                    PRI_oMarkTimer.Dispose();
+                }
+                PRI_oMarkTimer = null;
+                PRI_oMarks.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Each second: the end-of-bar marker of each watched increment that ended, its start 19100
+        /// and end 19111 (seconds since 1970) with the increment 19112; drops the feeds and watches
+        /// of closed connections.
+        /// </summary>
+        private void PublishMarkers()
+        {
+            List<KeyValuePair<Session, OMNM>> oOut = new List<KeyValuePair<Session, OMNM>>();
+            List<Session> oSessions = PRI_oServer.Sessions();
+            long lNow = Market.Seconds(DateTime.UtcNow);
+            lock (PRI_oFeeds)
+            {
+                PRI_oFeeds.RemoveAll(f => !oSessions.Contains(f.Session));
+                PRI_oMarks.RemoveAll(m => !oSessions.Contains(m.Key));
+                for (long lEnd = PRI_lMarked + 1; lEnd <= lNow; lEnd++)
+                {
+                    foreach (KeyValuePair<Session, string> m in PRI_oMarks.FindAll(x => Market.BarStart(lEnd, (long)Market.Parse(x.Value)) == lEnd))
+                    {
+                        oOut.Add(new KeyValuePair<Session, OMNM>(m.Key, Record("19112", m.Value, "19100", Market.BarStart(lEnd - 1, (long)Market.Parse(m.Value)).ToString(), "19111", lEnd.ToString())));
+                    }
+                }
+                PRI_lMarked = Math.Max(PRI_lMarked, lNow);
+                if (PRI_oMarkTimer != null)
+                {
+                    PRI_oMarkTimer.Change(1000 - DateTime.UtcNow.Millisecond, Timeout.Infinite);
+                }
+            }
+            foreach (KeyValuePair<Session, OMNM> o in oOut)
+            {
+                o.Key.Send(o.Value);
+            }
         }
 
         private static string FeedKey(OMNM rq, int iField)
@@ -152,13 +254,13 @@ namespace stubs.server
         /// <summary>
         /// The trades, in the order made, as complete bars: 19211 trades a bar, trades until their
         /// sizes reach 19212, until their high and low are 19206 apart, or by period 19112 (seconds)
-        /// of their time, a period complete once it has passed. The open rest is left out.
+        /// of their time (Market.BarStart), a period complete once it has passed. The open rest is left out.
         /// </summary>
         private static List<List<OMNM>> Group(List<OMNM> oTrades, OMNM rq, int iField)
         {
             double dSize = Market.Parse(rq.OMgetDataString(iField, 0));
             long lPeriod = Math.Max(1, (long)dSize);
-            Func<OMNM, long> Period = t => (long)Market.Parse(t.OMgetDataString(50100, 0)) / lPeriod;
+            Func<OMNM, long> Period = t => Market.BarStart((long)Market.Parse(t.OMgetDataString(50100, 0)), lPeriod);
             Func<List<OMNM>, bool> Full = b => iField == 19211 ? b.Count >= dSize : iField == 19212 ? b.Sum(t => Value(t, 178)) >= dSize
                 : iField == 19206 && b.Max(t => Value(t, 6)) - b.Min(t => Value(t, 6)) >= dSize - 1e-9;
             List<List<OMNM>> oBars = new List<List<OMNM>>();
@@ -171,7 +273,7 @@ namespace stubs.server
                 }
                 oBar.Add(t);
             }
-            if (oBar != null && !(iField == 19112 ? (Period(oBar[0]) + 1) * lPeriod <= Market.Seconds(DateTime.UtcNow) : Full(oBar)))
+            if (oBar != null && !(iField == 19112 ? Period(oBar[0]) != Market.BarStart(Market.Seconds(DateTime.UtcNow), lPeriod) : Full(oBar)))
             {
                 oBars.Remove(oBar);
             }
@@ -198,7 +300,7 @@ namespace stubs.server
             if (iField == 19112)
             {
                 long lPeriod = Math.Max(1, (long)Value(rq, 19112));
-                return Record("10100", oSym.Name, "10101", oSym.Exchange, "19100", ((long)Value(f, 50100) / lPeriod * lPeriod).ToString(),
+                return Record("10100", oSym.Name, "10101", oSym.Exchange, "19100", Market.BarStart((long)Value(f, 50100), lPeriod).ToString(),
                     "19101", asPrices[0], "19101", asPrices[1], "19101", asPrices[2], "19101", asPrices[3],
                     "19109", sTrades, "19110", sVolume, "19112", rq.OMgetDataString(19112, 0));
             }

@@ -1515,10 +1515,15 @@ namespace stubs.server
 
         /// <summary>
         /// A watch's subscription (no answer): the price link keeps the symbols (10100 and 10101)
-        /// whose ticks it sends; the other links send their updates to every logged-in connection.
+        /// whose ticks it sends; the history link also keeps its bar and end-of-bar watches (Watch);
+        /// the other links send their updates to every logged-in connection.
         /// </summary>
         private void Subscribe(Session s, OMNM rq, bool bOn)
         {
+            if (s.Link == Server.HISTORY)
+            {
+                Watch(s, rq, bOn);
+            }
             string sSym = rq.OMgetDataString(10100, 0), sExch = rq.OMgetDataString(10101, 0);
             if (String.IsNullOrEmpty(sSym) || String.IsNullOrEmpty(sExch) || PRI_oServer.Data.FindSymbol(sExch, sSym) == null)
             {

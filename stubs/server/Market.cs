@@ -254,7 +254,7 @@ namespace stubs.server
             double dClose;
             Random oRandom = new Random(oSym.Key.GetHashCode() ^ iPeriod);
             long lNow = Seconds(DateTime.UtcNow);
-            long lBar = lNow - lNow % iPeriod;
+            long lBar = BarStart(lNow, iPeriod);
 
             lock (this)
             {
@@ -286,6 +286,16 @@ namespace stubs.server
                 Served[oSym.Key + "|" + iPeriod] = oBars;
             }
             return oBars;
+        }
+
+        /// <summary>
+        /// The start of the bar of a period (seconds) that a time (seconds since 1970) falls in:
+        /// bars shorter than a day count from midnight GMT, as the program closes second bars on
+        /// boundaries counted from midnight (a 7-second bar starts at 00:00:00, 00:00:07 ...).
+        /// </summary>
+        public static long BarStart(long lTime, long lPeriod)
+        {
+            return lTime - (lPeriod < 86400 ? lTime % 86400 % lPeriod : lTime % lPeriod);
         }
 
         public static string Price(Symbol oSym, double dPrice)

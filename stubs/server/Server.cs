@@ -62,11 +62,13 @@ namespace stubs.server
                 Log("listening on " + Data.Address + ":" + oPort.Value + " (" + sLink + ")");
             }
             Market.Start();
+            Dispatcher.Start();
         }
 
         public void Stop()
         {
             Market.Stop();
+            Dispatcher.Stop();
             foreach (TcpListener oListener in PRI_oListeners)
             {
                 oListener.Stop();

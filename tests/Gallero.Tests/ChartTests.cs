@@ -64,22 +64,50 @@ namespace Gallero.Tests
         public void ChartBarsCloseAsTimePassesAndTickBarsGroupTheTrades()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME bars:sec bars:tick:3 errors", 240);
-            List<double[]> oTrades;
-            lock (PRI_oServer.Market)
-                oTrades = PRI_oServer.Market.Get(PRI_oServer.Data.FindSymbol("CME", "ESZ6")).Trades
-                    .Select(t => new[] { Parse(t.OMgetDataString(50100, 0)), Parse(t.OMgetDataString(6, 0)) }).ToList();
-            string sSec = oResults["bars:sec"], sTick = oResults["bars:tick:3"];
-            int iFrom = int.Parse(sSec.Split(' ')[0]);
-            List<double[]> oSec = Bars(sSec);
-            // the closed bars after the history that are the trades of their period, the last among them
-            List<double[]> oClosed = oSec.Skip(iFrom - 1).Where(b => b[0] % 7 == 0 && b.Skip(1).SequenceEqual(Ohlc(oTrades.Where(t => t[0] >= b[0] && t[0] < b[0] + 7)))).ToList();
-            Assert.True(oClosed.Count >= 2, sSec);
-            Assert.Same(oSec[oSec.Count - 1], oClosed[oClosed.Count - 1]);
+            List<double[]> oTrades = Trades();
+            string sTick = oResults["bars:tick:3"];
+            AssertBarsClose(oResults["bars:sec"], oTrades, 7);
             // the trades in threes from the first: the history's bars, then 2 closed live after it
             List<double[]> oTick = Bars(sTick);
             Assert.True(int.Parse(sTick.Split(' ')[0]) >= 3, sTick);
             Assert.Equal(Enumerable.Range(0, oTick.Count).Select(i => string.Join(" ", Ohlc(oTrades.Skip(i * 3).Take(3)))), oTick.Select(b => string.Join(" ", b.Skip(1))));
             Assert.Equal(string.Empty, oResults["errors"]);
+        }
+
+        /// <summary>
+        /// A chart of 1-second bars, which asks the history link for its bars and watches there for
+        /// each completed bar and end-of-bar marker: its live bar closes as each second passes, each
+        /// closed bar the server's trades of its second.
+        /// </summary>
+        [Fact]
+        public void OneSecondChartClosesABarAsEachSecondPasses()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME bars:sec:1 errors", 240);
+            AssertBarsClose(oResults["bars:sec:1"], Trades(), 1);
+            Assert.Equal(string.Empty, oResults["errors"]);
+        }
+
+        /// <summary>
+        /// The trades the server made of ESZ6 as time and price each.
+        /// </summary>
+        private List<double[]> Trades()
+        {
+            lock (PRI_oServer.Market)
+                return PRI_oServer.Market.Get(PRI_oServer.Data.FindSymbol("CME", "ESZ6")).Trades
+                    .Select(t => new[] { Parse(t.OMgetDataString(50100, 0)), Parse(t.OMgetDataString(6, 0)) }).ToList();
+        }
+
+        /// <summary>
+        /// The bars probe's answer for time bars of the period (seconds) has at least 2 closed bars after
+        /// the history that are the trades of their period (counted from midnight), its last bar among them.
+        /// </summary>
+        private static void AssertBarsClose(string sAnswer, List<double[]> oTrades, int iPeriod)
+        {
+            List<double[]> oBars = Bars(sAnswer);
+            List<double[]> oClosed = oBars.Skip(int.Parse(sAnswer.Split(' ')[0]) - 1).Where(b => b[0] % 86400 % iPeriod == 0
+                && b.Skip(1).SequenceEqual(Ohlc(oTrades.Where(t => t[0] >= b[0] && t[0] < b[0] + iPeriod)))).ToList();
+            Assert.True(oClosed.Count >= 2, sAnswer);
+            Assert.Same(oBars[oBars.Count - 1], oClosed[oClosed.Count - 1]);
         }
 
         private static double Parse(string sValue)

@@ -28,7 +28,7 @@ namespace Gallero.Tests
     ///   draw:HANDLER         - runs the chart's drawing menu handler, drags the mouse over the chart;
     ///                          answers whether the chart was drawing before and after
     ///   bars:sec|tick[:N]    - turns the open chart's session filter off, then switches it to its second
-    ///                          bars (7 s) or to tick bars of N trades as its menu and tick box do; once
+    ///                          bars (7 s, or N s) or to tick bars of N trades as its menu and its box do; once
     ///                          4 more bars than its history showed are drawn, answers the history's
     ///                          count and each bar but the live last one as "time,open,high,low,close;..."
     ///   errors               - the exceptions the program logged (its exception window's text)
@@ -190,7 +190,7 @@ namespace Gallero.Tests
 
         /// <summary>
         /// The bars probe's steps, each once the chart before it loaded: filter off, bar type switched,
-        /// the tick count entered (tick bars), the history's count taken, then the answer.
+        /// the tick count or seconds entered (when given), the history's count taken, then the answer.
         /// </summary>
         private static string Bars(string[] sArgs)
         {
@@ -206,12 +206,12 @@ namespace Gallero.Tests
             else if (PRI_iBarsStage == 1 && bLoaded)
             {
                 Call(oChartForm, sArgs[1] == "sec" ? "MnuSecondBarClick" : "MnuChartStyleClick", Field(oChartForm, sArgs[1] == "sec" ? "PRI_oMnuSecondBars" : "PRI_oMnuTickBars"), EventArgs.Empty);
-                PRI_iBarsStage = sArgs[1] == "sec" ? 3 : 2;
+                PRI_iBarsStage = sArgs.Length > 2 ? 2 : 3;
             }
             else if (PRI_iBarsStage == 2 && bLoaded)
             {
-                ((Numeric)Field(oChartForm, "PRI_oNmTicks")).Nm.Value = int.Parse(sArgs[2]);
-                Call(oChartForm, "NmTicksKeyDown", null, new KeyEventArgs(Keys.Return));
+                ((Numeric)Field(oChartForm, sArgs[1] == "sec" ? "PRI_oNmSecond" : "PRI_oNmTicks")).Nm.Value = int.Parse(sArgs[2]);
+                Call(oChartForm, sArgs[1] == "sec" ? "NmSecondKeyDown" : "NmTicksKeyDown", null, new KeyEventArgs(Keys.Return));
                 PRI_iBarsStage = 3;
             }
             else if (PRI_iBarsStage == 3 && bLoaded)
