@@ -244,7 +244,9 @@ namespace stubs.server
 
         /// <summary>
         /// Bars of the given period (seconds) back from now, ending at the current price; at most
-        /// iMax, none before lStart (seconds since 1970) when it is given.
+        /// iMax, none before lStart (seconds since 1970) when it is given. A bar shorter than a day
+        /// is served once complete: the chart takes its history's last bar as closed and opens the
+        /// live bar of the current period from the trades.
         /// </summary>
         public List<OMNM> Bars(Symbol oSym, int iPeriod, long lStart, int iMax)
         {
@@ -254,7 +256,7 @@ namespace stubs.server
             double dClose;
             Random oRandom = new Random(oSym.Key.GetHashCode() ^ iPeriod);
             long lNow = Seconds(DateTime.UtcNow);
-            long lBar = BarStart(lNow, iPeriod);
+            long lBar = iPeriod < 86400 ? BarStart(BarStart(lNow, iPeriod) - 1, iPeriod) : BarStart(lNow, iPeriod);
 
             lock (this)
             {
