@@ -34,7 +34,8 @@ namespace Gallero.Tests
         /// right-click menu deletes it; a free-hand
         /// drawing started from its menu ends when the mouse is dragged over the chart. With its
         /// session filter off, the server's trades open a live bar after the history's last one (or
-        /// move that one while its interval lasts) and then move that bar (its scroll bar following without a hang).
+        /// move the one open) and then move that bar, or close it as its minute passes and open the
+        /// next (its scroll bar following without a hang).
         /// </summary>
         [Fact]
         public void ChartOpensFromTheMenuLoadsAndDrawsHistoryBarsAddsAStudyAndADrawing()
@@ -49,9 +50,10 @@ namespace Gallero.Tests
             Assert.Equal("True Delete 'Simple Moving Average' -1", oResults["unstudy:Simple Moving Average"]);
             Assert.Equal("True False", oResults["draw:MnuFreeHandClick"]);
             string[] sNew = oResults["live"].Split('/'), sMoved = oResults["live:again"].Split('/');
-            // a trade opens a bar after the history's last one, or moves that one when it falls in its interval
+            // a trade opens a bar after the history's last one, or moves the one open; the next moves
+            // that bar, or a minute passed and opened the next
             Assert.InRange(int.Parse(sNew[1].Trim().Split(' ')[0]) - int.Parse(sNew[0].Split(' ')[0]), 0, 1);
-            Assert.Equal(sNew[1].Trim().Split(' ')[0], sMoved[1].Trim().Split(' ')[0]);
+            Assert.InRange(int.Parse(sMoved[1].Trim().Split(' ')[0]) - int.Parse(sNew[1].Trim().Split(' ')[0]), 0, 1);
             Assert.Equal(string.Empty, oResults["errors"]);
         }
 
