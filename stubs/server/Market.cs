@@ -246,7 +246,9 @@ namespace stubs.server
 
         /// <summary>
         /// Bars of the given period (seconds) back from now, ending at the current price; at most
-        /// iMax, none before lStart (seconds since 1970) when it is given.
+        /// iMax, none before lStart (seconds since 1970) when it is given. A bar shorter than a day
+        /// is served once complete: the chart takes its history's last bar as closed and opens the
+        /// live bar of the current period from the trades.
         /// </summary>
         public List<OMNM> Bars(Symbol oSym, int iPeriod, long lStart, int iMax)
         {
@@ -256,7 +258,7 @@ namespace stubs.server
             double dClose;
             Random oRandom = new Random(oSym.Key.GetHashCode() ^ iPeriod);
             long lNow = Seconds(DateTime.UtcNow);
-            long lBar = lNow - lNow % iPeriod;
+            long lBar = iPeriod < 86400 ? BarStart(BarStart(lNow, iPeriod) - 1, iPeriod) : BarStart(lNow, iPeriod);
 
             lock (this)
             {
@@ -288,6 +290,16 @@ namespace stubs.server
                 Served[oSym.Key + "|" + iPeriod] = oBars;
             }
             return oBars;
+        }
+
+        /// <summary>
+        /// The start of the bar of a period (seconds) that a time (seconds since 1970) falls in:
+        /// bars shorter than a day count from midnight GMT, as the program closes second bars on
+        /// boundaries counted from midnight (a 7-second bar starts at 00:00:00, 00:00:07 ...).
+        /// </summary>
+        public static long BarStart(long lTime, long lPeriod)
+        {
+            return lTime - (lPeriod < 86400 ? lTime % 86400 % lPeriod : lTime % lPeriod);
         }
 
         public static string Price(Symbol oSym, double dPrice)
