@@ -17,17 +17,17 @@ namespace Gallero.Tests
     ///   complete             - answers once the login is complete
     ///   chart:SYMBOL:EXCH    - opens a chart from the main menu, enters the symbol as typed with
     ///                          Return; answers its records, the last close and the up/down bar pixels drawn
-    ///   live                 - turns the chart's session time filter off as its filter box does, answers
+    ///   live                 - turns the chart's session filter off with a click on its filter box, answers
     ///                          the records and last bar (open high low close) then and once the
     ///                          server's trades have moved them: "before / after" (live:again: the
     ///                          last answer and the next change)
-    ///   study:NAME           - adds the named indicator to the open chart as its indicator menu does;
+    ///   study:NAME           - clicks the named indicator's item of the chart's Studies and Overlays menu;
     ///                          answers the panels, the study's last value and the last 14 closes' mean
     ///   unstudy:NAME         - right-clicks the study's line on the chart and clicks its context menu's
     ///                          delete item; answers that item's text and whether the series is left
     ///   draw:HANDLER         - runs the chart's drawing menu handler, drags the mouse over the chart;
     ///                          answers whether the chart was drawing before and after
-    ///   bars:sec|tick[:N]    - turns the open chart's session filter off, then switches it to its second
+    ///   bars:sec|tick[:N]    - turns the open chart's session filter off (its box), then switches it to its second
     ///                          bars (7 s) or to tick bars of N trades as its menu and tick box do; once
     ///                          4 more bars than its history showed are drawn, answers the history's
     ///                          count and each bar but the live last one as "time,open,high,low,close;..."
@@ -108,10 +108,7 @@ namespace Gallero.Tests
                     {
                         AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(Find("TimeBars"), "PRI_oChart");
                         if (PRI_sLive == null)
-                        {
-                            ((CheckBox)Field(Field(Find("TimeBars"), "PRI_oTmFilter"), "PRI_oChkFilter")).Checked = false;
-                            Call(Find("TimeBars"), "BnUpdateFilterClick", null, EventArgs.Empty);
-                        }
+                            FilterOff(Find("TimeBars"));
                         string sBar = oAx.RecordCount + " " + string.Join(" ", new[] { TimeBars.OPEN, TimeBars.HIGH, TimeBars.LOW, TimeBars.CLOSE }.Select(n => oAx.GetValue(n, oAx.RecordCount)));
                         if (PRI_sLive == null)
                             PRI_sLive = sBar;
@@ -126,7 +123,7 @@ namespace Gallero.Tests
                 case "study":
                     {
                         TimeBars oChartForm = (TimeBars)Find("TimeBars");
-                        Call(oChartForm, "oMenuClick", new ToolStripMenuItem(sArgs[1]), EventArgs.Empty);
+                        ((ToolStripMenuItem)Field(oChartForm, "PRI_oMnuStudiesAndOverlays")).DropDownItems.Cast<ToolStripItem>().First(m => m.Text == sArgs[1]).PerformClick();
                         AxSTOCKCHARTXLib.AxStockChartX oAx = (AxSTOCKCHARTXLib.AxStockChartX)Field(oChartForm, "PRI_oChart");
                         return oAx.PanelCount + " " + Math.Round(oAx.GetValue(sArgs[1], oAx.RecordCount), 2) + " " + Math.Round(Enumerable.Range(oAx.RecordCount - 13, 14).Average(i => oAx.GetValue(TimeBars.CLOSE, i)), 2);
                     }
@@ -199,8 +196,7 @@ namespace Gallero.Tests
             bool bLoaded = (bool)Field(oChartForm, "PRI_bChartLoaded") && oAx.RecordCount > 0;
             if (PRI_iBarsStage == 0)
             {
-                ((CheckBox)Field(Field(oChartForm, "PRI_oTmFilter"), "PRI_oChkFilter")).Checked = false;
-                Call(oChartForm, "BnUpdateFilterClick", null, EventArgs.Empty);
+                FilterOff(oChartForm);
                 PRI_iBarsStage = 1;
             }
             else if (PRI_iBarsStage == 1 && bLoaded)
@@ -227,6 +223,16 @@ namespace Gallero.Tests
                     string.Join(",", new[] { TimeBars.OPEN, TimeBars.HIGH, TimeBars.LOW, TimeBars.CLOSE }.Select(n => oAx.GetValue(n, i)))));
             }
             return null;
+        }
+
+        /// <summary>
+        /// Turns the chart's session filter off: clicks its filter box (the From box) when checked.
+        /// </summary>
+        private static void FilterOff(Form oChartForm)
+        {
+            CheckBox oFilter = (CheckBox)Field(Field(oChartForm, "PRI_oTmFilter"), "PRI_oChkFilter");
+            if (oFilter.Checked)
+                Call(oFilter, "OnClick", EventArgs.Empty);
         }
 
         /// <summary>
