@@ -77,17 +77,18 @@ namespace Gallero.Tests
         }
     
         /// <summary>
-        /// The trader dashboard's View Positions lists the account's positions and its Exit All
-        /// flattens every one of them.
+        /// The trader dashboard's View Positions lists the account's positions and its Pull Working
+        /// Orders and Exit Positions, once confirmed, flattens every one of them.
         /// </summary>
         [Fact]
         public void ExitAllFlattensTheAccountsPositions()
         {
             Place("ESZ6", "B", 1);
             Place("NQZ6", "S", 1);
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete exitall:A1001"
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete exitall:A1001 answer"
                 + " rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0;NQZ6,0", 240);
             Assert.Equal("ESZ6,1;NQZ6,-1", Result(oResults, "exitall:A1001"));
+            Assert.Equal("PULL all working orders and EXIT all positions for account: A1001? ", Result(oResults, "answer"));
             Assert.Equal("ESZ6,0;NQZ6,0", Result(oResults, "rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0;NQZ6,0"));
         }
 

@@ -15,9 +15,10 @@ namespace Gallero.Tests
     ///   rows:FORM:GRID:COLS[:TEXT] - the grid's rows in order (the COLS cells, ',' between columns, ';'
     ///                               between rows) once it has some (that contain TEXT); '_' in COLS is a space
     ///   exit                      - Exit Position on the Positions window's first row, no confirmation
-    ///   exitall:ACCOUNT           - the trader dashboard's View Positions of ACCOUNT, then its Exit All once
-    ///                               it lists positions: the rows it listed
-    ///   hideflat:BOOL             - the Positions window's filter applied with hide-flat on or off: its row count
+    ///   exitall:ACCOUNT           - the trader dashboard's ACCOUNT row menu: View Positions, then once it
+    ///                               lists positions Pull Working Orders and Exit Positions: the rows it listed
+    ///   hideflat:BOOL             - the Positions window's filter button, then in the Position Filter its
+    ///                               hide-flat box clicked on or off and Apply: the positions' row count
     ///   trades:ACCOUNT:COLS       - Performance: expands the ACCOUNT row and its first symbol, answers the
     ///                               trade rows' COLS cells once there are some
     ///   accept:ID                 - selects agreement ID in the Agreement window and presses Accept
@@ -76,24 +77,26 @@ namespace Gallero.Tests
                         typeof(MainFrame).GetMethod("MnuRMSClick", ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
                         return null;
                     }
-                    Form oAccPos = Find("PerformanceAnalysis");
-                    if (oAccPos == null)
+                    GridControl oAccPos = Find("PerformanceAnalysis") == null ? null : (GridControl)Field(Find("PerformanceAnalysis"), "PRI_oGdPositions");
+                    if (oAccPos != null && oAccPos.DataRows.Count == 0)
+                        return null;
+                    // the account row's menu: View Positions, then (posted: it asks first) Pull Working Orders and Exit Positions
+                    if (!RowMenu(oDash2, sArgs[1], oAccPos == null ? "PRI_oMnuViewPositions" : "PRI_oMnuPullAllExit") || oAccPos == null)
+                        return null;
+                    return string.Join(";", oAccPos.DataRows.Cast<DataRow>().Select(r => r.Cells["Contract Name"].Value + "," + r.Cells["Net Quantity"].Value).OrderBy(r => r));
+                case "hideflat":
+                    Form oPa = Find("PerformanceAnalysis"), oFilter = Find("PositionFilter");
+                    if (oFilter == null || !oFilter.Visible)
                     {
-                        DataRow oAccRow2 = ((GridControl)Field(oDash2, "PRI_oGrid")).DataRows.Cast<DataRow>().FirstOrDefault(r => (string)r.Cells["Account"].Value == sArgs[1]);
-                        if (oAccRow2 == null)
-                            return null;
-                        oAccRow2.IsSelected = true;
-                        oDash2.GetType().GetMethod("HandlePositions", ALL).Invoke(oDash2, null);
+                        ((Button)Field(oPa, "PRI_oBnPositionsFilter")).PerformClick();
                         return null;
                     }
-                    GridControl oAccGrid = (GridControl)Field(oAccPos, "PRI_oGdPositions");
-                    if (oAccGrid.DataRows.Count == 0)
-                        return null;
-                    oAccPos.BeginInvoke(new Action(() => oAccPos.GetType().GetMethod("ExitAllClick", ALL).Invoke(oAccPos, new object[] { null, EventArgs.Empty })));
-                    return string.Join(";", oAccGrid.DataRows.Cast<DataRow>().Select(r => r.Cells["Contract Name"].Value + "," + r.Cells["Net Quantity"].Value).OrderBy(r => r));
-                case "hideflat":
-                    Form oPa = Find("PerformanceAnalysis");
-                    oPa.GetType().GetMethod("ApplyFilter", ALL).Invoke(oPa, new object[] { Field(oPa, "PRI_oFilterPos"), FilterTypes.Positions, bool.Parse(sArgs[1]), false });
+                    CheckBox oHideFlat = (CheckBox)Field(oFilter, "PRI_oChkHideFlat");
+                    if (oHideFlat.Checked != bool.Parse(sArgs[1]))
+                        typeof(CheckBox).GetMethod("OnClick", ALL).Invoke(oHideFlat, new object[] { EventArgs.Empty });
+                    Button oApply = (Button)Field(oFilter, "PRI_oBnApply");
+                    if (oApply.Enabled)
+                        oApply.PerformClick();
                     return ((GridControl)Field(oPa, "PRI_oGdPositions")).DataRows.Count.ToString();
                 case "trades":
                     DataRow oAccRow = ((GridControl)Field(Find("Performance"), "PRI_oGrid")).DataRows.Cast<DataRow>().First(r => (string)r.Cells["Account"].Value == sArgs[1]);
@@ -150,6 +153,28 @@ namespace Gallero.Tests
                     return null;
             }
             return "unknown probe";
+        }
+
+        /// <summary>
+        /// Right-clicks the dashboard's ACCOUNT row as a mouse does, then clicks the item of the row
+        /// menu that opens (posted, as it may ask first); false while the row is not laid out.
+        /// </summary>
+        private static bool RowMenu(Form oDash, string sAccount, string sItem)
+        {
+            GridControl oGrid = (GridControl)Field(oDash, "PRI_oGrid");
+            DataRow oRow = oGrid.DataRows.Cast<DataRow>().FirstOrDefault(r => (string)r.Cells["Account"].Value == sAccount);
+            if (oRow == null || oRow.Cells["Account"].Bounds.IsEmpty)
+                return false;
+            System.Drawing.Rectangle oAt = oRow.Cells["Account"].Bounds;
+            foreach (string sRaise in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(GridControl).GetMethod(sRaise, ALL).Invoke(oGrid, new object[] { new MouseEventArgs(MouseButtons.Right, 1, oAt.X + oAt.Width / 2, oAt.Y + oAt.Height / 2, 0) });
+            ContextMenuStrip oMenu = (ContextMenuStrip)Field(oDash, "PRI_oMnuAccProps");
+            if (!oMenu.Visible)
+                return false;
+            ToolStripItem oItem = (ToolStripItem)Field(oDash, sItem);
+            oMenu.Close();
+            oDash.BeginInvoke(new Action(oItem.PerformClick));
+            return true;
         }
     }
 }
