@@ -43,18 +43,18 @@ namespace Gallero.Tests
 
         private const string EQ = "EquityOptions:";
         private const string ROWS = "rows:" + EQ + "PRI_oGrid:Strike,Symbol,Symbol_,Bid,Ask";
-        private const string ORDER = "cellcall:" + EQ + "PRI_oGrid:0:Symbol:ShowPlaceOrder:False:True";
+        private const string ORDER = "cellclick:" + EQ + "PRI_oGrid:0:Ask:oOptCell_MouseDown";
 
         /// <summary>
         /// Options Board opened for AAPL lists its option exchange's expiries and, for the first,
         /// a row a strike with the call and put the server lists and their quotes; an order from
-        /// a row's call is refused while the size is zero, then reaches the server.
+        /// a click on a row's call Ask is refused while the size is zero, then reaches the server.
         /// </summary>
         [Fact]
         public void OptionsBoardListsAnUnderlyingsSeriesAndPlacesAnOrderFromARow()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuEquityOptionsClick:EquityOptions " +
-                "set:" + EQ + "PRI_oTxtSymbol:Text:AAPL.NASDAQ call:" + EQ + "ProcessToken:AAPL.NASDAQ:True tabs:" + EQ + "PRI_oTbExpiry:0 " + ROWS +
+                "set:" + EQ + "PRI_oTxtSymbol:Text:AAPL.NASDAQ key:" + EQ + "PRI_oTxtSymbol:Return tabs:" + EQ + "PRI_oTbExpiry:0 " + ROWS +
                 " set:" + EQ + "PRI_oCbAccounts:SelectedIndex:0 call:" + EQ + "CbAccountCommitted set:" + EQ + "PRI_oChkOrderConfirm:Checked:False " +
                 "set:" + EQ + "PRI_oNmQty:Value:0 " + ORDER + " answer set:" + EQ + "PRI_oNmQty:Value:2 " + ORDER + " orders", 300);
             Assert.Equal("18-Dec-37,15-Jan-38", oResults["tabs:" + EQ + "PRI_oTbExpiry:0"]);
@@ -82,9 +82,9 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// User Defined Strategies builds a call spread from two rows of AAPL's chain (buy the 225
-        /// call at its ask, sell the 235 at its bid); the code refuses to create it while a leg has
-        /// no ratio (its error box); created, the server keeps it and prices it from its legs; its link opens it in
+        /// User Defined Strategies builds a call spread from clicks on two rows of AAPL's chain (buy the
+        /// 225 call at its ask, sell the 235 at its bid); a leg's ratio cell refuses an empty ratio,
+        /// keeping its own; created, the server keeps it and prices it from its legs; its link opens it in
         /// Future Strategies and Equity Option Strategies opens it by name, each with its legs (a double
         /// click on one opens the order ticket for it); it is
         /// bought at market through the order ticket; the same legs with the sides the other way
@@ -96,14 +96,14 @@ namespace Gallero.Tests
             const string ST = "Strategies:", EQS = "EquityStrategies:", LEGS = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Qty,Bid,Ask", SIDES = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Bid,Ask";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuCustomStrategiesClick:Strategies " +
                 "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ call:" + ST + "ProcessToken:AAPL.NASDAQ " +
-                "tabs:" + ST + "PRI_oTbExpiry:0 rows:" + ST + "PRI_oGrid:Symbol,Symbol_ rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Ask rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Bid " +
-                LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio: post:" + ST + "CreateCustomStrategy answer:ratio lset:" + ST + "PRI_oGdO:1:Ratio:-1 post:" + ST + "CreateCustomStrategy " +
+                "tabs:" + ST + "PRI_oTbExpiry:0 rows:" + ST + "PRI_oGrid:Symbol,Symbol_ cellclick:" + ST + "PRI_oGrid:0:Ask:oOptCell_MouseDown cellclick:" + ST + "PRI_oGrid:1:Bid:oOptCell_MouseDown " +
+                LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio: lset:" + ST + "PRI_oGdO:1:Ratio:-1 post:" + ST + "CreateCustomStrategy " +
                 LEGS + ":5.60 post:" + ST + "LblStrategyLinkClicked rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235 " +
                 "open:MnuEquityStrategyClick:EquityStrategies call:" + EQS + "ProcessSymbolDotExchange:AAPL-UDS1.NASDAQ rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235 " +
                 "set:" + ST + "PRI_oRdMarket:Checked:True post:" + ST + "BnPlaceOrderClick post:EZPlaceOrder:BnPlaceOrderClick orders post:" + ST + "BnClearClick " +
-                "rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Bid rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Ask " + SIDES + ":-1 post:" + ST + "CreateCustomStrategy answer " + SIDES + ":5.60 rowcall:StrategyBoard:PRI_oGrid:2:GdDoubleClick field:EZPlaceOrder:PRI_sToken", 300);
+                "cellclick:" + ST + "PRI_oGrid:0:Bid:oOptCell_MouseDown cellclick:" + ST + "PRI_oGrid:1:Ask:oOptCell_MouseDown " + SIDES + ":-1 post:" + ST + "CreateCustomStrategy answer " + SIDES + ":5.60 rowcall:StrategyBoard:PRI_oGrid:2:GdDoubleClick field:EZPlaceOrder:PRI_sToken", 300);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,,", oResults[LEGS + ":235"]);
-            Assert.Equal("Input string was not in a correct format.", oResults["answer:ratio"]);
+            Assert.Equal("refused -1", oResults["lset:" + ST + "PRI_oGdO:1:Ratio:"]);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,5.60,5.80", oResults[LEGS + ":5.60"]);
             Assert.Equal("AAPL-UDS1,,5.60,5.80;AAPL371218C225,1,9.75,9.85;AAPL371218C235,-1,4.05,4.15", oResults["rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235"]);
             Assert.Equal("AAPL-UDS1,;AAPL371218C225,1;AAPL371218C235,-1", oResults["rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235"]);

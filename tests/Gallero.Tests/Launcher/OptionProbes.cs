@@ -16,8 +16,6 @@ namespace Gallero.Tests
     ///   field:FORM:FIELD             - the form's field (a collection's count)
     ///   post:FORM:METHOD[:ARG...]    - as call, not waited for (the method may show a message box)
     ///   set:FORM:FIELD:PROP:VALUE    - sets a property of the form's field
-    ///   cellcall:FORM:GRID:ROW:COL:METHOD[:ARG...] - call (not waited for) with the tag of the grid's
-    ///                                  cell as first arg; answers the tag
     ///   cellclick:FORM:GRID:ROW:COL:HANDLER - runs (not waited for) the form's mouse down handler for a
     ///                                  left click on the grid's cell
     ///   rowcall:FORM:GRID:ROW:METHOD[:ARG...] - makes the grid's row current, then call (not waited
@@ -28,7 +26,9 @@ namespace Gallero.Tests
     ///                                  (that contain TEXT); '_' in COLS is a space
     ///   addrow:FORM:GRIDVIEW:VALUES  - adds a row of the ',' separated values to the form's DataGridView
     ///   lrows:FORM:GRID:COLS[:TEXT]  - as rows, of the grid's header and footer rows (a strategy's legs, total)
-    ///   lset:FORM:GRID:ROW:COL:VALUE - sets the cell of the grid's header row (a strategy's leg)
+    ///   lset:FORM:GRID:ROW:COL:VALUE - edits the cell of the grid's header row (a strategy's leg) through its
+    ///                                  editor with VALUE: "kept VALUE", or "refused" and the value it keeps
+    ///   key:FORM:CONTROL:KEY         - presses KEY (a Keys name) in the form's control
     ///   orders                       - the count of the order store once it holds an order
     ///   answer[:WHY]                 - closes the open message box with OK, answers its text
     /// </summary>
@@ -80,11 +80,6 @@ namespace Gallero.Tests
                     PropertyInfo oProp = oCtl.GetType().GetProperty(sArgs[3]);
                     oProp.SetValue(oCtl, Convert.ChangeType(sArgs[4], oProp.PropertyType));
                     return string.Empty;
-                case "cellcall":
-                    DataRow oRow = ((GridControl)Field(Find(sArgs[1]), sArgs[2])).DataRows[int.Parse(sArgs[3])];
-                    string[] sCall = new[] { "call", sArgs[1], sArgs[5], (string)oRow.Cells[sArgs[4].Replace('_', ' ')].Tag }.Concat(sArgs.Skip(6)).ToArray();
-                    oMain.BeginInvoke(new Action(() => Run(oMain, sCall)));
-                    return sCall[3];
                 case "cellclick":
                     Form oClicked = Find(sArgs[1]);
                     Cell oCell = ((GridControl)Field(oClicked, sArgs[2])).DataRows[int.Parse(sArgs[3])].Cells[sArgs[4]];
@@ -102,7 +97,13 @@ namespace Gallero.Tests
                         .Select(r => string.Join(",", sArgs[3].Replace('_', ' ').Split(',').Select(c => r.Cells[c].Value))));
                     return sArgs.Length > 4 && !sLegs.Contains(sArgs[4]) ? null : sLegs;
                 case "lset":
-                    ((CellRow)((GridControl)Field(Find(sArgs[1]), sArgs[2])).HeaderRows[int.Parse(sArgs[3])]).Cells[sArgs[4]].Value = sArgs[5];
+                    Cell oLeg = ((CellRow)((GridControl)Field(Find(sArgs[1]), sArgs[2])).HeaderRows[int.Parse(sArgs[3])]).Cells[sArgs[4]];
+                    oLeg.EnterEdit();
+                    oLeg.CellEditor.SetControlValue(sArgs[5], oLeg);
+                    oLeg.LeaveEdit(true);
+                    return (oLeg.IsBeingEdited ? "refused " : "kept ") + oLeg.Value;
+                case "key":
+                    typeof(Control).GetMethod("OnKeyDown", ALL).Invoke(Field(Find(sArgs[1]), sArgs[2]), new object[] { new KeyEventArgs((Keys)Enum.Parse(typeof(Keys), sArgs[3])) });
                     return string.Empty;
                 case "addrow":
                     ((DataGridView)Field(Find(sArgs[1]), sArgs[2])).Rows.Add(sArgs[3].Split(','));
