@@ -75,7 +75,7 @@ namespace Gallero.Tests
         {
             const string ST = "Strategies:";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuCustomStrategiesClick:Strategies " +
-                "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ call:" + ST + "ProcessToken:AAPL.NASDAQ " +
+                "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ key:" + ST + "PRI_oTxtSymbol:Return " +
                 "tabs:" + ST + "PRI_oTbExpiry post:" + ST + "CreateCustomStrategy answer", 300);
             Assert.StartsWith("18-Dec-37", oResults["tabs:" + ST + "PRI_oTbExpiry"]);
             Assert.Equal("No legs configured", oResults["answer"]);
@@ -95,7 +95,7 @@ namespace Gallero.Tests
         {
             const string ST = "Strategies:", EQS = "EquityStrategies:", LEGS = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Qty,Bid,Ask", SIDES = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Bid,Ask";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuCustomStrategiesClick:Strategies " +
-                "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ call:" + ST + "ProcessToken:AAPL.NASDAQ " +
+                "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ key:" + ST + "PRI_oTxtSymbol:Return " +
                 "tabs:" + ST + "PRI_oTbExpiry:0 rows:" + ST + "PRI_oGrid:Symbol,Symbol_ cellclick:" + ST + "PRI_oGrid:0:Ask:oOptCell_MouseDown cellclick:" + ST + "PRI_oGrid:1:Bid:oOptCell_MouseDown " +
                 LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio: lset:" + ST + "PRI_oGdO:1:Ratio:-1 post:" + ST + "CreateCustomStrategy " +
                 LEGS + ":5.60 post:" + ST + "LblStrategyLinkClicked rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235 " +

@@ -28,7 +28,8 @@ namespace Gallero.Tests
     ///   lrows:FORM:GRID:COLS[:TEXT]  - as rows, of the grid's header and footer rows (a strategy's legs, total)
     ///   lset:FORM:GRID:ROW:COL:VALUE - edits the cell of the grid's header row (a strategy's leg) through its
     ///                                  editor with VALUE: "kept VALUE", or "refused" and the value it keeps
-    ///   key:FORM:CONTROL:KEY         - presses KEY (a Keys name) in the form's control
+    ///   key:FORM:CONTROL:KEY         - presses KEY (a Keys name) in the form's control: its key down, then
+    ///                                  unless that suppressed it its key press (the key's character)
     ///   orders                       - the count of the order store once it holds an order
     ///   answer[:WHY]                 - closes the open message box with OK, answers its text
     /// </summary>
@@ -103,7 +104,11 @@ namespace Gallero.Tests
                     oLeg.LeaveEdit(true);
                     return (oLeg.IsBeingEdited ? "refused " : "kept ") + oLeg.Value;
                 case "key":
-                    typeof(Control).GetMethod("OnKeyDown", ALL).Invoke(Field(Find(sArgs[1]), sArgs[2]), new object[] { new KeyEventArgs((Keys)Enum.Parse(typeof(Keys), sArgs[3])) });
+                    object oKeyed = Field(Find(sArgs[1]), sArgs[2]);
+                    KeyEventArgs oKey = new KeyEventArgs((Keys)Enum.Parse(typeof(Keys), sArgs[3]));
+                    typeof(Control).GetMethod("OnKeyDown", ALL).Invoke(oKeyed, new object[] { oKey });
+                    if (!oKey.SuppressKeyPress)
+                        typeof(Control).GetMethod("OnKeyPress", ALL).Invoke(oKeyed, new object[] { new KeyPressEventArgs((char)oKey.KeyValue) });
                     return string.Empty;
                 case "addrow":
                     ((DataGridView)Field(Find(sArgs[1]), sArgs[2])).Rows.Add(sArgs[3].Split(','));
