@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -28,6 +29,21 @@ namespace com.welteno.gallero
             FieldInfo oIndex = typeof(DomainUpDown).GetField("selected_index", BindingFlags.Instance | BindingFlags.NonPublic);
             if (oIndex != null)
                 oIndex.SetValue(oUpDown, -1);
+        }
+
+        /// <summary>
+        /// Text changed other than to the selected item's (as UpdateEditText puts it) is the user's
+        /// edit: as Windows' DomainUpDown does, the selected index is dropped and SelectedItemChanged
+        /// raised, so the windows' handlers take the typed text. Mono's raises nothing, keeps the old
+        /// item selected, and marks its own keys' text as the control's change (ChangingText).
+        /// </summary>
+        protected override void OnTextBoxTextChanged(object oSource, EventArgs oArgs)
+        {
+            base.OnTextBoxTextChanged(oSource, oArgs);
+            if (SelectedItem == null)
+                OnSelectedItemChanged(this, oArgs);
+            else if (Text != SelectedItem.ToString())
+                SelectedIndex = -1;
         }
 
         public bool Up()

@@ -82,6 +82,11 @@ namespace com.welteno.gallero
             return Value != mOld;
         }
 
+        /// <summary>
+        /// The control's own text; ChangingText is cleared after it, as Windows' UpDownBase does
+        /// (Mono's is cleared only by a TextChanged, so an unchanged text left it set and the user's
+        /// next edit counted as the control's, which Value then never parsed).
+        /// </summary>
         protected override void UpdateEditText()
         {
             if (PRI_bFormatText && !string.IsNullOrEmpty(PRI_sFormatString))
@@ -92,9 +97,11 @@ namespace com.welteno.gallero
                 }
                 ChangingText = true;
                 Text = Value.ToString(PRI_sFormatString, CultureInfo.CurrentCulture);
+                ChangingText = false;
                 return;
             }
             base.UpdateEditText();
+            ChangingText = false;
         }
 
         protected override void OnKeyPress(KeyPressEventArgs oArgs)

@@ -46,7 +46,7 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// EZ Place Order: an unknown symbol, a missing price (the EMPTY item of the price list) and
+        /// EZ Place Order: an unknown symbol, a missing price (the price box cleared) and
         /// a zero quantity are refused in the window's message line; a limit buy below the market
         /// is sent and comes back working, and a market buy then comes back filled.
         /// </summary>
@@ -57,7 +57,7 @@ namespace Gallero.Tests
             string sLookup = " " + EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract ";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry " +
                 Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + " " + EZ + "PRI_oCbContract:XXZ9 click:EZPlaceOrder:CbContractValidated" + MESSAGE + "symbol" + sLookup + "text:EZPlaceOrder:PRI_oLblDesc " +
-                EZ + "PRI_oChkCloseAfter:False " + EZ + "PRI_oCbOrderType:Limit " + EZ + "PRI_oDuOrderPrice:EMPTY " + EZ + "PRI_oNuOrderSize:2" + PLACE + MESSAGE + "price " +
+                EZ + "PRI_oChkCloseAfter:False " + EZ + "PRI_oCbOrderType:Limit " + EZ + "PRI_oDuOrderPrice: " + EZ + "PRI_oNuOrderSize:2" + PLACE + MESSAGE + "price " +
                 EZ + "PRI_oDuOrderPrice:6000.00 " + EZ + "PRI_oNuOrderSize:0" + PLACE + MESSAGE + "quantity " + EZ + "PRI_oNuOrderSize:2" + PLACE + " order:ESZ6:open " +
                 EZ + "PRI_oCbOrderType:Market " + EZ + "PRI_oNuOrderSize:1" + PLACE + " order:ESZ6:F", 240);
             Assert.Equal("EZPlaceOrder errors 0", oResults["open:EZPlaceOrder"]);
@@ -100,9 +100,9 @@ namespace Gallero.Tests
                 PO + "PRI_oCbExchange:CME " + PO + "PRI_oCbAccounts:A1001" + PLACE + "product " +
                 Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + " set:EZPlaceOrder:PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract click:EZPlaceOrder:BnCancelClick " +
                 PO + "PRI_oCbExchange:NYMEX " + PO + "PRI_oCbExchange:CME " + PO + "PRI_oCbProduct:ES " + PO + "PRI_oCbContract:ESZ6 " + PO + "PRI_oCbAccounts:A1001 " +
-                PO + "PRI_oCbOrderType:Limit " + PO + "PRI_oDuOrderPrice:EMPTY" + PLACE + "quantity " + PO + "PRI_oNuOrderSize:3" + PLACE + "price " +
+                PO + "PRI_oCbOrderType:Limit " + PO + "PRI_oDuOrderPrice:" + PLACE + "quantity " + PO + "PRI_oNuOrderSize:3" + PLACE + "price " +
                 PO + "PRI_oDuOrderPrice:6000.00 " + PO + "PRI_oRdSell:True click:PlaceOrder:BnPlaceOrderClick order:ESZ6:F " +
-                PO + "PRI_oCbOrderType:Stop_Market " + PO + "PRI_oRdBuy:True " + PO + "PRI_oDuStopPrice:EMPTY" + PLACE + "trigger " + PO + "PRI_oDuStopPrice:6100.00 click:PlaceOrder:BnPlaceOrderClick order:ESZ6:open", 240);
+                PO + "PRI_oCbOrderType:Stop_Market " + PO + "PRI_oRdBuy:True " + PO + "PRI_oDuStopPrice:" + PLACE + "trigger " + PO + "PRI_oDuStopPrice:6100.00 click:PlaceOrder:BnPlaceOrderClick order:ESZ6:open", 240);
             Assert.Equal("PlaceOrder errors 0", oResults["open:PlaceOrder"]);
             Assert.Equal("Select an Account", oResults["box:OK:account"]);
             Assert.Equal("Select a Product for the order ", oResults["box:OK:product"]);

@@ -14,7 +14,7 @@ namespace Gallero.Tests
     ///   open:FORM                 - once a FORM opened since the menu: its type and the errors logged since
     ///                               (FORM is the newest form of the type; FIELD may be a path: Def.PRI_oCbRoute)
     ///   set:FORM:FIELD:VALUE      - sets a control of the form as a user would (combo item or text,
-    ///                               number, price list, radio/check box, text; _ for space); answers its text
+    ///                               number or price typed, radio/check box, text; _ for space); answers its text
     ///   text:FORM:FIELD[:LABEL]   - the text of the form's control once it has one (LABEL tells runs apart)
     ///   state:FORM:FIELD          - a check/radio box's Checked, a number's value, else the text
     ///   items:FORM:FIELD          - the items of the form's combo once one is selected
@@ -74,24 +74,12 @@ namespace Gallero.Tests
 
         private static string Set(object oControl, string sValue)
         {
-            if (oControl is Numeric)
+            if (oControl is Numeric || oControl is Domain)
             {
-                ((Numeric)oControl).Value = decimal.Parse(sValue);
-                return ((Numeric)oControl).Value.ToString();
-            }
-            if (oControl is Domain)
-            {
-                // a typed price is written over the value slot and selected, as the windows do
-                DomainUpDown oDm = ((Domain)oControl).Dm;
-                if (!oDm.Items.Contains(sValue))
-                {
-                    if (oDm.Items.Count > 1)
-                        oDm.Items[1] = sValue;
-                    else
-                        oDm.Items.Add(sValue);
-                }
-                oDm.SelectedItem = sValue;
-                return oDm.Text;
+                // typed: the up-down box's own text box takes the text, as keystrokes do
+                UpDownBase oUpDown = oControl is Numeric ? (UpDownBase)((Numeric)oControl).Nm : ((Domain)oControl).Dm;
+                oUpDown.Controls.OfType<TextBox>().First().Text = sValue;
+                return oUpDown.Text;
             }
             if (oControl is ButtonBase)
             {
