@@ -71,6 +71,18 @@ namespace Gallero.Tests
             return oGrid.DataRows.Cast<CellRow>().Concat(oGrid.HeaderRows.OfType<CellRow>()).FirstOrDefault(r => r.Cells.Cast<Cell>().Any(c => sArgs[3].Equals(c.Value)));
         }
 
+        /// <summary>
+        /// Types TEXT into the up-down box that BOX is or holds (a Numeric), through its own text
+        /// box as keystrokes do; false when there is none.
+        /// </summary>
+        private static bool TypeInUpDown(Control oBox, string sText)
+        {
+            UpDownBase oUpDown = oBox.Controls.Cast<Control>().Concat(new[] { oBox }).OfType<UpDownBase>().FirstOrDefault();
+            if (oUpDown != null)
+                oUpDown.Controls.OfType<TextBox>().First().Text = sText;
+            return oUpDown != null;
+        }
+
         private static string Handler(Form oForm, string sHandler)
         {
             MethodInfo oMethod = oForm.GetType().GetMethod(sHandler, ALL);
@@ -114,10 +126,8 @@ namespace Gallero.Tests
                     oCell.EnterEdit();
                     if (!oCell.IsBeingEdited)
                         return "not editable";
-                    oCell.CellEditor.SetControlValue(sArgs[sArgs.Length - 1], oCell);
-                    // text typed into an up-down box is the user's edit (Mono's loses a first set text)
-                    foreach (UpDownBase oUpDown in oCell.CellEditor.Control.Controls.Cast<Control>().Concat(new[] { oCell.CellEditor.Control }).OfType<UpDownBase>())
-                        typeof(UpDownBase).GetProperty("UserEdit", ALL).SetValue(oUpDown, true);
+                    if (!TypeInUpDown(oCell.CellEditor.Control, sArgs[sArgs.Length - 1]))
+                        oCell.CellEditor.SetControlValue(sArgs[sArgs.Length - 1], oCell);
                     oCell.LeaveEdit(true);
                     return (oCell.IsBeingEdited ? "refused " : "kept ") + oCell.Value;
                 case "press":
@@ -148,11 +158,8 @@ namespace Gallero.Tests
                     if (Find(sArgs[1]) == null)
                         return null;
                     Control oTyped = (Control)Field(Find(sArgs[1]), sArgs[2]);
-                    // a control of the program's made around an up-down box (Numeric) takes the text in that box, as typed
-                    UpDownBase oInner = oTyped.Controls.OfType<UpDownBase>().FirstOrDefault();
-                    (oInner ?? oTyped).Text = sArgs[3];
-                    if (oInner != null)
-                        typeof(UpDownBase).GetProperty("UserEdit", ALL).SetValue(oInner, true);
+                    if (!TypeInUpDown(oTyped, sArgs[3]))
+                        oTyped.Text = sArgs[3];
                     return "typed";
                 case "pick":
                     ComboBox oCombo = Find(sArgs[1]) == null ? null : (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
