@@ -51,8 +51,8 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// A Quote Board opened from the data the board saves (as the next login reopens it)
-        /// shows its contracts again.
+        /// A Quote Board cloned with Clone Window (built from the data the board saves, as the next
+        /// login reopens it) shows its contracts again once the board is closed.
         /// </summary>
         [Fact]
         public void QuoteBoardReopensWithItsContracts()
@@ -130,8 +130,8 @@ namespace Gallero.Tests
         /// Indexes shows the index and tradable contracts the user enters, the index's trades at
         /// the bid, inside and at the offer as the server counted them, and the arbitrage bars
         /// from their prices (index ask and bid less its last, tradable less index last); Symbol
-        /// Dash, opened released, lists the positions of the account it is opened on. A contract priced by a tick
-        /// table (54167) shows its prices in the format of their band once the table has arrived.
+        /// Dash, opened by a double click on an account of the IB dashboard, lists its positions. A
+        /// contract priced by a tick table (54167) shows its prices in the format of their band once the table has arrived.
         /// Compare Market Data, opened in the first process, starts its zombo hub on port 3114; a
         /// second process's client joining it is listed and sent the symbol the hub compares.
         /// </summary>
@@ -143,14 +143,14 @@ namespace Gallero.Tests
                 oRq.OMaddData(int.Parse(a[0]), a[1]);
             string sError;
             Assert.NotNull(PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError));
-            Dictionary<string, string> oResults = Run("idx:ESZ6.CME:NQZ6.CME", "dash:Symbol,Net Position,Fill Buy Qty", "qb:0:SIRI.NASDAQ", "row:0:Last Price", "fmt:SIRI.NASDAQ:0.98,1.5", "cmd", "join");
+            Dictionary<string, string> oResults = Run("idx:ESZ6.CME:NQZ6.CME", "dash:A1001:Symbol,Net Position,Fill Buy Qty", "qb:0:SIRI.NASDAQ", "row:0:Last Price", "fmt:SIRI.NASDAQ:0.98,1.5", "cmd", "join");
             string[] sIdx = oResults["idx:ESZ6.CME:NQZ6.CME"].Split('|');
             Assert.Equal("E-mini S&P 500 Dec 2026|E-mini Nasdaq-100 Dec 2026", sIdx[0] + "|" + sIdx[1]);
             Assert.True(sIdx[2].Split(' ').Sum(int.Parse) > 0, sIdx[2]);
             string[] sBars = sIdx[3].Split(' ');
             Assert.Equal("0.25 -0.25", sBars[0] + " " + sBars[2]);
             Assert.InRange(double.Parse(sBars[1], System.Globalization.CultureInfo.InvariantCulture), 15000, 16000);
-            Assert.Equal("ESZ6 2 2", oResults["dash:Symbol,Net Position,Fill Buy Qty"]);
+            Assert.Equal("ESZ6 2 2", oResults["dash:A1001:Symbol,Net Position,Fill Buy Qty"]);
             Assert.Matches(@"^NASDAQ/SIRI 0\.\d{4}$", oResults["row:0:Last Price"]);
             Assert.Equal("0.9800 1.50", oResults["fmt:SIRI.NASDAQ:0.98,1.5"]);
             Assert.Equal("True True", oResults["cmd"]);

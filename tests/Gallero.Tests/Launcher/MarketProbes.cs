@@ -20,17 +20,18 @@ namespace Gallero.Tests
     ///   th:CONTRACT              - enters CONTRACT in Trade History (opens it first)
     ///   live                     - ticks Trade History's Live box
     ///   trades:N                 - Trade History's row count and first trade once it has N rows
-    ///   reopen                   - closes the Quote Board and opens one from the data it saves,
-    ///                              as the next login reopens it
-    ///   opt                      - opens a Future Options board, answers the exchange it picks
+    ///   reopen                   - clones the Quote Board from its Clone Window item (the clone is built
+    ///                              from the data the board saves), then closes the board
+    ///   opt:EXCHANGE             - opens Future Options from its menu, picks EXCHANGE when the board
+    ///                              has not picked one; answers the exchange
     ///   optprod:PRODUCT          - picks the board's product once listed
     ///   optexp                   - picks the first expiry tab once listed, answers its text
     ///   chain:FIELD,...          - the board's rows' FIELD cells once all are filled
-    ///   idx:INDEX:TRADABLE       - opens Indexes from the menu, enters the index and tradable
+    ///   idx:INDEX:TRADABLE       - opens Indexes from the menu, types the index and tradable
     ///                              contracts; answers their descriptions, the trades at the bid,
     ///                              inside and at the offer and the arbitrage bars, once all are shown
-    ///   dash:FIELD,...           - opens a released Symbol Dash (as a released IB dashboard does) on the account
-    ///                              with positions; answers its rows' FIELD cells once listed
+    ///   dash:ACCOUNT:FIELD,...   - opens the IB dashboard from its menu, double clicks the account's row
+    ///                              (opening its Symbol Dash); answers the Symbol Dash rows' FIELD cells once listed
     ///   fmt:CONTRACT:PRICE,...   - once the contract's tick table has arrived, the prices in the
     ///                              contract's tick format
     ///   cmd                      - opens Compare Market Data from the menu; answers whether its zombo
@@ -154,27 +155,23 @@ namespace Gallero.Tests
                         return null;
                     return oTrades.DataRows.Count + " " + oTrades.DataRows[0].Cells["Trade Price"].Value + " " + oTrades.DataRows[0].Cells["Trade Size"].Value;
                 case "reopen":
-                    SvWindowData oSaved = MainFrame.GetSvWindowData(Find<QuoteBoard>());
-                    Find<QuoteBoard>().Close();
-                    ((Form)Activator.CreateInstance(typeof(QuoteBoard), new object[] { oSaved })).Show();
+                    QuoteBoard oOld = Find<QuoteBoard>();
+                    ((MenuItem)typeof(SavableForm).GetField("PRI_oMnuCloneWindow", ALL).GetValue(oOld)).PerformClick();
+                    oOld.Close();
                     return string.Empty;
                 case "opt":
                     if (Find<OptionsBoard>() == null)
-                        new OptionsBoard().Show();
+                        Call(oMain, "MnuOptionsBoardClick", null, EventArgs.Empty);
                     ComboBox oExchanges = (ComboBox)Field(Find<OptionsBoard>(), "PRI_oCbExchange");
                     // with several exchanges listing options the user picks one
                     if (oExchanges.Text.Length == 0 && oExchanges.Items.Contains(sArgs[1]))
-                    {
-                        oExchanges.SelectedItem = sArgs[1];
-                        Call(Find<OptionsBoard>(), "GetInformation", oExchanges);
-                    }
+                        Pick(oExchanges, sArgs[1]);
                     return oExchanges.Text.Length == 0 ? null : oExchanges.Text;
                 case "optprod":
                     ComboBoxInc oProducts = (ComboBoxInc)Field(Find<OptionsBoard>(), "PRI_oCbProduct");
                     if (oProducts.Items.Count == 0)
                         return null;
-                    oProducts.SelectItem(sArgs[1]);
-                    Call(Find<OptionsBoard>(), "GetInformation", oProducts);
+                    Pick(oProducts, oProducts.Items.Cast<ItemObject>().FirstOrDefault(i => i.Key == sArgs[1]));
                     return oProducts.SelectedKey;
                 case "optexp":
                     TabControl oExpiries = (TabControl)Field(Find<OptionsBoard>(), "PRI_oTbExpiry");
@@ -195,8 +192,8 @@ namespace Gallero.Tests
                         if (Find<Indexes>() == null)
                         {
                             Call(oMain, "MnuIndexesClick", null, EventArgs.Empty);
-                            Call(Field(Find<Indexes>(), "PRI_oMain"), "ProcessSymbolDotExchange", sArgs[1]);
-                            Call(Field(Find<Indexes>(), "PRI_oSub"), "ProcessSymbolDotExchange", sArgs[2]);
+                            Type((Control)Field(Find<Indexes>(), "PRI_oTxtSymbol"), sArgs[1]);
+                            Type((Control)Field(Find<Indexes>(), "PRI_oTxtSymbol2"), sArgs[2]);
                         }
                         Cig oPlot = (Cig)Field(Find<Indexes>(), "PRI_oPlot");
                         BarChart oBars = (BarChart)Field(Find<Indexes>(), "PRI_oBarChart");
@@ -207,18 +204,23 @@ namespace Gallero.Tests
                     }
                 case "dash":
                     {
+                        if (Find<IBDash>() == null)
+                            Call(oMain, "MnuRMSClick", null, EventArgs.Empty);
                         if (Find<SymbolDash>() == null)
                         {
-                            System.Collections.Generic.SortedList<string, string> oAccs = new System.Collections.Generic.SortedList<string, string>();
-                            AccountRecord oAcc;
-                            foreach (string sKey in AppMain.PUB_oAccountStore.GetKeys())
-                                oAccs[sKey] = AppMain.PUB_oAccountStore.Contains(sKey, out oAcc) ? oAcc.Get(AccountRecord.IConstants.NICKNAME) : sKey;
-                            new SymbolDash(oAccs, oAccs.Keys.First(k => AppMain.PUB_oAccountStore.Contains(k, out oAcc) && oAcc.PUB_oPositions.Count > 0), null, false).Show();
+                            // a double click on the account's row, as the dashboard's first click selects it
+                            GridControl oAccounts = (GridControl)Field(Find<IBDash>(), "PRI_oGrid");
+                            Xceed.Grid.DataRow oAccRow = oAccounts.DataRows.Cast<Xceed.Grid.DataRow>().FirstOrDefault(r => sArgs[1].Equals(r.Cells["Account"].Value));
+                            if (oAccRow == null)
+                                return null;
+                            oAccounts.SelectedRows.Clear();
+                            oAccounts.SelectedRows.Add(oAccRow);
+                            typeof(Cell).GetMethod("RaiseMouseDown", ALL).Invoke(oAccRow.Cells["Account"], new object[] { new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0) });
                         }
                         GridControl oDash = (GridControl)Field(Find<SymbolDash>(), "PRI_oGrid");
                         if (oDash.DataRows.Count == 0)
                             return null;
-                        return string.Join(" / ", oDash.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => string.Join(" ", sArgs[1].Split(',').Select(f => r.Cells[f].Value))));
+                        return string.Join(" / ", oDash.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => string.Join(" ", sArgs[2].Split(',').Select(f => r.Cells[f].Value))));
                     }
                 case "fmt":
                     {
@@ -323,6 +325,24 @@ namespace Gallero.Tests
         private static string Text(string sToken)
         {
             return AppMain.getTextFromToken(sToken) == null ? sToken : string.Join("/", AppMain.getTextFromToken(sToken));
+        }
+
+        /// <summary>
+        /// Picks the item of the combo and commits it, as a user's pick does.
+        /// </summary>
+        private static void Pick(ComboBox oCombo, object oItem)
+        {
+            oCombo.SelectedItem = oItem;
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", ALL).Invoke(oCombo, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Types the text into the box and presses Return (its KeyDown handlers).
+        /// </summary>
+        internal static void Type(Control oBox, string sText)
+        {
+            oBox.Text = sText;
+            typeof(Control).GetMethod("OnKeyDown", ALL).Invoke(oBox, new object[] { new KeyEventArgs(Keys.Return) });
         }
 
         private static CellRow Row(string sIndex)
