@@ -64,6 +64,7 @@ namespace com.welteno.gallero
                 PRI_oMnuOrder = new MenuItemEx("Order>",
                                                new EventHandler(MnuMenuClick));
                 PRI_oMnuOrder.RadioCheck = true;
+                PRI_oMnu.MenuItems.Add(1, PRI_oMnuOrder);
             }
             catch (Exception oEx) { AppMain.PUB_oCommonFuns.addToLog(oEx); }
         }
