@@ -99,7 +99,7 @@ namespace Gallero.Tests
                 "tabs:" + ST + "PRI_oTbExpiry:0 rows:" + ST + "PRI_oGrid:Symbol,Symbol_ rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Ask rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Bid " +
                 LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio: post:" + ST + "CreateCustomStrategy answer:ratio lset:" + ST + "PRI_oGdO:1:Ratio:-1 post:" + ST + "CreateCustomStrategy " +
                 LEGS + ":5.60 post:" + ST + "LblStrategyLinkClicked rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235 " +
-                "open:MnuEquityStrategyClick:EquityStrategies call:" + EQS + "ProcessSymbolDotExchange:AAPL-UDS1.NASDAQ rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235 " +
+                "open:MnuEquityStrategyClick:EquityStrategies type:" + EQS + "PRI_oTxtSymbol:AAPL-UDS1.NASDAQ rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235 " +
                 "set:" + ST + "PRI_oRdMarket:Checked:True post:" + ST + "BnPlaceOrderClick post:EZPlaceOrder:BnPlaceOrderClick orders post:" + ST + "BnClearClick " +
                 "rowcall:" + ST + "PRI_oGrid:0:TryAddToOGrid:Bid rowcall:" + ST + "PRI_oGrid:1:TryAddToOGrid:Ask " + SIDES + ":-1 post:" + ST + "CreateCustomStrategy answer " + SIDES + ":5.60 rowcall:StrategyBoard:PRI_oGrid:2:GdDoubleClick field:EZPlaceOrder:PRI_sToken", 300);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,,", oResults[LEGS + ":235"]);

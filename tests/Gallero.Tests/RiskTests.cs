@@ -182,7 +182,7 @@ namespace Gallero.Tests
                     + " type:SetAutoLiqSLLBal:PRI_oTxtCash:900 click:SetAutoLiqSLLBal:BnSetClick \"value:IBDash:PRI_oGrid:A1001:Auto Liquidate Soft Loss Limit Balance (Trader)\""
                     + " select:IBDash:PRI_oGrid:A1001:MnuSetTBillBalClick click:SetTBill:BnSetClick answer:OK:tbill type:SetTBill:PRI_oTxtCash:1000 click:SetTBill:BnSetClick"
                     + " select:IBDash:PRI_oGrid:A1001:MnuSetTBillBalClick text:SetTBill:PRI_oTxtCashOnHand"
-                    + " select:IBDash:PRI_oGrid:A1001 click:IBDash:MnuPullAllOrdersClick answer:OK:pull static:AccountTemplate:Instance items:AccountTemplate:PRI_oCbTemplate:SPLIT"
+                    + " select:IBDash:PRI_oGrid:A1001 click:IBDash:MnuPullAllOrdersClick answer:OK:pull menu:MnuEZPlaceOrderClick check:EZPlaceOrder:PRI_oChkAccTemplates click:EZPlaceOrder:BnAccTemplateConfigClick items:AccountTemplate:PRI_oCbTemplate:SPLIT"
                     + " pick:AccountTemplate:PRI_oCbTemplate:CbTemplateCommitted value:AccountTemplate:PRI_oGrid:A1002:Qty type:AccountTemplate:PRI_oCbTemplate:PAIR"
                     + " edit:AccountTemplate:PRI_oGrid:A1001:Qty:3 click:AccountTemplate:BnSaveClick items:AccountTemplate:PRI_oCbTemplate:PAIR"
                     + " select:IBDash:PRI_oGrid:A1001:MnuNTSFCMClick value:NoTradeSymbols:PRI_oGdProduct::Symbol close:NoTradeSymbols"
@@ -302,7 +302,7 @@ namespace Gallero.Tests
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuSetAutoLiqClick text:AdminHome:PRI_oTxtMessage:Auto-Liquidate close:AdminHome"
                 + " menu:MnuSendMessage type:SendMessage:PRI_oTxtUser:broker"
                 + " \"type:SendMessage:PRI_oTxtMessage:Margin call at noon\" click:SendMessage:BnSendClick text:AdminHome:PRI_oTxtMessage"
-                + " option:SuppressAutoLiqAlert:False menu:MnuRMSClick select:IBDash:PRI_oGrid:A1001:MnuResetALTVClick type:SetAutoLiqValue:PRI_oTxtCash:300000"
+                + " prefer:PRI_oChkALAlert:False menu:MnuRMSClick select:IBDash:PRI_oGrid:A1001:MnuResetALTVClick type:SetAutoLiqValue:PRI_oTxtCash:300000"
                 + " click:SetAutoLiqValue:BnSetClick text:AutoLiqAlert:PRI_oTxtMessage", 180);
             Assert.Equal("Auto-Liquidate user updated successfully.", oResults["text:AdminHome:PRI_oTxtMessage:Auto-Liquidate"]);
             Assert.Equal("Margin call at noon", oResults["text:AdminHome:PRI_oTxtMessage"]);

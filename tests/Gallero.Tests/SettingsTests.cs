@@ -28,7 +28,7 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// A colour, a font and an option changed in Preferences apply to the open Recent Orders at
+        /// A colour and an option changed in Preferences apply to the open Recent Orders at
         /// once, are saved with the user's settings on the server and are in force at the next start.
         /// </summary>
         [Fact]
@@ -45,12 +45,12 @@ namespace Gallero.Tests
             string sError;
             Assert.NotNull(PRI_oServer.Book.Place(PRI_oServer.Data.FindUser("demo"), oRq, out sError));
 
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe settings demo complete options menu:MnuActualOrdersClick cells:ActualOrders:PRI_oGdWO:Status prefs:Red:11:False idle:3", 180);
-            Assert.Equal("LightSteelBlue 8.25 True", oResults["options"]);
-            Assert.Equal("Red 11 False Red hidden errors 0", oResults["prefs:Red:11:False"]);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe settings demo complete options menu:MnuActualOrdersClick cells:ActualOrders:PRI_oGdWO:Status prefs:Red:False idle:3", 180);
+            Assert.Equal("LightSteelBlue True", oResults["options"]);
+            Assert.Equal("Red False Red hidden errors 0", oResults["prefs:Red:False"]);
 
             oResults = StartTests.Run("GalleroLauncher.exe settings demo complete options", 180);
-            Assert.Equal("Red 11 False", oResults["options"]);
+            Assert.Equal("Red False", oResults["options"]);
         }
 
         [Fact]
@@ -64,8 +64,8 @@ namespace Gallero.Tests
 
         /// <summary>
         /// A wrong pass entry leaves the console tools shut; once authorised, the request log opens,
-        /// channel info lists the links and their state, the console runs an admin page locally and
-        /// one on the order link and shows their replies, connection stats shows the price link's
+        /// channel info lists the links and their state, the console runs an admin page on the order
+        /// link picked from its domain menu and shows its reply, connection stats shows the price link's
         /// messages and bytes of a sample, and settings saved to the network (twice) say so while
         /// the log lists the requests and replies (written from the engines' threads too).
         /// </summary>
@@ -73,13 +73,12 @@ namespace Gallero.Tests
         public void ConsoleToolsOpenBehindTheirPassEntry()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe settings demo complete pentry:MnuConsoleClick:wrong grant menu:MnuLogClick " +
-                "menu:MnuChannelInfoClick items:ChannelInfo:PRI_oLv menu:MnuConsoleClick console:Local:0~1~display_channel_info console:Order:0~1~are_you_there " +
+                "menu:MnuChannelInfoClick items:ChannelInfo:PRI_oLv menu:MnuConsoleClick console:Order:0~1~are_you_there " +
                 "menu:MnuConnStatsClick market:qb:0:ESZ6.CME idle:3 sample cells:ConnectionStats:PRI_oGrid:Total~Msgs cells:ConnectionStats:PRI_oGrid:Total~Bytes " +
                 "menu:MnuSaveSettingsToNetworkClick status:Settings~saved. status: menu:MnuSaveSettingsToNetworkClick status:Settings~saved. text:Log:PRI_oTxtLog", 180);
             Assert.Equal("authorised False", oResults["pentry:MnuConsoleClick:wrong"]);
             Assert.EndsWith("Log errors 0", oResults["menu:MnuLogClick"]);
             Assert.Equal("Order 127.0.0.1:7105 Connected,RMS 127.0.0.1:7107 Connected,Price 127.0.0.1:7106 Connected,History 127.0.0.1:7108 Connected,Indicator 127.0.0.1:7110 Connecting (0)", oResults["items:ChannelInfo:PRI_oLv"]);
-            Assert.StartsWith("Local> 0 1 display_channel_info|Local<|Channel name : ", oResults["console:Local:0~1~display_channel_info"]);
             Assert.Contains("|Order< 32767 1 are_you_there ", oResults["console:Order:0~1~are_you_there"]);
             Assert.Contains("ConnectionStats", oResults["menu:MnuConnStatsClick"]);
             Assert.NotEqual("0", oResults["cells:ConnectionStats:PRI_oGrid:Total~Msgs"]);

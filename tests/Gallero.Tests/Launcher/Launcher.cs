@@ -228,7 +228,7 @@ namespace Gallero.Tests
         /// <summary>
         /// Opens Recent Orders from its menu item, then answers the order numbers and states of its
         /// working and completed grids once both show an order. With args "cancel" it first cancels
-        /// the working order through the window's Cancel Order item (without the confirmation).
+        /// the working order through the window's Cancel Order item (its confirmation turned off in Preferences).
         /// </summary>
         private static void RecentOrders()
         {
@@ -245,7 +245,7 @@ namespace Gallero.Tests
                 bool bCancel = ((string[])AppDomain.CurrentDomain.GetData("args"))[0] == "cancel";
                 if (bCancel && oWO.DataRows.Count > 0)
                 {
-                    AppMain.PUB_oGlobalOptions.PullOrderConfirmation = false;
+                    SettingsProbes.Prefer(oMain, "PRI_oChkPullOrder", false);
                     oWO.CurrentRow = oWO.DataRows[0];
                     typeof(ActualOrders).GetMethod("MnuCancelOrderClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oWnd, new object[] { null, EventArgs.Empty });
                 }

@@ -13,6 +13,7 @@ namespace Gallero.Tests
     ///   open:HANDLER:FORM            - runs the main window's menu handler unless FORM is open, answers FORM
     ///   call:FORM:METHOD[:ARG...]    - calls the form's method with the string args (a control arg: the
     ///                                  form's field of that name), answers what it returns
+    ///   type:FORM:BOX:TEXT           - types TEXT into the form's text box and presses Return
     ///   field:FORM:FIELD             - the form's field (a collection's count)
     ///   post:FORM:METHOD[:ARG...]    - as call, not waited for (the method may show a message box)
     ///   set:FORM:FIELD:PROP:VALUE    - sets a property of the form's field
@@ -51,7 +52,10 @@ namespace Gallero.Tests
 
         private static object Field(object oObj, string sName)
         {
-            return oObj.GetType().GetField(sName, ALL).GetValue(oObj);
+            Type t = oObj.GetType();
+            while (t.GetField(sName, ALL) == null)
+                t = t.BaseType;
+            return t.GetField(sName, ALL).GetValue(oObj);
         }
 
         private static string Run(MainFrame oMain, string[] sArgs)
@@ -69,6 +73,9 @@ namespace Gallero.Tests
                         : typeof(CellRow).IsAssignableFrom(p.ParameterType) ? PRI_oRow : typeof(Control).IsAssignableFrom(p.ParameterType) ? Field(oForm, sArgs[i + 3]) : Convert.ChangeType(sArgs[i + 3], p.ParameterType))
                         : p.HasDefaultValue ? p.DefaultValue : p.ParameterType == typeof(EventArgs) ? EventArgs.Empty : null).ToArray();
                     return Convert.ToString(oMethod.Invoke(oForm, oArgs));
+                case "type":
+                    MarketProbes.Type((Control)Field(Find(sArgs[1]), sArgs[2]), string.Join(":", sArgs.Skip(3)));
+                    return string.Empty;
                 case "field":
                     object oValue = Field(Find(sArgs[1]), sArgs[2]);
                     return oValue is System.Collections.ICollection ? ((System.Collections.ICollection)oValue).Count.ToString() : Convert.ToString(oValue);

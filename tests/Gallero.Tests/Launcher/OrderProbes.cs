@@ -36,7 +36,8 @@ namespace Gallero.Tests
     ///   usertag[:TEXT]         - queues Set User Tag on Recent Orders' first working order; with
     ///                            TEXT enters it in the window once up and presses OK; answers the
     ///                            tag the window showed
-    ///   oco                    - selects every working order of Recent Orders and queues Create OCO
+    ///   oco                    - turns Preferences' order confirmation off, selects every working
+    ///                            order of Recent Orders and queues Create OCO
     ///   dom:SYMBOL / domnew    - in the open Order Book: enters SYMBOL; answers the ladder's rows
     ///                            with a size (PRICE BID/ASK) once they differ from the last answer
     ///   domclick:FIELD:QTY     - picks the first account and QTY and clicks the FIELD cell
@@ -375,7 +376,7 @@ namespace Gallero.Tests
                     oWorking.SelectedRows.Clear();
                     foreach (Xceed.Grid.DataRow r in oWorking.DataRows)
                         oWorking.SelectedRows.Add(r);
-                    AppMain.PUB_oGlobalOptions.ConfirmOrderConfirmation = false;
+                    SettingsProbes.Prefer(oMain, "PRI_oChkConfirmOrder", false);
                     oMain.BeginInvoke(new Action(() => Call(oOrders, "MnuCreateOCOClick", oOrders, EventArgs.Empty)));
                     return oWorking.SelectedRows.Count.ToString();
                 case "domoco":

@@ -14,7 +14,8 @@ namespace Gallero.Tests
     ///   open:HANDLER:FORM         - runs the main window's menu handler unless FORM is open, answers FORM
     ///   rows:FORM:GRID:COLS[:TEXT] - the grid's rows in order (the COLS cells, ',' between columns, ';'
     ///                               between rows) once it has some (that contain TEXT); '_' in COLS is a space
-    ///   exit                      - Exit Position on the Positions window's first row, no confirmation
+    ///   exit                      - Exit Position on the Positions window's first row (its confirmation
+    ///                               turned off in Preferences)
     ///   exitall:ACCOUNT           - the trader dashboard's View Positions of ACCOUNT, then its Exit All once
     ///                               it lists positions: the rows it listed
     ///   hideflat:BOOL             - the Positions window's filter applied with hide-flat on or off: its row count
@@ -64,7 +65,7 @@ namespace Gallero.Tests
                 case "exit":
                     Form oPos = Find("PerformanceAnalysis");
                     GridControl oPositions = (GridControl)Field(oPos, "PRI_oGdPositions");
-                    AppMain.PUB_oGlobalOptions.ExitPositionConfirmation = false;
+                    SettingsProbes.Prefer(oMain, "PRI_oChkExitPosition", false);
                     oPositions.CurrentRow = oPositions.DataRows[0];
                     oPositions.DataRows[0].IsSelected = true;
                     oPos.GetType().GetMethod("MnuExitPosClick", ALL).Invoke(oPos, new object[] { null, EventArgs.Empty });

@@ -24,7 +24,7 @@ namespace Gallero.Tests
     ///                              answers "kept" or "refused" (the form's checks kept it in edit) and the cell's value
     ///   press:FORM:GRID:KEY:FIELD - clicks the FIELD cell of the row as value finds it, answers the open forms
     ///   check:FORM:LIST:TEXT     - ticks the item of the form's list view whose text holds TEXT (a radio
-    ///                              button named LIST: ticks it)
+    ///                              button or check box named LIST: ticks it)
     ///   item:FORM:LIST:TEXT      - selects the item of the form's list view (virtual too) whose text
     ///                              holds TEXT once listed, answers the items' texts
     ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box (the up-down box inside BOX, as typed)
@@ -36,8 +36,7 @@ namespace Gallero.Tests
     ///   focus:FORM:GRID:KEY      - makes the row holding KEY the grid's current row and focuses the grid
     ///   login                    - the login's refusal once it shows
     ///   file:TYPE:FIELD:PATH     - answers the open file dialog kept in TYPE's static FIELD with PATH
-    ///   static:TYPE:METHOD       - runs TYPE's static METHOD, shows the form it returns, answers the open forms
-    ///   option:NAME:VALUE        - sets the global option NAME (a bool) as the Preferences window saves it
+    ///   prefer:BOX:VALUE         - sets Preferences' check box BOX to VALUE and applies it (SettingsProbes.Prefer)
     /// </summary>
     public static class RiskProbes
     {
@@ -132,6 +131,8 @@ namespace Gallero.Tests
                 case "check":
                     if (Find(sArgs[1]) != null && Field(Find(sArgs[1]), sArgs[2]) is RadioButton)
                         return (((RadioButton)Field(Find(sArgs[1]), sArgs[2])).Checked = true).ToString();
+                    if (Find(sArgs[1]) != null && Field(Find(sArgs[1]), sArgs[2]) is CheckBox)
+                        return (((CheckBox)Field(Find(sArgs[1]), sArgs[2])).Checked = true).ToString();
                     ListViewItem oItem = Find(sArgs[1]) == null ? null : ((ListView)Field(Find(sArgs[1]), sArgs[2])).Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text.Contains(sArgs[3]));
                     if (oItem == null)
                         return null;
@@ -182,13 +183,8 @@ namespace Gallero.Tests
                     ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", ALL).GetValue(oDialog)).Text = sArgs[3];
                     typeof(FileDialog).GetMethod("OnClickOpenSaveButton", ALL).Invoke(oDialog, new object[] { null, EventArgs.Empty });
                     return oDialogForm.GetType().Name;
-                case "static":
-                    Form oShown = typeof(MainFrame).Assembly.GetType("com.welteno.gallero." + sArgs[1]).GetMethod(sArgs[2], BindingFlags.Static | ALL).Invoke(null, null) as Form;
-                    if (oShown != null)
-                        oShown.Show();
-                    return string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name));
-                case "option":
-                    AppMain.PUB_oGlobalOptions.GetType().GetProperty(sArgs[1]).SetValue(AppMain.PUB_oGlobalOptions, bool.Parse(sArgs[2]));
+                case "prefer":
+                    SettingsProbes.Prefer(oMain, sArgs[1], bool.Parse(sArgs[2]));
                     return "set";
                 case "complete":
                     return AppMain.PUB_bLoginComplete ? "yes" : null;

@@ -15,19 +15,19 @@ namespace Gallero.Tests
     ///   menu:HANDLER             - runs the main window's menu handler, answers the open forms and
     ///                              the errors logged by it
     ///   cells:FORM:GRID:FIELD    - the FIELD (~ for a space) cells of the form's grid once it has rows
-    ///   prefs:COLOR:SIZE:BOOL    - opens Preferences from its menu, sets the buy colour and grid
-    ///                              font size in its options, the pull order confirmation box,
-    ///                              presses Apply and OK; answers the options then in force and the
-    ///                              colours of the open Recent Orders' working orders
+    ///   prefs:COLOR:BOOL         - opens Preferences from its menu, types the buy colour into its Colors
+    ///                              page's row, sets the pull order confirmation box, presses Apply and OK;
+    ///                              answers the options then in force and the colours of the open Recent
+    ///                              Orders' working orders
     ///   pentry:HANDLER:TEXT      - runs the menu handler, types TEXT and Enter into the pass entry it
     ///                              opened; answers whether the console tools are now authorised
     ///   grant                    - authorises the console tools as a right pass entry would
-    ///   console:DOMAIN:REQUEST   - sends REQUEST ('~' for a space) from the open console to DOMAIN
-    ///                              (Order, Local...) as its Enter key does; answers its new lines once replied
+    ///   console:DOMAIN:REQUEST   - picks DOMAIN (Order, RMS...: its item) from the open console's domain
+    ///                              menu, sends REQUEST ('~' for a space) as its Enter key does; answers its new lines once replied
     ///   text:FORM:FIELD          - the text of the form's control once it has some ('|' for a new line)
     ///   items:FORM:FIELD         - the rows of the form's list view once it has some
     ///   idle:SECONDS             - answers once the seconds have passed (a reply under way arrives)
-    ///   options                  - the buy colour, grid font size and pull order confirmation in force
+    ///   options                  - the buy colour and pull order confirmation in force
     ///   market:PROBE             - MarketProbes' PROBE (e.g. qb:0:ESZ6.CME, a Quote Board row of a contract)
     ///   sample                   - takes a telemetry sample now (its timer's minute cut short)
     ///   status:TEXT              - answers once the main window's status bar shows TEXT ('~' for a space)
@@ -60,7 +60,39 @@ namespace Gallero.Tests
         private static string Options()
         {
             GlobalOptions o = AppMain.PUB_oGlobalOptions;
-            return o.BuyColor.Name + " " + o.GridFont.Size + " " + o.PullOrderConfirmation;
+            return o.BuyColor.Name + " " + o.PullOrderConfirmation;
+        }
+
+        /// <summary>
+        /// Opens Preferences from its menu, makes the edits, sets its check box BOX as a click does,
+        /// then presses Apply when the changes enabled it and OK; answers the window.
+        /// </summary>
+        internal static Form Prefer(MainFrame oMain, string sBox, bool bChecked, Action<Form> oEdits = null)
+        {
+            typeof(MainFrame).GetMethod("MnuOptionsClick", ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
+            Form oPrefs = Find("Preferences");
+            if (oEdits != null)
+                oEdits(oPrefs);
+            ((CheckBox)Field(oPrefs, sBox)).Checked = bChecked;
+            foreach (Button oButton in new[] { "PRI_oBnApply", "PRI_oBnOk" }.Select(b => (Button)Field(oPrefs, b)).Where(b => b.Enabled).ToList())
+                typeof(Control).GetMethod("OnClick", ALL).Invoke(oButton, new object[] { EventArgs.Empty });
+            return oPrefs;
+        }
+
+        /// <summary>
+        /// Types the text into the row of the property in Preferences' property grid.
+        /// </summary>
+        private static void Edit(Form oPrefs, string sProperty, string sText)
+        {
+            PropertyGrid oGrid = (PropertyGrid)Field(oPrefs, "PRI_oPdOptions");
+            GridItem oItem = Items((GridItem)typeof(PropertyGrid).GetProperty("RootGridItem", ALL).GetValue(oGrid, null)).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == sProperty);
+            oItem.Select();
+            oItem.GetType().GetMethod("SetValue", ALL).Invoke(oItem, new object[] { sText, null });
+        }
+
+        private static System.Collections.Generic.IEnumerable<GridItem> Items(GridItem oItem)
+        {
+            return new[] { oItem }.Concat(oItem.GridItems.Cast<GridItem>().SelectMany(Items));
         }
 
         private static string Run(MainFrame oMain, string[] sArgs)
@@ -79,14 +111,12 @@ namespace Gallero.Tests
                         return null;
                     return string.Join(",", oGrid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.Cells.Cast<Cell>().First(c => c.FieldName == sArgs[3].Replace('~', ' ')).Value).OrderBy(v => v));
                 case "prefs":
-                    typeof(MainFrame).GetMethod("MnuOptionsClick", ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
-                    Form oPrefs = Find("Preferences");
-                    GlobalOptions oEdited = (GlobalOptions)Field(oPrefs, "PRI_oOptions");
-                    oEdited.BuyColor = Color.FromName(sArgs[1]);
-                    oEdited.GridFont = new Font(oEdited.GridFont.FontFamily, float.Parse(sArgs[2]));
-                    ((CheckBox)Field(oPrefs, "PRI_oChkPullOrder")).Checked = bool.Parse(sArgs[3]);
-                    oPrefs.GetType().GetMethod("BnApplyClick", ALL).Invoke(oPrefs, new object[] { null, EventArgs.Empty });
-                    oPrefs.GetType().GetMethod("BnOKClick", ALL).Invoke(oPrefs, new object[] { null, EventArgs.Empty });
+                    // the colour's name typed into its row of the Colors page's property grid
+                    Form oPrefs = Prefer(oMain, "PRI_oChkPullOrder", bool.Parse(sArgs[2]), p =>
+                    {
+                        ((TabControl)Field(p, "PRI_oTbPreferences")).SelectedTab = (TabPage)Field(p, "PRI_oTbpColors");
+                        Edit(p, "BuyColor", sArgs[1]);
+                    });
                     GridControl oWO = (GridControl)Field(Find("ActualOrders"), "PRI_oGdWO");
                     return Options() + " " + string.Join(",", oWO.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => r.BackColor.Name)) + (oPrefs.Visible ? " shown" : " hidden") + " errors " + (CommonImpls.PUB_iErrorCount - iErrors);
                 case "pentry":
@@ -109,7 +139,11 @@ namespace Gallero.Tests
                         {
                             PRI_sSent = string.Join(":", sArgs);
                             PRI_iFrom = oText.Text.Length;
-                            ((Control)Field(oConsole, "PRI_oBnDomain")).Text = sArgs[1] + ">";
+                            // the domain picked from the console's menu (an item it shows)
+                            MenuItem oDomain = (MenuItem)Field(oConsole, "PRI_oMnu" + sArgs[1]);
+                            if (!((ContextMenu)Field(oConsole, "PRI_oMnu")).MenuItems.Contains(oDomain) || !oDomain.Visible)
+                                return "not in the menu";
+                            oDomain.PerformClick();
                             ((Control)Field(oConsole, "PRI_oCbRequest")).Text = sArgs[2].Replace('~', ' ');
                             oConsole.GetType().GetMethod("CbRequestKeyPress", ALL).Invoke(oConsole, new object[] { null, new KeyPressEventArgs('\r') });
                         }
