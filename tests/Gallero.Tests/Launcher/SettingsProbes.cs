@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -23,7 +22,8 @@ namespace Gallero.Tests
     ///                              opened; answers whether the console tools are now authorised
     ///   grant                    - authorises the console tools as a right pass entry would
     ///   console:DOMAIN:REQUEST   - picks DOMAIN (Order, RMS...: its item) from the open console's domain
-    ///                              menu, sends REQUEST ('~' for a space) as its Enter key does; answers its new lines once replied
+    ///                              menu, sends REQUEST ('~' for a space) as its Enter key does; answers
+    ///                              its new lines once replied
     ///   text:FORM:FIELD          - the text of the form's control once it has some ('|' for a new line)
     ///   items:FORM:FIELD         - the rows of the form's list view once it has some
     ///   idle:SECONDS             - answers once the seconds have passed (a reply under way arrives)
