@@ -145,7 +145,7 @@ namespace Gallero.Tests
         /// <summary>
         /// A user's pick of a combo's item: selects it and commits the selection.
         /// </summary>
-        private static void Pick(ComboBox oBox, object oItem)
+        internal static void Pick(ComboBox oBox, object oItem)
         {
             oBox.SelectedItem = oItem;
             typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", ALL).Invoke(oBox, new object[] { EventArgs.Empty });
@@ -292,8 +292,7 @@ namespace Gallero.Tests
             Xceed.Grid.DataRow oRow = oGrid.DataRows.Cast<Xceed.Grid.DataRow>().First(r => !string.IsNullOrEmpty(r.Cells[sField.Replace('_', ' ')].Value as string));
             oBook.BeginInvoke(new Action(() =>
             {
-                oAccounts.SelectedIndex = 0;
-                Call(oBook, "CbAccountCommitted", oAccounts, EventArgs.Empty);
+                Pick(oAccounts, oAccounts.Items[0]);
                 ((Numeric)Field(oBook, "PRI_oNuQty")).Value = decimal.Parse(sQty);
                 Call(oBook, "oCell_MouseDown", oRow.Cells[sField.Replace('_', ' ')], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             }));
@@ -443,8 +442,7 @@ namespace Gallero.Tests
                 case "domoco":
                     Form oOcoBook = Find("NewNewOrderBook");
                     ComboBox oOcoAccounts = (ComboBox)Field(oOcoBook, "PRI_oCbAccounts");
-                    oOcoAccounts.SelectedIndex = 0;
-                    Call(oOcoBook, "CbAccountCommitted", oOcoAccounts, EventArgs.Empty);
+                    Pick(oOcoAccounts, oOcoAccounts.Items[0]);
                     ((Numeric)Field(oOcoBook, "PRI_oNuQty")).Value = 1;
                     Call(oOcoBook, "BnOCOClick", oOcoBook, EventArgs.Empty);
                     return Field(oOcoBook, "PRI_bOCO").ToString();
