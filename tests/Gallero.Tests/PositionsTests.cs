@@ -62,7 +62,7 @@ namespace Gallero.Tests
         public void PositionsShowsExitsAndPerformanceShowsTheTrade()
         {
             Place("ESZ6", "B", 2);
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete open:MnuPerformanceAnalysisClick:PerformanceAnalysis"
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions demo complete open:MnuPerformanceAnalysisClick:PerformanceAnalysis"
                 + " rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity open:MnuPerformanceClick:Performance rows:Performance:PRI_oGrid:Account,Trade_Count"
                 + " exit rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0 rows:PerformanceAnalysis:PRI_oGdFills:Fill_Id,Buy/Sell,Contract_Name"
                 + " hideflat:true rows:Performance:PRI_oGrid:Account,Trade_Count:A1001,1 trades:A1001:Entry_Fill_Id,Entry_Buy/Sell,Exit_Fill_Id,Fill_Size", 240);
@@ -85,7 +85,7 @@ namespace Gallero.Tests
         {
             Place("ESZ6", "B", 1);
             Place("NQZ6", "S", 1);
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete exitall:A1001 answer"
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions demo complete exitall:A1001 answer"
                 + " rows:PerformanceAnalysis:PRI_oGdPositions:Contract_Name,Net_Quantity:ESZ6,0;NQZ6,0", 240);
             Assert.Equal("ESZ6,1;NQZ6,-1", Result(oResults, "exitall:A1001"));
             Assert.Equal("PULL all working orders and EXIT all positions for account: A1001? ", Result(oResults, "answer"));
@@ -99,7 +99,7 @@ namespace Gallero.Tests
         [Fact]
         public void RepositoryLinkAnswersTheAgreementsAndTheUpdateCheck()
         {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete rows:Agreement:PRI_oGrid:Id,Type"
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions demo complete rows:Agreement:PRI_oGrid:Id,Type"
                 + " accept:AG1 rows:Agreement:PRI_oGrid:Id,Status:accepted menu:MnuUpdateClick answer", 240);
             Assert.Equal("AG1,Mandatory;AG2,Mandatory", Result(oResults, "rows:Agreement:PRI_oGrid:Id,Type"));
             Assert.Equal("AG1", Result(oResults, "accept:AG1"));
@@ -108,13 +108,13 @@ namespace Gallero.Tests
         }
     
         /// <summary>
-        /// The trader dashboard's Edit Cash On Hand shows the account's cash the server holds, and
+        /// The broker's IB dashboard's Edit Cash On Hand (hidden from a trader) shows the account's cash the server holds, and
         /// Add sends the amount and shows the new cash.
         /// </summary>
         [Fact]
         public void CashOnHandShowsTheAccountsCashAndAddsToIt()
         {
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions complete cash:A1001 cash:A1001:500", 240);
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions broker answer:No complete cash:A1001 cash:A1001:500", 240);
             Assert.Equal("100000.00", Result(oResults, "cash:A1001"));
             Assert.Equal("100500.00", Result(oResults, "cash:A1001:500"));
         }

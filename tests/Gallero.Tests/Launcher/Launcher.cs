@@ -59,7 +59,7 @@ namespace Gallero.Tests
     ///   GalleroLauncher.exe orders|cancel - then opens Recent Orders and answers its working and
     ///                                     completed orders (cancel: after cancelling the working one)
     ///   GalleroLauncher.exe AREA [USER[/PASSWORD]] PROBE... - USER/USER or USER/PASSWORD (demo/demo, up to the completed login, unless AREA
-    ///                                     is risk, settings or grid) behind the licence, then each
+    ///                                     is risk, settings, grid or positions) behind the licence, then each
     ///                                     probe of AREA's class (PRI_oProbes)
     /// </summary>
     public static class Launcher
@@ -92,7 +92,7 @@ namespace Gallero.Tests
             }
             else if (PRI_oProbes.ContainsKey(sArgs[0]))
             {
-                bool bUser = sArgs[0] == "risk" || sArgs[0] == "settings" || sArgs[0] == "grid";
+                bool bUser = sArgs[0] == "risk" || sArgs[0] == "settings" || sArgs[0] == "grid" || sArgs[0] == "positions";
                 string[] sLogin = (bUser ? sArgs[1] : "demo").Split('/');
                 Result("pressed", Wait(PressLogin, 10, sLogin[0], sLogin[sLogin.Length - 1]));
                 if (!bUser)

@@ -9,7 +9,7 @@ namespace Gallero.Tests
 {
     /// <summary>
     /// Test-only probes of the Positions and Performance windows, run in the program's domain on
-    /// its UI thread (launcher mode "positions", user demo); a probe answers null to be asked again.
+    /// its UI thread (launcher mode "positions" and the user); a probe answers null to be asked again.
     ///   complete                  - answers once the login is complete
     ///   open:HANDLER:FORM         - runs the main window's menu handler unless FORM is open, answers FORM
     ///   rows:FORM:GRID:COLS[:TEXT] - the grid's rows in order (the COLS cells, ',' between columns, ';'
@@ -24,8 +24,9 @@ namespace Gallero.Tests
     ///                               trade rows' COLS cells once there are some
     ///   accept:ID                 - selects agreement ID in the Agreement window and presses Accept
     ///   menu:HANDLER              - runs the main window's menu handler
-    ///   answer                    - closes the open message box with OK, answers its text
-    ///   cash:ACCOUNT[:AMOUNT]     - Edit Cash On Hand of the dashboard's ACCOUNT row: the cash the
+    ///   answer[:RESULT]           - closes the open message box with OK (or RESULT), answers its text
+    ///   cash:ACCOUNT[:AMOUNT]     - Edit Cash On Hand of the IB dashboard's ACCOUNT row menu (shown to a
+    ///                               broker, not a trader): the cash the
     ///                               window shows; with AMOUNT, Add pressed once it shows, then the new cash
     /// </summary>
     public static class PositionProbes
@@ -124,7 +125,7 @@ namespace Gallero.Tests
                     Form oBox = Find("MessageBoxForm");
                     if (oBox == null)
                         return null;
-                    oBox.DialogResult = DialogResult.OK;
+                    oBox.DialogResult = sArgs.Length > 1 ? (DialogResult)Enum.Parse(typeof(DialogResult), sArgs[1]) : DialogResult.OK;
                     return (string)Field(oBox, "msgbox_text");
                 case "cash":
                     Form oCash = Find("SetCash");
@@ -136,11 +137,7 @@ namespace Gallero.Tests
                             typeof(MainFrame).GetMethod("MnuRMSClick", ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
                             return null;
                         }
-                        DataRow oAcc = ((GridControl)Field(oDash, "PRI_oGrid")).DataRows.Cast<DataRow>().FirstOrDefault(r => (string)r.Cells["Account"].Value == sArgs[1]);
-                        if (oAcc == null)
-                            return null;
-                        oAcc.IsSelected = true;
-                        oDash.GetType().GetMethod("MnuEditCashOnHandClick", ALL).Invoke(oDash, new object[] { null, EventArgs.Empty });
+                        RowMenu(oDash, sArgs[1], "PRI_oMnuEditCashOnHand");
                         return null;
                     }
                     string sCash = ((TextBox)Field(oCash, "PRI_oTxtCashOnHand")).Text;
@@ -170,9 +167,9 @@ namespace Gallero.Tests
             foreach (string sRaise in new[] { "OnMouseDown", "OnMouseUp" })
                 typeof(GridControl).GetMethod(sRaise, ALL).Invoke(oGrid, new object[] { new MouseEventArgs(MouseButtons.Right, 1, oAt.X + oAt.Width / 2, oAt.Y + oAt.Height / 2, 0) });
             ContextMenuStrip oMenu = (ContextMenuStrip)Field(oDash, "PRI_oMnuAccProps");
-            if (!oMenu.Visible)
-                return false;
             ToolStripItem oItem = (ToolStripItem)Field(oDash, sItem);
+            if (!oMenu.Visible || !oItem.Visible)
+                return false;
             oMenu.Close();
             oDash.BeginInvoke(new Action(oItem.PerformClick));
             return true;
