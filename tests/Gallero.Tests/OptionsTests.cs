@@ -55,7 +55,7 @@ namespace Gallero.Tests
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuEquityOptionsClick:EquityOptions " +
                 "set:" + EQ + "PRI_oTxtSymbol:Text:AAPL.NASDAQ key:" + EQ + "PRI_oTxtSymbol:Return tabs:" + EQ + "PRI_oTbExpiry:0 " + ROWS +
-                " set:" + EQ + "PRI_oCbAccounts:SelectedIndex:0 call:" + EQ + "CbAccountCommitted set:" + EQ + "PRI_oChkOrderConfirm:Checked:False " +
+                " pick:" + EQ + "PRI_oCbAccounts:0 set:" + EQ + "PRI_oChkOrderConfirm:Checked:False " +
                 "set:" + EQ + "PRI_oNmQty:Value:0 " + ORDER + " answer set:" + EQ + "PRI_oNmQty:Value:2 " + ORDER + " orders", 300);
             Assert.Equal("18-Dec-37,15-Jan-38", oResults["tabs:" + EQ + "PRI_oTbExpiry:0"]);
             Assert.Matches(@"^225\.00,AAPL371218C225,AAPL371218P225,\d+\.\d\d,\d+\.\d\d;235\.00,AAPL371218C235,AAPL371218P235,\d+\.\d\d,\d+\.\d\d$", oResults[ROWS]);
@@ -75,8 +75,8 @@ namespace Gallero.Tests
         {
             const string ST = "Strategies:";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuCustomStrategiesClick:Strategies " +
-                "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ key:" + ST + "PRI_oTxtSymbol:Return " +
-                "tabs:" + ST + "PRI_oTbExpiry post:" + ST + "CreateCustomStrategy answer", 300);
+                "pick:" + ST + "PRI_oCbAccounts:0 set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ key:" + ST + "PRI_oTxtSymbol:Return " +
+                "tabs:" + ST + "PRI_oTbExpiry click:" + ST + "PRI_oBnCreate answer", 300);
             Assert.StartsWith("18-Dec-37", oResults["tabs:" + ST + "PRI_oTbExpiry"]);
             Assert.Equal("No legs configured", oResults["answer"]);
         }
@@ -95,13 +95,13 @@ namespace Gallero.Tests
         {
             const string ST = "Strategies:", EQS = "EquityStrategies:", LEGS = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Qty,Bid,Ask", SIDES = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Bid,Ask";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuCustomStrategiesClick:Strategies " +
-                "set:" + ST + "PRI_oCbAccounts:SelectedIndex:0 call:" + ST + "CbAccountCommitted set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ key:" + ST + "PRI_oTxtSymbol:Return " +
+                "pick:" + ST + "PRI_oCbAccounts:0 set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ key:" + ST + "PRI_oTxtSymbol:Return " +
                 "tabs:" + ST + "PRI_oTbExpiry:0 rows:" + ST + "PRI_oGrid:Symbol,Symbol_ cellclick:" + ST + "PRI_oGrid:0:Ask:oOptCell_MouseDown cellclick:" + ST + "PRI_oGrid:1:Bid:oOptCell_MouseDown " +
-                LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio: lset:" + ST + "PRI_oGdO:1:Ratio:-1 post:" + ST + "CreateCustomStrategy " +
+                LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio: lset:" + ST + "PRI_oGdO:1:Ratio:-1 click:" + ST + "PRI_oBnCreate " +
                 LEGS + ":5.60 post:" + ST + "LblStrategyLinkClicked rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235 " +
                 "open:MnuEquityStrategyClick:EquityStrategies type:" + EQS + "PRI_oTxtSymbol:AAPL-UDS1.NASDAQ rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235 " +
                 "set:" + ST + "PRI_oRdMarket:Checked:True post:" + ST + "BnPlaceOrderClick post:EZPlaceOrder:BnPlaceOrderClick orders post:" + ST + "BnClearClick " +
-                "cellclick:" + ST + "PRI_oGrid:0:Bid:oOptCell_MouseDown cellclick:" + ST + "PRI_oGrid:1:Ask:oOptCell_MouseDown " + SIDES + ":-1 post:" + ST + "CreateCustomStrategy answer " + SIDES + ":5.60 rowcall:StrategyBoard:PRI_oGrid:2:GdDoubleClick field:EZPlaceOrder:PRI_sToken", 300);
+                "cellclick:" + ST + "PRI_oGrid:0:Bid:oOptCell_MouseDown cellclick:" + ST + "PRI_oGrid:1:Ask:oOptCell_MouseDown " + SIDES + ":-1 click:" + ST + "PRI_oBnCreate answer " + SIDES + ":5.60 rowcall:StrategyBoard:PRI_oGrid:2:GdDoubleClick field:EZPlaceOrder:PRI_sToken", 300);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,,", oResults[LEGS + ":235"]);
             Assert.Equal("refused -1", oResults["lset:" + ST + "PRI_oGdO:1:Ratio:"]);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,5.60,5.80", oResults[LEGS + ":5.60"]);
@@ -130,9 +130,10 @@ namespace Gallero.Tests
             const string SB = "SyntheticBoard:", CS = "CreateSymbol:";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuSyntheticBoardClick:SyntheticBoard post:" + SB + "LblCreateSymbolClick " +
                 "set:" + CS + "PRI_oTxtSymbol:Text:ESNQ set:" + CS + "PRI_oTxtExchange:Text:CME set:" + CS + "PRI_oTxtDesc:Text:ESvsNQ addrow:" + CS + "PRI_oGdLegs:ESZ6,CME,4,1 " +
-                "addrow:" + CS + "PRI_oGdLegs:NQZ6,CME,-1,1 call:" + CS + "BnCreateClick set:" + SB + "PRI_oTxtSymbol:Text:ESNQ call:" + SB + "ProcessToken:ESNQ:False " +
+                "addrow:" + CS + "PRI_oGdLegs:NQZ6,CME,-1,1 call:" + CS + "BnCreateClick tbclick:" + SB + "PRI_oTbSearch:0 set:AddContract:PRI_oTxtSearch:Text:ESNQ " +
+                "key:AddContract:PRI_oTxtSearch:Return lvpick:AddContract:PRI_oLvResults:ESNQ click:AddContract:PRI_oBnAdd " +
                 "rows:" + SB + "PRI_oGrid:Symbol,Description,Bid,Ask:2569.75 rows:" + SB + "PRI_oGrid/0:Symbol,Exchange,Weight,Price_Multiplier,Bid,Ask:21480.75 " +
-                "set:" + SB + "PRI_oCbAccounts:SelectedIndex:0 call:" + SB + "CbAccountCommitted set:" + SB + "PRI_oChkOrderConfirm:Checked:False " +
+                "pick:" + SB + "PRI_oCbAccounts:0 set:" + SB + "PRI_oChkOrderConfirm:Checked:False " +
                 "rowcall:" + SB + "PRI_oGrid:0:BnBuyMarketClick answer set:" + SB + "PRI_oNmQty:Value:2 post:" + SB + "BnBuyMarketClick orders", 300);
             Assert.Equal("ESNQ,ESvsNQ,2567.25,2569.75", oResults["rows:" + SB + "PRI_oGrid:Symbol,Description,Bid,Ask:2569.75"]);
             Assert.Equal("ESZ6,CME,4,1,6012.00,6012.50;NQZ6,CME,-1,1,21480.25,21480.75", oResults["rows:" + SB + "PRI_oGrid/0:Symbol,Exchange,Weight,Price_Multiplier,Bid,Ask:21480.75"]);
@@ -152,8 +153,8 @@ namespace Gallero.Tests
         {
             const string BC = "BinaryContracts:", CLICK = "cellclick:" + BC + "PRI_oGdOptions:0:Ask:oOptCell_MouseDown";
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuBinaryContractsClick:BinaryContracts " +
-                "set:" + BC + "PRI_oCbProduct:SelectedIndex:0 call:" + BC + "GetInformation:PRI_oCbProduct tabs:" + BC + "PRI_oTbExpiry:0 rows:" + BC + "PRI_oGdOptions:Strike,Symbol,Bid,Ask:55.25 " +
-                "set:" + BC + "PRI_oCbAccounts:SelectedIndex:0 call:" + BC + "CbAccountCommitted set:" + BC + "PRI_oChkOrderConfirm:Checked:False " +
+                "pick:" + BC + "PRI_oCbProduct:0 tabs:" + BC + "PRI_oTbExpiry:0 rows:" + BC + "PRI_oGdOptions:Strike,Symbol,Bid,Ask:55.25 " +
+                "pick:" + BC + "PRI_oCbAccounts:0 set:" + BC + "PRI_oChkOrderConfirm:Checked:False " +
                 "set:" + BC + "PRI_oNmQty:Value:0 " + CLICK + " answer set:" + BC + "PRI_oNmQty:Value:3 " + CLICK + " orders", 300);
             Assert.StartsWith("18-Dec-37", oResults["tabs:" + BC + "PRI_oTbExpiry:0"]);
             Assert.Equal("6050.00,ESB1218A6050,29.75,30.25;6000.00,ESB1218A6000,54.75,55.25", oResults["rows:" + BC + "PRI_oGdOptions:Strike,Symbol,Bid,Ask:55.25"]);

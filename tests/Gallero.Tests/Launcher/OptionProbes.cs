@@ -17,6 +17,10 @@ namespace Gallero.Tests
     ///   field:FORM:FIELD             - the form's field (a collection's count)
     ///   post:FORM:METHOD[:ARG...]    - as call, not waited for (the method may show a message box)
     ///   set:FORM:FIELD:PROP:VALUE    - sets a property of the form's field
+    ///   pick:FORM:COMBO:INDEX        - picks the combo's item INDEX and commits it, as a user's pick does
+    ///   click:FORM:BUTTON            - presses the form's button (not waited for: it may show a message box)
+    ///   tbclick:FORM:TOOLBAR:INDEX   - clicks the toolbar's button INDEX
+    ///   lvpick:FORM:LIST:TEXT        - selects the list view's item TEXT once it lists it
     ///   cellclick:FORM:GRID:ROW:COL:HANDLER - runs (not waited for) the form's mouse down handler for a
     ///                                  left click on the grid's cell
     ///   rowcall:FORM:GRID:ROW:METHOD[:ARG...] - makes the grid's row current, then call (not waited
@@ -88,6 +92,25 @@ namespace Gallero.Tests
                     PropertyInfo oProp = oCtl.GetType().GetProperty(sArgs[3]);
                     oProp.SetValue(oCtl, Convert.ChangeType(sArgs[4], oProp.PropertyType));
                     return string.Empty;
+                case "pick":
+                    ComboBox oCombo = (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
+                    OrderProbes.Pick(oCombo, oCombo.Items[int.Parse(sArgs[3])]);
+                    return string.Empty;
+                case "click":
+                    Button oButton = (Button)Field(Find(sArgs[1]), sArgs[2]);
+                    oMain.BeginInvoke(new Action(oButton.PerformClick));
+                    return string.Empty;
+                case "tbclick":
+                    ToolBar oBar = (ToolBar)Field(Find(sArgs[1]), sArgs[2]);
+                    typeof(ToolBar).GetMethod("OnButtonClick", ALL).Invoke(oBar, new object[] { new ToolBarButtonClickEventArgs(oBar.Buttons[int.Parse(sArgs[3])]) });
+                    return string.Empty;
+                case "lvpick":
+                    Form oLvForm = Find(sArgs[1]);
+                    ListViewItem oItem = oLvForm == null ? null : ((ListView)Field(oLvForm, sArgs[2])).Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == sArgs[3]);
+                    if (oItem == null)
+                        return null;
+                    oItem.Selected = true;
+                    return string.Join(",", oItem.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text));
                 case "cellclick":
                     Form oClicked = Find(sArgs[1]);
                     Cell oCell = ((GridControl)Field(oClicked, sArgs[2])).DataRows[int.Parse(sArgs[3])].Cells[sArgs[4]];
