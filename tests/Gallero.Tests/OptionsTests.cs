@@ -83,7 +83,7 @@ namespace Gallero.Tests
 
         /// <summary>
         /// User Defined Strategies builds a call spread from clicks on two rows of AAPL's chain (buy the
-        /// 225 call at its ask, sell the 235 at its bid); a leg's ratio cell refuses an empty ratio,
+        /// 225 call at its ask, sell the 235 at its bid); a leg's ratio cell refuses a typed zero ratio,
         /// keeping its own; created, the server keeps it and prices it from its legs; its link opens it in
         /// Future Strategies and Equity Option Strategies opens it by name, each with its legs (a double
         /// click on one opens the order ticket for it); it is
@@ -97,13 +97,13 @@ namespace Gallero.Tests
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuCustomStrategiesClick:Strategies " +
                 "pick:" + ST + "PRI_oCbAccounts:0 set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ key:" + ST + "PRI_oTxtSymbol:Return " +
                 "tabs:" + ST + "PRI_oTbExpiry:0 rows:" + ST + "PRI_oGrid:Symbol,Symbol_ cellclick:" + ST + "PRI_oGrid:0:Ask:oOptCell_MouseDown cellclick:" + ST + "PRI_oGrid:1:Bid:oOptCell_MouseDown " +
-                LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio: lset:" + ST + "PRI_oGdO:1:Ratio:-1 click:" + ST + "PRI_oBnCreate " +
+                LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio:0 lset:" + ST + "PRI_oGdO:1:Ratio:-1 click:" + ST + "PRI_oBnCreate " +
                 LEGS + ":5.60 post:" + ST + "LblStrategyLinkClicked rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235 " +
                 "open:MnuEquityStrategyClick:EquityStrategies type:" + EQS + "PRI_oTxtSymbol:AAPL-UDS1.NASDAQ rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235 " +
                 "set:" + ST + "PRI_oRdMarket:Checked:True post:" + ST + "BnPlaceOrderClick post:EZPlaceOrder:BnPlaceOrderClick orders post:" + ST + "BnClearClick " +
                 "cellclick:" + ST + "PRI_oGrid:0:Bid:oOptCell_MouseDown cellclick:" + ST + "PRI_oGrid:1:Ask:oOptCell_MouseDown " + SIDES + ":-1 click:" + ST + "PRI_oBnCreate answer " + SIDES + ":5.60 rowcall:StrategyBoard:PRI_oGrid:2:GdDoubleClick field:EZPlaceOrder:PRI_sToken", 300);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,,", oResults[LEGS + ":235"]);
-            Assert.Equal("refused -1", oResults["lset:" + ST + "PRI_oGdO:1:Ratio:"]);
+            Assert.Equal("refused -1", oResults["lset:" + ST + "PRI_oGdO:1:Ratio:0"]);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,5.60,5.80", oResults[LEGS + ":5.60"]);
             Assert.Equal("AAPL-UDS1,,5.60,5.80;AAPL371218C225,1,9.75,9.85;AAPL371218C235,-1,4.05,4.15", oResults["rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235"]);
             Assert.Equal("AAPL-UDS1,;AAPL371218C225,1;AAPL371218C235,-1", oResults["rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235"]);
@@ -121,8 +121,8 @@ namespace Gallero.Tests
 
         /// <summary>
         /// Synthetic Board: a synthetic made in its Create Synthetic Symbol window (4 ESZ6 less 1 NQZ6)
-        /// is kept by the server, which prices it from its legs; typed in, the board shows it with its
-        /// legs; Buy Market is refused while the order size is zero, then places each leg's order.
+        /// is kept by the server, which prices it from its legs; found with the board's Search and added,
+        /// the board shows it with its legs; Buy Market is refused while the order size is zero, then places each leg's order.
         /// </summary>
         [Fact]
         public void SyntheticBoardShowsASyntheticItCreatedWithItsLegsAndBuysItsLegs()

@@ -72,7 +72,7 @@ namespace Gallero.Tests
             oMethod.Invoke(oObj, oMethod.GetParameters().Length == 0 ? null : new object[] { null, EventArgs.Empty });
         }
 
-        private static string Set(object oControl, string sValue)
+        internal static string Set(object oControl, string sValue)
         {
             if (oControl is Numeric || oControl is Domain)
             {

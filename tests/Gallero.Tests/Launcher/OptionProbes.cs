@@ -32,7 +32,7 @@ namespace Gallero.Tests
     ///   addrow:FORM:GRIDVIEW:VALUES  - adds a row of the ',' separated values to the form's DataGridView
     ///   lrows:FORM:GRID:COLS[:TEXT]  - as rows, of the grid's header and footer rows (a strategy's legs, total)
     ///   lset:FORM:GRID:ROW:COL:VALUE - edits the cell of the grid's header row (a strategy's leg) through its
-    ///                                  editor with VALUE: "kept VALUE", or "refused" and the value it keeps
+    ///                                  editor, VALUE typed into it: "kept VALUE", or "refused" and the value it keeps
     ///   key:FORM:CONTROL:KEY         - presses KEY (a Keys name) in the form's control: its key down, then
     ///                                  unless that suppressed it its key press (the key's character)
     ///   orders                       - the count of the order store once it holds an order
@@ -130,7 +130,7 @@ namespace Gallero.Tests
                 case "lset":
                     Cell oLeg = ((CellRow)((GridControl)Field(Find(sArgs[1]), sArgs[2])).HeaderRows[int.Parse(sArgs[3])]).Cells[sArgs[4]];
                     oLeg.EnterEdit();
-                    oLeg.CellEditor.SetControlValue(sArgs[5], oLeg);
+                    EntryProbes.Set(oLeg.CellEditor.Control, sArgs[5]);
                     oLeg.LeaveEdit(true);
                     return (oLeg.IsBeingEdited ? "refused " : "kept ") + oLeg.Value;
                 case "key":
