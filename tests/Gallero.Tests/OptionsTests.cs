@@ -98,10 +98,10 @@ namespace Gallero.Tests
                 "pick:" + ST + "PRI_oCbAccounts:0 set:" + ST + "PRI_oTxtSymbol:Text:AAPL.NASDAQ key:" + ST + "PRI_oTxtSymbol:Return " +
                 "tabs:" + ST + "PRI_oTbExpiry:0 rows:" + ST + "PRI_oGrid:Symbol,Symbol_ cellclick:" + ST + "PRI_oGrid:0:Ask:oOptCell_MouseDown cellclick:" + ST + "PRI_oGrid:1:Bid:oOptCell_MouseDown " +
                 LEGS + ":235 lset:" + ST + "PRI_oGdO:1:Ratio:0 lset:" + ST + "PRI_oGdO:1:Ratio:-1 click:" + ST + "PRI_oBnCreate " +
-                LEGS + ":5.60 post:" + ST + "LblStrategyLinkClicked rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235 " +
+                LEGS + ":5.60 click:" + ST + "PRI_oLblStrategySymbol rows:StrategyBoard:PRI_oGrid:Symbol,Ratio,Bid,Ask:C235 " +
                 "open:MnuEquityStrategyClick:EquityStrategies type:" + EQS + "PRI_oTxtSymbol:AAPL-UDS1.NASDAQ rows:" + EQS + "PRI_oGrid:Symbol,Ratio:C235 " +
-                "set:" + ST + "PRI_oRdMarket:Checked:True post:" + ST + "BnPlaceOrderClick post:EZPlaceOrder:BnPlaceOrderClick orders post:" + ST + "BnClearClick " +
-                "cellclick:" + ST + "PRI_oGrid:0:Bid:oOptCell_MouseDown cellclick:" + ST + "PRI_oGrid:1:Ask:oOptCell_MouseDown " + SIDES + ":-1 click:" + ST + "PRI_oBnCreate answer " + SIDES + ":5.60 rowcall:StrategyBoard:PRI_oGrid:2:GdDoubleClick field:EZPlaceOrder:PRI_sToken", 300);
+                "set:" + ST + "PRI_oRdMarket:Checked:True click:" + ST + "PRI_oBnPlaceOrder click:EZPlaceOrder:PRI_oBnPlaceOrder orders click:" + ST + "PRI_oLblClear " +
+                "cellclick:" + ST + "PRI_oGrid:0:Bid:oOptCell_MouseDown cellclick:" + ST + "PRI_oGrid:1:Ask:oOptCell_MouseDown " + SIDES + ":-1 click:" + ST + "PRI_oBnCreate answer " + SIDES + ":5.60 rowclick:StrategyBoard:PRI_oGrid:2 field:EZPlaceOrder:PRI_sToken", 300);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,,", oResults[LEGS + ":235"]);
             Assert.Equal("refused -1", oResults["lset:" + ST + "PRI_oGdO:1:Ratio:0"]);
             Assert.Equal("225.00,1,1,9.75,9.85;235.00,-1,1,4.05,4.15;,,,5.60,5.80", oResults[LEGS + ":5.60"]);
@@ -128,13 +128,13 @@ namespace Gallero.Tests
         public void SyntheticBoardShowsASyntheticItCreatedWithItsLegsAndBuysItsLegs()
         {
             const string SB = "SyntheticBoard:", CS = "CreateSymbol:";
-            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuSyntheticBoardClick:SyntheticBoard post:" + SB + "LblCreateSymbolClick " +
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuSyntheticBoardClick:SyntheticBoard click:" + SB + "PRI_oLblCreateSymbol " +
                 "set:" + CS + "PRI_oTxtSymbol:Text:ESNQ set:" + CS + "PRI_oTxtExchange:Text:CME set:" + CS + "PRI_oTxtDesc:Text:ESvsNQ addrow:" + CS + "PRI_oGdLegs:ESZ6,CME,4,1 " +
-                "addrow:" + CS + "PRI_oGdLegs:NQZ6,CME,-1,1 call:" + CS + "BnCreateClick tbclick:" + SB + "PRI_oTbSearch:0 set:AddContract:PRI_oTxtSearch:Text:ESNQ " +
+                "addrow:" + CS + "PRI_oGdLegs:NQZ6,CME,-1,1 click:" + CS + "PRI_oBnCreate tbclick:" + SB + "PRI_oTbSearch:0 set:AddContract:PRI_oTxtSearch:Text:ESNQ " +
                 "key:AddContract:PRI_oTxtSearch:Return lvpick:AddContract:PRI_oLvResults:ESNQ click:AddContract:PRI_oBnAdd " +
                 "rows:" + SB + "PRI_oGrid:Symbol,Description,Bid,Ask:2569.75 rows:" + SB + "PRI_oGrid/0:Symbol,Exchange,Weight,Price_Multiplier,Bid,Ask:21480.75 " +
                 "pick:" + SB + "PRI_oCbAccounts:0 set:" + SB + "PRI_oChkOrderConfirm:Checked:False " +
-                "rowcall:" + SB + "PRI_oGrid:0:BnBuyMarketClick answer set:" + SB + "PRI_oNmQty:Value:2 post:" + SB + "BnBuyMarketClick orders", 300);
+                "rowclick:" + SB + "PRI_oGrid:0:PRI_oBnBuyMarket answer set:" + SB + "PRI_oNmQty:Value:2 click:" + SB + "PRI_oBnBuyMarket orders", 300);
             Assert.Equal("ESNQ,ESvsNQ,2567.25,2569.75", oResults["rows:" + SB + "PRI_oGrid:Symbol,Description,Bid,Ask:2569.75"]);
             Assert.Equal("ESZ6,CME,4,1,6012.00,6012.50;NQZ6,CME,-1,1,21480.25,21480.75", oResults["rows:" + SB + "PRI_oGrid/0:Symbol,Exchange,Weight,Price_Multiplier,Bid,Ask:21480.75"]);
             Assert.Equal("Ensure that the Order Size is greater than zero", oResults["answer"]);

@@ -11,20 +11,18 @@ namespace Gallero.Tests
     /// Test-only probes of the options and strategy windows, run in the program's domain on its UI
     /// thread (launcher mode "options", user demo); a probe answers null to be asked again.
     ///   open:HANDLER:FORM            - runs the main window's menu handler unless FORM is open, answers FORM
-    ///   call:FORM:METHOD[:ARG...]    - calls the form's method with the string args (a control arg: the
-    ///                                  form's field of that name), answers what it returns
     ///   type:FORM:BOX:TEXT           - types TEXT into the form's text box and presses Return
     ///   field:FORM:FIELD             - the form's field (a collection's count)
-    ///   post:FORM:METHOD[:ARG...]    - as call, not waited for (the method may show a message box)
     ///   set:FORM:FIELD:PROP:VALUE    - sets a property of the form's field
     ///   pick:FORM:COMBO:INDEX        - picks the combo's item INDEX and commits it, as a user's pick does
-    ///   click:FORM:BUTTON            - presses the form's button (not waited for: it may show a message box)
+    ///   click:FORM:CONTROL           - presses the form's button or clicks its link label, as a user does, once
+    ///                                  it is visible and enabled (not waited for: it may show a message box)
     ///   tbclick:FORM:TOOLBAR:INDEX   - clicks the toolbar's button INDEX
     ///   lvpick:FORM:LIST:TEXT        - selects the list view's item TEXT once it lists it
     ///   cellclick:FORM:GRID:ROW:COL:HANDLER - runs (not waited for) the form's mouse down handler for a
     ///                                  left click on the grid's cell
-    ///   rowcall:FORM:GRID:ROW:METHOD[:ARG...] - makes the grid's row current, then call (not waited
-    ///                                  for) with it as the first arg a row takes
+    ///   rowclick:FORM:GRID:ROW[:CONTROL] - makes the grid's row current, then as click presses the form's
+    ///                                  CONTROL, or without one double-clicks the grid
     ///   tabs:FORM:CONTROL[:INDEX]    - the tab control's captions once it has some (then selects INDEX)
     ///   rows:FORM:GRID[/ROW]:COLS[:TEXT] - the grid's rows (of the detail grid of its row ROW) (the COLS
     ///                                  cells, ',' between columns, ';' between rows) once it has some
@@ -41,7 +39,6 @@ namespace Gallero.Tests
     public static class OptionProbes
     {
         private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-        private static DataRow PRI_oRow;
 
         public static void Probe()
         {
@@ -71,22 +68,12 @@ namespace Gallero.Tests
                     if (Find(sArgs[2]) == null)
                         typeof(MainFrame).GetMethod(sArgs[1], ALL).Invoke(oMain, new object[] { null, EventArgs.Empty });
                     return Find(sArgs[2]) == null ? null : sArgs[2];
-                case "call":
-                    Form oForm = Find(sArgs[1]);
-                    MethodInfo oMethod = oForm.GetType().GetMethods(ALL).First(m => m.Name == sArgs[2] && m.GetParameters().Length >= sArgs.Length - 3);
-                    object[] oArgs = oMethod.GetParameters().Select((p, i) => i + 3 < sArgs.Length ? (p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, sArgs[i + 3])
-                        : typeof(CellRow).IsAssignableFrom(p.ParameterType) ? PRI_oRow : typeof(Control).IsAssignableFrom(p.ParameterType) ? Field(oForm, sArgs[i + 3]) : Convert.ChangeType(sArgs[i + 3], p.ParameterType))
-                        : p.HasDefaultValue ? p.DefaultValue : p.ParameterType == typeof(EventArgs) ? EventArgs.Empty : null).ToArray();
-                    return Convert.ToString(oMethod.Invoke(oForm, oArgs));
                 case "type":
                     MarketProbes.Type((Control)Field(Find(sArgs[1]), sArgs[2]), string.Join(":", sArgs.Skip(3)));
                     return string.Empty;
                 case "field":
                     object oValue = Field(Find(sArgs[1]), sArgs[2]);
                     return oValue is System.Collections.ICollection ? ((System.Collections.ICollection)oValue).Count.ToString() : Convert.ToString(oValue);
-                case "post":
-                    oMain.BeginInvoke(new Action(() => Run(oMain, new[] { "call" }.Concat(sArgs.Skip(1)).ToArray())));
-                    return string.Empty;
                 case "set":
                     object oCtl = Field(Find(sArgs[1]), sArgs[2]);
                     PropertyInfo oProp = oCtl.GetType().GetProperty(sArgs[3]);
@@ -97,9 +84,7 @@ namespace Gallero.Tests
                     OrderProbes.Pick(oCombo, oCombo.Items[int.Parse(sArgs[3])]);
                     return string.Empty;
                 case "click":
-                    Button oButton = (Button)Field(Find(sArgs[1]), sArgs[2]);
-                    oMain.BeginInvoke(new Action(oButton.PerformClick));
-                    return string.Empty;
+                    return Press(oMain, (Control)Field(Find(sArgs[1]), sArgs[2]));
                 case "tbclick":
                     ToolBar oBar = (ToolBar)Field(Find(sArgs[1]), sArgs[2]);
                     typeof(ToolBar).GetMethod("OnButtonClick", ALL).Invoke(oBar, new object[] { new ToolBarButtonClickEventArgs(oBar.Buttons[int.Parse(sArgs[3])]) });
@@ -117,11 +102,11 @@ namespace Gallero.Tests
                     MethodInfo oHandler = oClicked.GetType().GetMethod(sArgs[5], ALL);
                     oMain.BeginInvoke(new Action(() => oHandler.Invoke(oClicked, new object[] { oCell, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) })));
                     return string.Empty;
-                case "rowcall":
-                    GridControl oRowGrid = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
-                    PRI_oRow = oRowGrid.DataRows[int.Parse(sArgs[3])];
-                    oMain.BeginInvoke(new Action(() => oRowGrid.CurrentRow = PRI_oRow));
-                    return Run(oMain, new[] { "post", sArgs[1], sArgs[4], "" }.Concat(sArgs.Skip(5)).ToArray());
+                case "rowclick":
+                    Form oRowForm = Find(sArgs[1]);
+                    GridControl oRowGrid = (GridControl)Field(oRowForm, sArgs[2]);
+                    oRowGrid.CurrentRow = oRowGrid.DataRows[int.Parse(sArgs[3])];
+                    return Press(oMain, sArgs.Length > 4 ? (Control)Field(oRowForm, sArgs[4]) : oRowGrid);
                 case "lrows":
                     GridControl oLegs = (GridControl)Field(Find(sArgs[1]), sArgs[2]);
                     string sLegs = string.Join(";", oLegs.HeaderRows.Cast<object>().Concat(oLegs.FooterRows.Cast<object>()).OfType<CellRow>()
@@ -165,6 +150,28 @@ namespace Gallero.Tests
                     return (string)oBox.GetType().GetField("msgbox_text", ALL).GetValue(oBox);
             }
             return "unknown probe";
+        }
+
+        /// <summary>
+        /// Presses the control as a user does (posted: it may show a message box): a button's click, a link
+        /// label's click on its link (its link clicked, then its mouse up), a grid's double click; null
+        /// (asked again) while it is hidden or disabled.
+        /// </summary>
+        private static string Press(MainFrame oMain, Control oCtl)
+        {
+            if (!oCtl.Visible || !oCtl.Enabled)
+                return null;
+            if (oCtl is Button)
+                oMain.BeginInvoke(new Action(((Button)oCtl).PerformClick));
+            else if (oCtl is LinkLabel)
+                oMain.BeginInvoke(new Action(() =>
+                {
+                    typeof(LinkLabel).GetMethod("OnLinkClicked", ALL).Invoke(oCtl, new object[] { new LinkLabelLinkClickedEventArgs(((LinkLabel)oCtl).Links[0]) });
+                    typeof(Control).GetMethod("OnMouseUp", ALL).Invoke(oCtl, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                }));
+            else
+                oMain.BeginInvoke(new Action(() => typeof(Control).GetMethod("OnDoubleClick", ALL).Invoke(oCtl, new object[] { EventArgs.Empty })));
+            return string.Empty;
         }
     }
 }
