@@ -32,8 +32,6 @@ namespace stubs.server
             Add((s, rq) => { if (s.Link == Server.INDICATOR) SourceLogin(s, rq); else Login(s, rq); }, "client_login");
             Add((s, rq) => { if (s.Link == Server.INDICATOR) SourcePassword(s, rq); else ChangePassword(s, rq); }, "change_password");
             Add(GetIndicator, "get_indicator");
-            Add((s, rq) => { if (s.Link == Server.INDICATOR) IndicatorWatch(s, rq, true); else Subscribe(s, rq, true); }, "subscribe");
-            Add((s, rq) => { if (s.Link == Server.INDICATOR) IndicatorWatch(s, rq, false); else Subscribe(s, rq, false); }, "unsubscribe");
             Add((s, rq) => IndicatorAccount(s, rq, "follower", "enabled"), "enable_indicator_following");
             Add((s, rq) => IndicatorAccount(s, rq, "follower", "disabled"), "disable_indicator_following");
             Add((s, rq) => IndicatorAccount(s, rq, "leader", "enabled"), "enable_indicator_leading");

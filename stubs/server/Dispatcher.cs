@@ -1515,11 +1515,17 @@ namespace stubs.server
 
         /// <summary>
         /// A watch's subscription (no answer): the price link keeps the symbols (10100 and 10101)
-        /// whose ticks it sends; the history link also keeps its bar and end-of-bar watches (Watch);
-        /// the other links send their updates to every logged-in connection.
+        /// whose ticks it sends; the history link also keeps its bar and end-of-bar watches (Watch),
+        /// the indicator link only its indicator watches (IndicatorWatch); the other links send their
+        /// updates to every logged-in connection.
         /// </summary>
         private void Subscribe(Session s, OMNM rq, bool bOn)
         {
+            if (s.Link == Server.INDICATOR)
+            {
+                IndicatorWatch(s, rq, bOn);
+                return;
+            }
             if (s.Link == Server.HISTORY)
             {
                 Watch(s, rq, bOn);

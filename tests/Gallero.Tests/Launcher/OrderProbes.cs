@@ -189,7 +189,6 @@ namespace Gallero.Tests
             ((Button)Field(oTicket, "PRI_oBnBracketConfig")).PerformClick();
             Bracket oWnd = AppMain.PUB_oBracket;
             ((ComboBox)Field(oWnd, "PRI_oCbBracket")).Text = sName;
-            MethodInfo oSet = typeof(EntryProbes).GetMethod("Set", BindingFlags.Static | BindingFlags.NonPublic);
             foreach (string sGrid in sTicks == null ? new string[0] : new[] { "PRI_oGdTarget", "PRI_oGdStop" })
             {
                 GridControl oGrid = (GridControl)Field(oWnd, sGrid);
@@ -198,7 +197,7 @@ namespace Gallero.Tests
                 {
                     Cell oCell = oRow.Cells[int.Parse(a[0])];
                     oCell.EnterEdit();
-                    oSet.Invoke(null, new object[] { oCell.CellEditor.Control, a[1] });
+                    EntryProbes.Set(oCell.CellEditor.Control, a[1]);
                     oCell.LeaveEdit(true);
                 }
             }
