@@ -165,13 +165,13 @@ namespace Gallero.Tests
                     ComboBox oExchanges = (ComboBox)Field(Find<OptionsBoard>(), "PRI_oCbExchange");
                     // with several exchanges listing options the user picks one
                     if (oExchanges.Text.Length == 0 && oExchanges.Items.Contains(sArgs[1]))
-                        Pick(oExchanges, sArgs[1]);
+                        OrderProbes.Pick(oExchanges, sArgs[1]);
                     return oExchanges.Text.Length == 0 ? null : oExchanges.Text;
                 case "optprod":
                     ComboBoxInc oProducts = (ComboBoxInc)Field(Find<OptionsBoard>(), "PRI_oCbProduct");
                     if (oProducts.Items.Count == 0)
                         return null;
-                    Pick(oProducts, oProducts.Items.Cast<ItemObject>().FirstOrDefault(i => i.Key == sArgs[1]));
+                    OrderProbes.Pick(oProducts, oProducts.Items.Cast<ItemObject>().FirstOrDefault(i => i.Key == sArgs[1]));
                     return oProducts.SelectedKey;
                 case "optexp":
                     TabControl oExpiries = (TabControl)Field(Find<OptionsBoard>(), "PRI_oTbExpiry");
@@ -325,15 +325,6 @@ namespace Gallero.Tests
         private static string Text(string sToken)
         {
             return AppMain.getTextFromToken(sToken) == null ? sToken : string.Join("/", AppMain.getTextFromToken(sToken));
-        }
-
-        /// <summary>
-        /// Picks the item of the combo and commits it, as a user's pick does.
-        /// </summary>
-        private static void Pick(ComboBox oCombo, object oItem)
-        {
-            oCombo.SelectedItem = oItem;
-            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", ALL).Invoke(oCombo, new object[] { EventArgs.Empty });
         }
 
         /// <summary>
