@@ -114,7 +114,7 @@ namespace Gallero.Tests
         public void IBDashboardEditsLimitsAutoLiquidateValueNoTradeSymbolsAndEasyToBorrow()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account"
-                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick \"value:EditRiskParam:PRI_oGdAccount::Buy Limit\" \"edit:EditRiskParam:PRI_oGdAccount::Buy Limit:35\""
+                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick \"value:EditRiskParam:PRI_oGdAccount::Buy Limit\" \"text:EditRiskParam:InfoText:No products\" \"edit:EditRiskParam:PRI_oGdAccount::Buy Limit:35\""
                 + " click:EditRiskParam:BnApplyClick \"value:IBDash:PRI_oGrid:A1001:Buy Limit:20\" select:IBDash:PRI_oGrid:A1002:MnuResetALTVClick"
                 + " click:SetAutoLiqValue:BnSetClick answer:OK type:SetAutoLiqValue:PRI_oTxtCash:1500 click:SetAutoLiqValue:BnSetClick"
                 + " \"value:IBDash:PRI_oGrid:A1002:Auto Liquidate Threshold Value\" select:IBDash:PRI_oGrid:A1001:MnuNTSAccClick"
@@ -221,7 +221,8 @@ namespace Gallero.Tests
         public void EditRiskParametersKeepsProductLimitsAndCriteriaAndCommissionStructureListsTemplates()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick"
-                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick items:EditRiskParam:PRI_oCbCommStr:STANDARD edit:EditRiskParam:PRI_oGdProduct:+:Product:ES"
+                + " select:IBDash:PRI_oGrid:A1001:MnuRiskParametersClick items:EditRiskParam:PRI_oCbCommStr:STANDARD \"text:EditRiskParam:InfoText:No products\""
+                + " edit:EditRiskParam:PRI_oGdProduct:+:Product:ES"
                 + " \"edit:EditRiskParam:PRI_oGdProduct:ES:Buy Limit:7\" \"edit:EditRiskParam:PRI_oGdAccount::Auto Liquidate Criteria:Multiple Simultaneous Criteria\""
                 + " \"press:EditRiskParam:PRI_oGdAccount::Set Auto Liquidate Criteria\" \"press:ALCriteria:PRI_oGrid:Minimum Account Balance:Image\""
                 + " \"edit:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold:5000\" click:ALCriteria:BnSaveClick"
@@ -233,6 +234,8 @@ namespace Gallero.Tests
             Assert.Equal("kept 7", oResults["edit:EditRiskParam:PRI_oGdProduct:ES:Buy Limit:7"]);
             Assert.Equal("kept 5000", oResults["edit:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold:5000"]);
             Assert.Equal("7", oResults["value:EditRiskParam:PRI_oGdProduct:ES:Buy Limit"]);
+            Assert.Equal("Multiple Simultaneous Criteria", oResults["value:EditRiskParam:PRI_oGdAccount::Auto Liquidate Criteria"]);
+            Assert.EndsWith("EditRiskParam,ALCriteria", oResults["press:EditRiskParam:PRI_oGdAccount::Set Auto Liquidate Criteria"]);
             Assert.Equal("5000", oResults["value:ALCriteria:PRI_oGrid:Minimum Account Balance:Auto Liquidate Threshold"]);
             Assert.Equal("ACTIVE,STANDARD", oResults["items:EditRiskParam:PRI_oCbCommStr:STANDARD"]);
             Assert.Equal("ACTIVE,STANDARD", oResults["items:Commissions:PRI_oCbName:STANDARD"]);

@@ -34,17 +34,16 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Runs the launcher or the program as RunOnce does. A licensed launcher run whose process
-        /// died before its last result (Mono's X11 driver now and then crashes or hangs with the
-        /// alert windows' message loops beside the main one) or whose login did not complete in
-        /// time is run once more; relogin's ends with
-        /// the program's own exit.
+        /// Runs the launcher or the program as RunOnce does. A licensed launcher run whose login did
+        /// not complete (its process died or hung before it: Mono's X11 driver now and then does) is
+        /// run once more, as nothing of it has reached the server yet; a run that got further is
+        /// not, since the server keeps what it did. Relogin's ends with the program's own exit.
         /// </summary>
         internal static Dictionary<string, string> Run(string sArgs, int iSeconds, Func<Dictionary<string, string>, bool> oDone = null)
         {
             Dictionary<string, string> oResults = RunOnce(sArgs, iSeconds, oDone);
             if (sArgs.StartsWith("GalleroLauncher.exe") && !sArgs.StartsWith("GalleroLauncher.exe checks")
-                && !sArgs.StartsWith("GalleroLauncher.exe relogin") && (!oResults.ContainsKey("end") || Result(oResults, "complete") == "timed out"))
+                && !sArgs.StartsWith("GalleroLauncher.exe relogin") && (Result(oResults, "complete") == "timed out" || (!oResults.ContainsKey("complete") && !oResults.ContainsKey("end"))))
                 oResults = RunOnce(sArgs, iSeconds, oDone);
             return oResults;
         }

@@ -29,7 +29,8 @@ namespace Gallero.Tests
     ///                              holds TEXT once listed, answers the items' texts
     ///   type:FORM:BOX:TEXT       - puts TEXT in the form's text box (the up-down box inside BOX, as typed)
     ///   pick:FORM:COMBO:HANDLER  - selects the first item of the form's combo box, runs HANDLER
-    ///   text:FORM:CONTROL[:TEXT] - the text of the form's control once it has one (that holds TEXT)
+    ///   text:FORM:CONTROL[:TEXT] - the text of the form's control (or of its status line, InfoText) once
+    ///                              it has one (that holds TEXT)
     ///   items:FORM:COMBO:TEXT    - the items of the form's combo box once one of them is TEXT
     ///   close:FORM               - closes the form
     ///   click:FORM:HANDLER       - runs the form's HANDLER (a button's click) next on the UI thread
@@ -170,7 +171,8 @@ namespace Gallero.Tests
                     Handler(Find(sArgs[1]), sArgs[3]);
                     return oCombo.Text;
                 case "text":
-                    string sText = Find(sArgs[1]) == null ? null : ((Control)Field(Find(sArgs[1]), sArgs[2])).Text;
+                    object oShown = Find(sArgs[1]) == null ? null : Field(Find(sArgs[1]), sArgs[2]);
+                    string sText = oShown is Control ? ((Control)oShown).Text : oShown as string;
                     return string.IsNullOrEmpty(sText) || (sArgs.Length > 3 && !sText.Contains(sArgs[3])) ? null : sText;
                 case "items":
                     ComboBox oItems = Find(sArgs[1]) == null ? null : (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
