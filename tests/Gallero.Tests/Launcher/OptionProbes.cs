@@ -14,7 +14,7 @@ namespace Gallero.Tests
     ///   type:FORM:BOX:TEXT           - types TEXT into the form's text box and presses Return
     ///   field:FORM:FIELD             - the form's field (a collection's count)
     ///   set:FORM:FIELD:PROP:VALUE    - sets a property of the form's field
-    ///   pick:FORM:COMBO:INDEX        - picks the combo's item INDEX and commits it, as a user's pick does
+    ///   pick:FORM:COMBO:INDEX        - picks the combo's item INDEX once it lists it and commits it, as a user's pick does
     ///   click:FORM:CONTROL           - presses the form's button or clicks its link label, as a user does, once
     ///                                  it is visible and enabled (not waited for: it may show a message box)
     ///   tbclick:FORM:TOOLBAR:INDEX   - clicks the toolbar's button INDEX
@@ -81,6 +81,8 @@ namespace Gallero.Tests
                     return string.Empty;
                 case "pick":
                     ComboBox oCombo = (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
+                    if (oCombo.Items.Count <= int.Parse(sArgs[3]))
+                        return null;
                     OrderProbes.Pick(oCombo, oCombo.Items[int.Parse(sArgs[3])]);
                     return string.Empty;
                 case "click":
