@@ -50,9 +50,10 @@ namespace Gallero.Tests
             Assert.Equal("True Delete 'Simple Moving Average' -1", oResults["unstudy:Simple Moving Average"]);
             Assert.Equal("True False", oResults["draw:MnuFreeHandClick"]);
             string[] sNew = oResults["live"].Split('/'), sMoved = oResults["live:again"].Split('/');
-            // a trade opens a bar after the history's last one, or moves the one open; the next moves
-            // that bar, or a minute passed and opened the next
-            Assert.InRange(int.Parse(sNew[1].Trim().Split(' ')[0]) - int.Parse(sNew[0].Split(' ')[0]), 0, 1);
+            // a trade opens a bar after the history's last one, or moves the one open (or, as a minute
+            // passes before any trade of it, that minute's completed bar comes and the next opens); the
+            // next moves that bar, or a minute passed and opened the next
+            Assert.InRange(int.Parse(sNew[1].Trim().Split(' ')[0]) - int.Parse(sNew[0].Split(' ')[0]), 0, 2);
             Assert.InRange(int.Parse(sMoved[1].Trim().Split(' ')[0]) - int.Parse(sNew[1].Trim().Split(' ')[0]), 0, 1);
             Assert.Equal(string.Empty, oResults["errors"]);
         }
