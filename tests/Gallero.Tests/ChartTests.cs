@@ -37,7 +37,7 @@ namespace Gallero.Tests
         /// move the one open) and then move that bar, or close it as its minute passes and open the
         /// next (its scroll bar following without a hang).
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void ChartOpensFromTheMenuLoadsAndDrawsHistoryBarsAddsAStudyAndADrawing()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME \"study:Simple Moving Average\" \"unstudy:Simple Moving Average\" draw:MnuFreeHandClick live live:again errors", 180);
@@ -63,7 +63,7 @@ namespace Gallero.Tests
         /// each closed bar the server's trades of its period. A chart of 3-trade tick bars shows the
         /// server's trades in threes, those of its history and those closed live after it.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void ChartBarsCloseAsTimePassesAndTickBarsGroupTheTrades()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME bars:sec bars:tick:3 errors", 240);
@@ -82,7 +82,7 @@ namespace Gallero.Tests
         /// each completed bar and end-of-bar marker: its live bar closes as each second passes, each
         /// closed bar the server's trades of its second.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void OneSecondChartClosesABarAsEachSecondPasses()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete chart:ESZ6:CME bars:sec:1 errors", 240);

@@ -31,7 +31,7 @@ namespace Gallero.Tests
         /// server's prices); each click on the contract header sorts the rows the other way; the live spreadsheet fills the Excel stand-in's
         /// workbook with the board's rows.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void QuoteBoardTakesTypedContractsSortsOnHeaderClicksAndExportsToExcel()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe grid demo complete qbtype:CLF7:NYMEX qbtype:ESZ6:CME \"qbrows:Bid Price\" \"qbsort:Contract Name\" \"qbsort:Contract Name:again\" excel:QuoteBoard errors", 240);

@@ -32,7 +32,7 @@ namespace Gallero.Tests
         /// chart from its Third Party menu gives each bar its close less the one before; an account
         /// set to follow a leader-follower source's indicator shows as following in Manage Indicators.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void SourcesLogInIndicatorFollowsTheBarsAndAnAccountFollows()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe indicators third login:MRN:demo:wrong login:MRN:demo:demo " +
@@ -57,7 +57,7 @@ namespace Gallero.Tests
         /// lists the symbols, each with its News Sentiment: the close of its last minute bar less the
         /// one before, from the bars the server keeps for it.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void SentimentScannerListsEachSymbolsNewsSentiment()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe indicators login:MRN:demo:demo scanner:MRN errors", 180);

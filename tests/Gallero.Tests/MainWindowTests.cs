@@ -44,7 +44,7 @@ namespace Gallero.Tests
             "L:PRI_oLblRMS", "L:PRI_oLblPerformanceAnalysis", "L:PRI_oLblQuoteBoard", "L:PRI_oLblFillHistory",
         };
 
-        [Fact]
+        [LauncherFact]
         public void EveryMenuAndLaunchItemOpensItsWindow()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe windows " + string.Join(" ", PRI_sItems), 600);
@@ -59,7 +59,7 @@ namespace Gallero.Tests
             Assert.True(oFailed.Count == 0, string.Join("\n", oFailed));
         }
 
-        [Fact]
+        [LauncherFact]
         public void WindowsOpenAtLogoutReopenAtTheNextLoginAndExitEndsTheProgram()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe relogin PRI_oMnuActualOrders PRI_oMnuQuoteBoard", 400);

@@ -38,7 +38,7 @@ namespace Gallero.Tests
         /// ticks; a contract the server does not know is marked invalid; clearing the row drops the
         /// symbol's watches.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void QuoteBoardShowsAndUpdatesASymbolRefusesAnUnknownOneAndRemovesIt()
         {
             const string FIELDS = "Bid Price,Offer Price,Last Price,Last Volume";
@@ -54,7 +54,7 @@ namespace Gallero.Tests
         /// A Quote Board cloned with Clone Window (built from the data the board saves, as the next
         /// login reopens it) shows its contracts again once the board is closed.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void QuoteBoardReopensWithItsContracts()
         {
             Dictionary<string, string> oResults = Run("qb:0:ESZ6.CME", "qb:1:CLF7.NYMEX", "row:1:Contract Description", "reopen", "tag:0", "tag:1", "row:1:Contract Description");
@@ -67,7 +67,7 @@ namespace Gallero.Tests
         /// Trade History asks the history link for the day's trades of a symbol the Quote Board
         /// has been ticking, shows them, and with Live ticked adds the trades that follow.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void TradeHistoryShowsTheDaysTradesThenLiveOnes()
         {
             Dictionary<string, string> oResults = Run("qb:0:ESZ6.CME", "row:0:Last Price", "moved:0:Last Price", "th:ESZ6.CME", "trades:1", "live", "trades:3");
@@ -80,7 +80,7 @@ namespace Gallero.Tests
         /// Future Options lists the exchanges, products and expiries that have options, then the
         /// chain of the expiry picked: a row a strike with its call and put and their quotes.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void FutureOptionsShowsTheChainOfAnExpiry()
         {
             const string FIELDS = "chain:Symbol,Symbol ,Bid,Bid ";
@@ -95,7 +95,7 @@ namespace Gallero.Tests
         /// order into the market data store; SymbolFinder reports the token of a symbol the
         /// server knows and null for one it refuses.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void LoginLoadsTheAggregatorAndOrderContractsAndSymbolSearchFindsSymbols()
         {
             OMNM oRq = new OMNM();
@@ -117,7 +117,7 @@ namespace Gallero.Tests
         /// Schedule lists its exchange's market modes for today and the next trade date; Search
         /// Symbol lists the symbols whose description holds the text typed, in any case.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void QuoteBoardFindsASymbolOnAnyExchangeShowsItsTradingScheduleAndSearchSymbolFindsByDescription()
         {
             Dictionary<string, string> oResults = Run("qb:0:ESZ6.*", "tag:0", "sched", "search:dec 2037 call");
@@ -135,7 +135,7 @@ namespace Gallero.Tests
         /// Compare Market Data, opened in the first process, starts its zombo hub on port 3114; a
         /// second process's client joining it is listed and sent the symbol the hub compares.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void IndexesSymbolDashTickTablePricesAndTheCompareMarketDataHub()
         {
             OMNM oRq = new OMNM();
@@ -163,7 +163,7 @@ namespace Gallero.Tests
         /// finds its finished download, the window reaches its ready state: the stand-in logged in, its adapter
         /// logged in to the plug-in host and watching the row's symbol there; closing the window drops that watch.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void OrderFlowRefusesWithoutBookmapsKeyAndRunsOnTheBookmapStandIn()
         {
             string sRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Welteno");

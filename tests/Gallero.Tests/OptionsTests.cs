@@ -50,7 +50,7 @@ namespace Gallero.Tests
         /// a row a strike with the call and put the server lists and their quotes; an order from
         /// a click on a row's call Ask is refused while the size is zero, then reaches the server.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void OptionsBoardListsAnUnderlyingsSeriesAndPlacesAnOrderFromARow()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe options open:MnuEquityOptionsClick:EquityOptions " +
@@ -70,7 +70,7 @@ namespace Gallero.Tests
         /// User Defined Strategies loads the underlying AAPL (its expiries and route from the
         /// server) and refuses to create a strategy without legs.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void StrategiesRefusesAStrategyWithoutLegs()
         {
             const string ST = "Strategies:";
@@ -90,7 +90,7 @@ namespace Gallero.Tests
         /// bought at market through the order ticket; the same legs with the sides the other way
         /// round are found as the kept spread, whose sides the user takes.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void StrategiesBuildsPricesAndSavesASpreadWhichTheStrategyBoardsOpen()
         {
             const string ST = "Strategies:", EQS = "EquityStrategies:", LEGS = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Qty,Bid,Ask", SIDES = "lrows:" + ST + "PRI_oGdO:Strike,Ratio,Bid,Ask";
@@ -124,7 +124,7 @@ namespace Gallero.Tests
         /// is kept by the server, which prices it from its legs; found with the board's Search and added,
         /// the board shows it with its legs; Buy Market is refused while the order size is zero, then places each leg's order.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void SyntheticBoardShowsASyntheticItCreatedWithItsLegsAndBuysItsLegs()
         {
             const string SB = "SyntheticBoard:", CS = "CreateSymbol:";
@@ -148,7 +148,7 @@ namespace Gallero.Tests
         /// type and period taken by the code) to the expiries and lists the first's contracts with their
         /// quotes; a click on a row's Ask is refused while the order size is zero, then buys it.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void BinaryContractsListsAnExpirysContractsAndBuysOneFromARow()
         {
             const string BC = "BinaryContracts:", CLICK = "cellclick:" + BC + "PRI_oGdOptions:0:Ask:oOptCell_MouseDown";

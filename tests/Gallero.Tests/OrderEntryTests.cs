@@ -50,7 +50,7 @@ namespace Gallero.Tests
         /// a zero quantity are refused in the window's message line; a limit buy below the market
         /// is sent and comes back working, and a market buy then comes back filled.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void EZPlaceOrderRefusesBadInputAndSendsOrdersThatComeBackWorkingAndFilled()
         {
             const string EZ = "set:EZPlaceOrder:", PLACE = " click:EZPlaceOrder:BnPlaceOrderClick", MESSAGE = " text:EZPlaceOrder:PRI_oLblMessage:";
@@ -76,7 +76,7 @@ namespace Gallero.Tests
         /// EZ Place Order with the account template SPLIT (A1001 1, A1002 2) sends a limit buy of 3
         /// as one order list: the server places one order per account of the template.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void EZPlaceOrderWithAnAccountTemplatePlacesAnOrderPerAccount()
         {
             const string EZ = " set:EZPlaceOrder:";
@@ -92,7 +92,7 @@ namespace Gallero.Tests
         /// quantity, a missing price and a missing trigger; a sell limit at the bid's side comes back
         /// filled and a buy stop above the market stays working.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void PlaceOrderRefusesBadInputAndSendsLimitAndStopOrders()
         {
             const string PO = "set:PlaceOrder:", PLACE = " click:PlaceOrder:BnPlaceOrderClick box:OK:";
@@ -120,7 +120,7 @@ namespace Gallero.Tests
         /// Place Manual Fills asks for confirmation: Cancel sends nothing, OK sends the fill, which
         /// the server books at its price.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void ManualFillIsSentOnlyOnceConfirmedAndComesBackFilled()
         {
             const string EZ = "set:EZPlaceOrder:", PLACE = " click:EZPlaceOrder:BnPlaceOrderClick box:";
@@ -143,7 +143,7 @@ namespace Gallero.Tests
         /// with that duration and fills. In that book price alerts a row above and below the last trade fire a pop-up once
         /// the market crosses one.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void OrderBookOpensWithTheDefaultsSavedAndItsPriceAlertFires()
         {
             const string OB = "NewNewOrderBook:", EZ = "EZPlaceOrder:";
@@ -173,7 +173,7 @@ namespace Gallero.Tests
         /// and a leader's market order filled from EZ Place Order is copied to a follower's order,
         /// which fills too; the follower is then removed at the server and from the window.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void TradeCopierCopiesALeadersFillToItsFollowerUntilItIsRemoved()
         {
             const string TC = "TradeCopier:", EZ = "set:EZPlaceOrder:";

@@ -75,7 +75,7 @@ namespace Gallero.Tests
         /// A limit order below the market stays working and a market order fills: Recent Orders
         /// shows the first among the working orders and the second among the completed ones.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void RecentOrdersShowsTheOrdersTheServerWorksAndFills()
         {
             List<Order> oOrders = new List<Order>();
@@ -88,7 +88,7 @@ namespace Gallero.Tests
         /// Modify Order on a working order opens the modify window with the order's price; a price
         /// step up and its button send modify_order, and the new price comes back to Recent Orders.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void RecentOrdersModifiesTheSelectedOrder()
         {
             List<Order> oOrders = new List<Order>();
@@ -102,7 +102,7 @@ namespace Gallero.Tests
         /// Cancel Order on a working order sends pull_order: the server completes the order and the
         /// window moves it to the completed orders as cancelled.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void RecentOrdersCancelsTheSelectedOrder()
         {
             List<Order> oOrders = new List<Order>();
@@ -119,7 +119,7 @@ namespace Gallero.Tests
         /// orders at the server (om_process_link_orders); once one fills, the server cancels the
         /// other and both leave the working orders.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void RecentOrdersSetsAUserTagAndLinksOrdersAsOco()
         {
             List<Order> oOrders = new List<Order>();
@@ -149,7 +149,7 @@ namespace Gallero.Tests
         /// A column hidden through the column settings of Recent Orders' working grid and of the
         /// Order Book's ladder stays hidden in the window's clone (made from the data it saves).
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void OrderWindowsKeepAHiddenColumnWhenReopened()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order open:MnuActualOrdersClick hide:ActualOrders:PRI_oGdWO:Status open:MnuOrderBookClick book hide:NewNewOrderBook:PRI_oGrid:Orders", 120);
@@ -160,7 +160,7 @@ namespace Gallero.Tests
         /// <summary>
         /// Fill History lists the fill of the market order the server filled.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void FillHistoryListsTheServersFills()
         {
             List<Order> oOrders = new List<Order>();
@@ -172,7 +172,7 @@ namespace Gallero.Tests
         /// Recent Orders' account box set to Filtered shows only the orders of the accounts ticked
         /// in the account filter; set back to ALL it shows every order again.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void RecentOrdersAccountFilterNarrowsTheRows()
         {
             List<Order> oOrders = new List<Order>();
@@ -188,7 +188,7 @@ namespace Gallero.Tests
         /// account (show_order_history_summary) lists the working and the filled order; the filled
         /// order's history (show_order_history_detail) shows its updates, the last first.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void OrderHistorySearchListsTheOrdersOfTheDay()
         {
             List<Order> oOrders = new List<Order>();
@@ -204,7 +204,7 @@ namespace Gallero.Tests
         /// A double click on Recent Orders' working order opens its history (show_order_history):
         /// the updates of that order only, the first first.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void RecentOrdersShowsTheHistoryOfAWorkingOrder()
         {
             List<Order> oOrders = new List<Order>();
@@ -220,7 +220,7 @@ namespace Gallero.Tests
         /// size places a limit buy at that price, which the server works and the ladder shows.
         /// Drip Orders refuses a drip without a symbol.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void OrderBookShowsTheServersDepthAndPlacesAnOrderByAClickOnAPrice()
         {
             PRI_oServer.Market.Stop();
@@ -252,7 +252,7 @@ namespace Gallero.Tests
         /// The bracket templates window refuses a template without levels; a saved template goes
         /// to the server, which hands it back at the next login.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void BracketTemplateIsRefusedWithoutLevelsAndRestoredAtTheNextLogin()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order bracket:B1 forms bracket:B2:8 brackets", 120);
@@ -268,7 +268,7 @@ namespace Gallero.Tests
         /// server works its target (a buy limit 8 ticks down) and its stop (8 ticks up), one
         /// cancelling the other, and the ladder shows the target.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void OrderBookPlacesABracketOrder()
         {
             PRI_oServer.Market.Stop();
@@ -298,7 +298,7 @@ namespace Gallero.Tests
         /// account's 3), and Orders the target of that sell, a bracket order, 8 ticks down; dragged
         /// 4 ticks further the target moves on the server (update_target_bracket_level) and on the ladder.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void OrderBookShowsVolumeQueuePositionAndAMovedBracketTarget()
         {
             PRI_oServer.Market.Stop();
@@ -326,7 +326,7 @@ namespace Gallero.Tests
         /// With OCO enabled in the Order Book, clicks on the bid and the ask sizes collect a buy and
         /// a sell; Submit OCO sends them in one submit_oco_order, and the server works both linked.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void OrderBookSubmitsAnOcoOrder()
         {
             PRI_oServer.Market.Stop();
@@ -342,7 +342,7 @@ namespace Gallero.Tests
         /// the server answers its id; the server then places its market orders of 1 each second
         /// up to the total, and the drip order comes back complete.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void DripOrderPlacesItsOrdersUpToTheTotal()
         {
             List<Order> oOrders = new List<Order>();
@@ -359,7 +359,7 @@ namespace Gallero.Tests
         /// at login); the broker's edit of its End At Qty (omd_modify_drip_order) reaches the running
         /// drip, which, past the new total, completes.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void BrokerSeesAndModifiesTheTradersDripOrder()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe order drip dripsend:ESZ6.CME:1000 drips:enabled", 120);

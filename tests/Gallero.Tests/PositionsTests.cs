@@ -58,7 +58,7 @@ namespace Gallero.Tests
         /// and lists it under the account and symbol. (A position with a working order, pulled
         /// first, passed too, but once in about ten runs its exit was not sent in time.)
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void PositionsShowsExitsAndPerformanceShowsTheTrade()
         {
             Place("ESZ6", "B", 2);
@@ -80,7 +80,7 @@ namespace Gallero.Tests
         /// The trader dashboard's View Positions lists the account's positions and its Pull Working
         /// Orders and Exit Positions, once confirmed, flattens every one of them.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void ExitAllFlattensTheAccountsPositions()
         {
             Place("ESZ6", "B", 1);
@@ -96,7 +96,7 @@ namespace Gallero.Tests
         /// The login's repository link lists the unaccepted agreements (the window of unsigned ones
         /// opens), an acceptance comes back as accepted, and the update check finds no update.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void RepositoryLinkAnswersTheAgreementsAndTheUpdateCheck()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions demo complete rows:Agreement:PRI_oGrid:Id,Type"
@@ -111,7 +111,7 @@ namespace Gallero.Tests
         /// The broker's IB dashboard's Edit Cash On Hand (hidden from a trader) shows the account's cash the server holds, and
         /// Add sends the amount and shows the new cash.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void CashOnHandShowsTheAccountsCashAndAddsToIt()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe positions broker answer:No complete cash:A1001 cash:A1001:500", 240);

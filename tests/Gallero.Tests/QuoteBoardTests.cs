@@ -29,7 +29,7 @@ namespace Gallero.Tests
         /// separator is refused by the board's own check (the row is marked invalid, nothing is
         /// looked up) and a fresh row is added below it.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void QuoteBoardOpensAndRefusesAContractWithoutAnExchange()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe licensed quoteboard", 180);

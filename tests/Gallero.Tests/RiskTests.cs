@@ -36,7 +36,7 @@ namespace Gallero.Tests
         /// Manual Cancel refuses to go on without an order and cancels the working one chosen. An
         /// order above the account's max order qty brings the server's RMS warning up.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void TraderDashboardShowsBalancesLimitsFillPnlFiltersManualCancelAndRMSWarning()
         {
             Thread oPlacer = new Thread(() =>
@@ -86,7 +86,7 @@ namespace Gallero.Tests
         /// the account applied is fetched (get_account_info): the dashboard shows the buy limit the
         /// server gave it after the login.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void IBDashboardAddAccountSearchesAccountIds()
         {
             Account oAccount = PRI_oServer.Data.FindAccount("A1002");
@@ -110,7 +110,7 @@ namespace Gallero.Tests
         /// No-Trade Symbols and the Easy To Borrow list load from the server and a change made
         /// in each is there when the window opens again.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void IBDashboardEditsLimitsAutoLiquidateValueNoTradeSymbolsAndEasyToBorrow()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick cells:IBDash:PRI_oGrid:Account"
@@ -145,7 +145,7 @@ namespace Gallero.Tests
         /// saved comes back; the FCM and IB No-Trade Symbols lists load. Pull All cancels the
         /// account's working order.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void IBDashboardTemplatesAutoLiquidationDialogsNoTradeListsAndPullAll()
         {
             string sTemplate = Path.Combine(Path.GetTempPath(), "risk-template-" + Guid.NewGuid().ToString("N") + ".xml");
@@ -217,7 +217,7 @@ namespace Gallero.Tests
         /// with its threshold in Set Auto Liquidate Criteria, are there when the window opens again.
         /// Its commission combo and Commission Structure list the firm's commission templates.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void EditRiskParametersKeepsProductLimitsAndCriteriaAndCommissionStructureListsTemplates()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuRMSClick"
@@ -246,7 +246,7 @@ namespace Gallero.Tests
         /// buy exposure of a fill the server makes in one of the IB's accounts. Margin Rates shows the
         /// firm's rates, and a rate changed and submitted is there when the window opens again.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void FCMDashboardShowsTheFirmsIBsWithLimitsAndFillExposure()
         {
             Thread oPlacer = new Thread(() =>
@@ -287,7 +287,7 @@ namespace Gallero.Tests
         /// above the account's value makes the server exit the account's position, and with the
         /// auto-liquidation alert option on its alert shows.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void AdminMessageAndAutoLiquidationByTheServerShowTheirAlerts()
         {
             Thread oPlacer = new Thread(() =>
@@ -313,7 +313,7 @@ namespace Gallero.Tests
             Assert.Equal("Auto liquidating account A1001.", oResults["text:AutoLiqAlert:PRI_oTxtMessage"]);
         }
 
-        [Fact]
+        [LauncherFact]
         public void ChangePasswordRefusesBadInputAndSendsAGoodOne()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk demo complete pwd::secret1:secret1 pwd:demo:: pwd:demo:secret1:secret2 pwd:demo:secret1:secret1 pwd", 180);
@@ -330,7 +330,7 @@ namespace Gallero.Tests
         /// fill's size in Edit Sod: the server keeps the new start-of-day position and the
         /// position's net quantity follows.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void EditSodChangesTheStartOfDayPosition()
         {
             User oBroker = PRI_oServer.Data.FindUser("broker");
@@ -356,7 +356,7 @@ namespace Gallero.Tests
         /// History of the day's fills and disables and disconnects the trader of a working order.
         /// The next login refuses the trader and the broker's old password and takes the new one.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void PasswordLiquidateOnlyPnlHistoryAndDisabledUserAreKept()
         {
             User oDemo = PRI_oServer.Data.FindUser("demo");

@@ -31,7 +31,7 @@ namespace Gallero.Tests
         /// A colour and an option changed in Preferences apply to the open Recent Orders at
         /// once, are saved with the user's settings on the server and are in force at the next start.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void PreferencesApplyToOpenWindowsAndAreInForceAfterARestart()
         {
             OMNM oRq = new OMNM();
@@ -53,7 +53,7 @@ namespace Gallero.Tests
             Assert.Equal("Red False", oResults["options"]);
         }
 
-        [Fact]
+        [LauncherFact]
         public void EntitlementsListTheExchangesTheServerPermits()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe settings demo complete menu:MnuEntitlementsClick cells:Entitlements:PRI_oGrid:Exchange cells:Entitlements:PRI_oGrid:Entitlement", 180);
@@ -69,7 +69,7 @@ namespace Gallero.Tests
         /// messages and bytes of a sample, and settings saved to the network (twice) say so while
         /// the log lists the requests and replies (written from the engines' threads too).
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void ConsoleToolsOpenBehindTheirPassEntry()
         {
             Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe settings demo complete pentry:MnuConsoleClick:wrong grant menu:MnuLogClick " +

@@ -34,17 +34,19 @@ namespace Gallero.Tests
         }
 
         /// <summary>
-        /// Runs the launcher or the program as RunOnce does. A licensed launcher run whose login did
-        /// not complete (its process died or hung before it: Mono's X11 driver now and then does) is
-        /// run once more, as nothing of it has reached the server yet; a run that got further is
-        /// not, since the server keeps what it did. Relogin's ends with the program's own exit.
+        /// False once a launcher run of the test ended before its last result (LauncherFact then
+        /// runs the failed test once more); relogin's ends with the program's own exit.
+        /// </summary>
+        internal static bool PUB_bEnded = true;
+
+        /// <summary>
+        /// Runs the launcher or the program as RunOnce does and notes a launcher run that did not end.
         /// </summary>
         internal static Dictionary<string, string> Run(string sArgs, int iSeconds, Func<Dictionary<string, string>, bool> oDone = null)
         {
             Dictionary<string, string> oResults = RunOnce(sArgs, iSeconds, oDone);
-            if (sArgs.StartsWith("GalleroLauncher.exe") && !sArgs.StartsWith("GalleroLauncher.exe checks")
-                && !sArgs.StartsWith("GalleroLauncher.exe relogin") && (Result(oResults, "complete") == "timed out" || (!oResults.ContainsKey("complete") && !oResults.ContainsKey("end"))))
-                oResults = RunOnce(sArgs, iSeconds, oDone);
+            if (sArgs.StartsWith("GalleroLauncher.exe") && !sArgs.StartsWith("GalleroLauncher.exe relogin") && !oResults.ContainsKey("end"))
+                PUB_bEnded = false;
             return oResults;
         }
 
@@ -112,7 +114,7 @@ namespace Gallero.Tests
             return oRq;
         }
 
-        [Fact]
+        [LauncherFact]
         public void LoginShowsTheSystemsAndRefusesAnEmptyUserOrPassword()
         {
             Dictionary<string, string> oResults = Run("GalleroLauncher.exe checks", 120);
@@ -126,7 +128,7 @@ namespace Gallero.Tests
         /// refuses, the verse fails with 13 and the program says the connection failed (its trace
         /// tells why), then waits for the user.
         /// </summary>
-        [Fact]
+        [LauncherFact]
         public void LoginEndsWithTheLicenceRefusal()
         {
             string sTrace = Path.Combine(Path.GetTempPath(), "gallero-test-" + Guid.NewGuid().ToString("N"));
@@ -155,7 +157,7 @@ namespace Gallero.Tests
             Assert.False(bExited);
         }
 
-        [Fact]
+        [LauncherFact]
         public void LicensedLoginCompletesAndOpensTheMainWindow()
         {
             // a working limit order and a filled market order for the login to load
