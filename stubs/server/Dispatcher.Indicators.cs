@@ -143,11 +143,8 @@ namespace stubs.server
                 Refuse(s, rq, oInd == null ? "Unknown indicator" : "Unknown symbol");
                 return;
             }
-            List<OMNM> oBars;
-            lock (PRI_oServer.Market.Served)
-                PRI_oServer.Market.Served.TryGetValue(oSym.Key + "|60", out oBars);
             long lStart = (long)Market.Parse(rq.OMgetDataString(53002, 0));
-            oBars = oBars ?? PRI_oServer.Market.Bars(oSym, 60, lStart, 500);
+            List<OMNM> oBars = SymbolBars(oSym, 60, lStart);
             List<double> oCloses = Closes(oBars);
             List<OMNM> oRecs = new List<OMNM>();
             for (int i = 1; i < oBars.Count; i++)
@@ -212,14 +209,14 @@ namespace stubs.server
 
         /// <summary>
         /// The symbol's bars of a period (seconds) as the history link last served them, else as it
-        /// serves them now.
+        /// serves them now (none before lStart when it is given).
         /// </summary>
-        private List<OMNM> SymbolBars(Symbol oSym, int iPeriod)
+        private List<OMNM> SymbolBars(Symbol oSym, int iPeriod, long lStart = 0)
         {
             List<OMNM> oBars;
             lock (PRI_oServer.Market.Served)
                 PRI_oServer.Market.Served.TryGetValue(oSym.Key + "|" + iPeriod, out oBars);
-            return oBars ?? PRI_oServer.Market.Bars(oSym, iPeriod, 0, 500);
+            return oBars ?? PRI_oServer.Market.Bars(oSym, iPeriod, lStart, 500);
         }
 
         /// <summary>
