@@ -300,7 +300,8 @@ namespace Gallero.Tests
 
         /// <summary>
         /// Drops the drag data of the FROM row's Orders cell (the bracket targets there, as a drag
-        /// from it carries them) on the TO row's Orders cell of the ladder; answers their keys.
+        /// from it carries them) on the TO row's Orders cell of the ladder, scrolled into view first
+        /// as a user scrolls to the target price; answers their keys.
         /// </summary>
         private static string DomDrag(string sFrom, string sTo)
         {
@@ -310,6 +311,7 @@ namespace Gallero.Tests
             Xceed.Grid.DataRow oFrom = oRows.First(r => (string)r.Cells["Price"].Value == sFrom), oTo = oRows.First(r => (string)r.Cells["Price"].Value == sTo);
             var oOrders = ((OrderCount)oFrom.Cells["Orders"].Tag).oOrders;
             DragDropOrders oData = new DragDropOrders((string)Field(oBook, "PRI_sToken"), (string)Field(oBook, "PRI_sAccKey"), (string)oFrom.Tag, DragOrderType.Limit);
+            oTo.Cells["Orders"].BringIntoView();
             System.Drawing.Rectangle oCell = oTo.Cells["Orders"].Bounds;
             System.Drawing.Point oAt = oGrid.PointToScreen(new System.Drawing.Point(oCell.X + oCell.Width / 2, oCell.Y + oCell.Height / 2));
             typeof(Control).GetMethod("OnDragDrop", ALL).Invoke(oGrid, new object[] { new DragEventArgs(new DataObject(oData), 0, oAt.X, oAt.Y, DragDropEffects.Move, DragDropEffects.Move) });
