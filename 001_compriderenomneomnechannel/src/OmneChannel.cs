@@ -998,6 +998,7 @@ namespace com.prideren.omne.omnechannel
 				// The new device is appended at the end of the list, and closing has reset the
 				// current index to 0.
 				addDevice(sDevice);
+				PRO_iCurDv = PRO_oPhysDvList.Count - 1;
 				
 				/*
 				 * open the channel up again

@@ -289,6 +289,36 @@ namespace OmneChannel.Tests
             }
         }
 
+        // The feed's switch to its other connect point: with two devices listed, the channel reopens
+        // on the device asked for, not on the first one left in its list.
+        [Fact]
+        public void SwitchingTheTransportReopensOnTheNewDevice()
+        {
+            OMNEVerse oVerse = Verse();
+            try
+            {
+                EchoPeer oOld = new EchoPeer(), oNew = new EchoPeer();
+                com.prideren.omne.omnechannel.OmneChannel oChannel = Channel("swap", oOld);
+                oChannel.addDevice("127.0.0.1:9");
+                oChannel.setInitRecoverFreq(60000);
+                oChannel.setRecoverFreq(60000);
+                oChannel.openChannel();
+                Say(oChannel, "first");
+                Assert.Equal("echo first", Next(ChannelInbox.s_oTexts));
+
+                oChannel.switchTransport("127.0.0.1:" + oNew.Port);
+                Say(oChannel, "moved");
+                Assert.Equal("echo moved", Next(ChannelInbox.s_oTexts));
+
+                Close(oChannel, oNew);
+                oOld.Drop();
+            }
+            finally
+            {
+                oVerse.OMshutdown();
+            }
+        }
+
         // With heartbeat on, an idle channel sends the heartbeat request; a peer that never answers
         // is reported to the heartbeat listener as a quiet channel.
         [Fact]
