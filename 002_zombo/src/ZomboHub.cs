@@ -357,7 +357,7 @@ namespace zombo {
 
           _oDvsByAddr.Remove(sDv);
 
-          if (oCon._sName != null) {
+          if (oCon._sName != null && _oDvsByName[oCon._sName] == oCon) {
             _oDvsByName.Remove(oCon._sName);
           }
 
@@ -409,7 +409,7 @@ namespace zombo {
     }
 
     /// <summary>
-    /// Counts one received message per call, however many sub-messages it holds, and only for known
+    /// Counts one received message per call, for the current sub-message only, and only for known
     /// devices.
     /// </summary>
     internal void
@@ -420,17 +420,12 @@ namespace zombo {
       if (oCon != null) {
         oCon._iMsgsRcvd++;
 
-        bool b = oNm.OMfirst();
-        while (b) {
-
           if (oNm.OMgetFieldCount(24005) == 0) {
 	        _oCb.call(sDv, oNm);
 	      } else {
             OMByteBuffer oBb = oNm.OMgetDataItem(24005, 0);
             _oCb.call(sDv, oBb.OMgetData());
           }
-          b = oNm.OMnext();
-        }
       }
     }
 

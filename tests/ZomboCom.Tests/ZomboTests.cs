@@ -57,6 +57,61 @@ namespace ZomboCom.Tests
             return oNm;
         }
 
+        static bool Until(Func<bool> oTest)
+        {
+            DateTime oEnd = DateTime.Now.AddSeconds(5);
+            while (!oTest() && DateTime.Now < oEnd)
+            {
+                Thread.Sleep(20);
+            }
+            return oTest();
+        }
+
+        static int Named(ZomboHub oHub, string sName)
+        {
+            int iCount = 0;
+            foreach (object oName in oHub.listDevices())
+            {
+                iCount += sName.Equals(oName) ? 1 : 0;
+            }
+            return iCount;
+        }
+
+        // A process that registers its name again while its old link is still up keeps the name
+        // once the old link closes.
+        [Fact]
+        public void ANameRegisteredAgainStaysWithTheNewClientWhenTheOldLinkCloses()
+        {
+            TestLicence.Grant();
+            OMNEVerse oVerse = new OMNEVerse("zombo_tests", "", "", "127.0.0.1:9", "test", "log_net", null, null,
+                                             null, null, null, null, true, false, false, false, false);
+            try
+            {
+                int iPort = FreePort();
+                Inbox oHubIn = new Inbox(), oDeskIn = new Inbox();
+                ZomboHub oHub = new ZomboHub(oVerse, "hub", iPort, oHubIn);
+                OMClientStream oOld = new OMClientStream("127.0.0.1", iPort, null, 0, "desk", "hub", 6, 1);
+                OMNM oName = new OMNM();
+                oName.OMaddData(0, "zombocom_set_name");
+                oName.OMaddData(10000, "desk");
+                oOld.OMputBuf(oName.OMwriteBuf());
+                Assert.True(Until(() => Named(oHub, "desk") == 1));
+                zombo.ZomboCom oDesk = new zombo.ZomboCom("hub", "desk", iPort, oDeskIn);
+                Assert.True(Until(() => Named(oHub, "desk") == 2));
+
+                oOld.OMcloseStream();
+                Assert.True(Until(() => oHub.listDevices().Count == 1));
+                oHub.sendRaw("desk", Encoding.ASCII.GetBytes("still here"));
+                Assert.Equal("raw:still here", oDeskIn.Next());
+
+                oHub.close();
+            }
+            finally
+            {
+                oVerse.OMshutdown();
+            }
+        }
+
         // CompareMD's processes talk through the hub the first one starts.
         [Fact]
         public void TwoClientsExchangeAMessageAndARawBlockThroughTheHubAndGetItsBroadcast()
