@@ -455,7 +455,7 @@ namespace com.prideren.omne.om
             if ((oErrors == SslPolicyErrors.None) || (oErrors == SslPolicyErrors.RemoteCertificateNameMismatch))
                 return true;
 
-            if (bTrace && (oErrors == SslPolicyErrors.RemoteCertificateChainErrors) && (oChain.ChainPolicy.RevocationMode != X509RevocationMode.Offline))
+            if ((oErrors == SslPolicyErrors.RemoteCertificateChainErrors) && (oChain.ChainPolicy.RevocationMode != X509RevocationMode.Offline))
             {
                 if (bTrace)
                     OMMisc.OMtrace("attempting to build trust chain without revocation check...");
@@ -475,8 +475,8 @@ namespace com.prideren.omne.om
                     if (bTrace)
                     {
                         OMMisc.OMtrace("succeeded to build trust chain");
-                        return true;
                     }
+                    return true;
                 }
                 else
                 {
