@@ -139,9 +139,19 @@ namespace com.prideren.omne.om
                 extinguish();
                 throw OMErrors.OMcreate(OMErrors.CLOSE_ERROR, this, "initSslServerStream");
             }
+            catch (AuthenticationException)
+            {
+                extinguish();
+                throw;
+            }
+            catch (System.Security.Cryptography.CryptographicException)
+            {
+                extinguish();
+                throw;
+            }
             catch (OMException ex)
             {
-                if (ex.OMgetFirstError() == OMErrors.RENEGOTIATION_FAILED)
+                if (ex.OMgetFirstError() == OMErrors.RENEGOTIATION_FAILED && PRO_oSocket != null)
                     OMputMessage(OMMisc.OMcreateAuthResponse(false));
                 extinguish();
                 throw OMErrors.OMappend(ex, 1011, this, "initSslServerStream");
