@@ -60,7 +60,7 @@ namespace com.prideren.omne.om
                 // Entries are kept sorted by wake time; the scan stops at the first later entry,
                 // so equal wake times stay in insertion order.
                 long lWakeTime =
-                    ((DateTime.Now.Ticks - 621355968000000000L) / 10000) +
+                    ((DateTime.UtcNow.Ticks - 621355968000000000L) / 10000) +
                     lDelta;
 
                 for (iPos = 0, iSize = PRI_oEntryList.Count;
@@ -201,7 +201,7 @@ namespace com.prideren.omne.om
             lock(this)
             {
                 long lCurrent =
-                    (DateTime.Now.Ticks - 621355968000000000L) / 10000;
+                    (DateTime.UtcNow.Ticks - 621355968000000000L) / 10000;
 
                 oBuf.Append("<OMCallout> (" + GetHashCode() + ")\n");
                 oBuf.Append(" Insertions : " +
@@ -255,7 +255,7 @@ namespace com.prideren.omne.om
             lock (this)
             {
                 lCurTime =
-                    (DateTime.Now.Ticks - 621355968000000000L) / 10000;
+                    (DateTime.UtcNow.Ticks - 621355968000000000L) / 10000;
                 // Removes every due entry while holding the lock; stepping iPos back after each
                 // removal keeps the scan from skipping the next entry.
                 for (iPos = 0, iSize = PRI_oEntryList.Count,
