@@ -395,6 +395,7 @@ namespace com.prideren.omne.om
 				if (iCurLen == iPhysLen)
 				{
 					oBuf.OMgrow(128);
+					iPhysLen = oBuf.OMgetPhysLen();
 				}
 
 				// borrow the input stream.
@@ -402,9 +403,9 @@ namespace com.prideren.omne.om
 								   iCurLen,
 								   iPhysLen-iCurLen);
 
-				// NetworkStream.Read returns 0, not -1, at end of stream, so a closed proxy makes
-				// the loop read zero bytes until the code changes.
-				if (iNumRead == -1)
+				// NetworkStream.Read returns 0, not -1, at end of stream, so a zero read means the
+				// proxy closed the connection.
+				if (iNumRead <= 0)
 				{
 					throw new System.IO.IOException();
 				}
