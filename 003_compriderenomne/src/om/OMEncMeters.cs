@@ -39,9 +39,11 @@ namespace com.prideren.omne.om
 
         public void OMreset()                
         {
-            // Only the interval total, the minimum, the maximum and the call counts are cleared
+            // Only the interval times, the minimum, the maximum and the call counts are cleared
             // here.
             _dTotTime   = 0;
+            _dGoodTime  = 0;
+            _dBadTime   = 0;
             _dMinTime   = Double.MaxValue;
             _dMaxTime   = Double.MinValue;
             _lCalls     = 0;
