@@ -291,10 +291,13 @@ namespace com.prideren.omne.om
 				{
 					OMRendezvous oLock = new OMRendezvous();
 					//get/init address for class
-                                        OMResolver oRslvr = new OMResolver(oDeviceInfo.OMgetEnvKey());
+                                        OMResolver oRslvr = new OMResolver((oDeviceInfo != null) ? oDeviceInfo.OMgetEnvKey() : "system");
 					OMAddress oAddr = oRslvr.OMresolveAddr(sPhysicalName);
-                                        oDeviceInfo.PRO_iTimeOffSets = oRslvr.OMtimeOffsets();
-                                        oDeviceInfo.PRO_dTimeOffSet = oRslvr.OMtimeOffset();
+                                        if (oDeviceInfo != null)
+                                        {
+                                                oDeviceInfo.PRO_iTimeOffSets = oRslvr.OMtimeOffsets();
+                                                oDeviceInfo.PRO_dTimeOffSet = oRslvr.OMtimeOffset();
+                                        }
                                         
                                         // we just grabbed the address and port for this device, so
                                         // now let's check to see if we were given an address rather than
