@@ -265,7 +265,7 @@ public class OMMisc {
                         env + ".\nPlease contact appropriate personnel " +
                         "or contact Prideren Technologies Inc., " +
                         "at www.prideren.example.");
-                    Process.GetCurrentProcess().Close();
+                    throw new Exception("invalid MML_SYNCH_TIMEOUT value " + env);
                 }
 
             } else {
@@ -305,7 +305,7 @@ public class OMMisc {
             try {
                 PRI_oHostEntry = OMgetHostEntry(OMgetHostName());
             } catch (SocketException) {
-                Process.GetCurrentProcess().Close();
+                throw;
             }
             
             stage         = "got entry for hostname";
@@ -335,7 +335,7 @@ public class OMMisc {
             }
 
             if (PRI_iTraceMaxLines < 0) {
-                Process.GetCurrentProcess().Close();
+                throw new Exception("invalid MML_MAX_TRACE_LINES value " + PRI_iTraceMaxLines);
             }
 
             env = OMgetEnv("MML_MAX_TRACE_BYTES");
@@ -344,7 +344,7 @@ public class OMMisc {
             }
 
             if (PRI_iTraceMaxBytes < 0) {
-                Process.GetCurrentProcess().Close();
+                throw new Exception("invalid MML_MAX_TRACE_BYTES value " + PRI_iTraceMaxBytes);
             }
 
             // Created only at the end of set-up. OMtrace locks on this object.
