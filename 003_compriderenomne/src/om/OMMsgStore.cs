@@ -444,7 +444,7 @@ namespace com.prideren.omne.om
 				{
 					// check for file existence...
 					
-					if (File.Exists(sName + DATA_SUFFIX))
+					if (File.Exists(PRI_oFile.DirectoryName + "\\" + sName + DATA_SUFFIX))
 					{
 						throw OMErrors.OMcreate(8, (object) this, "OMrename");
 					}
@@ -457,13 +457,17 @@ namespace com.prideren.omne.om
 					
 					PRI_oData.Close();
 					
-					System.IO.File.Move(PRI_oFile.FullName, sNewFile);
-					
-					// reopen same stream...
-					
-					PRI_oFile = new FileInfo(sNewFile);
-					
-					PRI_oData = new FileStream(PRI_oFile.FullName, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+					try
+					{
+						System.IO.File.Move(PRI_oFile.FullName, sNewFile);
+						PRI_oFile = new FileInfo(sNewFile);
+					}
+					finally
+					{
+						// reopen same stream, under the old name when the move failed...
+						
+						PRI_oData = new FileStream(PRI_oFile.FullName, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+					}
 				}
 				catch (System.Security.SecurityException e)
 				{
@@ -1162,7 +1166,7 @@ namespace com.prideren.omne.om
 		
 		/// <summary>
 		/// Loads the index entry into the PRI_lIx* fields. Returns false when the slot is beyond
-		/// the index (error 7) or marked invalid. An unknown flag, a negative offset or a zero size
+		/// the index (error 7) or marked invalid. An unknown flag or a negative offset or size
 		/// is treated as corruption.
 		/// </summary>
 		protected internal virtual bool readIndex(long lRec)
@@ -1217,7 +1221,7 @@ namespace com.prideren.omne.om
 			
 			// sanity check the index...
 			
-			if (PRI_lIxOffSet < 0 || PRI_lIxSize <= 0)
+			if (PRI_lIxOffSet < 0 || PRI_lIxSize < 0)
 			{
 				throw OMErrors.OMcreate(6, (object) this, "readIndex");
 			}
