@@ -795,8 +795,8 @@ namespace com.prideren.omne.om
     } //OMdisableWalk
 
     /// <summary>
-    /// Turning it on starts an empty list, so fields added before stay out of the sequence walk
-    /// until the next parse or reset.
+    /// Turning it on starts the list with the fields already held, in store order; later adds
+    /// follow in arrival order.
     /// </summary>
     public virtual void OMenableSeqAccess (bool bSeqAccess)
     {
@@ -804,7 +804,15 @@ namespace com.prideren.omne.om
       {
         if (!PRO_bSeqAccess)
         {
-          PRO_oSeqList = new ArrayList();
+          ArrayList oList = new ArrayList();
+          if (PRO_oStore != null)
+          {
+            for (OMField oFld = (OMField)PRO_oStore.OMgetFirstItem(); oFld != null; oFld = (OMField)PRO_oStore.OMgetNextItem())
+            {
+              oList.Add(oFld);
+            }
+          }
+          PRO_oSeqList = oList;
           PRO_bSeqAccess = true;
         }
       }
@@ -921,6 +929,10 @@ namespace com.prideren.omne.om
         else if (lFieldLen > Int32.MaxValue)
         {
           throw OMErrors.OMcreate(OMTags.BUFFER_OVERFLOW, this, "parseField");
+        }
+        else if (lFieldLen > PRO_lMsgLength - PRO_iCurPtr)
+        {
+          throw OMErrors.OMcreate(OMTags.BAD_PARAMETER, this, "parseField");
         }
         OMField oField;
         try
