@@ -29,6 +29,9 @@ namespace com.prideren.omne.om
         // true to defer close of output device
         protected internal bool PRO_bDeferClose;
 
+        // true while the output thread writes copied bytes outside the lock
+        private bool PRI_bWriting;
+
         // true to wrap all sends           
         protected internal bool PRO_bWrapOnSend;
 
@@ -479,7 +482,7 @@ namespace com.prideren.omne.om
             // under the trigger lock, so a concurrent append cannot slip in between them.
             lock(PRO_oTrigger)
             {
-                if (PRO_oBuffer.OMgetCurLen() > 0)
+                if (PRO_oBuffer.OMgetCurLen() > 0 || PRI_bWriting)
                 {
                     // Keeps the thread running for one more pass so it can flush the remaining
                     // bytes; the flag set below makes that pass close the stream.
@@ -543,6 +546,7 @@ namespace com.prideren.omne.om
                             // runs unlocked.
                             oBuffer = new OMByteBuffer(PRO_oBuffer);
                             bTrack = true;
+                            PRI_bWriting = true;
 
                             // reset bytes buffer
                             PRO_oBuffer.OMreset();
@@ -599,6 +603,7 @@ namespace com.prideren.omne.om
 
                 lock (PRO_oTrigger)
                 {
+                    PRI_bWriting = false;
 
                     // The stream is closed only once running has stopped; errors from the close
                     // are logged and swallowed so the cleanup always finishes.
