@@ -211,6 +211,7 @@ namespace com.prideren.omne.om
             }
             catch (ObjectDisposedException)
             {
+                throw OMErrors.OMcreate(1001, this, "OMputMessage");
             }
             catch (InvalidOperationException)
             {
@@ -307,6 +308,10 @@ namespace com.prideren.omne.om
                 PRO_oBuffer.OMappend(PRO_oDatagramSocket.Receive(ref endIp));
             }
             catch (System.IO.IOException e)
+            {
+                throw OMErrors.OMcreate(1001, this, "OMgetMessage");
+            }
+            catch (SocketException)
             {
                 throw OMErrors.OMcreate(1001, this, "OMgetMessage");
             }
