@@ -192,7 +192,7 @@ internal class OMReaper : OMPrimal
 					try
 					{
 						// Servers are not restarted here: the device is closed and removed, and
-						// its recovery flag is not cleared.
+						// its recovery flag is not cleared unless the removal fails.
 						PRO_oVerse.OMcloseServer(oIOInfo.OMgetDeviceName());
 					}
 					catch (System.Exception)
@@ -206,6 +206,7 @@ internal class OMReaper : OMPrimal
 					catch (OMException oException)
 					{
 						OMMisc.OMlog(ToString() + " : " + oException);
+						oIOInfo.OMclearRecoveryFlag();
 					}
 					finally
 					{
