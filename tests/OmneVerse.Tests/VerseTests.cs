@@ -186,5 +186,19 @@ namespace OmneVerse.Tests
                 oVerse.OMshutdown();
             }
         }
+
+        // A request asking for its time but carrying no time stamp is answered under its name, with
+        // the time.
+        [Fact]
+        public void A_reply_to_a_request_asking_for_its_time_without_time_stamps_carries_the_time()
+        {
+            OMNM oRq = new OMNM();
+            oRq.OMaddData(0, "get_time");
+            oRq.OMaddData(OMTags.OM_RQTIME, "0");
+            OMNM oRp = new OMNM();
+            new OMRspCtx(oRq).OMfinishRsp(null, oRp, "cl", 0);
+            Assert.Equal("get_time", oRp.OMgetDataString(OMFieldIds.MNM_RESPONSE, 0));
+            Assert.Equal(1, oRp.OMgetFieldCount(OMTags.OM_RQTIME));
+        }
     }
 }

@@ -195,6 +195,7 @@ namespace com.prideren.omne.om
       PRO_lFinishMillis = (DateTime.Now.Ticks - 621355968000000000L) /
                             TimeSpan.TicksPerMillisecond;
       if (PRO_bRqTime) {
+        if (PRO_sTimeStamp != null)
         for (int i = 0, j = PRO_sTimeStamp.Length; i < j; i++) {
           oNm.OMaddData(OMTags.OM_TIMESTAMP, PRO_sTimeStamp[i]);
         }
