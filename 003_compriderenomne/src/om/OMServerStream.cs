@@ -151,9 +151,9 @@ namespace com.prideren.omne.om
         throw OMErrors.OMcreate(OMStat.OM_NET_FAIL, this, "initServerStream");
       }
       catch (OMException e) {
-        if (e.OMgetFirstError() == OMStat.OM_AUTH_FAIL) {
-          // Sends a second rejection for the auth failure raised just above, so the peer may
-          // receive two negative responses.
+        if (e.OMgetFirstError() == OMStat.OM_AUTH_FAIL && PRO_oSocket != null) {
+          // Sends a rejection only for an auth failure raised while the socket is still open,
+          // so the peer receives a single negative response.
           OMputMessage(OMMisc.OMcreateAuthResponse(false));
         }
         extinguish();
