@@ -296,9 +296,9 @@ namespace com.prideren.omne.om
 			}
 			try
 			{
-				// This existence check tests sName against the current directory, while the move
-				// target below is built from the store's own directory.
-				if (System.IO.File.Exists(sName))
+				// This existence check tests sName against the store's own directory, the same
+				// place the move target below is built from.
+				if (System.IO.File.Exists(PRI_oFile.DirectoryName + System.IO.Path.DirectorySeparatorChar + sName))
 				{
 					throw OMErrors.OMcreate(ERR_OVERWRITE, this, "OMrename");
 				}
@@ -308,11 +308,18 @@ namespace com.prideren.omne.om
 				// The stream must be closed before File.Move, since an open handle blocks moving
 				// the file.
 				PRI_oRAFile.Close();
-				System.IO.File.Move(PRI_oFile.FullName, sDirName);
-				PRI_oFile = new System.IO.FileInfo(sDirName);
-				// The file is reopened read-write whatever it held before; record length and count
-				// are kept as they were.
-				PRI_oRAFile = new System.IO.FileStream(PRI_oFile.FullName, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite);
+				PRI_oRAFile = null;
+				try
+				{
+					System.IO.File.Move(PRI_oFile.FullName, sDirName);
+					PRI_oFile = new System.IO.FileInfo(sDirName);
+				}
+				finally
+				{
+					// The file is reopened read-write whatever it held before; record length and count
+					// are kept as they were.
+					PRI_oRAFile = new System.IO.FileStream(PRI_oFile.FullName, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite);
+				}
 			}
 			catch (System.Security.SecurityException)
 			{
@@ -387,11 +394,11 @@ namespace com.prideren.omne.om
 		System.Threading.Monitor.Enter(tmpThreadLock);
 		try
 		{
-			// RANDOM_RDWR is not listed here, so stores opened in that mode cannot be read through
-			// these methods.
+			// Every mode that opens the file for reading is listed here.
 			switch (PRI_iType)
 			{
 			case RANDOM_READ:
+			case RANDOM_RDWR:
 			case RANDOM_CREAT:
 				break;
 			default:
@@ -430,6 +437,7 @@ namespace com.prideren.omne.om
 			switch (PRI_iType)
 			{
 			case RANDOM_READ:
+			case RANDOM_RDWR:
 			case RANDOM_CREAT:
 				break;
 			default:
