@@ -302,6 +302,7 @@ namespace com.prideren.omne.cache
 		oEntry.lCurUpdates = 0;
 		oEntry.bChanged = false;
 		oEntry.bAddedExtra = false;
+		PRI_oChanged.Remove(oEntry);
 		oEntry.oCurData = new OMNM();
 		for (int j = 0; j < PRI_aiKeys.Length; j++)
 		{

@@ -44,6 +44,20 @@ namespace OmneCache.Tests
             Assert.Equal(0, oDiff.OMgetFieldCount(22));
         }
 
+        // An entry cleared by its keys and changed again is listed once.
+        [Fact]
+        public void EntryClearedByKeysAndChangedAgainIsListedOnce()
+        {
+            var oCache = new com.prideren.omne.cache.OmneCache(new int[] { 10100 });
+
+            oCache.update(Nm("10100", "IBM", "6", "100"));
+            Assert.True(oCache.clearChanged(new string[] { "IBM" }));
+            oCache.update(Nm("10100", "IBM", "6", "101"));
+
+            Assert.Equal(1, oCache.changedCount());
+            Assert.Equal(1, oCache.getChanged().Count);
+        }
+
         [Fact]
         public void UpdateWithoutAllKeysIsRefused()
         {
