@@ -574,7 +574,7 @@ namespace com.prideren.omne.ose
 					{
 						oOut.Append (String.Format ("{0,12}   {1,12:0.000}   {2,12}   {3,12:0.000}",
 							oMeter.PRO_lMsgs, dRate, oMeter.PRO_lBytes, dByteRate));
-						oOut.Append ("      n/a        n/a      n/a      n/a");
+						oOut.Append ("      n/a        n/a      n/a      n/a   " + sKey);
 					}
 					oOut.Append ("\n");
 				}
