@@ -1842,7 +1842,8 @@ public class OmneStreamEngine : OMPrimal
    lock(this)
    {
      for (int i = 0, iSize = PRO_oWatches.Count; i < iSize; i++)
-       enableWatch((WatchInfo)PRO_oWatches[i]);
+       if (!((WatchInfo)PRO_oWatches[i]).isEnabled())
+         enableWatch((WatchInfo)PRO_oWatches[i]);
    }
  }
 
@@ -1856,7 +1857,8 @@ public class OmneStreamEngine : OMPrimal
    lock(this)
    {
      for (int i = 0, iSize = PRO_oWatches.Count; i < iSize; i++)
-       disableWatch((WatchInfo)PRO_oWatches[i]);
+       if (((WatchInfo)PRO_oWatches[i]).isEnabled())
+         disableWatch((WatchInfo)PRO_oWatches[i]);
    }
  }
 
@@ -3203,9 +3205,10 @@ public class OmneStreamEngine : OMPrimal
 
  ~OmneStreamEngine()
  {
-   // The destructor runs the same teardown. It is a no-op after stop because Finalizer checks
-   // stopped().
-   Finalizer();
+   // The destructor runs the same teardown. It is a no-op after stop, clean or a failed
+   // constructor because each of those sets the cleaned flag.
+   if (!cleaned())
+     Finalizer();
  }
 
   /*
@@ -3303,13 +3306,15 @@ public class OmneStreamEngine : OMPrimal
    {
      try
      {
-       PRO_oVerse.OMremoveObject(PRO_sName + ":" + OMPrimal.OMCLASS_OMNESTREAMENGINE);
+       if ((object)PRO_oVerse.OMfetchObject(PRO_sName + ":" + OMPrimal.OMCLASS_OMNESTREAMENGINE) == (object)this)
+         PRO_oVerse.OMremoveObject(PRO_sName + ":" + OMPrimal.OMCLASS_OMNESTREAMENGINE);
      }
      catch (System.Exception ) {}
 
      try
      {
-       PRO_oVerse.OMremoveEnc(PRO_sName + "_" + OMPrimal.OMENC_ENCYCLOPAEDIA);
+       if (PRO_oEnc != null)
+         PRO_oVerse.OMremoveEnc(PRO_sName + "_" + OMPrimal.OMENC_ENCYCLOPAEDIA);
      }
      catch (System.Exception ) {}
 
@@ -3644,6 +3649,7 @@ public class OmneStreamEngine : OMPrimal
  */
  protected internal virtual void uninit(System.Exception oEx)
  {
+   setCleaned(true);
    Finalizer();
 
    // Passing null only finalizes without throwing.

@@ -164,6 +164,31 @@ namespace OmneStreamEngine.Tests
             Assert.Contains("Device : " + PRI_oServer.Address, Page("0 1 display_streamengine_info 23001 1 prices"));
         }
 
+        // A second engine under the running engine's name is refused; the running engine stays
+        // registered under its name and keeps answering.
+        [Fact]
+        public void ASecondEngineWithTheSameNameLeavesTheFirstRunning()
+        {
+            Assert.Throws<OMException>(() => new com.prideren.omne.ose.OmneStreamEngine(PRI_oVerse, "prices", PRI_oServer.Address, false));
+            Assert.Same(PRI_oEngine, PRI_oVerse.OMfetchObject("prices:" + OMPrimal.OMCLASS_OMNESTREAMENGINE));
+
+            OMNM oRq = new OMNM();
+            oRq.OMaddData(OMFieldIds.MNM_REQUEST, "get_quote");
+            oRq.OMaddData(OMFieldIds.MNM_SYMBOL, "IBM");
+            PRI_oEngine.addRq(oRq, PRI_oReplies, "quote");
+            Assert.Equal("quote:100", PRI_oReplies.Next());
+        }
+
+        // Enabling all watches enables the disabled ones and passes over those already enabled.
+        [Fact]
+        public void EnablingAllWatchesPassesOverTheEnabledOnes()
+        {
+            WatchIBM();
+            WatchInfo oIdle = PRI_oEngine.addWatch(new int[] { OMFieldIds.MNM_SYMBOL }, new string[] { "MSFT" }, PRI_oReplies, "idle", false, 0, false, false, false, false);
+            PRI_oEngine.enableAllWatches();
+            Assert.True(oIdle.isEnabled());
+        }
+
         // A request the back end never answers is handed back to its callback as a time-out (no
         // message) and is no longer pending.
         [Fact]
