@@ -141,6 +141,7 @@ namespace com.prideren.omne.ose
 						clearMarked(oSe);
 					}
 					addMarked(oSe, oList);
+					clearMarked(oSe);
 				}
 				else
 				{
@@ -181,6 +182,7 @@ namespace com.prideren.omne.ose
 						{
 							oInfo = (WatchInfo) oL3[z];
 							oInfo.PRO_iFindMark-- ;
+							PRI_oMarkList.Add(oInfo);
 						}
 					}
 				}
