@@ -1626,7 +1626,7 @@ namespace com.prideren.omne.ose
 				if (PRO_oCache == null)
 					throw com.prideren.omne.om.OMErrors.OMcreate(com.prideren.omne.om.OMCodes.WRONG_PARAMETER, this, "cleartMux");
 				// Detaching drops the cache reference only. Polled updates then merge into
-				// PRO_oCurNm again, which must exist, meaning setPolled must have run.
+				// PRO_oCurNm again, which is created on first use when missing.
 				PRO_oCache = null;
 			}
 		}
@@ -1798,8 +1798,10 @@ namespace com.prideren.omne.ose
 						}
 						else
 						{
-							// PRO_oCurNm is set only by setPolled and notifyPolled, so polled mode
-							// without a cache relies on setPolled having run first.
+							// PRO_oCurNm is set by setPolled and notifyPolled, and is created here
+							// when polled mode was set without either having run.
+							if (PRO_oCurNm == null)
+								PRO_oCurNm = new com.prideren.omne.om.OMNM();
 							PRO_oCurNm.OMmerge(oNm);
 						}
 						PRO_lMergedUpdates++;
