@@ -213,7 +213,10 @@ namespace com.prideren.welteno.plugin
                     oDev._lWatchesIgnored++;
                     return;
                 }
-                setupWatch(oReadNm);
+                if (!setupWatch(oReadNm))
+                {
+                    return;
+                }
                 PluginWatchCtx oCtx2 = oDev.findWatch(_oFldArr);
                 if (oCtx2 == null)
                 {
@@ -234,7 +237,10 @@ namespace com.prideren.welteno.plugin
                 {
                     return;
                 }
-                setupWatch(oReadNm);
+                if (!setupWatch(oReadNm))
+                {
+                    return;
+                }
                 PluginWatchCtx oCtx2 = oDev.findWatch(_oFldArr);
                 if (oCtx2 != null)
                 {
