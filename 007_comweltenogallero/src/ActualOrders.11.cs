@@ -446,7 +446,7 @@ namespace com.welteno.gallero
         this.PRI_iLast += iAdded;
         // Rows past the ones filled here are stale rows left from a longer page. iRemove never
         // changes inside the loop, so the loop runs until the row count drops to iRemove.
-        int iRemove = iAdded + 1;
+        int iRemove = iAdded;
         while (iRemove < this.PRI_oGdCO.DataRows.Count)
           this.PRI_oGdCO.DataRows[iRemove].Remove();
         this.PRI_oGdCO.EndInit();
@@ -471,13 +471,14 @@ namespace com.welteno.gallero
         AppMain.PUB_oOrderStore.FilterDataCO(this.PRI_oFilterCO, out oColOrdCloid, this.PRI_oFilterKw);
         this.PRI_oTagListCO.Clear();
         this.PRI_oGdCO.BeginInit();
-        // Step back to the start of the current page: 25000 becomes 20000, and an exact multiple
-        // such as 20000 becomes 10000. The page is then reloaded from there.
+        // Step back to the start of the previous page: 25000 becomes 10000, and an exact multiple
+        // such as 20000 becomes 0. The page is then reloaded from there.
         int iRemainder = this.PRI_iLast % 10000;
         if (iRemainder == 0)
           this.PRI_iLast -= 10000;
         else
           this.PRI_iLast -= iRemainder;
+        this.PRI_iLast = Math.Max(0, this.PRI_iLast - 10000);
         int iEnd = this.PRI_iLast + 10000;
         int iAdded = 0;
         int oCloidOffset = this.PRI_iLast;
@@ -512,11 +513,10 @@ namespace com.welteno.gallero
           }
           ++oCloidOffset;
         }
-        // The loop moved PRI_iLast back to the page start, so subtracting iAdded here takes it
-        // below that start (20000 with 10000 added becomes 10000). UpdateCount receives this
-        // value, not the page start.
-        this.PRI_iLast -= iAdded;
-        int iRemove = iAdded + 1;
+        // PRI_iLast moves forward from the page start by the number of orders processed, as in
+        // Next, so it marks the end of the reloaded page. UpdateCount receives this value.
+        this.PRI_iLast += iAdded;
+        int iRemove = iAdded;
         while (iRemove < this.PRI_oGdCO.DataRows.Count)
           this.PRI_oGdCO.DataRows[iRemove].Remove();
         this.PRI_oGdCO.EndInit();
