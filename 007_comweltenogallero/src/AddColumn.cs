@@ -180,7 +180,7 @@ namespace com.welteno.gallero
 			
 			// PRI_oBnAdd
 			this.PRI_oBnAdd.Anchor = ((AnchorStyles)((AnchorStyles.Bottom)));
-			this.PRI_oBnAdd.DialogResult = DialogResult.Cancel;
+			this.PRI_oBnAdd.DialogResult = DialogResult.None;
 			this.PRI_oBnAdd.BackColor = Color.DodgerBlue;
 			this.PRI_oBnAdd.ForeColor = Color.White;
 			this.PRI_oBnAdd.Location = new Point(59, 135);
