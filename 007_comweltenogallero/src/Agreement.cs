@@ -697,6 +697,9 @@ namespace com.welteno.gallero
                 // each agreement. After it is reattached, SelectSomething triggers a single load.
                 this.PRI_oGrid.CurrentRowChanged -= new EventHandler(GdCurrentRowChanged);
 
+                this.PRI_oGrid.DataRows.Clear();
+                this.PRI_oTags.Clear();
+
                 // Rows are added in the key order of the SortedList.
                 for (int i = 0; i < RepositoryInfo.PUB_oAgreements.Count; i++)
                 {
