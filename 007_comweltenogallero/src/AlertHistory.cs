@@ -276,6 +276,7 @@ namespace com.welteno.gallero
                     oAlert = (AlertRecord)AppMain.PUB_oAlertStore.Get(iKey);
                     oRow = PRI_oGrid.DataRows.AddNew();
                     PopulateRow(iKey, oAlert, oRow);
+                    oRow.EndEdit();
                 }
 
                 // PRI_bCanBringIntoView starts false, so this scrolls only after
