@@ -901,8 +901,11 @@ namespace com.welteno.gallero
                                 // Connect runs on the output-reading thread, so the socket is
                                 // opened as soon as the port line arrives, before any further
                                 // output is processed.
-                                if (int.TryParse(e.Data, out PRI_iPort))
+                                if (int.TryParse(e.Data, out var iPort))
+                                {
+                                    PRI_iPort = iPort;
                                     Connect();
+                                }
                             }
                             else
                             {
