@@ -356,7 +356,7 @@ namespace com.welteno.gallero
                 {
                     // Raise the shared counter to at least the saved count so windows opened later
                     // get higher numbers. It is never lowered here.
-                    if (PUB_iInstanceCount < (int)oData[SvOpBDataPos.InstanceCount])
+                    if (oData[SvOpBDataPos.InstanceCount] != null && PUB_iInstanceCount < (int)oData[SvOpBDataPos.InstanceCount])
                         PUB_iInstanceCount = (int)oData[SvOpBDataPos.InstanceCount];
 
                     // Saved data without a stored window count falls back to the number parsed
@@ -577,7 +577,10 @@ namespace com.welteno.gallero
                     PRI_oLblAcc.Visible = false;
                 }
                 else
+                {
+                    PRI_oCbAccounts.Visible = true;
                     PRI_oLblAcc.Visible = true;
+                }
             }
             catch (Exception ex)
             {
