@@ -203,11 +203,16 @@ namespace com.welteno.gallero
                     sProd = oMnm.OMgetDataString(10101, 0);
                     sExch = oMnm.OMgetDataString(10100, 0);
                     sToken = AppMain.generateToken(sProd, sExch);
-                    bExists = true;
 
-                    oMrktData = new MarketRecord();
-                    oMrktData.Set((int)MarketRecord.fld.TOKEN, sToken);
-                    MarketDataStore.AddSuggestion(sExch + AppMain.PUB_oGlobalOptions.SymbolSeparator + sProd);
+                    if (!AppMain.PUB_oMarketStore.Contains(sToken, out oMrktData))
+                    {
+                        bExists = true;
+
+                        oMrktData = new MarketRecord();
+                        oMrktData.Set((int)MarketRecord.fld.TOKEN, sToken);
+                        MarketDataStore.AddSuggestion(sExch + AppMain.PUB_oGlobalOptions.SymbolSeparator + sProd);
+                        AppMain.PUB_oMarketStore.Add(sToken, oMrktData);
+                    }
                 }
                 else
                 {
