@@ -1969,7 +1969,7 @@ namespace com.welteno.gallero
                 {
                     // This is Double arithmetic. dTick.ToString(sFormat) applies the field 58
                     // format before GetInTickFormat converts and caches the value.
-                    dTick = dFirstAPI + (i * mQPriceChange);
+                    dTick = dFirstAPI + ((i - iStartIndex + 1) * mQPriceChange);
                     oTicks.Add(GetInTickFormat(sToken, dTick.ToString(sFormat)));
                 }
                 return 1;
