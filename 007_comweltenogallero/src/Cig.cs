@@ -14,7 +14,7 @@ namespace com.welteno.gallero
 		private int PRI_iWedge1 = 0;
 		private int PRI_iWedge2 = 0;
 		//Wedge1 value. Setter accepts values between 0 and 1.
-		private double PRI_dWedge1 = 33.33d;
+		private double PRI_dWedge1 = 0.3333d;
 		//Green wedge value. Setter accepts values between 0 and 100.
 		private double PRI_dWedge2 = 66.66d;
 		//To hold the text to be printed at centre of wedge1
@@ -137,7 +137,7 @@ namespace com.welteno.gallero
 				Rectangle lRrect;
 				int iHeight = Height;
 				int iWedge1 = GetConvertedWedge(this.PRI_dWedge1);
-				int iWedge2 = GetConvertedWedge(this.PRI_dWedge2);
+				int iWedge2 = GetConvertedWedge(this.PRI_dWedge2 / 100d);
 				PRI_iWedge1 = iWedge1;
 				// PRI_iWedge2 is where the second segment ends, not its width. Width 165,
 				// fractions 0.2 and 0.5 give 33 and 82 (82.5 rounds to even), so the end is 115
