@@ -318,6 +318,9 @@ namespace com.welteno.gallero
                 oGraphics.DrawLine(oPenTopLeft, oPointTopLeft, oPointBottomLeft);
                 oGraphics.DrawLine(oPenBottomRight, oPointTopRight, oPointBottomRight);
                 oGraphics.DrawLine(oPenBottomRight, oPointBottomLeft, oPointBottomRight);
+                oPenTopLeft.Dispose();
+                oPenBottomRight.Dispose();
+                oGraphics.Dispose();
             }
             catch (Exception oEx)
             {
