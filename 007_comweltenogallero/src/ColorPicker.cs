@@ -205,7 +205,7 @@ namespace com.welteno.gallero
 				// this check.
 				if (!this.IsCustomColor(this.PRI_oColor))
 				{
-					if (this.PRI_oColor.IsKnownColor)
+					if (this.PRI_oColor.IsKnownColor && !this.PRI_oColor.IsSystemColor)
 					{
 						this.PRI_oTbColors.SelectedIndex = 1;
 						this.PRI_oLbWeb.SelectedItem = this.PRI_oColor.Name;
@@ -1284,9 +1284,9 @@ namespace com.welteno.gallero
 		{
 			try
 			{
+				this.PRI_oColor = this.GetColor();
 				if (this.PRI_oColor != Color.Empty || this.PRI_bIgnoreEmptyColor)
 				{
-					this.PRI_oColor = this.GetColor();
 					base.Close();
 				}
 			}
