@@ -461,6 +461,7 @@ namespace com.welteno.gallero
 					PRI_oLastKey = oArgs.KeyCode;
 					DroppedDown = true;
 				}
+				base.OnKeyDown(oArgs);
 
 			}
 			catch (Exception ex)
