@@ -234,10 +234,9 @@ namespace com.welteno.gallero
 						{
 							text2 = "\n" + oMnm.OMgetDataString(32766, 2);
 						}
-						// Thread.CurrentThread.Name is null on unnamed threads, so Split throws
-						// here. The catch then logs through addToLog and returns 0 with an empty
-						// sError.
-						sError = text + " (" + oVal + ") " + text2 + "\n[" + Thread.CurrentThread.Name.Split(':')[0] + ":" + oReq.OMgetRequest() + "]";
+						// Thread.CurrentThread.Name is null on unnamed threads, so an empty name
+						// is used in its place.
+						sError = text + " (" + oVal + ") " + text2 + "\n[" + (Thread.CurrentThread.Name ?? string.Empty).Split(':')[0] + ":" + oReq.OMgetRequest() + "]";
 						return 0;
 					}
 					// A first field that is neither "0" nor no-data, with no reply error code,
@@ -287,7 +286,7 @@ namespace com.welteno.gallero
 						{
 							text3 = "\n" + oMnm.OMgetDataString(32766, 2);
 						}
-						sError = text2 + " (" + text + ") " + text3 + "\n[" + Thread.CurrentThread.Name.Split(':')[0] + ":" + oReq.OMgetRequest() + "]";
+						sError = text2 + " (" + text + ") " + text3 + "\n[" + (Thread.CurrentThread.Name ?? string.Empty).Split(':')[0] + ":" + oReq.OMgetRequest() + "]";
 						return 0;
 					}
 					return -1;
@@ -337,7 +336,7 @@ namespace com.welteno.gallero
 						{
 							text2 = "\n" + oMnm.OMgetDataString(32766, 2);
 						}
-						sError = text + " (" + oVal + ") " + text2 + "\n[" + Thread.CurrentThread.Name.Split(':')[0] + ":" + oReq.OMgetRequest() + "]";
+						sError = text + " (" + oVal + ") " + text2 + "\n[" + (Thread.CurrentThread.Name ?? string.Empty).Split(':')[0] + ":" + oReq.OMgetRequest() + "]";
 						return 0;
 					}
 					// Unlike doInitialCheck, no-data returns -1 instead of 1. sError still carries
@@ -382,7 +381,7 @@ namespace com.welteno.gallero
 							text2 = "\n" + oMnm.OMgetDataString(32766, 2);
 						}
 						string text3 = CheckError(oReq);
-						sError = text3 + " (" + text + ") " + text2 + "\n[" + Thread.CurrentThread.Name.Split(':')[0] + ":" + oReq.OMgetRequest() + "]";
+						sError = text3 + " (" + text + ") " + text2 + "\n[" + (Thread.CurrentThread.Name ?? string.Empty).Split(':')[0] + ":" + oReq.OMgetRequest() + "]";
 						return 0;
 					}
 					// -1 here means the field was present but empty.
