@@ -361,6 +361,7 @@ namespace com.welteno.gallero
                     oRecord = oRecord.LinkedRecord;
                     if (oRecord != null)
                     {
+                        bFlagCxt = false;
                         for (int j = 0; j < aBFParamsCxt.Count; j++)
                         {
                             oBaseFilter = (BaseFilter)aBFParamsCxt[j];
