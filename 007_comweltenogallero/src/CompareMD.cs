@@ -1496,6 +1496,7 @@ namespace com.welteno.gallero
         Process oProcess = Process.Start(oPStart);
         PRI_oPids[oProcess.Id] = null;
         oProcess.Exited += OnProcess_Exited;
+        oProcess.EnableRaisingEvents = true;
         if (PRI_oInstance != null) PRI_oInstance.UpdateCloseAll();
         return true;
       }
@@ -2286,7 +2287,7 @@ namespace com.welteno.gallero
     private void ClearAll() {
       try {
         if (PRI_oZHub == null) return;
-        for (int i = 0; i < PRI_oSymbols.Count; i++) {
+        for (int i = PRI_oSymbols.Count - 1; i >= 0; i--) {
           DeleteSymbolHub(PRI_oSymbols[i].sSymbol, PRI_oSymbols[i].sExchange);
         }
         PRI_oSymbols.Clear();
