@@ -72,6 +72,7 @@ namespace com.welteno.gallero
             oCfg.CONNECTPOINTORDERS = null;
             oCfg.CONNECTPOINTHISTORY = null;
             oCfg.CONNECTPOINTMARKETDATA = null;
+            oCfg.CONNECTPOINTMARKETDATA_ALT = null;
             oCfg.CONNECTPOINTINDICATOR = null;
             oCfg.CONNECTPOINTRMS = null;
             oCfg.CONNECTPOINTEVT = null;
