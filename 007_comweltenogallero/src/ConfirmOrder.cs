@@ -1031,6 +1031,17 @@ namespace com.welteno.gallero
                     oBaseOrder.Set(OrderField.S_OM_USER_TAG, PRI_sUserTag);
                 }
 
+                // A null bracket means none. A named bracket must exist in the bracket templates,
+                // or the order stops here.
+                if (this.PRI_sBracket != null)
+                {
+                    if (!AppMain.PUB_oBracketTemplates.ContainsKey(this.PRI_sBracket))
+                    {
+                        AppMain.pMessage("The selected bracket template does not exist");
+                        return null;
+                    }
+                }
+
                 if (!PRI_bOCO)
                 {
                     oBaseOrder.Set(OrderField.S_OM_TEXT, "waiting for infrastructure acknowledgement");
@@ -1044,17 +1055,6 @@ namespace com.welteno.gallero
                 else
                 {
                     oBaseOrder.Set(OrderField.S_OM_TEXT, "oco pending");
-                }
-
-                // A null bracket means none. A named bracket must exist in the bracket templates,
-                // or the order stops here.
-                if (this.PRI_sBracket != null)
-                {
-                    if (!AppMain.PUB_oBracketTemplates.ContainsKey(this.PRI_sBracket))
-                    {
-                        AppMain.pMessage("The selected bracket template does not exist");
-                        return null;
-                    }
                 }
 
                 // An attached OCO handler receives the built order in place of sending it. It is
