@@ -394,12 +394,13 @@ namespace com.welteno.gallero
 		{
 			try {
                 System.Drawing.Rectangle oArea;
-				Brush oBrush = new SolidBrush(PRI_oGrid.BackColor);
+				using (Brush oBrush = new SolidBrush(PRI_oGrid.BackColor)) {
 				// Fills 2 pixels beyond the top and bottom of the header selector, e.g. for a
 				// height of 30 it covers y from -2 to 32, so no edge shows a colour other than the
 				// grid background.
 				oArea = new Rectangle(0, -2, oArgs.ClientRectangle.Width, oArgs.ClientRectangle.Height + 4);
 				oArgs.Graphics.FillRectangle(oBrush, oArea);
+				}
 			} catch (Exception oEx) {
                 AppMain.PUB_oCommonFuns.addToLog(oEx);
 			}
@@ -413,19 +414,21 @@ namespace com.welteno.gallero
                 System.Drawing.Rectangle oArea;
 				RowSelector oRowSelector = oSender as RowSelector;
 				DataRow oRow = oRowSelector.Row as DataRow;
-				Brush oBrush1 = new SolidBrush(PRI_oGrid.BackColor);
+				using (Brush oBrush1 = new SolidBrush(PRI_oGrid.BackColor)) {
 				// Same overdraw as the header, also 2 pixels to the left, so every row selector is
 				// blanked before the arrow is drawn.
 				oArea = new Rectangle(-2, -2, oArgs.ClientRectangle.Width + 2, oArgs.ClientRectangle.Height + 4);
 				oArgs.Graphics.FillRectangle(oBrush1, oArea);
+				}
 				if (oRow.IsCurrent) {
 					// The gradient covers the left half of the selector and runs vertically, with
 					// the bell peaking in the middle. The triangle's tip sits at mid-height, e.g.
 					// for 16 x 20 the points are (2,2), (10,10), (2,18).
 					oArea = new Rectangle(-1, 0, (int)(oArgs.ClientRectangle.Width / 2.0), oArgs.ClientRectangle.Height);
-					LinearGradientBrush oGradient = new LinearGradientBrush(oArea, Color.Yellow, PRI_oGrid.BackColor, 90f);
+					using (LinearGradientBrush oGradient = new LinearGradientBrush(oArea, Color.Yellow, PRI_oGrid.BackColor, 90f)) {
 					oGradient.SetSigmaBellShape(0.5f, 0.5f);
 					oArgs.Graphics.FillPolygon(oGradient, new Point[] { new Point(2, 2), new Point(oArgs.ClientRectangle.Width - 6, (int)(oArgs.ClientRectangle.Height / 2.0)), new Point(2, oArgs.ClientRectangle.Height - 2)});
+					}
 				}
 			}
 			catch (Exception oEx) {
