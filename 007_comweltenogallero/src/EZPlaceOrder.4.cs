@@ -296,11 +296,6 @@ namespace com.welteno.gallero
             try
             {
                 String sLogMsg;
-                // The token is built before any check, so a null exchange or contract selection
-                // throws here; the catch then logs it and returns 0, which means the order is
-                // refused with no message shown.
-                String sToken = AppMain.generateToken(PRI_oCbExchange.SelectedItem.ToString(),
-                                                            PRI_oCbContract.SelectedItem.ToString());
 
                 
                 // A missing account is accepted only in template mode, and then only when a
@@ -342,6 +337,10 @@ namespace com.welteno.gallero
                     GiveFocus(PRI_oCbContract);
                     return 0;
                 }
+
+                // The token is built once the exchange and contract checks have passed.
+                String sToken = AppMain.generateToken(PRI_oCbExchange.SelectedItem.ToString(),
+                                                            PRI_oCbContract.SelectedItem.ToString());
 
                 // Checks from here to the end of this block apply only to new orders; when an
                 // existing order is modified they are skipped.
@@ -780,9 +779,9 @@ namespace com.welteno.gallero
                     sLogMsg = sLogMsg + PRI_oNuOrderSize.Value.ToString() + " ";
                     sLogMsg = sLogMsg + PRI_oCbContract.Text + " ";
                     sLogMsg = sLogMsg + PRI_oDuOrderPrice.Text + " ";
-                    // SelectedItem may be null here in account-template mode, which throws into
-                    // the catch and returns 0.
-                    sLogMsg = sLogMsg + "Account: " + PRI_oCbAccounts.SelectedItem.ToString();
+                    // SelectedItem may be null here in account-template mode, so the template
+                    // name is shown instead.
+                    sLogMsg = sLogMsg + "Account: " + (PRI_oCbAccounts.SelectedItem ?? PRI_sAccTemplate);
 
                     if (AppMain.pMessage("Entering a manual fill will alter the current position.\nAre you sure you want to enter a Manual Fill?\n\n" + sLogMsg,
                                             MessageBoxButtons.OKCancel) != DialogResult.OK)

@@ -136,6 +136,21 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// Place Manual Fills with an account template and no account picked asks for
+        /// confirmation naming the template.
+        /// </summary>
+        [LauncherFact]
+        public void ManualFillWithAnAccountTemplateAsksForConfirmation()
+        {
+            const string EZ = "set:EZPlaceOrder:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry menu:MnuManualFillsClick open:EZPlaceOrder " + EZ + "PRI_oCbExchange:CME " +
+                EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract " + EZ + "PRI_oNuOrderSize:2 " + EZ + "PRI_oDuOrderPrice:6005.00 " +
+                EZ + "PRI_oCbAccTemplate:SPLIT " + EZ + "PRI_oChkAccTemplates:True state:EZPlaceOrder:PRI_oCbAccounts click:EZPlaceOrder:BnPlaceOrderClick box:Cancel", 240);
+            Assert.Equal(string.Empty, oResults["state:EZPlaceOrder:PRI_oCbAccounts"]);
+            Assert.EndsWith("Buy 2 ESZ6  Account: SPLIT", oResults["box:Cancel"]);
+        }
+
+        /// <summary>
         /// Order Book: Order Defaults set in one book (duration, confirm, trailing) and saved as the
         /// default template (its container's menu) open the next book with them; picking its account
         /// shows the server's account balance (without an error), and a click on the label turns it
