@@ -1338,8 +1338,9 @@ namespace com.welteno.gallero
           {
             DataRow oRow = PRI_oGrid.DataRows[iPos];
             for (int iCol = 1; iCol < oRow.Cells.Count; iCol++)
-              oRow.Cells[iCol].Value = oRow.Cells[iCol].Tag as string;
-            // Cancel Changes copies each cell from column 1 on back from its Tag, then restores
+              if (oRow.Cells[iCol].FieldName != "Description")
+                oRow.Cells[iCol].Value = oRow.Cells[iCol].Tag as string;
+            // Cancel Changes copies each cell from column 1 on, except Description, back from its Tag, then restores
             // the colour from Borrowable. All entry rows and pending marks are dropped, and one
             // blank entry row is added back.
             if ((string)oRow.Cells["Borrowable?"].Value == "No")
