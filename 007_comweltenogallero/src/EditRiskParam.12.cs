@@ -540,7 +540,7 @@ namespace com.welteno.gallero
 				}
 				else {
 					oRow = new CustomValueRow();
-					if (!PRI_bTrader)
+					if (!PRI_bTrader && !PRI_oGdProduct.ReadOnly)
 					{
 						// Inserting at Count - 1 keeps the blank new-entry row last.
 						PRI_oGdProduct.HeaderRows.Insert(PRI_oGdProduct.HeaderRows.Count - 1, oRow);
