@@ -231,6 +231,7 @@ namespace com.welteno.gallero
 					if (oProds.Count == 0)
 					{
 						AppMain.pMessage("Invalid template file");
+						return;
 					}
 					else
 					{
@@ -1211,6 +1212,11 @@ namespace com.welteno.gallero
 					}
 				}
 
+				String sOld = oCell.Value as String;
+				if (!MainFrame.IsEmpty(sOld) && PRI_oTagList.ContainsKey(sOld))
+				{
+					PRI_oTagList.Remove(sOld);
+				}
 				sTmp = oArgs.NewValue as String;
 				if (!PRI_oTagList.ContainsKey(sTmp))
 				{
