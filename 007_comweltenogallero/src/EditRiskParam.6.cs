@@ -731,7 +731,7 @@ namespace com.welteno.gallero
         /// <summary>
         /// The start and end of a no-trading window must be given together. Only the empty side is
         /// flagged. Once both sides are set or both are empty, both cells are reset and the row key
-        /// is cleared.
+        /// is cleared unless another cell in the row is still flagged.
         /// </summary>
         private void oNoTrading_EditLeft(object oSender, EditLeftEventArgs oArgs)
         {
@@ -764,7 +764,7 @@ namespace com.welteno.gallero
                 {
                     oFrom.ResetBackColor();
                     oTo.ResetBackColor();
-                    if (!string.IsNullOrEmpty(checkString))
+                    if (!string.IsNullOrEmpty(checkString) && !oRow.Cells.Cast<Cell>().Any(c => c.BackColor == Color.Tomato))
                     {
                         PRI_oErrorTags.Remove(checkString);
                     }
