@@ -213,7 +213,7 @@ namespace com.welteno.gallero
 
                         case "No Trading From (HH:mm:ss)":
                         case "No Trading To (HH:mm:ss)":
-                            if (PRI_oTbParams.SelectedTab == PRI_oTbpIBAdmin && bDisableAll)
+                            if (PRI_oTbParams.SelectedTab == PRI_oTbpIBAdmin)
                             {
                                 oCell.ReadOnly = true;
                                 oCell.ResetBackColor();
