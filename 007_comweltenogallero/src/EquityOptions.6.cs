@@ -605,7 +605,7 @@ namespace com.welteno.gallero
                     oMngRow.Invalidate();
                 }
                 // Only the binary mode hides the put-side columns. Going back to the normal mode
-                // does not make them visible again.
+                // restores each column's default visibility.
                 for (int i = PRI_iPutStart; i < PRI_oGrid.Columns.Count; i++)
                 {
                     oCol = PRI_oGrid.Columns[i] as ColumnEx;
@@ -613,6 +613,11 @@ namespace com.welteno.gallero
                     {
                         oCol.DoNotShow = true;
                         oCol.Visible = false;
+                    }
+                    else
+                    {
+                        oCol.DoNotShow = false;
+                        oCol.Visible = oCol.DefaultVisibility;
                     }
                 }
             }
