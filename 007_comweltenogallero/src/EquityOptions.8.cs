@@ -123,7 +123,7 @@ namespace com.welteno.gallero
 				{
 					// The price lies beyond strike 0 while the marker is already on row 0. If it
 					// is already marked Top, nothing needs repainting.
-					if(PRI_iLastIndex == 0 && dLastPrice > PRI_dStrikes[0])//s295 - To optimise this code
+					if(PRI_iLastIndex == 0 && (PRI_bDescending ? dLastPrice > PRI_dStrikes[0] : dLastPrice < PRI_dStrikes[0]))//s295 - To optimise this code
 					{
 						if(PRI_oLastLoc == LastLoc.Top)
 						{
