@@ -418,6 +418,7 @@ namespace com.welteno.gallero
 				}
 				else
 				{
+					PRI_oCbAccounts.Visible = true;
 					PRI_oLblAcc.Visible = true;
 				}
 			}
@@ -500,7 +501,7 @@ namespace com.welteno.gallero
 					// This keeps the highest number seen, so windows opened later are numbered
 					// after restored ones. With 2 open and a saved count of 5, the next new window
 					// is 6.
-					if (PUB_iInstanceCount < (int)oSvBoard[SvOpBDataPos.InstanceCount])
+					if (oSvBoard[SvOpBDataPos.InstanceCount] != null && PUB_iInstanceCount < (int)oSvBoard[SvOpBDataPos.InstanceCount])
 						PUB_iInstanceCount = (int)oSvBoard[SvOpBDataPos.InstanceCount];
 
 					// Older saved data may lack the count, so it is recovered from the saved
