@@ -54,9 +54,11 @@ namespace com.welteno.gallero
         {
             try
             {
-                // Records are stamped only when all three fields are present.
+                // Records are stamped only when all five fields are present.
                 if ((oMnm.OMgetFieldCount(54102) > 0) &&
                     (oMnm.OMgetFieldCount(56979) > 0) &&
+                    (oMnm.OMgetFieldCount(50100) > 0) &&
+                    (oMnm.OMgetFieldCount(50101) > 0) &&
                     (oMnm.OMgetFieldCount(10300) > 0))
                 {
                     int iNumRecs = oMnm.OMgetFieldCount(10300);
