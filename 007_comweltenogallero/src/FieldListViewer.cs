@@ -124,10 +124,10 @@ namespace com.welteno.gallero
 			var oValue1 = oPropertyInfo.GetValue(ox, null) as IComparable;
 			var oValue2 = oPropertyInfo.GetValue(oy, null);
 
-			// A null or non-IComparable left value counts as equal; CompareTo gets the raw right
-			// value, so both must be the same comparable type.
+			// A null or non-IComparable left value sorts before a non-null right value and equal to a
+			// null one; CompareTo gets the raw right value, so both must be the same comparable type.
 			if (oValue1 == null)
-				return 0;
+				return oValue2 == null ? 0 : -1;
 
 			if((iComparison = oValue1.CompareTo(oValue2)) == 0)
 				return iComparison;
