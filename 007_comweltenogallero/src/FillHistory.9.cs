@@ -392,8 +392,9 @@ namespace com.welteno.gallero
                     if (PRI_iRpCount == PRI_iRqCount)
                     {
                         ShowMsg(null);
-                        // A zero result from the initial check ends the batch with the
-                        // not-supported message instead of filling the grid.
+                        // A zero result from the initial check ends the batch: records buffered
+                        // for other accounts are filled, then the not-supported message is shown.
+                        HandleDataEnd(oContext as string, null, null);
                         ShowError();
                     }
 
