@@ -723,10 +723,10 @@ namespace com.welteno.gallero
 					PRI_sIBID = AppMain.GetAccountIBId(oAccKeys[0]);
 					PRI_sIBKey = AppMain.generateToken(AppMain.PUB_oLoginDetails.sFCMID, PRI_sIBID);
 				}
-				// Starts at index 1 because the first key fixed or matched PRI_sIBID above; any
-				// later key whose IB differs is dropped. The list passed in is changed in place,
+				// Starts at index 0 so the first key is checked too; any key whose IB differs
+				// is dropped. The list passed in is changed in place,
 				// so the caller's list loses those accounts too.
-				for (int i = 1; i < oAccKeys.Count; i++) //add only account matching PRI_sIBId. Rest should be removed
+				for (int i = 0; i < oAccKeys.Count; i++) //add only account matching PRI_sIBId. Rest should be removed
 				{
 					if (AppMain.GetAccountIBId(oAccKeys[i]) != PRI_sIBID)
 					{
