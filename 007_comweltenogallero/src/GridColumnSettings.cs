@@ -427,9 +427,9 @@ namespace com.welteno.gallero
                 }
 
                 //Set Title
-                if (oSettings == ChangeType.Title && !PRI_bEditCancelled)
+                if (oSettings == ChangeType.Title && !PRI_bEditCancelled && oValue != null)
                 {
-                    PRI_oColumns[iGdIndex].Title = oValue == null ? string.Empty : (string)oValue;
+                    PRI_oColumns[iGdIndex].Title = (string)oValue;
                 }
                 PRI_oGd.UpdateDetail();
             }
