@@ -439,8 +439,9 @@ namespace com.welteno.gallero
 					oCollist[iTagIndex].VisibleIndex = PRI_iColZero + iLvIndex;
                 }
                 
-                // A title is not written while the cancel flag set in WndProc is raised.
-                if (oSettings == ChangeType.Title && !PRI_bEditCancelled)
+                // A title is not written while the cancel flag set in WndProc is raised, or when
+                // the edit left no new label.
+                if (oSettings == ChangeType.Title && !PRI_bEditCancelled && oValue != null)
                 {
                     oCollist[iTagIndex].Title = oValue == null ? String.Empty : (string)oValue;
                 }
