@@ -418,9 +418,9 @@ internal class GridColumnSettingsRO : Popup
 					// becomes 5.
 					PRI_oColumns[iColumnIndex].VisibleIndex = PRI_iColZero + iLvIndex;
 				}
-				// A title is written only while PRI_bEditCancelled is false. LvAfterLabelEdit
-				// resets the flag after this call, so the next edit starts clear.
-				if(oSettings == ChangeType.Title && PRI_bEditCancelled == false)
+				// A title is written only while PRI_bEditCancelled is false and a label was given.
+				// LvAfterLabelEdit resets the flag after this call, so the next edit starts clear.
+				if(oSettings == ChangeType.Title && PRI_bEditCancelled == false && oValue != null)
 				{
 					PRI_oColumns[iColumnIndex].Title = oValue == null ? string.Empty : (string) oValue;
 				}
