@@ -3061,7 +3061,7 @@ namespace com.welteno.gallero
                         oArgs.Handled = true;
                     }
                     else
-                        PRI_sSuggestedText = oArgs.KeyChar.ToString();
+                        PRI_sSuggestedText = Char.ToUpper(oArgs.KeyChar).ToString();
 
                     // Each key restarts the count. With the 100 ms timer and the limit of 8 ticks,
                     // the prefix is cleared about 800 ms after the last key.
@@ -3267,7 +3267,7 @@ namespace com.welteno.gallero
                 {
                     oRow = HeaderRows[ii] as CellRow;
 
-                    if (oRow.Visible)
+                    if (oRow != null && oRow.Visible)
                     {
                         sCurr = oRow.Cells[sFieldName].Value as string;
 
@@ -3326,7 +3326,7 @@ namespace com.welteno.gallero
                     {
                         oRow = HeaderRows[ii] as CellRow;
 
-                        if (oRow.Visible && Search.FindPattern(oRow.Cells[sField].Value as string, sText))
+                        if (oRow != null && oRow.Visible && Search.FindPattern(oRow.Cells[sField].Value as string, sText))
                             return oRow;
                     }
                 }
@@ -3336,7 +3336,7 @@ namespace com.welteno.gallero
                     {
                         oRow = HeaderRows[ii] as CellRow;
 
-                        if (oRow.Visible && Search.FindPattern(oRow.Cells[sField].Value as string, sText))
+                        if (oRow != null && oRow.Visible && Search.FindPattern(oRow.Cells[sField].Value as string, sText))
                             return oRow;
                     }
                 }
