@@ -39,6 +39,7 @@ namespace com.welteno.gallero
         private int PRI_iHzFreq;
         private Color PRI_oVtColor;
         private Color PRI_oHzColor;
+        private Dictionary<GridEx, object[]> PRI_oSnapshots;
         private ToolStripControlHost PRI_oColorHost;
         private ToolStripDropDown PRI_oColorDp;
 
@@ -358,8 +359,8 @@ namespace com.welteno.gallero
         {
             try
             {
-                // Must run before Close(), because FrmClosing clears PRI_oGrids. The snapshot
-                // taken in ApplyGrids is written back to every grid.
+                // Must run before Close(), because FrmClosing clears PRI_oGrids. Each grid gets
+                // back its own snapshot taken in ApplyGrids.
                 ResetSettings();
                 Close();
                 UnsetOwner();
@@ -570,13 +571,19 @@ namespace com.welteno.gallero
                 PRI_oBnHzColor.CenterColor = oGrid.HzColor;
                 PRI_oBnVtColor.CenterColor = oGrid.VtColor;
 
-                // Snapshot of the values before editing, which ResetSettings restores on Cancel.
+                // Snapshot of the first grid's values before editing.
                 PRI_bHzLine = oGrid.HzLine;
                 PRI_bVtLine = oGrid.VtLine;
                 PRI_iHzFreq = oGrid.HzFreq;
                 PRI_iVtFreq = oGrid.VtFreq;
                 PRI_oHzColor = oGrid.HzColor;
                 PRI_oVtColor = oGrid.VtColor;
+                // Per-grid snapshot of the values before editing, which ResetSettings restores on Cancel.
+                PRI_oSnapshots = new Dictionary<GridEx, object[]>();
+                foreach (GridEx oEach in PRI_oGrids)
+                {
+                    PRI_oSnapshots[oEach] = new object[] { oEach.HzLine, oEach.VtLine, oEach.HzFreq, oEach.VtFreq, oEach.HzColor, oEach.VtColor };
+                }
                 // Setting the frequency values raises the value-changed handlers, which enable
                 // Apply. Disabling it last leaves the dialog with no pending changes.
                 PRI_oBnApply.Enabled = false;
@@ -682,12 +689,17 @@ namespace com.welteno.gallero
             {
                 foreach (GridEx oGrid in PRI_oGrids)
                 {
-                    oGrid.HzLine = PRI_bHzLine;
-                    oGrid.VtLine = PRI_bVtLine;
-                    oGrid.HzFreq = PRI_iHzFreq;
-                    oGrid.VtFreq = PRI_iVtFreq;
-                    oGrid.HzColor = PRI_oHzColor;
-                    oGrid.VtColor = PRI_oVtColor;
+                    object[] oSaved;
+                    if (!PRI_oSnapshots.TryGetValue(oGrid, out oSaved))
+                    {
+                        continue;
+                    }
+                    oGrid.HzLine = (bool)oSaved[0];
+                    oGrid.VtLine = (bool)oSaved[1];
+                    oGrid.HzFreq = (int)oSaved[2];
+                    oGrid.VtFreq = (int)oSaved[3];
+                    oGrid.HzColor = (Color)oSaved[4];
+                    oGrid.VtColor = (Color)oSaved[5];
                     oGrid.SetBrushes();
                     oGrid.Refresh();
                     oGrid.UpdateRectangles();
