@@ -434,9 +434,10 @@ namespace com.welteno.gallero
 					return;
 				}
 
-				// Only the combo items are cleared, so PRI_oComboIB keeps entries from earlier
-				// calls and gains duplicates on each repopulate.
+				// Both the combo items and PRI_oComboIB are cleared, so each repopulate starts
+				// from empty lists that stay in step.
 				PRI_oCbIB.Items.Clear();
+				PRI_oComboIB.Clear();
 
 				string[] array = AppMain.PUB_oIBStore.GetKeys();
 				IBRecord oIB;
@@ -522,9 +523,8 @@ namespace com.welteno.gallero
 				if (AppMain.PUB_oIBStore.Contains(PRI_sIBKey, out oIB))
 				{
 					// Builds the display text as ID plus the bracketed field 1. An IB whose field
-					// 1 is empty was listed with its bare ID, so it is not found here and the
-					// selection is cleared.
-					string sKey = PRI_sIBID + " (" + oIB.Get(1) + ")";
+					// 1 is empty was listed with its bare ID, so that is looked up instead.
+					string sKey = string.IsNullOrEmpty(oIB.Get(1)) ? PRI_sIBID : PRI_sIBID + " (" + oIB.Get(1) + ")";
 
 					if (PRI_oCbIB.FindStringExact(sKey) != -1)
 					{
