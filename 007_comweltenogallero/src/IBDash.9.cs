@@ -521,25 +521,31 @@ namespace com.welteno.gallero
 			catch (Exception e) { AppMain.PUB_oCommonFuns.addToLog(e); oRq = null;}
 		}
 
+		// Unconverted quantity values of the parameters added by UpdateCell.
+		private Dictionary<OmneRequestParams, string> PRI_oRawVolumes = new Dictionary<OmneRequestParams, string>();
+
 		/// <summary>
-		/// Rewrites only the IB, account and profile values in place. The FCM value and any field
-		/// parameters added by UpdateCell are kept, so every account gets the same template values.
+		/// Rewrites the IB, account and profile values in place, and converts quantity fields
+		/// again for this account. The FCM value and other field parameters are kept.
 		/// </summary>
 		private void InitExistingRequest(AccountRecord oAcc, ref OmneRequestInfo oRq)
 		{
 			try
 			{
+				foreach (OmneRequestParams oVol in oRq.PUB_oRequestParams)
+				{
+					string sRaw;
+					if (PRI_oRawVolumes.TryGetValue(oVol, out sRaw)) oVol.PUB_sValue = AccountsStore.GetAPIVolume(oAcc, sRaw);
+				}
 				OmneRequestParams oPara = (OmneRequestParams)oRq.PUB_oRequestParams[1];
 				oPara.PUB_sValue = oAcc.Get(6);
 
 				oPara = (OmneRequestParams)oRq.PUB_oRequestParams[2];
 				oPara.PUB_sValue = oAcc.Get(24);
 
-				// A product request has a field parameter at index 3, not a profile. The key check
-				// stops that field from being overwritten. A request with fewer than four
-				// parameters throws, and the catch sets oRq to null.
-				oPara = (OmneRequestParams)oRq.PUB_oRequestParams[3];
-				if (oPara.PUB_iMnmIdKey == (int) RequestParamIds.RMS_PROFILE_NAME)
+				// A product request has a field parameter at index 3, not a profile, or none at
+				// all. The count and key checks stop that field from being overwritten.
+				if (oRq.PUB_oRequestParams.Count > 3 && (oPara = (OmneRequestParams)oRq.PUB_oRequestParams[3]).PUB_iMnmIdKey == (int) RequestParamIds.RMS_PROFILE_NAME)
 				{
 					oPara.PUB_sValue = oAcc.Get(30);
 				}
@@ -573,10 +579,11 @@ namespace com.welteno.gallero
 				{ return;}
                 
 				// Quantity fields are converted through GetAPIVolume for this account before they
-				// are sent. Because the converted value is stored in the request, a reused list
-				// keeps the first account's converted volume.
+				// are sent. The unconverted value is kept so a reused list is converted again.
+				string sRawVolume = null;
 				if (sXmlField == "BuyLimit" || sXmlField == "SellLimit" || sXmlField == "MaxQty")
 				{
+					sRawVolume = sValue;
 					sValue = AccountsStore.GetAPIVolume(oAcc, sValue);
 				}
                 
@@ -587,6 +594,7 @@ namespace com.welteno.gallero
 					oPara.PUB_iMnmIdKey = i_Req;
 					oPara.PUB_sValue = sValue;
 					oRq.PUB_oRequestParams.Add(oPara);
+					if (sRawVolume != null) PRI_oRawVolumes[oPara] = sRawVolume;
 				}
 			}
 			catch (Exception e) { AppMain.PUB_oCommonFuns.addToLog(e); }
@@ -765,8 +773,8 @@ namespace com.welteno.gallero
 		
 		/// <summary>
 		/// Applies a template file to every selected grid row. The template is checked before
-		/// anything is applied. If it is invalid with no product names, it is still applied after
-		/// the message. If only some products are invalid, the user can cancel.
+		/// anything is applied. If it is invalid with no product names, it is not applied. If only
+		/// some products are invalid, the user can cancel.
 		/// </summary>
 		private void RetrieveTemplate()
 		{
@@ -792,6 +800,7 @@ namespace com.welteno.gallero
 					if (oList.Count == 0)
 					{
 						AppMain.pMessage("Invalid template file");
+						return;
 					}
 					else
 					{
