@@ -1716,7 +1716,7 @@ namespace com.welteno.gallero
       this.PRI_oMnuNTSIB.Name = "PRI_oMnuNTSIB";
       this.PRI_oMnuNTSIB.Size = new System.Drawing.Size(218, 22);
       this.PRI_oMnuNTSIB.Text = "No Trade Symbols";
-      this.PRI_oMnuNTSIB.Click += new System.EventHandler(this.MnuSMACProductsIBClick);
+      this.PRI_oMnuNTSIB.Click += new System.EventHandler(this.MnuNTSIBClick);
       // 
       // PRI_oMnuSep26
       // 
