@@ -113,6 +113,12 @@ namespace com.welteno.gallero
         private double PRI_dScale = 1;
 
         /// <summary>
+        /// True while PRI_dScale holds a value taken from the tradable symbol's feed rather than
+        /// one entered by the user or restored from a save.
+        /// </summary>
+        private bool PRI_bScaleFromFeed;
+
+        /// <summary>
         /// Default constructor. It uses the stored window model for this type when one exists;
         /// otherwise it builds the default grid columns and parent. Any exception is logged, so a
         /// half-built window can still be returned.
@@ -337,6 +343,12 @@ namespace com.welteno.gallero
             {
                 PRI_oLblGraph.Text = "Arbitrage Spotter";
                 PRI_oBCCount.ClearSub();
+                if (PRI_bScaleFromFeed)
+                {
+                    PRI_bScaleFromFeed = false;
+                    PRI_dScale = 1;
+                    UpdateScaleLabel();
+                }
                 PRI_oBarChart.Bars[0].Value = 0;
                 PRI_oBarChart.Bars[1].Value = 0;
                 PRI_oBarChart.Bars[2].Value = 0;
@@ -878,10 +890,10 @@ namespace com.welteno.gallero
                 string sBuf;
                 double dBuf;
                 bool bcChanged = false;
-                // The feed scale is accepted only while the scale is still 1, so a scale the user
-                // entered (or one saved as more than 1) is never overwritten by the feed.
-                // Unparseable text or 0 becomes 1.
-                if (oMnm.OMgetFieldCount(OmneI.OMNE_CQG_FIELD_IDS.CQG_CIG_BC_SCALE) > 0 && PRI_dScale == 1)
+                // The feed scale is accepted only while the scale is still 1 or came from the
+                // feed, so a scale the user entered (or one saved as more than 1) is never
+                // overwritten by the feed. Unparseable text or 0 becomes 1.
+                if (oMnm.OMgetFieldCount(OmneI.OMNE_CQG_FIELD_IDS.CQG_CIG_BC_SCALE) > 0 && (PRI_dScale == 1 || PRI_bScaleFromFeed))
                 {
                     sBuf = oMnm.OMgetDataString(OmneI.OMNE_CQG_FIELD_IDS.CQG_CIG_BC_SCALE, 0);
                     double.TryParse(sBuf, out dBuf);
@@ -892,6 +904,7 @@ namespace com.welteno.gallero
                     if (dBuf != PRI_dScale)
                     {
                         PRI_dScale = dBuf;
+                        PRI_bScaleFromFeed = true;
                         bcChanged = true;
                     }
                 }
@@ -2470,10 +2483,10 @@ namespace com.welteno.gallero
         }
 
         /// <summary>
-        /// Turns the at-bid, inside and at-ask counts into plot wedge fractions. Unparseable counts
+        /// Turns the at-bid, inside and at-ask counts into plot wedge shares. Unparseable counts
         /// count as 0. With a total of 0 the plot is left as it was, which avoids dividing by zero.
-        /// Example: 30, 50 and 20 give a total of 100, so Wedge1 = 0.3 and Wedge2 = 0.5; the third
-        /// share is the remaining 0.2.
+        /// Example: 30, 50 and 20 give a total of 100, so Wedge1 = 0.3 (a fraction) and Wedge2 = 50
+        /// (a percentage); the third share is the remaining 20 %.
         /// </summary>
         private void UpdateCig()
         {
@@ -2500,7 +2513,7 @@ namespace com.welteno.gallero
                 PRI_oPlot.PRI_s2 = iWedge2.ToString();
                 PRI_oPlot.PRI_s3 = iWedge3.ToString();
                 PRI_oPlot.Wedge1 = (double) iWedge1 / iTotal;
-                PRI_oPlot.Wedge2 = (double) iWedge2 / iTotal;
+                PRI_oPlot.Wedge2 = 100d * iWedge2 / iTotal;
                 PRI_oPlot.Invalidate();
             }
             catch (System.Exception ex)
@@ -3531,6 +3544,7 @@ namespace com.welteno.gallero
                         return;
                     }
                     PRI_dScale = (double) PRI_oNmScale.Value;
+                    PRI_bScaleFromFeed = false;
                     UpdateScaleLabel();
                     if (PRI_oSub.PRI_sToken == null)
                     {
