@@ -1056,6 +1056,7 @@ namespace com.welteno.gallero
 					MainFrame.SendCloseAll();
 					AppMain.pMessage("Session expired because an account is unassigned by the administrator.");
 					AppMain.PUB_oMainFrame.BeginInvoke(new System.Windows.Forms.MethodInvoker(AppMain.PUB_oMainFrame.OnDisconnection));
+					return;
 				}
 				else
 					return;
