@@ -290,7 +290,8 @@ namespace com.welteno.gallero
         {
             try
             {
-                EnableLink();
+                if (CanLeaveEdit())
+                    EnableLink();
             }
             catch (Exception oExc)
             {
