@@ -173,6 +173,12 @@ namespace com.welteno.gallero
         {
             try
             {
+                // Runs on the UI thread, where the phrase tables are also read.
+                if (AppMain.PUB_oMainFrame.InvokeRequired)
+                {
+                    AppMain.PUB_oMainFrame.BeginInvoke(new Action<OMNM>(this.HandleDataBrd), new object[] { oMnm });
+                    return;
+                }
                 // A row needs all three fields: language code, key and translation, which
                 // WriteFileOMNM writes as 0xd023, 0xd024 and 0xd025.
                 if ((oMnm.OMgetFieldCount(0xd023) == 0) || ((oMnm.OMgetFieldCount(0xd024) == 0) || (oMnm.OMgetFieldCount(0xd025) == 0)))
@@ -759,8 +765,8 @@ namespace com.welteno.gallero
 
         /// <summary>
         /// Registers display names for every code received so far, in sorted code order, then picks
-        /// a language. Add throws on a code that is already registered (for example by an earlier
-        /// broadcast or a second call), and that exception ends the loop.
+        /// a language. A code that is already registered (for example by an earlier broadcast or a
+        /// second call) is skipped.
         /// </summary>
         public static void Initiate()
         {
@@ -780,6 +786,10 @@ namespace com.welteno.gallero
                 Array.Sort<string>(destination);
                 foreach (string key in destination)
                 {
+                    if (PUB_oCodeToDisplay.ContainsKey(key))
+                    {
+                        continue;
+                    }
                     str = ProcessCode(key, ref sEnglishCode);
                     PUB_oDisplayToCode.Add(str, key);
                     PUB_oCodeToDisplay.Add(key, str);
