@@ -64,7 +64,9 @@ namespace com.welteno.gallero
 
                 ms.Position = 0;
                 GZipStream zip = new GZipStream(ms, CompressionMode.Decompress);
-                zip.Read(buffer, 0, buffer.Length);
+                int iTotal = 0, iRead;
+                while (iTotal < buffer.Length && (iRead = zip.Read(buffer, iTotal, buffer.Length - iTotal)) > 0)
+                    iTotal += iRead;
 
                 return buffer;
             }
