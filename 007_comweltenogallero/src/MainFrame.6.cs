@@ -181,16 +181,13 @@ namespace com.welteno.gallero
                         {
                            oForm.ThisKey = oSvWndData[SvWindowDataPos.ThisKey] as string;
                         }
-                        else
+                        if (oToBeTransfered == null)
                         {
-                           if (oToBeTransfered == null)
-                           {
-                              oToBeTransfered = new ArrayList();
-                           }
-                           SvWindowData oNewData = SvWindowData.GetNew(oSvWndData);
-                           oToBeTransfered.Add(oNewData);
-                           oNewData[SvWindowDataPos.ThisKey] = oForm.ThisKey;
+                           oToBeTransfered = new ArrayList();
                         }
+                        SvWindowData oNewData = SvWindowData.GetNew(oSvWndData);
+                        oToBeTransfered.Add(oNewData);
+                        oNewData[SvWindowDataPos.ThisKey] = oForm.ThisKey;
                      }
 
                      if (oType == typeof(NewNewOrderBook))
