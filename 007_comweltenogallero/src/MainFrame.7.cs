@@ -90,7 +90,7 @@ namespace com.welteno.gallero
 
                     return true;
                 }
-                else if (iContractExists(oNode, iExch, iPro, sContract) == -1)
+                else if (iContractExists(oNode, iExch, iPro, sText) == -1)
                 {
                     oTemp = new TreeNode(sText);
                     oTemp.Tag = sToken;
