@@ -9,9 +9,8 @@ namespace com.welteno.gallero
     public partial class MainFrame : KeyForm, com.prideren.omne.ose.RqCb
     {
         /// <summary>
-        /// Shows or hides menu items by sign-in state and role. It only ever turns items on for the
-        /// role in question and never resets items a previous call made visible, so calling it
-        /// again for a different role can leave extra items showing. A role string outside the four
+        /// Shows or hides menu items by sign-in state and role. It turns items on for the role in
+        /// question, and the signed-out branch hides them again. A role string outside the four
         /// known cases leaves the role-specific items as they were.
         /// </summary>
         public void MakeVisibleMenuItems()
@@ -24,6 +23,7 @@ namespace com.welteno.gallero
                 {
                     PRI_oMnuLogin.Visible = false;
                     PRI_oMnuLogout.Enabled = true;
+                    PRI_oMnuLogout.Visible = true;
                     PRI_oMnuWindow.Visible = true;
                     PRI_oMnuProfile.Visible = true;
                     PRI_oMnuEntitlements.Visible = true;
@@ -153,6 +153,8 @@ namespace com.welteno.gallero
                         // tools nor the commission and margin items.
                         case "Trader":
                             //trader capabilities
+                            PRI_oMnuAdministration.Visible = false;
+                            PRI_oMnuSendMessage.Visible = false;
                             PRI_oMnuTrade.Visible = true;
                             PRI_oMnuManualFills.Visible = false;
                             PRI_oMnuManualCancel.Visible = false;
@@ -216,10 +218,62 @@ namespace com.welteno.gallero
                 }
                 else
                 {
-                    // Logout is hidden here, while the signed-in branch only enables it; if
-                    // something else hides it, it is never made visible again by this method.
+                    // Logout is hidden here and shown again by the signed-in branch.
                     PRI_oMnuLogin.Visible = true;
                     PRI_oMnuLogout.Visible = false;
+                    PRI_oMnuWindow.Visible = false;
+                    PRI_oMnuProfile.Visible = false;
+                    PRI_oMnuEntitlements.Visible = false;
+                    PRI_oMnuTASOrder.Visible = false;
+                    PRI_oMnuSep75.Visible = false;
+                    PRI_oMnuAdministration.Visible = false;
+                    PRI_oMnuSendMessage.Visible = false;
+                    PRI_oMnuTrade.Visible = false;
+                    PRI_oMnuManualFills.Visible = false;
+                    PRI_oMnuManualCancel.Visible = false;
+                    PRI_oMnuSetAutoLiq.Visible = false;
+                    PRI_oMnuSep40.Visible = false;
+                    PRI_oMnuMktMaker.Visible = false;
+                    PRI_oMnuSep39.Visible = false;
+                    PRI_oMnuMarginRates.Visible = false;
+                    PRI_oMnuSep25.Visible = false;
+                    PRI_oMnuRMSMain.Visible = false;
+                    PRI_oMnuActualOrders.Visible = false;
+                    PRI_oMnuPerformanceAnalysis.Visible = false;
+                    PRI_oMnuPerformance.Visible = false;
+                    PRI_oMnuFillHistory.Visible = false;
+                    PRI_oMnuQuoteBoard.Visible = false;
+                    PRI_oMnuOrderBook.Visible = false;
+                    PRI_oMnuDripOrders2.Visible = false;
+                    PRI_oMnuSeparator0.Visible = false;
+                    PRI_oMnuOptions.Visible = false;
+                    PRI_oMnuAlertHistory.Visible = false;
+                    PRI_oMnuFillTrap.Visible = false;
+                    PRI_oMnuSaveSettings.Visible = false;
+                    PRI_oMnuRetrieveSettings.Visible = false;
+                    PRI_oMnuRetrieveWindow.Visible = false;
+                    PRI_oMnuSep2.Visible = false;
+                    PRI_oMnuOrderHistory.Visible = false;
+                    PRI_oMnuOptionsBoard.Visible = false;
+                    PRI_oMnuEquityOptions.Visible = false;
+                    PRI_oMnuBinaryContracts.Visible = false;
+                    PRI_oMnuCustomStrategies.Visible = false;
+                    PRI_oMnuTradeCopier.Visible = false;
+                    PRI_oMnuEquityStrategy.Visible = false;
+                    PRI_oMnuStrategyBoard.Visible = false;
+                    PRI_oMnuSyntheticBoard.Visible = false;
+                    PRI_oMnuAddSymbol.Visible = false;
+                    PRI_oMnuSep24.Visible = false;
+                    PRI_oMnuCommSt.Visible = false;
+                    PRI_oMnuTradeHis.Visible = false;
+                    PRI_oMnuIndexes.Visible = false;
+                    PRI_oMnuAgreements.Visible = false;
+                    PRI_oMnuUpdate.Visible = false;
+                    PRI_oMnuSep35.Visible = false;
+                    PRI_oMnuChart.Visible = false;
+                    PRI_oMnuChartDebug.Visible = false;
+                    PRI_oMnuAllowPlugins.Visible = false;
+                    PRI_oMnuSepPlugins.Visible = false;
                 }
 
                 // Sep33 and ThirdParty are always hidden here, for every role and also when signed

@@ -70,5 +70,16 @@ namespace Gallero.Tests
             Assert.StartsWith("Do you want to exit the application?", oResults["exit"]);
             Assert.False(oResults.ContainsKey("still"));
         }
+
+        /// <summary>
+        /// Once logged in, the File menu offers Logout in place of Login.
+        /// </summary>
+        [LauncherFact]
+        public void FileMenuOffersLogoutOnceLoggedIn()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe settings demo complete shown:PRI_oMnuLogout shown:PRI_oMnuLogin", 180);
+            Assert.Equal("True", oResults["shown:PRI_oMnuLogout"]);
+            Assert.Equal("False", oResults["shown:PRI_oMnuLogin"]);
+        }
     }
 }

@@ -31,6 +31,7 @@ namespace Gallero.Tests
     ///   market:PROBE             - MarketProbes' PROBE (e.g. qb:0:ESZ6.CME, a Quote Board row of a contract)
     ///   sample                   - takes a telemetry sample now (its timer's minute cut short)
     ///   status:TEXT              - answers once the main window's status bar shows TEXT ('~' for a space)
+    ///   shown:ITEM               - whether the main window's menu item ITEM is visible
     /// </summary>
     public static class SettingsProbes
     {
@@ -174,6 +175,8 @@ namespace Gallero.Tests
                 case "status":
                     string sStatus = ((StatusBarPanel)Field(oMain, "PRI_oSbpText")).Text;
                     return sStatus == sArgs[1].Replace('~', ' ') ? sStatus : null;
+                case "shown":
+                    return ((MenuItem)Field(oMain, sArgs[1])).Visible.ToString();
             }
             return "unknown probe";
         }
