@@ -1699,7 +1699,7 @@ namespace com.welteno.gallero
                 Cell oCell;
                 string sAccKey;
                 SourceIndAccData oNewAccData;
-                if (this.PRI_bFollower == true && !string.IsNullOrEmpty(oAccData?.sAccKey))
+                if (!string.IsNullOrEmpty(oAccData?.sAccKey))
                 {
                     sAccKey = oAccData.sAccKey;
                 }
