@@ -820,7 +820,7 @@ namespace com.welteno.gallero
       double dVal;
       if (oMktData.Get(73).Length == 0)
       {
-        if (bSeparators && sDisplayVolume.Length != 0 && double.TryParse(sDisplayVolume, NumberStyles.Number, CultureInfo.InvariantCulture, out dVal))
+        if (bSeparators && sDisplayVolume.Length != 0 && double.TryParse(sDisplayVolume, NumberStyles.Number, CultureInfo.CurrentCulture, out dVal))
         {
           // Parsing with separators and writing plain digits strips the group separators, e.g.
           // "12,345" becomes "12345".
@@ -854,7 +854,7 @@ namespace com.welteno.gallero
       if (oMktData.Get(73).Length == 0)
       {
         double dVal;
-        if (bSeparators && sDisplayVolume.Length != 0 && double.TryParse(sDisplayVolume, NumberStyles.Number, CultureInfo.InvariantCulture, out dVal))
+        if (bSeparators && sDisplayVolume.Length != 0 && double.TryParse(sDisplayVolume, NumberStyles.Number, CultureInfo.CurrentCulture, out dVal))
         {
           return dVal.ToString();
         }
