@@ -163,7 +163,7 @@ namespace com.welteno.gallero
             // 
             this.AcceptButton = this.PRI_oBnClose;
             this.BackColor = System.Drawing.SystemColors.ControlLightLight;
-            this.CancelButton = this.PRI_oBnClose;
+            this.CancelButton = this.PRI_oBnCancel;
             this.ClientSize = new System.Drawing.Size(475, 162);
             this.Controls.Add(this.PRI_oBnCancel);
             this.Controls.Add(this.PRI_oBnClose);
