@@ -281,10 +281,12 @@ namespace com.welteno.gallero
 
         protected override void OnPaint(GridPaintEventArgs oArgs)
         {
-            // In the dark theme the base painting is skipped entirely, so base text is never drawn
-            // over the custom background and arrow.
+            // In the dark theme only the background and borders are painted, so base text is never
+            // drawn over the custom background and arrow.
             if (this.PRI_bNew)
             {
+                this.PaintBackground(oArgs);
+                this.PaintBorders(oArgs);
                 return;
             }
             base.OnPaint(oArgs);
