@@ -35,7 +35,7 @@ namespace com.welteno.gallero
                             oMnmMain = (OMNM) oRpList[0];
                             oNmRsp = null;
                             oRpList = null;
-                            return;
+                            goto case 2;
                         }
                         break;
 
