@@ -369,6 +369,7 @@ namespace com.welteno.gallero
                     // the drag started on.
                     if (oRow != null && oRow.Tag as string != oData.Price)
                     {
+                        if (PRI_iSelRow != oRow.Index) ResetBlackColor();
                         PRI_iSelRow = oRow.Index;
                         if (((Xceed.Grid.GridElement)((Xceed.Grid.CellRow)oRow).Cells["Price"]).BackColor != Color.Red)
                         {
