@@ -725,7 +725,7 @@ namespace com.welteno.gallero {
                 oEZForm.Initialize(
                 PRI_sAccKey, sIfTouchType, PRI_sToken, mQty,
                 Def.GetMaxQty(), Def.GetMarketAfter(), Def.GetMktOnReject(), sPrice, sPrice, Def.PRI_oCbDuration.Text, Def.GetRoute(), bLowDisp, PRI_bOCO,
-                Def.GetTrChecked(true), Def.GetTrFieldAPI(true), Def.GetTrTicks(true).ToString(), null, null, null, null, Def.GetVenue(PRI_sExchange), GetWindowName(), TopMost
+                Def.GetTrChecked(bLowDisp), Def.GetTrFieldAPI(bLowDisp), Def.GetTrTicks(bLowDisp).ToString(), null, null, null, null, Def.GetVenue(PRI_sExchange), GetWindowName(), TopMost
                 );
 
                 oEZForm.SetOneAccountOnly(PRI_sAccKey, PRI_oCbAccounts.SelectedItem as String, true);
