@@ -567,8 +567,8 @@ namespace com.welteno.gallero
                     string sSize = oMnm.OMgetDataString(OmneFieldIds.order_size, iIndex);
                     string sSide = oMnm.OMgetDataString(OmneFieldIds.order_side, iIndex);
                     // Until the level's snapshot arrives, each update is cached with the message's
-                    // sequence number to be replayed afterwards. Note that the return ends
-                    // processing of the remaining entries in this message.
+                    // sequence number to be replayed afterwards, and processing moves on to the
+                    // next entry in this message.
                     if (!oPrice.bRRGot)
                     {
                         oPrice.oCachedMsgs.Add(new MBOCache(sUpdateType, sKey, sPosition, sSize, sSide, oMnm.OMgetDataString(OmneFieldIds.seq_no, 0)));
@@ -591,7 +591,7 @@ namespace com.welteno.gallero
                                 HandleMBOPrevPrice(oMnm, oPrice, iIndex, sKey);
                             }
                         }
-                        return;
+                        continue;
                     }
                     MBOOrder oRetOrder;
                     switch (sUpdateType)
