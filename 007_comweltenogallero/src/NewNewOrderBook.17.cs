@@ -175,9 +175,9 @@ namespace com.welteno.gallero
          {
             if(this.PRI_iLastBestBid < (int)this.PRI_iRows&&this.PRI_iLastBestBid >= 0)
             {
-               // Clears the "Volume" column, not GDHTOTALTRADEVOL, which is the column
-               // SetBestBidVolsManual writes to.
-               Cell oCell=((CellRow)((ReadOnlyDataRowList)this.PRI_oGrid.DataRows)[this.PRI_iLastBestBid]).Cells["Volume"];
+               // Clears the GDHTOTALTRADEVOL cell, the same column that SetBestBidVolsManual
+               // writes to.
+               Cell oCell=((CellRow)((ReadOnlyDataRowList)this.PRI_oGrid.DataRows)[this.PRI_iLastBestBid]).Cells[NewNewOrderBook.GDHTOTALTRADEVOL];
                oCell.Tag=null;
                oCell.Invalidate();
                this.PRI_iLastBestBid=-1;
