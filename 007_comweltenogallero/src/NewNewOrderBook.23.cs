@@ -665,7 +665,19 @@ namespace com.welteno.gallero
 
 				// Non-template path: a single aggregate message for the selected account. Each
 				// order is added to it in key order.
-				AppMain.PUB_oOmneConn.SetupOCOOrder1(PRI_sAccKey, "FOCCA", out oAggrMsg);
+				for (int iCtr = 0; iCtr < PRI_oOCO.Count; iCtr++)
+				{
+					if (RestrictionInfo.IsOnRestrictedList(PRI_oOCO[PRI_oOCO.Keys[iCtr]]))
+					{
+						AppMain.pMessage("Restricted symbol");
+						return;
+					}
+				}
+
+				if (AppMain.PUB_oOmneConn.SetupOCOOrder1(PRI_sAccKey, "FOCCA", out oAggrMsg) == 0)
+				{
+					return;
+				}
 				OrderRecord oOrder;
 				string sKey;
 
@@ -862,8 +874,9 @@ namespace com.welteno.gallero
 						oOrder_.Set(1, oAccRecord.Get(2));
 						oOrder_.Set(12, oAccRecord.Get(6));
 						oOrder_.Set(69, sAccKey);
-						// Key example: ticks T, account index 1 and order index 2 give T+12.
-						sOCOS = (lDateTime + (iCtr * 10) + iCtr2).ToString();
+						// Key example: ticks T, three pending orders, account index 1 and order
+						// index 2 give T+5.
+						sOCOS = (lDateTime + ((long)iCtr * PRI_oOCO.Count) + iCtr2).ToString();
 						oOrder_.Set(Fields.MSG_F, sOCOS);
 						oOrder_.Set(Fields.ORDERKEYASSDID, sOCOS);
 
