@@ -678,9 +678,8 @@ namespace com.welteno.gallero
                                 else
                                     dBidAskOnePerc = 0;
 
-                                // A bid share of exactly 0, meaning only ask volume, is not
-                                // shifted and so draws no bar.
-                                if (dBidAskOnePerc != 0)
+                                // The share is centered only when there is bid or ask volume.
+                                if (dTempTotalDiff != 0)
                                 {
                                     dBidAskOnePerc -= 0.5;
                                 }
