@@ -970,7 +970,7 @@ namespace com.welteno.gallero
                 if (PRI_bFixTPO)
                 {
                     // A day start no later than night start means the day span sits inside one
-                    // calendar day. Otherwise the night span is the one that wraps midnight.
+                    // calendar day. Otherwise the day span is the one that wraps midnight.
                     if (PRI_oAnalytics.PRI_iSSMDay <= PRI_oAnalytics.PRI_iSSMNight)
                     {
                         if (iSSM >= PRI_oAnalytics.PRI_iSSMDay && iSSM <= PRI_oAnalytics.PRI_iSSMNight)
@@ -980,7 +980,7 @@ namespace com.welteno.gallero
                     }
                     else
                     {
-                        if (iSSM >= PRI_oAnalytics.PRI_iSSMNight || iSSM < PRI_oAnalytics.PRI_iSSMDay)
+                        if (iSSM >= PRI_oAnalytics.PRI_iSSMNight && iSSM < PRI_oAnalytics.PRI_iSSMDay)
                             return MPData.GetCharN(iPeriod);
                         else
                             return MPData.GetCharD(iPeriod);
