@@ -72,8 +72,8 @@ namespace com.welteno.gallero
                         iRow = BookToDisplay(PRI_oBookKeeper.row(dPrice));
                         sData = oMnm.OMgetDataString(19217, i);
                         if (double.TryParse(sData, out dTotVol) == false) { dTotVol = 0; }
-                        // The row volume is the sum of the bid, ask and total fields.
-                        dVolRep = dBidVol + dAskVol + dTotVol;
+                        // The row volume is the total field.
+                        dVolRep = dTotVol;
                         // Profile volume grows even when the price row lies outside the displayed
                         // grid.
                         oMP.PRI_dMPVol += dVolRep;
