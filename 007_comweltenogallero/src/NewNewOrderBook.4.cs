@@ -739,8 +739,9 @@ namespace com.welteno.gallero {
 				if (!LBOOL_TempInvalid && !MainFrame.IsEmpty(sTokenText)) {
 					LSTR_TempToken = AppMain.generateToken(LSTR_TempExch, LSTR_TempSym);
 				}
-				// The old symbol is unsubscribed before any outcome, including a reset.
-				if (!MainFrame.IsEmpty(PRI_sSymbol)){
+				// The old symbol is unsubscribed before a reset or a load from the market store. A
+				// symbol search leaves that to AddSymbol1 when it answers.
+				if (!MainFrame.IsEmpty(PRI_sSymbol) && (MainFrame.IsEmpty(LSTR_TempToken) || AppMain.PUB_oMarketStore.Contains(LSTR_TempToken, out LOMR_TempRecord))){
 					ChangeSubCount(PRI_sSymbol, PRI_sExchange, WatchNature.UnSubscribe);
 				}
 				if (MainFrame.IsEmpty(sTokenText))
