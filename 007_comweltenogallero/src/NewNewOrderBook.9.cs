@@ -237,10 +237,11 @@ namespace com.welteno.gallero
                                 sLinkKey = oOrder.Get(162);
 
 								bIsBuy = sBuySell == "B";
+								iQty = 0;
                                 if (!string.IsNullOrEmpty(sOrgQty))
 								{
-									// iQty is declared outside the loop, so an order with an empty
-									// field 56 keeps the previous order's quantity.
+									// iQty is reset for each order, so an order with an empty
+									// field 56 counts as zero.
 									iQty = Convert.ToInt64(sOrgQty);
 								}
 
