@@ -158,9 +158,10 @@ namespace com.welteno.gallero
 
                     // When TPO times become fixed, the day and night times are read from the
                     // pickers before the TPOs are recomputed.
-                    if (PRI_bFixTPO)
+                    if (PRI_bFixTPO && PRI_oAnalytics.SetDayNightTimes())
                     {
-                        PRI_oAnalytics.SetDayNightTimes();
+                        PRI_iSSMDay = PRI_oAnalytics.PRI_iSSMDay;
+                        PRI_iSSMNight = PRI_oAnalytics.PRI_iSSMNight;
                     }
 
                     foreach (MP oMP in PRI_oMPs)
