@@ -176,11 +176,14 @@ namespace com.welteno.gallero
 				{
 					if (PRI_oTags.Count > 0)
 					{
-						iIndex = PRI_oTags.Count - 1;
+						foreach (Row oTagRow in PRI_oTags.Values)
+						{
+							iIndex = Math.Max(iIndex, PRI_oRows.IndexOf(oTagRow));
+						}
 					}
 					oRow = PRI_oRows[iIndex];
-					// With no width given, the panel fits the label of the last used row
-					// (PRI_oTags.Count - 1), or row 0 when no row is used. Height always follows
+					// With no width given, the panel fits the label of the lowest used row
+					// (highest list position), or row 0 when no row is used. Height always follows
 					// that row's button.
 					PRI_oPnlModifyOrder.Width  = (iWidth == null) ? oRow.rLabel.Right + 2 : (int)iWidth + 2;
 					PRI_oPnlModifyOrder.Height = oRow.rButton.Bottom + 4;
