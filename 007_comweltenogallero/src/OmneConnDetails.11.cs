@@ -602,8 +602,8 @@ namespace com.welteno.gallero
                     OMMisc.OMsetEnv(sEnv, "MML_TRACE_CERT_VALIDATION", "yes");
                     OMMisc.OMsetEnv(sEnv, "MML_TRACE_LOGGER", "yes");
                 }
-                // Revocation checking is turned off on every apply, whether or not logging is on.
-                OMMisc.OMsetEnv(sEnv, "MML_SSL_IGNORE_REVOCATION_CHECK", "yes");
+                // Revocation checking is kept on for every apply, whether or not logging is on.
+                OMMisc.OMsetEnv(sEnv, "MML_SSL_IGNORE_REVOCATION_CHECK", "no");
                 if (!MainFrame.IsEmpty(oCfg.MML_DV_OPEN_TIMEOUT))
                     OMMisc.OMsetEnv(sEnv, "MML_DV_OPEN_TIMEOUT", oCfg.MML_DV_OPEN_TIMEOUT);
                 if (!MainFrame.IsEmpty(oCfg.MML_LBI_TIMEOUT))
