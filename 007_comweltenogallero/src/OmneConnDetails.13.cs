@@ -395,6 +395,10 @@ namespace com.welteno.gallero
 						LogIfEnabled("Plugin disconnected with error: " + sDevice);
 						return 0;
 					}
+					lock (PRI_oSess)
+					{
+						PRI_oSess.Remove(sDevice);
+					}
 					//Send plugin disconnect to gw
 					SendPluginDisconnect(sDevice, oData);
 					LogIfEnabled("Plugin disconnected [" + oData.sApp + "/" + oData.sVer + "/" + sDevice + "]");
