@@ -184,7 +184,7 @@ namespace com.welteno.gallero
                 MarketRecord oRecord;
 
                 // Reference data is requested at most once per record. The flag is set before the
-                // request is sent, so a failed or dropped send is not retried by later calls. A
+                // request is sent and cleared again if the send fails, so a later call can retry. A
                 // token not in the store sends nothing.
                 if (AppMain.PUB_oMarketStore.Contains(sToken, out oRecord))
                     if (oRecord.LoadedRefData == false)
@@ -200,9 +200,10 @@ namespace com.welteno.gallero
                 oMnm.OMaddData(0, ClientRequests.LOAD_REF_DATA);
                 oMnm.OMaddData(10100, oRecord.Get(1));
                 oMnm.OMaddData(10101, oRecord.Get(0));
-                // The request goes through putINTRequest, and its return value is ignored. If the
-                // channel is down, the request is silently not sent, but LoadedRefData stays true.
-                putINTRequest(oMnm, CommonRRStub.PRI_oRqcb, null);
+                // The request goes through putINTRequest. If the channel is down or the send fails,
+                // the request is not sent and LoadedRefData is cleared so a later call can retry.
+                if (putINTRequest(oMnm, CommonRRStub.PRI_oRqcb, null) == 0)
+                    oRecord.LoadedRefData = false;
             }
             catch (OMException e)
             {
