@@ -333,6 +333,11 @@ namespace com.welteno.gallero
                 // multiplier of 2 and quantities 4 and 6. With an order of 7 the multiplier is 1,
                 // so only 2 and 3 are sent.
                 int iMultiplier = iOrderQty / iTotalQty;
+                if (iMultiplier == 0)
+                {
+                    AppMain.pMessage("Order quantity is smaller than the account template quantity");
+                    return 0;
+                }
 
                 // Requests and records are built for every account first and stored and sent only
                 // afterwards. A missing account or a failed bracket setup therefore returns 0
@@ -531,6 +536,12 @@ namespace com.welteno.gallero
                 // Example: template quantities 1, 1 and 2 (total 4) with an order of 9 give a
                 // multiplier of 2 and quantities 2, 2 and 4.
                 int iMultiplier = iOrderQty / iTotalQty;
+                if (iMultiplier == 0)
+                {
+                    AppMain.pMessage("Order quantity is smaller than the account template quantity");
+                    return 0;
+                }
+                List<OrderRecord> oOrderList = new List<OrderRecord>();
 
                 for (int i = 0; i < oTemplate.Count; i++)
                 {
@@ -603,10 +614,13 @@ namespace com.welteno.gallero
 
                     oNOrder.Set(27, "waiting for infrastructure acknowledgement");
 
-                    // Records are stored inside the loop, but the list request is sent only after
-                    // every account has been found.
-                    AppMain.PUB_oOrderStore.Add(sLocOrderId, oNOrder);
+                    // Records are collected inside the loop and stored only after every account
+                    // has been found, just before the list request is sent.
+                    oOrderList.Add(oNOrder);
                 }
+
+                foreach (OrderRecord oRec in oOrderList)
+                    AppMain.PUB_oOrderStore.Add(oRec.Get(68), oRec);
 
                 putINTRequest(oMnm, OrderRRStub.RqCB, null);
 
@@ -647,6 +661,9 @@ namespace com.welteno.gallero
                 oNew.Set(99, oOld.Get(99));
                 oNew.Set(109, oOld.Get(109));
                 oNew.Set(110, oOld.Get(110));
+                oNew.Set(127, oOld.Get(127));
+                oNew.Set(138, oOld.Get(138));
+                oNew.Set(139, oOld.Get(139));
                 oNew.Set(155, oOld.Get(155));
                 oNew.Set(148, oOld.Get(148));
             }
