@@ -313,6 +313,7 @@ namespace com.welteno.gallero
                 }
 
                 Bitmap oClipped = new Bitmap(PRI_oPnlUlying.Size.Width, PRI_oPnlUlying.Size.Height);
+                using (oTop)
                 using (Graphics oGraphics = Graphics.FromImage(oClipped))
                 {
                     // The source rectangle is the underlying panel's location and size inside the
@@ -324,7 +325,12 @@ namespace com.welteno.gallero
                                   GraphicsUnit.Pixel);
                 }
 
+                Image oOldImage = PRI_oGdU.BackgroundImage;
                 PRI_oGdU.BackgroundImage = oClipped;
+                if (oOldImage != null && oOldImage != oClipped)
+                {
+                    oOldImage.Dispose();
+                }
                 PRI_oGdU.BackgroundImageStyle = ImageStyle.Clipped;
             }
             catch (Exception oEx)
