@@ -278,7 +278,7 @@ namespace com.welteno.gallero
 				{
 					// Only raises the shared counter. Example: counter 2, saved count 5 gives 5,
 					// so the next new board becomes number 6.
-					if (OptionsBoard.PUB_iInstanceCount < (int)svOpBData[SvOpBDataPos.InstanceCount])
+					if (svOpBData[SvOpBDataPos.InstanceCount] != null && OptionsBoard.PUB_iInstanceCount < (int)svOpBData[SvOpBDataPos.InstanceCount])
 					{
 						OptionsBoard.PUB_iInstanceCount = (int)svOpBData[SvOpBDataPos.InstanceCount];
 					}
@@ -585,8 +585,8 @@ namespace com.welteno.gallero
 				}
 				else
 				{
-					// Showing again makes only the label visible; the combo visibility is left as
-					// it is.
+					// Showing again makes both the combo and the label visible.
+					this.PRI_oCbAccounts.Visible = true;
 					this.PRI_oLblAcc.Visible = true;
 				}
 			}
