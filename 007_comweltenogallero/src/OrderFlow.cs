@@ -551,6 +551,12 @@ namespace com.welteno.gallero
 					return;
 				}
 
+				if (this.InvokeRequired)
+				{
+					this.BeginInvoke(new Action<string, object>(OnSymbolSearch), sToken, oContext);
+					return;
+				}
+
 				PRI_bSymRqSent = false;
 
 				if (oContext as string == SEARCH_CURR)
@@ -619,6 +625,7 @@ namespace com.welteno.gallero
 					if (BMClient.PUB_oJRE.Percent != 100)
 					{
 						InitPrg(BMClient.PUB_oJRE.CurrStatus, BMClient.PUB_oJRE.Percent, PRI_oPrgJRE, PRI_oLblJRE);
+						BMClient.PUB_oJRE.OnStatusChanged -= OnStatusChanged;
 						BMClient.PUB_oJRE.OnStatusChanged += OnStatusChanged;
 					}
 					else
@@ -629,6 +636,7 @@ namespace com.welteno.gallero
 					if (BMClient.PUB_oBM.Percent != 100)
 					{
 						InitPrg(BMClient.PUB_oBM.CurrStatus, BMClient.PUB_oBM.Percent, PRI_oPrgBM, PRI_oLblBM);
+						BMClient.PUB_oBM.OnStatusChanged -= OnStatusChanged;
 						BMClient.PUB_oBM.OnStatusChanged += OnStatusChanged;
 					}
 					else
@@ -653,6 +661,7 @@ namespace com.welteno.gallero
 					InitPrg(string.Empty, 100, PRI_oPrgOF, PRI_oLblOF);
 				}
 
+				PRI_oBMClient.OnStatusChanged -= OnStatusChanged;
 				PRI_oBMClient.OnStatusChanged += OnStatusChanged;
 				EnDisPrg(true);
 			}
