@@ -1553,6 +1553,9 @@ namespace com.welteno.gallero
                 PRI_oOrdHistoryMnm.Clear();
                 PRI_sCreateTime = string.Empty;
                 PRI_bTrigTokenImgSent = false;
+                PRI_oLblTransit.Visible = false;
+                PRI_oLblTransitC.Visible = false;
+                PRI_oLblTransit.Text = string.Empty;
                 // Labels whose name ends in "Cap" are captions and keep their text. Every other
                 // label in the lower panel is blanked.
                 foreach (Control oControl in PRI_oPnlDown.Controls)
