@@ -2,6 +2,7 @@ using com.prideren.omne.om;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace com.welteno.gallero
@@ -877,8 +878,8 @@ namespace com.welteno.gallero
                     // millionths. For example, "100"+"5" gives 100.5 and "100"+"2" gives 100.2, so
                     // the difference is 0.3 and 300000 is stored. The fraction strings are read as
                     // decimal fractions, so their digit count matters.
-                    dTime1 = decimal.Parse(sDate + "." + sSec);
-                    dTime2 = decimal.Parse(sBase + "." + sNano);
+                    dTime1 = decimal.Parse(sDate + "." + sSec, CultureInfo.InvariantCulture);
+                    dTime2 = decimal.Parse(sBase + "." + sNano, CultureInfo.InvariantCulture);
                     dDiff = dTime1 - dTime2;
                     dDiff *= 1000000;
                     bChange = true;
