@@ -112,7 +112,7 @@ namespace com.welteno.gallero
             this.PRI_oTxtEntry.IsNumber = false;
             this.PRI_oTxtEntry.IsReal = false;
             this.PRI_oTxtEntry.Location = new System.Drawing.Point(7, 9);
-            this.PRI_oTxtEntry.Multiline = true;
+            this.PRI_oTxtEntry.Multiline = false;
             this.PRI_oTxtEntry.Name = "PRI_oTxtEntry";
             this.PRI_oTxtEntry.PasswordChar = '|';
             this.PRI_oTxtEntry.SelectAllOnEnter = true;
