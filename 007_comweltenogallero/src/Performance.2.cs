@@ -540,6 +540,7 @@ namespace com.welteno.gallero
                 else
                 {
                     PRI_oLblIBExposure.Text = "Hide IB Summary";
+                    PRI_oPnlIB.Visible = true;
                 }
                 Phoenix.LocalizeControl2(PRI_oLblIBExposure, true, true);
             }
