@@ -689,7 +689,9 @@ namespace com.welteno.gallero
 				if (!PRI_oGrid.IsHandleCreated) {
 					return;
 				}
-					AppMain.PUB_oAccountStore.Contains(sAccKey, out AccountRecord oAcc);
+					if (!AppMain.PUB_oAccountStore.Contains(sAccKey, out AccountRecord oAcc)) {
+						return;
+					}
 					DataRow          oNew = PRI_oGrid.DataRows.AddNew();
 					oNew.Tag = sAccKey;
 					oNew.ForeColor                                                                                  = Color.Yellow;
