@@ -1067,8 +1067,7 @@ namespace com.welteno.gallero
                 oRqPr.PUB_sValue = oAcc.Get(6);
                 oRqPr = (OmneRequestParams)oRq.PUB_oRequestParams[2];
                 oRqPr.PUB_sValue = oAcc.Get(24);
-                oRqPr = (OmneRequestParams)oRq.PUB_oRequestParams[3];
-                if (oRqPr.PUB_iMnmIdKey == 54003)
+                if (oRq.PUB_oRequestParams.Count > 3 && (oRqPr = (OmneRequestParams)oRq.PUB_oRequestParams[3]).PUB_iMnmIdKey == 54003)
                 {
                     oRqPr.PUB_sValue = oAcc.Get(30);
                 }
