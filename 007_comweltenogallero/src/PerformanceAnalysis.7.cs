@@ -905,6 +905,7 @@ namespace com.welteno.gallero
 										// Remove row
                                         oRow.Remove();
                                         PRI_oTagListPos.Remove(sKey);
+                                        ChangeSubCount(sKey, WatchNature.UnSubscribe);
 										UpdateCount(GetVisiblePositions(), CountType.Positions);
 										AppMain.PUB_oPositionStore.Contains(sKey, out oPos);
 										List<DataRow> olRows;
