@@ -471,7 +471,7 @@ namespace com.welteno.gallero
                 {
                     return TryExitPosition();
                 }
-                else if (oKeyData == (Keys.RButton | Keys.MButton | Keys.Back | Keys.Space | Keys.Shift))
+                else if (oKeyData == (Keys.RButton | Keys.MButton | Keys.Back | Keys.Space | Keys.Shift) && AppMain.PUB_oLoginDetails.sUserType != "3")
                 {
                     return TryManualFlat();
                 }
@@ -855,7 +855,7 @@ namespace com.welteno.gallero
                 // An empty quantity stays 0, and a zero quantity means nothing to flatten. A
                 // non-numeric string makes decimal.Parse throw, and the catch logs it.
                 if ((sQty = oPosRec.Get(9)) != "")
-                    decQty = decimal.Parse(sQty);
+                    decQty = decimal.Parse(MarketDataStore.GetDisplayVolume(oPosRec.Get(27), sQty, false));
 
                 // A short position (negative quantity) is flattened with a buy using field 7 for
                 // the price. A long position is flattened with a sell using field 4. For example,
@@ -935,9 +935,8 @@ namespace com.welteno.gallero
                 sToken = oPosRec.Get(27);
                 if ((sQty = oPosRec.Get(9)) != "")
                 {
-                    // Unlike the hotkey path, the quantity is first converted through
-                    // GetDisplayVolume, so the two paths can fill different amounts for the same
-                    // row.
+                    // As in the hotkey path, the quantity is first converted through
+                    // GetDisplayVolume.
                     sQty = MarketDataStore.GetDisplayVolume(sToken, sQty, false);
                     decQty = decimal.Parse(sQty);
                 }
