@@ -1444,7 +1444,7 @@ namespace com.welteno.gallero
 				string sToken;
 				string sTrigToken;
 				string sStatus;
-				string sTxRevision;
+				string sTxRevision = null;
 				string sOrderSize;
 				int iRevision = 0;
 				decimal nOrgSize=0;
@@ -1509,13 +1509,12 @@ namespace com.welteno.gallero
 					oOrder.Set(25, sOrderSize);
 
 					// One generated id serves as the local store key and as the value of two
-					// fields. The order is stored with the pending status text before the request
-					// is sent.
+					// fields. The order gets the pending status text and is stored just before the
+					// request is sent, and taken out again if the send fails.
 					sTxRevision = MainFrame.GetUniqueID();
 					oOrder.Set(68, sTxRevision);						
 					oOrder.Set(97, sTxRevision);
 					oOrder.Set(27, "waiting for infrastructure acknowledgement");
-					AppMain.PUB_oOrderStore.Add(sTxRevision,oOrder);
 				}
 				else
 				{
@@ -1673,6 +1672,10 @@ namespace com.welteno.gallero
 				oOrder.Set(9, AppMain.PUB_oLoginDetails.sFCMID);
 				oOrder.Set(12, oAcc.Get(6));
 
+				if (this.IsNewOrder)
+				{
+					AppMain.PUB_oOrderStore.Add(sTxRevision,oOrder);
+				}
 				if (AppMain.PUB_oOmneConn.placeOrder(oOrder, this.IsNewOrder, null, true, AppMain.PUB_oLoginDetails.sUserType, OrderRRStub.RqCB, "None", out oFOOrder, false, null) == 1)
 				{
 					if (this.IsNewOrder)
@@ -1686,6 +1689,11 @@ namespace com.welteno.gallero
 					// After a successful send the button stays disabled until some input changes,
 					// which re-enables it through the change handlers.
 					this.PRI_oBnPlaceOrder.Enabled = false;
+				}
+				else if (this.IsNewOrder)
+				{
+					AppMain.PUB_oOrderStore.Remove(sTxRevision);
+					AppMain.PUB_oOrderStore.RemoveInternal(sTxRevision);
 				}
 			}
 			catch (Exception e)
@@ -1851,9 +1859,9 @@ namespace com.welteno.gallero
 						// price is shown in that contract's tick format.
 						sLimitPrice = AppMain.generateToken(sTriggerExchange, sTriggerSymbol);
 						EnDisLowerPart(true, "Limit if Touched");
-						StopEnDis();
+						TouchLimitEnDis();
 						PopulatePrice(PRI_oDuOrderPrice.Dm, GetTickPrice(oMarket, oOrderLP));
-						PopulatePrice(PRI_oDuStopPrice.Dm, CalTick.GetInTickFormat(sLimitPrice, oOrderSP));
+						PopulatePrice(PRI_oDuTouchPrice.Dm, CalTick.GetInTickFormat(sLimitPrice, oOrderSP));
 						break;
 					case "STP":
 						EnDisLowerPart(false, null);
@@ -1864,9 +1872,9 @@ namespace com.welteno.gallero
 					case "MIT":
 						sLimitPrice = AppMain.generateToken(sTriggerExchange, sTriggerSymbol);
 						EnDisLowerPart(true, "Market if Touched");
-						StopMarketEnDis();
+						TouchMarketEnDis();
 						PopulatePrice(PRI_oDuOrderPrice.Dm, GetTickPrice(oMarket, oOrderLP));
-						PopulatePrice(PRI_oDuStopPrice.Dm, CalTick.GetInTickFormat(sLimitPrice, oOrderSP));
+						PopulatePrice(PRI_oDuTouchPrice.Dm, CalTick.GetInTickFormat(sLimitPrice, oOrderSP));
 						break;
 				}
 

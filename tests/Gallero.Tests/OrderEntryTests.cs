@@ -117,6 +117,24 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// Place Order refuses a stop market order whose stop price is off the contract's tick:
+        /// nothing is sent and no order is left waiting for its acknowledgement.
+        /// </summary>
+        [LauncherFact]
+        public void PlaceOrderRefusingAnOffTickStopPriceLeavesNoWaitingOrder()
+        {
+            const string PO = "set:PlaceOrder:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry " +
+                Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + " set:EZPlaceOrder:PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract click:EZPlaceOrder:BnCancelClick " +
+                "menu:MnuPlaceOrderClick open:PlaceOrder " + PO + "PRI_oCbExchange:CME " + PO + "PRI_oCbProduct:ES " + PO + "PRI_oCbContract:ESZ6 " + PO + "PRI_oCbAccounts:A1001 " +
+                PO + "PRI_oCbOrderType:Stop_Market " + PO + "PRI_oNuOrderSize:1 " + PO + "PRI_oDuStopPrice:6100.10 click:PlaceOrder:BnPlaceOrderClick box:OK:stop pending", 240);
+            Assert.Equal("PlaceOrder errors 0", oResults["open:PlaceOrder"]);
+            Assert.Equal("Invalid Stop Price", oResults["box:OK:stop"]);
+            Assert.Equal("0", oResults["pending"]);
+            Assert.Empty(Orders());
+        }
+
+        /// <summary>
         /// Place Manual Fills asks for confirmation: Cancel sends nothing, OK sends the fill, which
         /// the server books at its price.
         /// </summary>

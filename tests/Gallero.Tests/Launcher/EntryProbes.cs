@@ -22,6 +22,7 @@ namespace Gallero.Tests
     ///   box[:BUTTON[:LABEL]]      - the open message box's text, answered with BUTTON (OK)
     ///   order:SYMBOL[:STATUS]     - the status texts and codes of the order store's orders in SYMBOL
     ///                               once one has STATUS (once there is one)
+    ///   pending                   - how many of the order store's orders wait for their acknowledgement
     ///   market                    - the market store's tokens, once it has any
     ///   select:FORM:GRID:ACCOUNT  - selects the grid's (or a detail grid's) row of the account (and makes it current)
     ///   edit:ACCOUNT:COLUMN:VALUE - edits Trade Copier's cell of the follower row in the column
@@ -145,6 +146,8 @@ namespace Gallero.Tests
                     string[] sStates = AppMain.PUB_oOrderStore.GetKeys().Select(k => { OrderRecord o; return AppMain.PUB_oOrderStore.Contains(k, out o) && o.Get(63) == sArgs[1] ? o.Get(27) + " " + o.Get(67) : null; })
                         .Where(s => s != null).ToArray();
                     return sStates.Any(t => sArgs.Length < 3 || t.Split(' ').Contains(sArgs[2])) ? string.Join(",", sStates.OrderBy(s => s)) : null;
+                case "pending":
+                    return AppMain.PUB_oOrderStore.GetKeys().Count(k => { OrderRecord o; return AppMain.PUB_oOrderStore.Contains(k, out o) && o.Get(27) == "waiting for infrastructure acknowledgement"; }).ToString();
                 case "select":
                     Xceed.Grid.GridControl oList = (Xceed.Grid.GridControl)Field(Find(sArgs[1]), sArgs[2]);
                     Xceed.Grid.DataRow oPick = Rows(oList).FirstOrDefault(r => (r.Cells["Account"].Value as string) == sArgs[3]);
