@@ -535,8 +535,9 @@ namespace com.welteno.gallero
 		{
 			try
 			{
-				// Only columns present in the filter are refilled below, so the range boxes are
+				// Only columns present in the filter are refilled below, so the text boxes are
 				// emptied first.
+				PRI_oTxtSymbol.Text = String.Empty;
 				PRI_oTxtNetQuantityMin.Text = String.Empty;
 				PRI_oTxtNetQuantityMax.Text = String.Empty;
 				PRI_oTxtOpenPLMin.Text = String.Empty;
