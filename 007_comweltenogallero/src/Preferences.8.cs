@@ -595,7 +595,7 @@ namespace com.welteno.gallero
                 {
                     oDirectory = new DirectoryInfo(StringTable.SOUNDPATH);
                     sFile = "(None)";
-                    // PRI_sFileName holds only the file name, not the full path, and is null when
+                    // PRI_sFileName holds the full path of the file, and is null when
                     // nothing is selected. BnPlayClick plays this value.
                     PRI_sFileName = null;
                     PRI_oBnPlay.Enabled = false;
@@ -604,7 +604,7 @@ namespace com.welteno.gallero
                 {
                     oDirectory = new DirectoryInfo(oFileInfo.DirectoryName);
                     sFile = oFileInfo.Name;
-                    PRI_sFileName = oFileInfo.Name;
+                    PRI_sFileName = oFileInfo.FullName;
                     PRI_oBnPlay.Enabled = true;
                 }
 
@@ -700,7 +700,7 @@ namespace com.welteno.gallero
         {
             try
             {
-                // The value passed is the bare file name stored by PopuateSounds, not a full path.
+                // The value passed is the full path stored by PopuateSounds.
                 MainFrame.PlaySound(PRI_sFileName);
             }
             catch (Exception e)
