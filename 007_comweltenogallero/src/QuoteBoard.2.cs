@@ -296,7 +296,7 @@ namespace com.welteno.gallero
 					oColumnEx.Width = 100;
 					oColumnEx.Visible = false;
 					oColumnEx.DefaultVisibility = false;
-					oColumnEx.Tag = 89;
+					oColumnEx.Tag = 90;
 					oColumnEx.DataComparer = new CompareDecimal();
 					PRI_oGrid.Columns.Add(oColumnEx);
 				}
