@@ -445,9 +445,9 @@ namespace com.welteno.gallero
                         oCell.Value = ((int)d).ToString();
                         break;
                 }
-                // The count is reset to 1, not 0, so the division above can never be by zero.
+                // The count is reset to 0. A zero sum is caught above, so the division is never by zero.
                 oDeltaTag.PRI_dDelta = 0;
-                oDeltaTag.PRI_iCount = 1;
+                oDeltaTag.PRI_iCount = 0;
             }
             catch (Exception ex)
             {
