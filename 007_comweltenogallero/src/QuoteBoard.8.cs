@@ -108,6 +108,7 @@ namespace com.welteno.gallero
                     if (_oRow.IsSelected)
                     {
                         iIndex = this.GetIndex(_oRow);
+                        _sSym = null; _sEnteredSym = null; _sExch = null;
                         if ((_oCr = _oRow as CellRow) != null)
                         {
                             _oToken = _oCr.Tag;
@@ -945,6 +946,8 @@ namespace com.welteno.gallero
                             oArgs.Effect = DragDropEffects.Copy;
                             return;
                         }
+                        oArgs.Effect = DragDropEffects.None;
+                        return;
                     }
                     else
                     {
