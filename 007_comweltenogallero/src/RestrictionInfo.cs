@@ -16,10 +16,9 @@ namespace com.welteno.gallero
 		{
 			try
 			{
-				// Both lookups are cleared before the request, so until the list arrives every
-				// symbol reads as unrestricted.
-				PUB_oRestrictions.Clear();
-				PRI_oRestrictedSymbols.Clear();
+				// Both lookups are cleared when the first entry of the reply arrives, so the
+				// previous list stays in force until then.
+				PRI_bClearPending = true;
 				OmneRequestInfo omneRequestInfo = new OmneRequestInfo();
 				omneRequestInfo.PUB_sRequestName = "get_stock_restricted_list";
 				AppMain.PUB_oOmneConn.putINTRequest(omneRequestInfo, this, null);
@@ -47,6 +46,12 @@ namespace com.welteno.gallero
 				}
 				else
 				{
+					if (PRI_bClearPending)
+					{
+						PRI_bClearPending = false;
+						PUB_oRestrictions.Clear();
+						PRI_oRestrictedSymbols.Clear();
+					}
 					HandleData(oMnm);
 				}
 			}
@@ -145,5 +150,6 @@ namespace com.welteno.gallero
 		}
 		public static SortedList<string, RestrictedData> PUB_oRestrictions = new SortedList<string, RestrictedData>();
 		private static Dictionary<string, string> PRI_oRestrictedSymbols = new Dictionary<string, string>();
+		private bool PRI_bClearPending;
 	}
 }
