@@ -53,18 +53,24 @@ namespace com.welteno.gallero
                     if (lockAcquired)
                     {
                         // Transfer any buffered messages
-                        while (_buffQueue.Count > 0)
+                        lock (_buffQueue)
                         {
-                            _logQueue.Enqueue(_buffQueue.Dequeue());
+                            while (_buffQueue.Count > 0)
+                            {
+                                _logQueue.Enqueue(_buffQueue.Dequeue());
+                            }
                         }
                         _logQueue.Enqueue(sMessage);
                         _logSignal.Set();
                     }
                     else
                     {
-                        _buffQueue.Enqueue(sMessage);
-                        // Limit buffer queue size to prevent memory issues
-                        while (_buffQueue.Count > 10000000) _buffQueue.Dequeue();
+                        lock (_buffQueue)
+                        {
+                            _buffQueue.Enqueue(sMessage);
+                            // Limit buffer queue size to prevent memory issues
+                            while (_buffQueue.Count > 10000000) _buffQueue.Dequeue();
+                        }
                     }
                 }
                 finally
@@ -112,6 +118,13 @@ namespace com.welteno.gallero
                     while (_logQueue.Count > 0)
                     {
                         batch.Add(_logQueue.Dequeue());
+                    }
+                    lock (_buffQueue)
+                    {
+                        while (_buffQueue.Count > 0)
+                        {
+                            batch.Add(_buffQueue.Dequeue());
+                        }
                     }
                 }
                 if (batch.Count > 0)
