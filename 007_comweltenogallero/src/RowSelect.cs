@@ -18,7 +18,7 @@ namespace com.welteno.gallero
 
         protected override RowSelector CreateInstance(Row oParentRow)
         {
-            return base.CreateInstance(oParentRow);
+            return new RowSelect(this, oParentRow);
         }
 
         protected override void PaintBackground(GridPaintEventArgs e)
