@@ -318,8 +318,11 @@ namespace com.welteno.gallero
                     PRI_bFullScreen = false;
 
                     // On leaving, the control is added back to the parent saved on entry. The grid
-                    // found at this point, or the control passed in, should be the one that was
-                    // moved in.
+                    // shown full screen, when it is one of the grids, is the one put back.
+                    if (PRI_iFScreenIndex >= 0 && PRI_iFScreenIndex < PRI_oGrids.Count)
+                    {
+                        oGrid = PRI_oGrids[PRI_iFScreenIndex];
+                    }
                     PRI_iFScreenIndex = -1;
                     // This undoes the hiding done on entry. It only matters when the option says
                     // full screen should hide the controls.
