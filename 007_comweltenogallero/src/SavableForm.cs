@@ -684,11 +684,16 @@ namespace com.welteno.gallero
 			}
 		}
 
+		private int PRI_iCSVTmLastSecond = -1;
+
 		private void SaveCSVDaily()
 		{
 			try
 			{
-				if ((int)DateTime.Now.TimeOfDay.TotalSeconds == PRI_iCSVTmDailySpan && ValidateDay())
+				int iNow = (int)DateTime.Now.TimeOfDay.TotalSeconds;
+				int iPrev = PRI_iCSVTmLastSecond == -1 ? iNow - 1 : PRI_iCSVTmLastSecond;
+				PRI_iCSVTmLastSecond = iNow;
+				if (iNow >= PRI_iCSVTmDailySpan && (iPrev < PRI_iCSVTmDailySpan || iPrev > iNow) && ValidateDay())
 				{
 					ExportAsCSVTm();
 				}
