@@ -32,6 +32,12 @@ namespace com.welteno.gallero
                         result.Add(value);
                         i++; // skip closing quote
                     }
+                    else
+                    {
+                        int before = i;
+                        ParseValue(arrayJson, ref i);
+                        if (i == before) i++;
+                    }
 
                     // Skip commas and whitespace
                     while (i < arrayJson.Length && (arrayJson[i] == ',' || char.IsWhiteSpace(arrayJson[i])))

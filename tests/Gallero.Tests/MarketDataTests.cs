@@ -158,6 +158,18 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// A Bookmap option list holding a number among its texts is read (BMClient's option dialog):
+        /// the texts are kept and the number is passed over, instead of the read never ending.
+        /// </summary>
+        [Fact]
+        public void BookmapOptionListWithANumberIsRead()
+        {
+            System.Threading.Tasks.Task<List<string>> oRead = System.Threading.Tasks.Task.Run(() => com.welteno.gallero.SimpleJsonParser.ParseArray("[\"Yes\", 1, \"No\"]"));
+            Assert.True(oRead.Wait(10000));
+            Assert.Equal(new List<string> { "Yes", "No" }, oRead.Result);
+        }
+
+        /// <summary>
         /// Order Flow on a Quote Board row: without Bookmap's key its window reports the key refusal. With the
         /// test's key file where BMClient looks for it first, the test's vendor key and stubs/Bookmap where BMClient
         /// finds its finished download, the window reaches its ready state: the stand-in logged in, its adapter
