@@ -83,7 +83,7 @@ namespace com.welteno.gallero
 
             public static int IBId = 1;
             public static int AccountId = 2;
-            public static int Symbol = 2;
+            public static int Symbol = 3;
             public static int Exchange = 4;
             public static int CancelAll = 5;
             public static int FlattenAccount = 6;
@@ -2557,6 +2557,11 @@ namespace com.welteno.gallero
                     if (!String.IsNullOrEmpty(sKey))
                     {
                         PRI_oOrdRange.Remove(sKey);
+
+                        if (PRI_oBuffer.Remove(sKey))
+                        {
+                            oOrder.bUpdateThis = false;
+                        }
                     }
 
                     PRI_oOrdRange[sOrderNumber] = oOrder;
@@ -3236,6 +3241,7 @@ namespace com.welteno.gallero
                 oData.sSymbol = oData[CFPos.Symbol];
                 oData.sExchange = oData[CFPos.Exchange];
                 // Reset on every pass, so clearing the symbol puts the row back to account scope.
+                ClearPreviousWaitingCF(oData, null);
                 oData.sToken = null;
                 if (!string.IsNullOrEmpty(oData.sSymbol) && string.IsNullOrEmpty(oData.sExchange))
                 {
@@ -4173,6 +4179,7 @@ namespace com.welteno.gallero
 
                         PRI_oFxData = oNewData;
                     }
+                }
 
                     if (PRI_bTmProvider)
                     {
@@ -4205,7 +4212,6 @@ namespace com.welteno.gallero
                             PRI_iTmRows += iNewRowCount;
                         }
                     }
-                }
 
                 if (PRI_iMidCol != -1)
                 {
