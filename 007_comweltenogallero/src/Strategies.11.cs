@@ -69,6 +69,7 @@ namespace com.welteno.gallero
                     if (oRow.Cells[0].BackgroundImage != null)
                     {
                         ClearRow(oRow, true);
+                        return;
                     }
                     else
                     {
@@ -353,8 +354,8 @@ namespace com.welteno.gallero
                     AppMain.PUB_oOmneConn.putINTRequest(oMnm, OrderRRStub.RqCB, (object)null);
                 });
 
-                // The send action is only handed to the confirmation dialog; with the confirmation
-                // box unchecked, oHandleOK is never invoked here.
+                // The send action is handed to the confirmation dialog; with the confirmation
+                // box unchecked, oHandleOK is invoked directly.
                 if (PRI_oChkOrderConfirm.Checked)
                 {
                     StrategyDialog oDialog = new StrategyDialog();
@@ -371,6 +372,10 @@ namespace com.welteno.gallero
                         this.PRI_oBnPlaceOrder.BackColor,
                         oHandleOK
                     );
+                }
+                else
+                {
+                    oHandleOK();
                 }
             }
             catch (Exception ee)
