@@ -102,6 +102,7 @@ namespace com.welteno.gallero
                 {
                     InitGrid();
                     InitGridU();
+                    InitGridO();
                     SetDefaultColors(PRI_oGrid);
                     SetDefaultColors(PRI_oGdO);
 
@@ -444,7 +445,7 @@ namespace com.welteno.gallero
                 {
                     // Raises the shared window counter to at least the restored window's number,
                     // so windows opened later do not reuse a number already on screen.
-                    if (PUB_iInstanceCount < (int)oOptionsBoardData[SvOpBDataPos.InstanceCount])
+                    if (oOptionsBoardData[SvOpBDataPos.InstanceCount] != null && PUB_iInstanceCount < (int)oOptionsBoardData[SvOpBDataPos.InstanceCount])
                         PUB_iInstanceCount = (int)oOptionsBoardData[SvOpBDataPos.InstanceCount];
 
                     // A title the user has not set, and which still holds one of the earlier
