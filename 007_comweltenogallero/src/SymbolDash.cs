@@ -1132,7 +1132,7 @@ namespace com.welteno.gallero
                 if (!PRI_oAccData.ContainsKey(sAccKey))
                 {
                     PRI_oAccData.Add(sAccKey, oAccRec.Get(AccountRecord.IConstants.NICKNAME));
-                    PRI_oCbAccount.Items.Add(oAccRec.Get(AccountRecord.IConstants.NICKNAME));
+                    PRI_oCbAccount.Items.Insert(PRI_oAccData.IndexOfKey(sAccKey), oAccRec.Get(AccountRecord.IConstants.NICKNAME));
                 }
             }
             catch (Exception oEx)
