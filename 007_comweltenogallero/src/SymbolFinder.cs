@@ -393,6 +393,7 @@ namespace com.welteno.gallero
 				oContext.PUB_sRequest = SEARCH_EXCHANGE;
 				oContext.PUB_oContext = oRqContext.PUB_oContext;
 				oContext.PUB_oCase = oRqContext.PUB_oCase;
+				oContext.PUB_bDoNotRespond = oRqContext.PUB_bDoNotRespond;
 
 				// A Camel or Small original gets exactly one upper-case retry. A Caps original has
 				// nothing left to try, so it fails at once.
@@ -484,6 +485,7 @@ namespace com.welteno.gallero
 				oContext.PUB_oCase = oRqContext.PUB_oCase;
 				oContext.PUB_bNoExchange = oRqContext.PUB_bNoExchange;
 				oContext.PUB_bGiveRawData = oRqContext.PUB_bGiveRawData;
+				oContext.PUB_bDoNotRespond = oRqContext.PUB_bDoNotRespond;
 
 				switch(oContext.PUB_oCase) {
 				case StringCase.Camel:
@@ -755,6 +757,7 @@ namespace com.welteno.gallero
 						oContext.PUB_oTried = StringCase.Caps;
 						oContext.PUB_sSymbol = sTicker;
 						oContext.PUB_sExchange = sExchange;
+						oContext.PUB_bDoNotRespond = oRqContext.PUB_bDoNotRespond;
 
 						if(oRqContext.PUB_oContext is int) {
 							// Int contexts let listeners tell the replies apart. Index 0 keeps the
