@@ -352,6 +352,13 @@ namespace com.welteno.gallero
                     return;
                 }
 
+                // The search is only sent while nothing is loaded, so a reply arriving after
+                // another instrument was loaded is stale and must not replace it.
+                if (PRI_sToken != null)
+                {
+                    return;
+                }
+
                 MarketRecord oMktData;
                 if (!AppMain.PUB_oMarketStore.Contains(sToken, out oMktData))
                 {
