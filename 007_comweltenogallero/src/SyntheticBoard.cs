@@ -3611,8 +3611,8 @@ namespace com.welteno.gallero
 				// Leg quantity is the order size times the leg's signed weight: 10 lots on a leg
 				// weighted -2 gives -20, sent as 20 on the opposite side.
 				decimal dWt = (decimal)iQty * (decimal)oLegs[sToken];
-				// With max show off, iMaxShowQty is -1, so this becomes minus the weight and is
-				// later sent as its absolute value, for example 2 for a leg weighted -2.
+				// With max show off, iMaxShowQty is -1 and no max show quantity is sent for the
+				// leg.
 				decimal dMaxShowWt = (decimal)iMaxShowQty * (decimal)oLegs[sToken];
 				MarketRecord oMktData;
 
@@ -3747,7 +3747,7 @@ namespace com.welteno.gallero
 					this.PRI_oCbDuration.Text,
 					sLegBuySell,
 					Math.Abs((int)dWt).ToString(),
-					Math.Abs((int)dMaxShowWt).ToString(),
+					iMaxShowQty == -1 ? null : Math.Abs((int)dMaxShowWt).ToString(),
                     null, null, null,
 					sTriggerPrice,
 					sTriggerPriceType,
