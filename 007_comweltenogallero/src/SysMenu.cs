@@ -104,13 +104,13 @@ namespace com.welteno.gallero
 				// title is set.
 				if(iNewMenu != IntPtr.Zero)
 				{
-				t.fMask            = SUBMENU | MIIM_TYPE;
+				t.fMask            = SUBMENU | MIIM_TYPE | MIIM_ID;
 				t.cch              = t.dwTypeData.Length;
 				t.hSubMenu         = iNewMenu;
 				}
 				else
 					{
-					t.fMask            = MIIM_TYPE;
+					t.fMask            = MIIM_TYPE | MIIM_ID;
 					}
 
 				// Inserting at the last position puts the new entry just before the existing final
