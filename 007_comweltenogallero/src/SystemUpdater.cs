@@ -376,7 +376,7 @@ namespace com.welteno.gallero
                     AppMain.AppMainEntryOnTbl();
                     return;
                 }
-                GetTblFileInside();
+                System.Threading.ThreadPool.QueueUserWorkItem(delegate { GetTblFileInside(); });
             }
             catch (Exception e)
             {
@@ -395,7 +395,7 @@ namespace com.welteno.gallero
                 Version oVersion = new Version(sVersion);
                 return true;
             }
-            catch (ArgumentException)
+            catch (Exception)
             {
                 return false;
             }
@@ -484,6 +484,7 @@ namespace com.welteno.gallero
                 }
                 if (!bFoundAny)
                 {
+                    EmptyTblVersionToRun();
                     RaiseOnTblFile();
                     return;
                 }
@@ -507,6 +508,7 @@ namespace com.welteno.gallero
                 catch
                 {
                 }
+                EmptyTblVersionToRun();
                 RaiseOnTblFile();
             }
         }
