@@ -48,6 +48,7 @@ namespace com.welteno.gallero
             PRI_oTextBox.SelectAllOnEnter = true;
 
             this.Paint += new PaintEventHandler( TextBoxB_Paint );
+            this.Resize += new EventHandler( TextBoxB_Resize );
 
             this.Controls.Add( PRI_oTextBox );
 
