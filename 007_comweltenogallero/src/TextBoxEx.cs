@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using System.Drawing;
+using System.Globalization;
 
 namespace com.welteno.gallero
 {
@@ -248,7 +249,7 @@ namespace com.welteno.gallero
                             // suffix, so a '-' after digits gives "12-" and fails.
                             if (SelectionStart == 0)
                             {
-                                oArgs.Handled = !Regex.IsMatch(oArgs.KeyChar.ToString() + Text.Trim(), @"^-?\d*\.?\d*$");
+                                oArgs.Handled = !Regex.IsMatch(oArgs.KeyChar.ToString() + Text.Substring(SelectionLength).Trim(), @"^-?\d*\.?\d*$");
                             }
                             else
                             {
@@ -269,7 +270,7 @@ namespace com.welteno.gallero
 
                             if (SelectionStart == 0)
                             {
-                                oArgs.Handled = !Regex.IsMatch(oArgs.KeyChar.ToString() + Text.Trim(), @"^[-]?\d*$");
+                                oArgs.Handled = !Regex.IsMatch(oArgs.KeyChar.ToString() + Text.Substring(SelectionLength).Trim(), @"^[-]?\d*$");
                             }
                             else
                             {
@@ -355,11 +356,11 @@ namespace com.welteno.gallero
                             {
                                 if (PRI_sFormat != null)
                                 {
-                                    Text = Convert.ToDouble(Text.Trim()).ToString(PRI_sFormat);
+                                    Text = Convert.ToDouble(Text.Trim(), CultureInfo.InvariantCulture).ToString(PRI_sFormat, CultureInfo.InvariantCulture);
                                 }
                                 else
                                 {
-                                    Text = (Convert.ToDouble(Text.Trim())).ToString();
+                                    Text = (Convert.ToDouble(Text.Trim(), CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture);
                                 }
                             }
                             catch

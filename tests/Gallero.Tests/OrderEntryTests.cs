@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using com.prideren.omne.om;
+using com.welteno.gallero;
 using stubs.server;
 using Xunit;
 
@@ -234,5 +238,41 @@ namespace Gallero.Tests
             Assert.Equal("A1001 Enabled", oResults["copies:=A1001_Enabled"]);
             Assert.Null(PRI_oServer.Copier.Links("A1001").Single().OMgetDataString(58205, 0));
         }
+    }
+
+    /// <summary>
+    /// The order entry boxes and steppers on their own, without the program.
+    /// </summary>
+    public class OrderEntryBoxTests
+    {
+        private class NumberBox : TextBoxEx
+        {
+            public string Leave()
+            {
+                OnValidating(new CancelEventArgs());
+                return Text;
+            }
+        }
+
+        /// <summary>
+        /// Under a culture whose decimal separator is a comma, a decimal box keeps a value typed
+        /// with the dot its key filter takes, written back with a dot.
+        /// </summary>
+        [Fact]
+        public void DecimalBoxKeepsADotValueUnderACommaCulture()
+        {
+            CultureInfo oCulture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                NumberBox oBox = new NumberBox { IsNumber = true, IsReal = true, DoubleFormat = "0.00", Text = "1.5" };
+                Assert.Equal("1.50", oBox.Leave());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = oCulture;
+            }
+        }
+
     }
 }
