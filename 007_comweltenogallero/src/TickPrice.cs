@@ -543,6 +543,11 @@ namespace com.welteno.gallero
                 HideButtons();
                 Hide();
 
+                if (oArgs.Button != MouseButtons.Left)
+                {
+                    return;
+                }
+
                 string sKey = PRI_sToken;
 
                 // The leading space is part of the key; this aggregate entry cannot take an order.
