@@ -984,11 +984,11 @@ namespace com.welteno.gallero
             min = otime.Minute;
             sec = otime.Second;
 
-            // Midnight is turned into hour 12, so a parsed "00:xx" time is sent to the chart as
-            // 12:xx of the same day. Dates that fail to parse return -1 instead of throwing.
+            // Midnight stays as hour 0, so a parsed "00:xx" time is sent to the chart as
+            // 00:xx of the same day. Dates that fail to parse return -1 instead of throwing.
             if (hour == 0)
             {
-                hour = 12;
+                hour = 0;
             }
 
 
