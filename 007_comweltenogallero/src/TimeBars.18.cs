@@ -107,6 +107,7 @@ namespace com.welteno.gallero
 					int num2 = num + PRI_iVisibleRecords;
 					if (num2 > PRI_oChart.RecordCount)
 					{
+						num2 = PRI_oChart.RecordCount;
 						PRI_oChart.LastVisibleRecord = PRI_oChart.RecordCount;
 						num = PRI_oChart.RecordCount - PRI_iVisibleRecords;
 						if (num <= 0)
