@@ -282,11 +282,12 @@ for (int i = 0,j=1; i < iSeries; i++) {
 string s = PRI_oChart.get_SeriesName(i);
 if (s == TRADE) continue;
 double d = PRI_oChart.GetValue(s, iRecord);
-// A null value is skipped without advancing j, so later values in the same row shift left and may
-// no longer line up under their header column.
+// A null value leaves its cell empty but still advances j, so later values in the same row stay
+// under their header column.
 if (d != NULL_VALUE) {
-oData[iRow, j++] = d;
+oData[iRow, j] = d;
 }
+j++;
 }
 iRow++;
 }
