@@ -746,7 +746,7 @@ namespace com.welteno.gallero
                 // The midpoint of the visible range is rounded. For example, records 10 to 21 give
                 // 15.5, which rounds to 16.
                 iNth =  (int) Math.Round((iFirstVisibleRecord + iLastVisibleRecord) / 2.0);
-                if (iNth - 1 < PRI_oChart.RecordCount)
+                if (iNth - 1 >= PRI_oChart.RecordCount)
                 {
                     return iReturnVal;
                 }
