@@ -849,6 +849,10 @@ namespace com.welteno.gallero
                     UnsetContextMenu();
                     PRI_oMnu.Visible = true;
                     PRI_oLblMoreInfo.Visible = true;
+                    if (PRI_sAccKey != null && !PRI_bMoreInfoVisible)
+                    {
+                        PRI_oPnlAccData.Visible = true;
+                    }
                 }
                 ResumeLayout();
                 // Growing and shrinking the height by one pixel changes the size and makes the
