@@ -475,6 +475,7 @@ namespace com.welteno.gallero
                         // chart height, leaving the rest for volume. For example, a 500-pixel
                         // chart puts the boundary at 400.
                         PRI_oChart.set_PanelY2(0, (int)(this.PRI_oChart.Height * 0.8));
+                        PRI_oChart.set_PanelY1(iPanelCount, (int)(this.PRI_oChart.Height * 0.8));
                     }
                     else
                     {
