@@ -604,11 +604,11 @@ namespace com.welteno.gallero
                 {
                     if (oTemp.ContainsKey(PRI_oData[i].sTimebarMarker) == false)
                     {
-                        PRI_oChart.AppendValue(sO, i, NULL_VALUE);
-                        PRI_oChart.AppendValue(sH, i, NULL_VALUE);
-                        PRI_oChart.AppendValue(sL, i, NULL_VALUE);
-                        PRI_oChart.AppendValue(sC, i, NULL_VALUE);
-                        PRI_oChart.AppendValue(sV, i, NULL_VALUE);
+                        PRI_oChart.AppendValue(sO, PRI_oData[i].jDate, NULL_VALUE);
+                        PRI_oChart.AppendValue(sH, PRI_oData[i].jDate, NULL_VALUE);
+                        PRI_oChart.AppendValue(sL, PRI_oData[i].jDate, NULL_VALUE);
+                        PRI_oChart.AppendValue(sC, PRI_oData[i].jDate, NULL_VALUE);
+                        PRI_oChart.AppendValue(sV, PRI_oData[i].jDate, NULL_VALUE);
 
                         continue;                        
                     }
