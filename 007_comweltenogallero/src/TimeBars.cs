@@ -1,8 +1,8 @@
 using System;using System.Collections;using System.Collections.Generic;using System.ComponentModel;using System.Diagnostics;using System.Drawing;using System.Drawing.Drawing2D;using System.Drawing.Printing;using System.Globalization;using System.IO;using System.Windows.Forms;using com.prideren.omne.ose;using STOCKCHARTXLib;namespace com.welteno.gallero{public partial class TimeBars:SavableForm,INotification,ISavable,ICHNotify,RqCb,WatchCb{private void Ch_Scroll(object oSender,EventArgs oArgs){try{int iMax=PRI_oHzScroll.Maximum-PRI_oHzScroll.LargeChange;
-// A first visible record of 0, or one at or past iMax, parks the thumb at iMax+1, the end of the
-// track, so the newest bars are treated as in view. Only a record strictly between those bounds is
+// A first visible record at or past iMax parks the thumb at iMax+1, the end of the
+// track, so the newest bars are treated as in view. A record from 0 up to iMax is
 // mirrored straight onto the scrollbar.
-if(PRI_oChart.FirstVisibleRecord>0&&PRI_oChart.FirstVisibleRecord<iMax)PRI_oHzScroll.Value=PRI_oChart.FirstVisibleRecord;else PRI_oHzScroll.Value=iMax+1;
+if(PRI_oChart.FirstVisibleRecord>=0&&PRI_oChart.FirstVisibleRecord<iMax)PRI_oHzScroll.Value=PRI_oChart.FirstVisibleRecord;else PRI_oHzScroll.Value=iMax+1;
 // While the cross-hair tool is stuck, a keyboard scroll keeps it and realigns the horizontal
 // scale. Only a scroll from any other source releases it. The keyboard flag is one-shot and is
 // cleared here.
@@ -31,9 +31,9 @@ PRI_oHzScroll.Visible=false;return;}PRI_oHzScroll.Visible=true;if(!PRI_oChkMax.C
 // iVisible is Last minus First, which is one less than the inclusive count of bars on screen. iInc
 // is the number of records lying outside the view.
 iTot=PRI_oChart.RecordCount;iFirst=PRI_oChart.FirstVisibleRecord;iLast=PRI_oChart.LastVisibleRecord;iVisible=iLast-iFirst;iInc=iTot-iVisible;
-// iInc is never allowed below iVisible, so the scroll range stays usable when most records are
-// already on screen. Example: 300 records with 250 visible gives iInc 50, raised to 250.
-if(iInc<iVisible)iInc=iVisible;PRI_iVisibleRecords=iVisible;PRI_oNmMax.Nm.ValueChanged-=new EventHandler(NmTxtChanged);PRI_oNmMax.Value=PRI_iVisibleRecords;
+// iInc is used as is, so the scroll range matches the first records that can be shown even when
+// most records are already on screen. Example: 300 records with 250 visible gives iInc 50.
+PRI_iVisibleRecords=iVisible;PRI_oNmMax.Nm.ValueChanged-=new EventHandler(NmTxtChanged);PRI_oNmMax.Value=PRI_iVisibleRecords;
 // SmallChange is 1 and LargeChange matches SmallChange when little is hidden. The 10 and 50 steps
 // apply only when more than 10 and more than 50 records, in turn, are off screen.
 UpdateMaxText();PRI_oNmMax.Nm.ValueChanged+=new EventHandler(NmTxtChanged);PRI_oHzScroll.Minimum=0;PRI_oHzScroll.SmallChange=iInc>10?10:1;PRI_oHzScroll.LargeChange=iInc>50?50:PRI_oHzScroll.SmallChange;
