@@ -1061,7 +1061,7 @@ namespace com.welteno.gallero
                     {
                         return;
                     }
-                    ChangePeriod(PRI_iWeek, GetDefaultLookBack(PRI_iWeek), true, false, false);
+                    ChangePeriod(PRI_iWeek, GetDefaultLookBack(PRI_iWeek), false, false, false);
                 }
                 else
                 {
