@@ -45,10 +45,11 @@ namespace com.welteno.gallero
                 if (PRI_oDtp.Enabled == false)
                     return;
 
+                PRI_oDtp.Focus();
                 if (oArgs.Delta > 0)
                 {
                     // Wheel steps become arrow keys, so the picker moves whichever date field has
-                    // focus; SendKeys goes to the focused window, not necessarily the picker.
+                    // focus; SendKeys goes to the focused window, so the picker takes focus first.
                     SendKeys.Send("{UP}");
                 }
                 else
