@@ -154,6 +154,10 @@ namespace com.welteno.gallero
                             // pass in HandleRRFinish after the last reply arrives.
                             if (PRI_iRpCt >= PRI_iRqCt) HandleRRFinish();
                             break;
+
+                        case "get_order_copy_system":
+                            HandleRRSystemFinish();
+                            break;
                     }
                     return;
                 }
@@ -168,9 +172,8 @@ namespace com.welteno.gallero
                             break;
 
                         case "get_order_copy_system":
-                            // On an error for get_order_copy_system, the follow-up still runs. On
-                            // success the system value is only stored and no follow-up runs from
-                            // here.
+                            // On an error for get_order_copy_system, the follow-up still runs,
+                            // just as it does on success.
                             HandleRRSystemFinish();
                             break;
                     }
@@ -429,6 +432,10 @@ namespace com.welteno.gallero
                             PRI_oTagListL.Remove(oData.sLeaderKey);                            
                             oRow.Remove();                            
                             if (IsAllDisabled()) PRI_oBnDisableAll.Visible = false;                            
+                        }
+                        for (int j = 0, jCt = oCopyFrom.PUB_oCopyTos.Count; j < jCt; j++)
+                        {
+                            PRI_oTagListF.Remove(oData.sLeaderKey + oCopyFrom.PUB_oCopyTos[j].sFollowerKey);
                         }
                         PRI_oCopyTrades.Remove(oData.sLeaderKey);                        
                     }
