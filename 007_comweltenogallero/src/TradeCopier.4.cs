@@ -293,7 +293,10 @@ namespace com.welteno.gallero
                     AppMain.pMessage("Already added as a leader");
                     oArgs.Cancel = true;
                 }
-                if (PRI_oTagListF.ContainsKey(key))
+                // In a leader's detail grid only that leader's followers count, since the same
+                // account may follow other leaders; in the leader grid every follower counts.
+                DataRow oLeader = ((Cell)oSender).ParentGrid.ParentDataRow;
+                if (oLeader == null ? IsFollowerKey(key) : PRI_oTagListF.ContainsKey(oLeader.Tag as string + key))
                 {
                     AppMain.pMessage("Already added as a follower");
                     oArgs.Cancel = true;
