@@ -562,6 +562,11 @@ namespace com.welteno.gallero
                     {
                         iVal--;
 
+                        if (iVal < 0)
+                        {
+                            return NEVER;
+                        }
+
                         // Zero seconds is shown as "Immediately", never as "0".
                         if (iVal == 0)
                         {

@@ -274,5 +274,13 @@ namespace Gallero.Tests
             }
         }
 
+        /// <summary>
+        /// Trade Copier's convert-to-market delay stepped down from 0 seconds gives Never, not -1.
+        /// </summary>
+        [Fact]
+        public void MarketAfterDelayStepsDownFromZeroToNever()
+        {
+            Assert.Equal(TradeCopier.NEVER, TradeCopier.GetDisplayTick("0", false));
+        }
     }
 }
