@@ -850,7 +850,7 @@ namespace com.welteno.gallero
                             oAccountInfo[AccountTemplatePos.AccountId] = oMnm.OMgetDataString(54008, j);
                         }
 
-                        oAccountInfo[AccountTemplatePos.AccountKey] = AppMain.GenerateAccKey(oMnm);
+                        oAccountInfo[AccountTemplatePos.AccountKey] = AppMain.GenerateAccKey(oAccountInfo[AccountTemplatePos.IBId], oAccountInfo[AccountTemplatePos.AccountId]);
                         oAccTemplate.Add(iLevel, oAccountInfo);
                     }
                 }
