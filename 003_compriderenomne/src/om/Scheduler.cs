@@ -32,7 +32,7 @@ namespace com.prideren.omne.om
                 // Converts the absolute wake time into a relative delay; the tick offset maps
                 // DateTime ticks to Unix milliseconds, e.g. wake 5000 with now 4800 gives 200 ms.
                 PRI_lWakeTime = PRI_oCallOut.WakeTime -
-                    ((DateTime.Now.Ticks - 621355968000000000L) / 10000);
+                    ((DateTime.UtcNow.Ticks - 621355968000000000L) / 10000);
                 if (PRI_lWakeTime <= 0)
                 {
                     PRI_lWakeTime = BLINK;
