@@ -412,7 +412,7 @@ namespace com.welteno.gallero
                     {
                         // Only the thread name before the first colon is shown, so a thread named
                         // "A:B" is reported as channel "A".
-                        sError = "Channel : " + Thread.CurrentThread.Name.Split(':')[0] +
+                        sError = "Channel : " + (Thread.CurrentThread.Name ?? string.Empty).Split(':')[0] +
                                       "\nRequest : " + oMnm.OMgetDataString((int)RICodes.RICode_MessageType, 0) +
                                       "\nError : " + sError;
                         return 0;
