@@ -33,10 +33,9 @@ namespace com.welteno.gallero
 						{
 							case "No Trading From (HH:mm:ss)":
 							case "No Trading To (HH:mm:ss)":
-								// On the IB admin tab with bDisableAll, the no-trading times are
-								// locked here; on any other tab they reach the same lock below, so
-								// the tab check changes no outcome.
-								if(PRI_oTbParams.SelectedTab == PRI_oTbpIBAdmin && bDisableAll)
+								// On the IB admin tab the no-trading times are always locked here;
+								// on any other tab they follow bDisableAll below.
+								if(PRI_oTbParams.SelectedTab == PRI_oTbpIBAdmin)
 								{
 									cell.ReadOnly = true;
 									cell.ResetBackColor();
