@@ -862,11 +862,11 @@ catch (Exception e)
         PRI_sIBKey = AppMain.generateToken(
           AppMain.PUB_oLoginDetails.sFCMID, PRI_sIBID);
       }
-      // Entries from index 1 on are dropped when their IB differs from the window's IB. The index
+      // Any entry, the first too, is dropped when its IB differs from the window's IB. The index
       // steps back after each removal so the element that slides into that slot is still checked.
       // The caller's list is changed in place. Example: with IB A and keys [a1, b1, a2], b1 is
       // removed, a2 moves to index 1 and is checked next.
-      for(int iInd = 1; iInd < oAccKeys.Count; iInd++)
+      for(int iInd = 0; iInd < oAccKeys.Count; iInd++)
       {
         if (AppMain.GetAccountIBId(oAccKeys[iInd]) != PRI_sIBID)
         {
