@@ -848,15 +848,25 @@ namespace com.welteno.gallero {
             }
         }
 
+        // Unconverted quantity values of the parameters added by UpdateCell.
+        private Dictionary<OmneRequestParams, string> PRI_oRawVolumes = new Dictionary<OmneRequestParams, string>();
+
         /// <summary>
         /// Initializes an already existing request with parameter values related to a new account.
         /// Request should be having appropriate previous parameter values for FCM, IB, Account ID etc.
+        /// Quantity fields are converted again for the new account.
         /// </summary>
         /// <param name="oAcc">Account from which field values are picked.</param>
         /// <param name="oRq">Request modified by the method.</param>
         private void InitExistingRequest(AccountRecord oAcc, ref OmneRequestInfo oRq)
         {
             try {
+                foreach (OmneRequestParams _oVol in oRq.PUB_oRequestParams) {
+                    string _sRaw;
+                    if (PRI_oRawVolumes.TryGetValue(_oVol, out _sRaw))
+                        _oVol.PUB_sValue = AccountsStore.GetAPIVolume(oAcc, _sRaw);
+                }
+
                 // The fixed indexes rely on the parameter order written by InitNewRequest: 0 =
                 // 54013 (FCM), 1 = 54014 (field 6 of the account), 2 = 54008 (field 24). Index 3
                 // is 54003 only for account requests. For product requests, index 3 is the first
@@ -920,9 +930,13 @@ namespace com.welteno.gallero {
                     return;
 
                 // Quantity-type limits are converted through AccountsStore.GetAPIVolume for this
-                // account before they are sent. Other numeric fields are sent exactly as read.
-                if (sXmlField == "BuyLimit" || sXmlField == "SellLimit" || sXmlField == "MaxQty")
+                // account before they are sent. Other numeric fields are sent exactly as read. The
+                // unconverted value is kept so a reused request list is converted again.
+                string _sRaw = null;
+                if (sXmlField == "BuyLimit" || sXmlField == "SellLimit" || sXmlField == "MaxQty") {
+                    _sRaw = sValue;
                     sValue = AccountsStore.GetAPIVolume(oAcc, sValue);
+                }
 
                 // A key of -1 marks a field that passes validation but has no request parameter,
                 // so nothing is added for it.
@@ -931,6 +945,8 @@ namespace com.welteno.gallero {
                     _oParam.PUB_iMnmIdKey = _iMnmKey;
                     _oParam.PUB_sValue = sValue;
                     oRq.PUB_oRequestParams.Add(_oParam);
+                    if (_sRaw != null)
+                        PRI_oRawVolumes[_oParam] = _sRaw;
                 }
 
                 return;
