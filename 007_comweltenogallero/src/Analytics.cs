@@ -213,7 +213,7 @@ namespace com.welteno.gallero
                 for (int iPeriod = 0; iPeriod < acFixed.Length; iPeriod++)
                 {
                     int iSSM = (PRI_iSecondsFromAdj + iPeriod * TPO_INVL) % SEC_DAY;
-                    bool bDay = iDay <= iNight ? (iSSM >= iDay && iSSM <= iNight) : !(iSSM >= iNight || iSSM < iDay);
+                    bool bDay = iDay <= iNight ? (iSSM >= iDay && iSSM <= iNight) : !(iSSM >= iNight && iSSM < iDay);
                     if (bDay)
                     {
                         acFixed[iPeriod] = NewNewOrderBook.MPData.GetCharD(((iSSM - iDay + SEC_DAY) % SEC_DAY) / TPO_INVL);
