@@ -347,8 +347,7 @@ namespace com.welteno.gallero
 			}
 		}
         /// <summary>
-        /// Hiding also hides the panel. Showing changes only the label text and leaves the panel's
-        /// visibility to other code.
+        /// Hiding hides the panel and showing shows it again, with the label text to match.
         /// </summary>
         private void ToggleIBExposure(bool bIBExposure)
         {
@@ -363,6 +362,7 @@ namespace com.welteno.gallero
                 else
                 {
                     PRI_oLblIBExposure.Text = "Hide IB Summary";
+                    PRI_oPnlIB.Visible = true;
                 }
                 // Re-localises the label after its text is replaced, because assigning English
                 // text directly would undo the localisation.
