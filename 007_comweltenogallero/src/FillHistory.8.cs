@@ -877,11 +877,8 @@ namespace com.welteno.gallero {
                 _oParam = (OmneRequestParams)oRq.PUB_oRequestParams[2];
                 _oParam.PUB_sValue = oAcc.Get(24);
 
-                // On a product request with no template fields, index 3 does not exist. The
-                // resulting exception is logged and oRq is set to null, but only in the local copy
-                // passed by ref from the caller's temp variable.
-                _oParam = (OmneRequestParams)oRq.PUB_oRequestParams[3];
-                if (_oParam.PUB_iMnmIdKey == 54003)
+                // On a product request with no template fields, index 3 does not exist.
+                if (oRq.PUB_oRequestParams.Count > 3 && (_oParam = (OmneRequestParams)oRq.PUB_oRequestParams[3]).PUB_iMnmIdKey == 54003)
                     _oParam.PUB_sValue = oAcc.Get(30);
 
                 return;
