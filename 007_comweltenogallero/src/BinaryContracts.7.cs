@@ -420,6 +420,7 @@ namespace com.welteno.gallero
 
                 Bitmap oBackImage = new Bitmap(PRI_oPnlUlying.Size.Width, PRI_oPnlUlying.Size.Height);
 
+                using (oTopBipmap)
                 using (Graphics oGrph = Graphics.FromImage(oBackImage))
                 {
                     // The underlying panel's slice of the panel gradient is copied into the grid
@@ -427,7 +428,12 @@ namespace com.welteno.gallero
                     oGrph.DrawImage(oTopBipmap, new Rectangle(0, 0, oBackImage.Width, oBackImage.Height),
                          new Rectangle(PRI_oPnlUlying.Location, PRI_oPnlUlying.Size), GraphicsUnit.Pixel);
                 }
+                Image oOldImage = PRI_oGdU.BackgroundImage;
                 PRI_oGdU.BackgroundImage = oBackImage;
+                if (oOldImage != null && oOldImage != oBackImage)
+                {
+                    oOldImage.Dispose();
+                }
                 PRI_oGdU.BackgroundImageStyle = ImageStyle.Stretched;
             }
             catch (Exception e)

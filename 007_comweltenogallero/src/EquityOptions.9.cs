@@ -860,6 +860,7 @@ namespace com.welteno.gallero
                     if ((topBitmap = this.GetTopBitmap()) != null)
                     {
                         Bitmap bitmap = new Bitmap(PRI_oPnlUlying.Size.Width, PRI_oPnlUlying.Size.Height);
+                        using (topBitmap)
                         using (Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
                         {
                             // The part of the panel gradient behind the underlying panel is
@@ -867,7 +868,12 @@ namespace com.welteno.gallero
                             // gradient around it.
                             graphics.DrawImage(topBitmap, new Rectangle(0, 0, bitmap.Width, bitmap.Height), new Rectangle(PRI_oPnlUlying.Location, PRI_oPnlUlying.Size), GraphicsUnit.Pixel);
                         }
+                        Image oOldImage = PRI_oGdU.BackgroundImage;
                         PRI_oGdU.BackgroundImage = bitmap;
+                        if (oOldImage != null && oOldImage != bitmap)
+                        {
+                            oOldImage.Dispose();
+                        }
                         PRI_oGdU.BackgroundImageStyle = ImageStyle.Scaled;
                     }
                 }

@@ -388,11 +388,17 @@ namespace com.welteno.gallero
 						// grid at Left 10 and Top 50 gives a bitmap 390 wide and as tall as the
 						// grid, read from (10,50) of the panel image.
 						Bitmap bitmap = new Bitmap(topBitmap.Width - this.PRI_oPnlGrid.Left, this.PRI_oPnlGrid.Height);
+						using (topBitmap)
 						using (Graphics graphics = Graphics.FromImage(bitmap))
 						{
 							graphics.DrawImage(topBitmap, new Rectangle(0, 0, bitmap.Width, topBitmap.Height), new Rectangle(this.PRI_oPnlGrid.Left, this.PRI_oPnlGrid.Top, topBitmap.Width, topBitmap.Height), GraphicsUnit.Pixel);
 						}
+						Image oOldImage = this.PRI_oGdU.BackgroundImage;
 						this.PRI_oGdU.BackgroundImage = bitmap;
+						if (oOldImage != null && oOldImage != bitmap)
+						{
+							oOldImage.Dispose();
+						}
 						// Tiling repeats the strip when the grid grows beyond the size captured
 						// here. Any failure is swallowed and leaves the previous background in
 						// place.
