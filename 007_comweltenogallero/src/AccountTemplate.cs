@@ -848,7 +848,7 @@ namespace com.welteno.gallero
                         {
                             kitstmpqty[AccountTemplatePos.AccountId] = oMnm.OMgetDataString((int)MNMFields._AcctAccountIDField, j);
                         }
-                        kitstmpqty[AccountTemplatePos.AccountKey] = AppMain.GenerateAccKey(oMnm);
+                        kitstmpqty[AccountTemplatePos.AccountKey] = AppMain.GenerateAccKey(kitstmpqty[AccountTemplatePos.IBId], kitstmpqty[AccountTemplatePos.AccountId]);
 
                         aAccountLevelsTemp.Add((int)iLevel, kitstmpqty);
                     }
