@@ -23,7 +23,7 @@ namespace com.welteno.gallero
 		public MsTime()
 		{
 			InitializeComponent();
-			// Wheel turns are sent as arrow keys, which go to whichever control has focus.
+			// Wheel turns are sent as arrow keys, so the picker takes focus first.
 			PRI_oDtp.MouseWheel+=new MouseEventHandler(PRI_oDtp_MouseWheel);
 			PRI_oDtp.Value=DateTime.Today;
 			// Windows versions 5.x and older place the counter 3 pixels down.
@@ -33,6 +33,7 @@ namespace com.welteno.gallero
 
 		void PRI_oDtp_MouseWheel(object sender, MouseEventArgs e)
 		{
+			PRI_oDtp.Focus();
 			if (e.Delta>0)
 			{
 				SendKeys.Send("{UP}");
