@@ -3412,12 +3412,13 @@ namespace com.welteno.gallero
 
 		/// <summary>
 		/// Turns a wheel turn into an up or down keystroke, which steps the focused part of the
-		/// picker.
+		/// picker; the picker takes focus first.
 		/// </summary>
 		private void DtMouseWheel(object oSender, MouseEventArgs oArgs)
 		{
 			try
 			{
+				((Control)oSender).Focus();
 				if(oArgs.Delta > 0)
 				{
 					SendKeys.Send("{UP}");
