@@ -958,8 +958,9 @@ namespace com.welteno.gallero
         {
             try
             {
-                // The mouse wheel is turned into arrow-key presses, so the focused picker steps
-                // its current field. Errors are swallowed.
+                // The mouse wheel is turned into arrow-key presses, so the picker takes focus and
+                // steps its current field. Errors are swallowed.
+                ((TimeControl)oSender).Dtp.Focus();
                 if (oArgs.Delta > 0)
                     SendKeys.Send("{UP}");
                 else
