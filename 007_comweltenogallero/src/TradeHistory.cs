@@ -2596,12 +2596,13 @@ namespace com.welteno.gallero
 		}
 		
 		/// <summary>
-		/// Wheel movement is turned into Up/Down key presses sent to the focused control.
+		/// Wheel movement is turned into Up/Down key presses sent to the picker, which takes focus first.
 		/// </summary>
 		private void DtMouseWheel (object oSender, MouseEventArgs oArgs)
 		{
 			try
 			{
+				PRI_oDtp.Dtp.Focus();
 				if (oArgs.Delta > 0)
 				{
 					SendKeys.Send("{UP}");
