@@ -604,6 +604,7 @@ namespace com.welteno.gallero {
 
         private void DtMouseWheel(object oSender, MouseEventArgs oArgs) {
             try {
+                ((TimeControl)oSender).Dtp.Focus();
                 if (oArgs.Delta > 0)
                     SendKeys.Send("{UP}");
                 else
