@@ -418,7 +418,7 @@ namespace com.welteno.gallero
                 column_ex.Width = 100;
                 column_ex.Visible = false;
                 column_ex.DefaultVisibility = false;
-                column_ex.Tag = 89;
+                column_ex.Tag = 90;
                 column_ex.DataComparer = new CompareDecimal();
                 PRI_oGrid.Columns.Add(column_ex);
 
