@@ -7,6 +7,6 @@ namespace com.welteno.gallero
     public class DeltaTag
     {
         public double PRI_dDelta;
-        public int PRI_iCount = 1;
+        public int PRI_iCount = 0;
     }
 }
