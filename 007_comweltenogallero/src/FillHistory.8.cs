@@ -848,25 +848,15 @@ namespace com.welteno.gallero {
             }
         }
 
-        // Unconverted quantity values of the parameters added by UpdateCell.
-        private Dictionary<OmneRequestParams, string> PRI_oRawVolumes = new Dictionary<OmneRequestParams, string>();
-
         /// <summary>
         /// Initializes an already existing request with parameter values related to a new account.
         /// Request should be having appropriate previous parameter values for FCM, IB, Account ID etc.
-        /// Quantity fields are converted again for the new account.
         /// </summary>
         /// <param name="oAcc">Account from which field values are picked.</param>
         /// <param name="oRq">Request modified by the method.</param>
         private void InitExistingRequest(AccountRecord oAcc, ref OmneRequestInfo oRq)
         {
             try {
-                foreach (OmneRequestParams _oVol in oRq.PUB_oRequestParams) {
-                    string _sRaw;
-                    if (PRI_oRawVolumes.TryGetValue(_oVol, out _sRaw))
-                        _oVol.PUB_sValue = AccountsStore.GetAPIVolume(oAcc, _sRaw);
-                }
-
                 // The fixed indexes rely on the parameter order written by InitNewRequest: 0 =
                 // 54013 (FCM), 1 = 54014 (field 6 of the account), 2 = 54008 (field 24). Index 3
                 // is 54003 only for account requests. For product requests, index 3 is the first
@@ -877,8 +867,11 @@ namespace com.welteno.gallero {
                 _oParam = (OmneRequestParams)oRq.PUB_oRequestParams[2];
                 _oParam.PUB_sValue = oAcc.Get(24);
 
-                // On a product request with no template fields, index 3 does not exist.
-                if (oRq.PUB_oRequestParams.Count > 3 && (_oParam = (OmneRequestParams)oRq.PUB_oRequestParams[3]).PUB_iMnmIdKey == 54003)
+                // On a product request with no template fields, index 3 does not exist. The
+                // resulting exception is logged and oRq is set to null, but only in the local copy
+                // passed by ref from the caller's temp variable.
+                _oParam = (OmneRequestParams)oRq.PUB_oRequestParams[3];
+                if (_oParam.PUB_iMnmIdKey == 54003)
                     _oParam.PUB_sValue = oAcc.Get(30);
 
                 return;
@@ -927,13 +920,9 @@ namespace com.welteno.gallero {
                     return;
 
                 // Quantity-type limits are converted through AccountsStore.GetAPIVolume for this
-                // account before they are sent. Other numeric fields are sent exactly as read. The
-                // unconverted value is kept so a reused request list is converted again.
-                string _sRaw = null;
-                if (sXmlField == "BuyLimit" || sXmlField == "SellLimit" || sXmlField == "MaxQty") {
-                    _sRaw = sValue;
+                // account before they are sent. Other numeric fields are sent exactly as read.
+                if (sXmlField == "BuyLimit" || sXmlField == "SellLimit" || sXmlField == "MaxQty")
                     sValue = AccountsStore.GetAPIVolume(oAcc, sValue);
-                }
 
                 // A key of -1 marks a field that passes validation but has no request parameter,
                 // so nothing is added for it.
@@ -942,8 +931,6 @@ namespace com.welteno.gallero {
                     _oParam.PUB_iMnmIdKey = _iMnmKey;
                     _oParam.PUB_sValue = sValue;
                     oRq.PUB_oRequestParams.Add(_oParam);
-                    if (_sRaw != null)
-                        PRI_oRawVolumes[_oParam] = _sRaw;
                 }
 
                 return;

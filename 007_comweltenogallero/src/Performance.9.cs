@@ -17,9 +17,6 @@ namespace com.welteno.gallero
     {
         #region Set-Risk template
 
-        // Unconverted quantity values of the parameters added by UpdateCell.
-        private Dictionary<OmneRequestParams, string> PRI_oRawVolumes = new Dictionary<OmneRequestParams, string>();
-
         //Only parameters with values will be added to OmneRequest
         private void UpdateCell(AccountRecord oAcc, ref OmneRequestInfo oRq, string sXmlField, string sValue)
         {
@@ -49,13 +46,8 @@ namespace com.welteno.gallero
                 //Scale it to "number of underlying quantities" in API order submission
                 //This is done to normalize behavior of compute/sod orders/ net pos
                 // ask these functions to calculate limits in underlying terms.
-                // The unconverted value is kept so a reused request list is converted again.
-                string sRawVolume = null;
                 if (sXmlField == "BuyLimit" || sXmlField == "SellLimit" || sXmlField == "MaxQty")
-                {
-                    sRawVolume = sValue;
                     sValue = AccountsStore.GetAPIVolume(oAcc, sValue);
-                }
 
                 // A map entry of -1 marks a field that is known but not sent as a request
                 // parameter.
@@ -65,7 +57,6 @@ namespace com.welteno.gallero
                     oParam.PUB_iMnmIdKey = iMnmIdKey;
                     oParam.PUB_sValue = sValue;
                     oRq.PUB_oRequestParams.Add(oParam);
-                    if (sRawVolume != null) PRI_oRawVolumes[oParam] = sRawVolume;
                 }
             }
             catch (Exception oE)

@@ -1063,12 +1063,6 @@ namespace com.welteno.gallero
         {
             try
             {
-                // Quantity fields are converted again for this account.
-                foreach (OmneRequestParams oVol in oRq.PUB_oRequestParams)
-                {
-                    string sRaw;
-                    if (PRI_oRawVolumes.TryGetValue(oVol, out sRaw)) oVol.PUB_sValue = AccountsStore.GetAPIVolume(oAcc, sRaw);
-                }
                 OmneRequestParams oRqPr = (OmneRequestParams)oRq.PUB_oRequestParams[1];
                 oRqPr.PUB_sValue = oAcc.Get(6);
                 oRqPr = (OmneRequestParams)oRq.PUB_oRequestParams[2];
