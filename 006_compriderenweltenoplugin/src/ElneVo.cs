@@ -81,6 +81,14 @@ namespace com.prideren.welteno.plugin
                     throw oExp1;
             }
 
+            // These callback refs are added without the error-8 guard, so adding them twice throws
+            // unless the encyclopaedia ignores duplicates. The addIfAbsent calls below repeat them
+            // under the guard.
+            oCbEnc.OMaddPageRef("elnevo_connector_cb");
+            oCbEnc.OMaddPageRef("elnevo_service_cb");
+            oCbEnc.OMaddPageRef("elnevo_finish_open_cb");
+            oCbEnc.OMaddPageRef("elnevo_start_close_cb");
+
             addIfAbsent(oCbEnc, "elnevo_connector_cb");
             addIfAbsent(oCbEnc, "elnevo_service_cb");
             addIfAbsent(oCbEnc, "elnevo_finish_open_cb");
