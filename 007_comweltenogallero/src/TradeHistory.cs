@@ -440,7 +440,7 @@ namespace com.welteno.gallero
 				}					
 				
 				// The timer stays off during loading so live trades queue instead of mixing into a
-				// half-filled grid. PopulateFromCache turns it back on.
+				// half-filled grid. EnableButton turns it back on when the load ends.
 				PRI_oTm.Enabled = false;
 				PRI_oTbnSearchIn.Enabled = false;
 				InfoText = "Getting records...";
@@ -1475,6 +1475,7 @@ namespace com.welteno.gallero
 				{return;}
 
 				PRI_oTbnSearchIn.Enabled = true;
+				PRI_oTm.Enabled = true;
 				DoNotResetInfo = false;
 				InfoText = PRI_oGrid.DataRows.Count + " records found in " + StopWatch.MarkIntervalInSecondsInDouble(PRI_iStartTime).ToString("0.00") + " seconds.";
 			}
