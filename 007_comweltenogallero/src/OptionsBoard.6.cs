@@ -1020,7 +1020,7 @@ namespace com.welteno.gallero
         {
             try
             {
-                bool bAEmpty, bBEmpty = true;
+                bool bAEmpty, bBEmpty = MainFrame.IsEmpty(sB);
                 if (!(bAEmpty = MainFrame.IsEmpty(sA)))
                 {
                     if (!(bBEmpty = MainFrame.IsEmpty(sB)))

@@ -95,7 +95,7 @@ namespace com.welteno.gallero
 			{
 				bool bA, bB = true;
 
-				if (((bA = MainFrame.IsEmpty(sA)) == false) && ((bB = MainFrame.IsEmpty(sB)) == false))
+				if (((bA = MainFrame.IsEmpty(sA)) == false) & ((bB = MainFrame.IsEmpty(sB)) == false))
 				{
 					return sA + ", " + sB;
 				}
