@@ -48,7 +48,7 @@ namespace com.prideren.zenderix
 
       /// <summary>
       /// Puts the new node just before the cursor and makes it the new cursor. The tail does not
-      /// change unless the list was empty.
+      /// change unless the list was empty or the cursor is null, when the node goes after the tail.
       /// </summary>
       public  void insert(object oObj)
       {
@@ -68,6 +68,11 @@ namespace com.prideren.zenderix
             {
                oPrev = PRI_oCur.PRO_oPrev;
                PRI_oCur.PRO_oPrev = oNew;
+            }
+            else
+            {
+               oPrev = PRI_oTail;
+               PRI_oTail = oNew;
             }
 
             if (oPrev != null)
