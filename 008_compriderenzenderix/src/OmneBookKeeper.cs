@@ -225,6 +225,7 @@ namespace com.prideren.zenderix {
 			PRI_dTradePrice = dPrice;
 			PRI_bHaveTrade = true;
 			PRI_dTradeEqvPrice = dPrice;
+			PRI_bHaveTradeEqv = true;
 			PRI_bTradeChanged = true;
 		}
 
@@ -358,6 +359,9 @@ namespace com.prideren.zenderix {
 			RackEntry[] aBids;
 			
 			aBids = bids();
+			if (aBids == null) {
+				return null;
+			}
 			IList oBids = new ArrayList(aBids.Length);
 			// Copies each entry, so the list does not change when the shared array is refilled.
 			for (Int32 i = 0; i < aBids.Length; i++) {
@@ -428,6 +432,9 @@ namespace com.prideren.zenderix {
 			RackEntry[] aAsks;
 			
 			aAsks = asks();
+			if (aAsks == null) {
+				return null;
+			}
 			IList oAsks = new ArrayList(aAsks.Length);
 			// Copies each entry, so the list does not change when the shared array is refilled.
 			for (Int32 i = 0; i < aAsks.Length; i++) {

@@ -79,6 +79,11 @@ namespace OmneBook.Tests
             oKeeper.updateTrade(100, 2);
             Assert.Equal(42, oKeeper.volAtPrice(100));
             Assert.Equal(0, oKeeper.trade().PRO_iRow);
+            // with no close or open, a trade after a cleared one is the trade equivalent again
+            oKeeper.clearTrade();
+            Assert.Null(oKeeper.tradeEqv());
+            oKeeper.updateTrade(101, 1);
+            Assert.Equal(1, oKeeper.tradeEqv().PRO_iRow);
             oKeeper.updateAsk(101, 0);
             Assert.Equal(-1, oKeeper.bestAskRow());
             Assert.True(oKeeper.askChanged());
