@@ -91,13 +91,13 @@ namespace com.prideren.zenderix {
 
       // Adding half a tick before truncating rounds to the nearest tick instead of flooring. With
       // a left bound of 10.0, tick 0.5 and price 10.74, (10.99 - 10.0) / 0.5 = 1.98 truncates to
-      // 1, so the anchor is 10.5. The cast truncates toward zero, so this holds only while the
-      // price is at or above the bound.
+      // 1, so the anchor is 10.5. The cast truncates toward zero, so the offset from a right
+      // bound, which is negative, is floored first.
       dPriceIn = dPriceIn + entry.PRO_dTickSize / 2;
       if (entry.PRO_bLeft) {
         dAnchor = entry.PRO_dLeftPrice + entry.PRO_dTickSize * (int) ((dPriceIn - entry.PRO_dLeftPrice) / entry.PRO_dTickSize);
       } else if (entry.PRO_bRight) {
-        dAnchor = entry.PRO_dRightPrice + entry.PRO_dTickSize * (int) ((dPriceIn - entry.PRO_dRightPrice) / entry.PRO_dTickSize);
+        dAnchor = entry.PRO_dRightPrice + entry.PRO_dTickSize * (int) Math.Floor((dPriceIn - entry.PRO_dRightPrice) / entry.PRO_dTickSize);
       } else {
         // With no bound the anchor stays as the price plus half a tick, which is not snapped to
         // any grid.
