@@ -5,7 +5,7 @@
 set -u
 cd "$(dirname "$0")"
 dotnet build stubs/server/Server.csproj -nologo -v q -clp:ErrorsOnly || exit 1
-dotnet build 007_comweltenogallero/gallero.csproj -nologo -v q -clp:ErrorsOnly || exit 1
+dotnet build com.welteno.gallero/gallero.csproj -nologo -v q -clp:ErrorsOnly || exit 1
 export MONO_IOMAP=all
 # Mono's X11 input method filter crashes when several threads run message loops (the alert windows do): it is turned off.
 export MONO_WINFORMS_XIM_STYLE=disabled
@@ -26,4 +26,4 @@ if [ -z "${DISPLAY:-}" ]; then
   Xvfb :98 -screen 0 1280x1024x24 >/dev/null 2>&1 & pids="$pids $!"
   export DISPLAY=:98
 fi
-cd "007_comweltenogallero/bin/Debug" && mono "Welteno Trader Pro.exe" "$@"
+cd "com.welteno.gallero/bin/Debug" && mono "Welteno Trader Pro.exe" "$@"

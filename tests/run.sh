@@ -7,7 +7,7 @@ export MONO_IOMAP=all
 # Mono's X11 input method filter crashes when several threads run message loops (the alert windows do): it is turned off.
 export MONO_WINFORMS_XIM_STYLE=disabled
 # Parts in CI's build: a part joins this list as soon as it compiles whole.
-GREEN="009_compriderenzenberixpriceformat/OmnePriceFormatLib.csproj 003_compriderenomne/OmneVerse.csproj 001_compriderenomneomnechannel/OmneChannel.csproj 002_zombo/ZomboCom.csproj 004_compriderenomnecache/OmneCache.csproj 008_compriderenzenderix/OmneBook.csproj 005_compriderenomneose/OmneStreamEngine.csproj 006_compriderenweltenoplugin/ElneVo.csproj stubs/Xceed/Xceed.csproj stubs/StockChartX/StockChartX.csproj stubs/Excel/Excel.csproj stubs/server/Server.csproj stubs/Bookmap/Bookmap.csproj"
+GREEN="com.prideren.omne.priceformat/OmnePriceFormatLib.csproj com.prideren.omne/OmneVerse.csproj com.prideren.omne.omnechannel/OmneChannel.csproj zombo/ZomboCom.csproj com.prideren.omne.cache/OmneCache.csproj com.prideren.zenderix/OmneBook.csproj com.prideren.omne.ose/OmneStreamEngine.csproj com.prideren.welteno.plugin/ElneVo.csproj stubs/Xceed/Xceed.csproj stubs/StockChartX/StockChartX.csproj stubs/Excel/Excel.csproj stubs/server/Server.csproj stubs/Bookmap/Bookmap.csproj"
 # 007 is built from the start (until its first green build only its error count was printed).
 GALLERO_GREEN=yes
 fail=0
@@ -15,10 +15,10 @@ for p in $GREEN; do
   dotnet build "$p" -nologo -v q -clp:ErrorsOnly || { echo "BUILD FAILED: $p"; fail=1; }
 done
 if [ "$GALLERO_GREEN" = yes ]; then
-  dotnet build 007_comweltenogallero/gallero.csproj -nologo -v q -clp:ErrorsOnly || { echo "BUILD FAILED: 007"; fail=1; }
+  dotnet build com.welteno.gallero/gallero.csproj -nologo -v q -clp:ErrorsOnly || { echo "BUILD FAILED: 007"; fail=1; }
 else
-  n=$(dotnet build 007_comweltenogallero/gallero.csproj -nologo -v q -clp:ErrorsOnly 2>&1 | grep -cE ": error ")
-  echo "007_comweltenogallero: not green yet, $n build errors"
+  n=$(dotnet build com.welteno.gallero/gallero.csproj -nologo -v q -clp:ErrorsOnly 2>&1 | grep -cE ": error ")
+  echo "com.welteno.gallero: not green yet, $n build errors"
 fi
 if [ -z "${DISPLAY:-}" ] && command -v Xvfb >/dev/null; then
   Xvfb :97 -screen 0 1280x1024x24 >/dev/null 2>&1 & xvfb=$!
