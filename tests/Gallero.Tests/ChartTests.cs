@@ -8,7 +8,7 @@ using Xunit;
 namespace Gallero.Tests
 {
     /// <summary>
-    /// The chart window on the StockChartX stand-in (issue 10), behind a test-granted licence
+    /// The chart window on the StockChartX stand-in, behind a test-granted licence
     /// against stubs/server, whose history link serves the bars.
     /// </summary>
     public class ChartTests : System.IDisposable

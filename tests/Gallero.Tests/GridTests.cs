@@ -6,8 +6,8 @@ using Xunit;
 namespace Gallero.Tests
 {
     /// <summary>
-    /// The grid stand-in as a Quote Board uses it (issue 9), and the Excel stand-in behind the
-    /// board's live spreadsheet (issue 10), behind a test-granted licence against stubs/server.
+    /// The grid stand-in as a Quote Board uses it, and the Excel stand-in behind the
+    /// board's live spreadsheet, behind a test-granted licence against stubs/server.
     /// </summary>
     public class GridTests : System.IDisposable
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace Gallero.Tests
 {
     /// <summary>
-    /// The third-party indicator sources (issue 26), behind a test-granted licence against
+    /// The third-party indicator sources, behind a test-granted licence against
     /// stubs/server, whose indicator link speaks TLS with the certificate tests/run.sh makes for
     /// the run (stubs/server/makecert.sh).
     /// </summary>

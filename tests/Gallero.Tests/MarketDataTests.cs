@@ -9,7 +9,7 @@ using Xunit;
 namespace Gallero.Tests
 {
     /// <summary>
-    /// Market data (issue 17) behind a test-granted licence against stubs/server's price and
+    /// Market data behind a test-granted licence against stubs/server's price and
     /// history links (launcher mode "market" with MarketProbes).
     /// </summary>
     public class MarketDataTests : IDisposable

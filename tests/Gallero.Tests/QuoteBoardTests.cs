@@ -6,7 +6,7 @@ using Xunit;
 namespace Gallero.Tests
 {
     /// <summary>
-    /// Quote Board (issue 17), behind a test-granted licence against stubs/server.
+    /// Quote Board, behind a test-granted licence against stubs/server.
     /// </summary>
     public class QuoteBoardTests : System.IDisposable
     {
