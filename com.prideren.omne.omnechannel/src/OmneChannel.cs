@@ -3420,7 +3420,7 @@ namespace com.prideren.omne.omnechannel
 			
 			// For example, round trips of 0.010 and 0.012 give a ratio of 1.2, which is above 1.1,
 			// so every sample is dropped and collection starts again.
-			if ((dLir2/dLor2) > (double)PRO_dOffSetMaxVar) {
+			if ((dLir2/dLor2) > PRO_dOffSetMaxVar) {
 				OMMisc.OMtrace("cannot calculate offset, too much variance in max rtt (" + dLor2 + ", " + dLir2 + ")");
 				clearOffsets();
 				return;
@@ -3444,7 +3444,7 @@ namespace com.prideren.omne.omnechannel
 				dRtt += PRO_oOffSets[i]._dRtt;
 			}
 			
-			if ((dMax/dMin) > (double)PRO_dOffSetMaxVar) {
+			if ((dMax/dMin) > PRO_dOffSetMaxVar) {
 				OMMisc.OMtrace("cannot calculate offset, too much variance in offset (" + dMin + ", " + dMax + ")");
 				clearOffsets();
 				return;
@@ -3463,7 +3463,7 @@ namespace com.prideren.omne.omnechannel
 			PRO_iTimeOffSets	+= iCount;
 			// Adds a batch already averaged by the transport, weighted by its count. For example,
 			// 3 samples at 0.5 add 1.5 to the total.
-			PRO_dTotalOffSet	+= ((double)dOffSet * (double)iCount);
+			PRO_dTotalOffSet	+= (dOffSet * (double)iCount);
 			PRO_dLastOffSet		= dOffSet;
 		}
 		

@@ -158,7 +158,7 @@ namespace com.prideren.omne.om
                 if (null == (_meters = (OMEncMeters)PRO_oMeters[sPage]))
                 {
                     _meters = new OMEncMeters(sPage);
-                    ((IDictionary)PRO_oMeters)[sPage] = _meters;
+                    PRO_oMeters[sPage] = _meters;
                 }
                 _meters.incSuccess(dElapsed);
             }
@@ -172,7 +172,7 @@ namespace com.prideren.omne.om
                 if (null == (_meters = (OMEncMeters)PRO_oMeters[sPage]))
                 {
                     _meters = new OMEncMeters(sPage);
-                    ((IDictionary)PRO_oMeters)[sPage] = _meters;
+                    PRO_oMeters[sPage] = _meters;
                 }
                 _meters.incFailure(dElapsed);
             }
@@ -270,8 +270,8 @@ namespace com.prideren.omne.om
                 {
                     return false;
                 }
-                ((IDictionary) PRO_oPageMap)[sLexRef] = sPage;
-                ((IList) PRO_oPageList).Add(sLexRef);
+                PRO_oPageMap[sLexRef] = sPage;
+                PRO_oPageList.Add(sLexRef);
                 return true;
             }
         }
@@ -293,13 +293,13 @@ namespace com.prideren.omne.om
                 {
                     throw OMErrors.OMcreate(11, this, "OMremovePageRef");
                 }
-                if (!((IDictionary)PRO_oPageMap).Contains(sLexRef))
+                if (!PRO_oPageMap.Contains(sLexRef))
                 {
                     // Removing a reference that was never added raises an error (code 7) instead
                     // of being ignored.
                     throw OMErrors.OMcreate(7, this, "OMremovePageRef");
                 }
-                ((IDictionary) PRO_oPageMap).Remove(sLexRef);
+                PRO_oPageMap.Remove(sLexRef);
                 PRO_oPageList.Remove(sLexRef);
             }
         }
@@ -308,7 +308,7 @@ namespace com.prideren.omne.om
         {
             // Returns a copy, so callers can change the list without affecting the registered
             // references.
-            var oList = new ArrayList(((IList)PRO_oPageList));
+            var oList = new ArrayList(PRO_oPageList);
             return oList;
         }
 
@@ -377,7 +377,7 @@ namespace com.prideren.omne.om
             // The object resolved for sPage must be an OMPage, otherwise the cast throws
             // InvalidCastException.
             OMPage _p = (OMPage)OMgetObject(sPage);
-            return ((OMPage)_p).OMgetHelp();
+            return _p.OMgetHelp();
         }
 
         protected internal virtual System.Object getObject(System.String sPage)

@@ -2207,7 +2207,7 @@ public class OMMisc {
             }
 
             eMonths = gCalendar.GetMonth(oDate);
-            switch ((int)eMonths) {
+            switch (eMonths) {
 
             case 1:
                 strMonth = "Jan";
@@ -2331,7 +2331,7 @@ public class OMMisc {
             }
 
             eMonths = gCalendar.GetMonth(utcDate);
-            switch ((int)eMonths) {
+            switch (eMonths) {
 
             case 1:
                 strMonth = "Jan";
