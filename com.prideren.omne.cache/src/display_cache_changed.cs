@@ -50,7 +50,7 @@ namespace com.prideren.omne.cache
       {
         ((OMNM) oChanged[i]).OMdump(oBuf);
       }
-      oRetNM.OMaddData(20008,oBuf.ToString());
+      oRetNM.OMaddData(com.prideren.omne.om.OMFieldIds.MNM_TEXT,oBuf.ToString());
       oWriteMsg.OMappendMsg(oRetNM.OMwriteMsg());
     }
   }

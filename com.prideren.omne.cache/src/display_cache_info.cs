@@ -46,7 +46,7 @@ namespace com.prideren.omne.cache
       // Writes the full dump, including every entry, so output grows with the number of keys in
       // the cache.
       oCache.dump(oBuf);
-      oRetNM.OMaddData(20008,oBuf.ToString());
+      oRetNM.OMaddData(com.prideren.omne.om.OMFieldIds.MNM_TEXT,oBuf.ToString());
       oWriteMsg.OMappendMsg(oRetNM.OMwriteMsg());
     }
   }

@@ -99,9 +99,9 @@ namespace com.prideren.omne.omnechannel {
 
 	    oChannel.dump(sMsgBuffer);
 
-	    oOutNM.OMaddData(20008, sMsgBuffer.ToString());
+	    oOutNM.OMaddData(OMFieldIds.MNM_TEXT, sMsgBuffer.ToString());
 	    // The extra blank lines separate consecutive channel dumps in the output.
-	    oOutNM.OMaddData(20008, "\n\n");
+	    oOutNM.OMaddData(OMFieldIds.MNM_TEXT, "\n\n");
 	    oWriteMsg.OMappendMsg(oOutNM.OMwriteMsg());
 
 	}

@@ -201,7 +201,7 @@ namespace com.prideren.omne.omnechannel {
 	    sMsgBuffer.Append("\n");
 
 	    // The whole report goes out as a single data field, so each channel appears as one block.
-	    oOutNM.OMaddData(20008, sMsgBuffer.ToString());
+	    oOutNM.OMaddData(OMFieldIds.MNM_TEXT, sMsgBuffer.ToString());
 
 	    oWriteMsg.OMappendMsg(oOutNM.OMwriteMsg());
 

@@ -157,7 +157,7 @@ namespace com.prideren.omne.omnechannel {
 	    sMsgBuffer.Append("   Empty messages written/sec : "+sValue+"\n");
 
 	    // The whole rate report is appended as a single data field.
-	    oOutNM.OMaddData(20008, sMsgBuffer.ToString());
+	    oOutNM.OMaddData(OMFieldIds.MNM_TEXT, sMsgBuffer.ToString());
 	    oWriteMsg.OMappendMsg(oOutNM.OMwriteMsg());
 
 	}

@@ -51,10 +51,10 @@ public class OseStdPage : OmneStreamEnginePage
         OMNM oHelpNm = new OMNM();
 
         // Get the channel
-        oHelpNm.OMaddData(20008, "     OmneChannel : " + getChannel().ToString() + "\n");
+        oHelpNm.OMaddData(com.prideren.omne.om.OMFieldIds.MNM_TEXT, "     OmneChannel : " + getChannel().ToString() + "\n");
 
         // Get the engine
-        oHelpNm.OMaddData(20008, "OmneStreamEngine : " + getEngine().ToString() + "\n");
+        oHelpNm.OMaddData(com.prideren.omne.om.OMFieldIds.MNM_TEXT, "OmneStreamEngine : " + getEngine().ToString() + "\n");
 
         oWriteMsg.OMappendMsg(oHelpNm.OMwriteMsg());
     }

@@ -503,7 +503,7 @@ namespace com.prideren.omne.ose
 			else 
 				oNm.OMaddData(24000, Convert.ToString(0));
 
-			oNm.OMaddData(30502, Convert.ToString(this.GetHashCode()));
+			oNm.OMaddData(com.prideren.omne.om.OMFieldIds.MNM_OBJECT_KEY, Convert.ToString(this.GetHashCode()));
 		
 			oBuf.OMappend(oNm.OMwriteBuf());
 

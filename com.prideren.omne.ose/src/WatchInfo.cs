@@ -2014,7 +2014,7 @@ namespace com.prideren.omne.ose
 			// This extra field is written only for image watches. It is not an application field,
 			// so it does not shift the positions of the application fields.
 			if (PRO_iType == WATCH_IMAGE || PRO_iType == WATCH_IMAGE_AND_UPDATES)
-				oNm.OMaddData(30502, System.Convert.ToString(PRO_oRqInfo.GetHashCode()));
+				oNm.OMaddData(com.prideren.omne.om.OMFieldIds.MNM_OBJECT_KEY, System.Convert.ToString(PRO_oRqInfo.GetHashCode()));
 			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, data6);
 			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, bSubAll);
 			oBuf.OMappend(oNm.OMwriteBuf());

@@ -62,7 +62,7 @@ namespace com.prideren.welteno.plugin
 		{
 			// The numbers passed to getParam are the MNM field ids named in the trailing comments;
 			// they must match the ids the client sends.
-			String sRpId = OMPage.getParam(oReadNm, 30502);   // MNM_OBJECT_KEY
+			String sRpId = OMPage.getParam(oReadNm, OMFieldIds.MNM_OBJECT_KEY);
 			String sCnnctr = OMPage.getParam(oReadNm, 24000); // MNM_GENERIC_PARAMETER
 
 			// The key selects which ElneVo instance is addressed, since several may be stored

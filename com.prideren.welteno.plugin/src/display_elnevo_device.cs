@@ -69,7 +69,7 @@ namespace com.prideren.welteno.plugin
             StringBuilder oBuf = new StringBuilder();
             OMNM oNm = new OMNM();
 
-            String sRpId = OMPage.getParam(oReadNm, 30502); // MNM_OBJECT_KEY
+            String sRpId = OMPage.getParam(oReadNm, OMFieldIds.MNM_OBJECT_KEY);
             String sDvc = OMPage.getParam(oReadNm, 10000);  // MNM_DEVICE_NAME
             // The report type is optional; an empty value is replaced by "detail" below.
             String sRpt = OMPage.getOptParam(oReadNm, 20001);   // MNM_REPORT_TYPE

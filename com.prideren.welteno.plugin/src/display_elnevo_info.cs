@@ -68,7 +68,7 @@ namespace com.prideren.welteno.plugin
 			StringBuilder oBuf = new StringBuilder();
 			OMNM oNm = new OMNM();
 
-			String sRpId = OMPage.getParam(oReadNm, 30502);  // MNM_OBJECT_KEY
+			String sRpId = OMPage.getParam(oReadNm, OMFieldIds.MNM_OBJECT_KEY);
 			// When the report type is absent, "line" is used, which gives one row per connector.
 			String sRpt = OMPage.getOptParam(oReadNm, 20001);    // MNM_REPORT_TYPE
 

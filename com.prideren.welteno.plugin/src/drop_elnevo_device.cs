@@ -58,7 +58,7 @@ namespace com.prideren.welteno.plugin
         //
         public override void OMrunPage(OMNEVerse oVerse, String sDevice, OMNM oReadNm, OMMessage oWriteMsg, String sLang)
         {
-            String sRpId = OMPage.getParam(oReadNm, 30502);  // MNM_OBJECT_KEY
+            String sRpId = OMPage.getParam(oReadNm, OMFieldIds.MNM_OBJECT_KEY);
             String sDvc = OMPage.getParam(oReadNm, 10000);   // MNM_DEVICE_NAME
 
             ElneVo oRp = (ElneVo) oVerse.OMfetchObject(sRpId);

@@ -60,7 +60,7 @@ namespace com.prideren.welteno.plugin
 		//
 		public override void OMrunPage(OMNEVerse oVerse, String sDevice, OMNM oReadNm, OMMessage oWriteMsg, String sLang)
 		{
-			String sRpId = OMPage.getParam(oReadNm, 30502);   // MNM_OBJECT_KEY
+			String sRpId = OMPage.getParam(oReadNm, OMFieldIds.MNM_OBJECT_KEY);
 			String sCnnctr = OMPage.getParam(oReadNm, 24000); // MNM_GENERIC_PARAMETER
 
 			ElneVo oRp = (ElneVo) oVerse.OMfetchObject(sRpId);

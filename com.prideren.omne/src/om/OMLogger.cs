@@ -388,7 +388,7 @@ namespace com.prideren.omne.om
             OMNM oNM = new OMNM();
             if (sUniqueName != null)
                 oNM.OMaddData(30003, sUniqueName);
-            oNM.OMaddData(20008, sText);
+            oNM.OMaddData(OMFieldIds.MNM_TEXT, sText);
             return oNM;
         }
 

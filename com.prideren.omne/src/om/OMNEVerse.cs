@@ -4686,7 +4686,7 @@ public class OMNEVerse : OMPrimal, OMNotifier
         bool b = oRetNm.OMfirst();
         while (b)
         {
-            String temp = oRetNm.OMgetDataString(20008, 0); //NM_ALL_TIME);
+            String temp = oRetNm.OMgetDataString(OMFieldIds.MNM_TEXT, 0);
             if (!OMPage.empty(temp))
             {
                 oBuf.Append(temp);

@@ -665,7 +665,7 @@ namespace com.prideren.omne.om
         protected static void addText(OMNM oNm, string sText)
         {
             // Text is added to field 20008, the same field OMPageEnc uses for help text.
-            oNm.OMaddData(20008, sText);
+            oNm.OMaddData(OMFieldIds.MNM_TEXT, sText);
         }
 
         /// <summary>
@@ -673,7 +673,7 @@ namespace com.prideren.omne.om
         /// </summary>
         protected static void addLine(OMNM oNm)
         {
-            oNm.OMaddData(20008, "\n");
+            oNm.OMaddData(OMFieldIds.MNM_TEXT, "\n");
         }
 
         protected static void appendMsg(OMMessage oMsg, OMNM oNm)

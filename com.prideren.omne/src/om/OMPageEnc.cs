@@ -68,7 +68,7 @@ namespace com.prideren.omne.om
                 // response.
                 if (sLang.CompareTo("english") == 0)
                 {
-                    oAckNm.OMaddData(20008, oInfo.OMgetHelp());
+                    oAckNm.OMaddData(OMFieldIds.MNM_TEXT, oInfo.OMgetHelp());
                     oWriteMsg.OMappendMsg(oAckNm.OMwriteMsg());
                 }
             }
