@@ -72,15 +72,15 @@ public class ose_stream_callback:OmneChannelRqRpCB
 
         // Block type "mnm" carries nested messages in field 24005. "intrinsic", or no type at all,
         // means the message itself is the payload. Any other type drops the message.
-        if ((sBlockType = oReadNM.OMgetDataString(24006, 0)) != null)
+        if ((sBlockType = oReadNM.OMgetDataString(com.prideren.omne.om.OMFieldIds.MNM_BLOCK_TYPE, 0)) != null)
         {
             if (sBlockType.CompareTo("mnm") == 0)
             {
                 OMField oField;
 
-                if ((iFields = oReadNM.OMgetFieldCount(24005)) > 0)
+                if ((iFields = oReadNM.OMgetFieldCount(com.prideren.omne.om.OMFieldIds.MNM_BLOCK)) > 0)
                 {
-                    oField = oReadNM.OMgetData(24005, 0);
+                    oField = oReadNM.OMgetData(com.prideren.omne.om.OMFieldIds.MNM_BLOCK, 0);
 
                     // An empty block is dropped, not treated as a plain message.
                     if ((oField.OMgetCurLen()) > 0)

@@ -60,7 +60,7 @@ namespace zombo {
     sendRaw(byte[] ayArr) {
 
       OMNM oNm = new OMNM();
-      oNm.OMaddData(24005, ayArr);
+      oNm.OMaddData(OMFieldIds.MNM_BLOCK, ayArr);
 
       _oSock.OMputBuf(oNm.OMwriteBuf());
     }
@@ -103,10 +103,10 @@ namespace zombo {
 
           // Each sub-message is delivered on its own: without field 24005 it goes out whole,
           // otherwise only the first 24005 item's bytes are passed on.
-          if (oNm.OMgetFieldCount(24005) == 0) {
+          if (oNm.OMgetFieldCount(OMFieldIds.MNM_BLOCK) == 0) {
 	        _oCb.call(_oSock.OMgetName(), oNm);
 	      } else {
-            oBb = oNm.OMgetDataItem(24005, 0);
+            oBb = oNm.OMgetDataItem(OMFieldIds.MNM_BLOCK, 0);
             _oCb.call(_oSock.OMgetName(), oBb.OMgetData());
           }
 

@@ -271,7 +271,7 @@ namespace zombo {
 
         ZomboCon oCon = findByName(sName);
         if (oCon != null) {
-          oNm.OMaddData(24005, ayArr);
+          oNm.OMaddData(OMFieldIds.MNM_BLOCK, ayArr);
           _oVerse.OMsendMessage(oCon._sServer, new OMMessage(oNm.OMwriteBuf()));
           oCon._iMsgsSent++;
         }
@@ -292,7 +292,7 @@ namespace zombo {
           ZomboCon oCon = (ZomboCon) _oDvsByAddr[sAddr];
           try {
             OMNM oNm = new OMNM();
-            oNm.OMaddData(24005, ayArr);
+            oNm.OMaddData(OMFieldIds.MNM_BLOCK, ayArr);
             // A new message is built per device, unlike broadcast, which sends one shared message.
             _oVerse.OMsendMessage(oCon._sServer, new OMMessage(oNm.OMwriteBuf()));
             oCon._iMsgsSent++;
@@ -420,10 +420,10 @@ namespace zombo {
       if (oCon != null) {
         oCon._iMsgsRcvd++;
 
-          if (oNm.OMgetFieldCount(24005) == 0) {
+          if (oNm.OMgetFieldCount(OMFieldIds.MNM_BLOCK) == 0) {
 	        _oCb.call(sDv, oNm);
 	      } else {
-            OMByteBuffer oBb = oNm.OMgetDataItem(24005, 0);
+            OMByteBuffer oBb = oNm.OMgetDataItem(OMFieldIds.MNM_BLOCK, 0);
             _oCb.call(sDv, oBb.OMgetData());
           }
       }
