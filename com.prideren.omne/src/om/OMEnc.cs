@@ -376,32 +376,32 @@ namespace com.prideren.omne.om
         {
             // The object resolved for sPage must be an OMPage, otherwise the cast throws
             // InvalidCastException.
-            OMPage _p = (OMPage)OMgetObject(sPage);
-            return _p.OMgetHelp();
+            OMPage oPage = (OMPage)OMgetObject(sPage);
+            return oPage.OMgetHelp();
         }
 
         protected internal virtual System.Object getObject(System.String sPage)
         {
-            System.Object object2 = null;
+            System.Object oObject = null;
             // A cache hit skips both the qualified and the unqualified search.
-            if ((object2 = getCachedObject(sPage)) == null)
+            if ((oObject = getCachedObject(sPage)) == null)
             {
                 if (isFullyQualifiedPage(sPage))
                 {
-                    object2 = getQualifiedObject(sPage);
+                    oObject = getQualifiedObject(sPage);
                 }
                 else
                 {
-                    object2 = getUnqualifiedObject(sPage);
+                    oObject = getUnqualifiedObject(sPage);
                 }
             }
             // Both search paths return null for a type that was not found, so the not-found error
             // is raised once, here.
-            if (object2 == null)
+            if (oObject == null)
             {
                 throw OMErrors.OMcreate(7, this, "OMgetObject");
             }
-            return object2;
+            return oObject;
         }
 
         protected internal virtual System.String getConfiguredPage(System.String sLexRef)

@@ -4642,13 +4642,13 @@ public class OMNEVerse : OMPrimal, OMNotifier
 
     public virtual OMPageEnc OMgetPageEnc(String sEnc)
     {
-        OMEnc temp = OMgetEnc(sEnc);
-        if (temp.OMgetType() != 2)
+        OMEnc oEnc = OMgetEnc(sEnc);
+        if (oEnc.OMgetType() != 2)
         {
             throw OMErrors.OMcreate(7, this, "OMgetPageEnc");
         }
 
-        return (OMPageEnc)temp;
+        return (OMPageEnc)oEnc;
     }
 
     public virtual OMPageEnc OMgetPageEncRef(String sEnc)
@@ -4686,10 +4686,10 @@ public class OMNEVerse : OMPrimal, OMNotifier
         bool b = oRetNm.OMfirst();
         while (b)
         {
-            String temp = oRetNm.OMgetDataString(OMFieldIds.MNM_TEXT, 0);
-            if (!OMPage.empty(temp))
+            String sText = oRetNm.OMgetDataString(OMFieldIds.MNM_TEXT, 0);
+            if (!OMPage.empty(sText))
             {
-                oBuf.Append(temp);
+                oBuf.Append(sText);
             }
             b = oRetNm.OMnext();
         }
@@ -4697,15 +4697,15 @@ public class OMNEVerse : OMPrimal, OMNotifier
 
     public virtual OMLexedEnc OMgetLexedPageEnc(String sEnc)
     {
-        OMEnc temp = OMgetEnc(sEnc);
-        if (temp.OMgetType() != 2)
+        OMEnc oEnc = OMgetEnc(sEnc);
+        if (oEnc.OMgetType() != 2)
         {
             throw OMErrors.OMcreate(7, this, "OMgetLexedPageEnc");
         }
 
         try
         {
-            return (OMLexedEnc)temp;
+            return (OMLexedEnc)oEnc;
         }
         catch (InvalidCastException)
         {
