@@ -34,7 +34,7 @@ public class register_service:OmneStreamEnginePage
         // The reference is required; the page name defaults to it.
         sRef = OMPage.getParam(oReadNM, 10016);
         sPage = OMPage.getOptParam(oReadNM, 10017);
-        sHelp = OMPage.getOptParam(oReadNM, 20000);
+        sHelp = OMPage.getOptParam(oReadNM, com.prideren.omne.om.OMFieldIds.MNM_HELP);
         sRule = OMPage.getOptParam(oReadNM, 10025);
 
         if (OMPage.empty(sPage))

@@ -58,7 +58,7 @@ namespace com.prideren.omne.om
 
             // if the lexref field exists display
             // the help message
-            if (oReadNM.OMgetFieldCount(20000) > 0)
+            if (oReadNM.OMgetFieldCount(OMFieldIds.MNM_HELP) > 0)
             {
                 // When field 20000 is present the request asks for help: the page is described,
                 // not run, and no success or failure is counted.
