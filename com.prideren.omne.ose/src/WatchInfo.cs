@@ -1969,53 +1969,53 @@ namespace com.prideren.omne.ose
 			else
 				oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, System.Convert.ToString(0));
 			com.prideren.omne.om.OMField[] aoSub;
-			System.String data;
+			System.String sTimeOut;
 			if (PRO_bTimeOut)
-				data = "true";
+				sTimeOut = "true";
 			else
-				data = "false";
-			System.String data2;
+				sTimeOut = "false";
+			System.String sNotifyFlash;
 			if (PRO_bNotifyFlash)
-				data2 = "true";
+				sNotifyFlash = "true";
 			else
-				data2 = "false";
-			System.String data3;
+				sNotifyFlash = "false";
+			System.String sActivated;
 			if (PRO_bActivated)
-				data3 = "true";
+				sActivated = "true";
 			else
-				data3 = "false";
-			System.String data4;
+				sActivated = "false";
+			System.String sEnabled;
 			if (PRO_bEnabled)
-				data4 = "true";
+				sEnabled = "true";
 			else
-				data4 = "false";
-			System.String data5;
+				sEnabled = "false";
+			System.String sPolled;
 			if (PRO_bPolled)
-				data5 = "true";
+				sPolled = "true";
 			else
-				data5 = "false";
-			System.String data6;
+				sPolled = "false";
+			System.String sCacheEnabled;
 			if (PRO_oCache != null)
-				data6 = "true";
+				sCacheEnabled = "true";
 			else
-				data6 = "false";
+				sCacheEnabled = "false";
 			System.String bSubAll;
 			if (PRO_bSubAll)
 				bSubAll = "true";
 			else
 				bSubAll = "false";
-			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, data);
-			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, data2);
-			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, data4);
-			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, data3);
-			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, data5);
+			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, sTimeOut);
+			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, sNotifyFlash);
+			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, sEnabled);
+			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, sActivated);
+			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, sPolled);
 			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, System.Convert.ToString(PRO_lFlashInterval));
 			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, System.Convert.ToString(PRO_lTimeOut));
 			// This extra field is written only for image watches. It is not an application field,
 			// so it does not shift the positions of the application fields.
 			if (PRO_iType == WATCH_IMAGE || PRO_iType == WATCH_IMAGE_AND_UPDATES)
 				oNm.OMaddData(com.prideren.omne.om.OMFieldIds.MNM_OBJECT_KEY, System.Convert.ToString(PRO_oRqInfo.GetHashCode()));
-			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, data6);
+			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, sCacheEnabled);
 			oNm.OMaddData(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, bSubAll);
 			oBuf.OMappend(oNm.OMwriteBuf());
 			//save cache keys
