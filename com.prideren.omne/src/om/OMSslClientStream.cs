@@ -344,12 +344,12 @@ namespace com.prideren.omne.om
         {
             System.Net.Security.SslStream oSslStrm = null;
 
-            System.Security.Authentication.SslProtocols oSsltlsprotocol = System.Security.Authentication.SslProtocols.None;            
+            System.Security.Authentication.SslProtocols oSslProtocols = System.Security.Authentication.SslProtocols.None;            
 
             try
             {
                 oSslStrm = new System.Net.Security.SslStream(new System.Net.Sockets.NetworkStream(PRO_oSocket), false, new RemoteCertificateValidationCallback(validate));
-                oSslStrm.AuthenticateAsClient(PRO_sSubject, PRO_oCerts, oSsltlsprotocol, true);
+                oSslStrm.AuthenticateAsClient(PRO_sSubject, PRO_oCerts, oSslProtocols, true);
                 OMsetName(sName);
 			
                 if ((iEncoding != OMTags.OM_ENCODE_FASTBIN) && (iEncoding != OMTags.OM_ENCODE_PLAIN) && (iEncoding != OMTags.OM_ENCODE_COMPRSD))
