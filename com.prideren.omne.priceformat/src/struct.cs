@@ -520,8 +520,7 @@ namespace com.prideren.omne.priceformat
                     sInput = String.Join("0", new string[iCount]) + sInput;
                 }
 
-                string sOut = sInput.Insert(sInput.Length - iPlaces, cSep.ToString());
-                return sOut;
+                return sInput.Insert(sInput.Length - iPlaces, cSep.ToString());
             }
             catch
             {

@@ -308,8 +308,7 @@ namespace com.prideren.omne.om
         {
             // Returns a copy, so callers can change the list without affecting the registered
             // references.
-            var oList = new ArrayList(PRO_oPageList);
-            return oList;
+            return new ArrayList(PRO_oPageList);
         }
 
         public virtual void OMaddPackage(string sPackage)
@@ -348,8 +347,7 @@ namespace com.prideren.omne.om
 
         public virtual IList OMgetPackageList()
         {
-            var oList = new ArrayList(PRO_oPackageList);
-            return oList;
+            return new ArrayList(PRO_oPackageList);
         }
 
         /// <summary>
