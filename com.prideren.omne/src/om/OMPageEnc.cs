@@ -58,7 +58,7 @@ namespace com.prideren.omne.om
 
             // if the lexref field exists display
             // the help message
-            if (oReadNM.OMgetFieldCount(20000) > 0)
+            if (oReadNM.OMgetFieldCount(OMFieldIds.MNM_HELP) > 0)
             {
                 // When field 20000 is present the request asks for help: the page is described,
                 // not run, and no success or failure is counted.
@@ -68,7 +68,7 @@ namespace com.prideren.omne.om
                 // response.
                 if (sLang.CompareTo("english") == 0)
                 {
-                    oAckNm.OMaddData(20008, oInfo.OMgetHelp());
+                    oAckNm.OMaddData(OMFieldIds.MNM_TEXT, oInfo.OMgetHelp());
                     oWriteMsg.OMappendMsg(oAckNm.OMwriteMsg());
                 }
             }
