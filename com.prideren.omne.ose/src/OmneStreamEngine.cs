@@ -3428,7 +3428,7 @@ public class OmneStreamEngine : OMPrimal
 
      // The admin connector is held back here and enabled at the end, and only when
      // bEnableAdminCnnctr is set.
-     OMNEVerseGenerator.delayEnablingAdminCnnctr(true);
+     OMNEVerseGenerator.delayEnablingAdmninCnnctr(true);
      PRO_oVerse = OMNEVerseGenerator.create(sAdmin);
      PRO_bOwn = true;
    }

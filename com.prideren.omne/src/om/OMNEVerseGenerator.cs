@@ -45,7 +45,7 @@ namespace com.prideren.omne.om
             _bOpenConnectors = bOpen;
         }
 
-        public static void delayEnablingAdminCnnctr(bool bDelay)
+        public static void delayEnablingAdmninCnnctr(bool bDelay)
         {
             _bDelayEnablingAdminCnnctr = bDelay;
         }
