@@ -37,7 +37,7 @@ namespace com.prideren.omne.pages
                     OMPageEnc oEnc = oVerse.OMgetPageEncRef(sEnc);
                     if (oSvrCB.OMgetPageEnc() != null)
                     {
-                        oVerse.OMputEncRef((OMEnc)oSvrCB.OMgetPageEnc());
+                        oVerse.OMputEncRef(oSvrCB.OMgetPageEnc());
                     }
                     oSvrCB.OMsetPageEnc(oEnc);
                     break;
