@@ -45,7 +45,7 @@ namespace Gallero.Tests
 
         public static void Probe()
         {
-            string[] sArgs = ((string)((string[])AppDomain.CurrentDomain.GetData("args"))[0]).Split(':');
+            string[] sArgs = ((string[])AppDomain.CurrentDomain.GetData("args"))[0].Split(':');
             MainFrame oMain = AppMain.PUB_oMainFrame;
             AppDomain.CurrentDomain.SetData("answer", (string)oMain.Invoke(new Func<string>(() => Run(oMain, sArgs))));
         }
