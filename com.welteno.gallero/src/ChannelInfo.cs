@@ -56,7 +56,7 @@ namespace com.welteno.gallero
             {
                 InitializeComponent();
                 IconForm.SetIcon(this);
-                Refresh2();
+                RefreshLinks();
             }
             catch (Exception oEx)
             {
@@ -64,7 +64,7 @@ namespace com.welteno.gallero
             }
         }
 
-        private void Refresh2()
+        private void RefreshLinks()
         {
             try
             {
@@ -150,7 +150,7 @@ namespace com.welteno.gallero
             PRI_oLv.View = View.Details;
 
             PRI_oTm.Interval = 1000;
-            PRI_oTm.Tick += (oSender, oArgs) => Refresh2();
+            PRI_oTm.Tick += (oSender, oArgs) => RefreshLinks();
 
             ClientSize = new Size(440, 160);
             Controls.Add(PRI_oLv);
