@@ -6,9 +6,9 @@ cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
 # Mono's X11 input method filter crashes when several threads run message loops (the alert windows do): it is turned off.
 export MONO_WINFORMS_XIM_STYLE=disabled
-# Parts in CI's build: a part joins this list as soon as it compiles whole.
+# The libraries and stand-ins, built before the program.
 GREEN="com.prideren.omne.priceformat/OmnePriceFormatLib.csproj com.prideren.omne/OmneVerse.csproj com.prideren.omne.omnechannel/OmneChannel.csproj zombo/ZomboCom.csproj com.prideren.omne.cache/OmneCache.csproj com.prideren.zenderix/OmneBook.csproj com.prideren.omne.ose/OmneStreamEngine.csproj com.prideren.welteno.plugin/ElneVo.csproj stubs/Xceed/Xceed.csproj stubs/StockChartX/StockChartX.csproj stubs/Excel/Excel.csproj stubs/server/Server.csproj stubs/Bookmap/Bookmap.csproj"
-# 007 is built from the start (until its first green build only its error count was printed).
+# 007 is built after them; with GALLERO_GREEN other than yes only its error count is printed.
 GALLERO_GREEN=yes
 fail=0
 for p in $GREEN; do
