@@ -36,7 +36,7 @@ namespace com.prideren.omne.pages
                     oSvrCB = (OMStdCB)oDevice.OMgetCallback();
                     if (oSvrCB.OMgetPageEnc() != null)
                     {
-                        oVerse.OMputEncRef((OMEnc)oSvrCB.OMgetPageEnc());
+                        oVerse.OMputEncRef(oSvrCB.OMgetPageEnc());
                     }
                     oSvrCB.OMsetPageEnc(null);
                     break;
