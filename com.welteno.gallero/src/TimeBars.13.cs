@@ -645,7 +645,7 @@ namespace com.welteno.gallero
                 PRI_oMnuPanelSep.Checked = PRI_oChart.HorizontalSeparators;
 
                 PRI_oChart.RealTimeXLabels = true;
-                PRI_oChart.ScaleType = ScaleType.scaleLogawelteno;
+                PRI_oChart.ScaleType = ScaleType.scaleLogarithmic;
                 SetScaleTypeMenuItem(PRI_oChart.ScaleType);
             }
             catch (Exception ee)
@@ -913,7 +913,7 @@ namespace com.welteno.gallero
                         PRI_oMnuScaleAlignLeft.Checked = false;
                         PRI_oMnuScaleAlignRight.Checked = true;
                     }
-                    PRI_oChart.ScaleType = ScaleType.scaleLogawelteno;
+                    PRI_oChart.ScaleType = ScaleType.scaleLogarithmic;
                     if (PRI_oChart.get_SeriesVisible(VOLUME))
                     {
                         PRI_oMnuVolumeChart.Checked = true;

@@ -50,7 +50,7 @@ namespace AxSTOCKCHARTXLib
 
         private bool LogScale(double dMin)
         {
-            return dMin > 0 && (ScaleType == ScaleType.scaleLogawelteno || ScaleType == ScaleType.scLog || ScaleType == ScaleType.scaleSemiLog);
+            return dMin > 0 && (ScaleType == ScaleType.scaleLogarithmic || ScaleType == ScaleType.scLog || ScaleType == ScaleType.scaleSemiLog);
         }
 
         private void Range(int iPanel, out double dMin, out double dMax)

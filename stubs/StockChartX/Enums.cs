@@ -52,7 +52,7 @@ namespace STOCKCHARTXLib
     {
         scaleLinear = 0,
         scLinear = 1,
-        scaleLogawelteno = 2,
+        scaleLogarithmic = 2,
         scLog = 3,
         scaleSemiLog = 4,
     }
