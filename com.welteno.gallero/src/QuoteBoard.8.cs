@@ -175,22 +175,22 @@ namespace com.welteno.gallero
                         }
                         else
                         {
-                            DragDropData _odDdaa = new DragDropData(_sSym, _sExch, _sEnteredSym, _oRow.Tag, iIndex, this.Handle.ToInt32());
-                            _odDdaa.TextRow = _bTrowFlag;
+                            DragDropData _oAddRowData = new DragDropData(_sSym, _sExch, _sEnteredSym, _oRow.Tag, iIndex, this.Handle.ToInt32());
+                            _oAddRowData.TextRow = _bTrowFlag;
                             if (_oRow.BackColor != PRI_oGrid.BackColor)
                             {
-                                _odDdaa.BackColor = _oRow.BackColor;
+                                _oAddRowData.BackColor = _oRow.BackColor;
                             }
                             if (_oRow.Font != PRI_oGrid.Font)
                             {
-                                _odDdaa.SetFont(_oRow.Font);
+                                _oAddRowData.SetFont(_oRow.Font);
                             }
                             if (_oRow.ForeColor != PRI_oGrid.ForeColor)
                             {
-                                _odDdaa.ForeColor = _oRow.ForeColor;
+                                _oAddRowData.ForeColor = _oRow.ForeColor;
                             }
 
-                            _oDrData.AdditionalRows.Add(_odDdaa);
+                            _oDrData.AdditionalRows.Add(_oAddRowData);
                         }
 
                         #endregion
