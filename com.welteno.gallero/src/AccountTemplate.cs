@@ -831,26 +831,26 @@ namespace com.welteno.gallero
                             aAccountLevelsTemp.Remove((int)iLevel);
                         }
 
-                        AccountTemplateData kitstmpqty = new AccountTemplateData();
+                        AccountTemplateData oLevelData = new AccountTemplateData();
                         if (oMnm.OMgetFieldCount((int)MNMFields._QtyField) > 0)
                         {
-                            kitstmpqty[AccountTemplatePos.Quantity] = oMnm.OMgetDataString((int)MNMFields._QtyField, j);
+                            oLevelData[AccountTemplatePos.Quantity] = oMnm.OMgetDataString((int)MNMFields._QtyField, j);
                         }
                         if (oMnm.OMgetFieldCount((int)MNMFields._AcctFCMIDField) > 0)
                         {
-                            kitstmpqty[AccountTemplatePos.FCMId] = oMnm.OMgetDataString((int)MNMFields._AcctFCMIDField, j);
+                            oLevelData[AccountTemplatePos.FCMId] = oMnm.OMgetDataString((int)MNMFields._AcctFCMIDField, j);
                         }
                         if (oMnm.OMgetFieldCount((int)MNMFields._AcctIbIDField) > 0)
                         {
-                            kitstmpqty[AccountTemplatePos.IBId] = oMnm.OMgetDataString((int)MNMFields._AcctIbIDField, j);
+                            oLevelData[AccountTemplatePos.IBId] = oMnm.OMgetDataString((int)MNMFields._AcctIbIDField, j);
                         }
                         if (oMnm.OMgetFieldCount((int)MNMFields._AcctAccountIDField) > 0)
                         {
-                            kitstmpqty[AccountTemplatePos.AccountId] = oMnm.OMgetDataString((int)MNMFields._AcctAccountIDField, j);
+                            oLevelData[AccountTemplatePos.AccountId] = oMnm.OMgetDataString((int)MNMFields._AcctAccountIDField, j);
                         }
-                        kitstmpqty[AccountTemplatePos.AccountKey] = AppMain.GenerateAccKey(kitstmpqty[AccountTemplatePos.IBId], kitstmpqty[AccountTemplatePos.AccountId]);
+                        oLevelData[AccountTemplatePos.AccountKey] = AppMain.GenerateAccKey(oLevelData[AccountTemplatePos.IBId], oLevelData[AccountTemplatePos.AccountId]);
 
-                        aAccountLevelsTemp.Add((int)iLevel, kitstmpqty);
+                        aAccountLevelsTemp.Add((int)iLevel, oLevelData);
                     }
                 }
             }
