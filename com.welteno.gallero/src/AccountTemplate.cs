@@ -826,9 +826,9 @@ namespace com.welteno.gallero
 
                         // A level already present is replaced, so a repeated level does not throw
                         // on the SortedList add.
-                        if (aAccountLevelsTemp.ContainsKey((int)iLevel))
+                        if (aAccountLevelsTemp.ContainsKey(iLevel))
                         {
-                            aAccountLevelsTemp.Remove((int)iLevel);
+                            aAccountLevelsTemp.Remove(iLevel);
                         }
 
                         AccountTemplateData oLevelData = new AccountTemplateData();
@@ -850,7 +850,7 @@ namespace com.welteno.gallero
                         }
                         oLevelData[AccountTemplatePos.AccountKey] = AppMain.GenerateAccKey(oLevelData[AccountTemplatePos.IBId], oLevelData[AccountTemplatePos.AccountId]);
 
-                        aAccountLevelsTemp.Add((int)iLevel, oLevelData);
+                        aAccountLevelsTemp.Add(iLevel, oLevelData);
                     }
                 }
             }
