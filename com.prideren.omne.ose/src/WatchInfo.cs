@@ -444,14 +444,14 @@ namespace com.prideren.omne.ose
 			int iType;
 			System.String sUpdateRq;
 			System.String sUpdateCancelRq;
-			System.String bTimeOut;
-			System.String bNotifyFlash;
-			System.String bActivated;
-			System.String bPolled;
-			System.String bCacheEnabled;
+			System.String sNotifyFlash;
+			System.String sEnabled;
+			System.String sActivated;
+			System.String sPolled;
+			System.String sCacheEnabled;
 			long lTimeOut = 0;
 			long lFlashInterval = 0;
-			bool bb1 = false, bb2 = false, bb3 = false, bb4 = false, bb5 = false, bb6 = false, bb7 = false;
+			bool bTimeOut = false, bNotifyFlash = false, bEnabled = false, bActivated = false, bPolled = false, bCacheEnabled = false, bTacit = false;
 			System.String[] asCapturedKeys = null;
 			int[] aiKeys = null;
 			// Settings are read by their position in the application field list. Changing the
@@ -460,99 +460,99 @@ namespace com.prideren.omne.ose
 			//1=> image, 2=>update, 3=>both
 			sUpdateRq = oNm.OMgetDataString(com.prideren.omne.om.OMConstants.OM_FID_CONTROL, 0);
 			sUpdateCancelRq = oNm.OMgetDataString(com.prideren.omne.om.OMConstants.OM_FID_CONTROL, 1);
-			System.String sValue = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 2);
+			System.String sTimeOut = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 2);
 			//watch data
-			bTimeOut = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 3);
+			sNotifyFlash = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 3);
 			//watch data
-			bNotifyFlash = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 4);
+			sEnabled = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 4);
 			//watch data
-			bActivated = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 5);
+			sActivated = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 5);
 			//watch data
-			bPolled = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 6);
+			sPolled = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 6);
 			//watch data
 			lFlashInterval = com.prideren.omne.om.OMPage.getParamLong(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 7);
 			//watch data
 			lTimeOut = com.prideren.omne.om.OMPage.getParamLong(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 8);
 			//watch data
-			bCacheEnabled = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 9);
+			sCacheEnabled = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 9);
 			//watch data
-			System.String bTacit;
+			System.String sTacit;
 			// Descriptions saved with 10 or fewer application fields have no tacit entry and
 			// restore as non-tacit.
 			if (oNm.OMgetFieldCount(com.prideren.omne.om.OMConstants.OM_FID_APPLICATION) > 10)
 			{
-				bTacit = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 10);
+				sTacit = com.prideren.omne.om.OMPage.getParam(oNm, com.prideren.omne.om.OMConstants.OM_FID_APPLICATION, 10);
 				//watch data
 			}
 			else
 			{
 				//backward compatibility
-				bTacit = "false";
+				sTacit = "false";
 			}
-			if (sValue.CompareTo("true") == 0)
+			if (sTimeOut.CompareTo("true") == 0)
 			{
-				bb1 = true;
+				bTimeOut = true;
 			}
 			else
 			{
-				bb1 = false;
+				bTimeOut = false;
 			}
 			//bTimeOut
-			if (bTimeOut.CompareTo("true") == 0)
+			if (sNotifyFlash.CompareTo("true") == 0)
 			{
-				bb2 = true;
+				bNotifyFlash = true;
 			}
 			else
 			{
-				bb2 = false;
+				bNotifyFlash = false;
 			}
 			//bNotifyFlash
-			if (bNotifyFlash.CompareTo("true") == 0)
+			if (sEnabled.CompareTo("true") == 0)
 			{
-				bb3 = true;
+				bEnabled = true;
 			}
 			else
 			{
-				bb3 = false;
+				bEnabled = false;
 			}
 			//bEnabled
-			if (bActivated.CompareTo("true") == 0)
+			if (sActivated.CompareTo("true") == 0)
 			{
-				bb4 = true;
+				bActivated = true;
 			}
 			else
 			{
-				bb4 = false;
+				bActivated = false;
 			}
 			//bActivated
-			if (bPolled.CompareTo("true") == 0)
+			if (sPolled.CompareTo("true") == 0)
 			{
-				bb5 = true;
+				bPolled = true;
 			}
 			else
 			{
-				bb5 = false;
+				bPolled = false;
 			}
 			//bPolled
-			if (bCacheEnabled.CompareTo("true") == 0)
+			if (sCacheEnabled.CompareTo("true") == 0)
 			{
-				bb6 = true;
+				bCacheEnabled = true;
 			}
 			else
 			{
-				bb6 = false;
+				bCacheEnabled = false;
 			}
 			//bCacheEnabled
-			if (bTacit.CompareTo("true") == 0)
+			if (sTacit.CompareTo("true") == 0)
 			{
-				bb7 = true;
+				bTacit = true;
 			}
 			else
 			{
-				bb7 = false;
+				bTacit = false;
 			}
 			// bTacit
-			if (bb6)
+			if (bCacheEnabled)
 			{
 				// When a cache was saved, the next name-model holds its key field ids, and only
 				// the ids are used. This block must be read before the key blocks because save()
@@ -582,16 +582,16 @@ namespace com.prideren.omne.ose
 				{
 					asCapturedKeys[i] = oNm.OMgetDataString(aiKeys[i], 0);
 				}
-				initWatchInfo(oEngine, oRqInfo, asCapturedKeys, iType, oNotify, sUpdateRq, sUpdateCancelRq, oContext, bb1, lTimeOut, bb2, lFlashInterval, bb3, bb4, bb5);
+				initWatchInfo(oEngine, oRqInfo, asCapturedKeys, iType, oNotify, sUpdateRq, sUpdateCancelRq, oContext, bTimeOut, lTimeOut, bNotifyFlash, lFlashInterval, bEnabled, bActivated, bPolled);
 			}
 			else
 			{
 				// A tacit watch without an RqInfo is restored as a subscribe-all watch, and no
 				// further blocks are read.
-				if (bb7)
+				if (bTacit)
 				{
 					// backward compatibility
-					initWatchInfo(oEngine, oNotify, sUpdateRq, sUpdateCancelRq, oContext, bb2, lFlashInterval, bb3, bb4, bb5);
+					initWatchInfo(oEngine, oNotify, sUpdateRq, sUpdateCancelRq, oContext, bNotifyFlash, lFlashInterval, bEnabled, bActivated, bPolled);
 					return ;
 				}
 				if (!oNm.OMnext())
@@ -607,7 +607,7 @@ namespace com.prideren.omne.ose
 					asCapturedKeys[iCnt] = oField.OMgetDataString();
 					iCnt++;
 				}
-				initWatchInfo(oEngine, aiKeys, asCapturedKeys, oNotify, sUpdateRq, sUpdateCancelRq, oContext, bb2, lFlashInterval, bb3, bb4, bb5);
+				initWatchInfo(oEngine, aiKeys, asCapturedKeys, oNotify, sUpdateRq, sUpdateCancelRq, oContext, bNotifyFlash, lFlashInterval, bEnabled, bActivated, bPolled);
 			}
 		}
 		//------------------------------- public methods ------------------------------
