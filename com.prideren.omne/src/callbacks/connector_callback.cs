@@ -30,7 +30,7 @@ namespace com.prideren.omne.callbacks
       // The connector must be open.
       if (oDevice.OMgetState() != OMStatus.DEVICE_OPEN)
       {
-        throw OMErrors.OMcreate(OMTags.NULL_POINTER, this, "OMcall");
+        throw OMErrors.OMcreate(OMErrors.OM_WRONG_STATE, this, "OMcall");
       }
       if (((OMConnectorInfo)oDevice).OMgetBroadcastFlag())
       {
