@@ -164,6 +164,37 @@ namespace OmneVerse.Tests
         }
 
         [Fact]
+        public void A_broadcast_connector_is_listed_as_broadcast_and_a_broadcast_reaches_the_clients_it_accepted()
+        {
+            OMNEVerse oVerse = NewVerse();
+            try
+            {
+                oVerse.OMaddBroadcastConnector("bc", "127.0.0.1:0", null, CB_ENC, null, "connector_callback",
+                                               "recording_stream_cb", "", "", null);
+                oVerse.OMopenConnector("bc");
+                oVerse.OMenableConnector("bc");
+                OMDeviceInfo oInfo = oVerse.OMgetDeviceInState("bc", OMStatus.DEVICE_STATE_ANY, OMDeviceInfo.CONNECTOR_DEVICE, false);
+                Assert.True(oVerse.OMgetBroadcastDvList().Contains(oInfo));
+
+                int iPort = ((OMConnectorMeters)oInfo.OMgetDeviceMeters()).OMgetLocalAddress().OMgetPort();
+                oVerse.OMaddClient("cl", "127.0.0.1:" + iPort, null, null, null, CB_ENC, "recording_stream_cb",
+                                   null, null, null, null, "system", 1000, null, 1);
+                oVerse.OMopenClient("cl");
+                oVerse.OMenableInput("cl");
+                oVerse.OMenableOutput("cl");
+                oVerse.OMsendMessage("cl", Msg("hello"));
+                Assert.StartsWith("bc:", RecordingStreamCB.Next(5000));
+
+                oVerse.OMsendBroadcastMessage(Msg("all"));
+                Assert.Equal("cl|all", RecordingStreamCB.Next(5000));
+            }
+            finally
+            {
+                oVerse.OMshutdown();
+            }
+        }
+
+        [Fact]
         public void A_client_whose_server_goes_away_is_reopened_by_its_salvager()
         {
             OMNEVerse oVerse = NewVerse();

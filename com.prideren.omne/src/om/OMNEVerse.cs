@@ -784,6 +784,12 @@ public class OMNEVerse : OMPrimal, OMNotifier
         {
             oDvInfo = (OMDeviceInfo)oIter.Current;
 
+            // a broadcast connector is not written to: the servers it accepts are on the list
+            if (oDvInfo.OMgetType() == 3)
+            {
+                continue;
+            }
+
             // device can be removed/closed at any time (i.e. remote connection 
             // received) so no point checking, just send it where we can
             try
@@ -5621,6 +5627,13 @@ public class OMNEVerse : OMPrimal, OMNotifier
             {
                 PRO_oDeviceMap[sName] = oDvInfo;
                 PRO_oDeviceList.Add(oDvInfo);
+
+                // check if connector needs to be added to broadcast list
+                if(bBroadcast)
+                {
+                    PRO_oBroadcastDvMap[sName] = sName;
+                    PRO_oBroadcastDvList.Add(oDvInfo);
+                }
             }
             catch (Exception)
             {
