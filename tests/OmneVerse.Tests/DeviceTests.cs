@@ -1,6 +1,9 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using com.prideren.omne.callbacks;
 using com.prideren.omne.om;
@@ -91,6 +94,47 @@ namespace OmneVerse.Tests
             oVerse.OMenableConnector(sName);
             OMDeviceInfo oInfo = oVerse.OMgetDeviceInState(sName, OMStatus.DEVICE_STATE_ANY, OMDeviceInfo.CONNECTOR_DEVICE, false);
             return ((OMConnectorMeters)oInfo.OMgetDeviceMeters()).OMgetLocalAddress().OMgetPort();
+        }
+
+        // An HTTP CONNECT proxy on this machine for one connection; it ends when either side closes.
+        static int StartProxy()
+        {
+            TcpListener oListener = new TcpListener(IPAddress.Loopback, 0);
+            oListener.Start();
+            Thread oThread = new Thread(() =>
+            {
+                try
+                {
+                    using (TcpClient oIn = oListener.AcceptTcpClient())
+                    {
+                        oListener.Stop();
+                        NetworkStream oInStream = oIn.GetStream();
+                        string sHdr = "";
+                        int b;
+                        while (!sHdr.EndsWith("\r\n\r\n") && (b = oInStream.ReadByte()) >= 0)
+                        {
+                            sHdr += (char)b;
+                        }
+                        string[] asTarget = sHdr.Split(' ')[1].Split(':');
+                        using (TcpClient oOut = new TcpClient(asTarget[0], int.Parse(asTarget[1])))
+                        {
+                            byte[] abOk = Encoding.ASCII.GetBytes("HTTP/1.0 200 Connection established\r\n\r\n");
+                            oInStream.Write(abOk, 0, abOk.Length);
+                            NetworkStream oOutStream = oOut.GetStream();
+                            Thread oBack = new Thread(() => { try { oOutStream.CopyTo(oInStream); } catch (Exception) { } });
+                            oBack.IsBackground = true;
+                            oBack.Start();
+                            oInStream.CopyTo(oOutStream);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            });
+            oThread.IsBackground = true;
+            oThread.Start();
+            return ((IPEndPoint)oListener.LocalEndpoint).Port;
         }
 
         [Fact]
@@ -267,6 +311,35 @@ namespace OmneVerse.Tests
             }
             finally
             {
+                if (oPeer != null)
+                {
+                    oPeer.OMcloseStream();
+                }
+                oVerse.OMshutdown();
+            }
+        }
+
+        [Fact]
+        public void A_client_stream_reaches_its_connector_through_a_proxy_also_when_connects_are_timed()
+        {
+            OMNEVerse oVerse = NewVerse();
+            OMClientStream oPeer = null;
+            try
+            {
+                int iPort = OpenConnector(oVerse, "hub");
+                foreach (string sTimeOut in new string[] { "", "5000" })
+                {
+                    OMMisc.OMsetEnv("MML_DV_OPEN_TIMEOUT", sTimeOut);
+                    oPeer = new OMClientStream("127.0.0.1", iPort, "127.0.0.1", StartProxy(), "peer", "hub", OMTags.OM_PASS_NORMAL, 1);
+                    oPeer.OMputMessage(Msg("tunnelled"));
+                    Assert.EndsWith("|tunnelled", RecordingStreamCB.Next(5000));
+                    oPeer.OMcloseStream();
+                    oPeer = null;
+                }
+            }
+            finally
+            {
+                OMMisc.OMunsetEnv("MML_DV_OPEN_TIMEOUT");
                 if (oPeer != null)
                 {
                     oPeer.OMcloseStream();

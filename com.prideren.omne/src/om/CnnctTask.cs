@@ -87,9 +87,7 @@ namespace com.prideren.omne.om
                 if (sProxyHost != null)
                 {
                     oSock.Connect(sProxyHost, iProxyPort);
-                    // connectProxy writes through the stream's PRO_oSocket, not through the socket
-                    // just connected here.
-                    oStr.connectProxy(sHost, iPort);
+                    oStr.connectProxy(oSock, sHost, iPort);
                 }
                 else
                 {

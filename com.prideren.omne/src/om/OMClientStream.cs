@@ -229,7 +229,7 @@ namespace com.prideren.omne.om
                         // With a proxy the TCP connection goes to the proxy, and connectProxy then
                         // asks it to tunnel to the real host.
                         PRO_oSocket.Connect(sProxyHost, iProxyPort);
-                        connectProxy(sHostName, iPort);
+                        connectProxy(PRO_oSocket, sHostName, iPort);
                     }
                     else
                     {
@@ -365,7 +365,7 @@ namespace com.prideren.omne.om
 		}
 
 		// Required method for Proxy-Aware OMnetwork clients
-        protected internal void connectProxy(String sHost, int iPort)
+        protected internal void connectProxy(Socket oSocket, String sHost, int iPort)
 		{
             OMHttp oHttp = new OMHttp();
             OMByteBuffer oBuf = new OMByteBuffer(128);
@@ -376,7 +376,7 @@ namespace com.prideren.omne.om
             // The request header is sent as bytes by truncating each char, so it must be ASCII.
             sProxyRqHdr = oHttp.OMgetProxyRqHdr(sHost, iPort);
 
-			oIO = new NetworkStream(PRO_oSocket);
+			oIO = new NetworkStream(oSocket);
 			byte[] sdata = new byte[sProxyRqHdr.Length];
             for (int i = 0, l = sProxyRqHdr.Length; i < l; ++i)
             {
