@@ -138,6 +138,16 @@ namespace OmneVerse.Tests
         }
 
         [Fact]
+        public void Unset_env_unsets_the_variable_whatever_the_requests_language()
+        {
+            OMMisc.OMsetEnv("PT_UNSET_VAR", "x");
+            OMNM oRq = new OMNM();
+            oRq.OMaddData(OMFieldIds.MNM_ENVIRONMENT_VARIABLE, "PT_UNSET_VAR");
+            PRI_oVerse.OMgetPageEnc(OMNEVerse.PAGES_ENC_NAME).OMrunPage("no_device", "unset_env", oRq, new OMMessage(), "german");
+            Assert.Null(OMMisc.OMgetEnv("PT_UNSET_VAR"));
+        }
+
+        [Fact]
         public void The_help_field_returns_the_pages_help_instead_of_running_it()
         {
             string sHelp = run("0 1 remove_device 20000 0");

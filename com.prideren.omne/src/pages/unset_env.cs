@@ -16,11 +16,6 @@ namespace com.prideren.omne.pages
             String sKey = "";
             String sVariable = "";
 
-            if (sLang.CompareTo(OMParameters.OM_LANGUAGE) != 0)
-            {
-                return;
-            }
-
             sKey = getOptParam(oReadNM, OMField.OMNE_GENERIC_PARAMETER);
             sVariable = getParam(oReadNM, OMField.MNM_ENVIRONMENT_VARIABLE);
 
