@@ -105,11 +105,9 @@ namespace com.prideren.omne.ose
 					oFilterFind = new ArrayList();
 					PRO_oFilterSubs.OMadd (aoFilterKeys, oFilterFind);
 				}
+				oFilterFind.Add(this);
+				PRO_oKeysList.Add(aoFilterKeys);
 			}
-			// These adds happen after the lock is released, so a concurrent add on the same key
-			// can race on the shared list.
-			oFilterFind.Add(this);
-			PRO_oKeysList.Add(aoFilterKeys);
 		}
 	
 		/// <summary> Disassociate this filter instance from all watches it has been applied to.
@@ -126,7 +124,6 @@ namespace com.prideren.omne.ose
 			for (int i=0, n=PRO_oWatchList.Count; i<n; i++)
 			{
 				((WatchInfo) PRO_oWatchList [0]).detachFilter(this);
-				PRO_iAssocWatches--;
 			}
 		}
 

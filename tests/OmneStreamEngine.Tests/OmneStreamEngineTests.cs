@@ -257,6 +257,10 @@ namespace OmneStreamEngine.Tests
             Assert.Null(PRI_oReplies.Next(1));
 
             Assert.Throws<OMException>(() => PRI_oEngine.removeFilter(oFilter));
+            // detached from all and attached again, the filter still counts its watch
+            oFilter.detachAll();
+            oWatch.attachFilter(oFilter);
+            Assert.Throws<OMException>(() => PRI_oEngine.removeFilter(oFilter));
             oWatch.detachFilter(oFilter);
             PRI_oEngine.removeFilter(oFilter);
             PRI_oServer.Push("IBM", "999");
