@@ -785,7 +785,7 @@ public class OMNEVerse : OMPrimal, OMNotifier
             oDvInfo = (OMDeviceInfo)oIter.Current;
 
             // a broadcast connector is not written to: the servers it accepts are on the list
-            if (oDvInfo.OMgetType() == 3)
+            if (oDvInfo.OMgetType() == OMDeviceInfo.CONNECTOR_DEVICE)
             {
                 continue;
             }
