@@ -65,14 +65,12 @@ namespace com.welteno.gallero
 
                 EnDisTicketFee();
 
-                // Equities with a volume increment of 1 step by 100 instead. This branch returns
-                // early, so the dynamic price refresh below runs only for other instruments.
+                // Equities with a volume increment of 1 step by 100 instead.
                 if (oRec.VolIncrement == 1 && oRec.Get(29) == "Equity")
                 {
                     PRI_oNuOrderSize.SetDecimals(oRec.VolPrecision, 100);
                     PRI_oNmMaxShowQty.SetDecimals(oRec.VolPrecision, 100);
                     PRI_oNmReleaseW.SetDecimals(oRec.VolPrecision, 100);
-                    return;
                 }
                 else
                 {

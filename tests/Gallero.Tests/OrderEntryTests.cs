@@ -26,6 +26,9 @@ namespace Gallero.Tests
             ServerData oData = ServerData.Load(Path.Combine(Path.GetDirectoryName(typeof(OrderEntryTests).Assembly.Location), "server.tbl"));
             // the trader's account allocation template (the data file has the broker's)
             oData.Allocations.AddRange(oData.Allocations.FindAll(a => a[0] == "broker").ConvertAll(a => new[] { "demo", a[1], a[2], a[3] }));
+            // an equity typed as the program reads the type (the data file's types are lower case)
+            oData.Symbols.Add(new Symbol { Exchange = "NASDAQ", Name = "MSFT", Product = "MSFT", Description = "Microsoft Corp.", TickSize = 0.01, PointValue = 1, Type = "Equity" });
+            oData.Prices["NASDAQ|MSFT"] = 415.20;
             PRI_oServer = new Server(oData);
             PRI_oServer.Quiet = true;
             PRI_oServer.Start();
@@ -88,6 +91,22 @@ namespace Gallero.Tests
                 EZ + "PRI_oCbOrderType:Limit" + EZ + "PRI_oDuOrderPrice:6000.00" + EZ + "PRI_oNuOrderSize:3" + EZ + "PRI_oCbAccTemplate:SPLIT" + EZ + "PRI_oChkAccTemplates:True click:EZPlaceOrder:BnPlaceOrderClick order:ESZ6:open", 240);
             Assert.StartsWith("open", oResults["order:ESZ6:open"]);
             Assert.Equal("A1001 B L 1 6000 open|A1002 B L 2 6000 open", string.Join("|", Orders().Select(o => string.Join(" ", o.Account.Id, o.Side, o.Type, o.Qty, o.Price, o.Status))));
+        }
+
+        /// <summary>
+        /// EZ Place Order with its limit price dynamic on the bid, switched from ESZ6 to an equity
+        /// (whose sizes step by 100), prices the order at the equity's bid and follows it as it moves.
+        /// </summary>
+        [LauncherFact]
+        public void EZPlaceOrderDynamicPriceFollowsAnEquityItSwitchesTo()
+        {
+            const string EZ = " set:EZPlaceOrder:", PRICE = " price:EZPlaceOrder:PRI_oDuOrderPrice:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry " + Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract" +
+                EZ + "PRI_oCbOrderType:Limit" + EZ + "PRI_oRdLimDynamic:True" + EZ + "PRI_oCbLimPriceField:Bid_Price" + PRICE + "ESZ6" +
+                EZ + "PRI_oCbExchange:NASDAQ" + EZ + "PRI_oCbContract:MSFT click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract:MSFT" + PRICE + "MSFT" + PRICE + "moved", 240);
+            Assert.Matches(@"^6\d{3}\.\d\d$", oResults["price:EZPlaceOrder:PRI_oDuOrderPrice:ESZ6"]);
+            Assert.Matches(@"^4\d\d\.\d\d$", oResults["price:EZPlaceOrder:PRI_oDuOrderPrice:MSFT"]);
+            Assert.Matches(@"^4\d\d\.\d\d$", oResults["price:EZPlaceOrder:PRI_oDuOrderPrice:moved"]);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -16,6 +17,8 @@ namespace Gallero.Tests
     ///   set:FORM:FIELD:VALUE      - sets a control of the form as a user would (combo item or text,
     ///                               number or price typed, radio/check box, text; _ for space); answers its text
     ///   text:FORM:FIELD[:LABEL]   - the text of the form's control once it has one (LABEL tells runs apart)
+    ///   price:FORM:FIELD[:LABEL]  - the text of the form's price box once it reads a price other
+    ///                               than the one this probe answered last
     ///   state:FORM:FIELD          - a check/radio box's Checked, a number's value, else the text
     ///   items:FORM:FIELD          - the items of the form's combo once one is selected
     ///   click:FORM:HANDLER        - runs the form's handler (BeginInvoke)
@@ -39,6 +42,7 @@ namespace Gallero.Tests
         private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         private static int PRI_iErrors;
         private static Form[] PRI_oBefore;
+        private static string PRI_sPrice;
 
         public static void Probe()
         {
@@ -125,6 +129,12 @@ namespace Gallero.Tests
                         return "closed";
                     string sText = ((Control)Field(Find(sArgs[1]), sArgs[2])).Text;
                     return sText.Length == 0 ? null : sText;
+                case "price":
+                    string sPrice = ((Domain)Field(Find(sArgs[1]), sArgs[2])).Dm.Text;
+                    decimal mPrice;
+                    if (sPrice == PRI_sPrice || !decimal.TryParse(sPrice, NumberStyles.Number, CultureInfo.InvariantCulture, out mPrice))
+                        return null;
+                    return PRI_sPrice = sPrice;
                 case "state":
                     object oCtl = Field(Find(sArgs[1]), sArgs[2]);
                     PropertyInfo oState = oCtl.GetType().GetProperty(oCtl is Numeric ? "Value" : oCtl is ButtonBase ? "Checked" : "Text");
