@@ -318,6 +318,13 @@ namespace com.welteno.gallero
 				oOrder.Set(45, AppMain.PUB_oLoginDetails.sUser);
 				oOrder.Set(9, AppMain.PUB_oLoginDetails.sFCMID);
 				oOrder.Set(56, sQty);
+				// A null bracket means no bracket is used. A name that has been set must still
+				// exist in the templates.
+				if (this.PRI_sBracket != null && !AppMain.PUB_oBracketTemplates.ContainsKey(this.PRI_sBracket))
+				{
+					this.pMessage("The selected bracket template does not exist");
+					return;
+				}
 				// Only a plain order, with no OCO, drip, template or avalanche, is pre-registered
 				// in the order store with the "waiting for infrastructure acknowledgement" status.
 				// A drip order gets no status here. An OCO order is marked "oco pending".
@@ -335,13 +342,6 @@ namespace com.welteno.gallero
 				else
 				{
 					oOrder.Set(27, "oco pending");
-				}
-				// A null bracket means no bracket is used. A name that has been set must still
-				// exist in the templates.
-				if (this.PRI_sBracket != null && !AppMain.PUB_oBracketTemplates.ContainsKey(this.PRI_sBracket))
-				{
-					this.pMessage("The selected bracket template does not exist");
-					return;
 				}
 				object oOrderNotify;
 				// The notify object decides how the order is worked: an avalanche, a drip wrapping
