@@ -446,8 +446,8 @@ namespace com.welteno.gallero
         {
             try
             {
-                // Items are added while Sorted is false, the saved name is selected, and only then
-                // is sorting switched on. This keeps the selection on the stored bracket name.
+                // Items are added while Sorted is false, sorting is switched on, and only then is
+                // the saved name selected, since switching sorting on clears the selection.
                 PRI_oCbBracket.Items.Clear();
                 PRI_oCbBracket.BeginUpdate();
                 PRI_oCbBracket.Sorted = false;
@@ -456,11 +456,11 @@ namespace com.welteno.gallero
                     PRI_oCbBracket.Items.Add(AppMain.PUB_oBracketTemplates.GetKey(iIter));
 
                 }
+                PRI_oCbBracket.Sorted = true;
                 if (!MainFrame.IsEmpty(PRI_sBracket))
                 {
                     PRI_oCbBracket.SelectedItem = PRI_sBracket;
                 }
-                PRI_oCbBracket.Sorted = true;
                 PRI_oCbBracket.EndUpdate();
             }
             catch (System.Exception oException)
@@ -483,11 +483,11 @@ namespace com.welteno.gallero
                 {
                     PRI_oCbAccTemplate.Items.Add(AppMain.PUB_oAccountTemplates.GetKey(iIter));
                 }
+                PRI_oCbAccTemplate.Sorted = true;
                 if (!MainFrame.IsEmpty(PRI_sAccTemplate))
                 {
                     PRI_oCbAccTemplate.SelectedItem = PRI_sAccTemplate;
                 }
-                PRI_oCbAccTemplate.Sorted = true;
                 PRI_oCbAccTemplate.EndUpdate();
             }
             catch (System.Exception oException)
