@@ -785,8 +785,8 @@ namespace com.welteno.gallero
         }
 
         /// <summary>
-        /// Sorting is turned off while items are added and the saved bracket selected, then turned
-        /// on, all inside Begin/EndUpdate. EndUpdate is also called on error so the combo keeps
+        /// Sorting is turned off while items are added, then turned on and the saved bracket
+        /// selected, all inside Begin/EndUpdate. EndUpdate is also called on error so the combo keeps
         /// redrawing.
         /// </summary>
         private void PopulateBracket()
@@ -802,12 +802,12 @@ namespace com.welteno.gallero
                     PRI_oCbBracket.Items.Add(AppMain.PUB_oBracketTemplates.GetKey(i));
                 }
 
+                PRI_oCbBracket.Sorted = true;
+
                 if (!MainFrame.IsEmpty(PRI_sBracket))
                 {
                     PRI_oCbBracket.SelectedItem = PRI_sBracket;
                 }
-
-                PRI_oCbBracket.Sorted = true;
                 PRI_oCbBracket.EndUpdate();
             }
             catch (Exception oEx)

@@ -69,7 +69,7 @@ namespace com.welteno.gallero
 		{
 			try
 			{
-				// Sorting is off while adding and turned on after the saved selection is restored.
+				// Sorting is off while adding and turned on before the saved selection is restored.
 				// EndUpdate also runs on failure so the box does not stay frozen.
 				PRI_oCbBracket.Items.Clear();
 				PRI_oCbBracket.BeginUpdate();
@@ -80,12 +80,12 @@ namespace com.welteno.gallero
 					PRI_oCbBracket.Items.Add(AppMain.PUB_oBracketTemplates.GetKey(iCtr));
 				}
 
+				PRI_oCbBracket.Sorted = true;
+
 				if (!MainFrame.IsEmpty(PRI_sBracket))
 				{
 					PRI_oCbBracket.SelectedItem = PRI_sBracket;
 				}
-
-				PRI_oCbBracket.Sorted = true;
 				PRI_oCbBracket.EndUpdate();
 			}
 			catch (Exception oError)
@@ -99,8 +99,8 @@ namespace com.welteno.gallero
 		{
 			try
 			{
-				// Same order as for the bracket box: fill unsorted, restore the selection, then
-				// sort.
+				// Same order as for the bracket box: fill unsorted, sort, then restore the
+				// selection.
 				PRI_oCbAccTemp.Items.Clear();
 				PRI_oCbAccTemp.BeginUpdate();
 				PRI_oCbAccTemp.Sorted = false;
@@ -110,12 +110,12 @@ namespace com.welteno.gallero
 					PRI_oCbAccTemp.Items.Add(AppMain.PUB_oAccountTemplates.GetKey(iCtr));
 				}
 
+				PRI_oCbAccTemp.Sorted = true;
+
 				if (!MainFrame.IsEmpty(PRI_sAccTemplate))
 				{
 					PRI_oCbAccTemp.SelectedItem = PRI_sAccTemplate;
 				}
-
-				PRI_oCbAccTemp.Sorted = true;
 				PRI_oCbAccTemp.EndUpdate();
 			}
 			catch (Exception oError)

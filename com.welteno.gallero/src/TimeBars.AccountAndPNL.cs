@@ -681,8 +681,8 @@ namespace com.welteno.gallero
 		{
 			try
 			{
-				// Sorting is off while items are added and the saved bracket is selected, then it
-				// is turned back on. EndUpdate also runs on failure so the combo does not stay
+				// Sorting is off while items are added, then it is turned back on and the saved
+				// bracket is selected. EndUpdate also runs on failure so the combo does not stay
 				// frozen.
 				PRI_oCbBracket.Items.Clear();
 				PRI_oCbBracket.BeginUpdate();
@@ -691,11 +691,11 @@ namespace com.welteno.gallero
 				{
 					PRI_oCbBracket.Items.Add(AppMain.PUB_oBracketTemplates.GetKey(iCount));
 				}
+				PRI_oCbBracket.Sorted = true;
 				if(!MainFrame.IsEmpty(PRI_sBracket))
 				{
 					PRI_oCbBracket.SelectedItem =PRI_sBracket;
 				}
-				PRI_oCbBracket.Sorted = true;
 				PRI_oCbBracket.EndUpdate();
 			}
 			catch (Exception oExcp)
