@@ -33,6 +33,7 @@ namespace com.welteno.gallero
                 }
                 BinaryFormatter oBinaryFormatter = new BinaryFormatter();
                 AddSurrogate(oBinaryFormatter);
+                oBinaryFormatter.Binder = new SettingsBinder();
                 SvAppData oSv;
                 try
                 {
@@ -80,6 +81,7 @@ namespace com.welteno.gallero
                 }
                 BinaryFormatter oBinaryFormatter = new BinaryFormatter();
                 AddSurrogate(oBinaryFormatter);
+                oBinaryFormatter.Binder = new SettingsBinder();
                 SvAppData oSv;
                 try
                 {
@@ -125,6 +127,7 @@ namespace com.welteno.gallero
                 }
                 BinaryFormatter oBinaryFormatter = new BinaryFormatter();
                 AddSurrogate(oBinaryFormatter);
+                oBinaryFormatter.Binder = new SettingsBinder();
                 SvAppData oSv;
                 try
                 {
@@ -284,6 +287,7 @@ namespace com.welteno.gallero
                 }
                 BinaryFormatter oBinaryFormatter = new BinaryFormatter();
                 AddSurrogate(oBinaryFormatter);
+                oBinaryFormatter.Binder = new SettingsBinder();
                 SvWindowData oSwd;
                 try
                 {

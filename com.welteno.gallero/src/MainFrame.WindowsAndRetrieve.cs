@@ -566,6 +566,7 @@ namespace com.welteno.gallero
 				}
 
 				AddSurrogate(oFormatter);
+				oFormatter.Binder = new SettingsBinder();
 
 				SvAppData oSvAppData;
 

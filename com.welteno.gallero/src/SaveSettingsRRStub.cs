@@ -171,6 +171,7 @@ namespace com.welteno.gallero
 
                 BinaryFormatter oBF = new BinaryFormatter();
                 MainFrame.AddSurrogate(oBF);
+                oBF.Binder = new SettingsBinder();
                 MemoryStream oMS = new MemoryStream(oBuffer);
                 SvWindowData oData = (SvWindowData)oBF.Deserialize(oMS);
                 oMS.Close();

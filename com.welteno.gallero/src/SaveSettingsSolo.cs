@@ -394,6 +394,7 @@ namespace com.welteno.gallero
                 BinaryFormatter oBF = new BinaryFormatter();
 
                 MainFrame.AddSurrogate(oBF);
+                oBF.Binder = new SettingsBinder();
 
                 SvAppData oSvAppData;
 

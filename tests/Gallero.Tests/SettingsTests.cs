@@ -53,6 +53,19 @@ namespace Gallero.Tests
             Assert.Equal("Red False", oResults["options"]);
         }
 
+        /// <summary>
+        /// A settings file saved by the program and dropped on the main window restores its
+        /// preferences; one whose graph also holds a type the saves never hold (a System.Version) is
+        /// refused: no Version is built and kept, the preferences stay and the refusal is logged.
+        /// </summary>
+        [LauncherFact]
+        public void DroppedSettingsFileRestoresAndOneHoldingAForeignTypeIsRefused()
+        {
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe settings demo complete drop:Red:version drop:Green:none", 180);
+            Assert.Equal("LightSteelBlue True none errors 1", oResults["drop:Red:version"]);
+            Assert.Equal("Green True none errors 0", oResults["drop:Green:none"]);
+        }
+
         [LauncherFact]
         public void EntitlementsListTheExchangesTheServerPermits()
         {

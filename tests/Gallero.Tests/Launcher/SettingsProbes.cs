@@ -1,6 +1,9 @@
 using System;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using com.welteno.gallero;
 using Xceed.Grid;
@@ -32,6 +35,11 @@ namespace Gallero.Tests
     ///   sample                   - takes a telemetry sample now (its timer's minute cut short)
     ///   status:TEXT              - answers once the main window's status bar shows TEXT ('~' for a space)
     ///   shown:ITEM               - whether the main window's menu item ITEM is visible
+    ///   drop:COLOR:EXTRA         - saves the settings to a file as the program does with the buy colour
+    ///                              COLOR (EXTRA "version": a System.Version put in their order user tags
+    ///                              under "drop"), puts the colour back and drops the file on the main
+    ///                              window; answers the options then in force, the type of the user tag
+    ///                              "drop" the program then keeps and the errors logged
     /// </summary>
     public static class SettingsProbes
     {
@@ -55,6 +63,8 @@ namespace Gallero.Tests
         }
 
         private static System.Diagnostics.Stopwatch PRI_oIdle;
+        private static string PRI_sDropped;
+        private static int PRI_iDropErrors;
         private static string PRI_sSent;
         private static int PRI_iFrom;
 
@@ -177,6 +187,34 @@ namespace Gallero.Tests
                     return sStatus == sArgs[1].Replace('~', ' ') ? sStatus : null;
                 case "shown":
                     return ((MenuItem)Field(oMain, sArgs[1])).Visible.ToString();
+                case "drop":
+                    if (PRI_sDropped == null)
+                    {
+                        PRI_sDropped = Path.Combine(Path.GetTempPath(), "gallero-drop-" + Guid.NewGuid().ToString("N") + ".rmc");
+                        PRI_iDropErrors = iErrors;
+                        Color oBuy = AppMain.PUB_oGlobalOptions.BuyColor;
+                        AppMain.PUB_oGlobalOptions.BuyColor = Color.FromName(sArgs[1]);
+                        oMain.SaveSettingsToFile(PRI_sDropped);
+                        AppMain.PUB_oGlobalOptions.BuyColor = oBuy;
+                        if (sArgs[2] == "version")
+                        {
+                            BinaryFormatter oFormatter = new BinaryFormatter();
+                            SvAppData oSaved;
+                            using (FileStream oStream = File.OpenRead(PRI_sDropped))
+                                oSaved = (SvAppData)oFormatter.Deserialize(oStream);
+                            ((System.Collections.Hashtable)oSaved[SvAppDataPos.UserTags])["drop"] = new Version(1, 0);
+                            using (FileStream oStream = File.Create(PRI_sDropped))
+                                oFormatter.Serialize(oStream, oSaved);
+                        }
+                        // the drop restores on the UI thread after this probe, before its next call
+                        DragEventArgs oDrop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { PRI_sDropped }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+                        typeof(MainFrame).GetMethod("FrmDragDrop", ALL).Invoke(oMain, new object[] { oMain, oDrop });
+                        return null;
+                    }
+                    File.Delete(PRI_sDropped);
+                    PRI_sDropped = null;
+                    object oKept = OrderStore.PUB_oOrderUserTags["drop"];
+                    return Options() + " " + (oKept == null ? "none" : oKept.GetType().Name) + " errors " + (CommonImpls.PUB_iErrorCount - PRI_iDropErrors);
             }
             return "unknown probe";
         }
