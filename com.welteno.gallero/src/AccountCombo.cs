@@ -151,21 +151,21 @@ namespace com.welteno.gallero
                 {
                     PRI_oCombo.Items.Add(sName);
                     PRI_oValueKey[sName] = sKey;
+                }
 
-                    if (bSelect)
+                if (bSelect)
+                {
+                    PRI_oCombo.Text = sName;
+                    // With a cover control, the cover shows the selection in place of the
+                    // combo.
+                    if (PRI_oCover != null)
                     {
-                        PRI_oCombo.Text = sName;
-                        // With a cover control, the cover shows the selection in place of the
-                        // combo.
-                        if (PRI_oCover != null)
+                        PRI_oCombo.Visible = false;
+                        PRI_oCover.Visible = true;
+                        PRI_oCover.Text = sName;
+                        if(PRI_oTop != null)
                         {
-                            PRI_oCombo.Visible = false;
-                            PRI_oCover.Visible = true;
-                            PRI_oCover.Text = sName;
-                            if(PRI_oTop != null)
-                            {
-                                PRI_oTop.Visible = true;
-                            }
+                            PRI_oTop.Visible = true;
                         }
                     }
                 }

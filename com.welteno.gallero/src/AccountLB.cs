@@ -127,34 +127,34 @@ namespace com.welteno.gallero {
 
                 sFormattedAccountId = AppMain.GetFormattedAccountId(sKey);
 
-                // An account already listed under the new name is left alone, and then the shown
-                // text is not refilled.
+                // An account already listed under the new name is not added again, but the shown
+                // text is still refilled.
                 if (!PRI_oValueKey.ContainsKey(sFormattedAccountId)) {
                     this.PRI_oCombo.Items.Add(sFormattedAccountId);
 
                     PRI_oValueKey[sFormattedAccountId] = sKey;
+                }
 
-                    if (bSelected) {
-                        //// This implementation assumes that the combo and the cover are on absolutely the same 
-                        //// space and that changing one changes the other.  It also assumes that when one is
-                        //// visible the other is not, and each shows up when and not before the other goes away.
-                        //// We might want some subclass implementations to use this dialog and allow
-                        //// multiple combos to be visible/invisible under different circumstances based
-                        //// On Fund, autoswitching, etc.
+                if (bSelected) {
+                    //// This implementation assumes that the combo and the cover are on absolutely the same 
+                    //// space and that changing one changes the other.  It also assumes that when one is
+                    //// visible the other is not, and each shows up when and not before the other goes away.
+                    //// We might want some subclass implementations to use this dialog and allow
+                    //// multiple combos to be visible/invisible under different circumstances based
+                    //// On Fund, autoswitching, etc.
 
-                        PRI_oCombo.Text = sFormattedAccountId;
+                    PRI_oCombo.Text = sFormattedAccountId;
 
-                        if (PRI_oCover != null) {
-                            // With a cover present the cover is shown in place of the list box.
-                            PRI_oCombo.Visible = false;
-                            PRI_oCover.Visible = true;
+                    if (PRI_oCover != null) {
+                        // With a cover present the cover is shown in place of the list box.
+                        PRI_oCombo.Visible = false;
+                        PRI_oCover.Visible = true;
 
-                            ////  Brief, irritating flash of nonsense on some controls...
-                            PRI_oCover.Text = sFormattedAccountId;
+                        ////  Brief, irritating flash of nonsense on some controls...
+                        PRI_oCover.Text = sFormattedAccountId;
 
-                            if (PRI_oTop != null)
-                                PRI_oTop.Visible = true;
-                        }
+                        if (PRI_oTop != null)
+                            PRI_oTop.Visible = true;
                     }
                 }
 

@@ -91,6 +91,39 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// With inactive accounts shown (Preferences), the server's notices that EZ Place Order's
+        /// account went inactive and then active again leave it shown in the account box; a
+        /// rename of the other account, noticed after them, marks when the window has taken both.
+        /// </summary>
+        [LauncherFact]
+        public void EZPlaceOrderKeepsItsAccountShownWhenTheServerReactivatesIt()
+        {
+            bool bSent = false;
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry prefer:PRI_oChkHideInactiveAcc:False " + Open("EZPlaceOrder", "MnuEZPlaceOrderClick") +
+                " items:EZPlaceOrder:PRI_oCbAccounts:A1002_-_Demo_Stocks text:EZPlaceOrder:PRI_oCbAccounts", 240, r =>
+            {
+                if (!bSent && r.ContainsKey("set:EZPlaceOrder:PRI_oCbExchange:CME"))
+                {
+                    bSent = true;
+                    foreach (string[] sNotice in new[] { new[] { "A1001", "Demo Futures", "inactive" }, new[] { "A1001", "Demo Futures", "active" }, new[] { "A1002", "Demo Stocks", "active" } })
+                    {
+                        OMNM oNm = new OMNM();
+                        oNm.OMaddData(54288, "modify_account");
+                        oNm.OMaddData(54008, sNotice[0]);
+                        oNm.OMaddData(54002, sNotice[1]);
+                        oNm.OMaddData(54003, sNotice[2]);
+                        oNm.OMaddData(54013, "FCM1");
+                        oNm.OMaddData(54014, "IB1");
+                        PRI_oServer.SendToAccount(Server.ORDER, PRI_oServer.Data.FindAccount(sNotice[0]), oNm);
+                    }
+                }
+                return false;
+            });
+            Assert.Equal("A1001 - Demo Futures", oResults["set:EZPlaceOrder:PRI_oCbAccounts:A1001"]);
+            Assert.Equal("A1001 - Demo Futures", oResults["text:EZPlaceOrder:PRI_oCbAccounts"]);
+        }
+
+        /// <summary>
         /// Place Order lists the contracts the program has (here one EZ Place Order looked up):
         /// its own boxes refuse a missing account, an exchange without a known product, a zero
         /// quantity, a missing price and a missing trigger; a sell limit at the bid's side comes back

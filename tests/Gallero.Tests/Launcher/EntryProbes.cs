@@ -17,7 +17,7 @@ namespace Gallero.Tests
     ///                               number or price typed, radio/check box, text; _ for space); answers its text
     ///   text:FORM:FIELD[:LABEL]   - the text of the form's control once it has one (LABEL tells runs apart)
     ///   state:FORM:FIELD          - a check/radio box's Checked, a number's value, else the text
-    ///   items:FORM:FIELD          - the items of the form's combo once one is selected
+    ///   items:FORM:FIELD[:ITEM]   - the items of the form's combo once one is selected (and ITEM is among them, _ for space)
     ///   click:FORM:HANDLER        - runs the form's handler (BeginInvoke)
     ///   box[:BUTTON[:LABEL]]      - the open message box's text, answered with BUTTON (OK)
     ///   order:SYMBOL[:STATUS]     - the status texts and codes of the order store's orders in SYMBOL
@@ -33,6 +33,7 @@ namespace Gallero.Tests
     ///                               from it current and answers its price
     ///   alert                     - the text of the price alert pop-up once one is up
     ///   errors[:LABEL]            - the errors logged since the menu or the last errors probe
+    ///   prefer:BOX:VALUE          - ticks or unticks the Preferences box and applies it
     /// </summary>
     public static class EntryProbes
     {
@@ -131,7 +132,9 @@ namespace Gallero.Tests
                     return oState.GetValue(oCtl, null).ToString();
                 case "items":
                     ComboBox oBox2 = (ComboBox)Field(Find(sArgs[1]), sArgs[2]);
-                    return oBox2.SelectedIndex == -1 ? null : string.Join(",", oBox2.Items.Cast<object>()) + " selected " + oBox2.SelectedItem;
+                    if (oBox2.SelectedIndex == -1 || (sArgs.Length > 3 && !oBox2.Items.Contains(sArgs[3].Replace('_', ' '))))
+                        return null;
+                    return string.Join(",", oBox2.Items.Cast<object>()) + " selected " + oBox2.SelectedItem;
                 case "click":
                     Form oForm = Find(sArgs[1]);
                     oMain.BeginInvoke(new Action(() => Handler(oForm, sArgs[2])));
@@ -185,6 +188,9 @@ namespace Gallero.Tests
                     int iSince = CommonImpls.PUB_iErrorCount - PRI_iErrors;
                     PRI_iErrors = CommonImpls.PUB_iErrorCount;
                     return iSince.ToString();
+                case "prefer":
+                    SettingsProbes.Prefer(oMain, sArgs[1], bool.Parse(sArgs[2]));
+                    return sArgs[2];
                 case "market":
                     string[] sKeys = AppMain.PUB_oMarketStore.GetKeys();
                     return sKeys.Length == 0 ? null : string.Join(",", sKeys.OrderBy(s => s));
