@@ -99,11 +99,15 @@ public partial class AOOH : SavableForm, RqCb, INotification, IMissToOtherStore,
             }
             // Requests go out newest date first, since the combo list holds the latest date at
             // index 0. Each account gets one request per date, so the number of requests is dates
-            // times accounts.
-            for (int i = oDates.Count - 1; i >= 0; i--)
+            // times accounts. The list is locked while they go out, so a reply that comes back
+            // meanwhile is counted in FetchDone only once every request is in the list.
+            lock (PRI_oRqs)
             {
-                for (int j = 0; j < oAccounts.Count; j++)
-                    SearchOrders(((CompareValues)oAccounts[j]).PUB_oValue1 as string, oDates[i]);
+                for (int i = oDates.Count - 1; i >= 0; i--)
+                {
+                    for (int j = 0; j < oAccounts.Count; j++)
+                        SearchOrders(((CompareValues)oAccounts[j]).PUB_oValue1 as string, oDates[i]);
+                }
             }
 
             // No date of the combo fell inside the range, so no request was sent and FetchDone
@@ -234,21 +238,25 @@ public partial class AOOH : SavableForm, RqCb, INotification, IMissToOtherStore,
     {
         try
         {
-            PRI_iRcvd++;
-            // Every summary request ends here once, whether it ended in data, an empty reply or an
-            // error. The window counts as finished only when that many replies have come back. No
-            // order data across all of them gives an empty-result message, not an empty grid.
-            if (PRI_iRcvd >= PRI_oRqs.Count)
+            lock (PRI_oRqs)
             {
-                if (!PRI_bRcvd)
+                PRI_iRcvd++;
+                // Every summary request ends here once, whether it ended in data, an empty reply or
+                // an error. The window counts as finished only when that many replies have come
+                // back. No order data across all of them gives an empty-result message, not an
+                // empty grid.
+                if (PRI_iRcvd >= PRI_oRqs.Count)
                 {
-                    if (PRI_iDateFrom == PRI_iDateTo)
-                        UpdateErrorText("No orders for the selected date.");
+                    if (!PRI_bRcvd)
+                    {
+                        if (PRI_iDateFrom == PRI_iDateTo)
+                            UpdateErrorText("No orders for the selected date.");
+                        else
+                            UpdateErrorText("No orders for the selected dates.");
+                    }
                     else
-                        UpdateErrorText("No orders for the selected dates.");
+                        LoadOrders();
                 }
-                else
-                    LoadOrders();
             }
         }
         catch (Exception oEx)
