@@ -231,13 +231,15 @@ namespace com.welteno.gallero
                 PRI_oTmPop.Enabled = false;
                 PRI_oTmUnPop.Enabled = false;
                 PRI_oTmStayDelay.Enabled = false;
+                // A stay delay that ran out has already unwired the home and told it the alert is
+                // gone.
                 if (!PRI_bUnwiredEvents)
                 {
                     WireHome(false);
                     PRI_bUnwiredEvents = true;
+                    HomeAlertGone(PRI_iLayer);
                 }
 
-                HomeAlertGone(PRI_iLayer);
                 // AlertDown is raised at most once here. A slide-out that already raised it is not
                 // repeated.
                 if (!PRI_bAlertDown)

@@ -400,8 +400,9 @@ namespace com.welteno.gallero
                     PRI_oAlertHome.OnAlertDown -= new AlertHome.PopUpDown(OnPopUpDown);
                     PRI_oAlertHome.OnAlertNumberChange -= new AlertHome.PopUpNumberChange(OnSerialNumberChange);
                     PRI_bUnwiredEvents = true;
+                    // Raised here only when the stay-delay path, which unwires the events, has not.
+                    PRI_oAlertHome.AlertNumberChange(PRI_iLayer);
                 }
-                PRI_oAlertHome.AlertNumberChange(PRI_iLayer);
                 PRI_oAlertHome.PUB_oLastAlert.Remove(this);
                 // AlertDown is raised here only if the slide-away never raised it.
                 if (PRI_bAlertDown == false)

@@ -680,15 +680,15 @@ namespace com.welteno.gallero {
                 
                 AppMain.PUB_oOrderStore.RemoveFromNotifyList(this);
 
-                // The flags keep events from being unwired twice and AlertDown from being raised
-                // twice when the stay-delay path already did this work.
+                // The flags keep events from being unwired twice, and AlertNumberChange and
+                // AlertDown from being raised twice, when the stay-delay path already did this work.
                 if(this.PRI_bUnwiredEvents == false) {
                     this.PRI_oAlertHome.OnAlertDown -= new PlaceOrderAlertHome.PopUpDown(this.OnPopUpDown);
                     this.PRI_oAlertHome.OnAlertNumberChange -= new PlaceOrderAlertHome.PopUpNumberChange(this.OnSerialNumberChange);
 
                     this.PRI_bUnwiredEvents = true;
+                    this.PRI_oAlertHome.AlertNumberChange(this.PRI_iLayer);
                 }
-                this.PRI_oAlertHome.AlertNumberChange(this.PRI_iLayer);
                 this.PRI_oAlertHome.PUB_oLastAlert.Remove(this);
                 if(this.PRI_bAlertDown == false) {
                     this.PRI_oAlertHome.AlertDown(this.PRI_iLayer);

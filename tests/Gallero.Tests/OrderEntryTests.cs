@@ -91,6 +91,24 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// Fill alerts of three market buys from EZ Place Order (1, 2 and 3, so none repeats another):
+        /// the first stays long in slot 1, the second stays briefly in slot 2 and leaves, and the
+        /// third then takes slot 2 beside the first.
+        /// </summary>
+        [LauncherFact]
+        public void FillAlertAfterOneHasLeftTakesTheSlotItFreed()
+        {
+            const string EZ = " set:EZPlaceOrder:", PLACE = " click:EZPlaceOrder:BnPlaceOrderClick", STAY = " stay:PRI_oNmFillAlert:", FILLS = " slots:FillAlert:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe entry " + Open("EZPlaceOrder", "MnuEZPlaceOrderClick") + EZ + "PRI_oCbContract:ESZ6 click:EZPlaceOrder:CbContractValidated items:EZPlaceOrder:PRI_oCbContract" +
+                EZ + "PRI_oChkCloseAfter:False" + EZ + "PRI_oCbOrderType:Market" + STAY + "10000" + EZ + "PRI_oNuOrderSize:1" + PLACE + FILLS + "1" + STAY + "5" + EZ + "PRI_oNuOrderSize:2" + PLACE +
+                FILLS + "2" + FILLS + "1:left" + STAY + "10000" + EZ + "PRI_oNuOrderSize:3" + PLACE + FILLS + "2:third", 240);
+            Assert.Equal("1", oResults["slots:FillAlert:1"]);
+            Assert.Equal("1,2", oResults["slots:FillAlert:2"]);
+            Assert.Equal("1", oResults["slots:FillAlert:1:left"]);
+            Assert.Equal("1,2", oResults["slots:FillAlert:2:third"]);
+        }
+
+        /// <summary>
         /// Place Order lists the contracts the program has (here one EZ Place Order looked up):
         /// its own boxes refuse a missing account, an exchange without a known product, a zero
         /// quantity, a missing price and a missing trigger; a sell limit at the bid's side comes back

@@ -313,6 +313,23 @@ namespace Gallero.Tests
             Assert.Equal("Auto liquidating account A1001.", oResults["text:AutoLiqAlert:PRI_oTxtMessage"]);
         }
 
+        /// <summary>
+        /// Admin alerts of three messages the broker sends himself: the first stays long in slot 1,
+        /// the second stays briefly in slot 2 and leaves, and the third then takes slot 2 beside the
+        /// first.
+        /// </summary>
+        [LauncherFact]
+        public void AdminAlertAfterOneHasLeftTakesTheSlotItFreed()
+        {
+            const string STAY = " entry:stay:PRI_oNmAdminAlert:", TYPE = " type:SendMessage:PRI_oTxtMessage:", SEND = " click:SendMessage:BnSendClick", SLOTS = " entry:slots:AdminHome:";
+            Dictionary<string, string> oResults = StartTests.Run("GalleroLauncher.exe risk broker answer:No complete menu:MnuSendMessage type:SendMessage:PRI_oTxtUser:broker"
+                + STAY + "10000" + TYPE + "one" + SEND + SLOTS + "1" + STAY + "5" + TYPE + "two" + SEND + SLOTS + "2" + SLOTS + "1:left" + STAY + "10000" + TYPE + "three" + SEND + SLOTS + "2:third", 180);
+            Assert.Equal("1", oResults["entry:slots:AdminHome:1"]);
+            Assert.Equal("1,2", oResults["entry:slots:AdminHome:2"]);
+            Assert.Equal("1", oResults["entry:slots:AdminHome:1:left"]);
+            Assert.Equal("1,2", oResults["entry:slots:AdminHome:2:third"]);
+        }
+
         [LauncherFact]
         public void ChangePasswordRefusesBadInputAndSendsAGoodOne()
         {

@@ -32,6 +32,10 @@ namespace Gallero.Tests
     ///   last:OFFSET               - once the Order Book has a last trade: makes the row OFFSET rows
     ///                               from it current and answers its price
     ///   alert                     - the text of the price alert pop-up once one is up
+    ///   stay:BOX:SECONDS          - types SECONDS into Preferences' stay box BOX (PRI_oNmFillAlert...), ticks
+    ///                               the pull order box and back (a number alone leaves Apply off), presses Apply and OK
+    ///   slots:TYPE:N[:LABEL]      - once N pop-ups of TYPE (FillAlert...) are up and each has come to rest:
+    ///                               their slots, counted up from the working area's bottom in pop-up heights
     ///   errors[:LABEL]            - the errors logged since the menu or the last errors probe
     /// </summary>
     public static class EntryProbes
@@ -181,6 +185,17 @@ namespace Gallero.Tests
                 case "alert":
                     Form oAlert = Find("PriceAlert");
                     return oAlert == null ? null : (string)oAlert.GetType().GetProperty("Message").GetValue(oAlert, null);
+                case "stay":
+                    bool bPull = AppMain.PUB_oGlobalOptions.PullOrderConfirmation;
+                    SettingsProbes.Prefer(oMain, "PRI_oChkPullOrder", bPull, p => { Set(Field(p, sArgs[1]), sArgs[2]); Set(Field(p, "PRI_oChkPullOrder"), (!bPull).ToString()); });
+                    return string.Empty;
+                case "slots":
+                    // the pop-ups come and go on their own thread: a list changed while read is read again
+                    Form[] oPopUps;
+                    try { oPopUps = Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == sArgs[1]).ToArray(); } catch (InvalidOperationException) { return null; }
+                    if (oPopUps.Length != int.Parse(sArgs[2]) || oPopUps.Any(f => !((Timer)Field(f, "PRI_oTmStayDelay")).Enabled))
+                        return null;
+                    return string.Join(",", oPopUps.Select(f => (SystemInformation.WorkingArea.Bottom - f.Top) / f.Height).OrderBy(i => i));
                 case "errors":
                     int iSince = CommonImpls.PUB_iErrorCount - PRI_iErrors;
                     PRI_iErrors = CommonImpls.PUB_iErrorCount;

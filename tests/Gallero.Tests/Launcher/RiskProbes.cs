@@ -38,6 +38,7 @@ namespace Gallero.Tests
     ///   login                    - the login's refusal once it shows
     ///   file:TYPE:FIELD:PATH     - answers the open file dialog kept in TYPE's static FIELD with PATH
     ///   prefer:BOX:VALUE         - sets Preferences' check box BOX to VALUE and applies it (SettingsProbes.Prefer)
+    ///   entry:PROBE              - EntryProbes' PROBE (e.g. slots:AdminHome:1, the admin alerts' slots)
     /// </summary>
     public static class RiskProbes
     {
@@ -195,6 +196,13 @@ namespace Gallero.Tests
                 case "prefer":
                     SettingsProbes.Prefer(oMain, sArgs[1], bool.Parse(sArgs[2]));
                     return "set";
+                case "entry":
+                    // the args are put back for the probe's next round
+                    object oArgs = AppDomain.CurrentDomain.GetData("args");
+                    AppDomain.CurrentDomain.SetData("args", new[] { string.Join(":", sArgs.Skip(1)) });
+                    EntryProbes.Probe();
+                    AppDomain.CurrentDomain.SetData("args", oArgs);
+                    return (string)AppDomain.CurrentDomain.GetData("answer");
                 case "complete":
                     return AppMain.PUB_bLoginComplete ? "yes" : null;
                 case "answer":
