@@ -57,6 +57,12 @@ namespace com.welteno.gallero
         private static string PRI_sStatus = null;
 
         /// <summary>
+        /// Set by CloseForm, cleared by ShowSplash. The splash thread starts the fade-out on its
+        /// next 50 ms tick, so a close asked before the window exists is not lost.
+        /// </summary>
+        private static bool PRI_bClose = false;
+
+        /// <summary>
         /// Fade-in step for each open tick.
         /// </summary>
         private double PRI_dOpacityIncrement = 0.4;
@@ -138,6 +144,8 @@ namespace com.welteno.gallero
                 // already showing
                 if (PRI_oSplash != null)
                     return; 
+
+                PRI_bClose = false;
 
                 // run the form  -  in its own thread.
                 Thread oThread = new Thread(new ThreadStart(ShowForm));
@@ -477,7 +485,8 @@ namespace com.welteno.gallero
         {
             try
             {
-                if (PRI_oSplash == null)
+                PRI_bClose = true;
+                if (PRI_oSplash == null || !PRI_oSplash.IsHandleCreated)
                     return;
 
                 if (PRI_oSplash.InvokeRequired)
@@ -555,7 +564,7 @@ namespace com.welteno.gallero
 
                 Close();
                 // Cleared after Close so that ShowSplash can show a new splash. While it is null,
-                // CloseForm does nothing and LastLocation returns Point.Empty.
+                // CloseForm only notes the request and LastLocation returns Point.Empty.
                 PRI_oSplash = null;
             }
             catch (Exception oException)
@@ -573,6 +582,8 @@ namespace com.welteno.gallero
                 // Runs on the splash thread and copies the latest text written by SetStatus into
                 // the label.
                 PRI_oLblStatus.Text = PRI_sStatus;
+                if (PRI_bClose)
+                    PRI_oTmClose.Start();
             }
             catch (Exception oException)
             {                

@@ -124,6 +124,18 @@ namespace Gallero.Tests
         }
 
         /// <summary>
+        /// A splash asked to close right after it is shown, before its thread has made the window,
+        /// still fades out and closes.
+        /// </summary>
+        [LauncherFact]
+        public void SplashClosedAsSoonAsItIsShownCloses()
+        {
+            Dictionary<string, string> oResults = Run("GalleroLauncher.exe splash", 90);
+            Assert.Equal("Local", Result(oResults, "shown"));
+            Assert.Equal("closed", Result(oResults, "splash"));
+        }
+
+        /// <summary>
         /// Started as a user starts it, with the login on the command line: the licence server
         /// refuses, the verse fails with 13 and the program says the connection failed (its trace
         /// tells why), then waits for the user.

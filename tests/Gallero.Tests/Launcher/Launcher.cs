@@ -50,6 +50,7 @@ namespace Gallero.Tests
     /// prints what it sees as "RESULT ..." lines. Every way out of the program kills the process, so
     /// the tests run this in a process of its own.
     ///   GalleroLauncher.exe checks      - the login's own checks on an empty user, then password
+    ///   GalleroLauncher.exe splash      - once the start's splash is gone, shows a splash and closes it at once
     ///   GalleroLauncher.exe licensed    - demo/demo behind the licence, up to the completed login
     ///   GalleroLauncher.exe windows ITEM... - then clicks each main window menu item (L:name a launch
     ///                                     bar label) and answers the forms it opened and the errors logged
@@ -85,7 +86,9 @@ namespace Gallero.Tests
             oThread.Start();
 
             Result("shown", Wait(LoginShown, 60));
-            if (sArgs[0] == "checks")
+            if (sArgs[0] == "splash")
+                Result("splash", Wait(SplashCloses, 30));
+            else if (sArgs[0] == "checks")
             {
                 Result("no user", Wait(PressLogin, 10, "", "demo"));
                 Result("no password", Wait(PressLogin, 10, "demo", ""));
@@ -199,6 +202,26 @@ namespace Gallero.Tests
                 oSystems.Items.CopyTo(oItems, 0);
                 return string.Join(",", oItems);
             })));
+        }
+
+        private static int PRI_iSplash;
+
+        /// <summary>
+        /// Once the start's splash is gone, shows the splash and asks it to close straight away, as
+        /// a start whose omneconfig.tbl check ends at once does; answers once it has come and gone.
+        /// </summary>
+        private static void SplashCloses()
+        {
+            if (PRI_iSplash == 0 && Splash.SplashForm == null)
+            {
+                Splash.ShowSplash();
+                Splash.CloseForm();
+                PRI_iSplash = 1;
+            }
+            else if (PRI_iSplash == 1 && Splash.SplashForm != null)
+                PRI_iSplash = 2;
+            else if (PRI_iSplash == 2 && Splash.SplashForm == null)
+                Answer("closed");
         }
 
         /// <summary>
