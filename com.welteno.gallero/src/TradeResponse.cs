@@ -25,9 +25,6 @@ namespace com.welteno.gallero
 				{
 					return 1;
 				}
-				// The flag is set before the request is built, so if building or sending throws,
-				// it stays set and the 0 returned does not reset it.
-				accountRecord.SetTradeRequested();
 				OmneRequestInfo omneRequestInfo = new OmneRequestInfo();
 				omneRequestInfo.PUB_sRequestName = "show_trade_ids";
 				OmneRequestParams omneRequestParams = new OmneRequestParams();
@@ -57,7 +54,13 @@ namespace com.welteno.gallero
 				omneRequestParams.PUB_iMnmIdKey = 32760;
 				omneRequestParams.PUB_sValue = sAccKey;
 				omneRequestInfo.PUB_oRequestParams.Add(omneRequestParams);
-				AppMain.PUB_oOmneConn.putRMSRequest(omneRequestInfo, this, null);
+				// The flag is set only once the request is sent, so a request that could not be
+				// built or sent is tried again on the next call.
+				if (AppMain.PUB_oOmneConn.putRMSRequest(omneRequestInfo, this, null) == 0)
+				{
+					return 0;
+				}
+				accountRecord.SetTradeRequested();
 				return 1;
 			}
 			catch (Exception ex)
