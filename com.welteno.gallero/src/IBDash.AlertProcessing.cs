@@ -643,8 +643,8 @@ namespace com.welteno.gallero {
                 }
                 oKeys = oText.Tag as Hashtable;
                 if (oKeys == null) {
+                    oKeys = new Hashtable();
                     if (!bHidden) {
-                        oKeys = new Hashtable();
                         oKeys.Add(sAccKey, null);
                         oText.Tag = oKeys;
                     }
