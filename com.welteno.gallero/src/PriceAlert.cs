@@ -257,16 +257,15 @@ namespace com.welteno.gallero
                 PRI_oTmPop.Enabled = false;
                 PRI_oTmUnPop.Enabled = false;
                 this.PRI_oTmStayDelay.Enabled = false;
-                // The stay-delay exit may already have detached these handlers and raised
-                // AlertNumberChange.
+                // The stay-delay exit may already have detached these handlers.
                 if (PRI_bUnwiredEvents == false)
                 {
                     PRI_oAlertHome.OnAlertDown -= new PriceAlertHome.PopUpDown(OnPopUpDown);
                     PRI_oAlertHome.OnAlertNumberChange -= new PriceAlertHome.PopUpNumberChange(OnSerialNumberChange);
                     PRI_bUnwiredEvents = true;
-                    PRI_oAlertHome.AlertNumberChange(PRI_iLayer);
                 }
 
+                PRI_oAlertHome.AlertNumberChange(PRI_iLayer);
                 PRI_oAlertHome.PUB_oLastAlert.Remove(this);
                 // TmUnPopTick may already have raised AlertDown. The flag keeps the alerts above
                 // from being moved down a second time.
