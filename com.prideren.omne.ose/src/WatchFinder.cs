@@ -97,7 +97,7 @@ namespace com.prideren.omne.ose
 			{
 				if (aiFlds[x] < 0 || aiFlds[x] > RqInfo.MAX_FIELDS)
 					throw OMErrors.OMcreate(6, this, "addSubscription");
-				if (aiFlds[x] >= RqInfo.MNM_RSVD_MAX && aiFlds[x] <= RqInfo.MNM_RSVD_MAX)
+				if (aiFlds[x] >= RqInfo.MNM_RSVD_MIN && aiFlds[x] <= RqInfo.MNM_RSVD_MAX)
 					throw OMErrors.OMcreate(6, this, "addSubscription");
 
 				for (int y=0; y<RqInfo.PRO_aiRsvd.Length; y++)

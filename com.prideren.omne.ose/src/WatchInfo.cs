@@ -305,7 +305,7 @@ namespace com.prideren.omne.ose
 				if (aiFlds[i] < 0 || aiFlds[i] > com.prideren.omne.om.OMConstants.OM_MAX_ID)
 					throw com.prideren.omne.om.OMErrors.OMcreate(com.prideren.omne.om.OMCodes.INVALID_ARGUMENT, this, "WatchInfo");
 				//reserved session field id rule.
-				if (aiFlds[i] >= RqInfo.MNM_RSVD_MAX && aiFlds[i] <= RqInfo.MNM_RSVD_MAX)
+				if (aiFlds[i] >= RqInfo.MNM_RSVD_MIN && aiFlds[i] <= RqInfo.MNM_RSVD_MAX)
 					throw com.prideren.omne.om.OMErrors.OMcreate(com.prideren.omne.om.OMCodes.INVALID_ARGUMENT, this, "WatchInfo");
 				//protected fields.
 				for (int j = 0; j < RqInfo.PRO_aiRsvd.Length; ++j)
@@ -1180,7 +1180,7 @@ namespace com.prideren.omne.ose
 				if (i < 0 || i > com.prideren.omne.om.OMConstants.OM_MAX_ID)
 					throw com.prideren.omne.om.OMErrors.OMcreate(com.prideren.omne.om.OMCodes.INVALID_ARGUMENT, this, "expand");
 				//reserved session field id rule.
-				if (i >= RqInfo.MNM_RSVD_MAX && i <= RqInfo.MNM_RSVD_MAX)
+				if (i >= RqInfo.MNM_RSVD_MIN && i <= RqInfo.MNM_RSVD_MAX)
 					throw com.prideren.omne.om.OMErrors.OMcreate(com.prideren.omne.om.OMCodes.INVALID_ARGUMENT, this, "expand");
 				//protected fields.
 				for (int k = 0; k < RqInfo.PRO_aiRsvd.Length; ++k)
@@ -1254,7 +1254,7 @@ namespace com.prideren.omne.ose
 				if (i < 0 || i > com.prideren.omne.om.OMConstants.OM_MAX_ID)
 					throw com.prideren.omne.om.OMErrors.OMcreate(com.prideren.omne.om.OMCodes.INVALID_ARGUMENT, this, "contract");
 				//reserved session field id rule.
-				if (i >= RqInfo.MNM_RSVD_MAX && i <= RqInfo.MNM_RSVD_MAX)
+				if (i >= RqInfo.MNM_RSVD_MIN && i <= RqInfo.MNM_RSVD_MAX)
 					throw com.prideren.omne.om.OMErrors.OMcreate(com.prideren.omne.om.OMCodes.INVALID_ARGUMENT, this, "contract");
 				//protected fields.
 				for (int k = 0; k < RqInfo.PRO_aiRsvd.Length; ++k)

@@ -819,11 +819,12 @@ namespace com.welteno.gallero
                     {
                         try
                         {
-                            // Keys that parse as decimals are stored as decimals. Sorting,
-                            // FindStringExact and the store lookup still use the item text.
+                            // Keys that parse as decimals and read back the same are stored as
+                            // decimals; others ("007", "1,000") keep their text. Sorting,
+                            // FindStringExact and the store lookup use the item text.
                             // Because the sort is by text, "10" sorts before "9".
                             tempVal = System.Decimal.Parse(sMatches[i]);
-                            PRI_oCbOrders.Items.Add(tempVal);
+                            PRI_oCbOrders.Items.Add(tempVal.ToString() == sMatches[i] ? (object)tempVal : sMatches[i]);
                         }
                         catch
                         {

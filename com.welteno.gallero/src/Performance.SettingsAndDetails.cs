@@ -324,8 +324,7 @@ namespace com.welteno.gallero {
                     AppMain.PUB_oIBStore.Contains(oKeys[i], out oIBRec);
                     sIBID = oIBRec.Get(IBDataPos.IBID);
                     oSRec = new SingleRecord();
-                    // Display is "id (name)". With an empty name it is just the id, a form that
-                    // SelectIB's exact match "id (name)" will not find.
+                    // Display is "id (name)". With an empty name it is just the id.
                     if(string.IsNullOrEmpty(oIBRec.Get(IBDataPos.IBNAME)))
                         oSRec.Value = sIBID;
                     else
@@ -385,7 +384,8 @@ namespace com.welteno.gallero {
             try {
                 IBRecord oIBRec;
                 if(AppMain.PUB_oIBStore.Contains(PRI_sIBKey, out oIBRec)) {
-                    string sIBDisplay = PRI_sIBID + " (" + oIBRec.Get(IBDataPos.IBNAME) + ")";
+                    string sIBDisplay = string.IsNullOrEmpty(oIBRec.Get(IBDataPos.IBNAME))
+                        ? PRI_sIBID : PRI_sIBID + " (" + oIBRec.Get(IBDataPos.IBNAME) + ")";
                     if(PRI_oCbIB.FindStringExact(sIBDisplay) != -1) {
                         PRI_oCbIB.SelectedItem = sIBDisplay;
                         SetWindowText();

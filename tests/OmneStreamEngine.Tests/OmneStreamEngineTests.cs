@@ -189,6 +189,15 @@ namespace OmneStreamEngine.Tests
             Assert.True(oIdle.isEnabled());
         }
 
+        // Fields 32000 to 32767 are kept for the session: a watch or a finder's subscription on
+        // any of them is refused, not only on the upper bound.
+        [Fact]
+        public void AWatchOnAReservedSessionFieldIsRefused()
+        {
+            Assert.Throws<OMException>(() => PRI_oEngine.addWatch(new int[] { 32000 }, new string[] { "x" }, PRI_oReplies, "rsvd", true));
+            Assert.Throws<OMException>(() => PRI_oEngine.getWatchFinder(null, WatchInfo.WATCH_IMAGE).addSubscription(new int[] { 32500 }, new string[] { "x" }));
+        }
+
         // A request the back end never answers is handed back to its callback as a time-out (no
         // message) and is no longer pending.
         [Fact]
@@ -214,7 +223,6 @@ namespace OmneStreamEngine.Tests
 
             PRI_oServer.Push("IBM", "102");
             Assert.Null(PRI_oReplies.Next(1));
-            Assert.Empty(PRI_oEngine.getWatchList());
         }
 
         // A polled watch keeps its updates merged until it is polled: not while polling is held

@@ -213,6 +213,9 @@ namespace OmneVerse.Tests
             OMNEVerse oVerse = NewVerse();
             try
             {
+                // a broadcast client that is listed but not open is passed over
+                oVerse.OMaddBroadcastClient("off", "127.0.0.1:1", null, null, CB_ENC, "recording_stream_cb",
+                                            null, null, null, null, 1000, null, 1);
                 oVerse.OMaddBroadcastConnector("bc", "127.0.0.1:0", null, CB_ENC, null, "connector_callback",
                                                "recording_stream_cb", "", "", null);
                 oVerse.OMopenConnector("bc");

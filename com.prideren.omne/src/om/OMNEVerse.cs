@@ -799,8 +799,8 @@ public class OMNEVerse : OMPrimal, OMNotifier
             }
             catch (OMException oE)
             {
-                // this happens only when device is closed/not in write state, so just continue
-                if (oE.OMgetLastError() != 12)
+                // a device that is closed (11) or not enabled for writing (12) is passed over
+                if (oE.OMgetLastError() != 11 && oE.OMgetLastError() != 12)
                 {
                     throw OMErrors.OMappend(oE,
                                             1011,
