@@ -223,6 +223,7 @@ namespace OmneStreamEngine.Tests
 
             PRI_oServer.Push("IBM", "102");
             Assert.Null(PRI_oReplies.Next(1));
+            Assert.Empty(PRI_oEngine.getWatchList());
         }
 
         // A polled watch keeps its updates merged until it is polled: not while polling is held
